@@ -1,0 +1,369 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace A
+{
+	/// <summary>
+	/// Request object for finishing a campaign match. Fields are sent as given, and the parsed
+	/// reply is exposed through the public fields below.
+	/// </summary>
+	public class WEB05_API_CampaignEnd : Network.API
+	{
+		// 引数
+		private string _uuid;
+		private int _campaignId;
+		private int? _csId;
+		private int? _deckId;
+		private int _score;
+		private int _conti;
+		private System.Collections.Generic.List<ScorerFootballer> _goals;
+		private System.Collections.Generic.List<ScorerFootballer> _ownGoals;
+		private int _bonus;
+		private int _minute;
+		private int _numFootballers;
+		private int _formation;
+		private int _coachSkillId;
+		private int _numSports;
+		private int _numSpectators;
+		private int _numCommentary;
+		private int _extraValue1;
+		private int _extraValue2;
+		private System.Collections.Generic.List<Rating> _ratingsMe;
+		private System.Collections.Generic.List<Rating> _ratingsCom;
+		private System.Collections.Generic.List<RentedHelper> _rentedHelpers;
+		private System.Collections.Generic.List<Experience> _experiences;
+		private GameResult _gameResult;
+		private System.Collections.Generic.Dictionary<string, int> _battleStats;
+		private int? _assetNum;
+		private int? _postal;
+		private int? _income;
+		private int? _distance;
+		private int? _hasEnoughGoalPoints;
+		private int? _receiveFlg;
+		private int? _isFirst;
+		private int? _isCareerFirst;
+		private int? _transitFlg;
+		private int? _mistake;
+		private int? _iceCount;
+		private int? _grandSlamNum;
+		private int? _comboBonusRank;
+		private int? _playmakerNum;
+		private int? _isNomalRank;
+		private int? _isSkySmart;
+		
+		// 戻り値
+		public System.Collections.Generic.List<OwnedFootballerData> footballerDetectDatas;
+		public CupResult cupResult;
+		public System.Collections.Generic.List<GetCampaignItem> rewardDetectData;
+		public GetItem addDetectData;
+		public System.Collections.Generic.List<RegulationCheck> regulationDetect;
+		
+		public WEB05_API_CampaignEnd(CallbackObject callback, string uuid, int campaignId, int? csId, int? deckId, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<RentedHelper> rentedHelpers, System.Collections.Generic.List<Experience> experiences, GameResult gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Network.KitKat.WEB_05_API_CampaignEnd, callback)
+		{
+			_uuid = uuid;
+			_campaignId = campaignId;
+			_csId = csId;
+			_deckId = deckId;
+			_score = score;
+			_conti = conti;
+			_goals = goals;
+			_ownGoals = ownGoals;
+			_bonus = bonus;
+			_minute = minute;
+			_numFootballers = numFootballers;
+			_formation = formation;
+			_coachSkillId = coachSkillId;
+			_numSports = numSports;
+			_numSpectators = numSpectators;
+			_numCommentary = numCommentary;
+			_extraValue1 = extraValue1;
+			_extraValue2 = extraValue2;
+			_ratingsMe = ratingsMe;
+			_ratingsCom = ratingsCom;
+			_rentedHelpers = rentedHelpers;
+			_experiences = experiences;
+			_gameResult = gameResult;
+			_battleStats = battleStats;
+			_assetNum = assetNum;
+			_postal = postal;
+			_income = income;
+			_distance = distance;
+			_hasEnoughGoalPoints = hasEnoughGoalPoints;
+			_receiveFlg = receiveFlg;
+			_isFirst = isFirst;
+			_isCareerFirst = isCareerFirst;
+			_transitFlg = transitFlg;
+			_mistake = mistake;
+			_iceCount = iceCount;
+			_grandSlamNum = grandSlamNum;
+			_comboBonusRank = comboBonusRank;
+			_playmakerNum = playmakerNum;
+			_isNomalRank = isNomalRank;
+			_isSkySmart = isSkySmart;
+		}
+		
+		/// <summary>
+		/// Builds the request body. If createData returns null nothing is added, but true is still
+		/// returned.
+		/// </summary>
+		protected override bool SendContent(ref string url, ref IDictionary data)
+		{
+			url = getBaseUrl(URLKIT);
+			data = createData();
+			
+			if (data != null)
+			{
+				// id
+				data.Add("id", _uuid);
+				// The id and campaign_id keys are always sent. Nullable values further down are
+				// left out of the body when null instead of being sent as null.
+				data.Add("campaign_id", _campaignId);
+				
+				// コースID
+				if (_csId != null)
+				{
+					data.Add("cs_id", _csId.Value);
+				}
+				
+				// デッキID
+				if (_deckId != null)
+				{
+					data.Add("deck_id", _deckId.Value);
+				}
+
+				// スコア
+				data.Add("goals", _score);
+
+				// 連続正解数
+				data.Add("conti", _conti);
+
+				// ゴール情報（得点した選手）
+				if (_goals != null)
+				{
+					// goal_details and og_details are omitted entirely when their list is null. An
+					// empty list is still sent as an empty array.
+					data.Add("goal_details", this.createList(_goals));
+				}
+
+				// OG情報（得点された時の選手）
+				if (_ownGoals != null)
+				{
+					data.Add("og_details", this.createList(_ownGoals));
+				}
+
+				// ボーナスポイント
+				data.Add("bonus_point", _bonus);
+
+				// 試合時間
+				data.Add("minute",_minute);
+
+				// 試合参加人数
+				data.Add("num_footballers", _numFootballers);
+
+				// 試合時のフォーメーション
+				data.Add("formation", _formation);
+
+				// 試合で使われたコーチスキルのID
+				data.Add("coach_skill_id", _coachSkillId);
+
+				// ナイスプレー回数
+				data.Add("num_sports", _numSports);
+
+				// オーロラビジョン回数
+				data.Add("num_spectators", _numSpectators);
+
+				// 実況アナウンス回数
+				data.Add("num_commentary", _numCommentary);
+
+				data.Add("extra_value_1", _extraValue1);
+				data.Add("extra_value_2", _extraValue2);
+
+				// 選手毎の評価（味方）
+				data.Add("ratings_me", createList(_ratingsMe));
+
+				// 選手毎の評価（敵）
+				data.Add("ratings_com", createList(_ratingsCom));
+
+				// レンタル選手情報（使われた時のみ）
+				if (_rentedHelpers != null)
+				{
+					data.Add("rental_details", this.createList(_rentedHelpers));
+				}
+
+				// 経験値情報
+				if (_experiences != null)
+				{
+					data.Add("experience_details", this.createList(_experiences));
+				}
+
+				// ゲーム演出結果
+				data.Add("game_result", _gameResult.toJson());
+
+				// 支配率情報
+				data.Add("battle_stats", _battleStats);
+
+				// Each optional int is added only when it has a value. A value of 0 is still sent,
+				// so the server can tell 0 apart from absent.
+				if (_assetNum != null)
+				{
+					data.Add("asset_num", _assetNum.Value);
+				}
+
+				if (_postal != null)
+				{
+					data.Add("postal", _postal.Value);
+				}
+
+				if (_income != null)
+				{
+					data.Add("income", _income.Value);
+				}
+
+				if (_distance != null)
+				{
+					data.Add("distance", _distance.Value);
+				}
+
+				if (_hasEnoughGoalPoints != null)
+				{
+					data.Add("has_enough_goal_points", _hasEnoughGoalPoints.Value);
+				}
+
+				if (_receiveFlg != null)
+				{
+					data.Add("receive_flg", _receiveFlg.Value);
+				}
+
+				if (_isFirst != null)
+				{
+					data.Add("is_first", _isFirst.Value);
+				}
+
+				if (_isCareerFirst != null)
+				{
+					data.Add("is_career_first", _isCareerFirst.Value);
+				}
+
+				if (_transitFlg != null)
+				{
+					data.Add("transit_flg", _transitFlg.Value);
+				}
+
+				if (_mistake != null)
+				{
+					data.Add("mistake",_mistake.Value);
+				}
+
+				if (_iceCount != null)
+				{
+					data.Add("ice_count", _iceCount.Value);
+				}
+
+				if (_grandSlamNum != null)
+				{
+					data.Add("grand_slam_num", _grandSlamNum.Value);
+				}
+
+				if (_comboBonusRank != null)
+				{
+					data.Add("combo_bonus_rank", _comboBonusRank.Value);
+				}
+
+				if (_playmakerNum != null)
+				{
+					data.Add("playmaker_num", _playmakerNum.Value);
+				}
+
+				if (_isNomalRank != null)
+				{
+					data.Add("is_nomal_rank", _isNomalRank.Value);
+				}
+				
+				if (_isSkySmart != null)
+				{
+					data.Add("is_sky_smart", _isSkySmart.Value);
+				}
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// Parses the reply. A cup regulation violation is not a failure here: its body is parsed
+		/// like a success so the regulation results can be read.
+		/// </summary>
+		protected override bool CallbackNetworkContent(bool success, IDictionary data, Network.StatusCode statusCode)
+		{
+			if (success == false && statusCode != Network.StatusCode.CUP_REGULATION_VIOLATION)
+			{
+				return false;
+			}
+
+			// Parsing stops at the first missing or malformed section. Fields filled before that
+			// point keep their values.
+			if (!getFootballerDetects(data, out footballerDetectDatas))
+			{
+				return false;
+			}
+			
+			System.Collections.Generic.List<object> campaignItemList = null;
+			if (!getValue(data, "reward_detects", out campaignItemList))
+			{
+				return false;
+			}
+			// rewardDetectData stays null when the reply's list is null, so readers must
+			// null-check it rather than expect an empty list.
+			if (campaignItemList != null)
+			{
+				this.rewardDetectData = new System.Collections.Generic.List<GetCampaignItem>();
+				for (int i = 0; i < campaignItemList.Count; ++i)
+				{
+					IDictionary dictionaryData = campaignItemList[i] as IDictionary;
+					GetCampaignItem createCampaignItem = null;
+					// An entry that is not a dictionary reaches FromJson as null, and any entry
+					// that fails to parse fails the whole reply.
+					if(!JsonHelper.FromJson<GetCampaignItem>(dictionaryData, out createCampaignItem))
+					{
+						return false;
+					}
+					rewardDetectData.Add(createCampaignItem);
+				}
+			}
+			
+			// cup_result and bonus are read from keys on the top-level reply, not from nested
+			// lists.
+			if (!JsonHelper.FromJson<CupResult>(data, out cupResult, "cup_result"))
+			{
+				return false;
+			}
+			
+			if (!JsonHelper.FromJson<GetItem>(data, out addDetectData, "bonus"))
+			{
+				return false;
+			}
+			
+			System.Collections.Generic.List<object> regulationCheckList = null;
+			if (!getValue(data, "regulation_detect_list", out regulationCheckList))
+			{
+				return false;
+			}
+			if (regulationCheckList != null)
+			{
+				// regulationDetect is null unless the server sent the list, following the same
+				// rule as rewardDetectData.
+				this.regulationDetect = new System.Collections.Generic.List<RegulationCheck>();
+				for (int i = 0; i < regulationCheckList.Count; ++i)
+				{
+					IDictionary dictionaryData = regulationCheckList[i] as IDictionary;
+					RegulationCheck createRegulationCheck = null;
+					if(!JsonHelper.FromJson<RegulationCheck>(dictionaryData, out createRegulationCheck))
+					{
+						return false;
+					}
+					regulationDetect.Add(createRegulationCheck);
+				}
+			}
+			return true;
+		}
+	}
+}

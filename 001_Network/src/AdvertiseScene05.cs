@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class AdvertiseScene05 : AdvertiseBase
+{
+	/// <summary>
+	/// The scene name must be set before base.Awake registers the scene.
+	/// </summary>
+	public override void Awake()
+	{
+		m_sceneName = SceneChanger.SceneName.ADVERTISE05;
+		base.Awake();
+	}
+}

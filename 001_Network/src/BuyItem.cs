@@ -1,0 +1,5 @@
+[JsonSerializable]
+public class BuyItem : AwardItem {
+	public BuyItem() {
+	}
+}

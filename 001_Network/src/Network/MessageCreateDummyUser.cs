@@ -1,0 +1,71 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// ユーザー作成メッセージ
+	/// </summary>
+	public class MessageCreateDummyUser : Message
+	{
+	 #region Properties
+		/// <summary>
+		/// The setter is private; the value is set only once a login reply has been parsed
+		/// successfully.
+		/// </summary>
+		public string mSessionId{ get; private set; }
+	#endregion
+	
+		/// <summary>
+		/// ユーザー作成メッセージ
+		/// </summary>
+		/// <param name="callback">通信完了時のコールバック</param>
+		public MessageCreateDummyUser( Callback callback )
+			: base( MessageType.CREATE_DUMMY_USER, callback )
+		{
+			
+		}
+
+		/// <summary>
+		/// 送信データを作成
+		/// </summary>
+		protected override bool SendContent( ref string url, ref IDictionary data )
+		{
+			url = makeSendUrl( mMessageUrl );
+
+			data = new Hashtable();
+			if( data != null )
+			{
+				// Every field is read from global state when the message is sent, not when it is
+				// constructed.
+				data.Add( "uuid", SingleSignOnStateManager.mUDID );	//ユニークIDはUDIDを使用
+				data.Add( "push_notification", PushNotificationStateManager.UseToken() );
+				data.Add( "device_model", GameStateManager.GetDeviceModel() );
+				data.Add( "os", GameStateManager.GetDeviceOS() );
+				data.Add( "region_id", SaveDataManager.Data.region_id );
+				// The language enum goes out as its int value.
+				data.Add( "language_id", (int)SaveDataManager.Data.m_LanguageID );
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// 受信したJsonを解析
+		/// </summary>
+		protected override bool CallbackNetworkContent( bool success, IDictionary data, StatusCode statusCode )
+		{
+			if( success == false ) { return false; }
+
+			LoginData loginData;
+			// Login data is parsed from the top level of the reply.
+			if ( !JsonHelper.FromJson( data, out loginData ) )
+			{
+				return false;
+			}
+			
+			this.mSessionId = loginData.session_id;
+			
+			return true;
+		}
+	}
+}

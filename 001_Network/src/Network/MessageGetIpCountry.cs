@@ -1,0 +1,47 @@
+using System.Collections;
+
+namespace Network
+{
+	/// <summary>
+	/// Sends only the common post data; the server works out the country from the request.
+	/// </summary>
+	public class MessageGetIpCountry : BaseMessage
+	{
+		public	string	mCountryCode
+		{
+			get;
+			private set;
+		}
+
+
+		public MessageGetIpCountry( CallbackFunc callback )
+			: base( NetworkDefine.Directory.API_GET_IP_COUNTRY, callback )
+		{
+		}
+
+		protected override bool SendContent( ref string url, ref IDictionary data )
+		{
+			url = NetworkDefine.Url.BaseUrl + m_Directory;
+			data = CreatePostData();
+
+			return true;
+		}
+
+		protected override bool CallbackNetworkContent( bool success, IDictionary data, StatusCode statusCode )
+		{
+			if ( !success )
+			{
+				return false;
+			}
+
+
+			string	countryCode = null;
+			// The property is set only after a successful read.
+			if ( !GetPacketParam( data, "country_code",	out countryCode ) )		return	false;
+			mCountryCode = countryCode;
+
+
+			return true;
+		}
+	}
+}

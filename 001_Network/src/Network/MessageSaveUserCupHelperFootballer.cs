@@ -1,0 +1,43 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+    /// <summary>
+    /// Saves the footballer picked as cup helper. Note that the callback comes second in this
+    /// constructor, unlike the other messages.
+    /// </summary>
+    public class MessageSaveUserCupHelperFootballer : MessageBase
+    {
+        int m_cupHelperUserFootballerId;
+        public MessageSaveUserCupHelperFootballer(int cup_helper_user_footballer_id, Callback callback) :
+            base(Network.API.SAVE_USER_CUP_HELPER_FOOTBALLER, callback)
+        {
+            m_cupHelperUserFootballerId = cup_helper_user_footballer_id;
+        }
+
+        protected override bool SendContent(ref string url, ref IDictionary data)
+        {
+            url = MakeUrl(api);
+            data = CreateBaseData();
+
+            if (data != null)
+            {
+                // The id is sent as given, with no check that it is valid or non-zero.
+                data.Add("cup_helper_user_footballer_id", m_cupHelperUserFootballerId);
+            }
+
+            return true;
+        }
+
+        protected override bool CallbackNetworkContent(bool success, IDictionary data, Network.StatusCode statusCode)
+        {
+            if (!success)
+            {
+                return false;
+            }
+
+            return true;
+        }
+    }
+}
