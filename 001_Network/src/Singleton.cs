@@ -5,9 +5,6 @@ using UnityEngine;
 //	次のように宣言する。
 //	public sealed class クラス名 : BellevoSingletonMonoBehaviour<クラス名>
 
-public class BellevoSingletonMonoBehaviour<T> : SingletonMonoBehaviour<T> where T : MonoBehaviour
-{
-}
 
 
 
