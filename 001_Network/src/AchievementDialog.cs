@@ -321,10 +321,10 @@ public class AchievementDialog : Dialog
 		m_is_message_get_list = false;
 
 		MessageGetUserAchievements mess = new MessageGetUserAchievements( CallbackMessageGetUserAchievements );
-		mess.send();
+		mess.Send();
 	}
 
-	private bool CallbackMessageGetUserAchievements( MessageBase message )
+	private bool CallbackMessageGetUserAchievements( Core.NetworkMessage message )
 	{
 		MessageGetUserAchievements mess = (MessageGetUserAchievements)message;
 		m_GetUserAchievement = mess;
@@ -360,14 +360,14 @@ public class AchievementDialog : Dialog
 									MessageReceiveAchievementAward mess = new MessageReceiveAchievementAward( CallbackMessageReceiveAchievementAward,
 																											  achievement_id,
 																											  externalAchievementId );
-									mess.send();
+									mess.Send();
 									return;
 								}
 							}
 							MessageReceiveAchievementAward mess2 = new MessageReceiveAchievementAward( CallbackMessageReceiveAchievementAward,
 																									   achievement_id,
 																									   null );
-							mess2.send();
+							mess2.Send();
 						} );
 					}
 				} );
@@ -379,10 +379,10 @@ public class AchievementDialog : Dialog
 		MessageReceiveAchievementAward mess3 = new MessageReceiveAchievementAward( CallbackMessageReceiveAchievementAward,
 																				   achievement_id,
 																				   null );
-		mess3.send();
+		mess3.Send();
 	}
 
-	private bool CallbackMessageReceiveAchievementAward( MessageBase message )
+	private bool CallbackMessageReceiveAchievementAward( Core.NetworkMessage message )
 	{
 		MessageReceiveAchievementAward mess = (MessageReceiveAchievementAward)message;
 
@@ -432,7 +432,7 @@ public class AchievementDialog : Dialog
 				m_state = State.MAIN;
 
 				message_id2 = TextDataManager.Change( "MSG_ERROR_62" );
-				message_id2 = StringFormatUtility.formatString( message_id2, (int)status );
+				message_id2 = StringUtility.Format( message_id2, (int)status );
 				DialogManager.mInstance.CallAppliDialogError( message_id2, BaseDialog.ButtonType.Ok,
 					( Dialog dialog, int result ) => {
 						m_state = State.CLOSE;
@@ -639,7 +639,7 @@ public class AchievementDialog : Dialog
 			achievement_text = data1.name;
 		}
 
-		text = StringFormatUtility.formatString( text, achievement_text );
+		text = StringUtility.Format( text, achievement_text );
 		text += "\n";
 
 
@@ -693,14 +693,14 @@ public class AchievementDialog : Dialog
 								// instead of the per-result text.
 								if( data4 != null && data4.name != null ) {
 									specialty_text = data4.name;
-									player_text += StringFormatUtility.formatString( selectname_text,
+									player_text += StringUtility.Format( selectname_text,
 																				specialty_text,
 																				data3.name,
 																				data3.playing_year );
 
 									if( sub_type == GetItem.SendType.PRESENT_BOX_FOR_STOCK_YARD_OVER ) {
 										achievement_text = TextDataManager.Change( "MSG_ACHIEVEMENT_D_PLAYERFULL" );
-										achievement_text = StringFormatUtility.formatString( achievement_text,
+										achievement_text = StringUtility.Format( achievement_text,
 																							specialty_text,
 																							data3.name,
 																							data3.playing_year );
@@ -708,12 +708,12 @@ public class AchievementDialog : Dialog
 								}
 								else {
 									selectname_text = TextDataManager.Change( "MSG_COMMON_T_PLAYERNAME" );
-									player_text += StringFormatUtility.formatString( selectname_text,
+									player_text += StringUtility.Format( selectname_text,
 																				data3.name,
 																				data3.playing_year );
 									if( sub_type == GetItem.SendType.PRESENT_BOX_FOR_STOCK_YARD_OVER ) {
 										achievement_text = TextDataManager.Change( "MSG_ACHIEVEMENT_D_PLAYERFULL_NOSP" );
-										achievement_text = StringFormatUtility.formatString( achievement_text,
+										achievement_text = StringUtility.Format( achievement_text,
 																							data3.name,
 																							data3.playing_year );
 									}
@@ -734,13 +734,13 @@ public class AchievementDialog : Dialog
 							var data5 = DataBase.ManagerBase<ItemDataManager, ItemData>.Get( p.target_value );
 							if( data5 != null ) {
 								item_text += "\n";
-								item_text += StringFormatUtility.formatString( selectname_text,
+								item_text += StringUtility.Format( selectname_text,
 																			data5.name,
 																			p.cnt );
 								if( sub_type == GetItem.SendType.PRESENT_BOX_FOR_POSSESSION_ITEM_OVER ||
 									sub_type == GetItem.SendType.PRESENT_BOX_FOR_BONUS_ITEM ) {
 									string over_text = TextDataManager.Change( "MSG_ACHIEVEMENT_D_ITEMFULL" );
-									over_text = StringFormatUtility.formatString( over_text, data5.name, p.cnt );
+									over_text = StringUtility.Format( over_text, data5.name, p.cnt );
 									m_getAwardSubStringList.Add( over_text );
 								}
 							}
@@ -754,7 +754,7 @@ public class AchievementDialog : Dialog
 							var data6 = NickNameDataManager.Get( nickname_id );
 							if( data6 != null ) {
 								title_text += "\n";
-								title_text += StringFormatUtility.formatString( selectname_text, data6.text );
+								title_text += StringUtility.Format( selectname_text, data6.text );
 							}
 						}
 						break;
@@ -1225,7 +1225,7 @@ public class AchievementDialog : Dialog
 					if( m_tutorial_msg_sub < tutorial_open_function.Length ) {
 						string msg_value = tutorial_open_function[m_tutorial_msg_sub];
 						msg_value = TextDataManager.Change( msg_value );
-						msg2 = StringFormatUtility.formatString( msg2, msg_value );
+						msg2 = StringUtility.Format( msg2, msg_value );
 					}
 
 					DialogManager.mInstance.CallSecretaryDialogClear( TextDataManager.Change( "MSG_TOP_S_ADVICE" ),

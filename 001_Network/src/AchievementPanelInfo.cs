@@ -297,7 +297,7 @@ public class AchievementPanelInfo : MonoBehaviour
 	void SetPositionType(int position)
 	{
 		if (ePosition != null) {
-			GameCommonManager.SetPositionImage(ePosition.gameObject, (POSITION_ID)position);
+			GameCommonManager.SetPositionImage(ePosition.gameObject, (Player.category)position);
 		}
 	}
 
@@ -509,7 +509,7 @@ public class AchievementPanelInfo : MonoBehaviour
 			// at 05:00 it is 04:00 tomorrow. It is capped at end_at when that comes earlier.
 			if (m_AchievementData.achievement_type == (int)GameDefine.ACHIEVEMENT_TYPE.LOGIN) {
 				//ログインはLOGIN_HOURが日の境目
-				int time_zone = (int)GameDefine.TIME_ZONE_TYPE.TIME_FROM_TODAY; //ログイン時はTIME_FROM_TODAYを使用する
+				int time_zone = (int)GameStateManager.TimeZoneType.NATIONAL; //ログイン時はTIME_FROM_TODAYを使用する
 				int hour = GameStateManager.LOGIN_HOUR;
 				DateTime serverTime = GameStateManager.GetTimeZoneTypeTime(time_zone);
 				m_clockEndTime = new DateTime( serverTime.Year, serverTime.Month, serverTime.Day, hour, 0, 0 );
@@ -544,7 +544,7 @@ public class AchievementPanelInfo : MonoBehaviour
 		int TimeZone = m_AchievementData.time_zone_type;
 
 		if (m_AchievementData.achievement_type == (int)GameDefine.ACHIEVEMENT_TYPE.LOGIN) {
-			TimeZone = (int)GameDefine.TIME_ZONE_TYPE.TIME_FROM_TODAY; //ログイン時はTIME_FROM_TODAYを使用する
+			TimeZone = (int)GameStateManager.TimeZoneType.NATIONAL; //ログイン時はTIME_FROM_TODAYを使用する
 		}
 
 		DateTime serverTime = GameStateManager.GetTimeZoneTypeTime( TimeZone );

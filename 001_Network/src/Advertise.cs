@@ -78,7 +78,7 @@ public class Advertise {
 	private int						m_indexMax;					//シーンの個数.
 
 	private GameObject				m_advertiseFaderObject;		//フェード.
-	private FaderBase				m_advertiseFader;			//フェード処理体.
+	private Fader				m_advertiseFader;			//フェード処理体.
 
 
 
@@ -127,7 +127,7 @@ public class Advertise {
 			m_state = STATE.NONE;					//広告演出不可能.
 			return;
 		}
-		m_advertiseFader = m_advertiseFaderObject.transform.GetComponent<FaderBase>();
+		m_advertiseFader = m_advertiseFaderObject.transform.GetComponent<Fader>();
 		if( m_advertiseFader == null )
 		{
 			m_state = STATE.NONE;					//広告演出不可能.

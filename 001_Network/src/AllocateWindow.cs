@@ -444,14 +444,14 @@ public class AllocateWindow : MonoBehaviour
 	/// <summary>
 	/// サーバからのレスポンスのコールバック
 	/// </summary>
-	private bool Callback( Network.MessageBase message )
+	private bool Callback( Core.NetworkMessage message )
 	{
 		bool isSuccess = false;
 
-		if( message.tag == Network.Tag.ASSIGN_BONUS_POINT ) {
+		if( message.Api == Common.ApiType.AssignBonusPoints ) {
 			Network.MessageAssignBonusPoints res = message as Network.MessageAssignBonusPoints;
 			if( res != null ) {
-				if( message.isSuccess == true ) {
+				if( message.IsSuccess == true ) {
 					OwnedFootballerData footballer = res.mOwnedFootballer;
 					// The updated data goes back to the store it was read from in SetPlayerParams.
 					// Otherwise the stockyard copy and the club copy would drift apart.
@@ -481,7 +481,7 @@ public class AllocateWindow : MonoBehaviour
 					Exit();
 
 				}else{
-					Network.StatusCode code = message.code;
+					Network.StatusCode code = message.Status;
 					switch(code){
 						// For these codes nothing happens, so the window stays open with the local
 						// allocation unchanged.

@@ -254,7 +254,7 @@ public class AssetBundleLoader : MonoBehaviour
                 comp_folder = COMMON_FOLDER;
             }
 
-            return CommonUtility.Format("{0}{1}{2}{3}{4}{5}", NetworkManager.HOST_URL, RES_FOLDER, AST_FOLDER, PLATFORM_URL, comp_folder, GetResolutionPattern());
+            return StringUtility.Format("{0}{1}{2}{3}{4}{5}", NetworkManager.HOST_URL, RES_FOLDER, AST_FOLDER, PLATFORM_URL, comp_folder, GetResolutionPattern());
         }
 
         return null;
@@ -283,7 +283,7 @@ public class AssetBundleLoader : MonoBehaviour
         {           
             UnLoadCurrentAssetBundle();
 
-            string path = CommonUtility.GetSaveDataPath();
+            string path = PathUtil.GetSaveDirectoryPath();
             path = path + _filename + EXTENSION_SAVE;
 
             m_stopWatchLoad.Reset();
@@ -326,7 +326,7 @@ public class AssetBundleLoader : MonoBehaviour
 
 	public bool IsExistFile(string _filename)
     {
-        string path = CommonUtility.GetSaveDataPath();
+        string path = PathUtil.GetSaveDirectoryPath();
         path = path + _filename + EXTENSION_SAVE;
 
         return System.IO.File.Exists(path);
@@ -337,7 +337,7 @@ public class AssetBundleLoader : MonoBehaviour
 	/// </summary>
 	public void DeleteFile(string _filename)
     {
-        string path = CommonUtility.GetSaveDataPath();
+        string path = PathUtil.GetSaveDirectoryPath();
 		path += _filename;
 		System.IO.File.Delete(path);
 	}
@@ -525,7 +525,7 @@ public class AssetBundleLoader : MonoBehaviour
             }
 
             // データを取得完了
-            string path = CommonUtility.GetSaveDataPath();
+            string path = PathUtil.GetSaveDirectoryPath();
 
             if (Directory.Exists(path) == false)
             {
@@ -1122,7 +1122,7 @@ public class AssetBundleLoader : MonoBehaviour
         {
             UnLoadCurrentAssetBundle();
 
-            string path = CommonUtility.GetSaveDataPath();
+            string path = PathUtil.GetSaveDirectoryPath();
             path = path + _filename + EXTENSION_SAVE;
 
             // AssetBundle読み込み開始
@@ -1174,7 +1174,7 @@ public class AssetBundleLoader : MonoBehaviour
         {
             UnLoadCurrentAssetBundle();
 
-            string path = CommonUtility.GetSaveDataPath();
+            string path = PathUtil.GetSaveDirectoryPath();
             path = path + _filename + EXTENSION_SAVE;
 
             // AssetBundle読み込み開始

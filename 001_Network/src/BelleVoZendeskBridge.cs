@@ -213,7 +213,7 @@ public class BelleVoZendeskBridge : MonoBehaviour
         }
         
         DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_BILLING_RESTORE_01"),BaseDialog.ButtonType.YesNo,TextDataManager.Change("MSG_ZENDESK_07"),(Dialog dialog, int result) => { 
-            if(result == (int)Dialog.Result.YES)
+            if(result == (int)BaseDialog.Result.Yes)
             {
                 if (InAppPurchaseManager.GetInstance().Initialize() == true)
                 {

@@ -26,7 +26,7 @@ public class BenchManager : MonoBehaviour
 	{
 		for (int i = 0; i < 5; i++)
 		{
-			this.m_bench[i] = this.ePlayer[i].GOCP<PlayerPanel>();
+			this.m_bench[i] = this.ePlayer[i].GetComponent<PlayerPanel>();
 		}
 		if (this.eFrameImage != null)
 		{

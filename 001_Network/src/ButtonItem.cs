@@ -734,7 +734,7 @@ public class ButtonItem : MonoBehaviour {
 				bool is_other_addition = false;
 				int addition_index = 0;
 				for (int i=0; i<addition_data.shop_addition_items_list.Count; i++) {
-					ShopAdditionItem itemAddition = addition_data.shop_addition_items_list[i];
+					AwardItem itemAddition = addition_data.shop_addition_items_list[i];
 					// An addition counts as a bonus unless it is the free-money item. The first
 					// such addition is the one pictured.
 					if (itemAddition.target_type != GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue
@@ -757,7 +757,7 @@ public class ButtonItem : MonoBehaviour {
 						if (addition_data.shop_addition_items_list != null && addition_data.shop_addition_items_list.Count > 0) {
 							// addition_index always points at the non-free-money entry found
 							// above, which is inside the list.
-							ShopAdditionItem itemAddition = addition_data.shop_addition_items_list[addition_index];
+							AwardItem itemAddition = addition_data.shop_addition_items_list[addition_index];
 							if (itemAddition.target_type == GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue) { 
 								StartCoroutine(CreateAvatarImage(itemAddition.target_value, true));
 							} else if (itemAddition.target_type == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue) { 
@@ -1076,16 +1076,16 @@ public class ButtonItem : MonoBehaviour {
 		avatar_info.SetInfomation(unif, footballer.position_id);
 		//背番号設定
 		switch (footballer.position_id) {
-		case GlobalDefine.PositionID.Forward:
+		case Player.category.FW:
 			avatar_info.uniformNumber = 9;
 			break;
-		case GlobalDefine.PositionID.Midfielder:
+		case Player.category.MF:
 			avatar_info.uniformNumber = 7;
 			break;
-		case GlobalDefine.PositionID.Defender:
+		case Player.category.DF:
 			avatar_info.uniformNumber = 5;
 			break;
-		case GlobalDefine.PositionID.Goalkeeper:
+		case Player.category.GK:
 			avatar_info.uniformNumber = 1;
 			break;
 		}

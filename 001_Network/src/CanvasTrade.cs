@@ -663,7 +663,7 @@ public class CanvasTrade : MonoBehaviour {
     //--------------------------------------------------------------
     private void callbackRequestCheckDialog(Dialog dialog, int result)
     {
-        if(result == (int)Dialog.ButtonId.YES)
+        if(result == (int)BaseDialog.Result.Yes)
         {
             // A trade must include at least one player. With none chosen, the user gets an error
             // dialog instead of a request.
@@ -700,7 +700,7 @@ public class CanvasTrade : MonoBehaviour {
 
         // The state is set to NONE right after the request is sent. The result dialog's OK then
         // moves to EXIT through callbackResultDialog.
-        new Network.MessageProposeTrade(callbackRequest, other_user_id, user_footballer_id1, user_footballer_id2, user_footballer_id3, m_sendItemList, first_user_box_footballers).Communication();
+        new Network.MessageProposeTrade(callbackRequest, other_user_id, user_footballer_id1, user_footballer_id2, user_footballer_id3, m_sendItemList, first_user_box_footballers).Send();
 
         m_state = State.NONE;
     }
@@ -710,7 +710,7 @@ public class CanvasTrade : MonoBehaviour {
     /// リクエストコールバック
     /// </summary>
     //--------------------------------------------------------------
-    private bool callbackRequest(Network.MessageBase message)
+    private bool callbackRequest(Core.NetworkMessage message)
     {
         Network.MessageProposeTrade request = message as Network.MessageProposeTrade;
         // This returns true on success and for the three statuses handled below. Any other status
@@ -725,30 +725,30 @@ public class CanvasTrade : MonoBehaviour {
 
             // m_otherUser is read here without a null check, because it names the other club in
             // the message.
-            text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_TRADE_D_TRADEAPPLYCOMPLETION"), m_otherUser.club_name);
+            text = StringUtility.Format(TextDataManager.Change("MSG_TRADE_D_TRADEAPPLYCOMPLETION"), m_otherUser.club_name);
             DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackResultDialog, true);
         }
         else
         {
-            switch (request.StatusCode)
+            switch (request.Status)
             {
             // Both of these statuses end the flow. The club information is closed and the game
             // goes back to the top scene once the error dialog is dismissed.
             case Network.StatusCode.INCONSISTENT:
-                text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_ERROR_46"), (int)request.StatusCode);
+                text = StringUtility.Format(TextDataManager.Change("MSG_ERROR_46"), (int)request.Status);
                 DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, (Dialog dialog, int ret) =>
                 {
                     ClubInformation.Close();
                     SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TOP, true);
-                }, request.StatusCode, true);
+                }, request.Status, true);
                 break;
             case Network.StatusCode.PUBLISHER_NOT_MATCH:
-                text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_ERROR_81"), (int)request.StatusCode);
+                text = StringUtility.Format(TextDataManager.Change("MSG_ERROR_81"), (int)request.Status);
                 DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, (Dialog dialog, int ret) =>
                 {
                     ClubInformation.Close();
                     SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TOP, true);
-                }, request.StatusCode, true);
+                }, request.Status, true);
                 break;
 			// No dialog is shown for this status and the state stays NONE, so the screen stays
 			// open and usable.
@@ -783,7 +783,7 @@ public class CanvasTrade : MonoBehaviour {
     //--------------------------------------------------------------
     private void callbackReplyCheckDialog(Dialog dialog, int result)
     {
-        if (result == (int)Dialog.ButtonId.YES)
+        if (result == (int)BaseDialog.Result.Yes)
         {
             // Same rule as for a request: a reply must offer at least one player.
             if (getSendPlayerNum() > 0)
@@ -810,7 +810,7 @@ public class CanvasTrade : MonoBehaviour {
         int? user_footballer_id3 = (player_list.Count > 2) ? (int?)player_list[2].id : null;
         List<UserBoxTradeFootballer> box_player_list = GetSendBoxPlayerList();
 
-        new Network.MessageAcceptTrade(callbackReply, m_tradeId, user_footballer_id1, user_footballer_id2, user_footballer_id3, m_sendItemList, box_player_list).Communication();
+        new Network.MessageAcceptTrade(callbackReply, m_tradeId, user_footballer_id1, user_footballer_id2, user_footballer_id3, m_sendItemList, box_player_list).Send();
 
         m_state = State.NONE;
     }
@@ -820,7 +820,7 @@ public class CanvasTrade : MonoBehaviour {
     /// リプライコールバック
     /// </summary>
     //--------------------------------------------------------------
-    private bool callbackReply(Network.MessageBase message)
+    private bool callbackReply(Core.NetworkMessage message)
     {
         Network.MessageAcceptTrade reply = message as Network.MessageAcceptTrade;
         bool retron = true;
@@ -850,7 +850,7 @@ public class CanvasTrade : MonoBehaviour {
 
             GameStateManager.OwnedFootballerDataReSetup(reply.mUserFootballers);
 
-            string text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_TRADE_D_TRADEREPLYCOMPLETION"), m_otherUser.club_name);
+            string text = StringUtility.Format(TextDataManager.Change("MSG_TRADE_D_TRADEREPLYCOMPLETION"), m_otherUser.club_name);
             DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackResultDialog, true, null, false);
         }
         else
@@ -881,7 +881,7 @@ public class CanvasTrade : MonoBehaviour {
     //--------------------------------------------------------------
     private void callbackDecideCheckDialog(Dialog dialog, int result)
     {
-        if (result == (int)Dialog.ButtonId.YES)
+        if (result == (int)BaseDialog.Result.Yes)
         {
             m_state = State.DECIDE_START;
         }
@@ -896,7 +896,7 @@ public class CanvasTrade : MonoBehaviour {
     {
         // Completing an agreed trade only needs the trade id. All the condition arguments are null
         // because the conditions were set earlier.
-        new Network.MessageAcceptTrade(callbackDecide, m_tradeId, null, null, null, null, null).Communication();
+        new Network.MessageAcceptTrade(callbackDecide, m_tradeId, null, null, null, null, null).Send();
 
         m_state = State.NONE;
     }
@@ -906,7 +906,7 @@ public class CanvasTrade : MonoBehaviour {
     /// 交渉完了コールバック
     /// </summary>
     //--------------------------------------------------------------
-    private bool callbackDecide(Network.MessageBase message)
+    private bool callbackDecide(Core.NetworkMessage message)
     {
         Network.MessageAcceptTrade close = message as Network.MessageAcceptTrade;
         bool retron = true;
@@ -934,13 +934,13 @@ public class CanvasTrade : MonoBehaviour {
 
             GameStateManager.OwnedFootballerDataReSetup(close.mUserFootballers);
 
-            string text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_TRADE_D_TRADECOMPLETION"), m_otherUser.club_name);
+            string text = StringUtility.Format(TextDataManager.Change("MSG_TRADE_D_TRADECOMPLETION"), m_otherUser.club_name);
             DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackResultDialog, true, null, false);
         }
         else
         {
             // Both branches return false. The status is only told apart by name here.
-            switch (close.StatusCode)
+            switch (close.Status)
 			{
             case Network.StatusCode.USER_FOOTBALLER_NOT_FOUND:
                 retron = false;
@@ -961,7 +961,7 @@ public class CanvasTrade : MonoBehaviour {
     //--------------------------------------------------------------
     private void stateCancelCheckDialogOpen()
     {
-        string text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_TRADE_D_TRADECANCEL"), m_otherUser.club_name);
+        string text = StringUtility.Format(TextDataManager.Change("MSG_TRADE_D_TRADECANCEL"), m_otherUser.club_name);
         DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.YesNoClose, callbackCancelCheckDialog, true, null, false);
 
         m_state = State.NONE;
@@ -974,7 +974,7 @@ public class CanvasTrade : MonoBehaviour {
     //--------------------------------------------------------------
     private void callbackCancelCheckDialog(Dialog dialog, int result)
     {
-        if (result == (int)Dialog.ButtonId.YES)
+        if (result == (int)BaseDialog.Result.Yes)
         {
             // A trade still being drafted has no server record (m_tradeId is 0), so cancelling
             // only leaves the screen. Every other mode asks the server to cancel m_tradeId.
@@ -996,7 +996,7 @@ public class CanvasTrade : MonoBehaviour {
     //--------------------------------------------------------------
     private void stateCancelStart()
     {
-        new Network.MessageCancelTrade(callbackCancel, m_tradeId).Communication();
+        new Network.MessageCancelTrade(callbackCancel, m_tradeId).Send();
 
         m_state = State.NONE;
     }
@@ -1006,7 +1006,7 @@ public class CanvasTrade : MonoBehaviour {
     /// キャンセルコールバック
     /// </summary>
     //--------------------------------------------------------------
-    private bool callbackCancel(Network.MessageBase message)
+    private bool callbackCancel(Core.NetworkMessage message)
     {
         Network.MessageCancelTrade cancel = message as Network.MessageCancelTrade;
         bool retron = true;
@@ -1015,7 +1015,7 @@ public class CanvasTrade : MonoBehaviour {
         {
             GameStateManager.OwnedFootballerDataReSetup(cancel.mUserFootballers);
 
-            string text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_TRADE_D_TRADECANCELREPORT2"), m_otherUser.club_name);
+            string text = StringUtility.Format(TextDataManager.Change("MSG_TRADE_D_TRADECANCELREPORT2"), m_otherUser.club_name);
             DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackResultDialog, true);
         }
         else
@@ -1094,7 +1094,7 @@ public class CanvasTrade : MonoBehaviour {
     {
         // The text key is passed through GetFormat with no arguments. The OK button only closes
         // the dialog and has no callback.
-        string text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"));
+        string text = StringUtility.Format(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"));
         DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, null, true, null, false);
 
         m_state = State.NONE;
@@ -1126,7 +1126,7 @@ public class CanvasTrade : MonoBehaviour {
     private void callbackResultDialog(Dialog dialog, int result)
     {
         // Only the OK result leads to EXIT, so the screen stays open until the user confirms.
-        if (result == (int)Dialog.ButtonId.OK)
+        if (result == (int)BaseDialog.Result.Ok)
         {
             m_state = State.EXIT;
         }
@@ -1258,15 +1258,15 @@ public class CanvasTrade : MonoBehaviour {
             }
             if (e_TextMyClubName != null)
             {
-                e_TextMyClubName.text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_FRIENDSHIP_T_CLUBNAME"), my_user.club_name);
+                e_TextMyClubName.text = StringUtility.Format(TextDataManager.Change("MSG_FRIENDSHIP_T_CLUBNAME"), my_user.club_name);
             }
             if (e_TextMyChatName != null)
             {
-                e_TextMyChatName.text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_FRIEND_T_CHATNAME"), my_user.short_club_name);
+                e_TextMyChatName.text = StringUtility.Format(TextDataManager.Change("MSG_FRIEND_T_CHATNAME"), my_user.short_club_name);
             }
             if (e_TextMyClubLv != null)
             {
-                e_TextMyClubLv.text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), my_user.level);
+                e_TextMyClubLv.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), my_user.level);
             }
         }
     }
@@ -1284,15 +1284,15 @@ public class CanvasTrade : MonoBehaviour {
             }
             if (e_TextOtherClubName != null)
             {
-                e_TextOtherClubName.text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_FRIENDSHIP_T_CLUBNAME_OTHER"), m_otherUser.club_name);
+                e_TextOtherClubName.text = StringUtility.Format(TextDataManager.Change("MSG_FRIENDSHIP_T_CLUBNAME_OTHER"), m_otherUser.club_name);
             }
             if (e_TextOtherChatName != null)
             {
-                e_TextOtherChatName.text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_FRIEND_T_CHATNAME"), m_otherUser.short_club_name);
+                e_TextOtherChatName.text = StringUtility.Format(TextDataManager.Change("MSG_FRIEND_T_CHATNAME"), m_otherUser.short_club_name);
             }
             if (e_TextOtherClubLv != null)
             {
-                e_TextOtherClubLv.text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), m_otherUser.level);
+                e_TextOtherClubLv.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), m_otherUser.level);
             }
         }
     }
@@ -1403,7 +1403,7 @@ public class CanvasTrade : MonoBehaviour {
         {
             // The format gets two values, the players offered and the ticket total. For example, 2
             // and 5 after the adjustment in Open.
-            e_TextTicketNum.text = P31.AppliStringTable.GetFormat(TextDataManager.Change("MSG_TRADE_T_TICKETNUM"), getSendPlayerNum(), m_tradeTicketNum);
+            e_TextTicketNum.text = StringUtility.Format(TextDataManager.Change("MSG_TRADE_T_TICKETNUM"), getSendPlayerNum(), m_tradeTicketNum);
         }
     }
 

@@ -1079,7 +1079,7 @@ public class CareerAreaSelect : MonoBehaviour
 					{
 						param.mId = dataArray[no].id;
 						param.mMode = 0;
-						param.mName = StringUtil.Format( TextDataManager.Change("MSG_AREA_T_PANELNAME"), dataArray[no].name );
+						param.mName = StringUtility.Format( TextDataManager.Change("MSG_AREA_T_PANELNAME"), dataArray[no].name );
 
 						param.mPanelImage = dataArray[no].panel_image ;
 						param.mAssetbundleNo = dataArray[no].panel_image_assetbundle_no ;
@@ -1220,7 +1220,7 @@ public class CareerAreaSelect : MonoBehaviour
 					{
 						param.mId = dataArray[no].id;
 						param.mMode = 0;
-						param.mName = StringUtil.Format( TextDataManager.Change("MSG_LEAGUE_T_PANEL_LEAGUE"), dataArray[no].name );
+						param.mName = StringUtility.Format( TextDataManager.Change("MSG_LEAGUE_T_PANEL_LEAGUE"), dataArray[no].name );
 
 						param.mPanelImage = dataArray[no].panel_image ;
 						param.mAssetbundleNo = dataArray[no].panel_image_assetbundle_no ;
@@ -1372,7 +1372,7 @@ public class CareerAreaSelect : MonoBehaviour
 					{
 						param.mId = dataArray[no].id;
 						param.mMode = dataArray[no].career_mode_id;
-						param.mName = StringUtil.Format(TextDataManager.Change("MSG_AREA_T_PANELNAME"), dataArray[no].name );
+						param.mName = StringUtility.Format(TextDataManager.Change("MSG_AREA_T_PANELNAME"), dataArray[no].name );
 						param.mPanelImage = dataArray[no].panel_image;
 						param.mAssetbundleNo = dataArray[no].panel_image_assetbundle_no;
 						param.mPanelType = AreaObject.PanelType.DIFFICULTY;
@@ -1441,7 +1441,7 @@ public class CareerAreaSelect : MonoBehaviour
 		if( bgTextureName.Length > 0 && AssetBundleLoader.mInstance)
 		{
 			// ファイル名
-			string fileName = StringUtil.Format( CareerAreaSelect.IMAGE_ASSET_BUNDLE_FILE_NAME, bgTextureAssetbundleNo );
+			string fileName = StringUtility.Format( CareerAreaSelect.IMAGE_ASSET_BUNDLE_FILE_NAME, bgTextureAssetbundleNo );
 
 			if( AssetBundleLoader.mInstance.IsExistFile( fileName ) )
 			{
@@ -2029,15 +2029,15 @@ public class CareerAreaSelect : MonoBehaviour
 			case Type.NORMAL:
 			case Type.EVENT:
 				scale = GameStateManager.GetAssistantMessage( "MSG_AREA_S_AREAOPEN" );
-				scale = StringUtil.Format( scale, m_scaleAreaObjName );
+				scale = StringUtility.Format( scale, m_scaleAreaObjName );
 				break;
 			case Type.LEAGUE:
 				scale = GameStateManager.GetAssistantMessage( "MSG_LEAGUE_S_LEAGUEOPEN" );
-				scale = StringUtil.Format( scale, m_scaleAreaObjName );
+				scale = StringUtility.Format( scale, m_scaleAreaObjName );
 				break;
 			case Type.DIFFICULTY:
 				scale = GameStateManager.GetAssistantMessage( "MSG_TUTORIAL_S_OPENFUNCTION" );
-				scale = StringUtil.Format( scale, m_scaleAreaObjName );
+				scale = StringUtility.Format( scale, m_scaleAreaObjName );
 				break;
 			}
 			DialogManager.mInstance.CallSecretaryDialog(
@@ -2618,12 +2618,12 @@ public class CareerAreaSelect : MonoBehaviour
 			{
 				RegulationData regulationData = DataBase.ManagerBase<RegulationDataManager, RegulationData>.Get( data.regulation_id );
 				if( regulationData != null ){
-					text = StringUtil.Format( text, param.mName, regulationData.name );
+					text = StringUtility.Format( text, param.mName, regulationData.name );
 				}
 			}
 			else
 			{
-				text = StringUtil.Format( text, param.mName );
+				text = StringUtility.Format( text, param.mName );
 			}
 
 
@@ -2631,7 +2631,7 @@ public class CareerAreaSelect : MonoBehaviour
 				BaseDialog.ButtonType.YesNoClose,
 				( Dialog dialog , int result ) =>
 				{
-				    if( result == (int)Dialog.Result.Yes )
+				    if( result == (int)BaseDialog.Result.Yes )
 					{
 						new Network.MessageSaveEntryLeague( this.callbackMessage, param.mId , SceneDefine.m_MasterCheckList[32] ).Send();
 
@@ -2994,8 +2994,8 @@ public class CareerAreaSelect : MonoBehaviour
 
 	void setPanelPageNum( int num1, int num2 )
 	{
-		if( ePanelPageNum1 != null ) ePanelPageNum1.text = StringUtil.Format( TextDataManager.Change( "MSG_CAREER_NOWPANEL" ), num1 );
-		if( ePanelPageNum2 != null ) ePanelPageNum2.text = StringUtil.Format( TextDataManager.Change( "MSG_CAREER_ALLPANEL" ), num2 );
+		if( ePanelPageNum1 != null ) ePanelPageNum1.text = StringUtility.Format( TextDataManager.Change( "MSG_CAREER_NOWPANEL" ), num1 );
+		if( ePanelPageNum2 != null ) ePanelPageNum2.text = StringUtility.Format( TextDataManager.Change( "MSG_CAREER_ALLPANEL" ), num2 );
 		if( ePanelPageSlash != null ) ePanelPageSlash.gameObject.SetActive( true );
 	}
 	//---------------------------------
@@ -3004,18 +3004,18 @@ public class CareerAreaSelect : MonoBehaviour
 	/// <summary>
 	/// 通信コールバック
 	/// </summary>
-	bool callbackMessage( Network.MessageBase message )
+	bool callbackMessage( Core.NetworkMessage message )
 	{
 		bool is_draw = false;
 
-		switch(message.mMessageType)
+		switch(message.Api)
 		{			
 		//-----------------------------------------------------------------
-		case Network.MessageType.GET_AREA_STATUS:	// リーグリソース取得
+		case Common.ApiType.GetAreaStats:	// リーグリソース取得
 			bool is_add = false;
 			{
 				Network.MessageGetAreaStatus status_message = (Network.MessageGetAreaStatus)message;
-				if( status_message.mIsSuccess == true)
+				if( status_message.IsSuccess == true)
 				{
 					this.changeObject(Type.LEAGUE);
 					CareerDataManager.Instance.mSelectAreaNo[CareerDataManager.Instance.mSelectTypeNo] = m_selectArea.mId;
@@ -3111,10 +3111,10 @@ public class CareerAreaSelect : MonoBehaviour
 			break;
 
 		//-----------------------------------------------------------------
-		case Network.MessageType.SAVE_ENTRY_LEAGUE:	// リーグ参加情報登録
+		case Common.ApiType.SaveEntryLeague:	// リーグ参加情報登録
 			{
 				Network.MessageSaveEntryLeague lesi = (Network.MessageSaveEntryLeague)message;
-				if(lesi.mIsSuccess == true)
+				if(lesi.IsSuccess == true)
 				{
 					// リーグ選択
 					CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo] = 
@@ -3130,9 +3130,9 @@ public class CareerAreaSelect : MonoBehaviour
 
 					// New master data has to be set up before the league screen;
 					// masterSetupUpdateProc then changes scene.
-					if( lesi.mMasterData != null )
+					if( lesi.VersionList != null )
 					{
-						GameTotalDataManager.mInstance.SetupAll( lesi.mMasterData, true );
+						GameTotalDataManager.mInstance.SetupAll( lesi.VersionList, true );
 						GameStateManager.GetInstance().SetLoadingCircle( true, true );
 						m_isSetupMaster = true;
 					}
@@ -3146,10 +3146,10 @@ public class CareerAreaSelect : MonoBehaviour
 			break;
 
 		//-----------------------------------------------------------------
-		case Network.MessageType.GET_CAREER_STATS :	// キャリアのエリア・難易度一覧取得
+		case Common.ApiType.GetCareerStats :	// キャリアのエリア・難易度一覧取得
 			{
 				Network.MessageGetCareerStats status_message = (Network.MessageGetCareerStats)message;
-				if(status_message.mIsSuccess == true)
+				if(status_message.IsSuccess == true)
 				{
 					CareerDataManager.Instance.SetCareerStatusResonse(
 						status_message.mCurrentNormalAreaId,
@@ -3286,15 +3286,15 @@ public class CareerAreaSelect : MonoBehaviour
 	/// <summary>
 	/// 決定通信コールバック
 	/// </summary>
-	bool callbackMessageStart( Network.MessageBase message )
+	bool callbackMessageStart( Core.NetworkMessage message )
 	{
 		bool isCall = false;
-		switch(message.mMessageType)
+		switch(message.Api)
 		{			
-		case Network.MessageType.GET_CAREER_STATS:	// キャリア
+		case Common.ApiType.GetCareerStats:	// キャリア
 			{
 				Network.MessageGetCareerStats status_message = (Network.MessageGetCareerStats)message;
-				if(status_message.mIsSuccess == true)
+				if(status_message.IsSuccess == true)
 				{
 					CareerDataManager.GetInstance();
 
@@ -3368,10 +3368,10 @@ public class CareerAreaSelect : MonoBehaviour
 			}
 			break;
 
-		case Network.MessageType.GET_AREA_STATUS:	// リーグリソース取得
+		case Common.ApiType.GetAreaStats:	// リーグリソース取得
 			{
 				Network.MessageGetAreaStatus status_message = (Network.MessageGetAreaStatus)message;
-				if(status_message.mIsSuccess == true)
+				if(status_message.IsSuccess == true)
 				{
 					CareerDataManager.Instance.mAreaStatusResponse.current_league_id = status_message.mCurrentLeagueId;
 
@@ -3449,10 +3449,10 @@ public class CareerAreaSelect : MonoBehaviour
 			}
 			break;
 
-		case Network.MessageType.GET_LEAGUE_STATUS:	// リーグ状態取得
+		case Common.ApiType.GetLeagueStats:	// リーグ状態取得
 			{
 				Network.MessageGetLeagueStatus status_message = (Network.MessageGetLeagueStatus)message;
-				if(status_message.mIsSuccess == true){
+				if(status_message.IsSuccess == true){
 					// The league status is saved under the current league from the earlier area
 					// status response.
 					CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo] = (int)CareerDataManager.Instance.mAreaStatusResponse.current_league_id;
@@ -3603,7 +3603,7 @@ public class CareerAreaSelect : MonoBehaviour
 						BaseDialog.ButtonType.Ok,
 						( Dialog dialog , int result ) =>
 						{
-							if( result == (int)Dialog.Result.Ok  )
+							if( result == (int)BaseDialog.Result.Ok  )
 							{
 								GameStateManager.GotoTitle();
 							}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using JsonFx.Json;
 using FootballClubMobile.RestData;
 
 //*****************************************************************************
@@ -105,6 +104,36 @@ public class CareerDataManager : MonoBehaviour
 			ret = true;
 		}
 		return ret;
+	}
+
+	/// <summary>
+	/// イベントエリアの残り時間
+	/// False, with a zero span, when the area has no time limit or the limit has passed.
+	/// </summary>
+	public bool GetLeagueLimitTime(out TimeSpan remaining)
+	{
+		remaining = new TimeSpan(0);
+		if (!IsExistLeagueLimitTime())
+		{
+			return false;
+		}
+		var area = CareerAreasDataManager.Get(GetAreaId());
+		return GameStateManager.IsWithinTheTime(area.time_zone_type, null, area.end_at, out remaining);
+	}
+
+	/// <summary>
+	/// 挑戦中のレイドの残り時間 (raid_stay_time まで)
+	/// False, with a zero span, when no raid is being challenged or its time has passed.
+	/// </summary>
+	public bool GetRaidLimitTime(out TimeSpan remaining)
+	{
+		remaining = new TimeSpan(0);
+		string end_at = GetCareerRaidEndAt();
+		if (string.IsNullOrEmpty(end_at))
+		{
+			return false;
+		}
+		return GameStateManager.IsWithinTheTime(0, null, end_at, out remaining);
 	}
 
 	//親善試合数を取得
@@ -1102,7 +1131,7 @@ public class CareerDataManager : MonoBehaviour
 		{
 			// The scene change happens later in callbackMessage once the area status, and possibly
 			// the league status, comes back.
-			new CareerAreaStatusMessage (new ApiMessage.Callback (this.callbackMessage), areaId)
+			new CareerAreaStatusMessage (new Core.NetworkMessage.MessageCallback (this.callbackMessage), areaId)
 				.Send ();
 		}
 		else
@@ -1171,16 +1200,16 @@ public class CareerDataManager : MonoBehaviour
 	/// レスポンスを受け取りデータ設定及びシーン固有の通信処理
 	/// </summary>
 	/// <param name="message">Message.</param>
-	private bool callbackMessage(ApiMessage message)
+	private bool callbackMessage(Core.NetworkMessage message)
 	{
 		bool flag = false;
 
 		SceneChanger sceneChanger = SceneChanger.Instance;
 
-		switch (message.messageType){
-		case MessageType.CAREER_AREA_STATUS:		// リーグエリア取得
+		switch (message.Api){
+		case Common.ApiType.GetAreaStats:		// リーグエリア取得
 			CareerAreaStatusMessage areaMessage = (CareerAreaStatusMessage)message;
-			if (areaMessage.isSuccess)
+			if (areaMessage.IsSuccess)
 			{
 				if (areaMessage.user_career_leagues != null)
 				{
@@ -1272,7 +1301,7 @@ public class CareerDataManager : MonoBehaviour
 						mSelectLeagueNo[mSelectTypeNo] = current_league_id;
 						// The second request reuses this callback. Its CAREER_LEAGUE_STATUS branch
 						// then opens the league situation screen.
-						new CareerLeagueStatusMessage (new ApiMessage.Callback (this.callbackMessage), current_league_id)
+						new CareerLeagueStatusMessage (new Core.NetworkMessage.MessageCallback (this.callbackMessage), current_league_id)
 							.Send ();
 					}
 					else
@@ -1287,9 +1316,9 @@ public class CareerDataManager : MonoBehaviour
 				flag = true;
 			}
 			break;
-		case MessageType.CAREER_LEAGUE_STATUS:		// リーグ明細取得
+		case Common.ApiType.GetLeagueStats:		// リーグ明細取得
 			CareerLeagueStatusMessage leagueMessage = (CareerLeagueStatusMessage)message;
-			if (leagueMessage.isSuccess)
+			if (leagueMessage.IsSuccess)
 			{
 				mUserCareerLeagueResult = leagueMessage.user_career_league_result;
 				Instance.SetLeagueRanking (leagueMessage.league_rankings);

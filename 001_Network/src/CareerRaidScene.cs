@@ -234,7 +234,7 @@ public class CareerRaidScene : SceneBaseInMenuCommon
 
         //ドロップアイテムは、エリアバトルのデータから持ってくる
         int raid_id = CareerDataManager.Instance.GetLeagueRaidId();
-        CareerRaidsData raid_data = DataBase.CareerRaidsDataManager.Get(raid_id);
+        CareerRaidsData raid_data = CareerRaidsDataManager.Get(raid_id);
 
         eRaidModel.Init(raid_data);
 
@@ -766,15 +766,15 @@ public class CareerRaidScene : SceneBaseInMenuCommon
         }
     }
 
-    bool callbackMessageFromEventEnd(Network.MessageBase message)
+    bool callbackMessageFromEventEnd(Core.NetworkMessage message)
     {
         bool is_success = false;
-        switch (message.code)
+        switch (message.Api)
         {
             //期間切れの場合はエリア情報の再取得を行う
-            case NetworkDefine.RESPONSE_RETIRE_RAID:
+            case Common.ApiType.RetireRaid:
                 MessageRetireRaid retire_msg = (MessageRetireRaid)message;
-                if (retire_msg.isCorrectOnServer)
+                if (retire_msg.IsSuccess)
                 {
                     CareerDataManager.Instance.SetCareerStatusResonse(
                         retire_msg.mCurrentNormalAreaId, retire_msg.mCurrentEventAreaId,
@@ -785,7 +785,7 @@ public class CareerRaidScene : SceneBaseInMenuCommon
                 }
                 else
                 {
-                    switch (retire_msg.responseStatusCode)
+                    switch (retire_msg.Status)
                     {
                         case Network.StatusCode.CAREER_RAID_EXPIRED:
                         case Network.StatusCode.CAREER_RAID_STAY_TIME_OVER:
@@ -796,9 +796,9 @@ public class CareerRaidScene : SceneBaseInMenuCommon
                     }
                 }
                 break;
-            case NetworkDefine.RESPONSE_GET_CAREER_STATUS:
+            case Common.ApiType.GetCareerStats:
                 MessageGetCareerStats stats_msg = (MessageGetCareerStats)message;
-                if (stats_msg.isCorrectOnServer)
+                if (stats_msg.IsSuccess)
                 {
                     CareerDataManager.Instance.SetCareerStatusResonse(
                         stats_msg.mCurrentNormalAreaId, stats_msg.mCurrentEventAreaId,
@@ -812,13 +812,13 @@ public class CareerRaidScene : SceneBaseInMenuCommon
         return is_success;
     }
 
-    bool callbackMessage(Network.MessageBase message)
+    bool callbackMessage(Core.NetworkMessage message)
     {
         bool is_success = false;
-        switch( message.code ){
-            case NetworkDefine.RESPONSE_RETIRE_RAID:
+        switch( message.Api ){
+            case Common.ApiType.RetireRaid:
                 MessageRetireRaid retire_msg = (MessageRetireRaid)message;
-                if( retire_msg.isCorrectOnServer ) {
+                if( retire_msg.IsSuccess ) {
                     CareerDataManager.Instance.SetCareerStatusResonse(
                         retire_msg.mCurrentNormalAreaId, retire_msg.mCurrentEventAreaId,
                         retire_msg.mOpenNormalAreas, retire_msg.mOpenEventAreas,
@@ -827,9 +827,9 @@ public class CareerRaidScene : SceneBaseInMenuCommon
                     is_success = true;
                 }
                 break;
-            case NetworkDefine.RESPONSE_GET_NEXT_RAID_OPPONENT:
+            case Common.ApiType.GetCareerRaidMatchOpponent:
                 MessageGetCareerRaidMatchOpponent raid_msg = (MessageGetCareerRaidMatchOpponent)message;
-                if( raid_msg.isCorrectOnServer ){
+                if( raid_msg.IsSuccess ){
                     int raid_id = CareerDataManager.Instance.GetLeagueRaidId();
                     CareerDataManager.Instance.SetRaidClubStatus(raid_msg.mClubPower,
                                                        raid_msg.mSkill1Level,
@@ -848,7 +848,7 @@ public class CareerRaidScene : SceneBaseInMenuCommon
 
                     SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FORMATION);
                     is_success = true;
-                }else if (raid_msg.responseStatusCode == StatusCode.CAREER_RAID_EXPIRED || raid_msg.responseStatusCode == StatusCode.CAREER_RAID_STAY_TIME_OVER){
+                }else if (raid_msg.Status == StatusCode.CAREER_RAID_EXPIRED || raid_msg.Status == StatusCode.CAREER_RAID_STAY_TIME_OVER){
                     stayTimeOverDialog();
                     is_success = true;
                 }
@@ -906,7 +906,7 @@ public class CareerRaidScene : SceneBaseInMenuCommon
                 cm.mOpponentData.user_footballers[i].SetNpcSkillLevel(param_data);
 
                 //計算した数値をフットバルサーに当てはめる
-                if (cm.mOpponentData.user_footballers[i].commonData.position_id == FootballerPosition4.GK)
+                if (cm.mOpponentData.user_footballers[i].commonData.position_id == Player.category.GK)
                 {
                     int[] c_param = gk_param.Param;
                     cm.mOpponentData.user_footballers[i].dynamicData.toughness += c_param[0];
@@ -944,7 +944,7 @@ public class CareerRaidScene : SceneBaseInMenuCommon
 
         Team e_team = TeamManager.InstantiateOpposingTeam(cm.mOpponentData, cm.mOpponentType);
         //チームデータがNPCならソースオブジェクトを登録
-        if (cm.mOpponentType == OPPONENT_TYPE.NPC)
+        if (cm.mOpponentType == OpponentType.NPC)
         {
             e_team.mNpcTeamSource = cm.mNpcOpponent;
         }

@@ -6,7 +6,7 @@ public class Championship_00_Scene : SceneBaseInMenuCommon
     public AdvertisePlayerSetting[] ePlayers;
 	public GameObject				eTrophy;
 	public GameObject[]				eMedal;
-    public UnionClient.Footballer[] eGuildPlayers;
+    public Scout.Footballer[] eGuildPlayers;
 
     public ChampionshipController.ChampPosRotData eTrophyPosRot;
 	public ChampionshipController.ChampPosRotData eMedalPosRot;

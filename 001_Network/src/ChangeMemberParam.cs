@@ -130,7 +130,7 @@ public class ChangeMemberParam : MonoBehaviour
 				}
 				else
 				{
-					GameCommonManager.SetPositionImage(ePosition.gameObject, (Player.ePositionCategory)pos_category );
+					GameCommonManager.SetPositionImage(ePosition.gameObject, (Player.category)pos_category );
 				}
 			}
 			

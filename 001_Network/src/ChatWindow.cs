@@ -211,7 +211,7 @@ public class ChatWindow : MonoBehaviour
 		this.m_friendChatRoomIdCreateList.Clear();
 		if (CommonParam.IsAppRootStart())
 		{
-			new MessageGetChatMember(new Message.Callback(this.callbackMessageGetChatMember)).Send();
+			new MessageGetChatMember(new Core.NetworkMessage.MessageCallback(this.callbackMessageGetChatMember)).Send();
 			this.m_state = ChatWindow.State.MESSAGE_GET_CHAT_MEMBER_WAIT;
 		}
 		this.e_NotOpen.SetActive(true);
@@ -278,7 +278,7 @@ public class ChatWindow : MonoBehaviour
 					otherUser2.friend_chat_room_no = this.m_chatData.m_CreatedRoomId;
 					if (OtherUserUtil.IsCreatedFriendChatRoom(otherUser2))
 					{
-						new MessageSaveFriendChat(new Message.Callback(this.callbackSaveFriendChat), otherUser2.friend_chat_room_no, otherUser2.user_id).Send();
+						new MessageSaveFriendChat(new Core.NetworkMessage.MessageCallback(this.callbackSaveFriendChat), otherUser2.friend_chat_room_no, otherUser2.user_id).Send();
 						this.m_state = ChatWindow.State.SAVE_FRIEND_CHAT_WAIT;
 					}
 					else
@@ -432,7 +432,7 @@ public class ChatWindow : MonoBehaviour
 			}
 			if (flag)
 			{
-				new MessageGetGuild(new Message.Callback(this.callbackGetGuild), null, null).Send();
+				new MessageGetGuild(new Core.NetworkMessage.MessageCallback(this.callbackGetGuild), null, null).Send();
 				this.m_state = ChatWindow.State.GROUP_WAIT;
 			}
 			else
@@ -453,14 +453,14 @@ public class ChatWindow : MonoBehaviour
 		}
 	}
 
-	private bool callbackGetGuild(Message message)
+	private bool callbackGetGuild(Core.NetworkMessage message)
 	{
 		bool flag = false;
 		if (message == null)
 		{
 			return flag;
 		}
-		if (message.mType == MessageType.GET_GUILD)
+		if (message.Api == Common.ApiType.GetGuild)
 		{
 			if (message.IsSuccess)
 			{
@@ -470,7 +470,7 @@ public class ChatWindow : MonoBehaviour
 				}
 				flag = true;
 			}
-			else if (message.mStatusCode == StatusCode.GUILD_NOT_BELONG)
+			else if (message.Status == StatusCode.GUILD_NOT_BELONG)
 			{
 				flag = true;
 			}
@@ -522,7 +522,7 @@ public class ChatWindow : MonoBehaviour
 		this.m_state = ChatWindow.State.GET_LATEST_MSGS_WAIT;
 		this.e_ChatRoomName.SetActive(true);
 		string text = TextDataManager.Change("MSG_CHAT_T_ROOMNAME");
-		text = StringUtil.Format(text, new object[]
+		text = StringUtility.Format(text, new object[]
 		{
 			friend.club_name
 		});
@@ -545,7 +545,7 @@ public class ChatWindow : MonoBehaviour
 		this.e_UnionField.SetAura();
 		this.e_ChatRoomName.SetActive(true);
 		string text = TextDataManager.Change("MSG_CHAT_T_ROOMNAME");
-		text = StringUtil.Format(text, new object[]
+		text = StringUtility.Format(text, new object[]
 		{
 			GameStateManager.mUserData.mValue.guild_name
 		});
@@ -611,7 +611,7 @@ public class ChatWindow : MonoBehaviour
 						{
 							text = "CE00000u";
 						}
-						DialogManager.mInstance.CallAppliDialogBase(StringUtil.Format(TextDataManager.Change("MSG_CHAT_D_FAILED"), new object[]
+						DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format(TextDataManager.Change("MSG_CHAT_D_FAILED"), new object[]
 						{
 							text
 						}), BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
@@ -682,7 +682,7 @@ public class ChatWindow : MonoBehaviour
 		ChatWindow.m_clubUserId = -1;
 	}
 
-	private bool callbackMessageGetChatMember(Message message)
+	private bool callbackMessageGetChatMember(Core.NetworkMessage message)
 	{
 		MessageGetChatMember messageGetChatMember = (MessageGetChatMember)message;
 		bool flag = true;
@@ -723,7 +723,7 @@ public class ChatWindow : MonoBehaviour
 		return flag;
 	}
 
-	private bool callbackSaveFriendChat(Message message)
+	private bool callbackSaveFriendChat(Core.NetworkMessage message)
 	{
 		MessageSaveFriendChat messageSaveFriendChat = (MessageSaveFriendChat)message;
 		bool flag = true;
@@ -741,7 +741,7 @@ public class ChatWindow : MonoBehaviour
 		return flag;
 	}
 
-	private static bool callbackMessageGetGuild(Message message)
+	private static bool callbackMessageGetGuild(Core.NetworkMessage message)
 	{
 		MessageGetGuild messageGetGuild = (MessageGetGuild)message;
 		bool flag = true;
@@ -749,7 +749,7 @@ public class ChatWindow : MonoBehaviour
 		{
 			flag = true;
 		}
-		else if (messageGetGuild.mStatusCode == StatusCode.GUILD_NOT_BELONG)
+		else if (messageGetGuild.Status == StatusCode.GUILD_NOT_BELONG)
 		{
 			flag = true;
 		}
@@ -811,7 +811,7 @@ public class ChatWindow : MonoBehaviour
 		ChatWindow.m_clubUserId = userId;
 		Sound.PlayDecideSE();
 		ChatWindow.IsChatOpenRequest = true;
-		new MessageGetGuild(new Message.Callback(ChatWindow.callbackMessageGetGuild), null, null).Send();
+		new MessageGetGuild(new Core.NetworkMessage.MessageCallback(ChatWindow.callbackMessageGetGuild), null, null).Send();
 	}
 
 	public void OnButtonClickHelp()
@@ -932,7 +932,7 @@ public class ChatWindow : MonoBehaviour
 				this.m_state = ChatWindow.State.GET_LATEST_MSGS_WAIT;
 				this.e_ChatRoomName.SetActive(true);
 				string text = TextDataManager.Change("MSG_CHAT_T_ROOMNAME");
-				text = StringUtil.Format(text, new object[]
+				text = StringUtility.Format(text, new object[]
 				{
 					otherUser.club_name
 				});
@@ -947,7 +947,7 @@ public class ChatWindow : MonoBehaviour
 				this.e_NotOpen.SetActive(false);
 				this.e_ChatRoomName.SetActive(true);
 				string text = TextDataManager.Change("MSG_CHAT_T_ROOMNAME");
-				text = StringUtil.Format(text, new object[]
+				text = StringUtility.Format(text, new object[]
 				{
 					GameStateManager.mUserData.mValue.guild_name
 				});

@@ -270,7 +270,7 @@ public class ClubBasicInfoPanel : MonoBehaviour
 			// The league image is shown only when not running on BlueStacks and more than one
 			// division exists. The image is set only while visible, and the object is toggled in
 			// both cases.
-			bool visible = (!GameStateManager.isforBlueStacks && (DivisionDataManager.Count > 1));
+			bool visible = (!GameStateManager.IsDisableDivision && (DivisionDataManager.Count > 1));
             if (visible) {
                 GameCommonManager.SetDivisionImage(e_ObjDivision, division_id);
             }
@@ -296,7 +296,7 @@ public class ClubBasicInfoPanel : MonoBehaviour
         e_TextGuildNameValue.text = string.Format(TextDataManager.Change("MSG_CLUBINFO_T_UNIONTEAMNAME"), name);
         // Hides the alliance label and its base when guilds are globally hidden. The value text is
         // still written, so it stays current if they are shown again.
-        bool visible = !GameStateManager.Is_Guild_Hidden;
+        bool visible = !GameStateManager.IsDisableUnion;
         e_TextGuildName.gameObject.SetActive(visible);
         e_ObjGuildNameBase.SetActive(visible);
     }
@@ -397,7 +397,7 @@ public class ClubBasicInfoPanel : MonoBehaviour
     public void SetVisibleGuildIcon(bool visible)
     {
         // The global guild-hidden flag takes priority over the caller's visibility.
-        if (GameStateManager.Is_Guild_Hidden)
+        if (GameStateManager.IsDisableUnion)
         {
             visible = false;
         }
@@ -421,7 +421,7 @@ public class ClubBasicInfoPanel : MonoBehaviour
     //弟子入り希望ボタンの表示非表示
     public void SetVisibleEnrollingButton(bool visible) {
         // The global apprentice-hidden flag takes priority over the caller's visibility.
-        if (GameStateManager.Is_Apprentice_Hidden)
+        if (GameStateManager.IsDisableInvite)
         {
             visible = false;
         }
@@ -529,12 +529,12 @@ public class ClubBasicInfoPanel : MonoBehaviour
         m_IsHelperImageSetting = false;
     }
 
-    void setHelperPosition(Player.Position position_type)
+    void setHelperPosition(Player.category position_type)
     {
-        e_ObjPlayerFrameFw.SetActive(position_type == Player.Position.FW);
-        e_ObjPlayerFrameMf.SetActive(position_type == Player.Position.MF);
-        e_ObjPlayerFrameDf.SetActive(position_type == Player.Position.DF);
-        e_ObjPlayerFrameGk.SetActive(position_type == Player.Position.GK);
+        e_ObjPlayerFrameFw.SetActive(position_type == Player.category.FW);
+        e_ObjPlayerFrameMf.SetActive(position_type == Player.category.MF);
+        e_ObjPlayerFrameDf.SetActive(position_type == Player.category.DF);
+        e_ObjPlayerFrameGk.SetActive(position_type == Player.category.GK);
 
 
         // The enum is cast to an index for the colour table. The bounds check keeps an unexpected

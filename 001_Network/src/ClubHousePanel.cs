@@ -91,9 +91,9 @@ public class ClubHousePanel : IconPanel
 			}
 			else
 			{
-				MessageSendUserFootballerStocks messageSendUserFootballerStocks = new MessageSendUserFootballerStocks(delegate(MessageBase message)
+				MessageSendUserFootballerStocks messageSendUserFootballerStocks = new MessageSendUserFootballerStocks(delegate(Core.NetworkMessage message)
 				{
-					if (message.mIsSuccess)
+					if (message.IsSuccess)
 					{
 						MessageSendUserFootballerStocks messageSendUserFootballerStocks2 = message as MessageSendUserFootballerStocks;
 						// Server returns updated footballers, which are merged by id into the
@@ -119,7 +119,7 @@ public class ClubHousePanel : IconPanel
 						return true;
 					}
 					base.CallAfterAction(true);
-					return this.ErrorMessage(message.mStatusCode);
+					return this.ErrorMessage(message.Status);
 				}, (int)mPlayer.mNumberInTheClub);
 				messageSendUserFootballerStocks.Send();
 			}
@@ -142,7 +142,7 @@ public class ClubHousePanel : IconPanel
 		case StatusCode.CANNOT_SEND_STOCK_ON_DECK:
 			text = TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_03");
 			// Filled with five empty arguments because deck names are not known here.
-			text = CommonUtility.FormatText(text, new object[5]);
+			text = StringUtility.Format(text, new object[5]);
 			break;
 		}
 		if (text.Length != 0)
@@ -194,7 +194,7 @@ public class ClubHousePanel : IconPanel
 			format = TextDataManager.Change(format);
 			// The message takes exactly five deck names; MAX_DECK_NUM below five makes these reads
 			// throw, and names beyond five are dropped.
-			format = CommonUtility.FormatText(format, new object[]
+			format = StringUtility.Format(format, new object[]
 			{
 				array[0],
 				array[1],
@@ -232,13 +232,13 @@ public class ClubHousePanel : IconPanel
 
 	protected override void ChangePanel()
 	{
-		MessageGetUserFootballerStocks messageGetUserFootballerStocks = new MessageGetUserFootballerStocks(delegate(MessageBase message)
+		MessageGetUserFootballerStocks messageGetUserFootballerStocks = new MessageGetUserFootballerStocks(delegate(Core.NetworkMessage message)
 		{
 			MessageGetUserFootballerStocks messageGetUserFootballerStocks2 = message as MessageGetUserFootballerStocks;
 			if (messageGetUserFootballerStocks2 != null)
 			{
 				// A not-found filter result means zero stocks, so it still refreshes the panel.
-				if (message.mIsSuccess || message.mStatusCode == StatusCode.FILTER_RESULT_NOT_FOUND)
+				if (message.IsSuccess || message.Status == StatusCode.FILTER_RESULT_NOT_FOUND)
 				{
 					this.InnerChangePanel(messageGetUserFootballerStocks2.mTotalCount);
 					return true;

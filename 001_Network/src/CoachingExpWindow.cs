@@ -64,7 +64,7 @@ public class CoachingExpWindow : TrainingExpWindow {
 				}
 
 				//　「 X GPティ使う」　の表記をしたのち {0}にしまーを代入
-				mege1 = StringUtil.Format(mege1,m_UseCoach_Money);
+				mege1 = StringUtility.Format(mege1,m_UseCoach_Money);
 				e_ClubMoneyText.text = mege1;
 			}
 		}

@@ -2,8 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Network;
-using MasterDataTable;
-using UserDataTable;
+
 using System.Linq;
 using UnityEngine.UI;
 using A;
@@ -182,14 +181,14 @@ public class CoachingScene : SceneBaseInMenuCommon
         if (e_CampaignSceneTitle != null)
         {
             text = "MSG_COACHING_T_TITLE";
-            text = Format(TextDataManager.Change(text));
+            text = StringUtility.Format(TextDataManager.Change(text));
             e_CampaignSceneTitle.text = text;
         }
 
         if (e_TapCoachSelect != null)
         {
             text = "MSG_COACHING_T_COACHSELECT";
-            text = Format(TextDataManager.Change(text));
+            text = StringUtility.Format(TextDataManager.Change(text));
             e_TapCoachSelect.text = text;
         }
 
@@ -197,7 +196,7 @@ public class CoachingScene : SceneBaseInMenuCommon
         if (e_CoachListText != null)
         {
             text = "MSG_COACHING_T_COACH_SELECT_HEADLINE";
-            text = Format(TextDataManager.Change(text));
+            text = StringUtility.Format(TextDataManager.Change(text));
             e_CoachListText.text = text;
         }
 
@@ -205,7 +204,7 @@ public class CoachingScene : SceneBaseInMenuCommon
         if (e_LockStartText != null)
         {
             text = "MSG_COMMON_B_OK";
-            text = Format(TextDataManager.Change(text));
+            text = StringUtility.Format(TextDataManager.Change(text));
             e_LockStartText.text = text;
         }
 
@@ -317,10 +316,10 @@ public class CoachingScene : SceneBaseInMenuCommon
     /// <summary>
     /// ユーザーアイテム取得受信
     /// </summary>
-    private bool CallbackMessageGetUserItemStacks(Message message)
+    private bool CallbackMessageGetUserItemStacks(Core.NetworkMessage message)
     {
         MessageGetUserItemStacks result = (MessageGetUserItemStacks)message;
-        if (result.m_is_success)
+        if (result.IsSuccess)
         {
 			m_Items = result.mItems;
 
@@ -358,18 +357,18 @@ public class CoachingScene : SceneBaseInMenuCommon
     /// <summary>
     /// コーチング結果受信
     /// </summary>
-    private bool CallbackMessageUseCoach(Message message)
+    private bool CallbackMessageUseCoach(Core.NetworkMessage message)
     {
         MessageUseCoach result = (MessageUseCoach)message;
 
-        if (result.m_is_success)
+        if (result.IsSuccess)
         {
 			m_Result_OwnedFootballerData = result.mUserFootballer;
             m_is_message_use_coach = true;
 
             // メッセージ
             string text = "MSG_COMMON_D_PRACTICE01";
-            text = Format(TextDataManager.Change(text));
+            text = StringUtility.Format(TextDataManager.Change(text));
 
             // レベルアップレポート
 			LevelUpReportList levelUpReportList = new LevelUpReportList();
@@ -425,7 +424,7 @@ public class CoachingScene : SceneBaseInMenuCommon
         // text1 is never filled in, so the block below is never entered and these status codes
         // fall through to return false.
         string text1 = string.Empty;
-        switch (result.m_status_code)
+        switch (result.Status)
         {
         case StatusCode.USER_FOOTBALLER_NOT_FOUND:
             m_state = State.PLAYERDATA;
@@ -485,13 +484,13 @@ public class CoachingScene : SceneBaseInMenuCommon
         m_is_master_check = false;
         m_is_master_setup = false;
 
-        new MessageMasterVersionVersion(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)CheckLocalDataFlag.TYPE.COACHING]).Send();
+        new MessageMasterVersionVersion(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.COACHING]).Send();
     }
 
     /// <summary>
     /// MasterVersion受信
     /// </summary>
-    private bool CallbackMessageMasterCheck(Message message)
+    private bool CallbackMessageMasterCheck(Core.NetworkMessage message)
     {
         bool bExec = false;
         if( message == null ) {
@@ -499,12 +498,12 @@ public class CoachingScene : SceneBaseInMenuCommon
         }
 
         MessageMasterVersionVersion result = message as MessageMasterVersionVersion;
-        if ((result != null) && result.m_is_success)
+        if ((result != null) && result.IsSuccess)
         {
             m_is_master_check = true;
-            if (result.mVersionsList != null)
+            if (result.VersionList != null)
             {
-                GameTotalDataManager.mInstance.SetupAll(result.mVersionsList, true);
+                GameTotalDataManager.mInstance.SetupAll(result.VersionList, true);
                 m_is_master_setup = true;
             }
             else
@@ -1235,7 +1234,7 @@ public class CoachingScene : SceneBaseInMenuCommon
         // When a cheat tool is detected the state moves to CHEAT_TOOL_CHECK_WAIT, which Update
         // never leaves, so coaching is abandoned. The Sub cancels the Add made when start was
         // confirmed.
-        if (A.Main.GetInstance().IsCheatToolExecute())
+        if (CheatToolCheck.mInstance.UpdateCheat())
         {
             // ネットワークアクセスカウンター減算
             DialogManager.GetInstance().SubNetworkAccess();
@@ -1619,7 +1618,7 @@ public class CoachingScene : SceneBaseInMenuCommon
         {
             // Slot objects must be named CoachWindow00 onward; with ten slots the "0{0}" format
             // gives CoachWindow09 as the last.
-            string objname = Format("CoachWindow0{0}", i);
+            string objname = StringUtility.Format("CoachWindow0{0}", i);
 			GameObject objCoachList = obj.transform.Find( objname ).gameObject;
             if (objCoachList == null) continue;
             objCoachList.SetActive(true);
@@ -1686,7 +1685,7 @@ public class CoachingScene : SceneBaseInMenuCommon
         if (e_CoachNumText != null)
         {
             string text2 = "MSG_COACHING_T_COACH_SELECT_NUM";
-            text2 = Format(TextDataManager.Change(text2), coachnum);
+            text2 = StringUtility.Format(TextDataManager.Change(text2), coachnum);
             e_CoachNumText.text = text2;
         }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 [System.Serializable]
 public class CompulsoryNoticesTelopManager

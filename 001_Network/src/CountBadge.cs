@@ -78,7 +78,7 @@ public class CountBadge : MonoBehaviour
 	{
 		if( string.IsNullOrEmpty(eFormatID)==false ) {
 			string fmt=TextDataManager.Change( eFormatID );
-			return( Utility.Format( fmt, m_dispCount.ToString() ) );
+			return( StringUtility.Format( fmt, m_dispCount.ToString() ) );
 		}
 
 		return( m_dispCount.ToString() );

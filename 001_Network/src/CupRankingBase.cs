@@ -346,12 +346,12 @@ public class CupRankingBase : MonoBehaviour
         // Paging is hidden for group phases that come before the final phase, and both paging and
         // the own-rank button are hidden for any cup type not listed here. Setup does not rebuild
         // the panels. generate has to run afterwards for the changes to show.
-        switch ((WCType)m_result.cup_type.Value)
+        switch ((CupType)m_result.cup_type.Value)
         {
-            case WCType.GP_CUP:
+            case CupType.CUP:
                 {
-                    CupScheduleData schedule = DataBase.CupScheduleDataManager.Get((int)m_result.target_schedule_value);
-                    CupPhaseData phase = DataBase.CupPhaseDataManager.Get((int)m_result.target_phase_id);
+                    CupScheduleData schedule = CupScheduleDataManager.Get((int)m_result.target_schedule_value);
+                    CupPhaseData phase = CupPhaseDataManager.Get((int)m_result.target_phase_id);
 
                     if (schedule != null && phase != null) {
                         if (schedule.world_cup_type == 1) {
@@ -369,10 +369,10 @@ public class CupRankingBase : MonoBehaviour
                     }
                     break;
                 }
-            case WCType.REGULATION_CUP:
+            case CupType.REGULATION:
                 {
-                    RegulationCupScheduleData schedule = DataBase.RegulationCupScheduleDataManager.Get((int)m_result.target_schedule_value);
-                    RegulationCupPhaseData phase = DataBase.RegulationCupPhaseDataManager.Get((int)m_result.target_phase_id);
+                    RegulationCupScheduleData schedule = RegulationCupScheduleDataManager.Get((int)m_result.target_schedule_value);
+                    RegulationCupPhaseData phase = RegulationCupPhaseDataManager.Get((int)m_result.target_phase_id);
 
                     if (schedule != null && phase != null) {
                         if (phase.phase_number < CupScene.FINAL_PHASE_REGULATION) {
@@ -417,13 +417,13 @@ public class CupRankingBase : MonoBehaviour
             // ローカルにチュートリアルnpcがセットアップされていなければセットアップする
             bool isLoadReset = false;
             if (TutorialCupOpponentDataManager.IsSetup() == false) {
-                DataBase.TutorialCupOpponentDataManager.Instance.Load(-1);
+                TutorialCupOpponentDataManager.Instance.Load(-1);
                 isLoadReset = true;
             }
-            DataBase.TutorialCupOpponentData data = DataBase.TutorialCupOpponentDataManager.Get(league);
+            TutorialCupOpponentData data = TutorialCupOpponentDataManager.Get(league);
             List<int> id_list = data.GetListNpcClubId();
-            if (isLoadReset == true && DataBase.TutorialCupOpponentDataManager.IsExistInstance == true) {
-                DataBase.TutorialCupOpponentDataManager.Instance.Reset();
+            if (isLoadReset == true && TutorialCupOpponentDataManager.IsExistInstance == true) {
+                TutorialCupOpponentDataManager.Instance.Reset();
             }
 
             if (id_list != null) {
@@ -641,13 +641,13 @@ public class CupRankingBase : MonoBehaviour
         bool isGradeUpper = false; 
 
         GameObject statsButtonObj = transform.Find("StatsButton").gameObject;
-        switch ((WCType)m_result.cup_type.Value)
+        switch ((CupType)m_result.cup_type.Value)
         {
-            case WCType.GP_CUP:
+            case CupType.CUP:
                 // A missing schedule or phase id is looked up as -1. The code then handles a null
                 // result, which leaves no situation text and no border lines.
-                CupScheduleData schedule = DataBase.CupScheduleDataManager.Get(m_result.target_schedule_value.HasValue ? (int)m_result.target_schedule_value : (int)-1);
-                CupPhaseData phase = DataBase.CupPhaseDataManager.Get(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : (int)-1);
+                CupScheduleData schedule = CupScheduleDataManager.Get(m_result.target_schedule_value.HasValue ? (int)m_result.target_schedule_value : (int)-1);
+                CupPhaseData phase = CupPhaseDataManager.Get(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : (int)-1);
                 if (schedule != null && phase != null)
                 {
                     m_cupName = schedule.name + " " + phase.name;
@@ -700,9 +700,9 @@ public class CupRankingBase : MonoBehaviour
                     statsButtonObj.SetActive(false);
                 }
                 break;
-            case WCType.REGULATION_CUP:
-                RegulationCupScheduleData rSchedule = DataBase.RegulationCupScheduleDataManager.Get(m_result.target_schedule_value.HasValue ? (int)m_result.target_schedule_value : (int)-1);
-                RegulationCupPhaseData rPhase = DataBase.RegulationCupPhaseDataManager.Get(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : (int)-1);
+            case CupType.REGULATION:
+                RegulationCupScheduleData rSchedule = RegulationCupScheduleDataManager.Get(m_result.target_schedule_value.HasValue ? (int)m_result.target_schedule_value : (int)-1);
+                RegulationCupPhaseData rPhase = RegulationCupPhaseDataManager.Get(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : (int)-1);
                 if (rSchedule != null && rPhase != null)
                 {
                     m_cupName = rSchedule.name + " " + rPhase.name;
@@ -728,8 +728,8 @@ public class CupRankingBase : MonoBehaviour
                     statsButtonObj.SetActive(false);
                 }
                 break;
-            case WCType.CHALLENGE_CUP:
-                ChallengeCupScheduleData cSchedule = DataBase.ChallengeCupScheduleDataManager.Get(m_result.target_schedule_value.HasValue ? (int)m_result.target_schedule_value : (int)-1);
+            case CupType.CHALLENGE:
+                ChallengeCupScheduleData cSchedule = ChallengeCupScheduleDataManager.Get(m_result.target_schedule_value.HasValue ? (int)m_result.target_schedule_value : (int)-1);
                 if (cSchedule != null)
                 {
                     situation = string.Format(
@@ -750,7 +750,7 @@ public class CupRankingBase : MonoBehaviour
                 }
                 break;
 
-            case WCType.TUTORIAL_CUP:
+            case CupType.TUTORIAL:
                 {
                     int status = SaveDataManager.Data.m_TutorialEventData.GetSendEventId();
                     int league = (status < CupScene.TUTORIAL_STATUS_CUP_2_1) ? 1 : 2;
@@ -772,9 +772,9 @@ public class CupRankingBase : MonoBehaviour
                     statsButtonObj.SetActive(false);
                     break;
                 }
-            case WCType.BEGINNER_CUP:
-                BeginnerCupScheduleData regularSchedule = DataBase.BeginnerCupScheduleDataManager.Get(m_result.target_schedule_value.HasValue ? (int)m_result.target_schedule_value : (int)-1);
-                BeginnerCupPhaseData regularPhase = DataBase.BeginnerCupPhaseDataManager.Get(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : (int)-1);
+            case CupType.BEGINNER:
+                BeginnerCupScheduleData regularSchedule = BeginnerCupScheduleDataManager.Get(m_result.target_schedule_value.HasValue ? (int)m_result.target_schedule_value : (int)-1);
+                BeginnerCupPhaseData regularPhase = BeginnerCupPhaseDataManager.Get(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : (int)-1);
                 if (regularSchedule != null && regularPhase != null)
                 {
                     m_cupName = regularSchedule.name + " " + regularPhase.name;
@@ -1023,17 +1023,17 @@ public class CupRankingBase : MonoBehaviour
             // for the challenge cup. During the tutorial it holds the league number. The switch
             // below treats it as a PHASE value and then replaces it with the real rank.
             if (status > CupScene.TUTORIAL_STATUS_CUP_2_5) {
-                switch ((WCType)(m_result.cup_type ?? -1)) {
-                    case WCType.GP_CUP:
+                switch ((CupType)(m_result.cup_type ?? -1)) {
+                    case CupType.CUP:
                         ranking = (CupPhaseDataManager.GetPhaseNumber(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : -1));
                         break;
-                    case WCType.REGULATION_CUP:
+                    case CupType.REGULATION:
                         ranking = (RegulationCupPhaseDataManager.GetPhaseNumber(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : -1));
                         break;
-                    case WCType.BEGINNER_CUP:
+                    case CupType.BEGINNER:
                         ranking = (BeginnerCupPhaseDataManager.GetPhaseNumber(m_result.target_phase_id.HasValue ? (int)m_result.target_phase_id : -1));
                         break;
-                    case WCType.CHALLENGE_CUP:
+                    case CupType.CHALLENGE:
                         ranking = 1;
                         break;
                     default:
@@ -1051,9 +1051,9 @@ public class CupRankingBase : MonoBehaviour
             int lose;
             int score_diff;
             int point;
-            switch ((PHASE)ranking)
+            switch ((BestRecord.PhaseNum)ranking)
             {
-                case PHASE.PHASE_1:
+                case BestRecord.PhaseNum.ONE:
                     ranking = (int)m_result.phase_1_ranking;
                     win = (int)m_result.phase_1_win;
                     draw = (int)m_result.phase_1_draw;
@@ -1061,7 +1061,7 @@ public class CupRankingBase : MonoBehaviour
                     score_diff = (int)m_result.phase_1_goal_diff;
                     point = (int)m_result.phase_1_point;
                     break;
-                case PHASE.PHASE_2:
+                case BestRecord.PhaseNum.TWO:
                     ranking = (int)m_result.phase_2_ranking;
                     win = (int)m_result.phase_2_win;
                     draw = (int)m_result.phase_2_draw;
@@ -1069,7 +1069,7 @@ public class CupRankingBase : MonoBehaviour
                     score_diff = (int)m_result.phase_2_goal_diff;
                     point = (int)m_result.phase_2_point;
                     break;
-                case PHASE.PHASE_3:
+                case BestRecord.PhaseNum.THREE:
                     ranking = (int)m_result.phase_3_ranking;
                     win = (int)m_result.phase_3_win;
                     draw = (int)m_result.phase_3_draw;
@@ -1077,7 +1077,7 @@ public class CupRankingBase : MonoBehaviour
                     score_diff = (int)m_result.phase_3_goal_diff;
                     point = (int)m_result.phase_3_point;
                     break;
-                case PHASE.PHASE_4:
+                case BestRecord.PhaseNum.FOUR:
                     ranking = (int)m_result.phase_4_ranking;
                     win = (int)m_result.phase_4_win;
                     draw = (int)m_result.phase_4_draw;
@@ -1201,13 +1201,13 @@ public class CupRankingBase : MonoBehaviour
         }
     }
 
-    private bool callbackGetUserCupStats(IMessageRes message)
+    private bool callbackGetUserCupStats(Core.NetworkMessage message)
     {
         // Only a failure with CUP_NOT_STATS is treated as handled. Other failures return false
         // after the state goes back to MAIN.
-        if (message.GetProtocol() == Protocol.GET_USER_CUP_STATS)
+        if (message.Api == Common.ApiType.GetUserCupStats)
         {
-            if (message.IsSuccess())
+            if (message.IsSuccess)
             {
                 Network.MessageGetUserCupStats tmp = (Network.MessageGetUserCupStats)message;
                 m_cupStats = tmp.mCupStats;
@@ -1219,10 +1219,10 @@ public class CupRankingBase : MonoBehaviour
             else
             {
                 m_state = STATE.MAIN;
-                if (message.StatusCode == Network.StatusCode.CUP_NOT_STATS)
+                if (message.Status == Network.StatusCode.CUP_NOT_STATS)
                 {
                     DialogManager.mInstance.CallAppliDialogBase(
-                        DataBase.TextDataManager.Change("MSG_CUPSTATS_T_09"),
+                        TextDataManager.Change("MSG_CUPSTATS_T_09"),
                         BaseDialog.ButtonType.Ok,
                         delegate(Dialog dialog, int result)
                         {
@@ -1236,10 +1236,10 @@ public class CupRankingBase : MonoBehaviour
         return false;
     }
 
-    private bool callbackGetCupRankUsers(IMessageRes message)
+    private bool callbackGetCupRankUsers(Core.NetworkMessage message)
     {
-        bool result = message.IsSuccess();
-        if (message.GetProtocol() == Protocol.GET_CUP_RANK_USERS)
+        bool result = message.IsSuccess;
+        if (message.Api == Common.ApiType.GetCupRankUsers)
         {
             if (result == true)
             {
@@ -1256,7 +1256,7 @@ public class CupRankingBase : MonoBehaviour
                 destroy();
                 generate();
             }
-            else if (message.StatusCode == Network.StatusCode.RANKING_AGGREGATING)
+            else if (message.Status == Network.StatusCode.RANKING_AGGREGATING)
             {
                 DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_CUPMENU_D_21"), m_cupName),
                     BaseDialog.ButtonType.Ok,

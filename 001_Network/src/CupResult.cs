@@ -61,10 +61,10 @@ public class CupResult
 		// This stays empty when the lookup finds no row or the cup type has no case.
 		string ret = string.Empty;
 
-		switch( ( NetCupUser.CupTypeEnum )cup_type.Value )
+		switch( ( CupType )cup_type.Value )
 		{
 		//.ノーマルカップ
-		case NetCupUser.CupTypeEnum.NORMAL_CUP:
+		case CupType.CUP:
 			CupScheduleData normal_cup_n_data = DataBase.ManagerBase<CupScheduleDataManager, CupScheduleData>.Get( target_schedule_value.Value );
 			if( normal_cup_n_data != null )
 			{
@@ -72,25 +72,25 @@ public class CupResult
 			}
 			break;
 		//.レギュレーションカップ
-		case NetCupUser.CupTypeEnum.REGULATION_CUP:
+		case CupType.REGULATION:
 			RegulationCupScheduleData regulation_cup_n_data = DataBase.ManagerBase<RegulationCupScheduleDataManager, RegulationCupScheduleData>.Get( target_schedule_value.Value );
 			if( regulation_cup_n_data != null )
 			{
 				ret = regulation_cup_n_data.name;
 			}
 			break;
-		case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 			ChallengeCupScheduleData ccup_n_data = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
 			if(ccup_n_data != null)
             {
 				ret = ccup_n_data.name;
 			}
 			break;
-		case NetCupUser.CupTypeEnum.TUTORIAL:
+		case CupType.TUTORIAL:
 			// The tutorial title comes from text data, not from a schedule row.
 			ret = TextDataManager.Change( "MSG_CUPMENU_T_TITLE" );
 			break;
-        case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+        case CupType.BEGINNER:
             BeginnerCupScheduleData beginner_cup_n_data = DataBase.ManagerBase<BeginnerCupScheduleDataManager, BeginnerCupScheduleData>.Get(target_schedule_value.Value);
             if (beginner_cup_n_data != null)
             {
@@ -109,10 +109,10 @@ public class CupResult
     {
         string ret = string.Empty;
 
-        switch ((NetCupUser.CupTypeEnum)cup_type.Value)
+        switch ((CupType)cup_type.Value)
         {
         //.ノーマルカップ
-        case NetCupUser.CupTypeEnum.NORMAL_CUP:
+        case CupType.CUP:
             CupPhaseData normal_cup_n_data = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
             if (normal_cup_n_data != null)
             {
@@ -120,7 +120,7 @@ public class CupResult
             }
             break;
         //.レギュレーションカップ
-        case NetCupUser.CupTypeEnum.REGULATION_CUP:
+        case CupType.REGULATION:
             RegulationCupPhaseData regulation_cup_n_data = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
             if (regulation_cup_n_data != null)
             {
@@ -128,16 +128,16 @@ public class CupResult
             }
             break;
         //.チャレンジカップ
-        case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+        case CupType.CHALLENGE:
             // Challenge cups have no phase table, so the phase name is the cup name.
             ret = this.GetCupName();
             break;
         //.チュートリアル
-        case NetCupUser.CupTypeEnum.TUTORIAL:
+        case CupType.TUTORIAL:
             // The tutorial phase name is a text template filled with target_phase_id.
             ret = string.Format( TextDataManager.Change( "MSG_PHASERESULT_T_TUTORIAL" ), target_phase_id.Value );
             break;
-        case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+        case CupType.BEGINNER:
             BeginnerCupPhaseData beginner_cup_n_data = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(target_phase_id.Value);
             if (beginner_cup_n_data != null)
             {
@@ -471,10 +471,10 @@ public class CupResult
 	{
 		int ret = 0;
 
-		switch( ( NetCupUser.CupTypeEnum)cup_type.Value )
+		switch( ( CupType)cup_type.Value )
 		{
 		//.ノーマルカップ
-		case NetCupUser.CupTypeEnum.NORMAL_CUP:
+		case CupType.CUP:
 			CupPhaseData normal_cup_n_data = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if( normal_cup_n_data != null )
 			{
@@ -482,7 +482,7 @@ public class CupResult
 			}
 			break;
 		//.レギュレーションカップ
-		case NetCupUser.CupTypeEnum.REGULATION_CUP:
+		case CupType.REGULATION:
 			RegulationCupPhaseData regulation_cup_n_data = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if( regulation_cup_n_data != null )
 			{
@@ -490,18 +490,18 @@ public class CupResult
 			}
 			break;
 		//.チャレンジカップ
-		case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 			ChallengeCupScheduleData ccup_n_data = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
 			if(ccup_n_data != null)
             {
 				ret = ccup_n_data.match_point_cost;
 			}
 			break;
-		case NetCupUser.CupTypeEnum.TUTORIAL :
+		case CupType.TUTORIAL :
 			// Tutorial matches cost nothing.
 			ret = 0;
 			break;
-		case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+		case CupType.BEGINNER:
             BeginnerCupPhaseData beginner_cup_n_data = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(target_phase_id.Value);
             if (beginner_cup_n_data != null)
             {
@@ -521,10 +521,10 @@ public class CupResult
         // This stays 0 for the tutorial, for a missing row, or for an unhandled cup type.
         int ret = 0;
 
-        switch ((NetCupUser.CupTypeEnum)cup_type.Value)
+        switch ((CupType)cup_type.Value)
         {
         //.ノーマルカップ
-        case NetCupUser.CupTypeEnum.NORMAL_CUP:
+        case CupType.CUP:
             CupPhaseData normal_cup_n_data = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
             if (normal_cup_n_data != null)
             {
@@ -532,7 +532,7 @@ public class CupResult
             }
             break;
         //.レギュレーションカップ
-        case NetCupUser.CupTypeEnum.REGULATION_CUP:
+        case CupType.REGULATION:
             RegulationCupPhaseData regulation_cup_n_data = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
             if (regulation_cup_n_data != null)
             {
@@ -540,16 +540,16 @@ public class CupResult
             }
             break;
         //.チャレンジカップ
-        case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+        case CupType.CHALLENGE:
             ChallengeCupScheduleData ccup_n_data = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
             if(ccup_n_data != null)
             {
 				ret = ccup_n_data.time_zone_type;
 			}
 			break;
-		case NetCupUser.CupTypeEnum.TUTORIAL:
+		case CupType.TUTORIAL:
 			break;
-        case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+        case CupType.BEGINNER:
             BeginnerCupPhaseData beginner_cup_n_data = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(target_phase_id.Value);
             if (beginner_cup_n_data != null)
             {
@@ -570,10 +570,10 @@ public class CupResult
 		// is missing. Callers must handle null rather than an empty string.
 		string ret = null;
 
-		switch( ( NetCupUser.CupTypeEnum)cup_type.Value )
+		switch( ( CupType)cup_type.Value )
 		{
 		//.ノーマルカップ
-		case NetCupUser.CupTypeEnum.NORMAL_CUP:
+		case CupType.CUP:
 			CupPhaseData normal_cup_n_data = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if( normal_cup_n_data != null )
 			{
@@ -581,7 +581,7 @@ public class CupResult
 			}
 			break;
 		//.レギュレーションカップ
-		case NetCupUser.CupTypeEnum.REGULATION_CUP:
+		case CupType.REGULATION:
 			RegulationCupPhaseData regulation_cup_n_data = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if( regulation_cup_n_data != null )
 			{
@@ -589,7 +589,7 @@ public class CupResult
 			}
 			break;
 		//.チャレンジカップ
-		case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 			// Challenge cups read the end time, cost, time zone and game limit from the schedule
 			// row, keyed by target_schedule_value. The other cup types read them from the phase
 			// row, keyed by target_phase_id.
@@ -599,9 +599,9 @@ public class CupResult
 				ret = ccup_n_data.end_at;
 			}
 			break;
-		case NetCupUser.CupTypeEnum.TUTORIAL:
+		case CupType.TUTORIAL:
 			break;
-		case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+		case CupType.BEGINNER:
             // The beginner cup end time is not a stored field. It comes from
             // GetBeginnerCupStartEndTime, and only the end part is kept here.
             BeginnerCupPhaseData beginner_cup_n_data = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(target_phase_id.Value);
@@ -627,10 +627,10 @@ public class CupResult
         // then see any count as at or above the limit.
         int max = 0;
 
-        switch( ( NetCupUser.CupTypeEnum)cup_type.Value )
+        switch( ( CupType)cup_type.Value )
         {
         //.ノーマルカップ
-        case NetCupUser.CupTypeEnum.NORMAL_CUP:
+        case CupType.CUP:
             CupPhaseData normal_cup_n_data = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
             if( normal_cup_n_data != null )
             {
@@ -638,7 +638,7 @@ public class CupResult
             }
             break;
         //.レギュレーションカップ
-        case NetCupUser.CupTypeEnum.REGULATION_CUP:
+        case CupType.REGULATION:
             RegulationCupPhaseData regulation_cup_n_data = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
             if( regulation_cup_n_data != null )
             {
@@ -646,19 +646,19 @@ public class CupResult
             }
             break;
         //.チャレンジカップ
-        case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+        case CupType.CHALLENGE:
             ChallengeCupScheduleData ccup_n_data = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
             if(ccup_n_data != null)
             {
                 max = ccup_n_data.max_games;
             }
             break;
-		case NetCupUser.CupTypeEnum.TUTORIAL :
+		case CupType.TUTORIAL :
 			// The tutorial has no data row, so its game limit is the fixed tutorial constant from
 			// CupScene.
 			max = CupScene.TUTORIAL_CUP_PHASE_MAX_GAMES;
 			break;
-		case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+		case CupType.BEGINNER:
             BeginnerCupPhaseData beginner_cup_n_data = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(target_phase_id.Value);
             if (beginner_cup_n_data != null)
             {
@@ -685,10 +685,10 @@ public class CupResult
         // The name says max, but it is a count, not a limit.
         int current_game_max = this.GetGames(current_phase);
 
-        switch( ( NetCupUser.CupTypeEnum)cup_type.Value )
+        switch( ( CupType)cup_type.Value )
         {
         //.ノーマルカップ
-        case NetCupUser.CupTypeEnum.NORMAL_CUP:
+        case CupType.CUP:
             CupPhaseData normal_cup_n_data = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
             if( normal_cup_n_data != null )
             {
@@ -699,7 +699,7 @@ public class CupResult
             }
             break;
         //.レギュレーションカップ
-        case NetCupUser.CupTypeEnum.REGULATION_CUP:
+        case CupType.REGULATION:
             RegulationCupPhaseData regulation_cup_n_data = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
             if( regulation_cup_n_data != null )
             {
@@ -708,7 +708,7 @@ public class CupResult
             }
             break;
         //.チャレンジカップ
-        case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+        case CupType.CHALLENGE:
             ChallengeCupScheduleData ccup_n_data = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
             if(ccup_n_data != null)
             {
@@ -717,10 +717,10 @@ public class CupResult
             }
             break;
         //.チュートリアル
-        case NetCupUser.CupTypeEnum.TUTORIAL:
+        case CupType.TUTORIAL:
             break;
         //.ビギナーズカップ
-        case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+        case CupType.BEGINNER:
             BeginnerCupPhaseData beginner_cup_n_data = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(target_phase_id.Value);
             if (beginner_cup_n_data != null)
             {
@@ -742,24 +742,24 @@ public class CupResult
 
 			// Each cup type keeps its own elimination rules. A cup type that has no case returns
 			// false.
-			switch ((NetCupUser.CupTypeEnum)cup_type.Value)
+			switch ((CupType)cup_type.Value)
             {
             //.ノーマルカップ
-            case NetCupUser.CupTypeEnum.NORMAL_CUP:
+            case CupType.CUP:
 				ret = isLostNormalCup();
 				break;
 			//.レギュレーションカップ
-			case NetCupUser.CupTypeEnum.REGULATION_CUP:
+			case CupType.REGULATION:
 				ret = isLostRegulationCup();
 				break;
 			//.チャレンジカップ
-			case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+			case CupType.CHALLENGE:
 				//.敗退判定はないのでfalse
 				break;
-			case NetCupUser.CupTypeEnum.TUTORIAL:
+			case CupType.TUTORIAL:
 				ret = false;
 				break;
-			case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+			case CupType.BEGINNER:
 				ret = isLostBeginnerCup();
 				break;
 			}
@@ -1103,9 +1103,9 @@ public class CupResult
 
 		// cup_type must hold a value here, because reading .Value on an empty nullable throws
 		// InvalidOperationException. The same holds for every switch on cup_type in this class.
-		switch( ( NetCupUser.CupTypeEnum)cup_type.Value )
+		switch( ( CupType)cup_type.Value )
 		{
-		case NetCupUser.CupTypeEnum.NORMAL_CUP:
+		case CupType.CUP:
 
 			CupPhaseData data = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if( data != null )
@@ -1113,16 +1113,16 @@ public class CupResult
 				phase_num = data.phase_number;
 			}
 			break;
-            case NetCupUser.CupTypeEnum.REGULATION_CUP:
+            case CupType.REGULATION:
                 RegulationCupPhaseData regulation_cup_phase_data = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if( regulation_cup_phase_data != null )
 			{
 				phase_num = regulation_cup_phase_data.phase_number;
 			}
 			break;
-            case NetCupUser.CupTypeEnum.CHALLENGE_CUP:
+            case CupType.CHALLENGE:
                 break;
-            case NetCupUser.CupTypeEnum.TUTORIAL:
+            case CupType.TUTORIAL:
                 phase_num = (int)BestRecord.PhaseNum.ONE;
                 // The tutorial has no phase table. It moves to phase two once the user's tutorial
                 // status reaches the cup 2-1 step.
@@ -1131,7 +1131,7 @@ public class CupResult
                     phase_num = (int)BestRecord.PhaseNum.TWO;
                 }
                 break;
-            case NetCupUser.CupTypeEnum.BEGINNER_CUP:
+            case CupType.BEGINNER:
                 BeginnerCupPhaseData beginner_cup_phase_data = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(target_phase_id.Value);
                 if (beginner_cup_phase_data != null)
                 {

@@ -19,7 +19,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 		if ( m_lastCupResult != null && m_lastCupResult.Count > 0 && m_lastCupResult.Count > m_lastCupListId ) 
 		{
-			CupPanelCommon.TYPE cupType = (CupPanelCommon.TYPE)m_lastCupResult[m_lastCupListId].cup_type;
+			CupType cupType = (CupType)m_lastCupResult[m_lastCupListId].cup_type;
 			// target_schedule_value is read with .Value, so a result without a schedule value
 			// throws here before any cup-type check.
 			int cupId = m_lastCupResult[m_lastCupListId].target_schedule_value.Value;
@@ -27,7 +27,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 			// the 77100 message.
 			int phaseId = m_lastCupResult[m_lastCupListId].target_phase_id.HasValue ? m_lastCupResult[m_lastCupListId].target_phase_id.Value : 1;
 			
-			if( cupType == CupPanelCommon.TYPE.DEFAULT )
+			if( cupType == CupType.CUP )
 			{//国内戦、世界戦、大陸戦
 				CupScheduleData cupSchedule = CupScheduleDataManager.Get( cupId );
 				CupPhaseData cupPhase = CupPhaseDataManager.Get(phaseId);
@@ -37,7 +37,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 					// semifinal (one phase before FINAL_PHASE_IN_COUNTRY) is caught here, before
 					// the loss branch further down, so reordering them changes which message a
 					// player sees.
-					if ( cupType == CupPanelCommon.TYPE.DEFAULT 
+					if ( cupType == CupType.CUP 
 						&& cupSchedule.world_cup_type == (int)CupScheduleData.WorldCupType.IN_COUNTRY 
 						&& cupPhase.phase_number == CupScene.FINAL_PHASE_IN_COUNTRY - 1
 						&& !m_lastCupResult[m_lastCupListId].IsLost() )
@@ -68,7 +68,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 							}
 						}
 					}
-					else if ( cupType == CupPanelCommon.TYPE.DEFAULT 
+					else if ( cupType == CupType.CUP 
 						&& cupSchedule.world_cup_type == (int)CupScheduleData.WorldCupType.IN_COUNTRY
 						&& cupPhase.phase_number == CupScene.FINAL_PHASE_IN_COUNTRY )
 					{//国内決勝戦を勝ち上がってきた
@@ -78,7 +78,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 						CupScheduleData cupScheduleNext = CupScheduleDataManager.GetNextCup( cupSchedule );
 						if ( cupScheduleNext != null )
 						{
-							CupPhaseData cupData = CupPhaseDataManager.GetData( cupScheduleNext.id ,(int)CupDefine.TOURNAMENT_ID_ENUM.ENTRY );
+							CupPhaseData cupData = CupPhaseDataManager.GetData( cupScheduleNext.id ,(int)BestRecord.PhaseNum.ONE );
 							if ( cupData != null )
 							{
 								//取得した国内戦情報から次の国内戦情報を取得
@@ -90,12 +90,12 @@ public partial class CupScene : SceneBaseInMenuCommon
 								{
 									// A rank group of 0 means the player has no current cup
 									// matching that phase and type, so no grade can be named.
-									int rankGroup = this.getCurrentCupRankGroupByPhaseId( cupData.id, GameStateManager.mCurrentCupData.mValue, CupPanelCommon.TYPE.DEFAULT );
+									int rankGroup = this.getCurrentCupRankGroupByPhaseId( cupData.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
 									if ( rankGroup != 0 )
 									{
 										// The rank group is used directly as an index into
 										// GRADE_WORD, so it must be below that array's length.
-										str = StringUtil.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });
+										str = StringUtility.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });
 									}
 									else
 									{
@@ -105,7 +105,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 							}
 						}
 					}
-					else if ( cupType == CupPanelCommon.TYPE.DEFAULT 
+					else if ( cupType == CupType.CUP 
 						&& cupSchedule.world_cup_type == (int)CupScheduleData.WorldCupType.IN_COUNTRY 
 						&& m_lastCupResult[m_lastCupListId].IsLost() )
 					{
@@ -120,7 +120,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 							int nowphase = CupPhaseDataManager.GetPhaseNumber(m_lastCupResult[m_lastCupListId].target_phase_id.Value);
 							int nexttime = nowphase+1;
 							CupPhaseData data = CupPhaseDataManager.GetData(m_lastCupResult[m_lastCupListId].target_schedule_value.Value,nexttime);
-							CupPhaseData nextdata = CupPhaseDataManager.GetData(nextcup.id ,(int)CupDefine.TOURNAMENT_ID_ENUM.ENTRY );
+							CupPhaseData nextdata = CupPhaseDataManager.GetData(nextcup.id ,(int)BestRecord.PhaseNum.ONE );
 
 							// Both the phase after the lost one in the same cup and the next cup's
 							// entry phase must exist; a loss in the last phase therefore gives no
@@ -139,22 +139,22 @@ public partial class CupScene : SceneBaseInMenuCommon
 									// The schedule of the lost cup is checked first; only when it
 									// yields no rank group does the lookup fall back to the next
 									// cup's entry phase.
-									int rankGroup = this.getCurrentCupRankGroupByScheduleId( cupSchedule.id, GameStateManager.mCurrentCupData.mValue, CupPanelCommon.TYPE.DEFAULT );
+									int rankGroup = this.getCurrentCupRankGroupByScheduleId( cupSchedule.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
 									if( rankGroup == 0 )
 									{
-										rankGroup = this.getCurrentCupRankGroupByPhaseId( nextdata.id, GameStateManager.mCurrentCupData.mValue, CupPanelCommon.TYPE.DEFAULT );
+										rankGroup = this.getCurrentCupRankGroupByPhaseId( nextdata.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
 									}
 
 									if(rankGroup != 0)
 									{
-										str = StringUtil.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });	
+										str = StringUtility.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });	
 									}
 
 								}
 							}
 						}
 					}
-					else if ( cupType == CupPanelCommon.TYPE.DEFAULT 
+					else if ( cupType == CupType.CUP 
 						&& cupSchedule.world_cup_type == (int)CupScheduleData.WorldCupType.CONTINENT
 						&& cupPhase.phase_number == CupScene.FINAL_PHASE_CONTINENT )
 					{//大陸戦決勝戦で勝ち上がった
@@ -162,7 +162,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 						CupScheduleData nextcup = CupScheduleDataManager.GetNextCup(cupSchedule);
 						if(nextcup != null)
 						{
-							CupPhaseData data = CupPhaseDataManager.GetData( nextcup.id, (int)CupDefine.TOURNAMENT_ID_ENUM.ENTRY );
+							CupPhaseData data = CupPhaseDataManager.GetData( nextcup.id, (int)BestRecord.PhaseNum.ONE );
 							if( data != null )
 							{
 								//取得した国内戦情報から次の国内戦情報を取得
@@ -172,10 +172,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 								
 								if ( ts.TotalSeconds >= 0 )
 								{
-									int rankGroup = this.getCurrentCupRankGroupByPhaseId( data.id, GameStateManager.mCurrentCupData.mValue, CupPanelCommon.TYPE.DEFAULT );
+									int rankGroup = this.getCurrentCupRankGroupByPhaseId( data.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
 									if ( rankGroup != 0 )
 									{
-										str = StringUtil.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });
+										str = StringUtility.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });
 									}
 									else
 									{
@@ -186,7 +186,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 						}
 					}
 					//大陸戦負け時、国内戦負け時、世界戦負け時
-					else if ( cupType == CupPanelCommon.TYPE.DEFAULT 
+					else if ( cupType == CupType.CUP 
 							&& ( cupSchedule.world_cup_type == (int)CupScheduleData.WorldCupType.CONTINENT && cupPhase.phase_number < CupScene.FINAL_PHASE_CONTINENT
 							|| cupSchedule.world_cup_type == (int)CupScheduleData.WorldCupType.GLOBAL && cupPhase.phase_number < CupScene.FINAL_PHASE_WORLD ) )
 					{
@@ -201,10 +201,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 							if ( ts.TotalSeconds >= 0 )
 							{
-								int rankGroup = this.getCurrentCupRankGroupByPhaseId( curPhase.id, GameStateManager.mCurrentCupData.mValue, CupPanelCommon.TYPE.DEFAULT );
+								int rankGroup = this.getCurrentCupRankGroupByPhaseId( curPhase.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
 								if ( rankGroup != 0 )
 								{
-									str = StringUtil.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });
+									str = StringUtility.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });
 								}
 								else
 								{
@@ -216,7 +216,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				}
 			}
 			//チュートリアルカップ戦の時には進化をうながす
-			else if( cupType == CupPanelCommon.TYPE.TUTORIAL)
+			else if( cupType == CupType.TUTORIAL)
 			{
 				// Phase 1 of the tutorial cup and every later phase each get a different fixed
 				// secretary line.
@@ -229,7 +229,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 					str = GameStateManager.GetAssistantMessage( "MSG_TUTORIAL_S_SECRETARY77200" );	
 				}
 			}
-            else if( cupType == CupPanelCommon.TYPE.BEGINNER )//初心者カップ戦
+            else if( cupType == CupType.BEGINNER )//初心者カップ戦
             {
                 {
                     BeginnerCupPhaseData phase_data = BeginnerCupPhaseDataManager.GetDataFromPhaseNumber(phaseId);
@@ -240,7 +240,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 						// praise text; for beginner cups phaseId is treated as a phase number, not
 						// an id.
 						int result = m_lastCupResult[m_lastCupListId].phase_ranking;
-                        str = DataBase.BeginnerCupPraiseTextsDataManager.GetPraiseText(phase_data.phase_number, result, firstCount);
+                        str = BeginnerCupPraiseTextsDataManager.GetPraiseText(phase_data.phase_number, result, firstCount);
                     }
                 }
             }
@@ -370,7 +370,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 	/// <param name="phase_id">カップ戦フェーズID</param>
 	/// <param name="possibility_cup_info">挑戦可能カップリスト</param>
 	/// <returns></returns>
-	private int getCurrentCupRankGroupByPhaseId(int phase_id, PossibilityCupInfo possibility_cup_info, CupPanelCommon.TYPE cup_type = CupPanelCommon.TYPE.DEFAULT)
+	private int getCurrentCupRankGroupByPhaseId(int phase_id, PossibilityCupInfo possibility_cup_info, CupType cup_type = CupType.CUP)
 	{
 		// A return value of 0 means "no rank group"; callers rely on this to suppress the comment.
 		if (possibility_cup_info.current_cups == null)
@@ -397,7 +397,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 	/// <param name="schedule_id">カップ戦スケジュールID</param>
 	/// <param name="possibility_cup_info">挑戦可能カップリスト</param>
 	/// <returns></returns>
-	private int getCurrentCupRankGroupByScheduleId(int schedule_id, PossibilityCupInfo possibility_cup_info, CupPanelCommon.TYPE cup_type = CupPanelCommon.TYPE.DEFAULT)
+	private int getCurrentCupRankGroupByScheduleId(int schedule_id, PossibilityCupInfo possibility_cup_info, CupType cup_type = CupType.CUP)
 	{
 		if (possibility_cup_info.current_cups == null)
 		{
@@ -424,7 +424,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 	{
 		// 紙吹雪
 		if (ranking != 0) {//タイムリミット以外時
-			GameObject rankObj = e_cupObjAll[(int)OBJ.OBJ_RANK_16].baseObj;
+			GameObject rankObj = e_cupObjAll[(int)OBJ.OBJ_KAMIFUBUKI].baseObj;
 			rankObj.SetActive( true );
 			ParticleSystem parts01	= rankObj.transform.Find("Gold").GetComponent<ParticleSystem>();
 			ParticleSystem parts02	= rankObj.transform.Find("Silver").GetComponent<ParticleSystem>();
@@ -465,7 +465,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 	{
 		// Only the base Gold, Silver and Bronze systems are stopped. The Attach children are
 		// stopped only because their parent is deactivated, and they keep their active flag.
-		GameObject rankObj = e_cupObjAll[(int)OBJ.OBJ_RANK_16].baseObj;
+		GameObject rankObj = e_cupObjAll[(int)OBJ.OBJ_KAMIFUBUKI].baseObj;
 		rankObj.SetActive( false );
 		
 		ParticleSystem parts01	= rankObj.transform.Find("Gold").GetComponent<ParticleSystem>();
@@ -519,7 +519,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 			return;
 		}
 		
-		CupPanelCommon.TYPE selectCupType = CupPanelCommon.TYPE.DEFAULT;
+		CupType selectCupType = CupType.CUP;
 		int entry_id = 0;
 		string startTime = string.Empty;
 		string inTime = string.Empty;
@@ -528,13 +528,13 @@ public partial class CupScene : SceneBaseInMenuCommon
 		// Mid-way entry is allowed only for a DEFAULT cup, only when there is no regulation entry
 		// and no entry in this schedule, and only when the schedule itself allows it.
 		bool isAllowedMiddleEntry = false;//途中エントリー可能区間か？
-		if( m_cupSelectPanelTypeList[id] == CupPanelCommon.TYPE.DEFAULT )
+		if( m_cupSelectPanelTypeList[id] == CupType.CUP )
 		{//国家戦、世界戦、大陸戦
-			selectCupType = CupPanelCommon.TYPE.DEFAULT;
+			selectCupType = CupType.CUP;
 			
 			CupScheduleData cupScheduleData = CupScheduleDataManager.Get( cup_id );
 			int lastPhase = cupScheduleData.GetPhaseMax();
-			CupPhaseData cupFirstPhase = CupPhaseDataManager.GetData( cupScheduleData.id, (int)CupDefine.TOURNAMENT_ID_ENUM.ENTRY );
+			CupPhaseData cupFirstPhase = CupPhaseDataManager.GetData( cupScheduleData.id, (int)BestRecord.PhaseNum.ONE );
 			CupPhaseData cupLastPhase = CupPhaseDataManager.GetData( cupScheduleData.id, lastPhase );
 			entry_id = cupScheduleData.time_zone_type;
 			startTime = cupScheduleData.entry_start_at;
@@ -552,8 +552,8 @@ public partial class CupScene : SceneBaseInMenuCommon
 			}
 			
 			//ユーザーがもう他の戦に登録していないか
-			if( m_posCupInfo.GetEntryCup((int)CupPanelCommon.TYPE.REGULATION) == null 
-				&& m_posCupInfo.GetEntryCup((int)CupPanelCommon.TYPE.DEFAULT,cupScheduleData.id) == null )
+			if( m_posCupInfo.GetEntryCup((int)CupType.REGULATION) == null 
+				&& m_posCupInfo.GetEntryCup((int)CupType.CUP,cupScheduleData.id) == null )
 			{
 				//選択した戦が途中エントリー可能な状態か
 				if( cupScheduleData.IsMiddleEntry() )
@@ -564,11 +564,11 @@ public partial class CupScene : SceneBaseInMenuCommon
 		}
 		else
 		{//レギュレーション別世界戦（殿堂戦）
-			selectCupType = CupPanelCommon.TYPE.REGULATION;
+			selectCupType = CupType.REGULATION;
 			
 			RegulationCupScheduleData cupScheduleData = RegulationCupScheduleDataManager.Get( cup_id );
 			int lastPhase = cupScheduleData.GetPhaseMax();
-			RegulationCupPhaseData cupFirstPhase = RegulationCupPhaseDataManager.GetData( cupScheduleData.id, (int)CupDefine.TOURNAMENT_ID_ENUM.ENTRY );
+			RegulationCupPhaseData cupFirstPhase = RegulationCupPhaseDataManager.GetData( cupScheduleData.id, (int)BestRecord.PhaseNum.ONE );
 			RegulationCupPhaseData cupLastPhase = RegulationCupPhaseDataManager.GetData( cupScheduleData.id, lastPhase );
 			entry_id = cupScheduleData.time_zone_type;
 			startTime = cupScheduleData.entry_start_at;
@@ -597,17 +597,17 @@ public partial class CupScene : SceneBaseInMenuCommon
 			if( m_registPanelId == -1 )
 			{
 				DialogManager.mInstance.CallAppliDialogBase( TextDataManager.Change("MSG_CUPMENU_D_01"), BaseDialog.ButtonType.YesNoClose, 
-					delegate( int i ) 
+					delegate( Dialog d, int i ) 
 					{ 
 						if( i == 0 )
 						{																					
 							SetStateAndObj( STATE.WAIT_RESPONSE );
 	
 							// カップ戦情報を取得
-							MessageGetCupInfo mes = new MessageGetCupInfo((ResponseMessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.MasterCheck.CUP] );
-							mes.send();
+							MessageGetCupInfo mes = new MessageGetCupInfo((Core.NetworkMessage.MessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.CUP] );
+							mes.Send();
 
-							if( selectCupType == CupPanelCommon.TYPE.DEFAULT )
+							if( selectCupType == CupType.CUP )
 							{
 								BellevoFlurryManager.FlurryLogCup( (int)selectCupType, CupScheduleDataManager.Get( cup_id ).world_cup_type, true );
 							}
@@ -624,17 +624,17 @@ public partial class CupScene : SceneBaseInMenuCommon
 				if( m_registPanelId == id )
 				{
 					DialogManager.mInstance.CallAppliDialogBase( TextDataManager.Change("MSG_CUPMENU_D_08"), BaseDialog.ButtonType.YesNoClose, 
-						delegate( int i ) 
+						delegate( Dialog d, int i ) 
 						{ 
 							if( i == 0 )
 							{																					
 								SetStateAndObj( STATE.WAIT_RESPONSE );
 								
 								// カップ戦情報を取得
-								MessageGetCupInfo mes = new MessageGetCupInfo((ResponseMessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.MasterCheck.CUP] );
-								mes.send();
+								MessageGetCupInfo mes = new MessageGetCupInfo((Core.NetworkMessage.MessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.CUP] );
+								mes.Send();
 								
-								if( selectCupType == CupPanelCommon.TYPE.DEFAULT )
+								if( selectCupType == CupType.CUP )
 								{
 									BellevoFlurryManager.FlurryLogCup( (int)selectCupType, CupScheduleDataManager.Get( cup_id ).world_cup_type, true );
 								}
@@ -658,31 +658,31 @@ public partial class CupScene : SceneBaseInMenuCommon
 						string str_tournament = TextDataManager.Change("MSG_CUPMENU_D_10");
 						// The switch-cup warning wording depends on the world-cup type of the
 						// currently entered DEFAULT cup, and falls back to the generic text.
-						CurrentCup cup = m_posCupInfo.GetEntryCup((int)CupPanelCommon.TYPE.DEFAULT);
+						CurrentCup cup = m_posCupInfo.GetEntryCup((int)CupType.CUP);
 						if (cup != null)
 						{
 							CupScheduleData cup_data = CupScheduleDataManager.Get(cup.target_schedule_value.Value);
 							if (cup_data != null)
 							{
-								if (cup_data.world_cup_type == (int)CupDefine.WORLD_CUP_TYPE.GLOBAL) {
+								if (cup_data.world_cup_type == (int)CupScheduleData.WorldCupType.GLOBAL) {
 									str_tournament = TextDataManager.Change("MSG_CUPMENU_D_10_GLOBAL");
-								}else if (cup_data.world_cup_type == (int)CupDefine.WORLD_CUP_TYPE.CONTINENT) {
+								}else if (cup_data.world_cup_type == (int)CupScheduleData.WorldCupType.CONTINENT) {
 									str_tournament = TextDataManager.Change("MSG_CUPMENU_D_10_CONTINENT");
 								}
 							}
 						}
 						DialogManager.mInstance.CallAppliDialogBase( str_tournament, BaseDialog.ButtonType.YesNoClose, 
-							delegate( int i ) 
+							delegate( Dialog d, int i ) 
 							{ 
 								if( i == 0 )
 								{																					
 									SetStateAndObj( STATE.WAIT_RESPONSE );
 									
 									// カップ戦情報を取得
-									MessageGetCupInfo mes = new MessageGetCupInfo((ResponseMessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.MasterCheck.CUP] );
-									mes.send();
+									MessageGetCupInfo mes = new MessageGetCupInfo((Core.NetworkMessage.MessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.CUP] );
+									mes.Send();
 									
-									if( selectCupType == CupPanelCommon.TYPE.DEFAULT )
+									if( selectCupType == CupType.CUP )
 									{
 										BellevoFlurryManager.FlurryLogCup( (int)selectCupType, CupScheduleDataManager.Get( cup_id ).world_cup_type, true );
 									}
@@ -723,7 +723,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 					bool isAlready = false;
 
 					{//途中エントリー受付中か
-						CurrentCup entryCup = m_posCupInfo.GetEntryCup((int)CupPanelCommon.TYPE.DEFAULT);
+						CurrentCup entryCup = m_posCupInfo.GetEntryCup((int)CupType.CUP);
 						// The message is blocked only while the mid-way entry's target phase is
 						// running; otherwise the cup info is fetched as usual.
 						if( entryCup != null && entryCup.IsMiddleEntry() 
@@ -750,10 +750,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 						SetStateAndObj( STATE.WAIT_RESPONSE );
 						
 						// カップ戦情報を取得
-						MessageGetCupInfo mes = new MessageGetCupInfo((ResponseMessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.MasterCheck.CUP] );
-						mes.send();
+						MessageGetCupInfo mes = new MessageGetCupInfo((Core.NetworkMessage.MessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.CUP] );
+						mes.Send();
 
-						if( selectCupType == CupPanelCommon.TYPE.DEFAULT )
+						if( selectCupType == CupType.CUP )
 						{
 							BellevoFlurryManager.FlurryLogCup( (int)selectCupType, CupScheduleDataManager.Get( cup_id ).world_cup_type, true );
 						}
@@ -778,16 +778,16 @@ public partial class CupScene : SceneBaseInMenuCommon
 	/// <summary>
 	/// 指定カップ種類、指定スケジュールを参加受付可能かを判定します
 	/// </summary>
-	private bool IsOpenEntryCup( CupPanelCommon.TYPE cup_type, int target_schedule_value )
+	private bool IsOpenEntryCup( CupType cup_type, int target_schedule_value )
 	{
 		bool result = false;
 		switch ( cup_type ) {
-			case CupPanelCommon.TYPE.DEFAULT:
+			case CupType.CUP:
 			    {
 					CupScheduleData cupScheduleData = CupScheduleDataManager.Get( target_schedule_value );
 					if (cupScheduleData != null) {
 						int lastPhase = cupScheduleData.GetPhaseMax();
-						CupPhaseData cupFirstPhase = CupPhaseDataManager.GetData (cupScheduleData.id, (int)CupDefine.TOURNAMENT_ID_ENUM.ENTRY);
+						CupPhaseData cupFirstPhase = CupPhaseDataManager.GetData (cupScheduleData.id, (int)BestRecord.PhaseNum.ONE);
 						CupPhaseData cupLastPhase = CupPhaseDataManager.GetData (cupScheduleData.id, lastPhase);
 						if (cupFirstPhase != null && cupLastPhase != null) {
 							string startTime = cupFirstPhase.start_at;
@@ -800,12 +800,12 @@ public partial class CupScene : SceneBaseInMenuCommon
 					}
 					break;
 				}
-			case CupPanelCommon.TYPE.REGULATION:
+			case CupType.REGULATION:
 				{
 					RegulationCupScheduleData cupScheduleData = RegulationCupScheduleDataManager.Get( target_schedule_value );
 					if (cupScheduleData != null) {
 						int lastPhase = cupScheduleData.GetPhaseMax ();
-						RegulationCupPhaseData cupFirstPhase = RegulationCupPhaseDataManager.GetData (cupScheduleData.id, (int)CupDefine.TOURNAMENT_ID_ENUM.ENTRY);
+						RegulationCupPhaseData cupFirstPhase = RegulationCupPhaseDataManager.GetData (cupScheduleData.id, (int)BestRecord.PhaseNum.ONE);
 						RegulationCupPhaseData cupLastPhase = RegulationCupPhaseDataManager.GetData (cupScheduleData.id, lastPhase);	
 						if (cupFirstPhase != null && cupLastPhase != null) {
 							string startTime = cupFirstPhase.start_at;
@@ -831,7 +831,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 		string startTime = challenge_cup_sche.start_at;
 		string endTime   = challenge_cup_sche.end_at;
 		
-		BellevoFlurryManager.FlurryLogCup( (int)CupPanelCommon.TYPE.CHALLENGE, 0, true );
+		BellevoFlurryManager.FlurryLogCup( (int)CupType.CHALLENGE, 0, true );
 		
 		bool isAlreadyShowDialog = false;
 		// 開催時間ギリギリに開いて、スケジュールを更新して、っていうアホなケースの対応
@@ -850,15 +850,15 @@ public partial class CupScene : SceneBaseInMenuCommon
 				DateTime begin_localtime = getTimeUserTimeZone( data.time_zone_type, begin_utcTime );
 				
 				string start_day = begin_localtime.ToString( GameCommonManager.GetYMD( GameCommonManager.YMDType.NORMAL ) );
-				start_day = StringUtil.Format(TextDataManager.Change("MSG_COMMON_TEXTMERGE_SPACE"), new object[]{start_day, begin_localtime.ToString( GameCommonManager.GetHMS( true ) )});
-				string msg = StringUtil.Format(TextDataManager.Change("MSG_CUPMENU_D_12"),new object[]{start_day});
+				start_day = StringUtility.Format(TextDataManager.Change("MSG_COMMON_TEXTMERGE_SPACE"), new object[]{start_day, begin_localtime.ToString( GameCommonManager.GetHMS( true ) )});
+				string msg = StringUtility.Format(TextDataManager.Change("MSG_CUPMENU_D_12"),new object[]{start_day});
 				DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.Ok, null);
 			}
 		}
 		else
 		{
 			// エントリー状況判定
-			CurrentCup currentChallengeCupInfo = m_posCupInfo.GetEntryCup( (int)CupPanelCommon.TYPE.CHALLENGE );
+			CurrentCup currentChallengeCupInfo = m_posCupInfo.GetEntryCup( (int)CupType.CHALLENGE );
 			if ( currentChallengeCupInfo == null )
 			{
 				isAlreadyShowDialog = true;
@@ -872,8 +872,8 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			SetStateAndObj( STATE.WAIT_RESPONSE );
 			// カップ戦情報を取得
-			MessageGetCupInfo mes = new MessageGetCupInfo((ResponseMessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], challenge_cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.MasterCheck.CUP] );
-			mes.send();
+			MessageGetCupInfo mes = new MessageGetCupInfo((Core.NetworkMessage.MessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], challenge_cup_id, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.CUP] );
+			mes.Send();
 		}
 	}
 	
@@ -882,7 +882,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 		MenuCommon.Instance.SetOnButtonClickReturnCallback( ClickBackButton );
 		StartSlideOut( OBJ.OBJ_TOP, STATE.PHASE_SELECT );
 		
-		BellevoFlurryManager.FlurryLogCup( (int)CupPanelCommon.TYPE.TUTORIAL, 0, true );
+		BellevoFlurryManager.FlurryLogCup( (int)CupType.TUTORIAL, 0, true );
 
 	}
 
@@ -897,7 +897,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
         // 初心者カップ戦の開催フェーズを取得する
         BeginnerCupPhaseData beginner_cup_data = null;
-        CurrentCup current_cup = m_posCupInfo.GetEntryCup((int)CupPanelCommon.TYPE.BEGINNER);
+        CurrentCup current_cup = m_posCupInfo.GetEntryCup((int)CupType.BEGINNER);
         if (current_cup != null && current_cup.target_phase_id != null)
         {
             beginner_cup_data = BeginnerCupPhaseDataManager.Get(current_cup.target_phase_id.Value);
@@ -907,7 +907,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{//Error
 			// With no current beginner phase, the error text is shown together with the date of
 			// phase 1.
-			msg = StringUtil.Format( TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"), new object[] { TextDataManager.Change("MSG_CUPMENU_D_15"), GetNextBeginnerDateMsg( 1 ) } );
+			msg = StringUtility.Format( TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"), new object[] { TextDataManager.Change("MSG_CUPMENU_D_15"), GetNextBeginnerDateMsg( 1 ) } );
 		}
         else
         {
@@ -938,7 +938,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				switch( status )
 				{
 				case CurrentCup.STATUS.ALREADY:
-					msg = StringUtil.Format( TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"), new object[]{ TextDataManager.Change("MSG_CUPMENU_D_15"), GetNextBeginnerDateMsg(beginner_cup_data.phase_number) } );
+					msg = StringUtility.Format( TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"), new object[]{ TextDataManager.Change("MSG_CUPMENU_D_15"), GetNextBeginnerDateMsg(beginner_cup_data.phase_number) } );
 					break;
 				}
 			}
@@ -947,7 +947,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				switch( status )
 				{
 				case CurrentCup.STATUS.CALCULATE:
-					msg = StringUtil.Format( TextDataManager.Change("MSG_CUPMENU_D_21"), new object[]{ beginner_cup_data.name } );
+					msg = StringUtility.Format( TextDataManager.Change("MSG_CUPMENU_D_21"), new object[]{ beginner_cup_data.name } );
 					break;
 				default:
 					msg = GetNextBeginnerDateMsg( beginner_cup_data.phase_number );
@@ -966,11 +966,11 @@ public partial class CupScene : SceneBaseInMenuCommon
             SetStateAndObj(STATE.WAIT_RESPONSE);
 
 			// カップ戦情報を取得
-			MessageGetCupInfo mes = new MessageGetCupInfo((ResponseMessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], schedule_id,
+			MessageGetCupInfo mes = new MessageGetCupInfo((Core.NetworkMessage.MessageCallback)CallbackMessage, (int)m_cupSelectPanelTypeList[id], schedule_id,
                 null );
-			mes.send();
+			mes.Send();
 			
-			BellevoFlurryManager.FlurryLogCup( (int)CupPanelCommon.TYPE.BEGINNER, 0, true );
+			BellevoFlurryManager.FlurryLogCup( (int)CupType.BEGINNER, 0, true );
 		}
     }
     /// <summary>
@@ -999,9 +999,9 @@ public partial class CupScene : SceneBaseInMenuCommon
 			
 			DateTime local_time = LocalTimeZone.ConvertToLocalTime( utc_time );
 			string start_day = local_time.ToString( GameCommonManager.GetYMD( GameCommonManager.YMDType.NORMAL ) );
-			start_day = StringUtil.Format(TextDataManager.Change("MSG_COMMON_TEXTMERGE_SPACE"), new object[]{start_day, local_time.ToString( GameCommonManager.GetHMS( true ) )});
+			start_day = StringUtility.Format(TextDataManager.Change("MSG_COMMON_TEXTMERGE_SPACE"), new object[]{start_day, local_time.ToString( GameCommonManager.GetHMS( true ) )});
 			// Merging with the empty ret adds a newline-join in front of the date text.
-			ret = StringUtil.Format( TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"), new object[]{ ret, StringUtil.Format( TextDataManager.Change("MSG_CUPMENU_D_14"),new object[]{start_day} ) } );
+			ret = StringUtility.Format( TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"), new object[]{ ret, StringUtility.Format( TextDataManager.Change("MSG_CUPMENU_D_14"),new object[]{start_day} ) } );
         }
 
         return ret;

@@ -188,10 +188,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 		case CupArea.CAMPAIGN_TYPE.GAME_WIN:
 			// hurdle is put into the text only for the win-count and play-count types. For the
 			// other types it is ignored.
-			name = Util.ToSwitchString( TextDataManager.Change( "MSG_COMMON_T_CAMPAIGN_GAMEWINNUM" ), hurdle.ToString() );	// ○試合勝利
+			name = StringUtility.Format( TextDataManager.Change( "MSG_COMMON_T_CAMPAIGN_GAMEWINNUM" ), hurdle.ToString() );	// ○試合勝利
 			break;
 		case CupArea.CAMPAIGN_TYPE.GAME_PLAY:
-			name = Util.ToSwitchString( TextDataManager.Change( "MSG_COMMON_T_CAMPAIGN_GAMEPLAY" ), hurdle.ToString() );		// ○試合プレイ
+			name = StringUtility.Format( TextDataManager.Change( "MSG_COMMON_T_CAMPAIGN_GAMEPLAY" ), hurdle.ToString() );		// ○試合プレイ
 			break;
 		case CupArea.CAMPAIGN_TYPE.GAME_COMPLETE:
 			name = TextDataManager.Change( "MSG_COMMON_T_CAMPAIGN_GAMECOMPLETE" );	// 40試合消化
@@ -220,10 +220,10 @@ public partial class CupScene : SceneBaseInMenuCommon
             // list has fewer than two entries, the loop does not run.
             for(int i = 0, loopLmt = m_cupSelectPanelTypeList.Count - 2; i < loopLmt; i++ )
 			{
-				CUP_TYPE type = m_cupSelectPanelTypeList[i];
+				CupType type = m_cupSelectPanelTypeList[i];
 				switch( type )
 				{
-				case CupScene.CUP_TYPE.NORMAL_CUP:	// 通常カップ	
+				case CupType.CUP:	// 通常カップ	
                     // ジュニア大会だけ旧カップなんで回避
                     if(m_cupSelectPanelIdList[i] != OLD_CUP_PANEL_ID)
                     {
@@ -231,10 +231,10 @@ public partial class CupScene : SceneBaseInMenuCommon
                         SetBadgeSelectCup(m_cupSelectPanelIdList[i], (i + 1));
                     }
 					break;
-				case CupScene.CUP_TYPE.ADV_REG_CUP:// 上位カップ
+				case CupType.REGULATION:// 上位カップ
                     SetBadgeSelectRegulationCup(m_cupSelectPanelIdList[i], (i + 1));
 					break;
-				case CupScene.CUP_TYPE.CHALLENGE_CUP:// 挑戦者カップ
+				case CupType.CHALLENGE:// 挑戦者カップ
 					SetBadgeSelectChallengeCup(m_cupSelectPanelIdList[i], (i + 1));
 					break;
 				}
@@ -314,10 +314,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 		// when no master record matches.
 		int stadiumId = 0;
 
-		CupScene.CUP_TYPE cupType = (CupScene.CUP_TYPE)type;
+		CupType cupType = (CupType)type;
 		switch( cupType )
 		{
-		case CupScene.CUP_TYPE.NORMAL_CUP:	// 通常カップ
+		case CupType.CUP:	// 通常カップ
 			if( phase_id != null )
 			{
 				CupPhaseData cpd = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get( (int)phase_id );
@@ -327,7 +327,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				}
 			}
 			break;
-		case CupScene.CUP_TYPE.ADV_REG_CUP:	// 上位カップ
+		case CupType.REGULATION:	// 上位カップ
 			if( phase_id != null )
 			{
                 RegulationCupPhaseData rcpd = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get((int)phase_id);
@@ -337,7 +337,7 @@ public partial class CupScene : SceneBaseInMenuCommon
                 }
 			}
 			break;
-		case CupScene.CUP_TYPE.CHALLENGE_CUP:	// 挑戦者カップ
+		case CupType.CHALLENGE:	// 挑戦者カップ
 			// Challenge cups are looked up by schedule value. The other cup types are looked up by
 			// phase id.
 			if( schedule_value != null )
@@ -349,9 +349,9 @@ public partial class CupScene : SceneBaseInMenuCommon
 				}
 			}
 			break;
-		case CupScene.CUP_TYPE.OLD_CUP:		// ジュニア大会
+		case CupType.TUTORIAL:		// ジュニア大会
 			break;
-		case CupScene.CUP_TYPE.TUTORIALCUP:	// ルーキーカップ
+		case CupType.BEGINNER:	// ルーキーカップ
 			if( phase_id != null )
 			{
 				BeginnerCupPhaseData bcpd = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get( (int)phase_id );
@@ -457,8 +457,8 @@ public partial class CupScene : SceneBaseInMenuCommon
 		if( titleText != null )
 		{
 			// タイトルヘルプ用 キャンペーンとタイトルタイトルを切り替えるだけやで
-			GameObject campaign = e_cupObjAll[(int)CUP_OBJ.BASE].baseObj.transform.Find("Campaign").gameObject;
-			GameObject campaignStretch = e_cupObjAll[(int)CUP_OBJ.BASE].baseObj.transform.Find("CampaignStretch").gameObject;
+			GameObject campaign = e_cupObjAll[(int)OBJ.OBJ_TOP].baseObj.transform.Find("Campaign").gameObject;
+			GameObject campaignStretch = e_cupObjAll[(int)OBJ.OBJ_TOP].baseObj.transform.Find("CampaignStretch").gameObject;
 			// The info title hides both header variants, and isBackEnable is not applied.
 			if( isInfoTitle )
 			{
@@ -510,7 +510,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 	void SetMenuGradeStr( string[] info_str, bool is_base )
 	{
 		// info_str must have at least three entries: result, points, then promotion text.
-		GameObject teamPnl = e_cupObjAll[(int)CUP_OBJ.SCR_RIGHT].scrollObjChild.transform.Find("InfoPanel").gameObject;
+		GameObject teamPnl = e_cupObjAll[(int)OBJ.OBJ_MENU].scrollObjChild.transform.Find("InfoPanel").gameObject;
 		GameObject infoBase1 = teamPnl.transform.Find("BaseSet/TextBase1").gameObject;
 		infoBase1.SetActive( is_base );
 		GameObject infoBase2 = teamPnl.transform.Find("BaseSet/TextBase2").gameObject;
@@ -679,9 +679,9 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			// Only phase FIRST or SECOND is saved. Any other phase number leaves the score
 			// unchanged. Slots 0 to 3 hold win, draw, lose and goal difference.
-			switch( (PHASE_NUM)phase_num )
+			switch( (BestRecord.PhaseNum)phase_num )
 			{
-			case PHASE_NUM.FIRST:
+			case BestRecord.PhaseNum.ONE:
 				// The nullable fields must have values here, because Value throws on null.
 				SaveDataManager.Data.m_TutorialCupScore[0]	= cup_result.phase_1_win.Value;
 				SaveDataManager.Data.m_TutorialCupScore[1]	= cup_result.phase_1_draw.Value;
@@ -689,7 +689,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				SaveDataManager.Data.m_TutorialCupScore[3]	= cup_result.phase_1_goal_diff.Value;
 				SaveDataManager.Save();
 				break;
-			case PHASE_NUM.SECOND:
+			case BestRecord.PhaseNum.TWO:
 				SaveDataManager.Data.m_TutorialCupScore[0]	= cup_result.phase_2_win.Value;
 				SaveDataManager.Data.m_TutorialCupScore[1]	= cup_result.phase_2_draw.Value;
 				SaveDataManager.Data.m_TutorialCupScore[2]	= cup_result.phase_2_lose.Value;
@@ -719,7 +719,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				{
 					// The first panel is cloned into the tutorial overlay. The clone's click calls
 					// the same handler as cup index 0.
-					GameObject selectObj = e_cupObjAll[(int)CUP_OBJ.CUP_SELECT].scrollObjChild;
+					GameObject selectObj = e_cupObjAll[(int)OBJ.OBJ_TOP].scrollObjChild;
 					GameObject firstObj = selectObj.transform.Find("CupTopPanel1").gameObject;
 					TutorialManager.GetInstance().SetButton( firstObj, false );
 					GameObject Original = firstObj.transform.Find("Tutorial").gameObject;

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Text;
 using System.Linq;
 using DataBase;
-using SaveData;
+using static SaveData;
 using TrackingServices;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,7 +39,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         public string url = null;
     }
 
-    class CupClosingTime
+    protected class CupClosingTime
     {
         public int m_time_zone;
         public string m_startTime;
@@ -93,7 +93,7 @@ public partial class CupScene : SceneBaseInMenuCommon
             StringBuilder sb = new StringBuilder();
             sb.Append(GameStateManager.GetAssistantMessage("MSG_TUTORIAL_S_SECRETARY78000"));
             sb.Append(SecretaryManager.CODE_NEW_PAGE);
-            sb.Append(AsCommon.ReplaceArgs(GameStateManager.GetAssistantMessage("MSG_TUTORIAL_S_SECRETARY78010"), 2));
+            sb.Append(StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_TUTORIAL_S_SECRETARY78010"), 2));
             sb.Append(SecretaryManager.CODE_NEW_PAGE);
             sb.Append(GameStateManager.GetAssistantMessage("MSG_TUTORIAL_S_SECRETARY78020"));
             
@@ -121,10 +121,10 @@ public partial class CupScene : SceneBaseInMenuCommon
         }
 
         // 地域大会ガイド 
-        if (!SaveDataManager.Data.m_TutorialEventData.GetFirstFlag("in_country_guide_end") &&  m_cupSelectPanelTypeList[m_cupSelectPanelId] == typeChampionship.RESULT.CUP) 
+        if (!SaveDataManager.Data.m_TutorialEventData.GetFirstFlag("in_country_guide_end") &&  m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CUP) 
         {
             CupScheduleData cupScheduleData = CupScheduleDataManager.Get(m_cupSelectPanelIdList[m_cupSelectPanelId]);
-            if (cupScheduleData.world_cup_type == (int)Cup.WorldCupType.COUNTRY)
+            if (cupScheduleData.world_cup_type == (int)CupScheduleData.WorldCupType.IN_COUNTRY)
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append(GameStateManager.GetAssistantMessage("MSG_TUTORIAL_S_SECRETARY80000"));
@@ -148,10 +148,10 @@ public partial class CupScene : SceneBaseInMenuCommon
         }
 
         // 大陸大会ガイド 
-        if (!SaveDataManager.Data.m_TutorialEventData.GetFirstFlag("continent_guide_end") && m_cupSelectPanelTypeList[m_cupSelectPanelId] == typeChampionship.RESULT.CUP) 
+        if (!SaveDataManager.Data.m_TutorialEventData.GetFirstFlag("continent_guide_end") && m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CUP) 
         {
             CupScheduleData cupScheduleData = CupScheduleDataManager.Get(m_cupSelectPanelIdList[m_cupSelectPanelId]);
-            if (cupScheduleData.world_cup_type == (int)Cup.WorldCupType.CONTINENT)
+            if (cupScheduleData.world_cup_type == (int)CupScheduleData.WorldCupType.CONTINENT)
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append(GameStateManager.GetAssistantMessage("MSG_TUTORIAL_S_SECRETARY80100"));
@@ -176,10 +176,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 
         // 世界大会ガイド 
-        if (!SaveDataManager.Data.m_TutorialEventData.GetFirstFlag("world_guide_end") && m_cupSelectPanelTypeList[m_cupSelectPanelId] == typeChampionship.RESULT.CUP) 
+        if (!SaveDataManager.Data.m_TutorialEventData.GetFirstFlag("world_guide_end") && m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CUP) 
         {
             CupScheduleData cupScheduleData = CupScheduleDataManager.Get(m_cupSelectPanelIdList[m_cupSelectPanelId]);
-            if (cupScheduleData.world_cup_type == (int)Cup.WorldCupType.WORLD)
+            if (cupScheduleData.world_cup_type == (int)CupScheduleData.WorldCupType.GLOBAL)
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append(GameStateManager.GetAssistantMessage("MSG_TUTORIAL_S_SECRETARY80200"));
@@ -271,7 +271,7 @@ public partial class CupScene : SceneBaseInMenuCommon
             }
         }
 
-        if (!SaveDataManager.Data.m_TutorialEventData.GetFirstFlag("challenge_cup_guide_end") && m_cupSelectPanelTypeList[m_cupSelectPanelId] == typeChampionship.RESULT.CHALLENGE_CUP) 
+        if (!SaveDataManager.Data.m_TutorialEventData.GetFirstFlag("challenge_cup_guide_end") && m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CHALLENGE) 
         {
             DialogManager.mInstance.CallSecretaryDialogClear(
                 TextDataManager.Change("MSG_TOP_S_ADVICE"), 
@@ -392,13 +392,13 @@ public partial class CupScene : SceneBaseInMenuCommon
         {
             remaining_time.SetType(RemainingTime.RemainingType.DETAIL_DAY_2, RemainingTime.WarningType.HOUR_1);
             remaining_time.SetTime(time_zone_type, time_str);
-            remaining_time.SetString();
+            remaining_time.SetString(null, null, null, null);
         }
     }
 
     class MenuGradeInfo
     {
-        public typeChampionship.RESULT cup_type;
+        public CupType cup_type;
         public string cup_name = string.Empty;
         public bool is_final_phase = false;
         public string phase_name = string.Empty;
@@ -409,10 +409,10 @@ public partial class CupScene : SceneBaseInMenuCommon
         public int current_grade = 0;
         public string next_cup_name = string.Empty;
         public string next_phase_name = string.Empty;
-        public RankDefine.Grade cup_grade = RankDefine.Grade.NORMAL;
+        public CupScheduleData.WorldCupType cup_grade = CupScheduleData.WorldCupType.IN_COUNTRY;
     }
 
-    enum STATE : int
+    protected enum STATE : int
     {
         INVALID                         = -1,               
         INIT                            = 0,                
@@ -443,7 +443,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         STATE_MAX                       , 
     };
 
-    enum LAST_RANK_STATE : int
+    protected enum LAST_RANK_STATE : int
     {
         START               = 0 ,
         SLIDE_IN                ,
@@ -460,7 +460,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         MAX                     ,
     }
 
-    enum CHAMPIONSHIP_STATE : int
+    protected enum CHAMPIONSHIP_STATE : int
     {
         START               = 0 ,
         WAIT                    ,
@@ -469,7 +469,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         MAX                     ,
     };
 
-    enum CLEAR_TUTORIAL_STATE : int
+    protected enum CLEAR_TUTORIAL_STATE : int
     {
         START               = 0 ,
         DEMO_MSG                ,
@@ -494,7 +494,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         MAX         ,
     };
 
-    enum RENTAL_STATE : int
+    protected enum RENTAL_STATE : int
     {
         START = 0   ,
         WAIT        ,
@@ -520,7 +520,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         AWARD                   ,
     };
 
-    enum CUP_STATE : int
+    protected enum CUP_STATE : int
     {
         NORMAL          = 0 ,   // 通常
         BEGINNER            ,   // 初心者
@@ -561,7 +561,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         MAX             ,
     };
 
-    enum INFO_BTN
+    protected enum INFO_BTN
     {
         MAIN_AWARD = 0,
         WEB_DATE,
@@ -569,6 +569,20 @@ public partial class CupScene : SceneBaseInMenuCommon
         WEB_CAMPAIGN,
         MAX,
     }
+
+    // 大会情報パネルの達成賞オブジェクト（CupInfoPanel.e_AwardChild の並び）
+    enum CUP_INFO_STATIC_TEXT
+    {
+        FOOTBALLER_IMAGE    = 0 ,
+        ITEM_IMAGE              ,
+        POSITION_IMAGE          ,
+        RARE_STAR_IMAGE         ,
+        NATIONALITY_IMAGE       ,
+        SPECIALITY_IMAGE        ,
+        PLAYER_NAME             ,
+        AWARD_NAME              ,
+        AWARD_TITLE             ,
+    };
 
     private IEnumerator ReviewSendCoroutine()
     {

@@ -584,13 +584,13 @@ public partial class CupScene : SceneBaseInMenuCommon {
 		string image_phase_base_name = string.Empty;
 		AssetBundle assetBundle = null;
 		bool is_tournament_display = false;
-		if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CUP_SELECT_PANEL.CUP_SCHEDULE_BASE)
+		if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CUP)
 		{
 			schedule_data = CupScheduleDataManager.Get(scheduleId);
 			phase_num = CupPhaseDataManager.GetPhaseNumber(m_selectCurrentCup.target_phase_id.Value);
 			// A domestic cup uses the domestic phase count; any other type uses the continent
 			// count and also shows the grade line.
-			if (schedule_data.world_cup_type == (int)WORLD_CUP_TYPE.IN_COUNTRY)
+			if (schedule_data.world_cup_type == (int)CupScheduleData.WorldCupType.IN_COUNTRY)
 			{
 				m_phasePanelNum = FINAL_PHASE_IN_COUNTRY;
 			}
@@ -599,17 +599,17 @@ public partial class CupScene : SceneBaseInMenuCommon {
 				m_phasePanelNum = FINAL_PHASE_CONTINENT;
 				is_tournament_display = true;
 			}
-			switch ((WORLD_CUP_TYPE)schedule_data.world_cup_type)
+			switch ((CupScheduleData.WorldCupType)schedule_data.world_cup_type)
 			{
-				case WORLD_CUP_TYPE.IN_COUNTRY:
+				case CupScheduleData.WorldCupType.IN_COUNTRY:
 					assetBundle = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(CUP_ASSET_PHASE_NATIONAL_PANEL_NAME);
 					image_phase_base_name = CUP_IMAGE_PHASE_NATIONAL_BASE_NAME;
 					break;
-				case WORLD_CUP_TYPE.CONTINENT:
+				case CupScheduleData.WorldCupType.CONTINENT:
 					assetBundle = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(CUP_ASSET_PHASE_CONTINENT_PANEL_NAME);
 					image_phase_base_name = CUP_IMAGE_PHASE_CONTINENT_BASE_NAME;
 					break;
-				case WORLD_CUP_TYPE.WORLD:
+				case CupScheduleData.WorldCupType.GLOBAL:
 					assetBundle = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(CUP_ASSET_PHASE_WORLD_PANEL_NAME);
 					image_phase_base_name = CUP_IMAGE_PHASE_WORLD_BASE_NAME;
 					break;
@@ -657,7 +657,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 				{
 					objCupPhasePanel.GetComponent<RawImage>().texture = assetBundle.LoadAsset(image_phase_name, typeof(Texture2D)) as Texture2D;
 				}
-				if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CUP_SELECT_PANEL.CUP_SCHEDULE_BASE)
+				if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CUP)
 				{
 					data = CupPhaseDataManager.GetData(scheduleId, i + 1);
 					phase_name = data.GetPhaseName();
@@ -780,7 +780,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 				{
 					// The grade line is only for the current phase of a non-domestic cup and goes
 					// above the game count text.
-					tournamentStr = StringFormatter.Format(TextDataManager.Change("MSG_CUPTOP_T_GRADE"), new object[] { GRADE_WORD[m_nowCupResult.target_rank_group] });
+					tournamentStr = StringUtility.Format(TextDataManager.Change("MSG_CUPTOP_T_GRADE"), new object[] { GRADE_WORD[m_nowCupResult.target_rank_group] });
 				}
 				
 				if (is_tournament_display == false)
@@ -790,11 +790,11 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						// The last phase has no qualifying border, so no rank target is shown.
 						if ((i + 1) == PHASE_MAX)
 						{
-							dispStr += StringFormatter.Format(TextDataManager.Change("MSG_PHASEMENU_T_16_NOBORDER"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
+							dispStr += StringUtility.Format(TextDataManager.Change("MSG_PHASEMENU_T_16_NOBORDER"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
 						}
 						else
 						{
-							dispStr += StringFormatter.Format(TextDataManager.Change("MSG_PHASEMENU_T_17"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games, GetRankStr(upper_user_count) });
+							dispStr += StringUtility.Format(TextDataManager.Change("MSG_PHASEMENU_T_17"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games, GetRankStr(upper_user_count) });
 						}
 					}
 					else if ((i + 1) < phase_num)
@@ -814,18 +814,18 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						{
 							text = "MSG_PHASEMENU_T_26";
 						}
-						dispStr += StringFormatter.Format(TextDataManager.Change(text), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
+						dispStr += StringUtility.Format(TextDataManager.Change(text), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
 					}
 					else
 					{
-						dispStr += StringFormatter.Format(TextDataManager.Change("MSG_PHASEMENU_T_16_NOBORDER"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
+						dispStr += StringUtility.Format(TextDataManager.Change("MSG_PHASEMENU_T_16_NOBORDER"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
 					}
 				}
 				else
 				{
 					if ((i + 1) == phase_num)
 					{
-						dispStr += StringFormatter.Format(TextDataManager.Change("MSG_PHASEMENU_T_16_NOBORDER"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
+						dispStr += StringUtility.Format(TextDataManager.Change("MSG_PHASEMENU_T_16_NOBORDER"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
 					}
 					else if ((i + 1) < phase_num)
 					{
@@ -838,17 +838,17 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						{
 							text = "MSG_PHASEMENU_T_16_NOBORDER";
 						}
-						dispStr += StringFormatter.Format(TextDataManager.Change(text), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
+						dispStr += StringUtility.Format(TextDataManager.Change(text), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
 					}
 					else
 					{
-						dispStr += StringFormatter.Format(TextDataManager.Change("MSG_PHASEMENU_T_16_NOBORDER"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
+						dispStr += StringUtility.Format(TextDataManager.Change("MSG_PHASEMENU_T_16_NOBORDER"), new object[] { m_nowCupResult.GetDispGameCount((i + 1), max_games), max_games });
 					}
 				}
 				
 				if (string.IsNullOrEmpty(tournamentStr) == false)
 				{
-					dispStr = StringFormatter.Format(TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"), new object[] { tournamentStr, dispStr });
+					dispStr = StringUtility.Format(TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"), new object[] { tournamentStr, dispStr });
 				}
 				
 				panel.e_Text_Main_Info.GetComponent<Text>().text = dispStr;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using DataBase;
 using A;
-using M2.P31;
 
 /// <summary>
 /// カップシーン
@@ -363,19 +362,19 @@ public partial class CupScene : SceneBaseInMenuCommon
 		// element it relies on, such as button and time-panel visibility.
 		switch( m_cupSelectPanelTypeList[m_cupSelectPanelId] )
 		{
-		case CUP_TYPE_ID.CUP:
+		case CupType.CUP:
 				SetMenuPanelCup( ref phase_num, ref award_min_rank, ref award_max_rank, ref param );
 			break;
-		case CUP_TYPE_ID.REGULATION_CUP:
+		case CupType.REGULATION:
 				SetMenuPanelRegulationCup( ref phase_num, ref award_min_rank, ref award_max_rank, ref param );
 			break;
-		case CUP_TYPE_ID.REPECHAGE_CUP:
+		case CupType.CHALLENGE:
 				SetMenuPanelChallengeCup( ref phase_num, ref award_min_rank, ref award_max_rank, ref param );
 			break;
-		case CUP_TYPE_ID.TUTORIAL_CUP:
+		case CupType.TUTORIAL:
 				SetMenuPanelTutorialCup( ref phase_num, ref award_min_rank, ref award_max_rank, ref param );
 			break;
-		case CUP_TYPE_ID.BEGINNER_CUP:
+		case CupType.BEGINNER:
 				SetMenuPanelBeginnerCup( ref phase_num, ref award_min_rank, ref award_max_rank, ref param );
 			break;
 		}
@@ -417,8 +416,8 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 		//等級表示の差し替え
 		MenuGradeInfo info = new MenuGradeInfo();
-		info.cup_type = CUP_TYPE_ID.CUP;
-		info.cup_grade = (WORLD_CUP_TYPE_ID)cup_schedule.world_cup_type;
+		info.cup_type = CupType.CUP;
+		info.cup_grade = (CupScheduleData.WorldCupType)cup_schedule.world_cup_type;
 		// The final-phase test compares against m_phasePanelNum, so that field must already hold
 		// this cup's phase count when the menu is built.
 		info.is_final_phase = ( phase_num == m_phasePanelNum );
@@ -508,12 +507,12 @@ public partial class CupScene : SceneBaseInMenuCommon
 		UserData user_data = GameStateManager.mUserData.mValue;
 
 		GameObject text_home_word_obj = panel.e_TextObjAll[1];
-		WORLD_CUP_TYPE_ID cup_type = (WORLD_CUP_TYPE_ID)cup_schedule.world_cup_type;
+		CupScheduleData.WorldCupType cup_type = (CupScheduleData.WorldCupType)cup_schedule.world_cup_type;
 		switch ( cup_type )
 		{
 		// The area name comes from the phase group that matches the current phase and the user's
 		// hometown.
-		case WORLD_CUP_TYPE_ID.NOMAL:
+		case CupScheduleData.WorldCupType.IN_COUNTRY:
 			//ホームタウンのエリア取得	現在のフェーズIDに一致するもの。
 			int phase_group_id = PhaseGroupsDataManager.GetPhaseId( phase_num, user_data.hometown_id );
 			PhasesData phases_data = PhasesDataManager.Get( phase_group_id );
@@ -521,7 +520,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 			string set_text_word = String.Format( TextDataManager.Change( "MSG_CUPTOP_T_38_PHASE_GROUP" ), phases_data.name );
 			text_home_word_obj.GetComponent<Text>().text = set_text_word;
 			break;
-		case WORLD_CUP_TYPE_ID.PURPLE:
+		case CupScheduleData.WorldCupType.CONTINENT:
 			// The purple cup always uses phase group 5 for the hometown, whatever the current
 			// phase.
 			int purple_cup_phase_group_id = PhaseGroupsDataManager.GetPhaseId( 5, user_data.hometown_id );
@@ -530,7 +529,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 			string purple_cup_set_text_word = String.Format( TextDataManager.Change( "MSG_CUPTOP_T_38_PHASE_GROUP" ), purple_cup_phases_data.name );
 			text_home_word_obj.GetComponent<Text>().text = purple_cup_set_text_word;
 			break;
-		case WORLD_CUP_TYPE_ID.WORLD:
+		case CupScheduleData.WorldCupType.GLOBAL:
 			// World cups show the cup name instead of a hometown area.
 			text_home_word_obj.GetComponent<Text>().text = String.Format( TextDataManager.Change( "MSG_CUPMENU_T_46" ),cup_schedule.name );
 			break;
@@ -569,7 +568,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 		//文字情報の差し替え
 		MenuGradeInfo info = new MenuGradeInfo();
-		info.cup_type = CUP_TYPE_ID.REGULATION_CUP;
+		info.cup_type = CupType.REGULATION;
 		info.is_final_phase = ( phase_num == m_phasePanelNum );
 		info.cup_name = cup_schedule.name;
 		info.phase_name = phase_data.GetPhaseName();
@@ -672,7 +671,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 		//等級表示の差し替え
 		MenuGradeInfo info = new MenuGradeInfo();
-		info.cup_type = CUP_TYPE_ID.REPECHAGE_CUP;
+		info.cup_type = CupType.CHALLENGE;
 
 		//文字情報取得
 		string[] str_grade = GetMenuGradeInfo( info );
@@ -774,7 +773,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 		phase_game_count = TUTORIAL_CUP_PHASE_MAX_GAMES;
 
 		MenuGradeInfo info = new MenuGradeInfo();
-		info.cup_type = CUP_TYPE_ID.TUTORIAL_CUP;
+		info.cup_type = CupType.TUTORIAL;
 
 		// The tutorial has no countdown, so the time panel is hidden.
 		panel.e_TimePanel.SetActive( false );
@@ -879,7 +878,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 		//等級表示の差し替え
 		MenuGradeInfo info = new MenuGradeInfo();
-		info.cup_type = CUP_TYPE_ID.BEGINNER_CUP;
+		info.cup_type = CupType.BEGINNER;
 		info.is_final_phase = ( phase_num == m_phasePanelNum );
 		info.cup_name = cup_schedule.name;
 		info.phase_name = phase_data.GetPhaseName();

@@ -15,7 +15,7 @@ public partial class CupScene : SceneBaseInMenuCommon
     private void setMenuPanelCommon(
         int phase_num, int min_rank, int max_rank, AwardImage.ITEM_PARAM award_param )
     {
-        GameObject scrollObjChild = e_cupObjAll[(int)CupScene.CUP_CATEGORY.MENU].scrollObjChild;
+        GameObject scrollObjChild = e_cupObjAll[(int)CupScene.OBJ.OBJ_MENU].scrollObjChild;
         CupMenuPanel cupMenuPanel = scrollObjChild.GetComponent<CupMenuPanel>();
 
         //自分の順位を取得
@@ -95,7 +95,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         cupMenuPanel.e_TextObjAll[3].GetComponent<Text>().text = strResult;
 
 		// 昇格順位
-		if(m_cupSelectPanelTypeList[m_cupSelectPanelId] != CUP_TYPE.MEMORIAL_ONLY)
+		if(m_cupSelectPanelTypeList[m_cupSelectPanelId] != CupType.TUTORIAL)
 		{
 	        // When the promotion band is a single rank, the single-rank message is used, so the
 	        // same rank is not printed as both ends of a range.
@@ -137,7 +137,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         		// The item id is passed through Substitute before use, and the result is written
         		// back into award_param. Later reads of target_value on this same object therefore
         		// see the substituted id.
-        		award_param.target_value = DataBase.SubstituteItemDataManager.Substitute(award_param.target_value, true);
+        		award_param.target_value = SubstituteItemDataManager.Substitute(award_param.target_value, true);
 
 				// アイテムテクスチャセット
                 GameObject itemImage = cupMenuPanel.e_ItemImage;
@@ -171,7 +171,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
         		// As with items, the footballer id is replaced in place, and the lookup below uses
         		// the substituted id.
-        		award_param.target_value = DataBase.SubstituteFootballerDataManager.Substitute(award_param.target_value, true);
+        		award_param.target_value = SubstituteFootballerDataManager.Substitute(award_param.target_value, true);
         		GameObject playerImage = cupMenuPanel.e_PlayerImage;
         		SetAwardImage(playerImage, award_param, RenderPlayer.CameraType.CUP_AWARD2, "StatusStandC", RenderPlayer.ResolutionSize.SIZE_256);
 
@@ -305,7 +305,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         switch (menu_grade_info.cup_type)
         {
             // カップ戦
-            case CUP_TYPE.CUP:
+            case CupType.CUP:
                 // 表示文字列
                 string gradeText = string.Format(TextDataManager.Change("MSG_CUPTOP_T_GRADE"), GRADE_WORD[menu_grade_info.current_grade]);
 
@@ -313,18 +313,18 @@ public partial class CupScene : SceneBaseInMenuCommon
                 int max_grade = 0;
                 // GRADE1 and GRADE2 cups cap the grade one step below the last GRADE_WORD entry,
                 // and GRADE3 reaches the last entry. For any other cup_grade, max_grade stays 0.
-                if (menu_grade_info.cup_grade == CUP_GRADE.GRADE2 || menu_grade_info.cup_grade == CUP_GRADE.GRADE1)
+                if (menu_grade_info.cup_grade == CupScheduleData.WorldCupType.CONTINENT || menu_grade_info.cup_grade == CupScheduleData.WorldCupType.IN_COUNTRY)
                 {
 					max_grade = GRADE_WORD.Length - 2;
                 }
-                else if (menu_grade_info.cup_grade == CUP_GRADE.GRADE3)
+                else if (menu_grade_info.cup_grade == CupScheduleData.WorldCupType.GLOBAL)
                 {
 					max_grade = GRADE_WORD.Length - 1;
                 }
 
                 // 決勝フェーズの場合の次回グレード
                 int new_grade = menu_grade_info.current_grade;
-                if (menu_grade_info.cup_grade == CUP_GRADE.GRADE1 && menu_grade_info.is_final_phase == true)
+                if (menu_grade_info.cup_grade == CupScheduleData.WorldCupType.IN_COUNTRY && menu_grade_info.is_final_phase == true)
                 {
                     // In the final phase of a GRADE1 cup, the next-cup grade starts from 2 and not
                     // from the current grade before the rank adjustment.
@@ -366,51 +366,51 @@ public partial class CupScene : SceneBaseInMenuCommon
                 switch (menu_grade_info.cup_grade)
                 {
                     // カップ戦A
-                    case CUP_GRADE.GRADE1:
+                    case CupScheduleData.WorldCupType.IN_COUNTRY:
                         if (menu_grade_info.is_final_phase == true)
                         {
                             // 決勝フェーズなら次回のカップの大会名
-                            result[(int)MENU_INFO.TITLE] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_13"), menu_grade_info.next_cup_name);
+                            result[(int)MENU_INFO.LINE1] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_13"), menu_grade_info.next_cup_name);
                             // GRADE4 holds the entry grade for the next cup, and RANK holds the
                             // rank needed to move down a grade.
-                            result[(int)MENU_INFO.GRADE4] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_ENTRYGRADE"), GRADE_WORD[new_grade]);
-                            result[(int)MENU_INFO.RANK] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_15"),
+                            result[(int)MENU_INFO.LINE2] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_ENTRYGRADE"), GRADE_WORD[new_grade]);
+                            result[(int)MENU_INFO.LINE3] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_15"),
                                                                         GetRankStr(menu_grade_info.upper_rank),
                                                                         GRADE_WORD[down_grade]);
                         }
                         else
                         {
-                            result[(int)MENU_INFO.TITLE] = menu_grade_info.phase_name;
+                            result[(int)MENU_INFO.LINE1] = menu_grade_info.phase_name;
                             // The next phase is shown as phase_num + 1.
-                            result[(int)MENU_INFO.GRADE4] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_12"),
+                            result[(int)MENU_INFO.LINE2] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_12"),
                                                                           GetRankStr(menu_grade_info.upper_rank),
                                                                           menu_grade_info.phase_num + 1);
                         }
                         break;
 
                     // カップ戦Bor カップ戦C
-                    case CUP_GRADE.GRADE2:
-                    case CUP_GRADE.GRADE3:
+                    case CupScheduleData.WorldCupType.CONTINENT:
+                    case CupScheduleData.WorldCupType.GLOBAL:
                         if (menu_grade_info.is_final_phase == true)
                         {
                             // 決勝フェーズならカップの大会名のみ
-                            result[(int)MENU_INFO.TITLE] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_FINAL"), menu_grade_info.cup_name);
-                            result[(int)MENU_INFO.GRADE4] = TextDataManager.Change("MSG_CUPTOP_T_18");
+                            result[(int)MENU_INFO.LINE1] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_FINAL"), menu_grade_info.cup_name);
+                            result[(int)MENU_INFO.LINE2] = TextDataManager.Change("MSG_CUPTOP_T_18");
                         }
                         else
                         {
                             // カップ戦Bor カップ戦C　それぞれ上段に数値を変更
-                            result[(int)MENU_INFO.TITLE] = gradeText;
+                            result[(int)MENU_INFO.LINE1] = gradeText;
 
                             if (menu_grade_info.current_grade == 1)
                             {
-                                result[(int)MENU_INFO.GRADE4] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_15"),
+                                result[(int)MENU_INFO.LINE2] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_15"),
                                                                             GetRankStr(menu_grade_info.lower_rank - 1),
                                                                             GRADE_WORD[down_grade]);
                             }
                             else
                             {
-                                result[(int)MENU_INFO.GRADE4] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_15"),
+                                result[(int)MENU_INFO.LINE2] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_15"),
                                                                             GetRankStr(menu_grade_info.upper_rank),
                                                                             GRADE_WORD[down_grade]);
                             }
@@ -418,13 +418,13 @@ public partial class CupScene : SceneBaseInMenuCommon
                             // 最大グレードの場合は昇格圏の一つ下の順位
                             if (menu_grade_info.current_grade >= max_grade)
                             {
-                                result[(int)MENU_INFO.RANK] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_16"),
+                                result[(int)MENU_INFO.LINE3] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_16"),
                                                                               GetRankStr((menu_grade_info.upper_rank + 1)),
                                                                               GRADE_WORD[up_grade]);
                             }
                             else
                             {
-                                result[(int)MENU_INFO.RANK] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_16"),
+                                result[(int)MENU_INFO.LINE3] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_16"),
                                                                               GetRankStr(menu_grade_info.lower_rank),
                                                                               GRADE_WORD[up_grade]);
                             }
@@ -434,30 +434,30 @@ public partial class CupScene : SceneBaseInMenuCommon
                 break;
 
             // 記念杯
-            case CUP_TYPE.MEMORIAL:
-            case CUP_TYPE.BEGINNER:
+            case CupType.REGULATION:
+            case CupType.BEGINNER:
                 if (menu_grade_info.is_final_phase == true)
                 {
                     // 決勝フェーズならカップの大会名のみ
-                    result[(int)MENU_INFO.TITLE] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_FINAL"), menu_grade_info.cup_name);
-                    result[(int)MENU_INFO.GRADE4] = TextDataManager.Change("MSG_CUPTOP_T_18");
+                    result[(int)MENU_INFO.LINE1] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_FINAL"), menu_grade_info.cup_name);
+                    result[(int)MENU_INFO.LINE2] = TextDataManager.Change("MSG_CUPTOP_T_18");
                 }
                 else
                 {
-                    result[(int)MENU_INFO.GRADE4] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_12"),
+                    result[(int)MENU_INFO.LINE2] = string.Format(TextDataManager.Change("MSG_CUPTOP_T_12"),
                                                                   GetRankStr(menu_grade_info.upper_rank),
                                                                   menu_grade_info.phase_num + 1);
                 }
                 break;
             // 記念杯オンリー
-            case CUP_TYPE.MEMORIAL_ONLY:
+            case CupType.TUTORIAL:
                 // MEMORIAL_ONLY fills only the title. The GRADE4 and RANK slots stay null.
-                result[(int)MENU_INFO.TITLE] = TextDataManager.Change("MSG_CUPMENU_T_46_INFO");
+                result[(int)MENU_INFO.LINE1] = TextDataManager.Change("MSG_CUPMENU_T_46_INFO");
                 break;
 
             // チャレンジカップ
-            case CUP_TYPE.CHALLENGE:
-                result[(int)MENU_INFO.TITLE] = TextDataManager.Change("MSG_CUPTOP_T_18");
+            case CupType.CHALLENGE:
+                result[(int)MENU_INFO.LINE1] = TextDataManager.Change("MSG_CUPTOP_T_18");
                 break;
         }
         return result;
@@ -471,7 +471,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         // Opening the info page always resets the tab state to the main-award tab: Btn1 on, the
         // other toggles off, and every label toggle refreshed.
         m_isOpenWebview = false;
-        GameObject cupInfoPanelObj = e_cupObjAll[(int)CupScene.CUP_CATEGORY.INFO].baseObj;
+        GameObject cupInfoPanelObj = e_cupObjAll[(int)CupScene.OBJ.OBJ_INFO].baseObj;
         CupInfoPanel cupInfoPanel = cupInfoPanelObj.GetComponent<CupInfoPanel>();
         cupInfoPanel.e_AwardWindow.SetActive( true );
 
@@ -480,7 +480,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         cupInfoPanel.e_MenuWindow.transform.Find("Btn2").gameObject.GetComponent<Toggle>().isOn		= false;
         cupInfoPanel.e_MenuWindow.transform.Find("Btn3").gameObject.GetComponent<Toggle>().isOn		= false;
         cupInfoPanel.e_MenuWindow.transform.Find("Btn4").gameObject.GetComponent<Toggle>().isOn		= false;
-        for( INFO_INDEX index = INFO_INDEX.MAIN_AWARD; index<INFO_INDEX.MAX; index ++ )
+        for( INFO_INDEX index = INFO_INDEX.BTN_1; index<INFO_INDEX.MAX; index ++ )
         {
             e_LabelToggle[(int)index].UpdateView();
         }
@@ -491,12 +491,12 @@ public partial class CupScene : SceneBaseInMenuCommon
         switch( m_cupSelectPanelTypeList[m_infoPanelId] )
         {
             // カップ戦
-            case CUP_TYPE.CUP:
+            case CupType.CUP:
                 {
                     // The cup id comes from the select category's current main panel. The cup
                     // type, however, comes from m_infoPanelId, so the two indices must point at
                     // the same cup.
-                    int cupId = m_cupSelectPanelIdList[e_cupObjAll[(int)CupScene.CUP_CATEGORY.SELECT].mainPanelId];
+                    int cupId = m_cupSelectPanelIdList[e_cupObjAll[(int)CupScene.OBJ.OBJ_TOP].mainPanelId];
                     CupScheduleData scheduleData = CupScheduleDataManager.Get( cupId );
                     // scheduleData is used without a null check, so the id must exist in the
                     // schedule table.
@@ -514,9 +514,9 @@ public partial class CupScene : SceneBaseInMenuCommon
                 break;
 
             // 通常カップ
-            case CUP_TYPE.MEMORIAL:
+            case CupType.REGULATION:
                 {
-                    int cupId = m_cupSelectPanelIdList[e_cupObjAll[(int)CupScene.CUP_CATEGORY.SELECT].mainPanelId];
+                    int cupId = m_cupSelectPanelIdList[e_cupObjAll[(int)CupScene.OBJ.OBJ_TOP].mainPanelId];
                     RegulationCupScheduleData scheduleData = RegulationCupScheduleDataManager.Get( cupId );
                     name = scheduleData.name;
 
@@ -531,9 +531,9 @@ public partial class CupScene : SceneBaseInMenuCommon
                 break;
 
             // チャレンジカップ
-            case CUP_TYPE.CHALLENGE:
+            case CupType.CHALLENGE:
                 {
-                    int cupId = m_cupSelectPanelIdList[e_cupObjAll[(int)CupScene.CUP_CATEGORY.SELECT].mainPanelId];
+                    int cupId = m_cupSelectPanelIdList[e_cupObjAll[(int)CupScene.OBJ.OBJ_TOP].mainPanelId];
                     ChallengeCupScheduleData scheduleData = ChallengeCupScheduleDataManager.Get( cupId );
                     name = scheduleData.name;
 
@@ -551,16 +551,16 @@ public partial class CupScene : SceneBaseInMenuCommon
                 break;
 
             // 記念杯オンリー
-            case CUP_TYPE.MEMORIAL_ONLY:
+            case CupType.TUTORIAL:
                 {
                     // 達成賞はナシ
                 }
                 break;
 
             // ビギナーズカップ
-            case CUP_TYPE.BEGINNER:
+            case CupType.BEGINNER:
                 {
-                    int cupId = m_cupSelectPanelIdList[e_cupObjAll[(int)CupScene.CUP_CATEGORY.SELECT].mainPanelId];
+                    int cupId = m_cupSelectPanelIdList[e_cupObjAll[(int)CupScene.OBJ.OBJ_TOP].mainPanelId];
                     BeginnerCupScheduleData scheduleData = BeginnerCupScheduleDataManager.Get( cupId );
                     name = scheduleData.name;
 
@@ -576,7 +576,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         }
 
         // タイトル
-        GameObject titleObj = cupInfoPanel.e_TextObjAll[(int)CUP_INFO_STATIC_TEXT.TITLE];
+        GameObject titleObj = cupInfoPanel.e_TextObjAll[(int)CupInfoPanel.TEXT_OBJ.TITLE_TEXT];
         string titleStr	= string.Format(TextDataManager.Change("MSG_CUPMENUDETAILS_T_01"), name);
         titleObj.GetComponent<Text>().text = titleStr;
         // The title is formatted even when name is empty, as it is for MEMORIAL_ONLY.
@@ -616,7 +616,7 @@ public partial class CupScene : SceneBaseInMenuCommon
                 awardName.SetActive( true );
                 awardTitle.SetActive( true );
 
-                award_param.target_value = DataBase.SubstituteItemDataManager.Substitute(award_param.target_value, true);
+                award_param.target_value = SubstituteItemDataManager.Substitute(award_param.target_value, true);
 
                 string strAwardName = GameCommonManager.GetItemName( award_param.target_value );
                 if( strAwardName == null )
@@ -646,7 +646,7 @@ public partial class CupScene : SceneBaseInMenuCommon
                 itemImage.SetActive		( false );
                 awardName.SetActive		( false );
 
-                award_param.target_value = DataBase.SubstituteFootballerDataManager.Substitute(award_param.target_value, true);
+                award_param.target_value = SubstituteFootballerDataManager.Substitute(award_param.target_value, true);
 
                 // The detail page renders at 512 with the CUP_AWARD1 camera, while the menu panel
                 // uses 256 with CUP_AWARD2.

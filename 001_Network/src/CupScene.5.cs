@@ -25,19 +25,19 @@ public partial class CupScene : SceneBaseInMenuCommon
 				{
 					// The grade word is only added for the continental case, indexed directly by
 					// rank_group, so rank_group must be a valid GRADE_WORD index.
-					string arg = StringUtil.Format(TextDataManager.Change("MSG_PHASERESULT_T_01"), m_lastCupResult[m_lastCupListId].GetCupPhaseName(), string.Empty, GRADE_WORD[m_lastCupResult[m_lastCupListId].rank_group]);
-					empty = StringUtil.Format(TextDataManager.Change("MSG_COMMON_T_RESULT01"), arg);
+					string arg = StringUtility.Format(TextDataManager.Change("MSG_PHASERESULT_T_01"), m_lastCupResult[m_lastCupListId].GetCupPhaseName(), string.Empty, GRADE_WORD[m_lastCupResult[m_lastCupListId].rank_group]);
+					empty = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT01"), arg);
 					num = FINAL_PHASE_CONTINENT;
 				}
 				else
 				{
-					string arg2 = StringUtil.Format(TextDataManager.Change("MSG_PHASERESULT_T_02"), m_lastCupResult[m_lastCupListId].GetCupPhaseName(), string.Empty);
-					empty = StringUtil.Format(TextDataManager.Change("MSG_COMMON_T_RESULT01"), arg2);
+					string arg2 = StringUtility.Format(TextDataManager.Change("MSG_PHASERESULT_T_02"), m_lastCupResult[m_lastCupListId].GetCupPhaseName(), string.Empty);
+					empty = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT01"), arg2);
 				}
 			}
 			else
 			{
-				empty = StringUtil.Format(TextDataManager.Change("MSG_COMMON_T_RESULT01"), m_lastCupResult[m_lastCupListId].GetCupPhaseName());
+				empty = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT01"), m_lastCupResult[m_lastCupListId].GetCupPhaseName());
 			}
 			GameObject gameObject = e_lastResultAnimObj.obj.transform.Find("TitleBase/TextTitle").gameObject;
 			gameObject.GetComponent<Text>().text = empty;
@@ -394,7 +394,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 			gameObject3.GetComponent<Text>().text = GameCommonManager.GetRankEndString(rank);
 			GameObject gameObject4 = parent_obj.transform.Find("OtherRankText/NumText").gameObject;
 			gameObject4.SetActive(true);
-			gameObject4.GetComponent<Text>().text = StringUtil.Format(TextDataManager.Change("MSG_PHASERESULT_T_06"), rank);
+			gameObject4.GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_PHASERESULT_T_06"), rank);
 		}
 		else
 		{
@@ -495,7 +495,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				{
 					// Shown once; clearing the flag stops it from coming back on the next visit to
 					// cup select.
-					string body = StringUtil.Format(TextDataManager.Change("MSG_CUPMENU_D_23"), 2, 2);
+					string body = StringUtility.Format(TextDataManager.Change("MSG_CUPMENU_D_23"), 2, 2);
 					DialogManager.mInstance.CallAppliDialogBase(body, BaseDialog.ButtonType.Ok, null, true, null, false);
 					m_isBeginnerCupPhase2Lose = false;
 				}
@@ -642,11 +642,11 @@ public partial class CupScene : SceneBaseInMenuCommon
 			m_selectCurrentCup = m_posCupInfo.GetEntryCup((int)m_cupSelectPanelTypeList[m_cupSelectPanelId]);
 			// The last panel opens the results request when no cup is in progress; the state waits
 			// until CallbackMessage runs.
-			if (m_selectPanelNum - 1 == id && m_cupProgressState == CUP_STATE.NONE)
+			if (m_selectPanelNum - 1 == id && m_cupProgressState == CUP_STATE.NORMAL)
 			{
 				SetStateAndObj(STATE.WAIT_RESPONSE);
 				Network.MessageGetUserCupResults messageGetUserCupResults = new Network.MessageGetUserCupResults(CallbackMessage, null);
-				messageGetUserCupResults.Request();
+				messageGetUserCupResults.Send();
 			}
 			else if (m_cupSelectPanelTypeList[id] == CupType.CHALLENGE)
 			{

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SWEET.ALBITE.COMMON;
 
 public partial class CupScene : SceneBaseInMenuCommon 
 {
@@ -29,7 +28,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				// アワード非表示
 				infoPanel.e_AwardWindow.SetActive(false);
 				// トグルボタンウィンドウのサイズ調整
-				for (INFO_INDEX i = 0; i < INFO_INDEX.IND_NUM; ++i)
+				for (INFO_INDEX i = 0; i < INFO_INDEX.MAX; ++i)
 				{
 					this.e_LabelToggle[(int)i].UpdateView();
 				}
@@ -61,10 +60,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 		// A tap on a panel that is not centred only records the scroll target and locks the back
 		// button until the automatic scroll finishes; the panel must be tapped again once centred
 		// to act.
-		if (e_cupObjAll[(int)OBJ.OLD_RANK_TOP].mainPanelId != id)
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId != id)
 		{
 			m_auto_scroll_panel_id_new = id;
-			m_auto_scroll_panel_id_old = e_cupObjAll[(int)OBJ.OLD_RANK_TOP].mainPanelId;
+			m_auto_scroll_panel_id_old = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId;
 			/* 戻るボタンを禁止にする */
 			MenuCommon.Instance.SetBackButtonEnable(false);
 			return;
@@ -118,10 +117,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 	//------------------------------------------------------
 	public void ClickOldRankCupButton(int id)
 	{
-		if (e_cupObjAll[(int)OBJ.OLD_RANK_CUP].mainPanelId != id)
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId != id)
 		{
 			m_auto_scroll_panel_id_new = id;
-			m_auto_scroll_panel_id_old = e_cupObjAll[(int)OBJ.OLD_RANK_CUP].mainPanelId;
+			m_auto_scroll_panel_id_old = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId;
 			/* 戻るボタンを禁止にする */
 			MenuCommon.Instance.SetBackButtonEnable(false);
 			return;
@@ -145,10 +144,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 	//------------------------------------------------------
 	public void ClickOldRankPhaseButton(int id)
 	{
-		if (e_cupObjAll[(int)OBJ.OLD_RANK_PHASE].mainPanelId != id)
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId != id)
 		{
 			m_auto_scroll_panel_id_new = id;
-			m_auto_scroll_panel_id_old = e_cupObjAll[(int)OBJ.OLD_RANK_PHASE].mainPanelId;
+			m_auto_scroll_panel_id_old = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId;
 			/* 戻るボタンを禁止にする */
 			MenuCommon.Instance.SetBackButtonEnable(false);
 			return;
@@ -229,7 +228,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			// final
 			(new Network.MessageGetCupRankUsers(
-					new Act.Network.CallBack.CallBackObject(CallbackMessage), 
+					new Core.NetworkMessage.MessageCallback(CallbackMessage), 
 					m_send_get_cup_rank_users_type,
 					m_send_get_cup_rank_users_schedule_id,
 					m_send_get_cup_rank_users_phase_id,
@@ -241,7 +240,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			// normal
 			(new Network.MessageGetCupRankUsers(
-					new Act.Network.CallBack.CallBackObject(CallbackMessage), 
+					new Core.NetworkMessage.MessageCallback(CallbackMessage), 
 					m_send_get_cup_rank_users_type,
 					m_send_get_cup_rank_users_schedule_id,
 					m_send_get_cup_rank_users_phase_id,
@@ -291,20 +290,20 @@ public partial class CupScene : SceneBaseInMenuCommon
 		// ベーススケジュールID
 		int base_schedule_id = (m_selectCurrentCup.target_schedule_value.HasValue) ? m_selectCurrentCup.target_schedule_value.Value : -1;
 
-		if (m_cupProgressState == CUP_STATE.OPEN)
+		if (m_cupProgressState == CUP_STATE.NORMAL)
 		{
 			// 現在予選かもしくは決勝か。のフラグ建て
 			TimeSpan timeOut = new TimeSpan();
 			int phaseNum = -1;
 			bool inTime = false;
-			CupCommon.CupKindType cupKind = default(CupCommon.CupKindType);
+			CupType cupKind = default(CupType);
 			switch(m_cupSelectPanelTypeList[m_cupSelectPanelId])
 			{
-			case CupCommon.CupKindType.NORMAL_CUP:
+			case CupType.CUP:
 				CupPhaseData nowPhaseData = CupPhaseDataManager.Get(base_phase_id);
 				if (nowPhaseData != null)
 				{
-					cupKind = CupCommon.CupKindType.NORMAL_CUP;
+					cupKind = CupType.CUP;
 					phaseNum = nowPhaseData.phase_number;
 					// 現在時刻が時間の範囲内か
 					inTime = GameStateManager.IsWithinTheTime(
@@ -314,11 +313,11 @@ public partial class CupScene : SceneBaseInMenuCommon
 											out timeOut);
 				}
 				break;
-			case CupCommon.CupKindType.REGULATION_CUP:
+			case CupType.REGULATION:
 				RegulationCupPhaseData regPhaseData = RegulationCupPhaseDataManager.Get(base_phase_id);
 				if (regPhaseData != null)
 				{
-					cupKind = CupCommon.CupKindType.REGULATION_CUP;
+					cupKind = CupType.REGULATION;
 					phaseNum = regPhaseData.phase_number;
 					// 現在時刻が時間の範囲内か
 					inTime = GameStateManager.IsWithinTheTime(
@@ -421,7 +420,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			// 次のフェイズIDが無い場合は終わっているので、レポートを見る
 			bool endPhase = false;
-			if (m_selectCurrentCup.cup_type == (int)CupCommon.CupKindType.NORMAL_CUP)
+			if (m_selectCurrentCup.cup_type == (int)CupType.CUP)
 			{
 				CupScheduleData cupSchedule = CupScheduleDataManager.Get(base_schedule_id);
 				CupPhaseData phase = CupPhaseDataManager.GetData(base_schedule_id, (id + 1));
@@ -450,7 +449,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 					}
 				}
 			}
-			else if (m_selectCurrentCup.cup_type == (int)CupCommon.CupKindType.REGULATION_CUP)
+			else if (m_selectCurrentCup.cup_type == (int)CupType.REGULATION)
 			{
 				RegulationCupScheduleData cupSchedule = RegulationCupScheduleDataManager.Get(base_schedule_id);
 				RegulationCupPhaseData phase = RegulationCupPhaseDataManager.GetData(base_schedule_id, (id + 1));
@@ -464,7 +463,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 					}
 				}
 			}
-			else if (m_selectCurrentCup.cup_type == (int)CupCommon.CupKindType.BEGINNER_CUP)
+			else if (m_selectCurrentCup.cup_type == (int)CupType.BEGINNER)
 			{
 				BeginnerCupScheduleData cupSchedule = BeginnerCupScheduleDataManager.Get(base_schedule_id);
 				BeginnerCupPhaseData phase = BeginnerCupPhaseDataManager.GetData(base_schedule_id, (id + 1));
@@ -490,7 +489,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 			{
 				// final
 				(new Network.MessageGetCupRankUsers(
-						new Act.Network.CallBack.CallBackObject(CallbackMessage),
+						new Core.NetworkMessage.MessageCallback(CallbackMessage),
 						m_send_get_cup_rank_users_type,
 						m_send_get_cup_rank_users_schedule_id,
 						m_send_get_cup_rank_users_phase_id,
@@ -502,7 +501,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 			{
 				// normal
 				(new Network.MessageGetCupRankUsers(
-						new Act.Network.CallBack.CallBackObject(CallbackMessage),
+						new Core.NetworkMessage.MessageCallback(CallbackMessage),
 						m_send_get_cup_rank_users_type,
 						m_send_get_cup_rank_users_schedule_id,
 						m_send_get_cup_rank_users_phase_id,
@@ -522,7 +521,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 			}else{
 				// The tutorial shows its own message formatted with 1 in place of the generic
 				// time-over dialog.
-				string msg = SWEET.ALBITE.COMMON.StringUtility.Formatter(TextDataManager.Change("MSG_CUPMENU_D_24"), 1);
+				string msg = StringUtility.Format(TextDataManager.Change("MSG_CUPMENU_D_24"), 1);
 				DialogManager.mInstance.CallAppliDialogBase(
 					msg
 					, BaseDialog.ButtonType.Ok, null);
@@ -577,16 +576,16 @@ public partial class CupScene : SceneBaseInMenuCommon
 				}
 
 				// カップグレード設定
-				GameStateManager.mCupGrade = CupCommon.CupGradeType.IN_COUNTRY;
+				GameStateManager.mCupGrade = CupScheduleData.WorldCupType.IN_COUNTRY;
 				// The cup grade stays IN_COUNTRY unless a normal cup has a schedule, in which case
 				// world_cup_type is cast directly to the grade.
-				if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupCommon.CupKindType.NORMAL_CUP)
+				if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CUP)
 				{
 					GameStateManager.mCurrentCupData.target_rank_group = (CupCommon.RankGroupType)m_nowCupResult.target_rank_group;
 					CupScheduleData schedule = CupScheduleDataManager.Get(m_cupSelectPanelIdList[m_cupSelectPanelId]);
 					if (schedule != null)
 					{
-						GameStateManager.mCupGrade = (CupCommon.CupGradeType)schedule.world_cup_type;
+						GameStateManager.mCupGrade = (CupScheduleData.WorldCupType)schedule.world_cup_type;
 					}
 				}
 				else
@@ -601,7 +600,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				GameStateManager.mCurrentCupData.target_schedule_value = m_cupSelectPanelIdList[m_cupSelectPanelId];
 				// 対戦相手取得
 				new Network.MessageGetCupMatchOpponent(
-						new Act.Network.CallBack.CallBackObject(CallbackMessage),
+						new Core.NetworkMessage.MessageCallback(CallbackMessage),
 						m_selectCurrentCup.cup_type,
 						m_selectCurrentCup.target_schedule_value,
 						m_selectCurrentCup.target_phase_id
@@ -630,7 +629,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				}
 
 				// カップ選択設定
-				GameStateManager.mCurrentCupData.cup_type = CupCommon.CupKindType.TUTORIAL_CUP;
+				GameStateManager.mCurrentCupData.cup_type = CupType.TUTORIAL;
 				GameStateManager.mCurrentCupData.target_schedule_value = 1;
 				TutorialCupOpponentData data = TutorialCupOpponentDataManager.Get(nowPhaseNum);
 				List<int> npcClubList = data.GetListNpcClubId();
@@ -682,7 +681,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				bool endPhase = false;
 				switch( m_selectCurrentCup.cup_type )
 				{
-				case (int)CupCommon.CupKindType.NORMAL_CUP:
+				case (int)CupType.CUP:
 					// Both target values are dereferenced with .Value, so a selected normal cup
 					// without a schedule or phase throws here.
 					CupScheduleData cupSchedule = CupScheduleDataManager.Get(m_selectCurrentCup.target_schedule_value.Value);
@@ -706,7 +705,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 					}
 					break;
 				// 後期カップ
-				case (int)CupCommon.CupKindType.REGULATION_CUP:
+				case (int)CupType.REGULATION:
 					RegulationCupPhaseData regPhase = RegulationCupPhaseDataManager.Get(m_selectCurrentCup.target_phase_id.Value);
 					if (regPhase != null)
 					{
@@ -725,7 +724,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				{
 					// final
 					(new Network.MessageGetCupRankUsers(
-							new Act.Network.CallBack.CallBackObject(CallbackMessage), 
+							new Core.NetworkMessage.MessageCallback(CallbackMessage), 
 							m_send_get_cup_rank_users_type,
 							m_send_get_cup_rank_users_schedule_id,
 							m_send_get_cup_rank_users_phase_id,
@@ -737,7 +736,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				{
 					// normal
 					(new Network.MessageGetCupRankUsers(
-							new Act.Network.CallBack.CallBackObject(CallbackMessage), 
+							new Core.NetworkMessage.MessageCallback(CallbackMessage), 
 							m_send_get_cup_rank_users_type,
 							m_send_get_cup_rank_users_schedule_id,
 							m_send_get_cup_rank_users_phase_id,
@@ -945,7 +944,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 		//=============================
 		case STATE.CUP_MENU:
 			// フェイズを表示しない時は省く
-			if (this.m_cupSelectPanelTypeList[this.m_cupSelectPanelId] == CupCommon.CupKindType.RETIRE_CUP)
+			if (this.m_cupSelectPanelTypeList[this.m_cupSelectPanelId] == CupType.HISTORY)
 			{
 				StartFadeOut(STATE.CUP_SELECT);
 			}else{

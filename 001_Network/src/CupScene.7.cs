@@ -7,15 +7,15 @@ using Network;
 
 public partial class CupScene : SceneBaseInMenuCommon {
 	// Message Callback ---------------------------------------------------------------
-	private bool CallbackMessage(MessageBase message) {
+	private bool CallbackMessage(Core.NetworkMessage message) {
 		// Returns true when a reply is fully handled here. Unhandled types and error paths that
 		// only restore the previous state return false.
-		switch (message.type) {
+		switch (message.Api) {
 			//カップ情報取得
-			case MessageType.GET_POSSIBILITY_CUP:
+			case Common.ApiType.GetPossibilityCup:
 			{
 				MessageGetPossibilityCup ret = (MessageGetPossibilityCup)message;
-				if (ret.isError == false) {
+				if (ret.IsSuccess == true) {
 					GameStateManager.SetCurrentCupData(ret);
 
 					// 参加カップ情報取得
@@ -45,12 +45,12 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						new MessageGetCupMatchOpponent(CallbackMessage,
 														m_selectCurrentCup.cup_type,
 														m_selectCurrentCup.target_schedule_value,
-														m_selectCurrentCup.target_phase_id).SendRequest();
+														m_selectCurrentCup.target_phase_id).Send();
 					}else{
 						new MessageGetCupInfo(CallbackMessage,
 											  (int)m_cupSelectPanelTypeList[m_cupSelectPanelId],
 											  m_cupSelectPanelIdList[m_cupSelectPanelId],
-											  null).SendRequest();
+											  null).Send();
 					}
 
 					return true;
@@ -62,10 +62,10 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			}
 			break;
 			//カップ情報取得
-			case MessageType.GET_CUP_INFO:
+			case Common.ApiType.GetCupInfo:
 			{
 				MessageGetCupInfo ret = (MessageGetCupInfo)message;
-				if (ret.isError == false) {
+				if (ret.IsSuccess == true) {
 					m_nowCupResult = ret.mCurrentCupResult;
 					GameStateManager.mCurrentCupData.nowCupResult = m_nowCupResult;
 					// The selected cup is refreshed from the server reply so a following opponent
@@ -74,7 +74,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					m_selectCurrentCup.target_schedule_value = ret.mCurrentCupResult.target_schedule_value;
 					// Challenge cups have no phase, so the phase id is cleared rather than copied
 					// from the reply.
-					if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupPanelType.CHALLENGE) {
+					if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CHALLENGE) {
 						m_selectCurrentCup.target_phase_id = null;
 					}else{
 						m_selectCurrentCup.target_phase_id = ret.mCurrentCupResult.target_phase_id;
@@ -90,26 +90,26 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					}
 					return true;
 				}else{
-					if (ret.errorCode == StatusCode.CUP_AWARD_NOT_RECEIVED_JOIN) {
+					if (ret.Status == StatusCode.CUP_AWARD_NOT_RECEIVED_JOIN) {
 						// An unclaimed cup reward blocks joining. Restarting from
 						// GET_POSSIBILITY_CUP leads to the unclaimed-result dialog path above.
-						new MessageGetPossibilityCup(CallbackMessage).SendRequest();
+						new MessageGetPossibilityCup(CallbackMessage).Send();
 						return true;
 					}
-					if (ret.errorCode == StatusCode.CUP_NOT_OPEN) {
+					if (ret.Status == StatusCode.CUP_NOT_OPEN) {
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPMENU_D_06"),
 																	 BaseDialog.ButtonType.Ok, null, true);
 						SetStateAndObj(m_prevState);
 						return true;
 					}
-					if (ret.errorCode == StatusCode.NOT_PHASE_OPEN)
+					if (ret.Status == StatusCode.NOT_PHASE_OPEN)
 					{
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPMENU_D_19"),
 																	 BaseDialog.ButtonType.Ok, null, true);
 						SetStateAndObj(m_prevState);
 						return true;
 					}
-					if (ret.errorCode == StatusCode.CUP_SCHEDULE_NOT_FOUND) {
+					if (ret.Status == StatusCode.CUP_SCHEDULE_NOT_FOUND) {
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPMENU_D_06"),
 																	 BaseDialog.ButtonType.Ok,
 																	 delegate (Dialog dialog, int result) {
@@ -128,10 +128,10 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			}
 			break;
 			//相手検索取得
-			case MessageType.GET_CUP_MATCH_OPPONENT:
+			case Common.ApiType.GetCupMatchOpponent:
 			{
 				MessageGetCupMatchOpponent ret = (MessageGetCupMatchOpponent)message;
-				if (ret.isError == false) {
+				if (ret.IsSuccess == true) {
 					GameStateManager.mCurrentCupData.opponentData = new OpponentData(ret.mOpponent.other_user.GetConvertUserData(), ret.mOpponent.user_team, ret.mOpponent.user_footballers);
 					GameStateManager.mCurrentCupData.opponentMission = null;
 					GameStateManager.mCurrentCupData.opponentResult = ret.mOtherResult;
@@ -150,36 +150,36 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					SetStateAndObj(m_prevState);
 					return true;
 				}else{
-					if (ret.errorCode == StatusCode.CUP_AWARD_NOT_RECEIVED_JOIN) {
-						new MessageGetPossibilityCup(CallbackMessage).SendRequest();
+					if (ret.Status == StatusCode.CUP_AWARD_NOT_RECEIVED_JOIN) {
+						new MessageGetPossibilityCup(CallbackMessage).Send();
 						return true;
 					}
-					if (ret.errorCode == StatusCode.CUP_BYE_PER_NOT_MATCH) {
+					if (ret.Status == StatusCode.CUP_BYE_PER_NOT_MATCH) {
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPTOP_D_NO_MATCHING"),
 																	 BaseDialog.ButtonType.Ok, null, true);
 						SetStateAndObj(m_prevState);
 						return true;
 					}
-					if (ret.errorCode == StatusCode.CUP_USER_NOT_JOINED) {
+					if (ret.Status == StatusCode.CUP_USER_NOT_JOINED) {
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPTOP_D_03"),
 																	 BaseDialog.ButtonType.Ok, null, true);
 						SetStateAndObj(m_prevState);
 						return true;
 					}
-					if (ret.errorCode == StatusCode.CUP_NOT_OPEN) {
+					if (ret.Status == StatusCode.CUP_NOT_OPEN) {
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPMENU_D_06"),
 																	 BaseDialog.ButtonType.Ok, null, true);
 						SetStateAndObj(m_prevState);
 						return true;
 					}
-					if (ret.errorCode == StatusCode.NOT_PHASE_OPEN)
+					if (ret.Status == StatusCode.NOT_PHASE_OPEN)
 					{
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPMENU_D_19"),
 																	 BaseDialog.ButtonType.Ok, null, true);
 						SetStateAndObj(m_prevState);
 						return true;
 					}
-					if (ret.errorCode == StatusCode.CUP_SCHEDULE_NOT_FOUND) {
+					if (ret.Status == StatusCode.CUP_SCHEDULE_NOT_FOUND) {
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPMENU_D_06"),
 																	 BaseDialog.ButtonType.Ok,
 																	 delegate (Dialog dialog, int result) {
@@ -194,9 +194,9 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			}
 			break;
 			//カップ順位
-			case MessageType.GET_CUP_RANK_USERS: {
+			case Common.ApiType.GetCupRankUsers: {
 				MessageGetCupRankUsers ret = (MessageGetCupRankUsers)message;
-				if (ret.isError == false) {
+				if (ret.IsSuccess == true) {
 					// The current-ranking path applies only when the request came from the cup
 					// menu for a running phase. Everything else is shown as an old ranking.
 					if (m_prevState == STATE.CUP_MENU && m_isSelectEndPhasePanel == false) {
@@ -229,7 +229,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 							}
 
 							// 昇格昇級記入
-							if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupPanelType.NORMAL) {
+							if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CUP) {
 								// The schedule is taken from the panel currently centred in the
 								// top scroll.
 								int scheduleId         = m_cupSelectPanelIdList[e_cupObjAll[0].mainPanelId];
@@ -244,8 +244,8 @@ public partial class CupScene : SceneBaseInMenuCommon {
 									if (phase_num == m_phasePanelNum) {
 
 										MenuGradeInfo gradeData = new MenuGradeInfo();
-										gradeData.cup_type     = CupPanelType.NORMAL;
-										gradeData.cup_grade    = (Definitions.CupGrade)sdata.world_cup_type;
+										gradeData.cup_type     = CupType.CUP;
+										gradeData.cup_grade    = (CupScheduleData.WorldCupType)sdata.world_cup_type;
 										gradeData.is_final_phase = (phase_num == m_phasePanelNum);
 										gradeData.cup_name     = sdata.name;
 										gradeData.phase_name   = phase.GetPhaseName();
@@ -293,7 +293,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 								if (m_isSelectEndPhasePanel) {
 									phase_panel_offset = 0;
 								} else {
-									if (ret.mCupResult.cup_type.Value == (int)CupPanelType.NORMAL || ret.mCupResult.cup_type.Value == (int)CupPanelType.REGULATION) {
+									if (ret.mCupResult.cup_type.Value == (int)CupType.CUP || ret.mCupResult.cup_type.Value == (int)CupType.REGULATION) {
 										phase_panel_offset = e_cupObjAll[4].mainPanelId;
 									} else {
 										phase_panel_offset = e_cupObjAll[5].mainPanelId;
@@ -310,17 +310,17 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					}
 					return true;
 				}else{
-					if (ret.errorCode == StatusCode.CUP_SCHEDULE_NOT_FOUND ||
-						ret.errorCode == StatusCode.RANKING_AGGREGATING) {
+					if (ret.Status == StatusCode.CUP_SCHEDULE_NOT_FOUND ||
+						ret.Status == StatusCode.RANKING_AGGREGATING) {
 						string buttonMsg = string.Empty;
-						if (ret.errorCode == StatusCode.CUP_SCHEDULE_NOT_FOUND) {
+						if (ret.Status == StatusCode.CUP_SCHEDULE_NOT_FOUND) {
 							buttonMsg = TextDataManager.Change("MSG_CUPTOP_D_04");
 						}else{
 							string nameStr = string.Empty;
 							// The stored request parameters are used because the error reply
 							// carries no cup result to name.
-							switch((CupPanelType)m_send_get_cup_rank_users_type) {
-							case CupPanelType.NORMAL:
+							switch((CupType)m_send_get_cup_rank_users_type) {
+							case CupType.CUP:
 							{
 								CupScheduleData scheduleData = CupScheduleDataManager.Get(m_send_get_cup_rank_users_schedule_id);
 								CupPhaseData    phaseData    = CupPhaseDataManager.Get((int)m_send_get_cup_rank_users_phase_id);
@@ -330,21 +330,21 @@ public partial class CupScene : SceneBaseInMenuCommon {
 								nameStr = scheduleData.name + " " + phaseData.name;
 							}
 							break;
-							case CupPanelType.REGULATION:
+							case CupType.REGULATION:
 							{
 								RegulationCupScheduleData scheduleData = RegulationCupScheduleDataManager.Get(m_send_get_cup_rank_users_schedule_id);
 								RegulationCupPhaseData    phaseData    = RegulationCupPhaseDataManager.Get((int)m_send_get_cup_rank_users_phase_id);
 								nameStr = scheduleData.name + " " + phaseData.name;
 							}
 							break;
-							case CupPanelType.BEGINNER:
+							case CupType.BEGINNER:
 							{
 								BeginnerCupScheduleData scheduleData = BeginnerCupScheduleDataManager.Get(m_send_get_cup_rank_users_schedule_id);
 								BeginnerCupPhaseData    phaseData    = BeginnerCupPhaseDataManager.Get((int)m_send_get_cup_rank_users_phase_id);
 								nameStr = scheduleData.name + " " + phaseData.name;
 							}
 							break;
-							case CupPanelType.CHALLENGE:
+							case CupType.CHALLENGE:
 							{
 								ChallengeCupScheduleData scheduleData = ChallengeCupScheduleDataManager.Get(m_send_get_cup_rank_users_schedule_id);
 								nameStr = scheduleData.name;
@@ -370,16 +370,16 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			}
 			break;
 			// ユーザー個人の昔のカップ情報取得
-			case MessageType.GET_USER_CUP_RESULTS: {
+			case Common.ApiType.GetUserCupResults: {
 				MessageGetUserCupResults ret = (MessageGetUserCupResults)message;
-				if (ret.isError == false) {
+				if (ret.IsSuccess == true) {
 					// チャレンジカップ、一般カップ＆地域代表カップに仕分けする
 					m_oldCupResultNormal    = new List<CupResult>();
 					m_oldCupResultChallenge = new List<CupResult>();
 					// cup_type must hold a value for every result, because .Value is read without
 					// a check.
 					foreach(CupResult result in ret.mCupResults) {
-						if (result.cup_type.Value == (int)CupPanelType.CHALLENGE) {
+						if (result.cup_type.Value == (int)CupType.CHALLENGE) {
 							m_oldCupResultChallenge.Add(result);
 						}else{
 							m_oldCupResultNormal.Add(result);
@@ -423,26 +423,26 @@ public partial class CupScene : SceneBaseInMenuCommon {
 							DateTime bt   = new DateTime();
 							DateTime btUT = new DateTime();
 
-							if (a.cup_type.Value == (int)CupPanelType.NORMAL) {
+							if (a.cup_type.Value == (int)CupType.CUP) {
 								CupScheduleData aa = CupScheduleDataManager.Get((int)a.target_schedule_value);
 								if (aa != null) {
 									at   = DateTime.Parse(aa.entry_start_at);
 									atUT = getTimeUserTimeZone(aa.time_zone_type, at);
 								}
-							} else if (a.cup_type.Value == (int)CupPanelType.REGULATION) {
+							} else if (a.cup_type.Value == (int)CupType.REGULATION) {
 								RegulationCupScheduleData aa = RegulationCupScheduleDataManager.Get((int)a.target_schedule_value);
 								if (aa != null) {
 									at   = DateTime.Parse(aa.entry_start_at);
 									atUT = getTimeUserTimeZone(aa.time_zone_type, at);
 								}
 							}
-							if (b.cup_type.Value == (int)CupPanelType.NORMAL) {
+							if (b.cup_type.Value == (int)CupType.CUP) {
 								CupScheduleData bb = CupScheduleDataManager.Get((int)b.target_schedule_value);
 								if (bb != null) {
 									bt   = DateTime.Parse(bb.entry_start_at);
 									btUT = getTimeUserTimeZone(bb.time_zone_type, bt);
 								}
-							} else if (b.cup_type.Value == (int)CupPanelType.REGULATION) {
+							} else if (b.cup_type.Value == (int)CupType.REGULATION) {
 								RegulationCupScheduleData bb = RegulationCupScheduleDataManager.Get((int)b.target_schedule_value);
 								if (bb != null) {
 									bt   = DateTime.Parse(bb.entry_start_at);
@@ -462,7 +462,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					return true;
 				} else {
 					// 過去の記録が存在しない
-					if (ret.errorCode == StatusCode.CUP_NOT_RECORD) {
+					if (ret.Status == StatusCode.CUP_NOT_RECORD) {
 						m_oldCupResultNormal    = new List<CupResult>();
 						m_oldCupResultChallenge = new List<CupResult>();
 						StartFadeOut(STATE.OLD_RANK_TOP);
@@ -482,26 +482,26 @@ public partial class CupScene : SceneBaseInMenuCommon {
 	/// Tutorial flow: a successful SAVE_USER leads to GET_POSSIBILITY_CUP, and that reply leads to
 	/// CupInit.
 	/// </summary>
-	private bool CallbackMessageTutorial(MessageBase message) {
-		switch (message.type) {
-		case MessageType.GET_POSSIBILITY_CUP:
+	private bool CallbackMessageTutorial(Core.NetworkMessage message) {
+		switch (message.Api) {
+		case Common.ApiType.GetPossibilityCup:
 			{
 				MessageGetPossibilityCup ret = (MessageGetPossibilityCup)message;
-				if (ret.isError == false) {
+				if (ret.IsSuccess == true) {
 					GameStateManager.SetCurrentCupData(ret);
 					CupInit();
 					return true;
 				}
 			}
 			break;
-		case MessageType.SAVE_USER:
+		case Common.ApiType.SaveUser:
 			{
 				MessageSaveUser ret = (MessageSaveUser)message;
-				if (ret.isError == false) {
-					new MessageGetPossibilityCup(CallbackMessageTutorial).SendRequest();
+				if (ret.IsSuccess == true) {
+					new MessageGetPossibilityCup(CallbackMessageTutorial).Send();
 					return true;
 				} else {
-					if (ret.errorCode == StatusCode.USER_ITEM_NOT_FOUND) {
+					if (ret.Status == StatusCode.USER_ITEM_NOT_FOUND) {
 						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_ERROR_10"),
 																	 BaseDialog.ButtonType.Ok,
 																	 delegate (Dialog dialog, int result) {
@@ -522,7 +522,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 	private void NextAfterGetCupInfo() {
 		MenuCommon.Instance.SetOnButtonClickReturnCallback(ClickBackButton);
 		// Challenge cups have no phase selection, so they go straight to the cup menu.
-		if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupPanelType.CHALLENGE) {
+		if (m_cupSelectPanelTypeList[m_cupSelectPanelId] == CupType.CHALLENGE) {
 			StartFadeOut(STATE.CUP_MENU);
 		}else{
 			// A lost normal cup cannot continue. The dialog returns to the previous state only for
@@ -554,7 +554,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 
 				// m_registPanelId is 0-based. If several entries match, the last one wins.
 				foreach(CurrentCup curCup in m_posCupInfo.current_cups) {
-					if (curCup.cup_type == (int)CupPanelType.NORMAL && curCup.target_schedule_value == schedule_data.id) {
+					if (curCup.cup_type == (int)CupType.CUP && curCup.target_schedule_value == schedule_data.id) {
 						m_registPanelId = offset - 1;
 					}
 				}
@@ -568,7 +568,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			panel.name = "CupTopPanel" + (select_panel_num + 1);
 			Button _button = panel.GetComponent<Button>();
 			_button.onClick.AddListener(delegate () {
-				ClickSelectPanel(select_panel_num);
+				ClickCupSelectButton(select_panel_num);
 			});
 
 			CupTopPanel obj = panel.GetComponent<CupTopPanel>();
@@ -593,7 +593,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			// 詳細確認のボタン
 			GameObject infoButton = obj.e_Button_Info;
 			infoButton.GetComponent<Button>().onClick.AddListener(delegate () {
-				OnInfoButton();
+				ClickInfoButton(select_panel_num);
 			});
 
 			if (is_end == true) {
@@ -624,7 +624,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 
 			// ランクパネル表示
 			if (isEnoughCondition == true) {
-				obj.SetGradeIcon((Definitions.CupGrade)schedule_data.world_cup_type, (Definitions.RankGroup)currentCup.rank_group);
+				obj.SetGradeIcon((CupScheduleData.WorldCupType)schedule_data.world_cup_type, (CupCommon.RankGroupType)currentCup.rank_group);
 			}
 			else {
 				obj.SetGradeIconActive(false);
@@ -653,7 +653,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			// The remaining time shows only while the entered phase is running. It stays hidden
 			// for cups not entered.
 			timeBase.SetActive(false);
-			CurrentCup entry_cup_data = m_posCupInfo.GetEntryCup((int)CupPanelType.NORMAL, schedule_data.id);
+			CurrentCup entry_cup_data = m_posCupInfo.GetEntryCup((int)CupType.CUP, schedule_data.id);
 			if (entry_cup_data != null) {
 				int target_phase_id = (int)entry_cup_data.target_phase_id;
 				CupPhaseData phase_data = CupPhaseDataManager.Get(target_phase_id);
@@ -673,7 +673,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 	}
 
 	// パネルのバッジ表示
-	private void SetBadgeSelectCup(int schedule_id, int panel_offset, bool is_end) {
+	private void SetBadgeSelectCup(int schedule_id, int panel_offset, bool is_end = false) {
 		CupScheduleData schedule_data = CupScheduleDataManager.Get(schedule_id);
 		GameObject parent_obj = e_cupObjAll[0].scrollObjChild;
 		// The name must match the one given in MakeCupSelectPanelCup, with offset being the
@@ -718,7 +718,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						// With no regulation entry, no entry in this schedule, and mid-season
 						// entry allowed, the cup can still be joined. So it shows as receivable
 						// instead of open.
-						if (m_posCupInfo.GetEntryCup((int)CupPanelType.REGULATION) == null && m_posCupInfo.GetEntryCup((int)CupPanelType.NORMAL, schedule_data.id) == null && schedule_data.IsMiddleEntry() == true) {
+						if (m_posCupInfo.GetEntryCup((int)CupType.REGULATION) == null && m_posCupInfo.GetEntryCup((int)CupType.CUP, schedule_data.id) == null && schedule_data.IsMiddleEntry() == true) {
 							isAllPlayNoPlay = true;
 						}
 						if (isAllPlayNoPlay == true) {
@@ -726,7 +726,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 							panel.e_Black.SetActive(false);
 						}else{
 							state = NOTICE_STATE.OPEN;
-							CurrentCup currentCup = m_posCupInfo.GetEntryCup((int)CupPanelType.NORMAL, schedule_id);
+							CurrentCup currentCup = m_posCupInfo.GetEntryCup((int)CupType.CUP, schedule_id);
 							if (currentCup != null) {
 								if (schedule_data.world_cup_type == 1) {
 									// For world_cup_type 1, a saved lost-entry flag greys out the

@@ -149,9 +149,9 @@ public partial class CupScene : SceneBaseInMenuCommon
             // 登録したパネルのIDを保持
             if (m_posCupInfo.IsEntry())
             {
-                foreach (CurrentCup current_cup in m_posCupInfo.current_cups)
+                foreach (CurrentCup entry_cup in m_posCupInfo.current_cups)
                 {
-                    if (current_cup.cup_type == GameCommonManager.CUP_TYPE_REGULATIONCUP && current_cup.target_schedule_value == schedule_data.id)
+                    if (entry_cup.cup_type == (int)CupType.REGULATION && entry_cup.target_schedule_value == schedule_data.id)
                     {
                         // The id is recorded as offset - 1, the zero-based panel index.
                         // SetBadgeSelectRegulationCup compares it against panel_offset - 1, so
@@ -175,7 +175,7 @@ public partial class CupScene : SceneBaseInMenuCommon
             obj.name = "CupTopPanel" + (num + 1);
 
             //onClickを登録
-            obj.GetComponent<Button>().onClick.AddListener(() => { ButtonStart(num); });
+            obj.GetComponent<Button>().onClick.AddListener(() => { ClickCupSelectButton(num); });
 
             //ポジションを指定
             CupTopPanel panel = obj.GetComponent<CupTopPanel>();
@@ -195,7 +195,7 @@ public partial class CupScene : SceneBaseInMenuCommon
             }
             //インフォメーションボタンの設定
             GameObject info_ButtonObj = panel.e_Button_Info;
-            info_ButtonObj.GetComponent<Button>().onClick.AddListener(() => { OnShowInformationButton(num); });
+            info_ButtonObj.GetComponent<Button>().onClick.AddListener(() => { ClickInfoButton(num); });
             info_ButtonObj.SetActive(true);
 
             //パネルの文章
@@ -236,7 +236,7 @@ public partial class CupScene : SceneBaseInMenuCommon
             obj_base_time.SetActive(false);
 
             // エントリー可能な大会だったら残り日数を表示
-            CurrentCup current_cup = m_posCupInfo.GetEntryCup(GameCommonManager.CUP_TYPE_REGULATIONCUP, schedule_data.id);
+            CurrentCup current_cup = m_posCupInfo.GetEntryCup((int)CupType.REGULATION, schedule_data.id);
             if (current_cup != null)
             {
                 // target_phase_id is cast straight to int. A null value throws
@@ -266,7 +266,7 @@ public partial class CupScene : SceneBaseInMenuCommon
     private void SetBadgeSelectRegulationCup(int schedule_id, int panel_offset)
     {
         RegulationCupScheduleData schedule_data = RegulationCupScheduleDataManager.Get(schedule_id);
-        GameObject panel_content = e_cupObjAll[(int)TAB_ID.TAB_REGULATION_CUP].scrollObjChild;
+        GameObject panel_content = e_cupObjAll[(int)OBJ.OBJ_TOP].scrollObjChild;
         // transform.Find returns null when no child has that name, and .gameObject on null throws
         // here. The null check on panel_obj below is therefore never reached with a null value.
         GameObject panel_obj = panel_content.transform.Find("CupTopPanel" + panel_offset).gameObject;
@@ -274,7 +274,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         if (schedule_data != null && panel_obj != null && panel != null)
         {
             int regist_max = schedule_data.GetPhaseMax();
-            RegulationCupPhaseData entryStartPhase = RegulationCupPhaseDataManager.GetData(schedule_data.id, GameCommonManager.REGULATIONCUP_PHASE_1);
+            RegulationCupPhaseData entryStartPhase = RegulationCupPhaseDataManager.GetData(schedule_data.id, (int)BestRecord.PhaseNum.ONE);
             RegulationCupPhaseData MatchEndPhase = RegulationCupPhaseDataManager.GetData(schedule_data.id, regist_max);
             if (entryStartPhase != null && MatchEndPhase != null)
             {
@@ -315,7 +315,7 @@ public partial class CupScene : SceneBaseInMenuCommon
                     state = NOTICE_STATE.OPEN;
 
                     //開催中の大会で挑戦中でない場合はグレーアウト
-                    CurrentCup current_cup = m_posCupInfo.GetEntryCup(GameCommonManager.CUP_TYPE_REGULATIONCUP, schedule_id);
+                    CurrentCup current_cup = m_posCupInfo.GetEntryCup((int)CupType.REGULATION, schedule_id);
                     // While the cup is held, only an entered cup that has not been lost stays
                     // selectable. The lost flag comes from save data and is not tied to a
                     // particular schedule.
@@ -382,7 +382,7 @@ public partial class CupScene : SceneBaseInMenuCommon
             obj.name = "CupTopPanel" + (num + 1);
 
             //onClickを登録
-            obj.GetComponent<Button>().onClick.AddListener(() => { ButtonStart(num); });
+            obj.GetComponent<Button>().onClick.AddListener(() => { ClickCupSelectButton(num); });
 
             //ポジションを指定
             CupTopPanel panel = obj.GetComponent<CupTopPanel>();
@@ -402,7 +402,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
             //インフォメーションボタンの設定
             GameObject info_ButtonObj = panel.e_Button_Info;
-            info_ButtonObj.GetComponent<Button>().onClick.AddListener(() => { OnShowInformationButton(num); });
+            info_ButtonObj.GetComponent<Button>().onClick.AddListener(() => { ClickInfoButton(num); });
             info_ButtonObj.SetActive(true);
 
             //パネルの文章
@@ -452,7 +452,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         ChallengeCupScheduleData schedule_data = ChallengeCupScheduleDataManager.Get(schedule_id);
         // Challenge panels are looked up under the regulation tab's content as well, so they must
         // be created in that container.
-        GameObject panel_content = e_cupObjAll[(int)TAB_ID.TAB_REGULATION_CUP].scrollObjChild;
+        GameObject panel_content = e_cupObjAll[(int)OBJ.OBJ_TOP].scrollObjChild;
         GameObject panel_obj = panel_content.transform.Find("CupTopPanel" + panel_offset).gameObject;
         CupTopPanel panel = panel_obj.GetComponent<CupTopPanel>();
         if (schedule_data != null && panel_obj != null && panel != null)
@@ -465,7 +465,7 @@ public partial class CupScene : SceneBaseInMenuCommon
                 SetBadgeStr(obj, NOTICE_STATE.OPEN);
 
                 // エントリーしたかな？
-                if (m_posCupInfo.GetEntryCup(GameCommonManager.CUP_TYPE_CHALLENGECUP) != null)
+                if (m_posCupInfo.GetEntryCup((int)CupType.CHALLENGE) != null)
                 {
                     panel.e_Black.SetActive(false);
                 }
@@ -499,7 +499,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         obj.name = "CupTopPanel" + (num + 1);
 
         //onClickを登録
-        obj.GetComponent<Button>().onClick.AddListener(() => { ButtonRecord(num); });
+        obj.GetComponent<Button>().onClick.AddListener(() => { ClickCupSelectButton(num); });
 
         //ポジションを指定
         CupTopPanel panel = obj.GetComponent<CupTopPanel>();
@@ -536,7 +536,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         obj.name = "CupTopPanel" + (num + 1);
 
         //onClickを登録
-        obj.GetComponent<Button>().onClick.AddListener(() => { ButtonTutorial(num); });
+        obj.GetComponent<Button>().onClick.AddListener(() => { ClickCupSelectButton(num); });
 
         //ポジションを指定
         CupTopPanel panel = obj.GetComponent<CupTopPanel>();
@@ -612,7 +612,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         obj.name = "CupTopPanel" + (num + 1);
 
         //onClickを登録
-        obj.GetComponent<Button>().onClick.AddListener(() => { ButtonStart(num); });
+        obj.GetComponent<Button>().onClick.AddListener(() => { ClickCupSelectButton(num); });
 
         //ポジションを指定
         CupTopPanel panel = obj.GetComponent<CupTopPanel>();
@@ -631,7 +631,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         }
         //情報ボタンのイベント登録
         GameObject button_info = panel.e_Button_Info.gameObject;
-        button_info.GetComponent<Button>().onClick.AddListener(() => { OnShowInformationButton(num); });
+        button_info.GetComponent<Button>().onClick.AddListener(() => { ClickInfoButton(num); });
         button_info.SetActive(true);
 
         //パネルの文章
@@ -666,7 +666,7 @@ public partial class CupScene : SceneBaseInMenuCommon
         {
             BeginnerCupPhaseData phase = null;
             //新人戦に挑戦中か
-            CurrentCup entry_cup = m_posCupInfo.GetEntryCup(GameCommonManager.CUP_TYPE_BEGINNER_CUP);
+            CurrentCup entry_cup = m_posCupInfo.GetEntryCup((int)CupType.BEGINNER);
             if (entry_cup != null)
             {
                 // Without a target phase, phase stays null and the badge and greyout are left
@@ -679,10 +679,10 @@ public partial class CupScene : SceneBaseInMenuCommon
             else
             {
                 //現在開催されてる新人戦
-                phase = BeginnerCupPhaseDataManager.GetDataFromPhaseNumber(GameCommonManager.BEGINNER_CUP_PHASE_1);
+                phase = BeginnerCupPhaseDataManager.GetDataFromPhaseNumber((int)BestRecord.PhaseNum.ONE);
             }
 
-            GameObject panel_content = e_cupObjAll[(int)TAB_ID.TAB_REGULATION_CUP].scrollObjChild;
+            GameObject panel_content = e_cupObjAll[(int)OBJ.OBJ_TOP].scrollObjChild;
             // The panel name is fixed as "CupTopPanel1". The beginner panel must therefore be
             // created at offset 1, otherwise this updates a different panel or throws on Find.
             GameObject panel_obj = panel_content.transform.Find("CupTopPanel1").gameObject;
@@ -750,7 +750,7 @@ public partial class CupScene : SceneBaseInMenuCommon
             obj.name = "RankSelectCupPanel" + (num + 1);
 
             //onClickを登録
-            obj.GetComponent<Button>().onClick.AddListener(() => { ButtonTransition((TransitionPanelButton.ButtonType)(num + 1)); });
+            obj.GetComponent<Button>().onClick.AddListener(() => { ClickOldRankCupButton(num); });
 
             //ポジションを指定
             CupTopPanel panel = obj.GetComponent<CupTopPanel>();
@@ -769,18 +769,18 @@ public partial class CupScene : SceneBaseInMenuCommon
             // world_cup_type is turned into a zero-based index by subtracting
             // WORLD_CUP_TYPE_1_NATIONAL, so the first type maps to 0. The lookup tables here hold
             // three entries, and any type outside those three throws IndexOutOfRangeException.
-            string asset_name = string.Format(CUP_ASSET_TOP_PANEL_NAME, asset_name_cup_type[schedule_data.world_cup_type - GameCommonManager.WORLD_CUP_TYPE_1_NATIONAL]);
+            string asset_name = string.Format(CUP_ASSET_TOP_PANEL_NAME, asset_name_cup_type[schedule_data.world_cup_type - (int)CupScheduleData.WorldCupType.IN_COUNTRY]);
             AssetBundle cup_top_panel = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(asset_name);
 
             //パネルの画像
             if (cup_top_panel != null)
             {
                 string[] texture_name = { "PanelCupNational", "PanelCupContinent", "PanelCupWorld" };
-                obj.GetComponent<RawImage>().texture = cup_top_panel.LoadAsset(texture_name[schedule_data.world_cup_type - GameCommonManager.WORLD_CUP_TYPE_1_NATIONAL], typeof(Texture2D)) as Texture2D;
+                obj.GetComponent<RawImage>().texture = cup_top_panel.LoadAsset(texture_name[schedule_data.world_cup_type - (int)CupScheduleData.WorldCupType.IN_COUNTRY], typeof(Texture2D)) as Texture2D;
             }
 
             //対戦期間
-            CupPhaseData data = CupPhaseDataManager.GetData(schedule_data.id, GameCommonManager.CUP_PHASE_1);
+            CupPhaseData data = CupPhaseDataManager.GetData(schedule_data.id, (int)BestRecord.PhaseNum.ONE);
             if (data != null)
             {
                 // DateTime.Parse uses the current culture and throws FormatException on text it

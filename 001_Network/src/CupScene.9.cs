@@ -28,7 +28,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						// The lambda captures num, so each button stores its own index into
 						// m_oldCupResultNormal.
 						m_rankCupPanelId = num;
-						StartFadeOut(STATE.RANK_CUP_SELECT_REGULATION);
+						StartFadeOut(STATE.OLD_RANK_PHASE);
 					}
 				}
 			);
@@ -44,9 +44,9 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			rect.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
 			//大会	テキスト設定
-			panel.e_Text_Title.GetComponent<Text>().text = TextDataManager.GetFormatReplacedText(TextDataManager.Change("MSG_CUPRECORDMENU_T_01"), reg_sche_data.name);
+			panel.e_Text_Title.GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRECORDMENU_T_01"), reg_sche_data.name);
 
-			string asset_name = TextDataManager.GetFormatReplacedText(CUP_ASSET_TOP_PANEL_NAME, 1);
+			string asset_name = StringUtility.Format(CUP_ASSET_TOP_PANEL_NAME, 1);
 			AssetBundle cupTopPanelAsset = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(asset_name);
 			if (cupTopPanelAsset != null)
 			{
@@ -65,9 +65,9 @@ public partial class CupScene : SceneBaseInMenuCommon {
 
 				string startDay = serverTime.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL));
 				string startTimeStr = serverTime.ToString(GameCommonManager.GetHMS(true));
-				string startStr = TextDataManager.GetFormatReplacedText(TextDataManager.Change("MSG_CUPRECORDMENU_T_02"), startDay, startTimeStr, string.Empty, string.Empty);
+				string startStr = StringUtility.Format(TextDataManager.Change("MSG_CUPRECORDMENU_T_02"), startDay, startTimeStr, string.Empty, string.Empty);
 
-				string attentionStr = TextDataManager.GetFormatReplacedText(
+				string attentionStr = StringUtility.Format(
 					TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE"),
 					TextDataManager.Change("MSG_CUPRECORDMENU_T_03"),
 					startStr);
@@ -98,7 +98,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			{
 				var schedule_data = CupScheduleDataManager.Get((int)m_oldCupResultNormal[m_rankCupPanelId].target_schedule_value.Value);
 				//決勝戦のIDを判定
-				if (schedule_data.world_cup_type == (int)MasterDataDefineLabel.WorldCupType.NATIONAL)
+				if (schedule_data.world_cup_type == (int)CupScheduleData.WorldCupType.IN_COUNTRY)
 				{
 					//国内限定大会
 					m_phasePanelNum = FINAL_PHASE_IN_COUNTRY;
@@ -225,7 +225,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			panel.SetPattern(CupTopPanel.PATTERN.PHASE_OLD);
 
 			panel.e_Text_Title.GetComponent<Text>().text =
-				TextDataManager.GetFormatReplacedText(TextDataManager.Change("MSG_PHASERECORDMENU_T_02"), phase_data.GetPhaseName());
+				StringUtility.Format(TextDataManager.Change("MSG_PHASERECORDMENU_T_02"), phase_data.GetPhaseName());
 
 			//タイトル部分
 			AssetBundle target_panel_asset = null;
@@ -233,9 +233,9 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			bool isFinal = false;	//カレント大会選択から渡ってきたフェーズIDが決勝戦かどうかを判定
 			bool isJL = false;
 
-			switch ((MasterDataDefineLabel.WorldCupType)schedule_data.world_cup_type)
+			switch ((CupScheduleData.WorldCupType)schedule_data.world_cup_type)
 			{
-				case MasterDataDefineLabel.WorldCupType.NATIONAL:	//国内
+				case CupScheduleData.WorldCupType.IN_COUNTRY:	//国内
 					target_panel_asset = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(CUP_ASSET_PHASE_NATIONAL_PANEL_NAME);
 					if (phase_num == FINAL_PHASE_IN_COUNTRY)
 					{
@@ -243,14 +243,14 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					}
 					isJL = true;
 					break;
-				case MasterDataDefineLabel.WorldCupType.CONTINENTAL:	//大陸
+				case CupScheduleData.WorldCupType.CONTINENT:	//大陸
 					target_panel_asset = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(CUP_ASSET_PHASE_CONTINENT_PANEL_NAME);
 					if (phase_num == FINAL_PHASE_CONTINENT)
 					{
 						isFinal = true;
 					}
 					break;
-				case MasterDataDefineLabel.WorldCupType.WORLD:		//世界
+				case CupScheduleData.WorldCupType.GLOBAL:		//世界
 					target_panel_asset = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(CUP_ASSET_PHASE_WORLD_PANEL_NAME);
 					if (phase_num == FINAL_PHASE_WORLD)
 					{
@@ -357,7 +357,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			if (mainInfoStr != null)
 			{
 				// Fills in the games shown against max_games for the stage.
-				string value = TextDataManager.GetFormatReplacedText(
+				string value = StringUtility.Format(
 					mainInfoStr,
 					cup_result.GetDispGameCount(phase_num, phase_data.max_games),
 					phase_data.max_games
@@ -385,7 +385,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			panel.SetPattern(CupTopPanel.PATTERN.PHASE_OLD);
 
 			panel.e_Text_Title.GetComponent<Text>().text =
-				TextDataManager.GetFormatReplacedText(TextDataManager.Change("MSG_PHASERECORDMENU_T_02"), phase_data.GetPhaseName());
+				StringUtility.Format(TextDataManager.Change("MSG_PHASERECORDMENU_T_02"), phase_data.GetPhaseName());
 
 			//タイトル部分
 			var target_panel_asset = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(CUP_ASSET_PHASE_REGULATION_PANEL_NAME);
@@ -470,7 +470,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 
 			if (mainInfoStr != null)
 			{
-				string value = TextDataManager.GetFormatReplacedText(
+				string value = StringUtility.Format(
 					mainInfoStr, 
 					cup_result.GetDispGameCount(phase_num, phase_data.max_games),
 					phase_data.max_games
@@ -766,11 +766,11 @@ public partial class CupScene : SceneBaseInMenuCommon {
 				if (campaign_type != 0)
 				{
 					string camp_str = GetCampaignName(campaign_type, campaign_hurdle);
-					awardtxt_obj.GetComponent<Text>().text = TextDataManager.GetFormatReplacedText(GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_16_PLAYER"), camp_str, data.name, data.playing_year);
+					awardtxt_obj.GetComponent<Text>().text = StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_16_PLAYER"), camp_str, data.name, data.playing_year);
 				}
 				else
 				{
-					awardtxt_obj.GetComponent<Text>().text = TextDataManager.GetFormatReplacedText(GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_12_PLAYER"), data.name, data.playing_year);
+					awardtxt_obj.GetComponent<Text>().text = StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_12_PLAYER"), data.name, data.playing_year);
 				}
 			}
 		}
@@ -799,12 +799,12 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					string camp_str = GetCampaignName(campaign_type, campaign_hurdle);
 
 					awardtxt_obj.GetComponent<Text>().text =
-						TextDataManager.GetFormatReplacedText(GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_16"), camp_str, itemName, param.cnt);
+						StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_16"), camp_str, itemName, param.cnt);
 				}
 				else
 				{
 					awardtxt_obj.GetComponent<Text>().text =
-						TextDataManager.GetFormatReplacedText(GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_12"), itemName, param.cnt);
+						StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_12"), itemName, param.cnt);
 				}
 			}
 		}

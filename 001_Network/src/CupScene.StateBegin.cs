@@ -61,9 +61,9 @@ public partial class CupScene
 
 		// カップ戦一覧データ作成
 		m_cupSelectPanelIdList = new List<int>();
-		m_cupSelectPanelTypeList = new List<SelectPanelType>();
+		m_cupSelectPanelTypeList = new List<CupType>();
 
-		GameObject scrollObj = e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].scrollObjChild;
+		GameObject scrollObj = e_cupObjAll[(int)OBJ.OBJ_TOP].scrollObjChild;
 		InitScroll();
 		DestroyCupSelectPanel(scrollObj);
 		int panelNum = 1;
@@ -85,7 +85,7 @@ public partial class CupScene
 						if (MakeCupSelectPanelCup(scrollObj, cupData, panelNum, false))
 						{
 							m_cupSelectPanelIdList.Add(cupId);
-							m_cupSelectPanelTypeList.Add(SelectPanelType.NORMAL);
+							m_cupSelectPanelTypeList.Add(CupType.CUP);
 
 							panelNum++;
 
@@ -102,7 +102,7 @@ public partial class CupScene
 										// list cannot tell them apart. They come straight after
 										// the parent cup so the order on screen matches the lists.
 										m_cupSelectPanelIdList.Add(OLD_CUP_PANEL_ID);
-										m_cupSelectPanelTypeList.Add(SelectPanelType.NORMAL);
+										m_cupSelectPanelTypeList.Add(CupType.CUP);
 										panelNum++;
 									}
 								}
@@ -120,7 +120,7 @@ public partial class CupScene
 						if (MakeCupSelectPanelRegulationCup(scrollObj, cupData, panelNum))
 						{
 							m_cupSelectPanelIdList.Add(cupId);
-							m_cupSelectPanelTypeList.Add(SelectPanelType.REGULATION);
+							m_cupSelectPanelTypeList.Add(CupType.REGULATION);
 
 							panelNum++;
 						}
@@ -133,7 +133,7 @@ public partial class CupScene
 					{
 						int challengeId = m_posCupInfo.challenge_cup_schedule_id.Value;
 						m_cupSelectPanelIdList.Add(challengeId);
-						m_cupSelectPanelTypeList.Add(SelectPanelType.CHALLENGE);
+						m_cupSelectPanelTypeList.Add(CupType.CHALLENGE);
 
 						panelNum++;
 					}
@@ -144,7 +144,7 @@ public partial class CupScene
 				// The history panel adds a type entry but no id entry, so m_cupSelectPanelTypeList
 				// and m_cupSelectPanelIdList have different lengths from this point; index them
 				// with care.
-				m_cupSelectPanelTypeList.Add(SelectPanelType.HISTORY);
+				m_cupSelectPanelTypeList.Add(CupType.HISTORY);
 				panelNum++;
 
 				break;
@@ -152,7 +152,7 @@ public partial class CupScene
 			case CUP_STATE.TUTORIAL:
 				MakeCupSelectPanelTutorial(scrollObj, panelNum);
 				m_cupSelectPanelIdList.Add(TUTORIAL_CUP_SCHEDULE_ID);
-				m_cupSelectPanelTypeList.Add(SelectPanelType.TUTORIAL);
+				m_cupSelectPanelTypeList.Add(CupType.TUTORIAL);
 				panelNum++;
 				break;
 
@@ -163,7 +163,7 @@ public partial class CupScene
 					{
 						int cupId = m_posCupInfo.beginner_cup_schedule_id.Value;
 						m_cupSelectPanelIdList.Add(cupId);
-						m_cupSelectPanelTypeList.Add(SelectPanelType.BEGINNER);
+						m_cupSelectPanelTypeList.Add(CupType.BEGINNER);
 						panelNum++;
 					}
 				}
@@ -193,8 +193,8 @@ public partial class CupScene
 		mCom.SetOnButtonClickReturnCallback(mCom.DefaultOnButtonClickReturn);
 
 		// キャンペーン情報作成
-		GameObject campaignObj = e_cupObjAll[(int)E_BTN_KIND.MENU_CUP_TOP].baseObj.transform.Find("Campaign").gameObject;
-		GameObject campaignStretchObj = e_cupObjAll[(int)E_BTN_KIND.MENU_CUP_TOP].baseObj.transform.Find("CampaignStretch").gameObject;
+		GameObject campaignObj = e_cupObjAll[(int)OBJ.OBJ_TOP].baseObj.transform.Find("Campaign").gameObject;
+		GameObject campaignStretchObj = e_cupObjAll[(int)OBJ.OBJ_TOP].baseObj.transform.Find("CampaignStretch").gameObject;
 		SetCampaignTelop(campaignObj);
 		SetCampaignTelop(campaignStretchObj);
 
@@ -247,7 +247,7 @@ public partial class CupScene
 							SaveDataManager.Data.m_IsLostEntryCup = true;
 							SaveDataManager.Save();
 						}
-						if ((int)m_lastCupResult[i].cup_type == (int)CupType.PHASE_TYPE_BEGINNER)
+						if ((int)m_lastCupResult[i].cup_type == (int)CupType.BEGINNER)
 						{
 							var phase = BeginnerCupPhaseDataManager.GetData((int)m_lastCupResult[i].target_schedule_value, (int)m_lastCupResult[i].target_phase_id);
 							if (phase != null)
@@ -318,7 +318,7 @@ public partial class CupScene
 		// サウンドを有効にする
 		Sound.Play(Sound.BGM.ID_006, true);
 
-		StartAnimTopPanel(e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId, -1, true, true);
+		StartAnimTopPanel(e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId, -1, true, true);
 
 		// カップ一覧の初回案内
 		if (m_nowState == STATE.CUP_SELECT)
@@ -345,7 +345,7 @@ public partial class CupScene
 	{
 		m_nowCupResult = new CupResult();
 
-		m_nowCupResult.cup_type = (int)CupType.PHASE_TYPE_TUTORIAL;
+		m_nowCupResult.cup_type = (int)CupType.TUTORIAL;
 
 		// not null
 		m_nowCupResult.target_schedule_value = 1;
@@ -531,7 +531,7 @@ public partial class CupScene
 
 			// フェイズ勝利用mock
 			var cupMock = new FinishedCupResult();
-			cupMock.cup_type = (int)CupType.PHASE_TYPE_TUTORIAL;
+			cupMock.cup_type = (int)CupType.TUTORIAL;
 
 			// not null
 			cupMock.target_schedule_value = 1;
@@ -606,37 +606,37 @@ public partial class CupScene
 	void UpdateCupSelect()
 	{
 		// 何番目に近いか
-		int oldPanelId = e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId;
+		int oldPanelId = e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId;
 
-		GameObject scrollObj = e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].scrollObjChild;
+		GameObject scrollObj = e_cupObjAll[(int)OBJ.OBJ_TOP].scrollObjChild;
 		RectTransform rectTransform = scrollObj.GetComponent<RectTransform>();
-		e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].scrollPosX = rectTransform.anchoredPosition3D.x;
+		e_cupObjAll[(int)OBJ.OBJ_TOP].scrollPosX = rectTransform.anchoredPosition3D.x;
 		// Maps the scroll offset to the nearest panel index by rounding to the closest panel
 		// centre. Example with PANEL_WIDTH 100: a scroll of -160 gives (160 + 50) / 100 = 2.1,
 		// truncated to 2; a positive offset past the first panel can go negative and is clamped to
 		// 0 below.
-		e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId = (int)(((-e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId < 0)
+		e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId = (int)(((-e_cupObjAll[(int)OBJ.OBJ_TOP].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
+		if (e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId < 0)
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId = 0;
+			e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId = 0;
 		}
 		// If m_selectPanelNum is 0 (no panels built), this clamps mainPanelId to -1, so callers of
 		// ClickCupSelectButton must tolerate -1.
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId > (m_selectPanelNum - 1))
+		if (e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId > (m_selectPanelNum - 1))
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId = m_selectPanelNum - 1;
+			e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId = m_selectPanelNum - 1;
 		}
 
-		if (oldPanelId != e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId)
+		if (oldPanelId != e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId)
 		{
 			// パネルのアニメーション
-			StartAnimTopPanel(e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId, oldPanelId, true, false);
+			StartAnimTopPanel(e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId, oldPanelId, true, false);
 		}
 
 		// 停止中なら
 		if (UpdateAutoScroll(rectTransform))
 		{
-			ClickCupSelectButton(e_cupObjAll[(int)E_BTN_KIND.MENU_SELECT].mainPanelId);
+			ClickCupSelectButton(e_cupObjAll[(int)OBJ.OBJ_TOP].mainPanelId);
 		}
 	}
 
@@ -653,7 +653,7 @@ public partial class CupScene
 			 (ChatWindow.IsInstance && ChatWindow.Instance.gameObject.activeSelf)))
 		{
 			// Ids below NAME_TOP are not used as web pages and are skipped.
-			if (m_currentBtnId >= E_WEV_VIEW.NAME_TOP)
+			if (m_currentBtnId >= INFO_BTN.WEB_DATE)
 			{
 				if (eInfoWebObj[(int)m_currentBtnId] != null)
 				{
@@ -667,7 +667,7 @@ public partial class CupScene
 		}
 		else if(m_isOpenWebview)
 		{
-			if (m_currentBtnId >= E_WEV_VIEW.NAME_TOP)
+			if (m_currentBtnId >= INFO_BTN.WEB_DATE)
 			{
 				if (eInfoWebObj[(int)m_currentBtnId] != null)
 				{
@@ -685,30 +685,30 @@ public partial class CupScene
 	void UpdatePhaseSelect()
 	{
 		// 何番目に近いか
-		int oldPanelId = e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId;
+		int oldPanelId = e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId;
 
-		GameObject scrollObj = e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].scrollObjChild;
+		GameObject scrollObj = e_cupObjAll[(int)OBJ.OBJ_PHASE].scrollObjChild;
 		RectTransform rectTransform = scrollObj.GetComponent<RectTransform>();
-		e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].scrollPosX = rectTransform.anchoredPosition3D.x;
-		e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId = (int)(((-e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId < 0)
+		e_cupObjAll[(int)OBJ.OBJ_PHASE].scrollPosX = rectTransform.anchoredPosition3D.x;
+		e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId = (int)(((-e_cupObjAll[(int)OBJ.OBJ_PHASE].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
+		if (e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId < 0)
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId = 0;
+			e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId = 0;
 		}
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId > (m_phasePanelNum - 1))
+		if (e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId > (m_phasePanelNum - 1))
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId = m_phasePanelNum - 1;
+			e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId = m_phasePanelNum - 1;
 		}
 
-		if (oldPanelId != e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId)
+		if (oldPanelId != e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId)
 		{
 			// パネルのアニメーション
-			StartAnimPhasePanel(e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId, oldPanelId, true, false);
+			StartAnimPhasePanel(e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId, oldPanelId, true, false);
 		}
 		// 停止中なら
 		if (UpdateAutoScroll(rectTransform))
 		{
-			ClickPhaseButton(e_cupObjAll[(int)E_BTN_KIND.MENU_PHASE_SELECT].mainPanelId);
+			ClickPhaseButton(e_cupObjAll[(int)OBJ.OBJ_PHASE].mainPanelId);
 		}
 	}
 
@@ -716,33 +716,33 @@ public partial class CupScene
 	void UpdateRankTop()
 	{
 		// 何番目に近いか
-		int oldPanelId = e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId;
+		int oldPanelId = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId;
 
-		GameObject scrollObj = e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].scrollObjChild;
+		GameObject scrollObj = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].scrollObjChild;
 		RectTransform rectTransform = scrollObj.GetComponent<RectTransform>();
-		e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].scrollPosX = rectTransform.anchoredPosition3D.x;
-		e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId = (int)(((-e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId < 0)
+		e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].scrollPosX = rectTransform.anchoredPosition3D.x;
+		e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId = (int)(((-e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId < 0)
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId = 0;
+			e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId = 0;
 		}
 		// The rank top screen always has exactly two panels, so the index is clamped to 1 instead
 		// of to a panel count.
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId > 1)
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId > 1)
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId = 1;
+			e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId = 1;
 		}
 
-		if (oldPanelId != e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId)
+		if (oldPanelId != e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId)
 		{
 			// パネルのアニメーション
-			StartAnimRankTopPanel(e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId, oldPanelId, true, false);
+			StartAnimRankTopPanel(e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId, oldPanelId, true, false);
 		}
 
 		// 停止中なら
 		if (UpdateAutoScroll(rectTransform))
 		{
-			ClickOldRankTopButton(e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_TOP].mainPanelId);
+			ClickOldRankTopButton(e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_TOP].mainPanelId);
 		}
 	}
 
@@ -750,31 +750,31 @@ public partial class CupScene
 	void UpdateRankCupSelect()
 	{
 		// 何番目に近いか
-		int oldPanelId = e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId;
+		int oldPanelId = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId;
 
-		GameObject scrollObj = e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].scrollObjChild;
+		GameObject scrollObj = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].scrollObjChild;
 		RectTransform rectTransform = scrollObj.GetComponent<RectTransform>();
-		e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].scrollPosX = rectTransform.anchoredPosition3D.x;
-		e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId = (int)(((-e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId < 0)
+		e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].scrollPosX = rectTransform.anchoredPosition3D.x;
+		e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId = (int)(((-e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId < 0)
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId = 0;
+			e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId = 0;
 		}
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId > (m_rankCupPanelNum - 1))
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId > (m_rankCupPanelNum - 1))
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId = m_rankCupPanelNum - 1;
+			e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId = m_rankCupPanelNum - 1;
 		}
 
-		if (oldPanelId != e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId)
+		if (oldPanelId != e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId)
 		{
 			// パネルのアニメーション
-			StartAnimRankCupPanel(e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId, oldPanelId, true, false);
+			StartAnimRankCupPanel(e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId, oldPanelId, true, false);
 		}
 
 		// 停止中なら
 		if (UpdateAutoScroll(rectTransform))
 		{
-			ClickOldRankCupButton(e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_SELECT].mainPanelId);
+			ClickOldRankCupButton(e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_SELECT_CUP].mainPanelId);
 		}
 	}
 
@@ -782,32 +782,32 @@ public partial class CupScene
 	void UpdateRankPhaseSelect()
 	{
 		// 何番目に近いか
-		int oldPanelId = e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId;
+		int oldPanelId = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId;
 
-		GameObject scrollObj = e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].scrollObjChild;
+		GameObject scrollObj = e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].scrollObjChild;
 		RectTransform rectTransform = scrollObj.GetComponent<RectTransform>();
-		e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].scrollPosX = rectTransform.anchoredPosition3D.x;
-		e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId = (int)(((-e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId < 0)
+		e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].scrollPosX = rectTransform.anchoredPosition3D.x;
+		e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId = (int)(((-e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].scrollPosX) + (float)PANEL_WIDTH / 2f) / (float)PANEL_WIDTH);
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId < 0)
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId = 0;
+			e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId = 0;
 		}
 		// This rank phase screen uses the same panel count as the phase select screen,
 		// m_phasePanelNum.
-		if (e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId > (m_phasePanelNum - 1))
+		if (e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId > (m_phasePanelNum - 1))
 		{
-			e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId = m_phasePanelNum - 1;
+			e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId = m_phasePanelNum - 1;
 		}
 
-		if (oldPanelId != e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId)
+		if (oldPanelId != e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId)
 		{
 			// パネルのアニメーション
-			StartAnimRankPhasePanel(e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId, oldPanelId, true, false);
+			StartAnimRankPhasePanel(e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId, oldPanelId, true, false);
 		}
 		// 停止中なら
 		if (UpdateAutoScroll(rectTransform))
 		{
-			ClickOldRankPhaseButton(e_cupObjAll[(int)E_BTN_KIND.MENU_RANK_PHASE_SELECT].mainPanelId);
+			ClickOldRankPhaseButton(e_cupObjAll[(int)OBJ.OBJ_OLD_RANK_PHASE].mainPanelId);
 		}
 	}
 
@@ -830,11 +830,11 @@ public partial class CupScene
 				m_send_get_cup_rank_users_phase_id = null;
 
 				// サーバに問い合わせ
-				new Network.MessageGetCupRankUsers(new NetCom.RecvMessageCallback(CallbackMessage),
+				new Network.MessageGetCupRankUsers(new Core.NetworkMessage.MessageCallback(CallbackMessage),
 					m_send_get_cup_rank_users_type,
 					m_send_get_cup_rank_users_schedule_id,
 					m_send_get_cup_rank_users_phase_id,
-					(int)FriendConstants.LIST_DATA_ORDER_ASC,
+					1,
 					false).Send();
 			}
 		}

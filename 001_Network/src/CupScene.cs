@@ -195,9 +195,9 @@ public partial class CupScene : SceneBaseInMenuCommon
     public static readonly int FINAL_PHASE_TUTORIAL = 2;
     public static readonly int FINAL_PHASE_BEGINNER = 2;
 
-    protected STATE m_nowState = STATE.MAX;
-    protected STATE m_prevState = STATE.MAX;
-    protected STATE m_nextState = STATE.MAX;
+    protected STATE m_nowState = STATE.STATE_MAX;
+    protected STATE m_prevState = STATE.STATE_MAX;
+    protected STATE m_nextState = STATE.STATE_MAX;
 
     protected AnimationControler m_slideOutCtrl = new AnimationControler();
     protected static readonly string[] BADGE_STR =
@@ -246,7 +246,7 @@ public partial class CupScene : SceneBaseInMenuCommon
     protected CupClosingTime m_menuClosingTime;
 
     protected List<int> m_cupSelectPanelIdList;
-    protected List<GameRestInfo.MsRestrictionType> m_cupSelectPanelTypeList;
+    protected List<CupType> m_cupSelectPanelTypeList;
 
     protected CUP_STATE m_cupProgressState;
 
@@ -576,7 +576,7 @@ public partial class CupScene : SceneBaseInMenuCommon
                                     TextDataManager.Change("MSG_COMMON_D_VER_UP_02"),
                                     BaseDialog.ButtonType.Ok,
                                     (d, r) => {
-                                        if (r == (int)BaseDialog.Result.LEFT)
+                                        if (r == (int)BaseDialog.Result.Ok)
                                         {
                                             GameStateManager.GotoTitle(false, false);
                                         }

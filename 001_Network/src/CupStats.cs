@@ -34,7 +34,7 @@ public class CupStats
 	{
 		// The defaults describe a JULY cup at schedule 1 and phase 1 with every stat at zero, so
 		// the name lookups still work on an object the server has not filled.
-		cup_type = (int)Cup.CupType.JULY;
+		cup_type = (int)CupType.CUP;
 		target_schedule_value = 1;
 		target_phase_id = 1;
 		other_user = new OtherUser();
@@ -64,35 +64,35 @@ public class CupStats
 	{
 		string result = string.Empty;
 
-		switch ((Cup.CupType)cup_type)
+		switch ((CupType)cup_type)
 		{
-		case Cup.CupType.JULY:
+		case CupType.CUP:
 			CupScheduleData scheduleData = CupScheduleDataManager.Get((int)target_schedule_value);
 			if (scheduleData != null)
 			{
 				result = scheduleData.name;
 			}
 			break;
-            case Cup.CupType.REGULATION_CUP:
+            case CupType.REGULATION:
                 RegulationCupScheduleData rcs_scheduleDatas = RegulationCupScheduleDataManager.Get((int)target_schedule_value);
                 if (rcs_scheduleDatas != null)
                 {
                     result = rcs_scheduleDatas.name;
                 }
                 break;
-            case Cup.CupType.CHALLENGE_CUP:
+            case CupType.CHALLENGE:
                 ChallengeCupScheduleData ch_scheduleDatas = ChallengeCupScheduleDataManager.Get((int)target_schedule_value);
                 if (ch_scheduleDatas != null)
                 {
                     result = ch_scheduleDatas.name;
                 }
                 break;
-            case Cup.CupType.CHALLENGE_BTL:
+            case CupType.TUTORIAL:
                 // The challenge battle has no schedule master, so a fixed text key gives its
                 // title.
                 result = TextDataManager.Change("MSG_CUPMENU_T_TITLE");
                 break;
-            case Cup.CupType.BEGINNER:
+            case CupType.BEGINNER:
                 BeginnerCupScheduleData beginner_scheduleData = BeginnerCupScheduleDataManager.Get((int)target_schedule_value);
                 if (beginner_scheduleData != null)
                 {
@@ -110,33 +110,33 @@ public class CupStats
 	public string GetCupPhaseName()
 	{
 		string result = string.Empty;
-		switch ((Cup.CupType)cup_type)
+		switch ((CupType)cup_type)
 		{
-		case Cup.CupType.JULY:
+		case CupType.CUP:
 			CupPhaseData phaseData = CupPhaseDataManager.Get((int)target_phase_id);
 			if (phaseData != null)
 			{
 				result = phaseData.GetPhaseName();
 			}
 			break;
-            case Cup.CupType.REGULATION_CUP:
+            case CupType.REGULATION:
                 RegulationCupPhaseData rcs_phaseData = RegulationCupPhaseDataManager.Get((int)target_phase_id);
                 if (rcs_phaseData != null)
                 {
                     result = rcs_phaseData.GetPhaseName();
                 }
                 break;
-            case Cup.CupType.CHALLENGE_CUP:
+            case CupType.CHALLENGE:
                 // Challenge cups have no phase master, so the cup name is shown in place of a
                 // phase name.
                 result = GetCupName();
                 break;
-            case Cup.CupType.CHALLENGE_BTL:
+            case CupType.TUTORIAL:
                 // The phase id goes into the localized format string as a number, so phase 3 fills
                 // the placeholder with 3.
                 result = string.Format(TextDataManager.Change("MSG_PHASERESULT_T_TUTORIAL"), (int)target_phase_id);
                 break;
-            case Cup.CupType.BEGINNER:
+            case CupType.BEGINNER:
                 BeginnerCupPhaseData beginner_phaseData = BeginnerCupPhaseDataManager.Get((int)target_phase_id);
                 if (beginner_phaseData != null)
                 {

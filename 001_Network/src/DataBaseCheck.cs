@@ -12,7 +12,7 @@ public class DataBaseCheck : BellevoSingletonMonoBehaviour<DataBaseCheck> {
         m_isFailed = true;
         
         // 固定文言だが、エラーコード対応の為 TextDataManager経由にしておく
-        m_failedString = TextUtility.Format( TextDataManager.Change("MSG_MASTERGET_D_ERROR_KEYNOTFOUND") , 25000);
+        m_failedString = StringUtility.Format( TextDataManager.Change("MSG_MASTERGET_D_ERROR_KEYNOTFOUND") , 25000);
     }
     void Update () {
         failedDialogAndResetGame ();
@@ -22,17 +22,17 @@ public class DataBaseCheck : BellevoSingletonMonoBehaviour<DataBaseCheck> {
         // are dropped rather than deferred. The checks rely on the order of the SceneType values.
         if (m_isFailed) {
             // 初期起動ならば復旧確認を行わず終了する
-            if (SceneChanger.Instance.GetNowScene () <= SceneChanger.SceneType.BOOT) {
+            if (SceneChanger.Instance.GetNowScene () <= SceneChanger.SceneName.TITLE) {
                 m_isFailed = false;
                 return;
             }
-            else if (SceneChanger.Instance.GetNowScene () >= SceneChanger.SceneType.QUEST_PLAY &&
-                         SceneChanger.Instance.GetNowScene () <= SceneChanger.SceneType.QUEST_CHALLENGE) {
+            else if (SceneChanger.Instance.GetNowScene () >= SceneChanger.SceneName.MATCH &&
+                         SceneChanger.Instance.GetNowScene () <= SceneChanger.SceneName.PERFORMANCE_VICTORY_POSE) {
                 m_isFailed = false;
                 return;
             }
-            else if (SceneChanger.Instance.GetNowScene () >= SceneChanger.SceneType.F_QUEST_PLAY &&
-                         SceneChanger.Instance.GetNowScene () <= SceneChanger.SceneType.F_QUEST) {
+            else if (SceneChanger.Instance.GetNowScene () >= SceneChanger.SceneName.JUST_MEET &&
+                         SceneChanger.Instance.GetNowScene () <= SceneChanger.SceneName.BONUS_SHOTSAVED) {
                 m_isFailed = false;
                 return;
             }

@@ -53,7 +53,7 @@ public class LogFile : MonoBehaviour
         DontDestroyOnLoad(gameObject);
 
         m_instance = this;
-        var fileDire = FileUtility.GetLogDirectory();
+        var fileDire = PathUtil.GetLogDirectory();
         if (!Directory.Exists(fileDire))
         {
             Directory.CreateDirectory(fileDire);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using s3db;
 
 /// <summary>
 /// Debug switchboard. In this build every setter discards its value and every getter returns false

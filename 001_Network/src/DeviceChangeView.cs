@@ -159,19 +159,19 @@ public class DeviceChangeView : MonoBehaviour {
 	/// </summary>
 	private void sendChangeUserTerminal(bool flg)
 	{
-		string nDeviceId = NetworkManager.Instance.mAccount;
+		string nDeviceId = NetworkManager.Instance.mOriginalDeviceID;
 		string id = eInputFieldId.text;
 		string pass = eInputFieldPass.text;
 
 		if (flg==false)
 		{
-			new Network.MessageChangeUserTerminal(new Network.MessageBase.Callback(callbackMessage), nDeviceId,id,pass,GameStateManager.GetDeviceModel(),AppInfo.GetOSVersion(),GameStateManager.GetDeviceOS(),null).Send();
+			new Network.MessageChangeUserTerminal(new Core.NetworkMessage.MessageCallback(callbackMessage), nDeviceId,id,pass,GameStateManager.GetDeviceModel(),PushNotificationStateManager.UseToken(),GameStateManager.GetDeviceOS(),null).Send();
 		}
 		else
 		{
 			// The trailing 1 is sent only on the resend after TERMINAL_CHANGE_UUID_ALREADY_EXIST;
 			// a normal OK passes null.
-			new Network.MessageChangeUserTerminal(new Network.MessageBase.Callback(callbackMessage), nDeviceId,id,pass,GameStateManager.GetDeviceModel(),AppInfo.GetOSVersion(),GameStateManager.GetDeviceOS(),1).Send();
+			new Network.MessageChangeUserTerminal(new Core.NetworkMessage.MessageCallback(callbackMessage), nDeviceId,id,pass,GameStateManager.GetDeviceModel(),PushNotificationStateManager.UseToken(),GameStateManager.GetDeviceOS(),1).Send();
 		}
 	}
 
@@ -231,7 +231,7 @@ public class DeviceChangeView : MonoBehaviour {
 	/// <summary>
 	/// コールバック
 	/// </summary>
-	private bool callbackMessage(Network.MessageBase mess)
+	private bool callbackMessage(Core.NetworkMessage mess)
 	{
 		if (mess == null)
 		{
@@ -239,9 +239,9 @@ public class DeviceChangeView : MonoBehaviour {
 		}
 
 		bool isMessageDialog = false ;
-		switch( mess.mCode )
+		switch( mess.Api )
 		{
-		case Network.MessageCode.CHANGE_USER_TERMINAL:
+		case Common.ApiType.ChangeUserTerminal:
 			{
 				string mess_str = string.Empty;
 				Network.MessageChangeUserTerminal mess_ChangeUserTerminal = (Network.MessageChangeUserTerminal)mess;
@@ -263,7 +263,7 @@ public class DeviceChangeView : MonoBehaviour {
 						}, true);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode == Network.StatusCode.TERMINAL_CHANGE_UUID_ALREADY_EXIST )
+				else if( mess_ChangeUserTerminal.Status == Network.StatusCode.TERMINAL_CHANGE_UUID_ALREADY_EXIST )
 				{
 					//同じ端末から複数アカウントの操作はできません
 					mess_str = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_003" );
@@ -275,7 +275,7 @@ public class DeviceChangeView : MonoBehaviour {
 						for (int i = 0 ; i < mess_ChangeUserTerminal.mUserList.Count ; i++ )
 						{
 							var user = mess_ChangeUserTerminal.mUserList[i];
-							strName += AppInfo.Format( mess_str_sub, user.club_name, user.level );
+							strName += StringUtility.Format( mess_str_sub, user.club_name, user.level );
 							// A line break goes between entries only, so the last account has no
 							// trailing newline.
 							if( ( i + 1 ) != mess_ChangeUserTerminal.mUserList.Count )
@@ -298,33 +298,33 @@ public class DeviceChangeView : MonoBehaviour {
 							{
 								return;
 							}
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode == Network.StatusCode.TERMINAL_CHANGE_USER_PASSWORD_IS_NOT_CORRECT )
+				else if( mess_ChangeUserTerminal.Status == Network.StatusCode.TERMINAL_CHANGE_USER_PASSWORD_IS_NOT_CORRECT )
 				{
 					//IDやパスワードが違います
 					mess_str = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_013" );
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							return;
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode == Network.StatusCode.OWNER_NOT_FOUND )
+				else if( mess_ChangeUserTerminal.Status == Network.StatusCode.OWNER_NOT_FOUND )
 				{
 					//IDやパスワードが違います
 					mess_str = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_013" );
 					// The status code is formatted into the same text used for a wrong password,
 					// which the wrong-password branch leaves unformatted.
-					mess_str = AppInfo.Format( mess_str, (int)mess_ChangeUserTerminal.mStatusCode );
+					mess_str = StringUtility.Format( mess_str, (int)mess_ChangeUserTerminal.Status );
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							return;
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode == Network.StatusCode.TERMINAL_CHANGE_USER_BANNED )
+				else if( mess_ChangeUserTerminal.Status == Network.StatusCode.TERMINAL_CHANGE_USER_BANNED )
 				{
 					//利用できる時間時間ではありません
 					mess_str = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_009" );
@@ -353,15 +353,15 @@ public class DeviceChangeView : MonoBehaviour {
 							// is raised to 1, so a negative value still reaches the message.
 							leftTim = 1;
 						}
-						mess_str = AppInfo.Format( mess_str, leftTim );
+						mess_str = StringUtility.Format( mess_str, leftTim );
 					}
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							return;
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode == Network.StatusCode.TERMINAL_CHANGE_USER_PASSWORD_BANNED )
+				else if( mess_ChangeUserTerminal.Status == Network.StatusCode.TERMINAL_CHANGE_USER_PASSWORD_BANNED )
 				{
 					string strTime = mess_ChangeUserTerminal.mPasswordBannedAt;
 					DateTime time = new DateTime();
@@ -374,7 +374,7 @@ public class DeviceChangeView : MonoBehaviour {
 						{
 							//1時間より上（1時間1秒とか）は
 							int leftTim = (int)span.TotalHours +1 ;
-							mess_str = AppInfo.Format(TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_007" ), leftTim);
+							mess_str = StringUtility.Format(TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_007" ), leftTim);
 						}
 						else
 						{
@@ -389,36 +389,36 @@ public class DeviceChangeView : MonoBehaviour {
 							{
 								leftTim = 1;
 							}
-							mess_str = AppInfo.Format(TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_007_MINUTESLEFT" ), leftTim);
+							mess_str = StringUtility.Format(TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_007_MINUTESLEFT" ), leftTim);
 						}
 					}
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							return;
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode ==  Network.StatusCode.TERMINAL_CHANGE_BLACKLIST )
+				else if( mess_ChangeUserTerminal.Status ==  Network.StatusCode.TERMINAL_CHANGE_BLACKLIST )
 				{
 					mess_str = TextDataManager.Change( "MSG_ERROR_94" );
-					mess_str = AppInfo.Format( mess_str, (int)mess_ChangeUserTerminal.mStatusCode );
+					mess_str = StringUtility.Format( mess_str, (int)mess_ChangeUserTerminal.Status );
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							//画面閉じる
 							CloseWindow();
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode ==  Network.StatusCode.TERMINAL_CHANGE_LIMIT_INVITATION )
+				else if( mess_ChangeUserTerminal.Status ==  Network.StatusCode.TERMINAL_CHANGE_LIMIT_INVITATION )
 				{
 					mess_str = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_011" );
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							return;
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode ==  Network.StatusCode.TERMINAL_CHANGE_PASSWORD_ERROR_COUNT )
+				else if( mess_ChangeUserTerminal.Status ==  Network.StatusCode.TERMINAL_CHANGE_PASSWORD_ERROR_COUNT )
 				{
 					mess_str = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_005" );
 					string strTime = mess_ChangeUserTerminal.mTerminalChangedAt;
@@ -427,37 +427,37 @@ public class DeviceChangeView : MonoBehaviour {
 					{
 						// Date and time are joined into a single argument here, while
 						// TERMINAL_CHANGE_LIMIT_UUID passes them as two.
-						mess_str = AppInfo.Format( mess_str, time.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL)) + time.ToString(GameCommonManager.GetHMS(true)) );
+						mess_str = StringUtility.Format( mess_str, time.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL)) + time.ToString(GameCommonManager.GetHMS(true)) );
 					}
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							return;
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode ==  Network.StatusCode.PUBLISHER_NOT_MATCH )
+				else if( mess_ChangeUserTerminal.Status ==  Network.StatusCode.PUBLISHER_NOT_MATCH )
 				{
 					mess_str = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_012" );
-					mess_str = AppInfo.Format( mess_str, (int)mess_ChangeUserTerminal.mStatusCode );
+					mess_str = StringUtility.Format( mess_str, (int)mess_ChangeUserTerminal.Status );
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							return;
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
-				else if( mess_ChangeUserTerminal.mStatusCode == Network.StatusCode.TERMINAL_CHANGE_LIMIT_UUID )
+				else if( mess_ChangeUserTerminal.Status == Network.StatusCode.TERMINAL_CHANGE_LIMIT_UUID )
 				{
 					mess_str = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_010" );
 					string strTime = mess_ChangeUserTerminal.mTerminalChangedAt;
 					DateTime time = new DateTime();
 					if( ( strTime != null ) && DateTime.TryParse( strTime, out time ) )
 					{
-						mess_str = AppInfo.Format( mess_str, time.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL)), time.ToString( GameCommonManager.GetHMS(true) ) );
+						mess_str = StringUtility.Format( mess_str, time.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL)), time.ToString( GameCommonManager.GetHMS(true) ) );
 					}
 					DialogManager.mInstance.CallAppliDialogError(
 						mess_str, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result) {
 							return;
-						}, mess_ChangeUserTerminal.mStatusCode);
+						}, mess_ChangeUserTerminal.Status);
 					isMessageDialog = true ;
 				}
 			}

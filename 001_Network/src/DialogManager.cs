@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using XUnity.ServerCommunication;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -47,6 +46,11 @@ public class DialogManager : MonoBehaviour
 		Kind
 	}
 	public delegate void Callback();
+	// Dialog.Create で生成するダイアログ
+	public enum DialogType
+	{
+		Review,
+	}
 	private	static DialogManager			m_instance;
 	private static readonly string			MANAGER_PREFAB = "Common/GUI/DialogManager";
 	private static readonly float			SPACE_APPLI_TO_SYSTEM = 40f;	// Appli から System までの距離
@@ -2322,7 +2326,7 @@ public class DialogManager : MonoBehaviour
 		// Only the first exchange_item decides the prefab, because of the unconditional break.
 		// Player and max-footballer targets choose the player layout; anything else, or an empty
 		// list, chooses the item layout.
-		foreach (ExchangeItem item in exchangeMedalData.exchange_item)
+		foreach (AwardItem item in exchangeMedalData.exchange_item)
 		{
 			if (item.target_type == GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue)
 			{
@@ -2359,7 +2363,7 @@ public class DialogManager : MonoBehaviour
 		}
 		// Same rule as the medal exchange: the first entry alone selects the player or item
 		// prefab.
-		foreach (ExchangeItem item in exchange_tickets_data.exchange_item)
+		foreach (AwardItem item in exchange_tickets_data.exchange_item)
 		{
 			if (item.target_type == GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue)
 			{
@@ -2532,7 +2536,7 @@ public class DialogManager : MonoBehaviour
 	}
 	#endregion
 	#region CallGetWeekTotalPointAwardDialog
-	public IEnumerator CallWeekTotalPointAwardDialog(List<WeekTotalPointAward> _getAwards, Dialog.Callback callback)
+	public IEnumerator CallWeekTotalPointAwardDialog(List<AwardItem> _getAwards, Dialog.Callback callback)
 	{
 		if (_getAwards != null)
 		{

@@ -751,7 +751,7 @@ public class DiscipleWanted : MonoBehaviour
 		m_isReset = is_reset;
 		if (is_reset)
 		{
-			new Network.MessageGetTeacherDisciples(callbackMessage, 1, SceneDefine.m_MasterCheckList[16]).send();
+			new Network.MessageGetTeacherDisciples(callbackMessage, 1, SceneDefine.m_MasterCheckList[16]).Send();
 		}
 		else
 		{
@@ -779,16 +779,16 @@ public class DiscipleWanted : MonoBehaviour
 		// Gives each position a fixed shirt number for the icon; other positions keep the default.
 		switch (data.position_id)
 		{
-		case PositionType.FW:
+		case Player.category.FW:
 			avatarInfo.uniformNumber = 9;
 			break;
-		case PositionType.MF:
+		case Player.category.MF:
 			avatarInfo.uniformNumber = 7;
 			break;
-		case PositionType.DF:
+		case Player.category.DF:
 			avatarInfo.uniformNumber = 5;
 			break;
-		case PositionType.GK:
+		case Player.category.GK:
 			avatarInfo.uniformNumber = 1;
 			break;
 		}
@@ -839,7 +839,7 @@ public class DiscipleWanted : MonoBehaviour
 
 	private void teacherDiscipleSpreadResult(int spread_type)
 	{
-		new Network.MessageTeacherDiscipleSpreadResult(callbackMessage, spread_type).send();
+		new Network.MessageTeacherDiscipleSpreadResult(callbackMessage, spread_type).Send();
 	}
 
 	/// <summary>
@@ -970,13 +970,13 @@ public class DiscipleWanted : MonoBehaviour
 	/// Handles both replies for this screen. Returns true only when the message was sent; nothing
 	/// changes otherwise.
 	/// </summary>
-	private bool callbackMessage(MessageBase message)
+	private bool callbackMessage(Core.NetworkMessage message)
 	{
 		bool result = false;
 		InviteManager instance = InviteManager.Instance;
-		switch (message.Protocol)
+		switch (message.Api)
 		{
-		case MessageProtocol.GET_TEACHER_DISCIPLES:
+		case Common.ApiType.GetTeacherDisciples:
 		{
 			Network.MessageGetTeacherDisciples messageGetTeacherDisciples = (Network.MessageGetTeacherDisciples)message;
 			if (messageGetTeacherDisciples.isSend)
@@ -994,7 +994,7 @@ public class DiscipleWanted : MonoBehaviour
 			}
 			break;
 		}
-		case MessageProtocol.TEACHER_DISCIPLE_SPREAD_RESULT:
+		case Common.ApiType.TeacherDiscipleSpreadResult:
 		{
 			Network.MessageTeacherDiscipleSpreadResult messageTeacherDiscipleSpreadResult = (Network.MessageTeacherDiscipleSpreadResult)message;
 			if (messageTeacherDiscipleSpreadResult.isSend)

@@ -252,10 +252,10 @@ public class EditTeamData
 		//エントリー状態のチームがあるか
 		switch (GameStateManager.mCurrentCupData.cup_type)
 		{
-		case CupType.CHAMPIONS_CUP:     // チャンピオンズカップ
+		case CupType.CUP:     // チャンピオンズカップ
 			containCheck = GameStateManager.SearchTeamData(GameConstantDataManager.Get("DECK_TYPE_CUP").intValue ) != null;
 			break;
-		case CupType.REGULATION_CUP:     // レギュレーションカップ
+		case CupType.REGULATION:     // レギュレーションカップ
 			containCheck = GameStateManager.SearchTeamData(GameConstantDataManager.Get("DECK_TYPE_REGULATION_CUP").intValue) != null;
 			break;
 		default:

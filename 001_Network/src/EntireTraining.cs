@@ -295,7 +295,7 @@ public class EntireTraining : MonoBehaviour
 		{
 			// A retry keeps the start and result scenes loaded and deletes only the cutin and hit
 			// scenes.
-			if( sceneList[i] != -1 && sceneList[i] != (int)SceneChanger.SceneName.ENTIRE_TRAINING_START && sceneList[i] != (int)SceneChanger.SceneName.ENTIRE_TRAINING_RESULT)
+			if( sceneList[i] != -1 && sceneList[i] != (int)SceneChanger.SceneName.ENTIRE_TRAINING_START && sceneList[i] != (int)SceneChanger.SceneName.RESULT_COMMON)
 			{
 				SceneChanger.Instance.DeleteScene( (SceneChanger.SceneName)sceneList[i] );
 			}
@@ -385,22 +385,22 @@ public class EntireTraining : MonoBehaviour
 
 			// FW
 		case (int)ResultPattern.FW:
-			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_FORWARD;
+			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.BONUS_SHOOT;
 			break;
 
 			// MF
 		case (int)ResultPattern.MF:
-			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_MIDFIELDER;
+			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.BONUS_DRIBBLE;
 			break;
 
 			// DF
 		case (int)ResultPattern.DF:
-			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_DEFENDER;
+			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.BONUS_SLIDING;
 			break;
 
 			// GK
 		case (int)ResultPattern.GK:
-			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_GOALKEEPER;
+			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.BONUS_SHOTSAVED;
 			break;
 
 		case (int)ResultPattern.FOOTBALLER_EXPERIENCE:
@@ -412,17 +412,17 @@ public class EntireTraining : MonoBehaviour
 			{
 			    switch (pc_data.position_id)
 			    {
-				    case API.ePosition.Forward:
-					    sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_FORWARD;
+				    case Player.category.FW:
+					    sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.BONUS_SHOOT;
 					    break;
-				    case API.ePosition.Midfielder:
-					    sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_MIDFIELDER;
+				    case Player.category.MF:
+					    sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.BONUS_DRIBBLE;
 					    break;
-				    case API.ePosition.Defender:
-					    sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_DEFENDER;
+				    case Player.category.DF:
+					    sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.BONUS_SLIDING;
 					    break;
-				    case API.ePosition.Goalkeeper:
-					    sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_GOALKEEPER;
+				    case Player.category.GK:
+					    sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.BONUS_SHOTSAVED;
 					    break;
 			    }
 			}
@@ -430,7 +430,7 @@ public class EntireTraining : MonoBehaviour
 
 			// 獲得演出
 		case (int)ResultPattern.FOOTBALLER_GET:
-			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_FOOTBALLER_GACHA;
+			sceneList[(int)Step.AtariResult] = (int)SceneChanger.SceneName.CUTIN;
 			break;
 
 			// コーチ
@@ -451,7 +451,7 @@ public class EntireTraining : MonoBehaviour
 		}
 
 		// "EntireTraining_ChanceResult"
-		sceneList[(int)Step.Result] = (int)SceneChanger.SceneName.ENTIRE_TRAINING_RESULT;			
+		sceneList[(int)Step.Result] = (int)SceneChanger.SceneName.RESULT_COMMON;			
 
 		StartCoroutine( "sceneLoad" );
 	}
@@ -659,7 +659,7 @@ public class EntireTraining : MonoBehaviour
                 guild_point_up_time,
 				masterVersionList,
 				campaignIdList,
-				SceneDefine.m_MasterCheckList[(int)SceneDefine.Scene.EntireTraining]
+				SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ENTIRE_TRAINING]
 				).Request();
 
 		}
@@ -714,26 +714,26 @@ public class EntireTraining : MonoBehaviour
 		// Results without a position stay true, so only FW, MF, DF and GK can be downgraded here.
 		bool result = true;
 
-		API.ePosition slot_position = API.ePosition.None;
+		Player.category slot_position = Player.category.NONE;
 
 		switch (slot_result)
 		{
 		case (int)ResultPattern.FW:
-			slot_position = API.ePosition.Forward;
+			slot_position = Player.category.FW;
 			break;
 		case (int)ResultPattern.MF:
-			slot_position = API.ePosition.Midfielder;
+			slot_position = Player.category.MF;
 			break;
 		case (int)ResultPattern.DF:
-			slot_position = API.ePosition.Defender;
+			slot_position = Player.category.DF;
 			break;
 		case (int)ResultPattern.GK:
-			slot_position = API.ePosition.Goalkeeper;
+			slot_position = Player.category.GK;
 			break;
 		}
 
 		// 指定ポジションに一致した手持ち選手があるか
-		if ( slot_position != API.ePosition.None )
+		if ( slot_position != Player.category.NONE )
 		{
 			result = false;
 
@@ -791,21 +791,21 @@ public class EntireTraining : MonoBehaviour
 			}
 		}
 
-		API.ePosition slot_position = API.ePosition.None;
+		Player.category slot_position = Player.category.NONE;
 
 		switch (slot_result)
 		{
 		case (int)ResultPattern.FW:
-			slot_position = API.ePosition.Forward;
+			slot_position = Player.category.FW;
 			break;
 		case (int)ResultPattern.MF:
-			slot_position = API.ePosition.Midfielder;
+			slot_position = Player.category.MF;
 			break;
 		case (int)ResultPattern.DF:
-			slot_position = API.ePosition.Defender;
+			slot_position = Player.category.DF;
 			break;
 		case (int)ResultPattern.GK:
-			slot_position = API.ePosition.Goalkeeper;
+			slot_position = Player.category.GK;
 			break;
 		}
 
@@ -825,7 +825,7 @@ public class EntireTraining : MonoBehaviour
 				continue;
 
 			// 指定ポジションに一致した手持ち選手があるか
-			if (slot_position != API.ePosition.None)
+			if (slot_position != Player.category.NONE)
 			{
 				// 指定ポジション
 				if (p_ownedPcData.commonData.position_id == slot_position)
@@ -871,21 +871,21 @@ public class EntireTraining : MonoBehaviour
 	{
 		if(user_footballers == null ) return;
 
-		API.ePosition slot_position = API.ePosition.None;
+		Player.category slot_position = Player.category.NONE;
 
 		switch (slot_result)
 		{
 		case (int)ResultPattern.FW:
-			slot_position = API.ePosition.Forward;
+			slot_position = Player.category.FW;
 			break;
 		case (int)ResultPattern.MF:
-			slot_position = API.ePosition.Midfielder;
+			slot_position = Player.category.MF;
 			break;
 		case (int)ResultPattern.DF:
-			slot_position = API.ePosition.Defender;
+			slot_position = Player.category.DF;
 			break;
 		case (int)ResultPattern.GK:
-			slot_position = API.ePosition.Goalkeeper;
+			slot_position = Player.category.GK;
 			break;
 		}
 
@@ -909,7 +909,7 @@ public class EntireTraining : MonoBehaviour
 				continue;
 
 			// 指定ポジションに一致した手持ち選手があるか
-			if (slot_position != API.ePosition.None)
+			if (slot_position != Player.category.NONE)
 			{
 				// 指定ポジション
 				if (p_ownedPcData.commonData.position_id == slot_position)
@@ -956,15 +956,15 @@ public class EntireTraining : MonoBehaviour
 	}
 
 	/** エラーコールバック */
-	private bool CallbackMessage(API.ResponseMessage message)
+	private bool CallbackMessage(Core.NetworkMessage message)
 	{
 		bool result = false;
 
-		API.MessageTag tag = message.Tag;
+		Common.ApiType tag = message.Api;
 		switch (tag)
 		{
 			// 総合トレーニングの結果取得
-		case API.MessageTag.EntireTrainingControllerGetEntireTrainingResult:
+		case Common.ApiType.SaveEntireTraining:
 			{
 				API.AuthenticationToGetEntireTrainingResult mes = (API.AuthenticationToGetEntireTrainingResult)message;
 				// 証明
@@ -1031,7 +1031,7 @@ public class EntireTraining : MonoBehaviour
 									// This maps slot results 1 to 4 onto positions by offset from
 									// None, so it relies on ePosition listing Forward, Midfielder,
 									// Defender and Goalkeeper right after None in that order.
-									if (p_ownedPcData.commonData.position_id == API.ePosition.None + slot_result)
+									if (p_ownedPcData.commonData.position_id == Player.category.NONE + slot_result)
 									{
 										footballer_ids.Add( p_ownedPcData.footballer_id );
 									}
@@ -1172,11 +1172,11 @@ public class EntireTraining : MonoBehaviour
 						}
 
 						// マスター更新データ取得API
-						new API.AuthenticationToGetMaster
+						new Network.MessageGetMaster
 						(
 							CallbackMessageMasterCheck,
-							SceneDefine.m_MasterCheckList[(int)SceneDefine.Scene.EntireTraining]
-						).Request();
+							SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ENTIRE_TRAINING]
+						).Send();
 
 						result = true;
 
@@ -1218,9 +1218,9 @@ public class EntireTraining : MonoBehaviour
 	}
 
 	/** エラーコールバック（マスターチェック処理） */
-	private bool CallbackMessageMasterCheck(API.ResponseMessage message)
+	private bool CallbackMessageMasterCheck(Core.NetworkMessage message)
 	{
-		API.AuthenticationToGetMaster am = (API.AuthenticationToGetMaster)message;
+		Network.MessageGetMaster am = (Network.MessageGetMaster)message;
 		if (am.IsSuccess)
 		{
 			if( am.mVersionsList != null )
@@ -1347,7 +1347,7 @@ public class EntireTraining : MonoBehaviour
 	{
 		// A footballer-get result waits for the scout director scene to load and finish Init
 		// before the scenes start. Update calls this again every frame until then.
-		if( sceneList[(int)Step.AtariResult] == (int)SceneChanger.SceneName.ENTIRE_TRAINING_FOOTBALLER_GACHA )
+		if( sceneList[(int)Step.AtariResult] == (int)SceneChanger.SceneName.CUTIN )
 		{
 			if( !SceneChanger.Instance.IsLoaded( SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER ) )
 			{

@@ -182,7 +182,7 @@ public class ExchangeDialog : Dialog {
 
 		if(eMessageItemText != null)
 		{
-			eMessageItemText.text = TextUtil.Format(TextDataManager.Change("MSG_MEDAL_T_PRIZENFO"), message_item);
+			eMessageItemText.text = StringUtility.Format(TextDataManager.Change("MSG_MEDAL_T_PRIZENFO"), message_item);
 		}
 
 		if(eTextConsumption != null)
@@ -195,7 +195,7 @@ public class ExchangeDialog : Dialog {
 			// string.
 			if(consumption.Length > 0)
 			{
-				eTextConsumptionNumber.text = TextUtil.Format(TextDataManager.Change("MSG_MEDAL_T_EXCHANGERATE02"), consumptionNum.ToString());
+				eTextConsumptionNumber.text = StringUtility.Format(TextDataManager.Change("MSG_MEDAL_T_EXCHANGERATE02"), consumptionNum.ToString());
 			}
 			else
 			{
@@ -212,7 +212,7 @@ public class ExchangeDialog : Dialog {
 		{
 			if(possession.Length > 0)
 			{
-				eTextPossessionNumber.text = TextUtil.Format(TextDataManager.Change("MSG_MEDAL_T_HAVE_MEDALS_02"), possessionNum.ToString());
+				eTextPossessionNumber.text = StringUtility.Format(TextDataManager.Change("MSG_MEDAL_T_HAVE_MEDALS_02"), possessionNum.ToString());
 			}
 			else
 			{
@@ -228,7 +228,7 @@ public class ExchangeDialog : Dialog {
 		{
 			if(afterUse.Length > 0)
 			{
-				eTextAfterUseNumber.text = TextUtil.Format(TextDataManager.Change("MSG_MEDAL_T_HAVE_MEDALS_AFTER_02"), afterUseNum.ToString());
+				eTextAfterUseNumber.text = StringUtility.Format(TextDataManager.Change("MSG_MEDAL_T_HAVE_MEDALS_AFTER_02"), afterUseNum.ToString());
 				// Zero counts as affordable; only a negative balance after use turns red.
 				if(afterUseNum >= 0)
 				{
@@ -253,7 +253,7 @@ public class ExchangeDialog : Dialog {
 		{
 			if(itemsText != null && itemsText.Length > 0)
 			{
-				eTextItemsNumber.text = TextUtil.Format(TextDataManager.Change("MSG_MEDAL_T_EXCHANGERATE02"), itemsNum.ToString());
+				eTextItemsNumber.text = StringUtility.Format(TextDataManager.Change("MSG_MEDAL_T_EXCHANGERATE02"), itemsNum.ToString());
 			}
 			else
 			{
@@ -300,7 +300,7 @@ public class ExchangeDialog : Dialog {
 				tMessageItem = mExchangeMedalData.description;
 				mInputNumberMax = 0;
 
-				foreach(ExchangeItem mItem in mExchangeMedalData.exchange_item)
+				foreach(AwardItem mItem in mExchangeMedalData.exchange_item)
 				{
 					if(mItem.target_type == GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue)
 					{
@@ -683,7 +683,7 @@ public class ExchangeDialog : Dialog {
 		{
 			mInputNumberText = mInput.transform.Find ("Text").gameObject.GetComponent<Text>();
 		}
-		mInputNumberText.text = TextUtil.Format(TextDataManager.Change("MSG_MEDAL_T_EXCHANGE_NUM"), mInputNumber.ToString());
+		mInputNumberText.text = StringUtility.Format(TextDataManager.Change("MSG_MEDAL_T_EXCHANGE_NUM"), mInputNumber.ToString());
 		mInput.text = mInputNumber.ToString();
 
 		UpdateText();
@@ -705,7 +705,7 @@ public class ExchangeDialog : Dialog {
 		{
 			mInputNumberText = mInput.transform.Find ("Text").gameObject.GetComponent<Text>();
 		}
-		mInputNumberText.text = TextUtil.Format(TextDataManager.Change("MSG_MEDAL_T_EXCHANGE_NUM"), mInputNumber.ToString());
+		mInputNumberText.text = StringUtility.Format(TextDataManager.Change("MSG_MEDAL_T_EXCHANGE_NUM"), mInputNumber.ToString());
 		mInput.text = mInputNumber.ToString();
 
 		UpdateText();
@@ -717,7 +717,7 @@ public class ExchangeDialog : Dialog {
 
 		// Like the setup, only the first exchange item is opened in the profile window; with an
 		// empty list all values stay 0.
-		foreach (ExchangeItem mItem in mExchangeMedalData.exchange_item)
+		foreach (AwardItem mItem in mExchangeMedalData.exchange_item)
 		{
 			t_target_type = mItem.target_type;
 			t_target_value = mItem.target_value;
@@ -824,11 +824,11 @@ public class ExchangeDialog : Dialog {
 		SetRareStar(playerData.commonData.rarity_id);
 		GameCommonManager.SetRarityShortImage(eSpecialityIcon, playerData.commonData.other_pc_footballers_specialty_id);
 
-		eName.text = TextUtil.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), playerData.commonData.name, playerData.commonData.playing_year);
+		eName.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), playerData.commonData.name, playerData.commonData.playing_year);
 		GameCommonManager.SetNationalityImage(eFlag, playerData.commonData.nationality_id);
-		eLv.text = TextDataManager.Change("MSG_COMMON_T_LEVEL") + TextUtil.Format(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), level.ToString());
+		eLv.text = TextDataManager.Change("MSG_COMMON_T_LEVEL") + StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), level.ToString());
 		eLimit.text = string.Empty;
-		eTotalNum.text = TextUtil.Format(TextDataManager.Change("MSG_MEDAL_T_PLAYERPOWER"), playerData.GetTotal());
+		eTotalNum.text = StringUtility.Format(TextDataManager.Change("MSG_MEDAL_T_PLAYERPOWER"), playerData.GetTotal());
 	}
 
 
@@ -856,7 +856,7 @@ public class ExchangeDialog : Dialog {
 
 					tMessageItem = mExchangeMedalData.description;
 
-					foreach(ExchangeItem mItem in mExchangeMedalData.exchange_item)
+					foreach(AwardItem mItem in mExchangeMedalData.exchange_item)
 					{
 						if(mItem.target_type == GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue)
 						{

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using uGUIHelper;
 using ModelCommonData;
 using Log;
-using SGNFW.GlobalMenu;
 
 /// <summary>
 /// チケット交換ダイアログ.
@@ -113,7 +112,7 @@ public class ExchangeTicketsDialog : ShopBase
         CampaignInit();
 
         //交換TCket所持データ送信
-        new Network.MessageGetUserExchangeTickets(CallbackMessage).Set();
+        new Network.MessageGetUserExchangeTickets(CallbackMessage).Send();
         // Set after the request is sent. The reply callback moves the state on to Init.
         mState = State.Network;
 
@@ -305,7 +304,7 @@ public class ExchangeTicketsDialog : ShopBase
 
         foreach (var item_data in m_itemDataList)
         {
-            ItemData data = DataBase.ItemDataManager.Get (item_data.id);
+            ItemData data = ItemDataManager.Get (item_data.id);
             // Names and IDs are added together, and items with no master data are skipped in both
             // lists, so the two lists keep the same indexes.
             if (data == null)
@@ -363,7 +362,7 @@ public class ExchangeTicketsDialog : ShopBase
     /// </summary>
     private void ItemPurchaseSelectDialog()
     {
-        ItemData itemData = DataBase.ItemDataManager.Get(m_ticketId);
+        ItemData itemData = ItemDataManager.Get(m_ticketId);
 
         string ticketName = string.Empty;
         if (itemData != null)
@@ -375,12 +374,12 @@ public class ExchangeTicketsDialog : ShopBase
         string confirmationMessage = "MSG_TICKET_D_CONFIRMATION";
         confirmationMessage = TextDataManager.Change(confirmationMessage);
 
-        confirmationMessage = Tools.Format(confirmationMessage, 
+        confirmationMessage = StringUtility.Format(confirmationMessage, 
                                            mSelectItemName, mPurchaseNum, mTotalPurchase, ticketName);
         
         DialogManager.mInstance.CallAppliDialogBase(confirmationMessage, BaseDialog.ButtonType.YesNoClose,(dialog, result) =>
                                                     {
-            if (result == (int)BaseDialog.ButtonType.Yes)
+            if (result == (int)BaseDialog.Result.Yes)
             { 
                 bool is_allkeel = true;
                 int have_item_count = 0;
@@ -399,7 +398,7 @@ public class ExchangeTicketsDialog : ShopBase
                 if (is_allkeel == true)
                 {
                     //サーバに送信する（交換）
-                    new Network.MessageExchangeTicketItem(CallbackMessage, m_exchangeTicketsData.id, mPurchaseNum).Set();
+                    new Network.MessageExchangeTicketItem(CallbackMessage, m_exchangeTicketsData.id, mPurchaseNum).Send();
                 }
                 else
                 {
@@ -472,7 +471,7 @@ public class ExchangeTicketsDialog : ShopBase
             }
         }
         text = TextDataManager.Change(text);
-        text = Tools.Format(text, mSelectItemName, mPurchaseNum);
+        text = StringUtility.Format(text, mSelectItemName, mPurchaseNum);
 
         DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok,(dialog, result) =>
                                                     {
@@ -493,7 +492,7 @@ public class ExchangeTicketsDialog : ShopBase
         string   text = string.Empty;
         text = "MSG_COMMON_D_SHORTAGE01";
         text = TextDataManager.Change(text);
-        text = Tools.Format(text, ticket_name);
+        text = StringUtility.Format(text, ticket_name);
 
         
         DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok,(dialog, result) =>
@@ -510,9 +509,9 @@ public class ExchangeTicketsDialog : ShopBase
     private void SetParam()
     {
         // Master data is loaded only when it is empty. OnDestroy resets it again.
-        if (DataBase.ExchangeTicketsDataManager.Count == 0)
+        if (ExchangeTicketsDataManager.Count == 0)
         {
-            DataBase.ExchangeTicketsDataManager.Instance.Load(-1);
+            ExchangeTicketsDataManager.Instance.Load(-1);
         }
 
         AllHideObject();
@@ -523,7 +522,7 @@ public class ExchangeTicketsDialog : ShopBase
         {
             // Entries are looked up by the server's ticket IDs, so only tickets the player holds
             // entries for are listed.
-            exchange_tickets_data_list.Add(DataBase.ExchangeTicketsDataManager.Get(obj.exchange_ticket_id));
+            exchange_tickets_data_list.Add(ExchangeTicketsDataManager.Get(obj.exchange_ticket_id));
         }
 
         //SEQ順に並び変えます.
@@ -614,7 +613,7 @@ public class ExchangeTicketsDialog : ShopBase
             // item.
             if(item_id != -1)
             {
-                ExchangeTicketsData ticket_data = DataBase.ExchangeTicketsDataManager.Get(obj.exchange_ticket_id);
+                ExchangeTicketsData ticket_data = ExchangeTicketsDataManager.Get(obj.exchange_ticket_id);
                 if (item_id == ticket_data.exchange_ticket_item_id)
                 {
                     exchange_tickets_data_list.Add(ticket_data);
@@ -622,7 +621,7 @@ public class ExchangeTicketsDialog : ShopBase
             }
             else
             {
-                exchange_tickets_data_list.Add(DataBase.ExchangeTicketsDataManager.Get(obj.exchange_ticket_id));
+                exchange_tickets_data_list.Add(ExchangeTicketsDataManager.Get(obj.exchange_ticket_id));
             }
             
         }
@@ -793,20 +792,20 @@ public class ExchangeTicketsDialog : ShopBase
     /// handled here: a success, or the item-stack-limit error on an exchange. Any other failure
     /// returns false.
     /// </summary>
-    private bool CallbackMessage(MessageBase message)
+    private bool CallbackMessage(Core.NetworkMessage message)
     {
         bool is_return = false;
 
-        switch (message.rq)
+        switch (message.Api)
         {
-            case ActionIdentifier.GET_USER_EXCHANGET_TICKET:   //交換TCket所持データ送信
+            case Common.ApiType.GetUserExchangeTickets:   //交換TCket所持データ送信
                 Network.MessageGetUserExchangeTickets current_tickets = (Network.MessageGetUserExchangeTickets)message;
-                if (current_tickets.isSucceed)
+                if (current_tickets.IsSuccess)
                 {
                     m_UserExchangeTicketsList = current_tickets.mUserExchangeTickets;
                     
                     List<ItemStack> itemStack = new List<ItemStack>();
-                    foreach (UserItemStack obj in current_tickets.mUserItemStacks)
+                    foreach (ItemStack obj in current_tickets.mUserItemStacks)
                     {
                         ItemStack item = new ItemStack(obj.item_id, obj.category, obj.cnt);
                         itemStack.Add(item);
@@ -824,9 +823,9 @@ public class ExchangeTicketsDialog : ShopBase
 
                 }
                 break;
-            case ActionIdentifier.EXCHANGINT_ITEM:   //選ばれたチケットを消耗して、選ばれたアイテムを付与する処理
+            case Common.ApiType.ExchangeTicketItem:   //選ばれたチケットを消耗して、選ばれたアイテムを付与する処理
                 Network.MessageExchangeTicketItem exchagne_tickests = (Network.MessageExchangeTicketItem)message;
-                if (exchagne_tickests.isSucceed)
+                if (exchagne_tickests.IsSuccess)
                 {
                     //交換TCket更新.
                     m_UserExchangeTicketsList = exchagne_tickests.mUserExchangeTickets;
@@ -848,7 +847,7 @@ public class ExchangeTicketsDialog : ShopBase
                     GameStateManager.UpdateTeamData(exchagne_tickests.mUserTeams);
                     
                     List<ItemStack> exchangedItemStack = new List<ItemStack>();
-                    foreach (UserItemStack obj in exchagne_tickests.mUserItemStacks)
+                    foreach (ItemStack obj in exchagne_tickests.mUserItemStacks)
                     {
                         ItemStack item = new ItemStack(obj.item_id, obj.category, obj.cnt);
                         exchangedItemStack.Add(item);
@@ -863,7 +862,7 @@ public class ExchangeTicketsDialog : ShopBase
 
                     is_return = true;
                 }
-                else if(exchagne_tickests.mStatusCode == Network.StatusCode.LIMIT_ITEM_STACK)
+                else if(exchagne_tickests.Status == Network.StatusCode.LIMIT_ITEM_STACK)
                 {
                     string confirmationMessage = string.Empty;
                     confirmationMessage = TextDataManager.Change("MSG_TICKET_D_ITEMOVER");
@@ -872,7 +871,7 @@ public class ExchangeTicketsDialog : ShopBase
                         mState = State.Init;
                         setGridLayoutGroup(true);
                         return;
-                    }, exchagne_tickests.mStatusCode, true);
+                    }, exchagne_tickests.Status, true);
 
                     is_return = true;
                 }
@@ -886,11 +885,11 @@ public class ExchangeTicketsDialog : ShopBase
     private void OnDestroy()
     {
         //マスターデータの解放.
-        if( DataBase.ExchangeTicketsDataManager.IsExistInstance == true)
+        if( ExchangeTicketsDataManager.IsExistInstance == true)
         {
             // Master data loaded by SetParam is released when the dialog is destroyed, so the next
             // open loads it again.
-            DataBase.ExchangeTicketsDataManager.Instance.Reset();
+            ExchangeTicketsDataManager.Instance.Reset();
         }
     }
 }

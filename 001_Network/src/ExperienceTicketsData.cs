@@ -26,4 +26,16 @@ public class ExperienceTicketsData : DataBasis
 	protected ExperienceTicketsData(SerializationInfo info, StreamingContext context) {
 		SerializeHelper.Constructor(this, info, context);
 	}
+
+	// チケットの種類（experience_type）
+	public enum ExperienceType
+	{
+		FOOTBALLER_EXP_UP_TICKET = 1,	// 選手経験値
+		CLUB_EXP_UP_TICKET,				// クラブ経験値
+		GUILD_POINT_UP_TICKET,			// ギルドポイント
+		SAME_GROUP_PLAYER_EXP,			// 選手とクラブ
+		SAME_GROUP_CLUB_EXP,			// クラブとギルド
+		ALL_TICKET_1,					// すべて
+		ALL_TICKET_2,
+	}
 }

@@ -648,13 +648,13 @@ public partial class	FinishPattern : MonoBehaviour
 	/// </summary>
 	private	bool	IsContainEmitGroup1( SkillEmittersData emitter_data, Player player )
 	{
-		if ( emitter_data.group1_GK == 1 && player.mPositionCategory == (int)PositionCategoryType.GOAL_KEEPER )
+		if ( emitter_data.group1_GK == 1 && player.mPositionCategory == (int)Player.category.GK )
 		{
 			return	true;
 		}
 		else
 		{
-			if ( player.mPositionCategory == (int)PositionCategoryType.GOAL_KEEPER )
+			if ( player.mPositionCategory == (int)Player.category.GK )
 			{
 				return	false;
 			}
@@ -842,7 +842,7 @@ public partial class	FinishPattern : MonoBehaviour
 			// The length of the EX1 role list is treated as the size of the back line, and the
 			// constant sets the number that counts as a five-man back line. Constants are
 			// percentages, so a value of 120 gives a multiplier of 1.2.
-			int	last_line_member = player.mHisTeam.mRoleIndex[ (int)RoleID.INDEX_EX1 ].Length;
+			int	last_line_member = player.mHisTeam.mRoleIndex[ (int)Team.Roles.BACK_LAST_LINE ].Length;
 			if ( last_line_member == MatchConstantDataManager.Get("5_BACK_LAST_LINE_NUMBER").intValue )
 			{
 				fiveBackCounterAttackBooster = MatchConstantDataManager.Get("5_BACK_COUNTER_ATTACK_BOOSTER").floatValue / 100f;
@@ -900,7 +900,7 @@ public partial class	FinishPattern : MonoBehaviour
 		//	サンバ、クラブ監督特集第３章：５秒後の選択
 		if ( this.FinishPatternID == 37 || this.FinishPatternID == 38 )
 		{
-			int	last_line_member = player.mHisTeam.mRoleIndex[ (int)RoleID.INDEX_EX1 ].Length;
+			int	last_line_member = player.mHisTeam.mRoleIndex[ (int)Team.Roles.BACK_LAST_LINE ].Length;
 			if ( last_line_member == MatchConstantDataManager.Get("5_BACK_LAST_LINE_NUMBER").intValue )
 			{
 				fiveBackTikiTakaDefenseBooster = MatchConstantDataManager.Get("5_BACK_TIKI_TAKA_DEFENSE_BOOSTER").floatValue / 100f;

@@ -36,33 +36,33 @@ public class FinishedCupResult
 	{
 		string result = string.Empty;
 
-		switch ((Cup.CupType)cup_type)
+		switch ((CupType)cup_type)
 		{
-		case Cup.CupType.JULY:
+		case CupType.CUP:
 			CupScheduleData scheduleData = CupScheduleDataManager.Get((int)target_schedule_value);
 			if (scheduleData != null)
 			{
 				result = scheduleData.name;
 			}
 			break;
-            case Cup.CupType.REGULATION_CUP:
+            case CupType.REGULATION:
                 RegulationCupScheduleData rcs_scheduleData = RegulationCupScheduleDataManager.Get((int)target_schedule_value);
                 if (rcs_scheduleData != null)
                 {
                     result = rcs_scheduleData.name;
                 }
                 break;
-            case Cup.CupType.CHALLENGE_CUP:
+            case CupType.CHALLENGE:
                 ChallengeCupScheduleData ch_scheduleData = ChallengeCupScheduleDataManager.Get((int)target_schedule_value);
                 if (ch_scheduleData != null)
                 {
                     result = ch_scheduleData.name;
                 }
                 break;
-            case Cup.CupType.CHALLENGE_BTL:
+            case CupType.TUTORIAL:
                 result = TextDataManager.Change("MSG_CUPMENU_T_TITLE");
                 break;
-            case Cup.CupType.BEGINNER:
+            case CupType.BEGINNER:
                 BeginnerCupScheduleData beginner_scheduleData = BeginnerCupScheduleDataManager.Get((int)target_schedule_value);
                 if (beginner_scheduleData != null)
                 {
@@ -81,29 +81,29 @@ public class FinishedCupResult
 	{
 		string result = string.Empty;
 
-		switch ((Cup.CupType)cup_type)
+		switch ((CupType)cup_type)
 		{
-		case Cup.CupType.JULY:
+		case CupType.CUP:
 			CupPhaseData phaseData = CupPhaseDataManager.Get((int)target_phase_id);
 			if (phaseData != null)
 			{
 				result = phaseData.GetPhaseName();
 			}
 			break;
-            case Cup.CupType.REGULATION_CUP:
+            case CupType.REGULATION:
                 RegulationCupPhaseData rcp_phaseData = RegulationCupPhaseDataManager.Get((int)target_phase_id);
                 if (rcp_phaseData != null)
                 {
                     result = rcp_phaseData.GetPhaseName();
                 }
                 break;
-            case Cup.CupType.CHALLENGE_CUP:
+            case CupType.CHALLENGE:
                 result = GetCupName();
                 break;
-            case Cup.CupType.CHALLENGE_BTL:
+            case CupType.TUTORIAL:
                 result = string.Format(TextDataManager.Change("MSG_PHASERESULT_T_TUTORIAL"), (int)target_phase_id);
                 break;
-            case Cup.CupType.BEGINNER:
+            case CupType.BEGINNER:
                 BeginnerCupPhaseData beginner_phaseData = BeginnerCupPhaseDataManager.Get((int)target_phase_id);
                 if (beginner_phaseData != null)
                 {
@@ -123,9 +123,9 @@ public class FinishedCupResult
 	{
 		bool result = false;
 
-		switch ((Cup.CupType)cup_type)
+		switch ((CupType)cup_type)
 		{
-		case Cup.CupType.JULY:
+		case CupType.CUP:
 			CupScheduleData scheduleData = CupScheduleDataManager.Get((int)target_schedule_value);
             // Only world_cup_type 1 schedules before the in-country final phase are checked. Every
             // other JULY cup never reports a loss here.
@@ -141,7 +141,7 @@ public class FinishedCupResult
 				}
 			}
 			break;
-            case Cup.CupType.REGULATION_CUP:
+            case CupType.REGULATION:
                 RegulationCupPhaseData rcp_phaseData = RegulationCupPhaseDataManager.Get((int)target_phase_id);
                 if (rcp_phaseData != null && rcp_phaseData.phase_number < CupScene.FINAL_PHASE_REGULATION)
                 {
@@ -152,12 +152,12 @@ public class FinishedCupResult
                 }
                 break;
             // Challenge cups and challenge battles never report a loss.
-            case Cup.CupType.CHALLENGE_CUP:
+            case CupType.CHALLENGE:
                 //DataBaseでコントロールできない、１会戦で予選リーグが終わりなので、フェイズ順位＝０で常に決勝まで進める方針
                 break;
-            case Cup.CupType.CHALLENGE_BTL:
+            case CupType.TUTORIAL:
                 break;
-            case Cup.CupType.BEGINNER:
+            case CupType.BEGINNER:
                 BeginnerCupPhaseData beginner_phaseData = BeginnerCupPhaseDataManager.Get((int)target_phase_id);
                 if (beginner_phaseData != null)
                 {
@@ -230,7 +230,7 @@ public class FinishedCupResult
 	{
 		bool result = true;
 
-		if (cup_type == (int)Cup.CupType.CHALLENGE_CUP)
+		if (cup_type == (int)CupType.CHALLENGE)
 		{
 			if (phase_ranking == 0)
 			{

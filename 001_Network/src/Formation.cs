@@ -75,6 +75,18 @@ public class Formation : MonoBehaviour
     };
 
     /// <summary>
+    /// Squad sizes and the position id ranges of a team: field players hold 0 to 9, the bench
+    /// BENCH_PLAYER_OFFSET onward and the reserves RESERVE_PLAYER onward.
+    /// </summary>
+    public enum SpecialNum
+    {
+        FIELD_PLAYER = 10,
+        BENCH_PLAYER = 5,
+        BENCH_PLAYER_OFFSET = 10,
+        RESERVE_PLAYER = 15,
+    };
+
+    /// <summary>
     /// Creates the singleton on first access.
     /// </summary>
     public static Formation mInstance {

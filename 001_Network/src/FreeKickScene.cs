@@ -500,7 +500,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 					{
 						foreach (OwnedFootballerData p in GameStateManager.mOwnedFootballerData.mValue.Values)
 						{
-							if (p != null && p.commonData != null && p.commonData.position_id == n.KP)
+							if (p != null && p.commonData != null && p.commonData.position_id == Player.category.GK)
 							{
 								myKeeperId.Add(p.footballer_id);
 							}
@@ -550,7 +550,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 		if (m_minigame_manager != null)
 		{
 			m_minigame_manager.SetResetCallback(reset);
-			m_minigame_manager.SetMenuType(A.ca.cc.MINIGAME, true);
+			m_minigame_manager.SetMenuType(MiniGame.MenuType.MINIGAME, true);
 		}
 
 		// reset needs the ball, camera and manager set up above. It must come after them.
@@ -1556,7 +1556,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 							if (data != null)
 							{
 								data.SetupMyTeam(1);
-								if (data.commonData.position_id == A.n.KP)
+								if (data.commonData.position_id == Player.category.GK)
 								{
 									keeperData.Add(ADVERTISE_DATA.pc_footballers[i]);
 								}

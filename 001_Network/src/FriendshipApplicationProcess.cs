@@ -30,7 +30,7 @@ public class FriendshipApplicationProcess {
 				string room_id = ChatData.Instance.m_CreatedRoomId;
 				new MessageAcceptFriendshipProposals(callbackMessageAcceptFriendships,
 													 room_id,
-													 s_targetUser.user_id).send();
+													 s_targetUser.user_id).Send();
 				s_state = State.BUSY;
 			}
 		}
@@ -199,7 +199,7 @@ public class FriendshipApplicationProcess {
 			// nothing is sent to the server.
 			if (s_targetUser.friend_count != null) {
 				new MessageProposeFriendships(callbackMessageProposeFriendships,
-											  s_targetUser.user_id).send();
+											  s_targetUser.user_id).Send();
 			}
 			else {
 				string text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST05");
@@ -232,7 +232,7 @@ public class FriendshipApplicationProcess {
 		switch (result) {
 		case 1:
 			new MessageDeclineFriendshipProposals(callbackMessageDeclineFriendships,
-												  s_targetUser.user_id).send();
+												  s_targetUser.user_id).Send();
 			break;
 		default:
 			s_state = State.READY;
@@ -244,7 +244,7 @@ public class FriendshipApplicationProcess {
 		switch (result) {
 		case 1:
 			new MessageWithdrawFriendshipProposals(callbackMessageWithdrawFriendships,
-												   s_targetUser.user_id).send();
+												   s_targetUser.user_id).Send();
 			break;
 		default:
 			s_state = State.READY;
@@ -256,7 +256,7 @@ public class FriendshipApplicationProcess {
 		switch (result) {
 		case 1:
 			new MessageCancelFriendships(callbackMessageCancelFriendships,
-										 s_targetUser.user_id).send();
+										 s_targetUser.user_id).Send();
 			break;
 		default:
 			s_state = State.READY;
@@ -266,7 +266,7 @@ public class FriendshipApplicationProcess {
 
 	///////////////////////////////////////////////////
 
-	private static bool callbackMessageProposeFriendships(Message message) {
+	private static bool callbackMessageProposeFriendships(Core.NetworkMessage message) {
 		// The reply is stored before anything else so GetResultPropose can return it, even when no
 		// dialog follows.
 		s_msgPropose = (MessageProposeFriendships)message;
@@ -282,7 +282,7 @@ public class FriendshipApplicationProcess {
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {
-			switch (s_msgPropose.StatusCode) {
+			switch (s_msgPropose.Status) {
 			case StatusCode.ALREADY_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03_2");
 				text = res.Close(text, s_targetUser.club_name);
@@ -315,7 +315,7 @@ public class FriendshipApplicationProcess {
 		return rentNext;
 	}
 
-	private static bool callbackMessageAcceptFriendships(Message message) {
+	private static bool callbackMessageAcceptFriendships(Core.NetworkMessage message) {
 		s_msgAccept = (MessageAcceptFriendshipProposals)message;
 
 		bool rentNext = true;
@@ -329,7 +329,7 @@ public class FriendshipApplicationProcess {
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {
-			switch (s_msgAccept.StatusCode) {
+			switch (s_msgAccept.Status) {
 			case StatusCode.ALREADY_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03");
 				text = res.Close(text, s_targetUser.club_name);
@@ -361,7 +361,7 @@ public class FriendshipApplicationProcess {
 		return rentNext;
 	}
 
-	private static bool callbackMessageDeclineFriendships(Message message) {
+	private static bool callbackMessageDeclineFriendships(Core.NetworkMessage message) {
 		s_msgDecline = (MessageDeclineFriendshipProposals)message;
 
 		bool rentNext = true;
@@ -373,7 +373,7 @@ public class FriendshipApplicationProcess {
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {
-			switch (s_msgDecline.StatusCode) {
+			switch (s_msgDecline.Status) {
 			case StatusCode.ALREADY_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03");
 				text = res.Close(text, s_targetUser.club_name);
@@ -394,7 +394,7 @@ public class FriendshipApplicationProcess {
 		return rentNext;
 	}
 
-	private static bool callbackMessageWithdrawFriendships(Message message) {
+	private static bool callbackMessageWithdrawFriendships(Core.NetworkMessage message) {
 		s_msgWithdraw = (MessageWithdrawFriendshipProposals)message;
 
 		bool rentNext = true;
@@ -406,7 +406,7 @@ public class FriendshipApplicationProcess {
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {
-			switch (s_msgWithdraw.StatusCode) {
+			switch (s_msgWithdraw.Status) {
 			case StatusCode.ALREADY_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03");
 				text = res.Close(text, s_targetUser.club_name);
@@ -427,7 +427,7 @@ public class FriendshipApplicationProcess {
 		return rentNext;
 	}
 
-	private static bool callbackMessageCancelFriendships(Message message) {
+	private static bool callbackMessageCancelFriendships(Core.NetworkMessage message) {
 		s_msgCancel = (MessageCancelFriendships)message;
 
 		bool rentNext = true;
@@ -443,7 +443,7 @@ public class FriendshipApplicationProcess {
 		}
 		else {
 			// Every failure code takes the default branch, so no result dialog is shown.
-			switch (s_msgCancel.StatusCode) {
+			switch (s_msgCancel.Status) {
 			default:
 				s_state = State.READY;
 				rentNext = false;

@@ -538,7 +538,7 @@ public class GameCommonManager : MonoBehaviour
 	/// <param name="obj">対象のオブジェクト</param>
 	/// <param name="id">FORMATION区別</param>
 	/// <returns>true成功</returns>
-	public static bool SetPositionImage( GameObject obj, FormationData.Position id )
+	public static bool SetPositionImage( GameObject obj, Player.category id )
 	{
 		bool result = false;
 
@@ -895,7 +895,7 @@ public class GameCommonManager : MonoBehaviour
 	/// </summary>
 	public static void OpenUpdateURL()
 	{
-		Application.OpenURL( GameStateManager.UpdateAppliPath );
+		Application.OpenURL( GameStateManager.UpdateLocation );
 	}
 
     /// <summary>
@@ -1160,7 +1160,7 @@ public class GameCommonManager : MonoBehaviour
 
             // The substituted ID is kept only when it exists in the item master; otherwise the
             // original target_value is returned unchanged.
-            ItemData item = DataBase.ItemDataManager.Get( _id );
+            ItemData item = ItemDataManager.Get( _id );
             if ( item != null )
             {
                 id = _id;
@@ -1169,9 +1169,9 @@ public class GameCommonManager : MonoBehaviour
         }
         else if ( target_type == GameConstantDataManager.Get( "TARGET_TYPE_PC_FOOTBALLER" ).intValue )
         {
-            int _id = DataBase.SubstituteFootballerDataManager.Substitute( target_value, true );
+            int _id = SubstituteFootballerDataManager.Substitute( target_value, true );
 
-            CommonFootballerData player = DataBase.PcFootballerDataManager.Get( _id );
+            CommonFootballerData player = PcFootballerDataManager.Get( _id );
             if ( player != null )
             {
                 id = _id;
@@ -1180,21 +1180,21 @@ public class GameCommonManager : MonoBehaviour
         else if ( target_type == GameConstantDataManager.Get( "TARGET_TYPE_MAX_FOOTBALLER" ).intValue )
         {
             // masterdataが読めていない状態の場合読み込む
-            if ( DataBase.MaxFootballerDataManager.Count == 0 )
+            if ( MaxFootballerDataManager.Count == 0 )
             {
                 // Load(-1) is called only when the table is empty, so that a max-footballer reward
                 // can be resolved before the master data has been read elsewhere.
-                DataBase.MaxFootballerDataManager.Instance.Load( -1 );
+                MaxFootballerDataManager.Instance.Load( -1 );
             }
 
-            MaxFootballerData max_player = DataBase.MaxFootballerDataManager.Get( target_value );
+            MaxFootballerData max_player = MaxFootballerDataManager.Get( target_value );
             if ( max_player != null )
             {
                 // A max footballer is swapped through its pc_footballer_id, so the ID returned for
                 // this type is a PC footballer ID and no longer a max footballer ID.
-                int _id = DataBase.SubstituteFootballerDataManager.Substitute( max_player.pc_footballer_id, true );
+                int _id = SubstituteFootballerDataManager.Substitute( max_player.pc_footballer_id, true );
 
-                CommonFootballerData player = DataBase.PcFootballerDataManager.Get( _id );
+                CommonFootballerData player = PcFootballerDataManager.Get( _id );
                 if ( player != null )
                 {
                     id = _id;

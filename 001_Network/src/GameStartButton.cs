@@ -14,7 +14,7 @@ public class GameStartButton : MonoBehaviour
 	private TeamManager teamManager;
 	public FormationEditMenu eEditMenu;
 	public StartButton eStartBtn;
-	public PreInfo deckLimit;
+	public DeckRegulation deckLimit;
 	/// <summary>
 	/// Builds the deck-limit info from the current match type and cup or league, and releases the
 	/// edit menu's canvas lock.
@@ -25,24 +25,24 @@ public class GameStartButton : MonoBehaviour
 		if (this.game != null)
 		{
 			this.game.isStarting = false;
-			this.deckLimit = new PreInfo();
+			this.deckLimit = new DeckRegulation();
 			this.deckLimit.matchType = this.game.matchType;
 			// Match types not listed here keep PreInfo's own cup and league values.
 			switch (this.game.matchType)
 			{
 			case TheGame.MatchType.RepresentationGame:
-				this.deckLimit.cupId = GameStateManager.mCurrentCupData.cup_id;
+				this.deckLimit.cupScheduleValue = GameStateManager.mCurrentCupData.cup_id;
 				this.deckLimit.cupType = GameStateManager.mCurrentCupData.cup_type;
 				break;
 			case TheGame.MatchType.RegulationRepresentationGame:
-				this.deckLimit.regulationCupID = GameStateManager.mCurrentCupData.cup_id;
+				this.deckLimit.regulationScheduleValue = GameStateManager.mCurrentCupData.cup_id;
 				break;
 			case TheGame.MatchType.CareerMatch:
 			case TheGame.MatchType.CareerRaidMatch:
 				this.deckLimit.careerLeagueID = CareerDataManager.Instance.GetLeagueId();
 				break;
 			}
-			this.deckLimit.RefreshExternalData(false);
+			this.deckLimit.Setup(false);
 			if (this.eEditMenu != null)
 			{
 				this.eEditMenu.SetCanvasLock(false);
@@ -64,7 +64,7 @@ public class GameStartButton : MonoBehaviour
 		if (_type == TheGame.MatchType.RepresentationGame)
 		{
 			CurrentCupData mCurrentCupData = GameStateManager.mCurrentCupData;
-			if (mCurrentCupData.cup_type == CupType.CUP_BEGINNER)
+			if (mCurrentCupData.cup_type == CupType.BEGINNER)
 			{
 				int cup_id = mCurrentCupData.cup_id;
 				int phase_id = 0;
@@ -86,17 +86,17 @@ public class GameStartButton : MonoBehaviour
 					DialogManager mInstance = DialogManager.mInstance;
 					mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_NEXTDAYERROR"), BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
 					{
-						new MessageGetPossibilityCup(delegate(Message message)
+						new MessageGetPossibilityCup(delegate(Core.NetworkMessage message)
 						{
 							MessageGetPossibilityCup messageGetPossibilityCup = message as MessageGetPossibilityCup;
-							if (messageGetPossibilityCup != null && message.isNormalEnd)
+							if (messageGetPossibilityCup != null && message.IsSuccess)
 							{
 								GameStateManager.SetCurrentCupData(messageGetPossibilityCup);
 								this.eEditMenu.UpdateScene(true, SceneChanger.SceneName.INVALID);
 								return true;
 							}
 							return false;
-						}, null).send();
+						}, null).Send();
 					}, true, null, false);
 				}
 			}
@@ -143,7 +143,7 @@ public class GameStartButton : MonoBehaviour
 			}
 			// When the deck limit fails, SelectTeamLimit returns false and the callback runs later
 			// to check the entry cup limit, clear the save flag and unlock the button.
-			if (!this.deckLimit.SelectTeamLimit(false, flag, false, delegate
+			if (!this.deckLimit.CheckEntry(false, flag, false, delegate
 			{
 				this.CheckEntryCupLimit(this.game.matchType);
 				GameStateManager.isSaveAtLaunch = false;
@@ -156,21 +156,21 @@ public class GameStartButton : MonoBehaviour
 			// starts at once with editing ended.
 			if (!this.game.is2ndHalf)
 			{
-				CupType type = CupType.CUP_NONE;
+				CupType type = CupType.NONE;
 				if (this.game.matchType == TheGame.MatchType.RepresentationGame)
 				{
-					if (GameStateManager.mCurrentCupData.cup_type == CupType.CUP_FRIENDS_CHALLENGE)
+					if (GameStateManager.mCurrentCupData.cup_type == CupType.CHALLENGE)
 					{
-						type = CupType.CUP_FRIENDS_CHALLENGE;
+						type = CupType.CHALLENGE;
 					}
 					else
 					{
-						type = CupType.CUP_NORMAL;
+						type = CupType.CUP;
 					}
 				}
 				else if (this.game.matchType == TheGame.MatchType.RegulationRepresentationGame)
 				{
-					type = CupType.CUP_REGULATION;
+					type = CupType.REGULATION;
 				}
 				this.saveTeam(type);
 				return;
@@ -203,22 +203,22 @@ public class GameStartButton : MonoBehaviour
 			{
 				// Assumes the schedule value is set whenever the entry type is 1 or 2.
 				int value = mEditTeam.mEntryScheduleValue.Value;
-				PreInfo preInfo = new PreInfo();
+				DeckRegulation preInfo = new DeckRegulation();
 				switch ((CupType)mEntryCupType)
 				{
-				case CupType.CUP_NORMAL:
+				case CupType.CUP:
 					preInfo.matchType = TheGame.MatchType.RepresentationGame;
-					preInfo.cupId = value;
+					preInfo.cupScheduleValue = value;
 					break;
-				case CupType.CUP_REGULATION:
+				case CupType.REGULATION:
 					preInfo.matchType = TheGame.MatchType.RegulationRepresentationGame;
-					preInfo.regulationCupID = value;
+					preInfo.regulationScheduleValue = value;
 					break;
 				default:
 					return true;
 				}
-				preInfo.RefreshExternalData(false);
-				if (!preInfo.SelectTeamLimit(false, true, true, null))
+				preInfo.Setup(false);
+				if (!preInfo.CheckEntry(false, true, true, null))
 				{
 					return false;
 				}
@@ -227,27 +227,27 @@ public class GameStartButton : MonoBehaviour
 		}
 		}
 	}
-	private void saveTeam(CupType cup_type = CupType.CUP_NONE)
+	private void saveTeam(CupType cup_type = CupType.NONE)
 	{
 		EditTeamData edit = TeamManager.mInstance.mEditTeam;
 		int friend_footballer_num = TeamManager.mInstance.mPlayerTeam.GetSettingFriendPlayerNum();
 		// Remembers the last used main deck for each cup kind so the same deck can be picked next
 		// time.
-		if (cup_type == CupType.CUP_FRIENDS_CHALLENGE || cup_type == CupType.CUP_NORMAL || cup_type == CupType.CUP_REGULATION)
+		if (cup_type == CupType.CHALLENGE || cup_type == CupType.CUP || cup_type == CupType.REGULATION)
 		{
 			switch (cup_type)
 			{
-			case CupType.CUP_NORMAL:
+			case CupType.CUP:
 				SaveDataManager.Data.m_Cup_main_deck_num = edit.m_CurrentTeamData.deck_num;
 				break;
-			case CupType.CUP_REGULATION:
+			case CupType.REGULATION:
 				SaveDataManager.Data.m_Regulation_cup_main_deck_num = edit.m_CurrentTeamData.deck_num;
 				break;
-			case CupType.CUP_FRIENDS_CHALLENGE:
+			case CupType.CHALLENGE:
 				SaveDataManager.Data.m_Challenge_cup_main_deck_num = edit.m_CurrentTeamData.deck_num;
 				break;
 			}
-			if (cup_type == CupType.CUP_NORMAL || cup_type == CupType.CUP_REGULATION)
+			if (cup_type == CupType.CUP || cup_type == CupType.REGULATION)
 			{
 				CurrentCup entryCup = GameStateManager.mCurrentCupData.cup_entry.GetEntryCup((int)GameStateManager.mCurrentCupData.cup_type);
 				// A missing schedule value is stored as 0.
@@ -275,7 +275,7 @@ public class GameStartButton : MonoBehaviour
 					TeamData currentTeamData = edit.m_CurrentTeamData;
 					if (friend_footballer_num <= 0)
 					{
-						new MessageSaveUserTeam(new Message.CallbackFunc(this.callbackMessage), null, currentTeamData.deck_num, currentTeamData, (int)cup_type, null).send();
+						new MessageSaveUserTeam(new Core.NetworkMessage.MessageCallback(this.callbackMessage), null, currentTeamData.deck_num, currentTeamData, (int)cup_type, null).Send();
 					}
 					else
 					{
@@ -315,11 +315,11 @@ public class GameStartButton : MonoBehaviour
 				{
 					switch ((CupType)SaveDataManager.Data.m_EntryCupType)
 					{
-					case CupType.CUP_NORMAL:
+					case CupType.CUP:
 						SaveDataManager.Data.m_CupLastPhaseId = CupPhaseDataManager.GetPhaseNumber(SaveDataManager.Data.m_EntryTargetScheduleValue);
 						SaveDataManager.Save();
 						break;
-					case CupType.CUP_REGULATION:
+					case CupType.REGULATION:
 						SaveDataManager.Data.m_CupLastPhaseId = RegulationCupPhaseDataManager.GetPhaseNumber(SaveDataManager.Data.m_EntryTargetScheduleValue);
 						SaveDataManager.Save();
 						break;
@@ -338,7 +338,7 @@ public class GameStartButton : MonoBehaviour
 	/// <summary>
 	/// Always returns true except for the error codes that drop the match data and return false.
 	/// </summary>
-	private bool StartGameAfter(bool _result, Message _message = null)
+	private bool StartGameAfter(bool _result, Core.NetworkMessage _message = null)
 	{
 		if (_result)
 		{
@@ -359,7 +359,7 @@ public class GameStartButton : MonoBehaviour
 			}
 			else
 			{
-				if (_message.returnCode == StatusCode.NOT_ENOUGH_MATCH_POINT)
+				if (_message.Status == StatusCode.NOT_ENOUGH_MATCH_POINT)
 				{
 					// When item stacks are not loaded yet they are fetched first, then the match
 					// item offer is shown.
@@ -384,11 +384,11 @@ public class GameStartButton : MonoBehaviour
 					this.eStartBtn.CancelLock();
 					return true;
 				}
-				if (_message.returnCode == StatusCode.CUP_REGULATION_VIOLATION)
+				if (_message.Status == StatusCode.CUP_REGULATION_VIOLATION)
 				{
 					message = TextDataManager.Change("MSG_COMMON_D_REGULATION");
 					List<RegulationCheck> list = null;
-					if (_message.requestTag == RequestTag.TAG_GET_PREPARATION_GUILD_CUP)
+					if (_message.Api == Common.ApiType.GetPreparationGuildCup)
 					{
 						MessageGetPreparationGuildCup messageGetPreparationGuildCup = _message as MessageGetPreparationGuildCup;
 						if (messageGetPreparationGuildCup != null)
@@ -396,7 +396,7 @@ public class GameStartButton : MonoBehaviour
 							list = messageGetPreparationGuildCup.regulation_check;
 						}
 					}
-					else if (_message.requestTag == RequestTag.TAG_GET_PREPARATION_CAREER_EVENT)
+					else if (_message.Api == Common.ApiType.GetPreparationCareerEvent)
 					{
 						MessageGetPreparationCareerEvent messageGetPreparationCareerEvent = _message as MessageGetPreparationCareerEvent;
 						if (messageGetPreparationCareerEvent != null)
@@ -408,13 +408,13 @@ public class GameStartButton : MonoBehaviour
 					// preparation replies.
 					if (list != null)
 					{
-						message += PreInfo.CheckRegulationMessage(list, this.game);
+						message += DeckRegulation.GetViolationText(list, this.game);
 					}
 				}
 				else
 				{
 					sceneChange = true;
-					switch (_message.returnCode)
+					switch (_message.Status)
 					{
 					case StatusCode.INVALID_REQUEST_BODY:
 						sceneChange = false;
@@ -476,9 +476,9 @@ public class GameStartButton : MonoBehaviour
 			mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
 			{
 				this.eEditMenu.UpdateScene(sceneChange, next);
-			    if (FaderGame.IsInstance)
+			    if (Fader.IsInstance)
                 {
-                    FaderGame.Instance.FadeStart(Fader.Type.FADE_IN, 0.25f, false);
+                    Fader.Instance.FadeStart(Fader.Type.FADE_IN, 0.25f, false);
                 }
 			}, true, null, false);
 		}
@@ -511,7 +511,7 @@ public class GameStartButton : MonoBehaviour
 			return;
 		}
 		string text = TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK1");
-		text = StringUtil.Format(text, new object[]
+		text = StringUtility.Format(text, new object[]
 		{
 			data.name
 		});
@@ -530,10 +530,10 @@ public class GameStartButton : MonoBehaviour
 	/// On success the saved teams are applied and the edit data reloaded before the confirmation
 	/// that starts the game; on failure the edits are reset and the button unlocked.
 	/// </summary>
-	private bool callbackMessage(Message message)
+	private bool callbackMessage(Core.NetworkMessage message)
 	{
 		EditTeamData mEditTeam = TeamManager.mInstance.mEditTeam;
-		if (message.isNormalEnd)
+		if (message.IsSuccess)
 		{
 			MessageSaveUserTeam messageSaveUserTeam = message as MessageSaveUserTeam;
 			GameStateManager.UpdateTeamData(messageSaveUserTeam.mUserTeams);

@@ -73,7 +73,7 @@ public partial class GameStateManager : MonoBehaviour
 	public static 	GameMode	mGameMode	 					= GameMode.None;
 	
 	// 国際大会参照カップ用グレード
-	public static A.u mCupGrade = A.u.F;
+	public static CupScheduleData.WorldCupType mCupGrade = CupScheduleData.WorldCupType.IN_COUNTRY;
 	// デイリートレーニングデータ
 	public static int 	mDailyTrainingGameId						= 0;			// デイリートレーニングゲームID
 	public static string mDailyTrainingTransactionKey				= string.Empty;	// デイリートレーニングトランザクションキー
@@ -94,7 +94,7 @@ public partial class GameStateManager : MonoBehaviour
 	public static List<UserAbroad>							mUserAbroads	= null;
 	public static int mUserItemStock						= 0;						// 所持收集アイテム数（経験値以外、GOLDなどのアイテムは含まない）
 
-	public static A.ad mCurrentCupData = new A.ad ();
+	public static CupData mCurrentCupData = new CupData ();
 
 	public static UserBadges mUserBadge = null;
 
@@ -838,8 +838,8 @@ public partial class GameStateManager : MonoBehaviour
 
 	public static void SkipTutorialStarGame(MessageSkipTutorialStatus message) {
 
-		if (message.iaz) {
-			UserData user_data = message.ibc;
+		if (message.IsSuccess) {
+			UserData user_data = message.User;
 			if (user_data == null) return;
 			GetInstance();
 			
@@ -1775,7 +1775,7 @@ public partial class GameStateManager : MonoBehaviour
 		if (m_entryCups != null && m_entryCups.Count > 0) {	
 			foreach(CurrentCup cupData in m_entryCups) {
                 // カップ種別：初心者
-				if (cupData.cup_type == (int)Def.CUP_TYPE.BEGINNER) {
+				if (cupData.cup_type == (int)CupType.BEGINNER) {
 					// ログインAPI結果に含まれる初心者カップ開催中
 					if (cupData.is_login_api) {
 						begginer_cup = cupData;

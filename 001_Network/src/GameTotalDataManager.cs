@@ -421,7 +421,7 @@ public class GameTotalDataManager : MonoBehaviour
 			try
 			{
 				managerClass = type.InvokeMember( "GetInstance",
-					System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static,
+					System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy,
 					null, null, null );
 
 				DataBase.IManagerBase managerBase = managerClass as DataBase.IManagerBase;
@@ -1161,7 +1161,7 @@ public class GameTotalDataManager : MonoBehaviour
 		if( m_isSuccessSetup == false )
 		{
 			// Any failed table gives this dialog, and OK sends the player back to the title.
-			string text = A.af.aqg(TextDataManager.Change ("MSG_MASTERGET_D_ERROR_UNREADABLE"), 24000);
+			string text = StringUtility.Format(TextDataManager.Change ("MSG_MASTERGET_D_ERROR_UNREADABLE"), 24000);
 			//マスタの種類がひとつでも悪いので不幸な出来事を起こすため前準備
 			DialogManager.mInstance.CallAppliDialogBase(
 				text,
@@ -1184,7 +1184,7 @@ public class GameTotalDataManager : MonoBehaviour
 		m_setupState = SETUP_STATE.SUCCESS;
 		m_isSetuping = false;
 
-		A.o.aro();
+		SaveDataManager.Save();
 
 		
 	}
@@ -1228,7 +1228,7 @@ public class GameTotalDataManager : MonoBehaviour
 		// top scene.
 		if( SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TITLE )
 		{
-			string baseText = A.af.aqg (TextDataManager.Change("MSG_MASTERGET_D_ERROR_TITLE"), 22000);
+			string baseText = StringUtility.Format(TextDataManager.Change("MSG_MASTERGET_D_ERROR_TITLE"), 22000);
 			DialogManager.mInstance.CallAppliDialogBase(
 				baseText,
 				BaseDialog.ButtonType.Ok,
@@ -1241,7 +1241,7 @@ public class GameTotalDataManager : MonoBehaviour
 		}
 		else
 		{
-			string baseText = A.af.aqg (TextDataManager.Change("MSG_MASTERGET_D_ERROR_BASIC"), 23000);
+			string baseText = StringUtility.Format(TextDataManager.Change("MSG_MASTERGET_D_ERROR_BASIC"), 23000);
 			DialogManager.mInstance.CallAppliDialogBase(
 				baseText,
 				BaseDialog.ButtonType.Ok,
@@ -1617,7 +1617,7 @@ public class GameTotalDataManager : MonoBehaviour
 			//失敗ダイアログ
 			if( m_isSuccessSetup == false )
 			{
-				string text = A.af.aqg(TextDataManager.Change("MSG_MASTERGET_D_ERROR_UNREADABLE"), 24000);
+				string text = StringUtility.Format(TextDataManager.Change("MSG_MASTERGET_D_ERROR_UNREADABLE"), 24000);
 
 				//マスタの種類がひとつでも悪いので不幸な出来事を起こすため前準備
 				DialogManager.mInstance.CallAppliDialogBase(

@@ -115,18 +115,18 @@ public class HeaderStatus : MonoBehaviour
 		bool flag = true;
 		if (flag)
 		{
-			this.e_TimeText.text = TextUtility.Format(TextDataManager.Change("MSG_HEADER_T_005"), new object[]
+			this.e_TimeText.text = StringUtility.Format(TextDataManager.Change("MSG_HEADER_T_005"), new object[]
 			{
 				now.ToString("h:mm")
 			});
-			this.e_TimeAMPMText.text = TextUtility.Format(TextDataManager.Change("MSG_HEADER_T_005_AMPM"), new object[]
+			this.e_TimeAMPMText.text = StringUtility.Format(TextDataManager.Change("MSG_HEADER_T_005_AMPM"), new object[]
 			{
 				now.ToString("tt")
 			});
 		}
 		else
 		{
-			this.e_TimeText.text = TextUtility.Format(TextDataManager.Change("MSG_HEADER_T_005"), new object[]
+			this.e_TimeText.text = StringUtility.Format(TextDataManager.Change("MSG_HEADER_T_005"), new object[]
 			{
 				now.ToString("HH:mm")
 			});
@@ -160,7 +160,7 @@ public class HeaderStatus : MonoBehaviour
 		{
 			num = this.pluginObject.Call<int>("GetLevel", new object[0]);
 		}
-		this.e_BatteryText.text = TextUtility.Format(TextDataManager.Change("MSG_HEADER_T_006"), new object[]
+		this.e_BatteryText.text = StringUtility.Format(TextDataManager.Change("MSG_HEADER_T_006"), new object[]
 		{
 			num
 		});
@@ -263,7 +263,7 @@ public class HeaderStatus : MonoBehaviour
 	private void InitDivision()
 	{
 		// During a match the division badge is hidden and its text cleared.
-		if (!GameStateManager.isInGame)
+		if (!GameStateManager.IsDisableDivision)
 		{
 			string text = string.Empty;
 			UserData value = GameStateManager.mUserData.mValue;
@@ -272,14 +272,14 @@ public class HeaderStatus : MonoBehaviour
 			this.m_CurrentDivision = (value != null) ? value.division_id : 1;
 			if (value != null)
 			{
-				text = TextUtility.Format(TextDataManager.Change("MSG_COMMON_T_DIVISION"), new object[]
+				text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_DIVISION"), new object[]
 				{
 					value.division_id
 				});
 			}
 			else
 			{
-				text = TextUtility.Format(TextDataManager.Change("MSG_COMMON_T_DIVISION"), new object[]
+				text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_DIVISION"), new object[]
 				{
 					1
 				});
@@ -330,7 +330,7 @@ public class HeaderStatus : MonoBehaviour
 				this.e_UtcBase.gameObject.SetActive(false);
 			}
 		}
-		this.e_RegionText.text = TextUtility.Format(TextDataManager.Change("MSG_HEADER_T_004"), new object[]
+		this.e_RegionText.text = StringUtility.Format(TextDataManager.Change("MSG_HEADER_T_004"), new object[]
 		{
 			timeZoneName
 		});

@@ -324,10 +324,10 @@ public class InAppPurchaseManager : MonoBehaviour
         var onError      = (IapManager.IapErrorCallback)((error) => { 
             mRunningBuyProcess  = false; 
             mErrorType          = ERROR_TYPE.E_CREATE_API; });
-        var callback     = (MessageBase.MessageCallback)((MessageBase message) => {
+        var callback     = (Core.NetworkMessage.MessageCallback)((Core.NetworkMessage message) => {
             var createPayloadMessage = (message as Network.MessageCreatePayload);
-            mStatusCode = (int)createPayloadMessage.mStatusCode;
-            if (createPayloadMessage.mIsSuccess == false)
+            mStatusCode = (int)createPayloadMessage.Status;
+            if (createPayloadMessage.IsSuccess == false)
             {
                 return false;
             }
@@ -353,12 +353,12 @@ public class InAppPurchaseManager : MonoBehaviour
     {
         // 復帰中か？
         var isInRecovery = (e.FinalErrorCallback != IapManager.DoNothing);
-        var callback = (MessageBase.MessageCallback)((MessageBase message) => {
+        var callback = (Core.NetworkMessage.MessageCallback)((Core.NetworkMessage message) => {
             mIapShopItemAdditions = null;
 
             var purchase = (message as Network.MessagePurchaseMoneyGoogleplay);
             mIapShopItemAdditions = purchase.mIapShopItemAdditions;
-            if (purchase.mIsSuccess || purchase.mStatusCode == StatusCode.ALREADY_PURCHASED)
+            if (purchase.IsSuccess || purchase.Status == StatusCode.ALREADY_PURCHASED)
             {
                 var finishedCallback = new IapManager.TransactionFinishedCallback((transactionId, error) => {
                     e.FinalErrorCallback(error);
@@ -379,7 +379,7 @@ public class InAppPurchaseManager : MonoBehaviour
                 }
             }
             mRunningBuyProcess  = false;
-            mStatusCode         = (int)purchase.mStatusCode;
+            mStatusCode         = (int)purchase.Status;
             return true;
         });
 

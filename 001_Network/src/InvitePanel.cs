@@ -123,7 +123,7 @@ public class InvitePanel : MonoBehaviour {
 			DateTime date = LocalTimeZone.ConvertToLocalTime(DateTime.Parse(m_otherUser.played_at));
 			string ymd = date.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL));
 			string hms = date.ToString(GameCommonManager.GetHMS(false));
-			e_LoginTimeText.text = StringFormatter.Format(TextDataManager.Change("MSG_CLUBINFO_T_FINALPLAY_NUM"), ymd, hms);
+			e_LoginTimeText.text = StringUtility.Format(TextDataManager.Change("MSG_CLUBINFO_T_FINALPLAY_NUM"), ymd, hms);
 		}
 		// レベル
 		if (e_LevelText != null) {
@@ -137,7 +137,7 @@ public class InvitePanel : MonoBehaviour {
 		if (e_DivisionObj != null) {
 			GameCommonManager.SetDivisionImage(e_DivisionObj, m_otherUser.division_id);
 			// The division badge is hidden in friend mode even though its image is still set.
-			if (GameStateManager.isFriend) {
+			if (GameStateManager.IsDisableDivision) {
 				e_DivisionObj.SetActive(false);
 			} else {
 				e_DivisionObj.SetActive(true);
@@ -232,21 +232,21 @@ public class InvitePanel : MonoBehaviour {
 		Sound.PlayDecideSE();
 		// Cheering is sent with no confirmation dialog, unlike applying or dismissing.
 		Network.MessageCheering cheering = new Network.MessageCheering(CallbackMessage, m_otherUser.user_id);
-		cheering.doRequest();
+		cheering.Send();
 	}
 
 	// コールバック
-	bool CallbackMessage(Network.Message message) {
+	bool CallbackMessage(Core.NetworkMessage message) {
 		bool retVal = false;
 
 		InviteManager stateManager = InviteManager.Instance;
 
-		switch (message.messageCode) {
+		switch (message.Api) {
 		// 弟子入り申請
-		case Network.MessageCode.PROPOSE_DISCILES:
+		case Common.ApiType.ProposeDisciples:
 			{
 				Network.MessageProposeDisciples proposeDisciples = (Network.MessageProposeDisciples)message;
-				if (proposeDisciples.isReceived) {
+				if (proposeDisciples.IsSuccess) {
 					// Award items are stored before the dialog opens, so later screens can read
 					// them from InviteManager.
 					stateManager.mAwardItems = proposeDisciples.mAwardItems;
@@ -256,7 +256,7 @@ public class InvitePanel : MonoBehaviour {
 				} else {
 					// Only the student-limit failure gets its own dialog; other failures return
 					// false.
-					if (proposeDisciples.mStatusCode == Network.StatusCode.MAX_STUDENTS) {
+					if (proposeDisciples.Status == Network.StatusCode.MAX_STUDENTS) {
 						procDiscipleOverDialog();
 						retVal = true;
 					}
@@ -264,10 +264,10 @@ public class InvitePanel : MonoBehaviour {
 			}
 			break;
 		// 振興
-		case Network.MessageCode.CHEERING:
+		case Common.ApiType.Cheering:
 			{
 				Network.MessageCheering cheering = (Network.MessageCheering)message;
-				if (cheering.isReceived) {
+				if (cheering.IsSuccess) {
 					stateManager.mStudentUsers = cheering.mStudentUsers;
 					stateManager.mCheerAwardResults = cheering.mAwardResults;
 					// 完了ダイアログ表示
@@ -277,20 +277,20 @@ public class InvitePanel : MonoBehaviour {
 			}
 			break;
 		// 破門
-		case Network.MessageCode.CANCEL_DISCIPLES:
+		case Common.ApiType.CancelDisciples:
 			{
 				Network.MessageCancelDisciples cancelDisciples = (Network.MessageCancelDisciples)message;
-				if (cancelDisciples.isReceived) {
+				if (cancelDisciples.IsSuccess) {
 					procDiscipleCancelAfterDialog();
 					retVal = true;
 				}
 			}
 			break;
 		// 情報更新
-		case Network.MessageCode.GET_TEACHER_DISCIPLES:
+		case Common.ApiType.GetTeacherDisciples:
 			{
 				Network.MessageGetTeacherDisciples teacherDisciples = (Network.MessageGetTeacherDisciples)message;
-				if (teacherDisciples.isReceived) {
+				if (teacherDisciples.IsSuccess) {
 					// Copies the full mentoring state into InviteManager before refreshing,
 					// because the view switch reads mTeacherUser from it.
 					stateManager.mReStudiedTime = teacherDisciples.mReStudiedTime;
@@ -318,33 +318,33 @@ public class InvitePanel : MonoBehaviour {
 	}
 
 	void procDiscipleDialog() {
-		string message = StringFormatter.Format(TextDataManager.Change("MSG_PUPILS_D_CHECK"), m_otherUser.club_name);
+		string message = StringUtility.Format(TextDataManager.Change("MSG_PUPILS_D_CHECK"), m_otherUser.club_name);
 		DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog, int result) {
 			// Only result 1 (Yes) sends the request; No and Close do nothing.
 			if (result == 1) {
 				Network.MessageProposeDisciples proposeDisciples = new Network.MessageProposeDisciples(CallbackMessage, m_otherUser.user_id);
-				proposeDisciples.doRequest();
+				proposeDisciples.Send();
 			}
 		});
 	}
 
 	void procDiscipleAfterDialog() {
-		string message = StringFormatter.Format(TextDataManager.Change("MSG_FOLLOWSEARCH_D_FOLLOWING"), m_otherUser.club_name);
+		string message = StringUtility.Format(TextDataManager.Change("MSG_FOLLOWSEARCH_D_FOLLOWING"), m_otherUser.club_name);
 		DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result) {
 			// 教え子情報を取得してから画面遷移する
 			Network.MessageGetTeacherDisciples teacherDisciples = new Network.MessageGetTeacherDisciples(CallbackMessage, 1, SceneDefine.m_MasterCheckList[16]);
-			teacherDisciples.doRequest();
+			teacherDisciples.Send();
 		});
 	}
 
 	void procDiscipleOverDialog() {
-		string message = StringFormatter.Format(TextDataManager.Change("MSG_FOLLOWSEARCH_D_OVER"), m_otherUser.club_name);
+		string message = StringUtility.Format(TextDataManager.Change("MSG_FOLLOWSEARCH_D_OVER"), m_otherUser.club_name);
 		DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result) {
 		});
 	}
 
 	void procCheerDialog() {
-		string message = StringFormatter.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), m_otherUser.club_name);
+		string message = StringUtility.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), m_otherUser.club_name);
 		string AwardMsg = string.Empty;
 		// Lists the configured cheer reward from master data. The rewards actually received come
 		// in the next dialog.
@@ -361,7 +361,7 @@ public class InvitePanel : MonoBehaviour {
 					if (targetType == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue) {
 						ItemData itemData = DataBase.ManagerBase<ItemDataManager, ItemData>.Get(targetValue);
 						if (itemData != null) {
-							AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), itemData.name, cnt);
+							AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), itemData.name, cnt);
 						}
 					} else if (targetType == GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue) {
 						CommonFootballerData footballerData = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get(targetValue);
@@ -372,10 +372,10 @@ public class InvitePanel : MonoBehaviour {
 							if (footballerData.other_pc_footballers_specialty_id > 0) {
 								PcFootballerSpecialtiesData pcFootballerSpecialty = DataBase.ManagerBase<PcFootballerSpecialtiesDataManager, PcFootballerSpecialtiesData>.Get(footballerData.other_pc_footballers_specialty_id);
 								if (pcFootballerSpecialty != null) {
-									AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pcFootballerSpecialty.name, footballerData.name, footballerData.playing_year);
+									AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pcFootballerSpecialty.name, footballerData.name, footballerData.playing_year);
 								}
 							} else {
-								AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
+								AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
 							}
 						}
 					} else if (targetType == GameConstantDataManager.Get("TARGET_TYPE_MAX_FOOTBALLER").intValue) {
@@ -388,10 +388,10 @@ public class InvitePanel : MonoBehaviour {
 								if (footballerData.other_pc_footballers_specialty_id > 0) {
 									PcFootballerSpecialtiesData pcFootballerSpecialty = DataBase.ManagerBase<PcFootballerSpecialtiesDataManager, PcFootballerSpecialtiesData>.Get(footballerData.other_pc_footballers_specialty_id);
 									if (pcFootballerSpecialty != null) {
-										AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pcFootballerSpecialty.name, footballerData.name, footballerData.playing_year);
+										AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pcFootballerSpecialty.name, footballerData.name, footballerData.playing_year);
 									}
 								} else {
-									AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
+									AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
 								}
 							}
 						}
@@ -413,7 +413,7 @@ public class InvitePanel : MonoBehaviour {
 	}
 
 	void procCheerAwardDialog() {
-		string message = StringFormatter.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GET"));
+		string message = StringUtility.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GET"));
 		string AwardMsg = string.Empty;
 		InviteManager stateManager = InviteManager.Instance;
 		if (stateManager.mCheerAwardResults != null) {
@@ -425,7 +425,7 @@ public class InvitePanel : MonoBehaviour {
 				if (targetType == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue) {
 					ItemData itemData = DataBase.ManagerBase<ItemDataManager, ItemData>.Get(targetValue);
 					if (itemData != null) {
-						AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), itemData.name, cnt);
+						AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), itemData.name, cnt);
 					}
 				} else if (targetType == GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue) {
 					CommonFootballerData footballerData = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get(targetValue);
@@ -433,10 +433,10 @@ public class InvitePanel : MonoBehaviour {
 						if (footballerData.other_pc_footballers_specialty_id > 0) {
 							PcFootballerSpecialtiesData pcFootballerSpecialty = DataBase.ManagerBase<PcFootballerSpecialtiesDataManager, PcFootballerSpecialtiesData>.Get(footballerData.other_pc_footballers_specialty_id);
 							if (pcFootballerSpecialty != null) {
-								AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pcFootballerSpecialty.name, footballerData.name, footballerData.playing_year);
+								AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pcFootballerSpecialty.name, footballerData.name, footballerData.playing_year);
 							}
 						} else {
-							AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
+							AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
 						}
 					}
 				} else if (targetType == GameConstantDataManager.Get("TARGET_TYPE_MAX_FOOTBALLER").intValue) {
@@ -447,10 +447,10 @@ public class InvitePanel : MonoBehaviour {
 							if (footballerData.other_pc_footballers_specialty_id > 0) {
 								PcFootballerSpecialtiesData pcFootballerSpecialty = DataBase.ManagerBase<PcFootballerSpecialtiesDataManager, PcFootballerSpecialtiesData>.Get(footballerData.other_pc_footballers_specialty_id);
 								if (pcFootballerSpecialty != null) {
-									AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pcFootballerSpecialty.name, footballerData.name, footballerData.playing_year);
+									AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pcFootballerSpecialty.name, footballerData.name, footballerData.playing_year);
 								}
 							} else {
-								AwardMsg += StringFormatter.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
+								AwardMsg += StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
 							}
 						}
 					}
@@ -469,17 +469,17 @@ public class InvitePanel : MonoBehaviour {
 	}
 
 	void procDiscipleCancelDialog() {
-		string message = StringFormatter.Format(TextDataManager.Change("MSG_FOLLOWERLIST_D_UNFOLLOWER"), m_otherUser.club_name);
+		string message = StringUtility.Format(TextDataManager.Change("MSG_FOLLOWERLIST_D_UNFOLLOWER"), m_otherUser.club_name);
 		DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog, int result) {
 			if (result == 1) {
 				Network.MessageCancelDisciples cancelDisciples = new Network.MessageCancelDisciples(CallbackMessage, m_otherUser.user_id);
-				cancelDisciples.doRequest();
+				cancelDisciples.Send();
 			}
 		});
 	}
 
 	void procDiscipleCancelAfterDialog() {
-		string message = StringFormatter.Format(TextDataManager.Change("MSG_FOLLOWINFO_D_EXCOMMUNICATION"));
+		string message = StringUtility.Format(TextDataManager.Change("MSG_FOLLOWINFO_D_EXCOMMUNICATION"));
 		DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result) {
 			// 一覧更新
 			if (m_discipleWanted != null) {

@@ -767,7 +767,7 @@ public class ItemBaseScene : Dialog
 						footballer.ToArray(),
 						mItemId,
 						( Dialog dialog, int res ) => {
-							if ( res == (int)Dialog.Result.YES )
+							if ( res == (int)SkillBallDialog.Result.Footballer )
 							{
 								SkillBallDialog skillBallDialog = dialog as SkillBallDialog;
 								mSelectOwnedFootballer = skillBallDialog.GetOwnedFootballerData();
@@ -812,7 +812,7 @@ public class ItemBaseScene : Dialog
 						footballerList.ToArray(),
 						mItemId,
 						( Dialog dialog, int res ) => {
-							if ( res == (int)Dialog.Result.YES )
+							if ( res == (int)SkillBallDialog.Result.Footballer )
 							{
 								SkillBallDialog skillBallDialog = dialog as SkillBallDialog;
 								mSelectOwnedFootballer = skillBallDialog.GetOwnedFootballerData();
@@ -877,11 +877,11 @@ public class ItemBaseScene : Dialog
 					// Skill type 1 is for outfield players only, and type 2 is for goalkeepers
 					// only. Other types accept either.
 					if( skill.skill_type == 1 ){
-						if( data.commonData.position_id == PositionId.GOALKEEPER ){
+						if( data.commonData.position_id == Player.category.GK ){
 							continue;
 						}
 					} else if( skill.skill_type == 2 ){
-						if( data.commonData.position_id != PositionId.GOALKEEPER ){
+						if( data.commonData.position_id != Player.category.GK ){
 							continue;
 						}
 					}
@@ -1004,7 +1004,7 @@ public class ItemBaseScene : Dialog
 				ItemDialog.ButtonType.UseClose,
 				data,
 				( Dialog dialog, int res ) => {
-					if ( res == (int)Dialog.Result.YES )
+					if ( res == (int)ItemDialog.Result.Use )
 					{
 						mItemId = data.item_id;
 						CheckItemUse( data );
@@ -1017,7 +1017,7 @@ public class ItemBaseScene : Dialog
 				ItemDialog.ButtonType.SellClose,
 				data,
 				( Dialog dialog, int res ) => {
-					if ( res == (int)Dialog.Result.YES2 )
+					if ( res == (int)ItemDialog.Result.Sell )
 					{
 						ItemDialog itemDialog = dialog as ItemDialog;
 
@@ -1036,7 +1036,7 @@ public class ItemBaseScene : Dialog
 				ItemDialog.ButtonType.PresentClose,
 				data,
 				( Dialog dialog, int res ) => {
-					if ( res == (int)Dialog.Result.YES3 )
+					if ( res == (int)ItemDialog.Result.Present )
 					{
 						ItemDialog itemDialog = dialog as ItemDialog;
 						mItemId = data.item_id;
@@ -1074,7 +1074,7 @@ public class ItemBaseScene : Dialog
 					BaseDialog.ButtonType.YesNoClose,
 				    delegate( Dialog dialog, int result ) 
 					{
-						if( result == (int)Dialog.Result.YES ){
+						if( result == (int)BaseDialog.Result.Yes ){
 
 							new Network.MessageUseItemFootballerStatusReset(
 								CallbackMessage,
@@ -1096,7 +1096,7 @@ public class ItemBaseScene : Dialog
 					BaseDialog.ButtonType.YesNoClose,
 				    delegate( Dialog dialog, int result ) 
 					{
-						if( result == (int)Dialog.Result.YES ){
+						if( result == (int)BaseDialog.Result.Yes ){
 							new Network.MessageUseItemFootballerDelSkill(
 								CallbackMessage,
 								(int)mSelectOwnedFootballer.id,
@@ -1122,7 +1122,7 @@ public class ItemBaseScene : Dialog
 					BaseDialog.ButtonType.YesNoClose,
 				    delegate( Dialog dialog, int result ) 
 					{
-						if( result == (int)Dialog.Result.YES ){
+						if( result == (int)BaseDialog.Result.Yes ){
 							new Network.MessageUseItemFootballerDelSkill(
 								CallbackMessage,
 								(int)mSelectOwnedFootballer.id,
@@ -1144,7 +1144,7 @@ public class ItemBaseScene : Dialog
 					BaseDialog.ButtonType.YesNoClose,
 				    delegate( Dialog dialog, int result ) 
 					{
-						if( result == (int)Dialog.Result.YES ){
+						if( result == (int)BaseDialog.Result.Yes ){
 							new Network.MessageUseItemFootballerGiveSkill(
 								CallbackMessage,
 								(int)mSelectOwnedFootballer.id,
@@ -1242,7 +1242,7 @@ public class ItemBaseScene : Dialog
 			BaseDialog.ButtonType.YesNoClose,
 		    delegate( Dialog dialog, int resutl ) 
 			{
-				if ( resutl == (int)Dialog.Result.YES )
+				if ( resutl == (int)BaseDialog.Result.Yes )
 				{
                     // If the sale proceeds would exceed the money limit, the user is warned but
                     // may still sell.
@@ -1255,7 +1255,7 @@ public class ItemBaseScene : Dialog
                         DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_ITEM__D_LIMITOVER01"),
                             BaseDialog.ButtonType.YesNoClose,
                             delegate(Dialog _dialog, int _result){
-                                if(_result == (int)Dialog.Result.YES)
+                                if(_result == (int)BaseDialog.Result.Yes)
                                 {
                                     sendMessageSellItem(id, num);
                                 }
@@ -1311,7 +1311,7 @@ public class ItemBaseScene : Dialog
 			mOwnedList.ToArray(),
 			mItemId,
 			( Dialog dialog, int result ) => {
-				if ( result == (int)Dialog.Result.OK )
+				if ( result == (int)SkillBallDialog.Result.Footballer )
 				{
 					SkillBallDialog skillBallDialog;
 					skillBallDialog = dialog as SkillBallDialog;
@@ -1339,7 +1339,7 @@ public class ItemBaseScene : Dialog
 				owned,
 				mItemId,
 				( Dialog dialog, int result ) => {
-					if ( result == (int)Dialog.Result.YES )
+					if ( result == (int)SkillBallDialog.Result.Skill )
 					{
 						SkillBallDialog skillBallDialog;
 						skillBallDialog = dialog as SkillBallDialog;
@@ -1388,7 +1388,7 @@ public class ItemBaseScene : Dialog
             BaseDialog.ButtonType.YesNoClose,
             delegate( Dialog dialog, int resutl ) 
             {
-                if ( resutl == (int)Dialog.Result.YES )
+                if ( resutl == (int)BaseDialog.Result.Yes )
                 {
                     new Network.MessageSendGift( CallbackMessage, m_targetUserId, mItemId, m_presentNum ).Send();
                     mState = State.Network;
@@ -1583,7 +1583,7 @@ public class ItemBaseScene : Dialog
 				ItemCategoryId.AVATAR,
 			};
 			PlayerAvatarType[] pcAvatarFPs1 = {
-				PlayerAvatarType.Footballer,
+				PlayerAvatarType.FieldPlayer,
 			};
 			ItemStack[] itemStacks1 = getFilterItems(
 				ccAvatarFPs1, null, pcAvatarFPs1, true, false );
@@ -1772,7 +1772,7 @@ public class ItemBaseScene : Dialog
 	 * @brief 通信結果を受け取った時の処理
 	 * @return 処理したかどうか
 	 */
-	protected bool CallbackMessage(Message msg)
+	protected bool CallbackMessage(Core.NetworkMessage msg)
 	{
 		if( msg == null ){
 			return false;
@@ -1780,13 +1780,13 @@ public class ItemBaseScene : Dialog
 
 		bool result = false;
 
-		switch (msg.msg_no)
+		switch (msg.Api)
 		{
 		// 全所持アイテム取得
-		case (int)MessageType.MTID_GET_USER_ITEM_STACKS:
+		case Common.ApiType.GetUserItemStacks:
 		{
 			Network.MessageGetUserItemStacks getItemStacks = (Network.MessageGetUserItemStacks)msg;
-			if( getItemStacks.IsSucceeded() == true )
+			if( getItemStacks.IsSuccess == true )
 			{
 				// The screen's list and the global item cache are refreshed together from the same
 				// response. The state then moves to Init so the buttons are rebuilt on the next
@@ -1807,14 +1807,14 @@ public class ItemBaseScene : Dialog
 		break;
 		
 		// アイテム使用
-		case (int)MessageType.MTID_USE_ITEM:
+		case Common.ApiType.UseItem:
 		{
 			Network.MessageUseItem useItem = (Network.MessageUseItem)msg;
-			if( useItem.IsSucceeded() == true )
+			if( useItem.IsSuccess == true )
 			{
 				ItemUseDialog( mItemId );
 				result = true;
-			} else if( useItem.GetStatus() == StatusCode.ITEM_NEED_NOT_BE_USED ){
+			} else if( useItem.Status == StatusCode.ITEM_NEED_NOT_BE_USED ){
 				result = true;
 				string aMsgFail = string.Empty;
 				ItemData itemUse = DataBase.ManagerBase<ItemDataManager, ItemData>.Get( mItemStack.item_id );
@@ -1828,7 +1828,7 @@ public class ItemBaseScene : Dialog
 					TextDataManager.Change( aMsgFail ), 
 					BaseDialog.ButtonType.OkClose, 
 					( Dialog dialog, int res ) => {
-					}, useItem.GetStatus(), true );
+					}, useItem.Status, true );
 			}
 			// The state returns to the item tab whatever the outcome, including unhandled errors,
 			// so the list stays interactive.
@@ -1836,10 +1836,10 @@ public class ItemBaseScene : Dialog
 		}
 		break;
 		
-		case (int)MessageType.MTID_SELL_ITEM:
+		case Common.ApiType.SellItem:
 		{
 			Network.MessageSellItem sellItem = (Network.MessageSellItem)msg;
-			if( sellItem.IsSucceeded() == true )
+			if( sellItem.IsSuccess == true )
 			{
 				List<OwnedFootballerData> list = sellItem.mUserFootballers;
 				Dictionary<long, OwnedFootballerData> dataFootballer = list.ToDictionary(data => data.id, data => data);
@@ -1854,10 +1854,10 @@ public class ItemBaseScene : Dialog
 		}
 		break;
 		
-		case (int)MessageType.MTID_USE_ITEM_FOOTBALLER_STATUS_RESET:
+		case Common.ApiType.UseItemFootballerStatusReset:
 		{
 			Network.MessageUseItemFootballerStatusReset useItemStatusReset = (Network.MessageUseItemFootballerStatusReset)msg;
-			if( useItemStatusReset.IsSucceeded() == true )
+			if( useItemStatusReset.IsSuccess == true )
 			{
 				List<OwnedFootballerData> list = useItemStatusReset.mUserFootballers;
 				Dictionary<long, OwnedFootballerData> dataFootballer = list.ToDictionary(data => data.id, data => data);
@@ -1870,10 +1870,10 @@ public class ItemBaseScene : Dialog
 		}
 		break;
 		
-		case (int)MessageType.MTID_USE_ITEM_FOOTBALLER_GIVE_SKILL:
+		case Common.ApiType.UseItemFootballerGiveSkill:
 		{
 			Network.MessageUseItemFootballerGiveSkill useItemGiveSkill = (Network.MessageUseItemFootballerGiveSkill)msg;
-			if( useItemGiveSkill.IsSucceeded() == true )
+			if( useItemGiveSkill.IsSuccess == true )
 			{
 				List<OwnedFootballerData> list = useItemGiveSkill.mUserFootballers;
 				Dictionary<long, OwnedFootballerData> dataFootballer = list.ToDictionary(data => data.id, data => data);
@@ -1887,10 +1887,10 @@ public class ItemBaseScene : Dialog
 		}
 		break;
 		
-		case (int)MessageType.MTID_USE_ITEM_FOOTBALLER_DEL_SKILL:
+		case Common.ApiType.UseItemFootballerDelSkill:
 		{
 			Network.MessageUseItemFootballerDelSkill useItemDelSkill = (Network.MessageUseItemFootballerDelSkill)msg;
-			if( useItemDelSkill.IsSucceeded() == true )
+			if( useItemDelSkill.IsSuccess == true )
 			{
 				List<OwnedFootballerData> list = useItemDelSkill.mUserFootballers;
 				Dictionary<long, OwnedFootballerData> dataFootballer = list.ToDictionary(data => data.id, data => data);
@@ -1903,22 +1903,22 @@ public class ItemBaseScene : Dialog
 		}
 		break;
 
-		case (int)MessageType.MTID_USE_EXP_TICKET:
+		case Common.ApiType.UseExpTicket:
 		{
 			Network.MessageUseExpTicket useExpTicket = (Network.MessageUseExpTicket)msg;
-			if( useExpTicket.IsSucceeded() == true ){
+			if( useExpTicket.IsSuccess == true ){
 				ItemUseDialog( mItemId );
 				mState = State.Item;
 				// The status is recorded on success too, so a later failure compares against the
 				// result of this send.
-				ItemManager.GetInstance().mUseTicketResultCode = useExpTicket.GetStatus();
+				ItemManager.GetInstance().mUseTicketResultCode = useExpTicket.Status;
 				result = true;
 			} else {
 				ItemManager mItemManager = ItemManager.GetInstance();
 				// The prior status must be read before it is overwritten, because the retry
 				// dialogs below depend on it.
 				StatusCode preResult = mItemManager.mUseTicketResultCode;
-				mItemManager.mUseTicketResultCode = useExpTicket.GetStatus();
+				mItemManager.mUseTicketResultCode = useExpTicket.Status;
 
 				string itemName = string.Empty;
 				ItemData itemData = DataBase.ManagerBase<ItemDataManager, ItemData>.Get( mItemId );
@@ -1926,7 +1926,7 @@ public class ItemBaseScene : Dialog
 					itemName = itemData.name;
 				}
 
-				if( useExpTicket.GetStatus() == StatusCode.REWRITING_TICKET ){
+				if( useExpTicket.Status == StatusCode.REWRITING_TICKET ){
 
 					// Ticket master data is loaded on demand, because only this error path needs
 					// it.
@@ -2027,7 +2027,7 @@ public class ItemBaseScene : Dialog
 					BaseDialog.ButtonType.YesNoClose,
 					    delegate( Dialog dialog, int select ) 
 						{
-							if( select == (int)Dialog.Result.YES )
+							if( select == (int)BaseDialog.Result.Yes )
 							{
 								// The previous status is kept so that confirming this warning also
 								// re-confirms a maintenance warning the user already accepted.
@@ -2052,7 +2052,7 @@ public class ItemBaseScene : Dialog
 
 					result = true;
 
-				} else if( useExpTicket.GetStatus() == StatusCode.ITEM_NOT_USE_BEFORE_MAINTENANCE ){
+				} else if( useExpTicket.Status == StatusCode.ITEM_NOT_USE_BEFORE_MAINTENANCE ){
 
 					string aMsg = TextDataManager.Change( "MSG_ITEM_D_USE_MAINTECHECK" );
 					aMsg = string.Format( aMsg, useExpTicket.GetMaintenanceStartAt(), itemName );
@@ -2062,7 +2062,7 @@ public class ItemBaseScene : Dialog
 						BaseDialog.ButtonType.YesNoClose,
 					    delegate( Dialog dialog, int select ) 
 						{
-							if( select == (int)Dialog.Result.YES )
+							if( select == (int)BaseDialog.Result.Yes )
 							{
 								System.Int32? flag = null;
 								
@@ -2091,10 +2091,10 @@ public class ItemBaseScene : Dialog
 		}
 		break;
 
-		case (int)MessageType.MTID_SEND_GIFT:
+		case Common.ApiType.SendGift:
 		{
 			Network.MessageSendGift sendGift = (Network.MessageSendGift)msg;
-			if( sendGift.IsSucceeded() == true )
+			if( sendGift.IsSuccess == true )
 			{
 				string aCaution = "MSG_GIFT_D_GIFTCOMPLETION";
 				
@@ -2113,12 +2113,12 @@ public class ItemBaseScene : Dialog
 			} else {
 				string aCaution = string.Empty;
 				
-				if( sendGift.GetStatus() == StatusCode.PUBLISHER_NOT_MATCH )
+				if( sendGift.Status == StatusCode.PUBLISHER_NOT_MATCH )
 				{
-					aCaution = string.Format( TextDataManager.Change( "MSG_ERROR_81" ), ( int )sendGift.GetStatus() );
-				} else if( sendGift.GetStatus() == StatusCode.INCONSISTENT )
+					aCaution = string.Format( TextDataManager.Change( "MSG_ERROR_81" ), ( int )sendGift.Status );
+				} else if( sendGift.Status == StatusCode.INCONSISTENT )
 				{
-					aCaution = string.Format( TextDataManager.Change( "MSG_ERROR_46" ), ( int )sendGift.GetStatus() );
+					aCaution = string.Format( TextDataManager.Change( "MSG_ERROR_46" ), ( int )sendGift.Status );
 				}
 
 				// Only these two statuses are handled here. Any other failure returns false and is
@@ -2136,7 +2136,7 @@ public class ItemBaseScene : Dialog
 							OnButtonClickClose();
 							ClubInformation.Close();
 							SceneChanger.Instance.SceneChange( SceneChanger.SceneName.TOP, true );
-						}, sendGift.GetStatus(), true );
+						}, sendGift.Status, true );
 				}
 			}
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Newtonsoft.Json;
-using TALVORA.Common;
 
 public class ItemDataManager : DataBase.ManagerBase<ItemDataManager, ItemData> {
 	/// <summary>

@@ -996,7 +996,7 @@ public class ItemDialog : Dialog
 				IapShopItemAdditionsData buy_add = IapShopItemAdditionsDataManager.GetIapShopItemAdditionsData( mIapShopItemID );
 				if( buy_add != null)
 				{
-					foreach ( ShopAdditionItem sai in buy_add.shop_addition_items_list )
+					foreach ( AwardItem sai in buy_add.shop_addition_items_list )
 					{
 						if ( sai.target_type == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue && sai.target_value == GameConstantDataManager.Get("FREE_MONEY_ITEM_ID").intValue )
 						{
@@ -1911,7 +1911,7 @@ public class ItemDialog : Dialog
 		if (m_buttonType == ButtonType.PurchaseClose)
 		{
 			ShopItemData ShopItem = DataBase.ManagerBase< ShopItemDataManager, ShopItemData >.Get(id);
-			foreach (ShopItemContents sic in ShopItem.shop_item_contents_list)
+			foreach (AwardItem sic in ShopItem.shop_item_contents_list)
 			{
 				int itemId = SubstituteItemDataManager.Substitute(sic.target_value, true);
 				int haveNum = GameStateManager.HaveItemStack(itemId);
@@ -1959,7 +1959,7 @@ public class ItemDialog : Dialog
 		if (m_buttonType == ButtonType.PurchaseClose)
 		{
 			ShopItemData ShopItem = DataBase.ManagerBase< ShopItemDataManager, ShopItemData >.Get(id);
-			foreach (ShopItemContents sic in ShopItem.shop_item_contents_list)
+			foreach (AwardItem sic in ShopItem.shop_item_contents_list)
 			{
 				int itemId = SubstituteItemDataManager.Substitute(sic.target_value, true);
 				int haveNum = GameStateManager.HaveItemStack(itemId);

@@ -506,7 +506,7 @@ public class ItemManager : MonoBehaviour
 		string mes = TextDataManager.Change("MSG_TEAMTRAINING_D_NOITEM");
 
 		ItemData data = ItemDataManager.Get(mItemId);
-		mes = StringValidate.Format(mes, data.name);
+		mes = StringUtility.Format(mes, data.name);
 		DialogManager.mInstance.CallAppliDialogBase(mes, BaseDialog.ButtonType.YesNoClose,
 			delegate(Dialog dialog, int result) {
 				// 1 means yes: go to the shop. Any other result ends the flow with false.
@@ -558,7 +558,7 @@ public class ItemManager : MonoBehaviour
 				mes = TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY");
 			}
 
-			mes = StringValidate.Format (mes, item_data.name, item_stack.cnt);
+			mes = StringUtility.Format (mes, item_data.name, item_stack.cnt);
 			DialogManager.mInstance.CallAppliDialogBase (mes, BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog, int result) {
 				if (result == 1) {
 					//はい
@@ -659,12 +659,12 @@ public class ItemManager : MonoBehaviour
 				case ItemCategoryId.FOR_MATCH:
 					mes = "MSG_COMMON_D_USEITEM";
 					mes = TextDataManager.Change(mes);
-					mes = StringValidate.Format(mes, data.name);
+					mes = StringUtility.Format(mes, data.name);
 					break;
 				case ItemCategoryId.EXP_UP_TICKET:
 					mes = "MSG_COMMON_D_USEITEM";
 					mes = TextDataManager.Change(mes);
-					mes = StringValidate.Format(mes, data.name);
+					mes = StringUtility.Format(mes, data.name);
 					break;
 			}
 		}
@@ -695,15 +695,15 @@ public class ItemManager : MonoBehaviour
 	/// </summary>
 	/// <returns>処理に成功したらtrue</returns>
 	/// <param name="message">Message.</param>
-	private bool CallbackMessage(Network.MessageBase message)
+	private bool CallbackMessage(Core.NetworkMessage message)
 	{
 		bool isApi = false;
 
-		switch (message.mApiUrl) {
-		case Network.ApiUrl.GET_USER_ITEM_STACKS:
+		switch (message.Api) {
+		case Common.ApiType.GetUserItemStacks:
             // レスポンスを読み込むー＞エラー回収
             Network.MessageGetUserItemStacks get_stack_message = (Network.MessageGetUserItemStacks)message;
-			if (get_stack_message.mIsSuccess) {
+			if (get_stack_message.IsSuccess) {
 				//最新のアイテムストックを持つ
 				mItems = get_stack_message.mItems;
 				// ToDictionary throws if the server returns the same item_id twice.
@@ -735,13 +735,13 @@ public class ItemManager : MonoBehaviour
 				}
 			}
 			break;
-		case Network.ApiUrl.USE_ITEM:
+		case Common.ApiType.UseItem:
             // レスポンスを読み込むー＞エラー回収
             Network.MessageUseItem use_item_message = (Network.MessageUseItem)message;
-			if (use_item_message.mIsSuccess) {
+			if (use_item_message.IsSuccess) {
 				ItemUseDialog (mItemId);
 				isApi = true;
-			} else if (use_item_message.mStatusCode == Network.StatusCode.ITEM_NEED_NOT_BE_USED) {
+			} else if (use_item_message.Status == Network.StatusCode.ITEM_NEED_NOT_BE_USED) {
 				isApi = true;
 				var mes = string.Empty;
 				// アイテムのデータを所得
@@ -758,7 +758,7 @@ public class ItemManager : MonoBehaviour
 						mCallback.Invoke (false);
 						mCallback = null;
 					}
-				}, use_item_message.mStatusCode);
+				}, use_item_message.Status);
 			} else {
 				if (mCallback != null) {
 					mCallback.Invoke (false);
@@ -766,22 +766,22 @@ public class ItemManager : MonoBehaviour
 				}
 			}
 			break;
-		case Network.ApiUrl.USE_EXP_TICKET:
+		case Common.ApiType.UseExpTicket:
             // レスポンスを読み込むー＞エラー回収
             Network.MessageUseExpTicket use_ticket_message = (Network.MessageUseExpTicket)message;
-			if(use_ticket_message.mIsSuccess) {                                               
+			if(use_ticket_message.IsSuccess) {                                               
 				ItemUseDialog (mItemId);
 
 				// Stored so that a later failure can tell which confirmation the user already
 				// gave.
-				mUseTicketResultCode = use_ticket_message.mStatusCode;
+				mUseTicketResultCode = use_ticket_message.Status;
 				isApi = true;
 			} else {
 
 				// The previous status is captured before it is overwritten. A retry can then
 				// resend both confirmations when the server asks for them one after the other.
 				Network.StatusCode preResult = mUseTicketResultCode;
-				mUseTicketResultCode = use_ticket_message.mStatusCode;
+				mUseTicketResultCode = use_ticket_message.Status;
 				var mes = string.Empty;
 				// アイテムのデータを所得
 				string itemName = string.Empty;
@@ -789,7 +789,7 @@ public class ItemManager : MonoBehaviour
 				if (itemData != null) {
 					itemName = itemData.name;
 				}
-				if(use_ticket_message.mStatusCode == Network.StatusCode.REWRITING_TICKET ) {
+				if(use_ticket_message.Status == Network.StatusCode.REWRITING_TICKET ) {
 					if (ExperienceTicketsDataManager.Count == 0)
 					{
 						ExperienceTicketsDataManager.Instance.Load();
@@ -877,7 +877,7 @@ public class ItemManager : MonoBehaviour
 					mes = string.Empty;
 					mes = "MSG_ITEM_D_UPTIMERESET";
 					mes = TextDataManager.Change(mes);
-					mes = StringValidate.Format(mes, resetName, itemName);
+					mes = StringUtility.Format(mes, resetName, itemName);
 					DialogManager.mInstance.CallAppliDialogBase(mes, BaseDialog.ButtonType.YesNoClose,  delegate(Dialog dialog, int result) {
 							if (result == 1) {
 
@@ -904,9 +904,9 @@ public class ItemManager : MonoBehaviour
 						}
 					);
 					isApi = true;
-				} else if(use_ticket_message.mStatusCode == Network.StatusCode.ITEM_NOT_USE_BEFORE_MAINTENANCE ) {
+				} else if(use_ticket_message.Status == Network.StatusCode.ITEM_NOT_USE_BEFORE_MAINTENANCE ) {
 					mes = TextDataManager.Change("MSG_ITEM_D_USE_MAINTECHECK");                                   
-					mes = StringValidate.Format (mes, use_ticket_message.GetMaintenanceStartAt(), itemName);
+					mes = StringUtility.Format (mes, use_ticket_message.GetMaintenanceStartAt(), itemName);
 					DialogManager.mInstance.CallAppliDialogBase(mes, BaseDialog.ButtonType.YesNoClose,  delegate(Dialog dialog, int result) {
 							if (result == 1) {
 								int? isIgnoreMaintenance = null;
@@ -945,15 +945,15 @@ public class ItemManager : MonoBehaviour
 	/// </summary>
 	/// <returns><c>true</c>, if message was callbacked, <c>false</c> otherwise.</returns>
 	/// <param name="message">Message.</param>
-	private bool CallbackMessageItemStack(Network.MessageBase message)
+	private bool CallbackMessageItemStack(Core.NetworkMessage message)
 	{
 		bool isApi = false;
 
-		switch (message.mApiUrl) {
-		case Network.ApiUrl.GET_USER_ITEM_STACKS:
+		switch (message.Api) {
+		case Common.ApiType.GetUserItemStacks:
             // レスポンスを読み込むー＞エラー回収
             Network.MessageGetUserItemStacks get_stack_message = (Network.MessageGetUserItemStacks)message;
-			if (get_stack_message.mIsSuccess) {
+			if (get_stack_message.IsSuccess) {
 				//最新のアイテムストックを持つ
 				mItems = get_stack_message.mItems;
 				Dictionary<int, ItemStack> dicItemStack = mItems.ToDictionary(data => data.item_id, data => data);

@@ -168,7 +168,7 @@ public class ItemShopDialog : ShopBase
 			IapShopItemAdditionsDataManager.Instance.Load(-1);
 		}
 		// The first shop list request; its reply moves the state to RECOVERY or INIT.
-		new Network.MessageGetUserShops(new Network.MessageBase.Callback(this.callbackMessage)).Send();
+		new Network.MessageGetUserShops(new Core.NetworkMessage.MessageCallback(this.callbackMessage)).Send();
 		this.m_state = ItemShopDialog.State.NETWORK;
 	}
 
@@ -249,7 +249,7 @@ public class ItemShopDialog : ShopBase
 						}
 						else
 						{
-							foreach (ShopItemContents current3 in shopItemData.shop_item_contents_list)
+							foreach (AwardItem current3 in shopItemData.shop_item_contents_list)
 							{
 								if (current3.target_type == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue)
 								{
@@ -671,7 +671,7 @@ public class ItemShopDialog : ShopBase
 		IapShopItemAdditionsData iapShopItemAdditionsData = IapShopItemAdditionsDataManager.GetIapShopItemAdditionsData(iap_shop_item_id);
 		if (iapShopItemAdditionsData != null)
 		{
-			foreach (ShopAdditionItem current in iapShopItemAdditionsData.shop_addition_items_list)
+			foreach (AwardItem current in iapShopItemAdditionsData.shop_addition_items_list)
 			{
 				// Only bonus entries that grant the free-money item count toward the cap; other
 				// addition rewards are ignored.
@@ -771,7 +771,7 @@ public class ItemShopDialog : ShopBase
 				{
 					if (purchaseType == 3)
 					{
-						new Network.MessagePurchaseShopItem(new Network.MessageBase.Callback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
+						new Network.MessagePurchaseShopItem(new Core.NetworkMessage.MessageCallback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
 					}
 					else if (purchaseType == 4)
 					{
@@ -780,12 +780,12 @@ public class ItemShopDialog : ShopBase
 				}
 				else
 				{
-					new Network.MessagePurchaseShopItem(new Network.MessageBase.Callback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
+					new Network.MessagePurchaseShopItem(new Core.NetworkMessage.MessageCallback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
 				}
 			}
 			else
 			{
-				new Network.MessagePurchaseShopItem(new Network.MessageBase.Callback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
+				new Network.MessagePurchaseShopItem(new Core.NetworkMessage.MessageCallback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
 			}
 		}
 		else
@@ -916,7 +916,7 @@ public class ItemShopDialog : ShopBase
 	private bool isMyItemIn()
 	{
 		bool result = false;
-		foreach (ShopItemContents current in this.m_shopItemData.shop_item_contents_list)
+		foreach (AwardItem current in this.m_shopItemData.shop_item_contents_list)
 		{
 			if (current.target_type == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue)
 			{
@@ -950,7 +950,7 @@ public class ItemShopDialog : ShopBase
 			num2 = 0;
 		}
 		this.m_shopItemListName = string.Empty;
-		foreach (ShopItemContents current in this.m_shopItemData.shop_item_contents_list)
+		foreach (AwardItem current in this.m_shopItemData.shop_item_contents_list)
 		{
 			if (current.target_type == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue)
 			{
@@ -1014,7 +1014,7 @@ public class ItemShopDialog : ShopBase
 						{
 							if (purchaseType == 3)
 							{
-								new Network.MessagePurchaseShopItem(new Network.MessageBase.Callback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
+								new Network.MessagePurchaseShopItem(new Core.NetworkMessage.MessageCallback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
 							}
 							else if (purchaseType == 4)
 							{
@@ -1023,12 +1023,12 @@ public class ItemShopDialog : ShopBase
 						}
 						else
 						{
-							new Network.MessagePurchaseShopItem(new Network.MessageBase.Callback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
+							new Network.MessagePurchaseShopItem(new Core.NetworkMessage.MessageCallback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
 						}
 					}
 					else
 					{
-						new Network.MessagePurchaseShopItem(new Network.MessageBase.Callback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
+						new Network.MessagePurchaseShopItem(new Core.NetworkMessage.MessageCallback(this.callbackMessage), this.m_shopItemData.id, this.m_purchaseNum, this.m_purchaseType, this.getMasterVersionList(), this.getCampaignList(), SceneDefine.m_MasterCheckList[13]).Send();
 					}
 				}
 				else
@@ -1064,9 +1064,9 @@ public class ItemShopDialog : ShopBase
 	private bool isSkipItem(ShopItemData shop_item_data)
 	{
 		bool result = false;
-		if (GameStateManager.mIsHideRevengeTicket)
+		if (GameStateManager.IsDisableRematch)
 		{
-			foreach (ShopItemContents current in shop_item_data.shop_item_contents_list)
+			foreach (AwardItem current in shop_item_data.shop_item_contents_list)
 			{
 				if (current.target_type == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue)
 				{
@@ -1266,15 +1266,15 @@ public class ItemShopDialog : ShopBase
         }, false);
 	}
 
-	private bool callbackMessage(Network.MessageBase message)
+	private bool callbackMessage(Core.NetworkMessage message)
 	{
 		bool handled = false;
-		switch (message.mMessageType)
+		switch (message.Api)
 		{
-		case Network.MessageType.GET_USER_ITEM_STACKS:
+		case Common.ApiType.GetUserItemStacks:
 			{
 				Network.MessageGetUserItemStacks messageGetUserItemStacks = (Network.MessageGetUserItemStacks)message;
-				if (messageGetUserItemStacks.mIsSuccess)
+				if (messageGetUserItemStacks.IsSuccess)
 				{
 					List<ItemStack> source = messageGetUserItemStacks.mItems;
 					// ToDictionary throws ArgumentException if the server sends the same item_id
@@ -1283,20 +1283,20 @@ public class ItemShopDialog : ShopBase
 					GameStateManager.mItemStack.UpdateData(value);
 					// After stacks refresh, the shop list is fetched again and the state waits on
 					// NETWORK until that reply arrives.
-					new Network.MessageGetUserShops(new Network.MessageBase.Callback(this.callbackMessage)).Send();
+					new Network.MessageGetUserShops(new Core.NetworkMessage.MessageCallback(this.callbackMessage)).Send();
 					this.m_state = ItemShopDialog.State.NETWORK;
 					handled = true;
 				}
 				break;
 			}
-		case Network.MessageType.GET_USER_SHOPS:
+		case Common.ApiType.GetUserShops:
 			{
 				Network.MessageGetUserShops messageGetUserShops = (Network.MessageGetUserShops)message;
-				if (messageGetUserShops.mIsSuccess)
+				if (messageGetUserShops.IsSuccess)
 				{
 					this.mUserShops = messageGetUserShops.mUserShops;
 					List<ItemStack> list = new List<ItemStack>();
-					foreach (UserItemStack current in messageGetUserShops.mUserItemStacks)
+					foreach (ItemStack current in messageGetUserShops.mUserItemStacks)
 					{
 						ItemStack item = new ItemStack(current.item_id, current.category, current.cnt);
 						list.Add(item);
@@ -1321,14 +1321,14 @@ public class ItemShopDialog : ShopBase
 				}
 				break;
 			}
-		case Network.MessageType.PURCHASE_SHOP_ITEM:
+		case Common.ApiType.PurchaseShopItem:
 			{
 				Network.MessagePurchaseShopItem messagePurchaseShopItem = (Network.MessagePurchaseShopItem)message;
-				if (messagePurchaseShopItem.mIsSuccess)
+				if (messagePurchaseShopItem.IsSuccess)
 				{
 					this.mUserShops = messagePurchaseShopItem.mUserShops;
 					List<ItemStack> list2 = new List<ItemStack>();
-					foreach (UserItemStack current2 in messagePurchaseShopItem.mUserItemStacks)
+					foreach (ItemStack current2 in messagePurchaseShopItem.mUserItemStacks)
 					{
 						ItemStack item2 = new ItemStack(current2.item_id, current2.category, current2.cnt);
 						list2.Add(item2);
@@ -1341,16 +1341,16 @@ public class ItemShopDialog : ShopBase
 				else
 				{
 					string text = string.Empty;
-					if (messagePurchaseShopItem.mStatusCode == Network.StatusCode.TOO_MANY_ITEM_STACK)
+					if (messagePurchaseShopItem.Status == Network.StatusCode.TOO_MANY_ITEM_STACK)
 					{
 						text = TextDataManager.Change("MSG_SHOP_D_ITEMOVER");
 						text = string.Format(text, this.m_shopItemData.name);
 						DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
 						{
-						}, messagePurchaseShopItem.mStatusCode, true, null);
+						}, messagePurchaseShopItem.Status, true, null);
 						handled = true;
 					}
-					else if (messagePurchaseShopItem.mStatusCode == Network.StatusCode.NOT_ENOUGH_GAME_POINT)
+					else if (messagePurchaseShopItem.Status == Network.StatusCode.NOT_ENOUGH_GAME_POINT)
 					{
 						text = TextDataManager.Change("MSG_SHOP_D_GAMEPOINTSHORT");
 						DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.YesNo, delegate(Dialog dialog, int result)
@@ -1363,10 +1363,10 @@ public class ItemShopDialog : ShopBase
 									this.OnButtonClickClose();
 								}
 							}
-						}, messagePurchaseShopItem.mStatusCode, true, null);
+						}, messagePurchaseShopItem.Status, true, null);
 						handled = true;
 					}
-					else if (messagePurchaseShopItem.mStatusCode == Network.StatusCode.NOT_ENOUGH_MONEY)
+					else if (messagePurchaseShopItem.Status == Network.StatusCode.NOT_ENOUGH_MONEY)
 					{
 						text = TextDataManager.Change("MSG_GACHA_D_CHECK02");
 						DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.YesNo, delegate(Dialog dialog, int result)
@@ -1378,10 +1378,10 @@ public class ItemShopDialog : ShopBase
 								this.eToggle[0].isOn = true;
 								this.OnButtonClickToggleBelleVoPoint();
 							}
-						}, messagePurchaseShopItem.mStatusCode, true, null);
+						}, messagePurchaseShopItem.Status, true, null);
 						handled = true;
 					}
-					else if (messagePurchaseShopItem.mStatusCode == Network.StatusCode.SHOP_EXPIRED)
+					else if (messagePurchaseShopItem.Status == Network.StatusCode.SHOP_EXPIRED)
 					{
 						text = TextDataManager.Change("MSG_ERROR_70");
 						DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
@@ -1391,31 +1391,31 @@ public class ItemShopDialog : ShopBase
 								this.OnButtonClickClose();
 							}
 							SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TOP, true);
-						}, messagePurchaseShopItem.mStatusCode, true, null);
+						}, messagePurchaseShopItem.Status, true, null);
 						handled = true;
 					}
-					else if (messagePurchaseShopItem.mStatusCode == Network.StatusCode.LIMIT_ITEM_STACK)
+					else if (messagePurchaseShopItem.Status == Network.StatusCode.LIMIT_ITEM_STACK)
 					{
 						text = TextDataManager.Change("MSG_ERROR_73");
 						DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
 						{
 							this.m_state = ItemShopDialog.State.INIT;
 							this.setGridLayoutGroup(true);
-						}, messagePurchaseShopItem.mStatusCode, true, null);
+						}, messagePurchaseShopItem.Status, true, null);
 						handled = true;
 					}
-					else if (messagePurchaseShopItem.mStatusCode == Network.StatusCode.SHOP_MASTER_NOT_MATCH)
+					else if (messagePurchaseShopItem.Status == Network.StatusCode.SHOP_MASTER_NOT_MATCH)
 					{
 						text = TextDataManager.Change("MSG_MASTER_CHECK_SHOP");
 						DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
 						{
 							// After a master mismatch, master versions are fetched again;
 							// masterSetupUpdateProc then blocks Update until setup finishes.
-							new Network.MessageCheckMasterVersion(new Network.MessageBase.Callback(this.CallbackMessageMasterCheck), SceneDefine.m_MasterCheckList[13]).Send();
-						}, messagePurchaseShopItem.mStatusCode, true, null);
+							new Network.MessageCheckMasterVersion(new Core.NetworkMessage.MessageCallback(this.CallbackMessageMasterCheck), SceneDefine.m_MasterCheckList[13]).Send();
+						}, messagePurchaseShopItem.Status, true, null);
 						handled = true;
 					}
-					else if (messagePurchaseShopItem.mStatusCode == Network.StatusCode.CAMPAIGN_EXPIRED)
+					else if (messagePurchaseShopItem.Status == Network.StatusCode.CAMPAIGN_EXPIRED)
 					{
 						text = TextDataManager.Change("MSG_ERROR_08");
 						DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
@@ -1425,7 +1425,7 @@ public class ItemShopDialog : ShopBase
 								this.OnButtonClickClose();
 							}
 							SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TOP, true);
-						}, messagePurchaseShopItem.mStatusCode, true, null);
+						}, messagePurchaseShopItem.Status, true, null);
 						handled = true;
 					}
 				}
@@ -1435,16 +1435,16 @@ public class ItemShopDialog : ShopBase
 		return handled;
 	}
 
-	private bool CallbackMessageMasterCheck(Network.MessageBase message)
+	private bool CallbackMessageMasterCheck(Core.NetworkMessage message)
 	{
 		Network.MessageCheckMasterVersion messageCheck = (Network.MessageCheckMasterVersion)message;
-		if (messageCheck.mIsSuccess)
+		if (messageCheck.IsSuccess)
 		{
-			if (messageCheck.mVersionsList != null)
+			if (messageCheck.VersionList != null)
 			{
 				// When versions changed, all masters are set up again; an empty list just rebuilds
 				// the view.
-				GameTotalDataManager.mInstance.SetupAll(messageCheck.mVersionsList, true, null);
+				GameTotalDataManager.mInstance.SetupAll(messageCheck.VersionList, true, null);
 				this.m_isSetupMaster = true;
 			}
 			else

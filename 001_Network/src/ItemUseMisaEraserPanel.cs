@@ -116,7 +116,7 @@ public class ItemUseMisaEraserPanel : MonoBehaviour
 		Player player = null;
 		if(profileWindow != null)
 		{
-			if( mOwnedFootballerData.commonData.position_id == PositionId.GK )
+			if( mOwnedFootballerData.commonData.position_id == Player.category.GK )
 			{
 				// ゴールキーパー
 				GameObject	gkObject = new GameObject( "Field Player" );
@@ -172,18 +172,18 @@ public class ItemUseMisaEraserPanel : MonoBehaviour
 			// 背番号は固定
 			switch(mOwnedFootballerData.commonData.position_id )
 			{
-				case PositionId.FW:
+				case Player.category.FW:
 					// Only the shirt number is replaced; 9, 7, 5 and 1 are fixed by position, and
 					// any other position keeps the number from the default uniform.
 					avatarIconData.uniformNumber = 9;		// 背番号のみは上書き
 					break;
-				case PositionId.MF:
+				case Player.category.MF:
 					avatarIconData.uniformNumber = 7;		// 背番号のみは上書き
 					break;
-				case PositionId.DF:
+				case Player.category.DF:
 					avatarIconData.uniformNumber = 5;		// 背番号のみは上書き
 					break;
-				case PositionId.GK:
+				case Player.category.GK:
 					avatarIconData.uniformNumber = 1;		// 背番号のみは上書き
 					break;
 			}

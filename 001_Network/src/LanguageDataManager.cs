@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Globalization;
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using System.Runtime.Serialization;
 
 [System.Serializable]

@@ -126,7 +126,7 @@ public class LeagueDropItem : MonoBehaviour
 				{
 					continue;
 				}
-				foreach (ResultBonusItem item in award.result_bonus_item)
+				foreach (AwardItem item in award.result_bonus_item)
 				{
 					if(item.target_type == (int)ResultCareerAward.AwardType.Feature)
 					{
@@ -259,7 +259,7 @@ public class LeagueDropItem : MonoBehaviour
 				{
 					continue;
 				}
-				foreach (ResultBonusItem item in award.result_bonus_item)
+				foreach (AwardItem item in award.result_bonus_item)
 				{
 					if(item.target_type == (int)ResultCareerAward.AwardType.Feature)
 					{

@@ -103,12 +103,12 @@ public class LeagueItemFrame : MonoBehaviour
 
 		//L[ppXԍ̕ύX
 		switch (data.position_id) {
-		case (int)RenderSoccerPlayer.PositionId.FORWARD:
-		case (int)RenderSoccerPlayer.PositionId.MIDFIELDER: 
-		case (int)RenderSoccerPlayer.PositionId.DEFENDER:
+		case Player.category.FW:
+		case Player.category.MF: 
+		case Player.category.DF:
 			ava.uniformNumber = 1;
 			break;
-		case (int)RenderSoccerPlayer.PositionId.GOALKEEPER:
+		case Player.category.GK:
 			ava.uniformNumber = 1;
 			break;
 		}

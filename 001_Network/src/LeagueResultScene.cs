@@ -921,7 +921,7 @@ public class LeagueResultScene : SceneBaseInMenuCommon
 	private void openSecretarySkyu()
 	{
 		List<string> message_list = new List<string>();
-		if (!GameStateManager.IsAfricaLeague)
+		if (!GameStateManager.IsDisableUnion)
 		{
 			string[] array = new string[]
 			{

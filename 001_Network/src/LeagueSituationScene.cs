@@ -936,10 +936,10 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
             BaseDialog.ButtonType.YesNoClose,
             (dialog, result) =>
             {
-                if (result == BaseDialog.YES)
+                if (result == (int)BaseDialog.Result.Yes)
                 {
                     int leagueId = CareerDataManager.Instance.GetLeagueId();
-                    new Network.MessageRetireLeague(callbackMessage, leagueId).send();
+                    new Network.MessageRetireLeague(callbackMessage, leagueId).Send();
                 }
             },
             true);
@@ -962,7 +962,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
             }
         }
 
-        new Network.MessageGetCareerMatchOpponent(callbackMessage, CareerDataManager.Instance.GetLeagueId()).send();
+        new Network.MessageGetCareerMatchOpponent(callbackMessage, CareerDataManager.Instance.GetLeagueId()).Send();
         // Ends the tutorial button highlight as soon as the request is sent, before the reply
         // arrives.
         TutorialManager.GetInstance().EndButton();
@@ -1000,7 +1000,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
     /// Returns true only when the reply was handled here: a successful retire, a successful
     /// opponent fetch, or the event-expired error.
     /// </summary>
-    private bool callbackMessage(Network.MessageBase message)
+    private bool callbackMessage(Core.NetworkMessage message)
     {
         bool ret = false;
 
@@ -1009,14 +1009,14 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
             return ret;
         }
 
-        switch (message.messageType)
+        switch (message.Api)
         {
             // 聖戦リタイア.
-            case Network.MessageType.RETIRE_LEAGUE:
+            case Common.ApiType.RetireLeague:
                 {
                     Network.MessageRetireLeague msg = (Network.MessageRetireLeague)message;
 
-                    if (msg.ok)
+                    if (msg.IsSuccess)
                     {
                         CareerDataManager.Instance.mIsLeagueClear = true;
                         SceneChanger.Instance.SceneChange(SceneChanger.SceneName.CAREER);
@@ -1026,11 +1026,11 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
                 }
                 break;
             // 聖戦対戦相手作成.
-            case Network.MessageType.GET_CAREER_MATCH_OPPONENT:
+            case Common.ApiType.GetCareerMatchOpponent:
                 {
                     Network.MessageGetCareerMatchOpponent msg = (Network.MessageGetCareerMatchOpponent)message;
 
-                    if (msg.ok)
+                    if (msg.IsSuccess)
                     {
                         //対戦相手データ作成
                        CareerDataManager.Instance.SetOpponentData(msg.mOtherUser, msg.mUserTeam, msg.mUserFootballers, msg.mTransactionKey);
@@ -1055,7 +1055,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
                     {
                         // Only the expired-event status is handled here; other failures return
                         // false and are left to the caller.
-                        if (msg.statusCode == Network.StatusCode.CAREER_EVENT_AREA_EXPIRED)
+                        if (msg.Status == Network.StatusCode.CAREER_EVENT_AREA_EXPIRED)
                         {
                             string message2 = "MSG_GAME_D_FINISHEVENT";
 
@@ -1069,7 +1069,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
                                     SceneChanger.Instance.SceneChange(SceneChanger.SceneName.CAREER);
                                 }
                                 ,
-                                msg.statusCode);
+                                msg.Status);
 
                             ret = true;
                         }

@@ -537,7 +537,7 @@ public class LevelUpReportList
 				}
 
 				// 師弟が解放されているかどうか
-				if (!GameStateManager.IsTutorialStatus)
+				if (!GameStateManager.IsDisableInvite)
 				{
 					// && binds tighter than ||, so isTutorialFlag alone is enough. The check uses
 					// the user data from before the update.
@@ -599,7 +599,7 @@ public class LevelUpReportList
 				}
 
 				// 師弟解放
-				if (!GameStateManager.IsTutorialStatus)
+				if (!GameStateManager.IsDisableInvite)
 				{
 					// The teacher unlock and the spike unlock both fire at the level just above
 					// the disciple limit.

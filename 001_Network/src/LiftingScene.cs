@@ -231,7 +231,7 @@ public class LiftingScene : SceneBaseInMenuCommon
                 foot = pcFootballerData.preferred_foot;
 
                 // ユニフォーム
-                bool isKeeper = (pcFootballerData.position_id == PositionType.GK);
+                bool isKeeper = (pcFootballerData.position_id == Player.category.GK);
                 if (isKeeper)
                 {
                     info.CopyFrom(GameStateManager.mUserData.mValue.keeper_uniform);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ULF.Download;
 
 public class LoadingCircle : MonoBehaviour
 {

@@ -261,7 +261,7 @@ public class LocalNotificationManager
         string divisionName = string.Empty;
         // Division name is appended in brackets to each message except when IsAF holds. Cup
         // messages below never get it.
-        if (!GameStateManager.IsAF)
+        if (!GameStateManager.IsDisableDivision)
         {
             divisionName = "(" + divisionData.name + ")";
         }
@@ -510,10 +510,10 @@ public class LocalNotificationManager
         {
             foreach (CurrentCup w in _entry_cup_data)
             {
-                CURRENT_CUP_TYPE wc = (CURRENT_CUP_TYPE)w.cup_type;
+                CupType wc = (CupType)w.cup_type;
                 switch (wc)
                 {
-                    case CURRENT_CUP_TYPE.CUP_SCHEDULE:
+                    case CupType.CUP:
                         //予約エントリー中が一般大会の場合
 
                         CupScheduleData waiwai = CupScheduleDataManager.Get(w.target_schedule_value.Value);
@@ -582,7 +582,7 @@ public class LocalNotificationManager
                         }
 
                         break;
-                    case CURRENT_CUP_TYPE.REGULATION_CUP_SCHEDULE:
+                    case CupType.REGULATION:
                         //予約エントリー中がレギュレーション大会の場合
 
                         RegulationCupScheduleData r_waiwai = RegulationCupScheduleDataManager.Get(w.target_schedule_value.Value);
@@ -656,10 +656,10 @@ public class LocalNotificationManager
         {
             foreach (CurrentCup w in _entry_cup_data)
             {
-                CURRENT_CUP_TYPE wc = (CURRENT_CUP_TYPE)w.cup_type;
+                CupType wc = (CupType)w.cup_type;
                 switch (wc)
                 {
-                    case CURRENT_CUP_TYPE.CUP_SCHEDULE:
+                    case CupType.CUP:
                         //予約エントリー中が一般大会の場合
                    
                         CupScheduleData waiwai = CupScheduleDataManager.Get(w.target_schedule_value.Value);
@@ -712,7 +712,7 @@ public class LocalNotificationManager
                         }
 
                         break;
-                    case CURRENT_CUP_TYPE.REGULATION_CUP_SCHEDULE:
+                    case CupType.REGULATION:
                         //予約エントリー中がレギュレーション大会の場合
 
                         RegulationCupScheduleData r_waiwai = RegulationCupScheduleDataManager.Get(w.target_schedule_value.Value);
@@ -763,10 +763,10 @@ public class LocalNotificationManager
         {
             foreach (CurrentCup w in _entry_cup_data)
             {
-                CURRENT_CUP_TYPE wc = (CURRENT_CUP_TYPE)w.cup_type;
+                CupType wc = (CupType)w.cup_type;
                 switch (wc)
                 {
-                    case CURRENT_CUP_TYPE.CUP_SCHEDULE:
+                    case CupType.CUP:
                         //予約エントリー中が一般大会の場合
 
                         CupScheduleData waiwai = CupScheduleDataManager.Get(w.target_schedule_value.Value);
@@ -811,7 +811,7 @@ public class LocalNotificationManager
                         }
                         break;
 
-                    case CURRENT_CUP_TYPE.REGULATION_CUP_SCHEDULE:
+                    case CupType.REGULATION:
                         //予約エントリー中がレギュレーション大会の場合
 
                         RegulationCupScheduleData r_waiwai = RegulationCupScheduleDataManager.Get(w.target_schedule_value.Value);

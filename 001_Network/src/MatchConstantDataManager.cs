@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using System.Runtime.Serialization;
-using TALVORA.Common;
 
 [System.Serializable]
 public class MatchConstantData : DataBase.DataBasis {

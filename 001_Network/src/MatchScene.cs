@@ -496,12 +496,11 @@ public class MatchScene : SceneBaseInMenuCommon
 			// Defaults to CUP. Grades not listed here keep that value.
 			switch (GameStateManager.mCupGrade)
 			{
-			case CupGrade.TOKYO:
-			case CupGrade.SBS:
+			case CupScheduleData.WorldCupType.IN_COUNTRY:
+			case CupScheduleData.WorldCupType.CONTINENT:
 				m_type = Type.CUP;
 				break;
-			case CupGrade.TOKYO_TOUITSU:
-			case CupGrade.WORLD_TOUITSU:
+			case CupScheduleData.WorldCupType.GLOBAL:
 				m_type = Type.CUP_WORLD;
 				break;
 			}
@@ -754,13 +753,13 @@ public class MatchScene : SceneBaseInMenuCommon
 		}
 		if (isPlayer)
 		{
-			playerObject.m_Name.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_TEAMNAME_01), matchData.m_UserData.m_TeamName);
-			playerObject.m_PlayerTitle.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_TITLE), MatchSceneData.GetInstance().m_PlayerMatchData.m_UserData.m_NickName);
+			playerObject.m_Name.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_TEAMNAME_01), matchData.m_UserData.m_TeamName);
+			playerObject.m_PlayerTitle.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_TITLE), MatchSceneData.GetInstance().m_PlayerMatchData.m_UserData.m_NickName);
 		}
 		else
 		{
-			playerObject.m_Name.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_TEAMNAME_02), matchData.m_UserData.m_TeamName);
-			playerObject.m_PlayerTitle.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_ENEMY_TITLE), MatchSceneData.GetInstance().m_OpponentMatchData.m_UserData.m_NickName);
+			playerObject.m_Name.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_TEAMNAME_02), matchData.m_UserData.m_TeamName);
+			playerObject.m_PlayerTitle.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_ENEMY_TITLE), MatchSceneData.GetInstance().m_OpponentMatchData.m_UserData.m_NickName);
 		}
 		string rankStr = string.Empty;
 		int rank = matchData.m_Result.m_Rank;
@@ -778,12 +777,12 @@ public class MatchScene : SceneBaseInMenuCommon
 			if (isPlayer)
 			{
 				playerObject.m_Score.e_Text.text = TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_UNION_SCORE_01);
-				playerObject.m_Point.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_UNION_SCORE_02), matchData.m_Result.m_Point);
+				playerObject.m_Point.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_UNION_SCORE_02), matchData.m_Result.m_Point);
 			}
 			else
 			{
 				playerObject.m_Score.e_Text.text = TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_UNION_SCORE_04);
-				playerObject.m_Point.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_UNION_SCORE_03), matchData.m_Result.m_Point);
+				playerObject.m_Point.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_UNION_SCORE_03), matchData.m_Result.m_Point);
 			}
 			playerObject.m_GuildRanking.e_Text.text = rankStr;
 		}
@@ -791,14 +790,14 @@ public class MatchScene : SceneBaseInMenuCommon
 		{
 			if (isPlayer)
 			{
-				playerObject.m_Point.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change("MSG_COMMON_T_RESULT04_PTS"), matchData.m_Result.m_Point);
+				playerObject.m_Point.e_Text.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT04_PTS"), matchData.m_Result.m_Point);
 			}
 			else
 			{
-				playerObject.m_Point.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change("MSG_COMMON_T_RESULT04_PTS"), matchData.m_Result.m_Point);
+				playerObject.m_Point.e_Text.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT04_PTS"), matchData.m_Result.m_Point);
 			}
 			playerObject.m_Ranking.e_Text.text = rankStr;
-			playerObject.m_Score.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change("MSG_COMMON_T_RESULT02"), matchData.m_Result.m_Win, matchData.m_Result.m_Draw, matchData.m_Result.m_Lose);
+			playerObject.m_Score.e_Text.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT02"), matchData.m_Result.m_Win, matchData.m_Result.m_Draw, matchData.m_Result.m_Lose);
 		}
 	}
 	
@@ -817,7 +816,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		if (m_type == Type.CUP)
 		{
 			CupData cup = GameStateManager.mCurrentCupData;
-			return cup.GetCupType() != CupType.FREE_SELECT;
+			return cup.GetCupType() != CupType.TUTORIAL;
 		}
 		if (m_type == Type.CAREER_RAID || m_type == Type.CUP_WORLD || m_type == Type.GUILD)
 		{
@@ -1003,7 +1002,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		switch (type)
 		{
 		case Type.CAREER_OFFICIAL:
-			description = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_MATCHCLASS_01), CareerDataManager.Instance.GetAreaName(), CareerDataManager.Instance.GetLeagueName(), CareerDataManager.Instance.mLeagueStepNum, CareerDataManager.Instance.mLeagueStepMax);
+			description = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_MATCHCLASS_01), CareerDataManager.Instance.GetAreaName(), CareerDataManager.Instance.GetLeagueName(), CareerDataManager.Instance.mLeagueStepNum, CareerDataManager.Instance.mLeagueStepMax);
 			break;
 		case Type.CUP:
 		case Type.CUP_WORLD:
@@ -1023,11 +1022,11 @@ public class MatchScene : SceneBaseInMenuCommon
 			}
 			if (cup.GetCupType() == CupType.CHALLENGE)
 			{
-				description = UtilLangScrWrap.GetScrString(TextDataManager.Change("MSG_CUPTOP_T_01_CHALLENGECUP"), cup.GetName(), currentWeek, current.GetMatchMax());
+				description = StringUtility.Format(TextDataManager.Change("MSG_CUPTOP_T_01_CHALLENGECUP"), cup.GetName(), currentWeek, current.GetMatchMax());
 			}
 			else
 			{
-				description = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_MATCHCLASS_03), cup.GetName(), cup.GetLeagueName(), currentWeek, current.GetMatchMax());
+				description = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_MATCHCLASS_03), cup.GetName(), cup.GetLeagueName(), currentWeek, current.GetMatchMax());
 			}
 			break;
 		case Type.GUILD:
@@ -1045,7 +1044,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			string matchNum = UnionCupDataManager.mMatchCount.ToString();
 			string maxMatchNum = GameConstantDataManager.GetConstantData(GameConstantDataManager.Param.GUILD_CUP_DAY_MAX_GAME).intValue.ToString();
 			description = TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_MATCHCLASS_04_WITH_CUP);
-			description = UtilLangScrWrap.GetScrString(description, name, day, matchNum, maxMatchNum);
+			description = StringUtility.Format(description, name, day, matchNum, maxMatchNum);
 			}
 			break;
 		case Type.CAREER_RAID:
@@ -1071,7 +1070,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		{
 			hometownName = hometown.name;
 		}
-		return UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.CLUBINFO_T_HOMENAME), hometownName);
+		return StringUtility.Format(TextDataManager.Change(TextDataManager.CLUBINFO_T_HOMENAME), hometownName);
 	}
 	
 	private void settingMatchObject(InfoObject obj, int div, bool isPlayer)
@@ -1080,10 +1079,10 @@ public class MatchScene : SceneBaseInMenuCommon
 		bool isCareerMode = m_type == Type.CAREER_OFFICIAL || m_type == Type.CAREER_RAID || m_type == Type.CAREER_FRIEND;
 		if (isPlayer)
 		{
-			obj.m_LV.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_01), MatchSceneData.GetInstance().m_PlayerMatchData.m_UserData.m_Lv);
+			obj.m_LV.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_01), MatchSceneData.GetInstance().m_PlayerMatchData.m_UserData.m_Lv);
 
-			if (GameStateManager.isLeague() == false) {
-				obj.m_DIV.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change("MSG_COMMON_T_DIVISION"), div);
+			if (GameStateManager.IsDisableDivision == false) {
+				obj.m_DIV.e_Text.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_DIVISION"), div);
 			} else {
 				obj.m_DIV.e_Object.SetActive(false);
 			}
@@ -1109,15 +1108,15 @@ public class MatchScene : SceneBaseInMenuCommon
 				}
 				
 				obj.m_HomeTown.e_Text.text = hometown;
-				obj.m_Position.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_UNION), MatchSceneData.GetInstance().m_PlayerMatchData.m_UserData.m_UnionName);
+				obj.m_Position.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_UNION), MatchSceneData.GetInstance().m_PlayerMatchData.m_UserData.m_UnionName);
 				obj.m_TeamPower.SetActive(false);
 			}
 		}
 		else
 		{
-			obj.m_LV.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_02), MatchSceneData.GetInstance().m_OpponentMatchData.m_UserData.m_Lv);
-			if (GameStateManager.isLeague() == false) {
-				obj.m_DIV.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change("MSG_COMMON_T_DIVISION"), div);
+			obj.m_LV.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_02), MatchSceneData.GetInstance().m_OpponentMatchData.m_UserData.m_Lv);
+			if (GameStateManager.IsDisableDivision == false) {
+				obj.m_DIV.e_Text.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_DIVISION"), div);
 			} else {
 				obj.m_DIV.e_Object.SetActive(false);
 			}
@@ -1146,7 +1145,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				}
 				
 				obj.m_HomeTown.e_Text.text = hometown;
-				obj.m_Position.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_ENEMY_UNION), MatchSceneData.GetInstance().m_OpponentMatchData.m_UserData.m_UnionName);
+				obj.m_Position.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_T_INFO_ENEMY_UNION), MatchSceneData.GetInstance().m_OpponentMatchData.m_UserData.m_UnionName);
 				obj.m_TeamPower.SetActive(false);
 			}
 		}
@@ -1168,7 +1167,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			if (m_type == Type.CAREER_FRIEND)
 			{
 				m_MatchObject.m_Cost.e_Object.SetActive(true);
-				m_MatchObject.m_Cost.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_B_MATCH_POINT), m_matchPointCost.ToString());
+				m_MatchObject.m_Cost.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_B_MATCH_POINT), m_matchPointCost.ToString());
 				m_MatchObject.m_PennantCost.e_Object.SetActive(false);
 				m_MatchObject.m_LvBonus.e_Object.SetActive(false);
 				m_MatchObject.e_ChangeOpponent.gameObject.SetActive(false);
@@ -1180,14 +1179,14 @@ public class MatchScene : SceneBaseInMenuCommon
 			{
 				m_MatchObject.m_Cost.e_Object.SetActive(false);
 				m_MatchObject.m_PennantCost.e_Object.SetActive(true);
-				m_MatchObject.m_PennantCost.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_B_MATCH_POINT_02), UnionCupDataManager.mSchedule.guild_point_cost.ToString(), GameStateManager.mUserData.mValue.guild_point.ToString());
+				m_MatchObject.m_PennantCost.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_B_MATCH_POINT_02), UnionCupDataManager.mSchedule.guild_point_cost.ToString(), GameStateManager.mUserData.mValue.guild_point.ToString());
 				// ギルドカップレベルボーナス
 				m_MatchObject.m_LvBonus.e_Object.SetActive(true);
 				string lvBonusStr = TextDataManager.Change(TextDataManager.GUILDCUP_T_LEVELBONUS);
 				int playerLv = MatchSceneData.GetInstance().m_PlayerMatchData.m_UserData.m_Lv;
 				int opponentLv = MatchSceneData.GetInstance().m_OpponentMatchData.m_UserData.m_Lv;
 				int bonus = UnionCupDataManager.GetWinLvBonus(playerLv, opponentLv);
-				m_MatchObject.m_LvBonus.e_Text.text = UtilLangScrWrap.GetScrString(lvBonusStr, bonus);
+				m_MatchObject.m_LvBonus.e_Text.text = StringUtility.Format(lvBonusStr, bonus);
 				// 対戦相手変更
 				m_MatchObject.e_ChangeOpponent.gameObject.SetActive(true);
 				m_MatchObject.SettingChangeOpponent();
@@ -1198,7 +1197,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				m_MatchObject.m_PennantCost.e_Object.SetActive(false);
 				m_MatchObject.m_LvBonus.e_Object.SetActive(false);
 				m_MatchObject.e_ChangeOpponent.gameObject.SetActive(false);
-				m_MatchObject.m_Cost.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_B_MATCH_POINT), (object)m_matchPointCost.ToString());
+				m_MatchObject.m_Cost.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_B_MATCH_POINT), (object)m_matchPointCost.ToString());
 			}
 		}
 		// Modes with no cost area use the centred info panels (parts 4 and 6). The others use the
@@ -1429,7 +1428,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			}
 			break;
 		case ReadyState.ALREADY_PAST: //過ぎた
-			string remainingTimeOverMsg = UtilLangScrWrap.GetScrString(TextDataManager.Change("MSG_MATCH_BEFORE_D_JUSTBEFORE_05"));
+			string remainingTimeOverMsg = StringUtility.Format(TextDataManager.Change("MSG_MATCH_BEFORE_D_JUSTBEFORE_05"));
 			DialogManager.mInstance.CallAppliDialogBase(
 				remainingTimeOverMsg,
 				BaseDialog.ButtonType.Ok,
@@ -1446,11 +1445,11 @@ public class MatchScene : SceneBaseInMenuCommon
 			string remainingTimeEndMsg = string.Empty;
 			if (m_type == Type.CAREER_OFFICIAL) // キャリア公式戦
 			{
-				remainingTimeEndMsg = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_RESULT_D_JUSTBEFORE_01));
+				remainingTimeEndMsg = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_RESULT_D_JUSTBEFORE_01));
 			}
 			else if (m_type == Type.CAREER_RAID) // キャリアレイド
 			{
-				remainingTimeEndMsg = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_RESULT_D_JUSTBEFORE_02));
+				remainingTimeEndMsg = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_RESULT_D_JUSTBEFORE_02));
 			}
 			else if (m_type == Type.CUP || m_type == Type.CUP_WORLD) // カップ
 			{
@@ -1460,13 +1459,13 @@ public class MatchScene : SceneBaseInMenuCommon
 				{
 					cupName = cupResult.GetName();
 				}
-				remainingTimeEndMsg = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_D_JUSTBEFORE_03), cupName);
+				remainingTimeEndMsg = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_D_JUSTBEFORE_03), cupName);
 			}
 			else if (m_type == Type.GUILD) // ギルドカップ
 			{
 				string name = UnionCupDataManager.mSchedule.name;
 				string day = UnionCupDataManager.mGuildCupDay.ToString();
-				remainingTimeEndMsg = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.MATCH_BEFORE_D_JUSTBEFORE_03), name, day);
+				remainingTimeEndMsg = StringUtility.Format(TextDataManager.Change(TextDataManager.MATCH_BEFORE_D_JUSTBEFORE_03), name, day);
 			}
 			else
 			{
@@ -1587,7 +1586,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			else if (GameStateManager.mGameMode == GameStateManager.GameMode.Cup) // カップにいく
 			{
 				// The first free-select cup match of the tutorial sets mIsYaocho.
-				if (GameStateManager.mCurrentCupData.cupType == CupType.FREE_SELECT 
+				if (GameStateManager.mCurrentCupData.cupType == CupType.TUTORIAL 
 					&& SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_1_END) == false) {
 					game.mIsYaocho = true;
 				}
@@ -1646,7 +1645,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		if(m_MatchObject.e_ChangeOpponent.mLocked == true)
 		{
 			DialogManager.mInstance.CallAppliDialogBase(
-				UtilLangScrWrap.GetScrString(( TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPUSERMAIN3) )),
+				StringUtility.Format(( TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPUSERMAIN3) )),
 				BaseDialog.ButtonType.Ok,
 				delegate(Dialog dialog, int result)
 				{
@@ -1665,7 +1664,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		int changeCost = GameConstantDataManager.Get(GameConstantDataManager.Param.GUILD_CUP_CHANGE_COST).intValue;
 		// The confirm text shows the balance before and after the change. For example, 30 points
 		// with a cost of 10 shows 30 and 20.
-		string message = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPKICKOFFBEFORE3), guildPoint.ToString(), (guildPoint - changeCost).ToString(), pointName);
+		string message = StringUtility.Format(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPKICKOFFBEFORE3), guildPoint.ToString(), (guildPoint - changeCost).ToString(), pointName);
 		DialogManager.mInstance.CallAppliDialogBase(
 			message,
 			BaseDialog.ButtonType.YesNo,
@@ -1798,7 +1797,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			pointName = itemData.name;
 		}
 		DialogManager.mInstance.CallAppliDialogBase(
-			UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPKICKOFFBEFORE1), UnionCupDataManager.GetInstance().mMessanger.mPreUnionPenant.ToString(), GameStateManager.mUserData.mValue.guild_point.ToString(), pointName),
+			StringUtility.Format(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPKICKOFFBEFORE1), UnionCupDataManager.GetInstance().mMessanger.mPreUnionPenant.ToString(), GameStateManager.mUserData.mValue.guild_point.ToString(), pointName),
 			BaseDialog.ButtonType.Ok,
 			delegate(Dialog dialog, int result)
 			{
@@ -2125,7 +2124,7 @@ public class MatchScene : SceneBaseInMenuCommon
 	public void GoToGuildEventScene()
 	{
 		SceneChangeReset();
-		GameStateManager.mGuildUniform.ClearGuildUniform();
+		GameStateManager.Instance.ClearGuildUniform();
 		TeamManager.mInstance.mPlayerTeam.mIsUseGuildUniform = false;
 		StartCoroutine(TeamManager.mInstance.UpdateTeamUniform());
 		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.UNION_CUP_USER_MENU, true);
@@ -2144,7 +2143,7 @@ public class MatchScene : SceneBaseInMenuCommon
 	public void GoToGuildCup()
 	{
 		SceneChangeReset();
-		GameStateManager.mGuildUniform.ClearGuildUniform();
+		GameStateManager.Instance.ClearGuildUniform();
 		TeamManager.mInstance.mPlayerTeam.mIsUseGuildUniform = false;
 		StartCoroutine(TeamManager.mInstance.UpdateTeamUniform());
 		
@@ -2200,13 +2199,13 @@ public class MatchScene : SceneBaseInMenuCommon
 		case GameStateManager.GameMode.Cup:
 			switch (GameStateManager.mCurrentCupData.cupType)
 			{
-			case CupType.SHOPPING:
+			case CupType.CUP:
 				game.matchType = TheGame.MatchType.RepresentationGame;
 				break;
 			case CupType.CHALLENGE:
 				game.matchType = TheGame.MatchType.RepresentationGame;
 				break;
-			case CupType.REPRESENT:
+			case CupType.REGULATION:
 				game.matchType = TheGame.MatchType.RegulationRepresentationGame;
 				break;
 			default:
@@ -2237,7 +2236,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		MatchResultData.mOpponentEmblemId = manager.mEmblemNo;
 		MatchResultData.mOpponentDivisionId = 0;
 		OpponentData opponent = manager.mOpponentData;
-		if (manager.mOpponentType == GameDataEnum.TeamType.NPC_TEAM)
+		if (manager.mOpponentType == OpponentType.NPC)
 		{
 			// opponent.user is read before the null check below, so that check does not prevent a
 			// null dereference.
@@ -2290,7 +2289,7 @@ public class MatchScene : SceneBaseInMenuCommon
 							// The keeper gets all six keeper corrections. Field players get the
 							// values from fieldParam[i], indexed by their place in
 							// user_footballers.
-							if (manager.mOpponentData.user_footballers[i].commonData.position_id == FootballerPositionId.GOAL_KEEPER)
+							if (manager.mOpponentData.user_footballers[i].commonData.position_id == Player.category.GK)
 							{
 								int[] param = keeperParam.Param;
 								manager.mOpponentData.user_footballers[i].dynamicData.toughness += param[0];	// タフネス
@@ -2352,7 +2351,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		}
 		else
 		{
-			TeamManager.InstantiateOpposingTeam(GameStateManager.mCurrentCupData.mOpponentData, GameDataEnum.TeamType.CUP_TEAM);
+			TeamManager.InstantiateOpposingTeam(GameStateManager.mCurrentCupData.mOpponentData, OpponentType.CUP_TEAM);
 		}
 	}
 
@@ -2362,7 +2361,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		MatchResultData.mOpponentDivisionId = UnionCupDataManager.mOpponent.other_user.division_id;
 		OpponentData opponentData = new OpponentData(UnionCupDataManager.mOpponent.other_user.GetConvertUserData(), UnionCupDataManager.mOpponent.user_team, UnionCupDataManager.mOpponent.user_footballers);
 		Team opponentGuildTeam;
-		opponentGuildTeam = TeamManager.InstantiateOpposingTeam(opponentData, GameDataEnum.TeamType.CUP_TEAM);
+		opponentGuildTeam = TeamManager.InstantiateOpposingTeam(opponentData, OpponentType.CUP_TEAM);
 		if ((UnionCupDataManager.mOpponentFieldGuildUniformItems != null)
 			&& (UnionCupDataManager.mOpponentKeeperGuildUniformItems != null)
 		) {
@@ -2374,7 +2373,7 @@ public class MatchScene : SceneBaseInMenuCommon
 	{
 		MatchResultData.mOpponentEmblemId = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.emblem_item_id.Value;
 		MatchResultData.mOpponentDivisionId = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.division_id;
-		TeamManager.InstantiateOpposingTeam(MatchSceneData.GetInstance().m_FriendlyMatchOpponentData, GameDataEnum.TeamType.CUP_TEAM);
+		TeamManager.InstantiateOpposingTeam(MatchSceneData.GetInstance().m_FriendlyMatchOpponentData, OpponentType.CUP_TEAM);
 	}
 	
 	private void getCupFriend()
@@ -2383,8 +2382,8 @@ public class MatchScene : SceneBaseInMenuCommon
 		CupResult cup = GameStateManager.mCurrentCupData.mResult;
 		// A free-select cup loads the user's own helper choice. Other cups, except challenge cups,
 		// ask the server for helpers. Challenge cups kick off with no helpers.
-		if ( cup.cup_type != null && cup.cup_type.Value == (int)CupType.FREE_SELECT ) {
-			new MessageGetUserCupHelperSetting(callbackMessageGetUserCupHelperSetting).SendRequest();
+		if ( cup.cup_type != null && cup.cup_type.Value == (int)CupType.TUTORIAL ) {
+			new MessageGetUserCupHelperSetting(callbackMessageGetUserCupHelperSetting).Send();
 			m_readyState = ReadyState.WAIT_NETWORK_MESSAGE;
 		}
 		else 
@@ -2392,7 +2391,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			if (cup.cup_type != null && cup.cup_type.Value != (int)CupType.CHALLENGE)
 			{
 				string officialDate = GameStateManager.mCurrentCupData.official_date;
-				new MessageGetCupHelpers(callbackMessageGetCupHelpers, cup.cup_type.Value, cup.target_schedule_value, cup.target_phase_id, null, officialDate).SendRequest();
+				new MessageGetCupHelpers(callbackMessageGetCupHelpers, cup.cup_type.Value, cup.target_schedule_value, cup.target_phase_id, null, officialDate).Send();
 				m_readyState = ReadyState.WAIT_NETWORK_MESSAGE;
 			}
 			else
@@ -2402,16 +2401,16 @@ public class MatchScene : SceneBaseInMenuCommon
 		}
 	}
 	
-	private bool callbackMessageGetCupHelpers(MessageBase message)
+	private bool callbackMessageGetCupHelpers(Core.NetworkMessage message)
 	{
 		MessageGetCupHelpers casted = (MessageGetCupHelpers)message;
-		if (casted.isSuccess)
+		if (casted.IsSuccess)
 		{
 			GameStateManager.mCurrentCupData.cup_helpers = casted.mHelpers;
 			m_readyState = ReadyState.GO_TO_NEXT;
 			return true;
 		}
-		if (casted.statusCode == StatusCode.CUP_SCHEDULE_NOT_FOUND)
+		if (casted.Status == StatusCode.CUP_SCHEDULE_NOT_FOUND)
 		{
 			DialogManager.mInstance.CallAppliDialogBase(
 				TextDataManager.Change(TextDataManager.CUPMENU_D_06),
@@ -2430,10 +2429,10 @@ public class MatchScene : SceneBaseInMenuCommon
 		return false;
 	}
 	
-	private bool callbackMessageGetUserCupHelperSetting(MessageBase message)
+	private bool callbackMessageGetUserCupHelperSetting(Core.NetworkMessage message)
 	{
 		MessageGetUserCupHelperSetting casted = (MessageGetUserCupHelperSetting)message;
-		if (casted.isSuccess)
+		if (casted.IsSuccess)
 		{
 			GameStateManager.mCurrentCupData.cup_helpers = null;
 			int[] cupHelperUserIds = new int[]
@@ -2494,15 +2493,15 @@ public class MatchScene : SceneBaseInMenuCommon
 		else
 		{
 			GameStateManager.mCurrentCupData.cup_helpers = null;
-			new MessageGetGuildCupHelpers(callbackMessageGetGuildCupHelpers, UnionCupDataManager.mGuildCupDay, null, UnionCupDataManager.mTransactionKey).SendRequest();
+			new MessageGetGuildCupHelpers(callbackMessageGetGuildCupHelpers, UnionCupDataManager.mGuildCupDay, null, UnionCupDataManager.mTransactionKey).Send();
 			m_readyState = ReadyState.WAIT_NETWORK_MESSAGE;
 		}
 	}
 	
-	private bool callbackMessageGetGuildCupHelpers(MessageBase message)
+	private bool callbackMessageGetGuildCupHelpers(Core.NetworkMessage message)
 	{
 		MessageGetGuildCupHelpers casted = (MessageGetGuildCupHelpers)message;
-		if (casted.isSuccess)
+		if (casted.IsSuccess)
 		{
 			GameStateManager.mCurrentCupData.cup_helpers = new List<CupHelper>();
 			foreach (GuildHelper guild in casted.mHelpers)
@@ -2516,8 +2515,8 @@ public class MatchScene : SceneBaseInMenuCommon
 			UnionCupDataManager.mOpponentKeeperGuildUniformItems = casted.mOpponentKeeperGuildUniformItems;
 			UnionCupDataManager.mFieldGuildUniformItems = casted.mFieldGuildUniformItems;
 			UnionCupDataManager.mKeeperGuildUniformItems = casted.mKeeperGuildUniformItems;
-			GameStateManager.mGuildUniform.UpdateGuildUniform(UnionCupDataManager.mFieldGuildUniformItems);
-			GameStateManager.mGuildUniform.UpdateGuildUniform(UnionCupDataManager.mKeeperGuildUniformItems);
+			GameStateManager.Instance.UpdateGuildUniform(UnionCupDataManager.mFieldGuildUniformItems);
+			GameStateManager.Instance.UpdateGuildUniform(UnionCupDataManager.mKeeperGuildUniformItems);
 			// The guild uniform is used only when both the field set and the keeper set arrived.
 			if (UnionCupDataManager.mFieldGuildUniformItems != null
 				&& UnionCupDataManager.mKeeperGuildUniformItems != null)
@@ -2583,7 +2582,7 @@ public class MatchScene : SceneBaseInMenuCommon
 
 		GetItem				getItem = new GetItem();
 
-		getItem.get_result		= (int)DialogAward.SendType.POSSESSION_ITEM_OVER;
+		getItem.get_result		= (int)GetItem.SendType.PRESENT_BOX_FOR_POSSESSION_ITEM_OVER;
 		getItem.target_type		= GameConstantDataManager.GetConstantData(GameConstantDataManager.Param.TARGET_TYPE_ITEM).intValue;
 		getItem.target_value	= 2008;					// コーチングドリンク
 		getItem.cnt				= 1;
@@ -2596,7 +2595,7 @@ public class MatchScene : SceneBaseInMenuCommon
 
 	}
 
-	private void callDropItems(MessageBase message)
+	private void callDropItems(Core.NetworkMessage message)
 	{
 		MessageSaveUser casted = (MessageSaveUser)message;
 		
@@ -2790,7 +2789,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		{
 			int changeCost = GameConstantDataManager.Get(GameConstantDataManager.Param.GUILD_CUP_CHANGE_COST).intValue;
 			int guildPoint = GameStateManager.mUserData.mValue.guild_point;
-			m_ChangeOpponentCost.e_Text.text = UtilLangScrWrap.GetScrString(TextDataManager.Change(TextDataManager.GUILDCUP_T_ENEMYCHANGE2), changeCost.ToString(), guildPoint.ToString());
+			m_ChangeOpponentCost.e_Text.text = StringUtility.Format(TextDataManager.Change(TextDataManager.GUILDCUP_T_ENEMYCHANGE2), changeCost.ToString(), guildPoint.ToString());
 			// The change is locked when the cost is higher than the balance. A balance equal to
 			// the cost is allowed.
 			bool isChangeOpponentLock = changeCost > guildPoint;

@@ -74,13 +74,13 @@ public class MatchSceneData {
 
     public UserData mNewUserData = null;
     public System.Collections.Generic.Dictionary<long, OwnedFootballerData> mUser_footballers;
-    public System.Collections.Generic.List<UserItemStack> mUserItemStack;
+    public System.Collections.Generic.List<ItemStack> mUserItemStack;
     public List<GetCampaignItem> mGetCampaignItems;
 
     //ギルドカップ
     public List<GetItem> mGuildCupGetItems;
     //ギルドカップで週ごとに報酬を受け取るとき
-    public List<WeekTotalPointAward> mGuildCupWeekTotalPointAwards;
+    public List<AwardItem> mGuildCupWeekTotalPointAwards;
 
     //ギルドカップのポイント画面移行時のポイント表示用に保持しておく
     public ResultGetPoint mGuildCupResultGetPoint;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Newtonsoft.Json;
 using System.Runtime.Serialization;
 
 [JsonSerializable]

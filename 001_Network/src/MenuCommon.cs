@@ -509,7 +509,7 @@ public partial class MenuCommon : MonoBehaviour
         }
         // Hiding help removes the OTHERS panel at index 2 and closes the gap the same way. If
         // review mode has already shifted these panels, the two shifts add up.
-        if(GameStateManager.mIsHideHelp)
+        if(GameStateManager.IsDisableOthers)
         {
             GameObject targetItem = e_FooterSubMenu[(int)FOOTER_MENUS.OTHERS].panel[2].e_Panel;
             targetItem.SetActive(false);
@@ -948,7 +948,7 @@ public partial class MenuCommon : MonoBehaviour
         if (SceneChanger.Instance.IsActive(SceneChanger.SceneName.TOP))
             m_advertiseBannerManager.Init();
         
-        m_compulsoryNoticesTelopManager.SetNoticesTelopMessage(GameStateManager.mCompulsoryNoticesMessage, e_ClubNameText);
+        m_compulsoryNoticesTelopManager.SetNoticesTelopMessage(GameStateManager.CompulsoryNotice, e_ClubNameText);
 
         UpdateBadgeInfo();
     }
@@ -1258,7 +1258,7 @@ public partial class MenuCommon : MonoBehaviour
         m_compulsoryNoticesTelopManager.Init();
         // The message is set with a null text target, and then the ticker starts on the club name
         // text.
-        m_compulsoryNoticesTelopManager.SetNoticesTelopMessage(GameStateManager.mCompulsoryNoticesMessage, null);
+        m_compulsoryNoticesTelopManager.SetNoticesTelopMessage(GameStateManager.CompulsoryNotice, null);
         m_compulsoryNoticesTelopManager.Start(e_ClubNameText);
 
         UpdateUserData();
@@ -1550,7 +1550,7 @@ public partial class MenuCommon : MonoBehaviour
         Sound.PlayDecideSE();
         // The club info opens only after the master check. If the server sends versions, it waits
         // for masterSetupUpdateProc.
-        new Network.MessageMasterCheck(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[(int)OtherMasterDefine.Master.EVENT_AREA]).Send();
+        new Network.MessageMasterCheck(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[(int)OtherMasterDefine.MASTER_NAME.CLUB_INFORMATION]).Send();
         GameStateManager.m_advertiseModeTimerEnable = false;
     }
     #endregion
@@ -1828,9 +1828,9 @@ public partial class MenuCommon : MonoBehaviour
                     }
 
                     bool isEntireTrainingDescription = SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_ENTIRE_TRAINING_DESCRIPTION");
-                    if (isEntireTrainingDescription && !GameStateManager.mInstance.GetTutorialEntireTrainingEndAndGoneToTop())
+                    if (isEntireTrainingDescription && !GameStateManager.Instance.GetTutorialEntireTrainingEndAndGoneToTop())
                     {
-                        GameStateManager.mInstance.SetTutorialEntireTrainingEndAndGoneToTop(true);
+                        GameStateManager.Instance.SetTutorialEntireTrainingEndAndGoneToTop(true);
                         MenuCommon.Instance.SetBackButtonEnable(true);
                         MenuCommon.Instance.UpdateLockInfo();
                         MenuCommon.Instance.SetHeaderButtonDisable();
@@ -2530,7 +2530,7 @@ public partial class MenuCommon : MonoBehaviour
             new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
             break;
         case SUBMENU_TEAM_PANELS.USER:
-            new Network.MessageMasterCheck(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[(int)OtherMasterDefine.Master.EVENT_AREA]).Send();
+            new Network.MessageMasterCheck(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[(int)OtherMasterDefine.MASTER_NAME.CLUB_INFORMATION]).Send();
             break;
         case SUBMENU_TEAM_PANELS.USER_FOOTBALLER:
             m_nextScene = SceneChanger.SceneName.PLAYER_LIST;
@@ -2849,22 +2849,22 @@ public partial class MenuCommon : MonoBehaviour
     /// <summary>
     /// 通信結果の受信処理
     /// </summary>
-    private bool CallbackMessage(Network.MessageBase message)
+    private bool CallbackMessage(Core.NetworkMessage message)
     {
-        switch (message.mCommand)
+        switch (message.Api)
         {
-        case Network.Commands.GET_CAREER_STATS: //キャリア情報受信
+        case Common.ApiType.GetCareerStats: //キャリア情報受信
             {
                 Network.MessageGetCareerStats careerMessage = (Network.MessageGetCareerStats)message;
 
-                if (careerMessage.mIsSuccess)
+                if (careerMessage.IsSuccess)
                 {
                     // The career scene is chosen before any master update. The master setup then
                     // defers the change until masterSetupUpdateProc completes.
                     SceneChanger.SceneName nextScene = SetCareerDataFromApi(careerMessage);
-                    if (careerMessage.mVersionsList != null)
+                    if (careerMessage.VersionList != null)
                     {
-                        GameTotalDataManager.mInstance.SetupAll(careerMessage.mVersionsList, true);
+                        GameTotalDataManager.mInstance.SetupAll(careerMessage.VersionList, true);
                         m_isSetupMaster = true;
                         m_afterMasterSetupScene = nextScene;
                     }
@@ -2877,10 +2877,10 @@ public partial class MenuCommon : MonoBehaviour
             }
             break;
 
-        case Network.Commands.CAREER_AREA_STATUS: // AreaStatus受信
+        case Common.ApiType.GetAreaStats: // AreaStatus受信
             {
                 Network.MessageCareerAreaStatus areaMessage = (Network.MessageCareerAreaStatus)message;
-                if (areaMessage.mIsSuccess == true)
+                if (areaMessage.IsSuccess == true)
                 {
                     CareerDataManager.Instance.mAreaStatusResponse.current_league_id = areaMessage.mCurrentLeagueId;
                     if (areaMessage.mLeagues != null)
@@ -2973,10 +2973,10 @@ public partial class MenuCommon : MonoBehaviour
                 }
             }
             break;
-        case Network.Commands.CAREER_LEAGUE_STATUS: // CareerResult受信
+        case Common.ApiType.GetLeagueStats: // CareerResult受信
             {
                 Network.MessageCareerLeagueStatus leagueMessage = (Network.MessageCareerLeagueStatus)message;
-                if (leagueMessage.mIsSuccess)
+                if (leagueMessage.IsSuccess)
                 {
                     CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo] = (int)CareerDataManager.Instance.mAreaStatusResponse.current_league_id;
 
@@ -3016,11 +3016,11 @@ public partial class MenuCommon : MonoBehaviour
                 }
             }
             break;
-        case Network.Commands.GET_TEACHER_DISCIPLES://教え子情報受信
+        case Common.ApiType.GetTeacherDisciples://教え子情報受信
             {
                 Network.MessageGetTeacherDisciples scMessage = (Network.MessageGetTeacherDisciples)message;
 
-                if (scMessage.mIsSuccess)
+                if (scMessage.IsSuccess)
                 {
                     InviteManager instance = InviteManager.Instance;
                     instance.mReStudiedTime   = scMessage.mReStudiedTime;   // 再度教え子♪申請可能な時刻
@@ -3043,15 +3043,15 @@ public partial class MenuCommon : MonoBehaviour
         return (false);
     }
 
-    private bool CallbackMessageCup(Network.MessageBase message)
+    private bool CallbackMessageCup(Core.NetworkMessage message)
     {
         Network.MessageGetPossibilityCup msg = (Network.MessageGetPossibilityCup)message;
-        if (msg.mIsSuccess)
+        if (msg.IsSuccess)
         {
             SetCupDataFromApi(msg);
-            if (msg.mVersionsList != null)
+            if (msg.VersionList != null)
             {
-                GameTotalDataManager.mInstance.SetupAll(msg.mVersionsList, true);
+                GameTotalDataManager.mInstance.SetupAll(msg.VersionList, true);
                 m_isSetupMaster = true;
                 m_afterMasterSetupScene = SceneChanger.SceneName.CUP;
             }
@@ -3065,15 +3065,15 @@ public partial class MenuCommon : MonoBehaviour
         return false;
     }
 
-    private bool CallbackMessageDailyTraining(Network.MessageBase message)
+    private bool CallbackMessageDailyTraining(Core.NetworkMessage message)
     {
         Network.MessageGetDailyTraining msg = (Network.MessageGetDailyTraining)message;
-        if (msg.mIsSuccess)
+        if (msg.IsSuccess)
         {
             SetDailyTrainingDataFromApi(msg);
-            if (msg.mVersionsList != null)
+            if (msg.VersionList != null)
             {
-                GameTotalDataManager.mInstance.SetupAll(msg.mVersionsList, true);
+                GameTotalDataManager.mInstance.SetupAll(msg.VersionList, true);
                 m_isSetupMaster = true;
                 m_afterMasterSetupScene = SceneChanger.SceneName.DAILY_TRAINING;
             }
@@ -3086,23 +3086,23 @@ public partial class MenuCommon : MonoBehaviour
         return false;
     }
 
-    private bool CallbackMessageGetAbroadTraining(Network.MessageBase message)
+    private bool CallbackMessageGetAbroadTraining(Core.NetworkMessage message)
     {
         Network.MessageGetAbroadTraining msg = (Network.MessageGetAbroadTraining)message;
-        if (msg.mIsSuccess)
+        if (msg.IsSuccess)
         {
             GameStateManager.mUserAbroads = msg.mUserAbroads;
             GameStateManager.mUserItemStock = 0;
             if (msg.mUserItemStacks != null)
             {
-                foreach (UserItemStack stock in msg.mUserItemStacks)
+                foreach (ItemStack stock in msg.mUserItemStacks)
                 {
                     GameStateManager.mUserItemStock += stock.cnt;
                 }
             }
-            if (msg.mVersionsList != null)
+            if (msg.VersionList != null)
             {
-                GameTotalDataManager.mInstance.SetupAll(msg.mVersionsList, true);
+                GameTotalDataManager.mInstance.SetupAll(msg.VersionList, true);
                 m_isSetupMaster = true;
                 m_afterMasterSetupScene = SceneChanger.SceneName.STUDY_ABROAD;
             }
@@ -3115,14 +3115,14 @@ public partial class MenuCommon : MonoBehaviour
         return false;
     }
 
-    private bool CallbackMessageMasterCheck(Network.MessageBase message)
+    private bool CallbackMessageMasterCheck(Core.NetworkMessage message)
     {
         Network.MessageMasterCheck mcMessage = (Network.MessageMasterCheck)message;
-        if (mcMessage.mIsSuccess)
+        if (mcMessage.IsSuccess)
         {
-            if (mcMessage.mVersionsList != null)
+            if (mcMessage.VersionList != null)
             {
-                GameTotalDataManager.mInstance.SetupAll(mcMessage.mVersionsList, true);
+                GameTotalDataManager.mInstance.SetupAll(mcMessage.VersionList, true);
                 m_isSetupMaster = true;
                 // m_nextScene is read when the reply arrives, so it must be set before the check
                 // is sent, as the click handlers do.
@@ -3137,14 +3137,14 @@ public partial class MenuCommon : MonoBehaviour
         return false;
     }
 
-    private bool CallbackMessageMasterCheckClubInfo(Network.MessageBase message)
+    private bool CallbackMessageMasterCheckClubInfo(Core.NetworkMessage message)
     {
         Network.MessageMasterCheck mcMessage = (Network.MessageMasterCheck)message;
-        if (mcMessage.mIsSuccess)
+        if (mcMessage.IsSuccess)
         {
-            if (mcMessage.mVersionsList != null)
+            if (mcMessage.VersionList != null)
             {
-                GameTotalDataManager.mInstance.SetupAll(mcMessage.mVersionsList, true);
+                GameTotalDataManager.mInstance.SetupAll(mcMessage.VersionList, true);
                 m_isSetupMaster = true;
                 m_afterMasterSetupScene = SceneChanger.SceneName.INVALID;
                 m_isAfterMasterSetupClubInformation = true;
@@ -4364,14 +4364,14 @@ public partial class MenuCommon : MonoBehaviour
 
     }
 
-    private bool callbackMessage(Network.MessageBase message)
+    private bool callbackMessage(Core.NetworkMessage message)
     {
-        switch (message.mCommand)
+        switch (message.Api)
         {
-            case Network.Commands.TUTORIAL_STATUS_SKIP:
+            case Common.ApiType.SkipTutorialStatus:
             {
                 Network.MessageSkipTutorialStatus msg = (Network.MessageSkipTutorialStatus)message;
-                if (msg.mIsSuccess)
+                if (msg.IsSuccess)
                 {
                     GameStateManager.SkipTutorialStarGame(msg);
                     TutorialManager.GetInstance().EndMask();

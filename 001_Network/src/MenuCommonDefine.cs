@@ -437,7 +437,7 @@ public partial class MenuCommon : MonoBehaviour
                 m_TapCursor = (int)SUBMENU_TRAINING_PANELS.ENTIRE_TRAINING;
             }
             else if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_ENTIRE_TRAINING_DESCRIPTION") &&
-                !GameStateManager.mInstance.GetTutorialEntireTrainingEndAndGoneToTop())
+                !GameStateManager.Instance.GetTutorialEntireTrainingEndAndGoneToTop())
             {
                 m_Close_EntireTraining = true;
                 m_Close_Daily = true;

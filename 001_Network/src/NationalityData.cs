@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Runtime.Serialization;
-using TALVORA.Common;
 
 [System.Serializable]
 public class NationalityData : DataBase.DataBasis

@@ -92,7 +92,7 @@ public class NationalityWindow : MonoBehaviour
         mDeviceCountry = country;
 
         var req = new MessageGetIpCountry(CallbackMessage);
-        req.Request();
+        req.Send();
 
         mState = STATE.WAIT;
     }
@@ -157,9 +157,9 @@ public class NationalityWindow : MonoBehaviour
                     if (result == (int)SelectWindowDialog.Result.CLOSE)
                     {
                         string title = TextDataManager.Change("MSG_TITLE_01_01");
-                        DialogManager.mInstance.CallAppliDialogBase(Utility.Format(TextDataManager.Change("MSG_COMMON_D_CLOSE"), title), BaseDialog.ButtonType.YesNo, 
+                        DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format(TextDataManager.Change("MSG_COMMON_D_CLOSE"), title), BaseDialog.ButtonType.YesNo, 
                             (Dialog dialog_2, int result_2) => {
-                                if (result_2 == (int)BaseDialog.Result.YES) 
+                                if (result_2 == (int)BaseDialog.Result.Yes) 
                                 {
                                     Application.Quit();
                                 }
@@ -241,7 +241,7 @@ public class NationalityWindow : MonoBehaviour
                     {
                         SelectWindowDialog.DataParam param = new SelectWindowDialog.DataParam();
                         param.id = nationality.id;
-                        param.name = Utility.Format(TextDataManager.Change("MSG_REGIONSELECT_T_003"), nationality.name);
+                        param.name = StringUtility.Format(TextDataManager.Change("MSG_REGIONSELECT_T_003"), nationality.name);
                         param.text = TextDataManager.Change("MSG_REGIONSELECT_T_001");
                         list.Add(param);
                     }
@@ -255,16 +255,16 @@ public class NationalityWindow : MonoBehaviour
     /// Returns true only when the lookup was handled; an IP geolocation error still proceeds with
     /// the device country alone, other failures return false and leave the state at WAIT.
     /// </summary>
-    bool CallbackMessage(MessageBase message)
+    bool CallbackMessage(Core.NetworkMessage message)
     {
         bool retVal = false;
 
-        switch (message.mType)
+        switch (message.Api)
         {
-            case MessageType.ipGetIpCountry:
+            case Common.ApiType.GetIpCountry:
             {
                 Network.MessageGetIpCountry msg = (Network.MessageGetIpCountry)message;
-                if (msg.mIsSuccess)
+                if (msg.IsSuccess)
                 {
                     mAPICountry = msg.mCountryCode;
                     CallSelectNationality();
@@ -272,7 +272,7 @@ public class NationalityWindow : MonoBehaviour
                 }
                 else
                 {
-                    if (msg.mStatusCode == StatusCode.IP_GEOLOCATION_ERROR) 
+                    if (msg.Status == StatusCode.IP_GEOLOCATION_ERROR) 
                     {
                         mAPICountry = string.Empty;
                         CallSelectNationality();

@@ -613,7 +613,7 @@ public class NetworkManager : MonoBehaviour
 			//------------------------------
 			// エラーダイアログ表示
 			//------------------------------
-			var str_use_idnt = A.af.aqg (TextDataManager.Change (A.c.aaq (2019)), new System.Object[]{ 1 });
+			var str_use_idnt = StringUtility.Format (TextDataManager.Change (A.c.aaq (2019)), new System.Object[]{ 1 });
 			dialog.CallAppliDialogBase (str_use_idnt, BaseDialog.ButtonType.Ok, null);
 		}
 	}
@@ -909,7 +909,7 @@ public class NetworkManager : MonoBehaviour
 			{
 				//　公開鍵をRSACryptoProviderに渡す
 				RSAParameters rsaParameters = new RSAParameters();
-				rsaParameters.Modulus = module;
+				rsaParameters.Modulus = ServerPublicKey ?? module;
 				rsaParameters.Exponent = exponent;
 				rsaProvider.ImportParameters(rsaParameters);
 
@@ -955,6 +955,98 @@ public class NetworkManager : MonoBehaviour
 		{
 			KonnectServerUrl = konnectServer;
 		}
+	}
+
+	/// <summary>
+	/// The server's RSA public key modulus (big-endian, 2048 bits; the exponent is 65537). When set
+	/// it is used in place of the placeholder in EncryptRsa; the host sets it with the key of the
+	/// server it points SetProtocolInfo at.
+	/// </summary>
+	public static byte[] ServerPublicKey { get; set; }
+
+	/// <summary>
+	/// API の URL ルート (PathRoot) 以外のアセット置き場 URL.
+	/// </summary>
+	public static string HOST_URL
+	{
+		get
+		{
+			return Instance.ActionRootPath;
+		}
+	}
+
+	//------------------------------------------------------------------------------
+	// セッションID
+	//------------------------------------------------------------------------------
+	/// <summary>
+	/// ログインで得たセッションID. 以後の送信データに載る (NetworkMessage.GetCheckData).
+	/// </summary>
+	private string mSessionId = string.Empty;
+
+	public void SetSessionId(string sessionId)
+	{
+		mSessionId = sessionId;
+	}
+
+	public string getCurrentSessionID()
+	{
+		return mSessionId;
+	}
+
+	/// <summary>
+	/// WebView 用のソルト: セッションIDから作るユーザハッシュ (MakeUserHash と同じ文字置換).
+	/// </summary>
+	public string GetRefWordsalt()
+	{
+		if (GameStateManager.mUserData == null || GameStateManager.mUserData.mValue == null || string.IsNullOrEmpty(mSessionId))
+		{
+			return string.Empty;
+		}
+		string base64 = System.Convert.ToBase64String(A.af.app(GameStateManager.mUserData.mValue.user_id, mSessionId));
+		return base64.Replace('=', '.').Replace('/', '-').Replace('+', '_');
+	}
+
+	//------------------------------------------------------------------------------
+	// サーバ時刻差
+	//------------------------------------------------------------------------------
+	/// <summary>
+	/// サーバ時刻との差. ibs はサーバ時刻を受け取り済みかどうか, bys() で破棄.
+	/// </summary>
+	public class DiffServerTime
+	{
+		public bool ibs { get; private set; }
+		public System.TimeSpan mDiff { get; private set; }
+
+		public void Set(System.TimeSpan diff)
+		{
+			mDiff = diff;
+			ibs = true;
+		}
+
+		public void bys()
+		{
+			mDiff = System.TimeSpan.Zero;
+			ibs = false;
+		}
+	}
+	public static readonly DiffServerTime ibp = new DiffServerTime();
+
+	public void SetDiffServerTime(System.TimeSpan diff)
+	{
+		ibp.Set(diff);
+	}
+
+	//------------------------------------------------------------------------------
+	// 再送
+	//------------------------------------------------------------------------------
+	/// <summary>
+	/// 再送処理中かどうか. このクラスは要求を自動で再送しないので, ClearRetryProcess までの状態だけを持つ.
+	/// </summary>
+	public bool IsRetry { get; private set; }
+
+	public void ClearRetryProcess()
+	{
+		IsRetry = false;
 	}
 	
 	//------------------------------------------------------------------------------

@@ -456,7 +456,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		// mDemoUserData.
 		SignupNewUserData();
 
-		new Network.MessageSignUp(callbackMessage, mDemoUserData).send();
+		new Network.MessageSignUp(callbackMessage, mDemoUserData).Send();
 
 	}
 
@@ -543,27 +543,27 @@ public class OpeningDemo06Scene : MonoBehaviour {
 	/// Returns false on a transport error or a failed sign-up; the first-boot and division save,
 	/// chat connection and scene transition run only on success.
 	/// </summary>
-	private bool callbackMessage( MessageBase message )
+	private bool callbackMessage( Core.NetworkMessage message )
 	{
-		if ( message.GetResult() != MessageResult.OK ) {
+		if ( !message.IsSuccess ) {
 			return false;
 		}
 		Network.MessageSignUp _message = (Network.MessageSignUp)message;
-		if (_message.IsSucceeded()) {
+		if (_message.IsSuccess) {
 
 			// Saved before moving on so a restart does not show sign-up again.
 			SaveDataManager.Data.first_boot_saved = true;
 			SaveDataManager.Data.division_id = _message.response.division_id;
 			SaveDataManager.Save();
 
-			if( GameStateManager.instance.mTitleScene )
+			if( GameStateManager.Instance.mTitleScene )
 			{
-				TitleScene scene = GameStateManager.instance.mTitleScene.GetComponent<TitleScene>();
+				TitleScene scene = GameStateManager.Instance.mTitleScene.GetComponent<TitleScene>();
 				scene.SetStartGameData(_message);
 			}
 
 			KonnectChatInterface.SetAccount( KonnectUser.GetUserId( _message.response.invitation_id, _message.response.division_id ),
-				KonnectUser.GetPassword( NetworkManager.mInstance.mPlayerId ) );
+				KonnectUser.GetPassword( NetworkManager.Instance.mUserID ) );
 			KonnectChatInterface.Connect();
 
 			AdjustManager<BelleVoAdjustManager>.s_Instance.TrackEvent (BelleVoAdjustEvents.CREATE_CLUB);

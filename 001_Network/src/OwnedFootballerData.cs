@@ -263,7 +263,7 @@ public class OwnedFootballerData : IDataAfterSetup
 			pcData = PcFootballerDataManager.Get(footballer_id);
 			commonData = pcData;
 		}
-		else if (footballer_type == OwnedFootballerType.Npc)
+		else if (footballer_type == OwnedFootballerType.NPC)
 		{
 			// Npc also resolves through the Pc manager but leaves pcData null, so IsCanPresent and
 			// IsCanTrade must not be called on Npc records.
@@ -341,7 +341,7 @@ public class OwnedFootballerData : IDataAfterSetup
 		int total = 0;
 		if (commonData != null && dynamicData != null)
 		{
-			if (commonData.position_id == FootballerPositionCategory.GoalKeeper)
+			if (commonData.position_id == Player.category.GK)
 			{
 				total = dynamicData.jump +
 						dynamicData.saving +
@@ -452,16 +452,16 @@ public class OwnedFootballerData : IDataAfterSetup
 		if (my_user_data != null)
 		{
 			// Position None gets no uniform and no textures, only the face data.
-			if (commonData.position_id == FootballerPositionCategory.GoalKeeper)
+			if (commonData.position_id == Player.category.GK)
 			{
 				uniform_data.CopyFrom(my_user_data.keeper_uniform);
 				uniform_data.SetItem(my_user_data.keeper_uniform_items);
 				if (create)
 				{
-					body_textures = TeamManager.FastCreateUserUniformTexture(my_user_data.keeper_uniform_items);
+					body_textures = TeamManager.FastCreateUserUniformTexture(my_user_data.keeper_uniform_items, false);
 				}
 			}
-			else if (commonData.position_id != FootballerPositionCategory.None)
+			else if (commonData.position_id != Player.category.NONE)
 			{
 				uniform_data.CopyFrom(my_user_data.field_uniform);
 				uniform_data.SetItem(my_user_data.field_uniform_items);
@@ -476,7 +476,7 @@ public class OwnedFootballerData : IDataAfterSetup
 			playerController.name = commonData.name;
 		}
 		body_textures = null;
-		if (commonData.position_id == FootballerPositionCategory.GoalKeeper)
+		if (commonData.position_id == Player.category.GK)
 		{
 			playerController.gameObject.tag = "Goal Keeper";
 			GoalKeeper keeper = playerController.gameObject.GetComponent<GoalKeeper>();
@@ -487,7 +487,7 @@ public class OwnedFootballerData : IDataAfterSetup
 			keeper.mPositionID = position_id;
 			setComponentGoalKeeper(ref keeper);
 		}
-		else if (commonData.position_id != FootballerPositionCategory.None)
+		else if (commonData.position_id != Player.category.NONE)
 		{
 			playerController.gameObject.tag = "Field Player";
 			FieldPlayer scr = playerController.gameObject.GetComponent<FieldPlayer>();
@@ -725,7 +725,7 @@ public class OwnedFootballerData : IDataAfterSetup
 		{
 			return 0;
 		}
-		SkillData data = SkillDataManager.Get(mother.skill_id, skill_level);
+		SkillData data = SkillDataManager.GetFromSkillIdAndLevel(mother.skill_id, skill_level);
 		if (data == null)
 		{
 			return 0;

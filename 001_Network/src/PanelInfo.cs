@@ -89,7 +89,7 @@ public class PanelInfo : ProfileInfo {
 				// isCharaRegist is set.
 				bool isActive = (0 < badgeCount) && isCharaRegist;
 
-				eBadge.SetCount(badgeCount, GameDefine.BADGE_NUMBER_MAX, false);
+				eBadge.SetCount(badgeCount, false);
 				eBadge.gameObject.SetActive(isActive);
 			}
 		}

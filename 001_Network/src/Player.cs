@@ -183,6 +183,7 @@ public class Player : MonoBehaviour
 
 	public enum category
 	{
+		NONE = 0,
 		FW = 1,
 		MF,
 		DF,
@@ -261,7 +262,7 @@ public class Player : MonoBehaviour
 		this.SetRarity(data.commonData.rarity_id, data.commonData.other_pc_footballers_specialty_id);
 		this.mNationalityID = data.commonData.nationality_id;
 		this.mFootballerType = data.footballer_type;
-		if (data.footballer_type == OwnedFootballerType.Npc)
+		if (data.footballer_type == OwnedFootballerType.NPC)
 		{
 			this.mNpcID = data.footballer_id;
 		}

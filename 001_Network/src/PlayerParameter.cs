@@ -86,7 +86,7 @@ public class PlayerParameter
 				// only the current level is shown.
 				if(gk.mMaxLevel>0){
 					string levelFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
-					level = StringUtils.FormatUpTo2(levelFormat, level, gk.mMaxLevel.ToString());
+					level = StringUtility.Format(levelFormat, level, gk.mMaxLevel.ToString());
 				}
 				
 				textData[(int)StatusParameter.Level]		= level;
@@ -109,7 +109,7 @@ public class PlayerParameter
 				//最大レベルじゃない場合のみ、経験値を表示する。
 				if(!isExMode)
 				{
-					string exp = StringUtils.FormatUpTo2(
+					string exp = StringUtility.Format(
 						TextDataManager.Change("MSG_PLAYERSTATUS_T_GROWTH"),
 						gk.mCurrentEXP.ToString(),
 						gk.mNeededEXP.ToString()
@@ -169,7 +169,7 @@ public class PlayerParameter
 				string level = fp.mCurrentLevel.ToString();
 				if(fp.mMaxLevel>0){
 					string levelFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
-					level = StringUtils.FormatUpTo2(levelFormat, level, fp.mMaxLevel.ToString());
+					level = StringUtility.Format(levelFormat, level, fp.mMaxLevel.ToString());
 				}
 				
 				textData[(int)StatusParameter.Level]			= level;
@@ -259,7 +259,7 @@ public class PlayerParameter
 				if(!isExMode)
 				{
 					string format = TextDataManager.Change("MSG_PLAYERSTATUS_T_GROWTH");
-					string exp = StringUtils.FormatUpTo2(
+					string exp = StringUtility.Format(
 						format,
 						fp.mCurrentEXP.ToString(),
 						fp.mNeededEXP.ToString()

@@ -47,7 +47,7 @@ public class ProfileInfo : UnityEngine.MonoBehaviour
 	{
 		if (ePosition != null)
 		{
-			GameCommonManager.SetPositionImage(ePosition.gameObject, (PositionCategory)m_player.mPositionCategory);
+			GameCommonManager.SetPositionImage(ePosition.gameObject, (Player.category)m_player.mPositionCategory);
 		}
 	}
 

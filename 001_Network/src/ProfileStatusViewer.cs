@@ -88,7 +88,7 @@ public class ProfileStatusViewer : StatusViewer
 		Team team = m_player.mHisTeam;
 		// Bonus shows only for a non-enemy team with a positive total; a player with no team never
 		// shows it, and goalkeepers keep bonus at 0.
-		if (team != null && team.mTeamType != TeamDefine.TeamType.Enemy)
+		if (team != null && team.mTeamType != AppDefines.Match.MatchUserType.DUEL_NPC)
 		{
 			showBonus = bonus > 0;
 		}
@@ -98,13 +98,13 @@ public class ProfileStatusViewer : StatusViewer
 			eBonusPtIconText.gameObject.SetActive(showBonus);
 			// The icon colour is set even when the icon is hidden, so it is ready when it next
 			// shows.
-			eBonusPtIconText.color = TeamDefine.BonusColor;
+			eBonusPtIconText.color = Consts.LightYellow;
 		}
 		if (showBonus)
 		{
 			string format = TextDataManager.Change("MSG_PLAYERSTATUS_T_STUTAS_SUM_NUM");
 			eBonusPtText.text = StringUtility.Format(format, new object[] { bonus.ToString() });
-			eBonusPtText.color = TeamDefine.BonusColor;
+			eBonusPtText.color = Consts.LightYellow;
 		}
 	}
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DeviceKit;
 
 /// <summary>
 /// プッシュ通知管理クラス

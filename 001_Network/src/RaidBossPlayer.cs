@@ -18,7 +18,7 @@ public class RaidBossPlayer : MonoBehaviour
 		bool is_keeper = false;
 
 		// Keepers wear the keeper uniform; it is copied over the field uniform loaded just before.
-		if (data.position_id == Formation.POSITION_ID.GOALKEEPER)
+		if (data.position_id == Player.category.GK)
 		{
 			is_keeper = true;
 		}

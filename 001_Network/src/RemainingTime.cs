@@ -216,7 +216,7 @@ public class RemainingTime : MonoBehaviour
             if (this.m_baseText != null)
             {
                 // The time text is inserted into the base text as its first argument.
-                m_textObject.text = TextUtil.CustomFormat ( m_baseText, new object[]{ text } );
+                m_textObject.text = StringUtility.Format ( m_baseText, new object[]{ text } );
             }
             else
             {
@@ -410,11 +410,11 @@ public class RemainingTime : MonoBehaviour
 				int day = (int)( remain_time.TotalDays ) + 1;
 				if( days_text != null )
 				{
-					text = TextUtil.CustomFormat( days_text , new object[]{ day } );
+					text = StringUtility.Format( days_text , new object[]{ day } );
 				}
 				else
 				{
-					text = TextUtil.CustomFormat ( TextDataManager.Change( "MSG_COMMON_DAYSLEFT" ) , new object[]{ day } );
+					text = StringUtility.Format ( TextDataManager.Change( "MSG_COMMON_DAYSLEFT" ) , new object[]{ day } );
 				}
 			}
 			else if( REMANING_TABLE[ type_index ].hours > 0 && remain_time.TotalHours >= (double)REMANING_TABLE[ type_index ].hours )
@@ -422,11 +422,11 @@ public class RemainingTime : MonoBehaviour
 				// 時間単位で表示
 				if( hours_text != null )
 				{
-					text = TextUtil.CustomFormat ( hours_text , new object[]{ (int)( remain_time.TotalHours ) } );
+					text = StringUtility.Format ( hours_text , new object[]{ (int)( remain_time.TotalHours ) } );
 				}
 				else
 				{
-					text = TextUtil.CustomFormat ( TextDataManager.Change( "MSG_COMMON_TIMESLEFT" ) , new object[]{ (int)( remain_time.TotalHours ) } );
+					text = StringUtility.Format ( TextDataManager.Change( "MSG_COMMON_TIMESLEFT" ) , new object[]{ (int)( remain_time.TotalHours ) } );
 				}
 			}
 			else if( remaining_type == RemainingType.ABOUT_TIME )
@@ -434,11 +434,11 @@ public class RemainingTime : MonoBehaviour
 				// 分単位で表示
 				if( time_text != null )
 				{
-					text = TextUtil.CustomFormat ( time_text , new object[]{ (int)( remain_time.TotalMinutes ) } );
+					text = StringUtility.Format ( time_text , new object[]{ (int)( remain_time.TotalMinutes ) } );
 				}
 				else
 				{
-					text = TextUtil.CustomFormat ( TextDataManager.Change( "MSG_COMMON_MINUTESLEFT" ) , new object[]{ (int)( remain_time.TotalMinutes ) } );
+					text = StringUtility.Format ( TextDataManager.Change( "MSG_COMMON_MINUTESLEFT" ) , new object[]{ (int)( remain_time.TotalMinutes ) } );
 				}
 			}
 		}
@@ -449,11 +449,11 @@ public class RemainingTime : MonoBehaviour
 			// 00時間00分00秒
 			if( time_text != null )
 			{
-				text = TextUtil.CustomFormat ( time_text , new object[]{ (int)( remain_time.TotalHours ), remain_time.Minutes, remain_time.Seconds } );
+				text = StringUtility.Format ( time_text , new object[]{ (int)( remain_time.TotalHours ), remain_time.Minutes, remain_time.Seconds } );
 			}
 			else
 			{
-				text = TextUtil.CustomFormat ( TextDataManager.Change( "MSG_COMMON_TIMEDISPLAY" ) , new object[]{ (int)( remain_time.TotalHours ), remain_time.Minutes, remain_time.Seconds } );
+				text = StringUtility.Format ( TextDataManager.Change( "MSG_COMMON_TIMEDISPLAY" ) , new object[]{ (int)( remain_time.TotalHours ), remain_time.Minutes, remain_time.Seconds } );
 			}
 		}
 

@@ -674,7 +674,7 @@ public partial class RenderPlayer : MonoBehaviour
 	//レイヤーを変更.
 	void ChangeLayerTo( Transform target, string layerName )
 	{
-		A.af.aop(target.gameObject, LayerMask.NameToLayer( layerName ) );
+		target.gameObject.SetLayer(LayerMask.NameToLayer( layerName ) );
 	}
 	
 

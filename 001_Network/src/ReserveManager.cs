@@ -106,7 +106,7 @@ public class ReserveManager : PlayerPanelManager
 		}
 
 		string resStr = TextDataManager.Change("MSG_COMMON_T_PLAYERNUMBER");
-		eMemberNumText.text = Util.Format(resStr, new object[] { m_count.ToString(), maxCount.ToString() });
+		eMemberNumText.text = StringUtility.Format(resStr, new object[] { m_count.ToString(), maxCount.ToString() });
 
 		Color countColor;
 		if(m_is_filtering)

@@ -64,7 +64,7 @@ public class ReservePanel : IconPanel {
 			new Network.MessageReceiveUserFootballerStocks( ( message )=> {
 				// A filter that matches nothing still counts as success; the list is then rebuilt
 				// empty in filtering mode.
-				if( message.mIsSuccess || message.mStatusCode == Network.StatusCode.FILTER_RESULT_NOT_FOUND ) {
+				if( message.IsSuccess || message.Status == Network.StatusCode.FILTER_RESULT_NOT_FOUND ) {
 				 	var	response	= message as Network.MessageReceiveUserFootballerStocks;
 
 
@@ -76,7 +76,7 @@ public class ReservePanel : IconPanel {
 					StartCoroutine( ObjAnim( stockPanel.gameObject, dragStockPanel.gameObject ) );
 
                     // アニメーション完了
-                    bool is_filtering   = ( message.mStatusCode == Network.StatusCode.FILTER_RESULT_NOT_FOUND ) || eStockyard.isFiltering();
+                    bool is_filtering   = ( message.Status == Network.StatusCode.FILTER_RESULT_NOT_FOUND ) || eStockyard.isFiltering();
 					StartCoroutine( eStockyard.MakePlayerList( response.mTotalCount, response.mUserFootballerStocks, is_filtering ) );
 					UpdateList();
 
@@ -122,7 +122,7 @@ public class ReservePanel : IconPanel {
     private void UpdateList()
     {
         new Network.MessageGetUserTeam( ( message )=> {
-            if( message.mIsSuccess ) {
+            if( message.IsSuccess ) {
                 var response = message as Network.MessageGetUserTeam;
                 GameStateManager.mOwnedFootballerData.UpdateData( response.mUserFootballers );
                 TeamManager.mInstance.AddPlayerReserves( response.mUserFootballers.Values.ToList( ) );

@@ -247,7 +247,7 @@ public class ResultWindowManager : MonoBehaviour
 					eFriend.SetActive (false);
 
 					//敗北だったらリザルトボタンをリマッチのみにする
-					if (!GameStateManager.iab && eLoseObj.activeSelf) {
+					if (!GameStateManager.IsDisableRematch && eLoseObj.activeSelf) {
 						string str = TextDataManager.Change ("MSG_MATCH_RESULT_S_REMATCH_03");
 						callSecretaryDialog(str);
 					}
@@ -345,7 +345,7 @@ public class ResultWindowManager : MonoBehaviour
 				// スコア評価無し
 				eScoreEvaluate.SetActive (false);
 
-				if (GameStateManager.mIsFriendlyMatchType == GameStateManager.FriendlyMatchType.Self) {
+				if (GameStateManager.mIsFriendlyMatchType == GameStateManager.FriendlyMatchType.Friend) {
 					eFriend.SetActive (false);
 				} else {
 					eFriend.SetActive (true);
@@ -499,7 +499,7 @@ public class ResultWindowManager : MonoBehaviour
 		}
 
 		// ログイン前,チュートリアル後だったらリマッチを出現させない.その他の時はキャリア条件に基づいて表示
-		if (GameStateManager.iab) {
+		if (GameStateManager.IsDisableRematch) {
 			eRematch.SetActive (false);
 		}
 
@@ -781,7 +781,7 @@ public class ResultWindowManager : MonoBehaviour
 	/// </summary>
 	public void callBackConfRematch (Dialog dialog, int result)
 	{
-		if (result == DialogResult.Yes) {
+		if (result == (int)BaseDialog.Result.Yes) {
 			string dialogMessage = TextDataManager.Change ("MSG_MATCH_RESULT_D_REMATCH_02");
 			DialogManager.mInstance.CallAppliDialogBase (dialogMessage, BaseDialog.ButtonType.Ok,
 				(Dialog _dialog, int _result) => {
@@ -802,7 +802,7 @@ public class ResultWindowManager : MonoBehaviour
 	/// </summary>
 	public static void callBackConfBuyTicket (Dialog dialog, int result)
 	{
-		if (result == DialogResult.Yes) {
+		if (result == (int)BaseDialog.Result.Yes) {
 			ItemManager.mInstance.ItemShop (ItemShopDialog.DrawType.ITEM, REVENGE_TICKET_ID, (bool flg) => {});
 		}
 	}
@@ -892,14 +892,14 @@ public class ResultWindowManager : MonoBehaviour
 	}
 
 	//=====================================================<<-チュートリアル関連
-	private bool CallbackMessage (Message msg)
+	private bool CallbackMessage (Core.NetworkMessage msg)
 	{
-		switch (msg.mMessageId) {
+		switch (msg.Api) {
 		//メモ: 参加中リーグのオワタ通信
-		case MessageId.FINISHED_CUREER_MATCH:
+		case Common.ApiType.SaveCareerMatch:
 			{
 				MessageFinishedCareerMatch sendmsg = (MessageFinishedCareerMatch)msg;
-				if (sendmsg.mIsSucceeded) {
+				if (sendmsg.IsSuccess) {
 					{
 						MatchSceneData.GetInstance ().mUserTeamPoint_plan = sendmsg.mPlayerPoint;
 						CareerDataManager.Instance.SetSaveCareerMatchResponse (
@@ -1048,10 +1048,10 @@ public class ResultWindowManager : MonoBehaviour
 
 			
 		//メモ: ResultWindowManager内で使われる，引き分け以上の状態だったときにリマッチができるか
-		case MessageId.USE_REMATCH_CAREER_MATCH:
+		case Common.ApiType.UseRematchCareerMatch:
 			{
 				MessageUseRematchCareerMatch sendmsg = (MessageUseRematchCareerMatch)msg;
-				if (sendmsg.mIsSucceeded) {
+				if (sendmsg.IsSuccess) {
 					TheGame cp = Object.FindObjectOfType (typeof(TheGame)) as TheGame;
 					// Rematch runs under the new transaction key the server issued.
 					// FindObjectOfType returning null would throw here.
@@ -1062,7 +1062,7 @@ public class ResultWindowManager : MonoBehaviour
 				}
 				// Running out of revenge tickets offers a trip to the shop instead of the generic
 				// error handling.
-				if (msg.mError == StatusCode.NOT_ENOUGH_REVENGE_TICKET) {
+				if (msg.Status == StatusCode.NOT_ENOUGH_REVENGE_TICKET) {
 					string str = TextDataManager.Change( "MSG_MATCH_BEFORE_D_USE_ITEM_CHECK2");
 					ItemData itemData = ItemDataManager.GetItemFromCategoryID((ItemCategoryId)GameConstantDataManager.Get("HEAL_ITEM_CATEGORY_REVENGE_TICKET").intValue, 0);
 					string itemName = string.Empty;
@@ -1072,7 +1072,7 @@ public class ResultWindowManager : MonoBehaviour
 					str = StringUtility.Format (str, new object[] { itemName });
 					DialogManager.mInstance.CallAppliDialogBase (str, BaseDialog.ButtonType.YesNo,
 						(Dialog dialog, int result) => {
-							if (result == DialogResult.Yes) {
+							if (result == (int)BaseDialog.Result.Yes) {
 								ItemManager.mInstance.ItemShop (ItemShopDialog.DrawType.ITEM, REVENGE_TICKET_ID, (bool flg) => {});
 							}
 						}, true);
@@ -1080,10 +1080,10 @@ public class ResultWindowManager : MonoBehaviour
 				}
 			}
 			break;
-		case MessageId.FINISHED_CAREER_MATCH_RAID:
+		case Common.ApiType.SaveCareerRaidMatch:
 			{
 				MessageFinishedRaidMatch sendmsg = (MessageFinishedRaidMatch)msg;
-				if (sendmsg.mIsSucceeded) {
+				if (sendmsg.IsSuccess) {
 					MatchSceneData.GetInstance ().mUserTeamPoint_plan = sendmsg.mPlayerPoint;
 					MatchSceneData.GetInstance ().mOpponentTeamPoint_plan = sendmsg.mOpponentPoint;
 					CareerDataManager.Instance.SetCareerStatusResonse (sendmsg.mDraftRematchExpireTime,
@@ -1103,16 +1103,16 @@ public class ResultWindowManager : MonoBehaviour
 				}
 			}
 			break;
-		case MessageId.USE_REMATCH_RAID_MATCH:
+		case Common.ApiType.UseRematchRaidMatch:
 			{
 				MessageUseRematchRaidMatch sendmsg = (MessageUseRematchRaidMatch)msg;
-				if (sendmsg.mIsSucceeded) {
+				if (sendmsg.IsSuccess) {
 					TheGame cp = Object.FindObjectOfType (typeof(TheGame)) as TheGame;
 					cp.transaction_key = sendmsg.mTransactionKey;
 					MatchScene.GoToRematch ();
 					return true;
 				}
-				if (msg.mError == StatusCode.NOT_ENOUGH_REVENGE_TICKET) {
+				if (msg.Status == StatusCode.NOT_ENOUGH_REVENGE_TICKET) {
 					string str = TextDataManager.Change( "MSG_MATCH_BEFORE_D_USE_ITEM_CHECK2");
 					ItemData itemData = ItemDataManager.GetItemFromCategoryID((ItemCategoryId)GameConstantDataManager.Get("HEAL_ITEM_CATEGORY_REVENGE_TICKET").intValue, 0);
 					string itemName = string.Empty;
@@ -1122,7 +1122,7 @@ public class ResultWindowManager : MonoBehaviour
 					str = StringUtility.Format (str, new object[] { itemName });
 					DialogManager.mInstance.CallAppliDialogBase (str, BaseDialog.ButtonType.YesNo,
 						(Dialog dialog, int result) => {
-							if (result == DialogResult.Yes) {
+							if (result == (int)BaseDialog.Result.Yes) {
 								ItemManager.mInstance.ItemShop (ItemShopDialog.DrawType.ITEM, REVENGE_TICKET_ID, (bool flg) => {});
 							}
 						}, true);
@@ -1138,7 +1138,7 @@ public class ResultWindowManager : MonoBehaviour
 
 
 		// イベント有効期間が終了している
-		if( msg.mError == StatusCode.CAREER_EVENT_AREA_EXPIRED ){
+		if( msg.Status == StatusCode.CAREER_EVENT_AREA_EXPIRED ){
 			DialogManager.mInstance.CallAppliDialogBase (
 				TextDataManager.Change( "MSG_GAME_D_FINISHEVENT" ), BaseDialog.ButtonType.Ok,
 				(Dialog dialog , int result)=>{
@@ -1157,7 +1157,7 @@ public class ResultWindowManager : MonoBehaviour
 	
 		TheGame cp = Object.FindObjectOfType (typeof(TheGame)) as TheGame;
 		if (cp != null) {
-			checkFlg = cp.opposingTeam.mUserOrNPC == UserOrNPC.User;
+			checkFlg = cp.opposingTeam.mUserOrNPC == OpponentType.USER;
 		}
 	
 		return checkFlg;

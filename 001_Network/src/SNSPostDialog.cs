@@ -416,7 +416,7 @@ public class SNSPostDialog : MonoBehaviour
 			yield return null;
 
 			// ダイアログ出してるときの時間では進ませない
-			if (DialogManager.mInstance.eDialogList.Count <= 0)
+			if (!DialogManager.mInstance.IsExistDialogAll)
 			{
 				timeout_count += Time.deltaTime;
 				if (timeout_count > mDownloadTimeout)

@@ -157,6 +157,7 @@ public class SaveData : ISerializable, IDataAfterSetup
     public bool m_AlreadyReviewed;                      // レビューを行ったかどうか
     public bool m_RejectedReview;                       // レビューを拒否したかどうか
     public bool m_SelectedSupport;                      // サポートページを開いたかどうか
+    public bool vIsReviewPrompt;                        // レビュー促進ダイアログを表示したかどうか
 
     // ログボ系
     public int m_RarePlayerScoutNum;                    // ログボでもらったスカウトチケット
@@ -287,6 +288,8 @@ public class SaveData : ISerializable, IDataAfterSetup
     };
 
     public YoungProtect mYoungProtect;
+
+    public UserData m_UserData;                         //! ユーザーデータ
 
     public SaveData()
     {
@@ -629,7 +632,7 @@ public class SaveData : ISerializable, IDataAfterSetup
 
     public override string ToString()
     {
-        return PathUtil.SerializeIt(this);
+        return Util.CreateJsonString(this);
     }
 
     /// <summary>
@@ -893,7 +896,7 @@ public class SaveDataManager : MonoBehaviour
     {
         // Ensures the singleton exists; Data itself must already be set, or the callback throws.
         GetInstance();
-        var success = PathUtil.Write(
+        var success = DataBase.AssetDataManager.WriteFile(
             PathUtil.GetSaveDirectoryPath(),
             SAVE_FILENAME,
             true,
@@ -924,7 +927,7 @@ public class SaveDataManager : MonoBehaviour
             return true;
         }
 
-        var success = PathUtil.Read(
+        var success = DataBase.AssetDataManager.ReadFile(
                 PathUtil.GetSaveDirectoryPath(),
                 SAVE_FILENAME,
                 true,
@@ -1005,9 +1008,65 @@ public class SaveDataManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Records the clear state of an area that the career status reports. The area keeps its
+    /// slot and its play date; an area new to the list takes a free slot with no play date, which
+    /// marks it as not yet seen.
+    /// </summary>
+    public void SetCareerClearInfo(int id, bool is_clear)
+    {
+        SaveData.CareerClearInfo info = null;
+        for (int i = 0; i < SaveData.CAREER_INFO_NUM; i++)
+        {
+            if (saveData.m_CareerClearData[i] != null
+                && saveData.m_CareerClearData[i].id == id)
+            {
+                info = saveData.m_CareerClearData[i];
+                break;
+            }
+        }
+
+        if (info == null)
+        {
+            // Same slot choice as the three-argument form.
+            for (int i = 0; i < SaveData.CAREER_INFO_NUM; i++)
+            {
+                if (saveData.m_CareerClearData[i] != null)
+                {
+                    if (saveData.m_CareerClearData[i].id != 0 && CareerAreasDataManager.IsCareerAreas(saveData.m_CareerClearData[i].id))
+                        continue;
+                    info = saveData.m_CareerClearData[i];
+                }
+            }
+            if (info != null)
+            {
+                info.id = id;
+                info.date_str = null;
+            }
+        }
+
+        if (info != null)
+        {
+            info.is_clear_1 = is_clear;
+        }
+    }
+
     public void SetMasterVersion( string db_name, int version )
     {
         Data.SetMasterVersion(db_name, version);
+    }
+
+    /// <summary>
+    /// Puts a table file unpacked from a master pack in place for the pack setup: "X.enc" is
+    /// copied to "X.pack" beside it, the name that GameTotalDataManager then sets the table up
+    /// from. Other files are left as they are.
+    /// </summary>
+    public void SetMasterFromBlobAsync(string path)
+    {
+        if (Path.GetExtension(path) == ".enc")
+        {
+            File.Copy(path, Path.ChangeExtension(path, ".pack"), true);
+        }
     }
 
     public int GetMasterVersion(string db_name)

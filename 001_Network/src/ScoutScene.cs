@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using TALVORA.Common;
 using DataTable;
 using Scout;
 
@@ -2816,7 +2815,7 @@ public class ScoutScene : SceneBaseInMenuCommon
 			case InternalState.INIT:
 				// A fade-in is needed after a failed retry request, because the previous screen
 				// faded out before the request.
-				if(m_messanger.mCommand == Network.Command.REQG_GACHA_RETRY)
+				if(m_messanger.mCommand == Common.ApiType.PlayGacha)
 				{
 					if( m_prevState != State.TOP && m_prevState != State.CANDIDATE )
 					{
@@ -4131,7 +4130,7 @@ public class ScoutScene : SceneBaseInMenuCommon
 	/// <summary>
 	/// フレンド一覧取得コールバック
 	/// </summary>
-	private bool callbackMessageGetFriendships(Network.MessageBase message)
+	private bool callbackMessageGetFriendships(Core.NetworkMessage message)
 	{
 		Network.MessageGetFriendships mess = (Network.MessageGetFriendships)message;
 		bool res = true;

@@ -20,14 +20,14 @@ public class ScrollObject : MonoBehaviour
 	public void AddObject()
 	{
 		//! 親（コンテンツ）の親（スクロール）にならないと狙っているやつが来ない
-		ScrollViewControl svg = this.transform.parent.gameObject.transform.parent.gameObject.GetComponent<ScrollViewControl>();
+		ScrollGridViewControl svg = this.transform.parent.gameObject.transform.parent.gameObject.GetComponent<ScrollGridViewControl>();
 		svg.AddObjectPrefab(AddPrefab);
 	}
 	
 	public void DeleteObject()
 	{
 		//! 親（コンテンツ）の親（スクロール）にならないと狙っているやつが来ない
-		ScrollViewControl svg = this.transform.parent.gameObject.transform.parent.gameObject.GetComponent<ScrollViewControl>();
+		ScrollGridViewControl svg = this.transform.parent.gameObject.transform.parent.gameObject.GetComponent<ScrollGridViewControl>();
 		svg.DeleteObject(gameObject);
 	}
 }

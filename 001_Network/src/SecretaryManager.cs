@@ -774,7 +774,7 @@ public class SecretaryManager : Dialog
         }
 
         // IADでない場合はギルドナビゲーションメッセージを追加
-        if( !GameStateManager.iad )
+        if( !GameStateManager.IsDisableUnion )
         {
             // 自分のチームが所属しているギルド
             if( GameStateManager.mUserData.mValue.guild_id == 0 )
@@ -858,14 +858,14 @@ public class SecretaryManager : Dialog
             bool create_data = false;
             // If the area table was loaded only for this check, it is reset afterwards (see
             // below). A table that was already loaded is left as it is.
-            if (DataBase.CareerAreasDataManager.Count == 0)
+            if (CareerAreasDataManager.Count == 0)
             {
-                DataBase.CareerAreasDataManager.Instance.Load();
+                CareerAreasDataManager.Instance.Load();
                 create_data = true;
             }
-            if (DataBase.CareerLeaguesDataManager.Count == 0)
+            if (CareerLeaguesDataManager.Count == 0)
             {
-                DataBase.CareerLeaguesDataManager.Instance.Load();
+                CareerLeaguesDataManager.Instance.Load();
             }
 
             // Each loop adds at most one message: the first event area found that has no date or
@@ -875,7 +875,7 @@ public class SecretaryManager : Dialog
                 if( SaveDataManager.Data.m_CareerClearData[i].id != 0 &&
                     SaveDataManager.Data.m_CareerClearData[i].date_str == null )
                 {
-                    var info = DataBase.CareerAreasDataManager.Get( SaveDataManager.Data.m_CareerClearData[i].id );
+                    var info = CareerAreasDataManager.Get( SaveDataManager.Data.m_CareerClearData[i].id );
                     if( info != null && info.IsEventArea() )
                     {
                         msg = GameStateManager.GetAssistantMessage("MSG_TOP_S_EVENT1");
@@ -891,7 +891,7 @@ public class SecretaryManager : Dialog
                 if (SaveDataManager.Data.m_CareerClearData[i].id != 0 &&
                     !SaveDataManager.Data.m_CareerClearData[i].is_clear_1)
                 {
-                    var info = DataBase.CareerAreasDataManager.Get(SaveDataManager.Data.m_CareerClearData[i].id);
+                    var info = CareerAreasDataManager.Get(SaveDataManager.Data.m_CareerClearData[i].id);
                     if (info != null && info.IsEventArea())
                     {
                         msg = GameStateManager.GetAssistantMessage("MSG_TOP_S_EVENT2");
@@ -906,7 +906,7 @@ public class SecretaryManager : Dialog
             if (create_data == true)
             {
                 create_data = false;
-                DataBase.CareerAreasDataManager.Instance.Reset();
+                CareerAreasDataManager.Instance.Reset();
             }
         }
 
@@ -1012,10 +1012,10 @@ public class SecretaryManager : Dialog
                 var schedule_parent = CupScheduleDataManager.Get( entry_schedule_value );
                 if( schedule_parent != null )
                 {
-                    switch( ( A.u )schedule_parent.world_cup_type )
+                    switch( ( CupScheduleData.WorldCupType )schedule_parent.world_cup_type )
                     {
                         // 国内全
-                        case A.u.WORLD_CUP_TYPE_LEAGUE:
+                        case CupScheduleData.WorldCupType.IN_COUNTRY:
                         {
                             // 国内の全フェーズ
                             for ( int i = 0; i < CupScene.FINAL_PHASE_IN_COUNTRY; i++ )
@@ -1080,7 +1080,7 @@ public class SecretaryManager : Dialog
                             break;
                         }
                         // 大陸全
-                        case A.u.WORLD_CUP_TYPE_CONTINENT_LEAGUE:
+                        case CupScheduleData.WorldCupType.CONTINENT:
                         {
                             // 大陸の全フェーズ
                             for ( int i = 0; i < CupScene.FINAL_PHASE_CONTINENT; i++ )
@@ -1123,7 +1123,7 @@ public class SecretaryManager : Dialog
                             break;
                         }
                         // 世界
-                        case A.u.WORLD_CUP_TYPE_WORLD:
+                        case CupScheduleData.WorldCupType.GLOBAL:
                         {
                             if( schedule_parent != null )
                             {
@@ -1150,12 +1150,12 @@ public class SecretaryManager : Dialog
             }
             else if( entry_type == 2 )
             {    // レギュレーションカップ
-                var schedule = DataBase.RegulationCupScheduleDataManager.Get( entry_schedule_value );
+                var schedule = RegulationCupScheduleDataManager.Get( entry_schedule_value );
                 if( schedule != null )
                 {
                     for ( int i = 0; i < CupScene.FINAL_PHASE_REGULATION; i++ )
                     {
-                        var phase_data = DataBase.RegulationCupPhaseDataManager.GetData( entry_schedule_value, i + 1 );
+                        var phase_data = RegulationCupPhaseDataManager.GetData( entry_schedule_value, i + 1 );
                         if( phase_data != null )
                         {
                             if( GameStateManager.IsWithinTheTime( phase_data.time_zone_type, phase_data.start_at, phase_data.end_at ) )
@@ -1194,10 +1194,10 @@ public class SecretaryManager : Dialog
                 var schedule_continent = CupScheduleDataManager.Get( entry_schedule_value );
                 if( schedule_continent != null )
                 {
-                    switch( (A.u)schedule_continent.world_cup_type )
+                    switch( (CupScheduleData.WorldCupType)schedule_continent.world_cup_type )
                     {
                         //( 国内　大陸 世界 ) or ( 国内 大陸 )
-                        case A.u.WORLD_CUP_TYPE_LEAGUE:
+                        case CupScheduleData.WorldCupType.IN_COUNTRY:
                             {
                                 var schedule_next = CupScheduleDataManager.GetNextCup(schedule_continent);
                                 if( schedule_next != null )
@@ -1229,7 +1229,7 @@ public class SecretaryManager : Dialog
                                 break;
                             }
                         //( 大陸 世界 ) or ( 大陸 ) 
-                        case A.u.WORLD_CUP_TYPE_CONTINENT_LEAGUE:
+                        case CupScheduleData.WorldCupType.CONTINENT:
                             {
                                 var schedule_world = CupScheduleDataManager.GetNextCup(schedule_continent);
                                 if( schedule_world != null )
@@ -1246,7 +1246,7 @@ public class SecretaryManager : Dialog
                                 break;
                             }
                         // ( 世界 )
-                        case A.u.WORLD_CUP_TYPE_WORLD:
+                        case CupScheduleData.WorldCupType.GLOBAL:
                             {
                                 if( schedule_continent != null )
                                 {
@@ -1267,10 +1267,10 @@ public class SecretaryManager : Dialog
             else if( entry_type == 2 )
             {    // レギュレーションカップ
                 // スケジュール情報
-                var schedule_world = DataBase.RegulationCupScheduleDataManager.Get( entry_schedule_value );
+                var schedule_world = RegulationCupScheduleDataManager.Get( entry_schedule_value );
                 if( schedule_world != null )
                 {
-                    var phase_data_world_end = DataBase.RegulationCupPhaseDataManager.GetData( entry_schedule_value, CupScene.FINAL_PHASE_REGULATION );
+                    var phase_data_world_end = RegulationCupPhaseDataManager.GetData( entry_schedule_value, CupScene.FINAL_PHASE_REGULATION );
                     if( phase_data_world_end != null )
                     {
                         if( !GameStateManager.IsBeforeTime( phase_data_world_end.time_zone_type, phase_data_world_end.end_at ) )

@@ -255,12 +255,12 @@ public class SellCheckWindow : MonoBehaviour
 	/// </summary>
     void SendMessage()
     {
-		new Network.MessageSellItem((MessageBase message) =>
+		new Network.MessageSellItem((Core.NetworkMessage message) =>
         {
             // The callback's return value mirrors the server's success flag.
-            bool ON = message.isSuccess;
+            bool ON = message.IsSuccess;
 
-			if (message.isSuccess)
+			if (message.IsSuccess)
 			{
 				Network.MessageSellItem serverData = message as Network.MessageSellItem;
 				// Local footballer and team caches are refreshed from the response only for
@@ -288,7 +288,7 @@ public class SellCheckWindow : MonoBehaviour
 			{
 				// Known failure codes fall through with no local handling, and neither the
 				// callback nor the back-key entry is cleared on failure.
-				switch (message.ServerCode)
+				switch (message.Status)
 				{
 					case StatusCode.USER_FOOTBALLER_NOT_FOUND:
 					case StatusCode.ITEM_CANNOT_SELL:

@@ -599,7 +599,7 @@ public class StatsWindowManager : TeamInfoWindowBase {
 		GameObject posi = panel.FindChild("Position").gameObject;
 		// The integer position is cast straight to PositionType, so the ids must follow that
 		// enum's numbering.
-		GameCommonManager.SetPositionImage( posi, (PositionType)position );
+		GameCommonManager.SetPositionImage( posi, (Player.category)position );
 
 	}
 

@@ -8,7 +8,7 @@ public class StockPanelInfo : PanelInfo {
         if (eLv != null) {
             string format = TextDataManager.Change("MSG_CLUBHOUSE_T_PLAYER_INFO_02_NUM");
             // The level label is the prefix text followed by the formatted level number.
-            eLv.text = TextDataManager.Change("MSG_CLUBHOUSE_T_PLAYER_INFO_02") + Utility.Format(format, _player.mCurrentLevel.ToString());
+            eLv.text = TextDataManager.Change("MSG_CLUBHOUSE_T_PLAYER_INFO_02") + StringUtility.Format(format, _player.mCurrentLevel.ToString());
         }
 
         setTotal( _player );

@@ -312,10 +312,10 @@ public class Stockyard : MonoBehaviour
 		this.m_connectionEnd = false;
 		int offset =  this.m_countInPage * _index;
 
-		new Network.MessageGetUserFootballerStocks(delegate(Message message)
+		new Network.MessageGetUserFootballerStocks(delegate(Core.NetworkMessage message)
 		                                           {
 			Network.MessageGetUserFootballerStocks retMes = message as Network.MessageGetUserFootballerStocks;
-			if ((retMes != null) == true && message.isSuccess == true)
+			if ((retMes != null) == true && message.IsSuccess == true)
 			{
 				this.m_totalCount = retMes.mTotalCount;	
 				this.m_playerCount = retMes.m_FilterCount;

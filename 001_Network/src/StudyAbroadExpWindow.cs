@@ -107,7 +107,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 		//必要数量が足りないなら赤色で表示
 		if(e_CostText != null)
 		{
-			string str = A.util.Sprintf(TextDataManager.Change("MSG_STUDYABROAD_T_USETICKET_NUM"), m_Cost);
+			string str = StringUtility.Format(TextDataManager.Change("MSG_STUDYABROAD_T_USETICKET_NUM"), m_Cost);
 			// When isEnoughCost is true the cost blinks red, and that takes priority over the
 			// special yellow.
 			if(m_IsEnoughCost)
@@ -143,7 +143,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 				System.TimeSpan time = System.TimeSpan.FromMinutes(m_TimeMin);
 				strtime = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, time);
 			}
-			string str = A.util.Sprintf(TextDataManager.Change("MSG_STUDYABROAD_T_TIMELIMIT_NUM"), strtime);
+			string str = StringUtility.Format(TextDataManager.Change("MSG_STUDYABROAD_T_TIMELIMIT_NUM"), strtime);
 			if(m_IsSpecialTime)
 			{
 				e_TimeBlinkObject.SetActive(true);
@@ -162,7 +162,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 		//レート
 		if(e_RateText != null)
 		{
-			string str = A.util.Sprintf(TextDataManager.Change("MSG_STUDYABROAD_T_RATENUM"), m_Rate);
+			string str = StringUtility.Format(TextDataManager.Change("MSG_STUDYABROAD_T_RATENUM"), m_Rate);
 			if(m_IsSpecialRate)
 			{
 				e_RateBlinkObject.SetActive(true);

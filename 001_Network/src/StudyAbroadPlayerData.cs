@@ -205,7 +205,7 @@ public class StudyAbroadPlayerData : TrainingPlayerDetail
 			// An unknown slot number shows level 0.
 			int lv = GetUnlockLevel(e_SlotNo);		//不適正な値が譲渡された場合の対応は省略
 			string str = "MSG_STUDYABROAD_T_OPENLEVEL";
-			str = A.util.Sprintf(TextDataManager.Change(str), lv);
+			str = StringUtility.Format(TextDataManager.Change(str), lv);
 			e_CourseText.text = str;
 			e_CourseText				.gameObject.SetActive(true);
 			e_ReturnText				.gameObject.SetActive(false);

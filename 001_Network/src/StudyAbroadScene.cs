@@ -255,21 +255,21 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		if (e_CampaignSceneTitle != null)
 		{
 			str = "MSG_STUDYABROAD_T_TITLE";
-			str = StringFormatter.Format(TextDataManager.Change(str));
+			str = StringUtility.Format(TextDataManager.Change(str));
 			e_CampaignSceneTitle.text = str;
 		}
 
 		if (e_StartButtonText != null)
 		{
 			str = "MSG_STUDYABROAD_B_START";
-			str = StringFormatter.Format(TextDataManager.Change(str));
+			str = StringUtility.Format(TextDataManager.Change(str));
 			e_StartButtonText.text = str;
 		}
 
 		if (e_ShopButtonText != null)
 		{
 			str = "MSG_COMMON_B_SHOP";
-			str = StringFormatter.Format(TextDataManager.Change(str));
+			str = StringUtility.Format(TextDataManager.Change(str));
 			e_ShopButtonText.text = str;
 		}
 
@@ -399,7 +399,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 	//--------------------------------------------------------
 	private void SendMessageGetAbroadTraining()
 	{
-		GameStateManager.MessageHandler handler = new GameStateManager.MessageHandler(CallbackMessageGetAbroadTraining);
+		Core.NetworkMessage.MessageCallback handler = new Core.NetworkMessage.MessageCallback(CallbackMessageGetAbroadTraining);
 		Network.MessageGetAbroadTraining message = new Network.MessageGetAbroadTraining(handler);
 		message.Send();
 
@@ -412,10 +412,10 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 	// メッセージコールバック
 	//
 	//--------------------------------------------------------
-	private bool CallbackMessageGetAbroadTraining(MessageBase message)
+	private bool CallbackMessageGetAbroadTraining(Core.NetworkMessage message)
 	{
 		Network.MessageGetAbroadTraining mes = (Network.MessageGetAbroadTraining)message;
-		if (mes.IsSucceeded() == true)
+		if (mes.IsSuccess == true)
 		{
 			mUserAbroadData.Clear();
 			mUserItemStock = 0;
@@ -428,7 +428,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			}
 			if (mes.mUserItemStacks != null)
 			{
-				foreach (UserItemStack item in mes.mUserItemStacks)
+				foreach (ItemStack item in mes.mUserItemStacks)
 				{
 					mUserItemStock += item.cnt;
 				}
@@ -527,7 +527,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		mver_list.Add(new MasterVersion(AbroadTrainingDataManager.Instance.DatabaseName, AbroadTrainingDataManager.GetMasterVersion()));
 		mver_list.Add(new MasterVersion(CampaignSchedulesDataManager.Instance.DatabaseName, CampaignSchedulesDataManager.GetMasterVersion()));
 
-		GameStateManager.MessageHandler handler = new GameStateManager.MessageHandler(CallbackMessageUseAbroadTicket);
+		Core.NetworkMessage.MessageCallback handler = new Core.NetworkMessage.MessageCallback(CallbackMessageUseAbroadTicket);
 		Network.MessageUseAbroadTicket message = new Network.MessageUseAbroadTicket(handler,_userFootballerId,_slotNo,_trainingId,mver_list,CampaignSchedulesDataManager.GetAbroadCampaignScheduleIDs());
 		message.Send();
 
@@ -537,10 +537,10 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 	// メッセージコールバック
 	//
 	//--------------------------------------------------------
-	private bool CallbackMessageUseAbroadTicket(MessageBase message)
+	private bool CallbackMessageUseAbroadTicket(Core.NetworkMessage message)
 	{
 		Network.MessageUseAbroadTicket mes = (Network.MessageUseAbroadTicket)message;
-		if (mes.IsSucceeded() == true)
+		if (mes.IsSuccess == true)
 		{
 			mUserAbroadData.Clear();
 			mUserItemStock = 0;
@@ -575,7 +575,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 
 			if (mes.mUserItemStacks != null)
 			{
-				foreach (UserItemStack item in mes.mUserItemStacks)
+				foreach (ItemStack item in mes.mUserItemStacks)
 				{
 					mUserItemStock += item.cnt;
 				}
@@ -605,7 +605,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		string msg = string.Empty;
 		// Status codes with no message fall through and return false. Maximum level and trade
 		// return to the detail screen without a dialog.
-		switch ((Network.StatusCode)mes.GetStatus())
+		switch ((Network.StatusCode)mes.Status)
 		{
 			case Network.StatusCode.USER_FOOTBALLER_NOT_FOUND://所持サッカー選手が見つからない
 				break;
@@ -666,7 +666,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 	//--------------------------------------------------------
 	private void SendMessageGetAbroadFootballer(int _slotNo)
 	{
-		GameStateManager.MessageHandler handler = new GameStateManager.MessageHandler(CallbackMessageGetAbroadFootballer);
+		Core.NetworkMessage.MessageCallback handler = new Core.NetworkMessage.MessageCallback(CallbackMessageGetAbroadFootballer);
 		Network.MessageGetAbroadFootballer message = new Network.MessageGetAbroadFootballer(handler,_slotNo);
 		message.Send();
 	}
@@ -676,10 +676,10 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 	// メッセージコールバック
 	//
 	//--------------------------------------------------------
-	private bool CallbackMessageGetAbroadFootballer(MessageBase message)
+	private bool CallbackMessageGetAbroadFootballer(Core.NetworkMessage message)
 	{
 		Network.MessageGetAbroadFootballer mes = (Network.MessageGetAbroadFootballer)message;
-		if (mes.IsSucceeded() == true)
+		if (mes.IsSuccess == true)
 		{
 			m_Result_OwnedFootballerData = mes.mUserFootballer;
 			mUserAbroadData.Clear();
@@ -694,7 +694,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			}
 			if (mes.mUserItemStacks != null)
 			{
-				foreach (UserItemStack item in mes.mUserItemStacks)
+				foreach (ItemStack item in mes.mUserItemStacks)
 				{
 					mUserItemStock += item.cnt;
 				}
@@ -719,10 +719,10 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 	{
 		m_is_master_check = false;
 		m_is_master_setup = false;
-		MessageMasterCheck message = new MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)FrameworkUpdate.TargetMasterCheck.ABROAD]);
+		MessageMasterCheck message = new MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ABROAD]);
 		message.Send();
 	}
-	private bool CallbackMessageMasterCheck(MessageBase message)
+	private bool CallbackMessageMasterCheck(Core.NetworkMessage message)
 	{
 		bool is_success = false;
 		if (message == null)
@@ -731,12 +731,12 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		}
 
 		MessageMasterCheck mm = message as MessageMasterCheck;
-		if (mm != null && mm.IsSucceeded())
+		if (mm != null && mm.IsSuccess)
 		{
 			m_is_master_check = true;
-			if (mm.mVersionsList != null)
+			if (mm.VersionList != null)
 			{
-				GameTotalDataManager.mInstance.SetupAll(mm.mVersionsList);
+				GameTotalDataManager.mInstance.SetupAll(mm.VersionList);
 				m_is_master_setup = true;
 			}
 			else
@@ -1076,7 +1076,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 
 		//報酬ダイアログ
 		string title_message = TextDataManager.Change(("MSG_PERSONALTRAINING_T_RESULT"));
-		string next_message = StringFormatter.Format( TextDataManager.Change(("MSG_STUDYABROAD_T_CAMEBACK")));
+		string next_message = StringUtility.Format( TextDataManager.Change(("MSG_STUDYABROAD_T_CAMEBACK")));
 
 		AbroadTrainingData mtData = AbroadTrainingDataManager.Get(m_abroadIdArray[(int)(player.AbroadType)]);
 
@@ -1088,7 +1088,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		panel_param_list.Add(
 			new TrainingResultCommonWindow.PanelParam(
 				TextDataManager.Change(("MSG_STUDYABROAD_T_COURSE")),
-				StringFormatter.Format((TextDataManager.Change(("MSG_STUDYABROAD_T_COURSENAME"))), abroadTypeToString(player.AbroadType)),
+				StringUtility.Format((TextDataManager.Change(("MSG_STUDYABROAD_T_COURSENAME"))), abroadTypeToString(player.AbroadType)),
 				TrainingResultCommonWindow.PanelInfoType.NORMAL,
 				false
 			)
@@ -1096,7 +1096,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		panel_param_list.Add(
 			new TrainingResultCommonWindow.PanelParam(
 				TextDataManager.Change(("MSG_STUDYABROAD_T_RATE")),
-				StringFormatter.Format((TextDataManager.Change(("MSG_STUDYABROAD_T_RATENUM"))), m_AbroadExpCampaignCoefficient),
+				StringUtility.Format((TextDataManager.Change(("MSG_STUDYABROAD_T_RATENUM"))), m_AbroadExpCampaignCoefficient),
 				TrainingResultCommonWindow.PanelInfoType.NORMAL,
 				is_exp_camp_show
 			)
@@ -1104,7 +1104,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		panel_param_list.Add(
 			new TrainingResultCommonWindow.PanelParam(
 				TextDataManager.Change(("MSG_COMMON_T_GETEXP")),
-				StringFormatter.Format((TextDataManager.Change(("MSG_COMMON_T_GETEXP_NUM"))), exp),
+				StringUtility.Format((TextDataManager.Change(("MSG_COMMON_T_GETEXP_NUM"))), exp),
 				TrainingResultCommonWindow.PanelInfoType.NORMAL,
 				false
 			)
@@ -1353,14 +1353,14 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 					switch (m_AbroadRateSelect)
 					{
 						case 0:
-							msg_txt = StringFormatter.Format((TextDataManager.Change("MSG_STUDYABROAD_D_TRIAL")), remaining_time);
+							msg_txt = StringUtility.Format((TextDataManager.Change("MSG_STUDYABROAD_D_TRIAL")), remaining_time);
 							break;
 						case 1:
 
-							msg_txt = StringFormatter.Format((TextDataManager.Change("MSG_STUDYABROAD_D_STANDARD")), remaining_time, mUserItemStock, remain_num);
+							msg_txt = StringUtility.Format((TextDataManager.Change("MSG_STUDYABROAD_D_STANDARD")), remaining_time, mUserItemStock, remain_num);
 							break;
 						case 2:
-							msg_txt = StringFormatter.Format((TextDataManager.Change("MSG_STUDYABROAD_D_ELITE")), remaining_time, mUserItemStock, remain_num);
+							msg_txt = StringUtility.Format((TextDataManager.Change("MSG_STUDYABROAD_D_ELITE")), remaining_time, mUserItemStock, remain_num);
 							break;
 					}
 
@@ -1457,13 +1457,13 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		{
 			msg_txt = m_ticketDialogMsg;
 			msg_txt = TextDataManager.Change((msg_txt));
-			msg_txt = StringFormatter.Format(msg_txt, item_name);
+			msg_txt = StringUtility.Format(msg_txt, item_name);
 			m_ticketDialogMsg = string.Empty;
 		}
 		else
 		{
 			msg_txt = TextDataManager.Change((msg_txt));
-			msg_txt = StringFormatter.Format(msg_txt, item_name);
+			msg_txt = StringUtility.Format(msg_txt, item_name);
 		}
 
 		DialogManager.mInstance.CallAppliDialogBase(msg_txt, BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) => {
@@ -1596,7 +1596,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 
 
 			text = "MSG_STUDYABROAD_T_TICKETS";
-			text = StringFormatter.Format(TextDataManager.Change(text), itemnum);
+			text = StringUtility.Format(TextDataManager.Change(text), itemnum);
 			e_SettingScript.SetTextBaseNumText(3, text);
 		}
 
@@ -1654,7 +1654,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 
 			text = "MSG_STUDYABROAD_T_NEEDUSETICKET_NUM";
 			text = TextDataManager.Change(text);
-			text = StringFormatter.Format(text, m_AbroadTicketNum);
+			text = StringUtility.Format(text, m_AbroadTicketNum);
 			// The count turns red, and the lack flag goes to the experience window, when the cost
 			// is more than the owned stock. An equal count is enough.
 			if (m_AbroadTicketNum <= mUserItemStock)
@@ -1678,7 +1678,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 
 			text = "MSG_COMMON_T_GETEXP_NUM";
 			text = TextDataManager.Change(text);
-			text = StringFormatter.Format(text, m_AbroadGetExp);
+			text = StringUtility.Format(text, m_AbroadGetExp);
 			e_SettingScript.SetTextBaseNumText(2, text);
 
 

@@ -411,7 +411,7 @@ public class TeacherAndStudent : MonoBehaviour {
 			nick = NickNameDataManager.Get( invite.mTeacherUser.nickname_id );
 			if ( null != nick )
 			{
-				e_TeacherPanelText[(int)TeacherType.ACHIEVEMENT].text = Sprintf.sprintf(
+				e_TeacherPanelText[(int)TeacherType.ACHIEVEMENT].text = StringUtility.Format(
 								TextDataManager.Change("MSG_CLUBINFO_T_TITLENAME"), nick.text );
 			}
 		}
@@ -427,14 +427,14 @@ public class TeacherAndStudent : MonoBehaviour {
 					>.Get( invite.mTeacherUser.hometown_id );
 			if ( null != data ) 
 			{
-				e_TeacherPanelText[(int)TeacherType.HOMETOWN].text = Sprintf.sprintf(
+				e_TeacherPanelText[(int)TeacherType.HOMETOWN].text = StringUtility.Format(
 								TextDataManager.Change("MSG_CLUBINFO_T_HOMENAME"), data.name );
 			}
 		}
 
 		// 同盟名
 		if ( null != e_TeacherPanelText[(int)TeacherType.UNION] ) {
-			e_TeacherPanelText[(int)TeacherType.UNION].text = Sprintf.sprintf( 
+			e_TeacherPanelText[(int)TeacherType.UNION].text = StringUtility.Format( 
 				TextDataManager.Change("MSG_CLUBINFO_T_UNIONTEAMNAME"), invite.mTeacherUser.guild_name);
 		}
 
@@ -453,7 +453,7 @@ public class TeacherAndStudent : MonoBehaviour {
 			// 最終プレイ時間文字列.
 			string 	time_str = date.ToString( GameCommonManager.GetHMS(false) );
 
-			e_TeacherPanelText[(int)TeacherType.LOGIN].text = Sprintf.sprintf(
+			e_TeacherPanelText[(int)TeacherType.LOGIN].text = StringUtility.Format(
 							TextDataManager.Change("MSG_CLUBINFO_T_FINALPLAY_NUM"), dump, time_str );
 		}
 
@@ -467,7 +467,7 @@ public class TeacherAndStudent : MonoBehaviour {
 
 			if ( null != cp )
 			{
-				e_TeacherPanelText[(int)TeacherType.GREETING].text = Sprintf.sprintf(
+				e_TeacherPanelText[(int)TeacherType.GREETING].text = StringUtility.Format(
 								TextDataManager.Change("MSG_COMMON_T_SALUTATIONNUM"), cp.phrase);
 			}
 		}
@@ -493,7 +493,7 @@ public class TeacherAndStudent : MonoBehaviour {
 				// 声援時間文字列.
 				string 	time_str = date.ToString( GameCommonManager.GetHMS(false) );
 
-				e_CheerHistoryText.text = Sprintf.sprintf(
+				e_CheerHistoryText.text = StringUtility.Format(
 							TextDataManager.Change("MSG_SUPPORTLOG_T_TIME"), dump, time_str );
 			} else {
 				e_CheerHistoryText.text = TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET");
@@ -516,7 +516,7 @@ public class TeacherAndStudent : MonoBehaviour {
 		{
 			// 弟子報酬.
 			if ( null != e_RewardPanelText[(int)RewardType.CONTITIONS] ) {
-				e_RewardPanelText[(int)RewardType.CONTITIONS].text = Sprintf.sprintf(
+				e_RewardPanelText[(int)RewardType.CONTITIONS].text = StringUtility.Format(
 								TextDataManager.Change("MSG_FOLLOWINFO_T_TEXT5"), award.award_value );
 			}
 
@@ -616,7 +616,7 @@ public class TeacherAndStudent : MonoBehaviour {
 			}
 
 			if ( null != e_RewardPanelText[(int)RewardType.REWARD] ) {
-				e_RewardPanelText[(int)RewardType.REWARD].text = Sprintf.sprintf( 
+				e_RewardPanelText[(int)RewardType.REWARD].text = StringUtility.Format( 
 								TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), itemname, itemnum );
 			}
 		}
@@ -643,7 +643,7 @@ public class TeacherAndStudent : MonoBehaviour {
 
 		// Assumes mTeacherUser is non-null. The button handler does not check it, unlike
 		// OnButtonClickClub.
-		string	message = Sprintf.sprintf(TextDataManager.Change("MSG_FOLLOWINFO_D_UNFOLLOW"),
+		string	message = StringUtility.Format(TextDataManager.Change("MSG_FOLLOWINFO_D_UNFOLLOW"),
 										invite.mTeacherUser.club_name);
 
 		DialogManager.mInstance.CallAppliDialogBase(
@@ -651,14 +651,14 @@ public class TeacherAndStudent : MonoBehaviour {
 			BaseDialog.ButtonType.YesNoClose,	// ボタンタイプ
 			delegate(Dialog dialog, int result)
 			{
-				if( (int)BaseDialog.EventCode.PushYes == result ) 
+				if( (int)BaseDialog.Result.Yes == result ) 
 				{
 					// Sent only on Yes. The reply arrives in callbackMessage as CANCEL_DISCIPLES.
 					Network.MessageCancelDisciples	message2 = 
 								new Network.MessageCancelDisciples(
 										callbackMessage,
 										invite.mTeacherUser.user_id );
-					message2.send();
+					message2.Send();
 				}
 			},
 			true,
@@ -673,7 +673,7 @@ public class TeacherAndStudent : MonoBehaviour {
 	*/
 	void procCancelDiscipleAfterDialog()
 	{
-		string	message = Sprintf.sprintf(TextDataManager.Change("MSG_FOLLOWINFO_D_UNFOLLOW_COMPLETE"));
+		string	message = StringUtility.Format(TextDataManager.Change("MSG_FOLLOWINFO_D_UNFOLLOW_COMPLETE"));
 
 		DialogManager.mInstance.CallAppliDialogBase(
 			message,						// 本文
@@ -686,7 +686,7 @@ public class TeacherAndStudent : MonoBehaviour {
 										callbackMessage,
 										1,
 										SceneDefine.m_MasterCheckList[16] );
-				message2.send();
+				message2.Send();
 			},
 			true,
 			null,
@@ -702,7 +702,7 @@ public class TeacherAndStudent : MonoBehaviour {
 	{
 		InviteManager	invite = InviteManager.Instance;
 
-		string	message = Sprintf.sprintf(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST01"),
+		string	message = StringUtility.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST01"),
 										invite.mTeacherUser.club_name);
 
 		DialogManager.mInstance.CallAppliDialogBase(
@@ -710,13 +710,13 @@ public class TeacherAndStudent : MonoBehaviour {
 			BaseDialog.ButtonType.YesNoClose,	// ボタンタイプ
 			delegate(Dialog dialog, int result)
 			{
-				if( (int)BaseDialog.EventCode.PushYes == result ) 
+				if( (int)BaseDialog.Result.Yes == result ) 
 				{
 					Network.MessageProposeFriendships	message2 = 
 								new Network.MessageProposeFriendships(
 										callbackMessage,
 										invite.mTeacherUser.user_id );
-					message2.send();
+					message2.Send();
 				}
 			},
 			true,
@@ -733,7 +733,7 @@ public class TeacherAndStudent : MonoBehaviour {
 	{
 		InviteManager	invite = InviteManager.Instance;
 
-		string	message = Sprintf.sprintf(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST02"),
+		string	message = StringUtility.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST02"),
 										invite.mTeacherUser.club_name);
 
 		DialogManager.mInstance.CallAppliDialogBase(
@@ -771,16 +771,16 @@ public class TeacherAndStudent : MonoBehaviour {
 		// Positions other than these four leave uniformNumber at its default.
 		switch( data.position_id )
 		{
-		case POSITION_TYPE.FW:
+		case Player.category.FW:
 			info.uniformNumber = 9;
 			break;
-		case POSITION_TYPE.MF:
+		case Player.category.MF:
 			info.uniformNumber = 7;
 			break;
-		case POSITION_TYPE.DF:
+		case Player.category.DF:
 			info.uniformNumber = 5;
 			break;
-		case POSITION_TYPE.GK:
+		case Player.category.GK:
 			info.uniformNumber = 1;
 			break;
 		}
@@ -811,7 +811,7 @@ public class TeacherAndStudent : MonoBehaviour {
 		rendersetting = new RenderPlayer.RenderSetting();
 		rendersetting.mMotion = "StatusStandA";
 		rendersetting.mMotionNormalizedTime = 0.5f;
-		rendersetting.mCameraType = RenderPlayer.CameraType.WINDOW;
+		rendersetting.mCameraType = RenderPlayer.CameraType.SHOP_ICON;
 		rendersetting.mSize = RenderPlayer.ResolutionSize.SIZE_256;
 
 		// Queued at LAST priority. The avatar must stay alive until SetFaceImage runs, and that is
@@ -868,7 +868,7 @@ public class TeacherAndStudent : MonoBehaviour {
 	 * @param		message		メッセージインスタンス.
 	 * @return		メッセージ処理を行ったならtrueを返す.
 	 */
-	private bool callbackMessage(Network.Message message)	//!< メッセージデリゲートが使用されるメソッドに登録する
+	private bool callbackMessage(Core.NetworkMessage message)	//!< メッセージデリゲートが使用されるメソッドに登録する
 	{
 		bool ret = false;	// 処理したフラグ.
 
@@ -877,17 +877,17 @@ public class TeacherAndStudent : MonoBehaviour {
 
 		// Shared by the cancel, friend-request and disciple-list messages. It returns true only
 		// when the message was handled here.
-		switch ( message.id ) {
+		switch ( message.Api ) {
 
 			////////////
 			// 弟子解除.
 			////////////
-			case Network.MessageId.CANCEL_DISCIPLES:	{	// 弟子解除.
+			case Common.ApiType.CancelDisciples:	{	// 弟子解除.
 
 					Network.MessageCancelDisciples	recvmessage = (Network.MessageCancelDisciples)message;
 
 					// 見つかった場合.
-					if ( true == recvmessage.success ) {
+					if ( true == recvmessage.IsSuccess ) {
 
 						// 弟子解除完了ダイアログ
 						procCancelDiscipleAfterDialog();
@@ -901,12 +901,12 @@ public class TeacherAndStudent : MonoBehaviour {
 			//////////////
 			// フレンド申請.
 			//////////////
-			case Network.MessageId.PROPOSE_FRIENDSHIPS:	{	// フレンド申請.
+			case Common.ApiType.ProposeFriendships:	{	// フレンド申請.
 
 					Network.MessageProposeFriendships	recvmessage = (Network.MessageProposeFriendships)message;
 
 					// 見つかった場合.
-					if ( true == recvmessage.success ) {
+					if ( true == recvmessage.IsSuccess ) {
 
 						// フレンド申請完了ダイアログ
 						procFriendAfterDialog();
@@ -917,12 +917,12 @@ public class TeacherAndStudent : MonoBehaviour {
 						
 						// Other failure statuses leave ret false and show nothing from this
 						// screen.
-						switch( recvmessage.status )
+						switch( recvmessage.Status )
 						{
 							// フレンド関係が存在しているエラー
 							case Network.StatusCode.ALREADY_FRIEND:
 								ret = true;
-								string message1 = Sprintf.sprintf(
+								string message1 = StringUtility.Format(
 														TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03_2"),
 														invite.mTeacherUser.club_name );
 
@@ -940,7 +940,7 @@ public class TeacherAndStudent : MonoBehaviour {
 							// フレンド申請済.
 							case Network.StatusCode.ALREADY_INVITED:
 								ret = true;
-								string message2 = Sprintf.sprintf(
+								string message2 = StringUtility.Format(
 														TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST08"),
 														invite.mTeacherUser.club_name );
 
@@ -958,7 +958,7 @@ public class TeacherAndStudent : MonoBehaviour {
 							// 自分がフレンド登録できる最大数に達している.
 							case Network.StatusCode.INVITER_REACHED_MAX_NUM_FRIEND:
 								ret = true;
-								string message3 = Sprintf.sprintf(
+								string message3 = StringUtility.Format(
 														TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST04")
 																	);
 
@@ -976,7 +976,7 @@ public class TeacherAndStudent : MonoBehaviour {
 							// 相手がフレンド登録できる最大数に達している.
 							case Network.StatusCode.TARGET_REACHED_MAX_NUM_FRIEND:
 								ret = true;
-								string message4 = Sprintf.sprintf(
+								string message4 = StringUtility.Format(
 														TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST05")
 																	);
 
@@ -998,14 +998,14 @@ public class TeacherAndStudent : MonoBehaviour {
 			////////////////
 			// 弟子リスト取得.
 			////////////////
-			case Network.MessageId.GET_TEACHER_DISCIPLES: 	{	// 弟子リスト取得.
+			case Common.ApiType.GetTeacherDisciples: 	{	// 弟子リスト取得.
 
 					Network.MessageGetTeacherDisciples	recvmessage = (Network.MessageGetTeacherDisciples)message;
 
 					// Copies every field of the refreshed mentor data into InviteManager before
 					// changeWindow. The next window reads from that shared state, so this order
 					// matters.
-					if ( true == recvmessage.success ) 
+					if ( true == recvmessage.IsSuccess ) 
 					{
 						// 円陣興行、再興行時間.
 						invite.mReStudiedTime = recvmessage.mReStudiedTime;

@@ -6,8 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Network;
-using MasterDataTable;
-using UserDataTable;
+
 using AppDefines;
 using AppDefines.Club;
 using AppDefines.Colosseum;
@@ -253,11 +252,11 @@ public class TeamManager : MonoBehaviour
                     var result = currentMatchData.m_Result;
                     if (result != null)
                     {
-                        mOpposingTeam.mResult.draw = result.m_Draw;
-                        mOpposingTeam.mResult.advantagePoint = result.m_AdvantagePoint;
-                        mOpposingTeam.mResult.lose = result.m_Lose;
-                        mOpposingTeam.mResult.win = result.m_Win;
-                        mOpposingTeam.mResult.point = result.m_Point;
+                        mOpposingTeam.mResult.mDraw = result.m_Draw;
+                        mOpposingTeam.mResult.mGoalDifference = result.m_AdvantagePoint;
+                        mOpposingTeam.mResult.mLose = result.m_Lose;
+                        mOpposingTeam.mResult.mWin = result.m_Win;
+                        mOpposingTeam.mResult.mHpoints = result.m_Point;
                     }
                 }
 
@@ -305,7 +304,7 @@ public class TeamManager : MonoBehaviour
 
     #region OpposingTeam
     // データからOpposingTeamを新規作成し返す
-    public static Team InstantiateOpposingTeam(OpponentData _oppData, A.br type)
+    public static Team InstantiateOpposingTeam(OpponentData _oppData, OpponentType type)
     {
         Team team = createOpposingTeamObject();
         team.mTeamName = _oppData.user.club_name;
@@ -326,7 +325,7 @@ public class TeamManager : MonoBehaviour
         team.mTeamName = _npcData.club_name;
         team.m_ShortTeamName = _npcData.short_club_name;
         team.mNpcTeamSource = _npcData;
-        team.mUserOrNPC = A.br.NPC;
+        team.mUserOrNPC = OpponentType.NPC;
         team.mEmblermID = _npcData.emblem_item_id;
         var nationality_id = _npcData.nationality_id;
         if (nationalityId != -1) nationality_id = nationalityId;
@@ -584,7 +583,7 @@ public class TeamManager : MonoBehaviour
             return;
         }
 
-        UserDataTable.UserData uData = GameStateManager.mUserData.mValue;
+        UserData uData = GameStateManager.mUserData.mValue;
 
         for (var i = 0; i < add_count; ++i)
         {
@@ -704,7 +703,7 @@ public class TeamManager : MonoBehaviour
         mEditTeam.AfterSetup();
 
         var tData = mEditTeam.m_CurrentTeamData;
-        UserDataTable.UserData uData = GameStateManager.mUserData.mValue;
+        UserData uData = GameStateManager.mUserData.mValue;
 
         mPlayerTeam.mOriginalFormationID = tData.formation_id;
         mPlayerTeam.mTeamName = uData.club_name;
@@ -824,9 +823,9 @@ public class TeamManager : MonoBehaviour
                     // Outside guild matches, these cup types also list the deck reserves here.
                     switch (GameStateManager.mCurrentCupData.cup_type)
                     {
-                        case Cup.CupType.PREFECTURE_CUP:
-                        case Cup.CupType.MOF_CUP:
-                        case Cup.CupType.REGULATION_CUP:
+                        case CupType.CUP:
+                        case CupType.TUTORIAL:
+                        case CupType.REGULATION:
                             var reserveLength = tData.reserves.Length;
                             if (reserveLength > 0)
                             {
@@ -994,20 +993,20 @@ public class TeamManager : MonoBehaviour
 
         mPlayerTeam.mTeamSetUp = false;
 
-        if (MasterDataTable.TutorialClubDataManager.Count == 0)
+        if (TutorialClubDataManager.Count == 0)
         {
-            MasterDataTable.TutorialClubDataManager.Instance.Load();
+            TutorialClubDataManager.Instance.Load();
         }
 
-        if (MasterDataTable.TutorialFootballerDataManager.Count == 0)
+        if (TutorialFootballerDataManager.Count == 0)
         {
-            MasterDataTable.TutorialFootballerDataManager.Instance.Load();
+            TutorialFootballerDataManager.Instance.Load();
         }
 
         mNowShowing = mPlayerTeam;
 
-        var data = MasterDataTable.TutorialClubDataManager.Get(1);
-        UserDataTable.UserData user = data.GetConvertUserData();
+        var data = TutorialClubDataManager.Get(1);
+        UserData user = data.GetConvertUserData();
         // The user uniform is updated from the tutorial club before the avatars are created, so
         // the kit textures fetched below already match it.
         GameStateManager.GetInstance().UpdateUserUniform(user);
@@ -1032,11 +1031,11 @@ public class TeamManager : MonoBehaviour
         mPlayerTeam.SetupPosition(true);
         mPlayerTeam.mTeamSetUp = true;
 
-        if (MasterDataTable.TutorialClubDataManager.IsExistInstance)
-            MasterDataTable.TutorialClubDataManager.Instance.Reset();
+        if (TutorialClubDataManager.IsExistInstance)
+            TutorialClubDataManager.Instance.Reset();
 
-        if (MasterDataTable.TutorialFootballerDataManager.IsExistInstance)
-            MasterDataTable.TutorialFootballerDataManager.Instance.Reset();
+        if (TutorialFootballerDataManager.IsExistInstance)
+            TutorialFootballerDataManager.Instance.Reset();
 
 
         yield return true;
@@ -1128,7 +1127,7 @@ public class TeamManager : MonoBehaviour
             // In the MOF cup, before the first tutorial cup match has ended, the NPC uses a fixed
             // club power from a constant and all skill levels are 0. After that, the career NPC
             // status is used.
-            if (currentCup.cup_type == Cup.CupType.MOF_CUP && !SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_1_END"))
+            if (currentCup.cup_type == CupType.TUTORIAL && !SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_1_END"))
             {
                 npcStatus = new OfficialGameNpcClubId();
 
@@ -1357,7 +1356,7 @@ public class TeamManager : MonoBehaviour
         CreatePlayerUniformInfo newUniform;
         // Keepers on the bench take the keeper kit and textures, and everyone else takes the field
         // kit.
-        if (player_data.commonData.position_id == PositionTable.ID.KEEPER)
+        if (player_data.commonData.position_id == Player.category.GK)
         {
             newUniform.number = Team.GetUniformNumber(0, true, true);
             newUniform.info = mUser.keeper_uniform;
@@ -1532,7 +1531,7 @@ public class TeamManager : MonoBehaviour
             UniformAvatarInfomation uniformChange;
             Color32[] imageChange;
 
-            if (player.mPositionCategory == (int)AppDefines.Footballer.PositionTypeCategory.GK)
+            if (player.mPositionCategory == (int)Player.category.GK)
             {
                 uniformChange = GameStateManager.mUserData.mValue.keeper_uniform;
                 imageChange = GameStateManager.GetInstance().GetGoalKeeperBodyTexture(mPlayerTeam.mIsUseGuildUniform);
@@ -1676,7 +1675,7 @@ public class TeamManager : MonoBehaviour
 
         // A keeper candidate is matched only against GoalKeeper components, and others only
         // against FieldPlayer components.
-        if (ofbData.commonData.position_id == PositionTable.ID.KEEPER)
+        if (ofbData.commonData.position_id == Player.category.GK)
         {
 
             // ルールを満たせていない可能性もあります
@@ -1749,7 +1748,7 @@ public class TeamManager : MonoBehaviour
         else
         {
             CreatePlayerUniformInfo newUniform;
-            if (pData.commonData.position_id == PositionTable.ID.KEEPER)
+            if (pData.commonData.position_id == Player.category.GK)
             {
                 newUniform.number = Team.GetUniformNumber(0, false, true);
                 newUniform.info = uData.keeper_uniform;
@@ -1821,7 +1820,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo newUniform;
-        if (ofbData.commonData.position_id == PositionTable.ID.KEEPER)
+        if (ofbData.commonData.position_id == Player.category.GK)
         {
             newUniform.number = Team.GetUniformNumber(0, true, true);
             newUniform.info = uData.keeper_uniform;
@@ -2021,7 +2020,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo newUniform;
-        if (pData.commonData.position_id == PositionTable.ID.KEEPER)
+        if (pData.commonData.position_id == Player.category.GK)
         {
             newUniform.number = Team.GetUniformNumber(0, false, true);
             newUniform.info = uData.keeper_uniform;
@@ -2064,7 +2063,7 @@ public class TeamManager : MonoBehaviour
     private void CreateFieldPlayerAvatarAsync(ref Player player, OwnedFootballerData ofbData, 
         CreatePlayerUniformInfo uniform, Team team, bool isGenerate, bool simple = false)
     {
-        bool isGK = ofbData.commonData.position_id == PositionTable.ID.KEEPER;
+        bool isGK = ofbData.commonData.position_id == Player.category.GK;
         // Compares mID with the master footballer_id, not the owned id, so swapping in the same
         // footballer from another record still reuses the avatar.
         bool alreadyExists = player != null && player.mID == ofbData.footballer_id;
@@ -2090,7 +2089,7 @@ public class TeamManager : MonoBehaviour
             {
                 person = ofbData.pcData.GetPersonAvatarInfomation();
             }
-            else if (ofbData.footballer_type == OwnedFootballerType.Npc)
+            else if (ofbData.footballer_type == OwnedFootballerType.NPC)
             {
                 person = ofbData.commonData.GetPersonAvatarInfomation();
             }

@@ -37,13 +37,13 @@ public class TheGame : MonoBehaviour
 	 * @typedef StartGameCallback
 	 * @brief ゲーム開始時要求のコールバック
 	 */
-	public delegate bool StartGameCallback(bool _result, Message _mes = null);
+	public delegate bool StartGameCallback(bool _result, Core.NetworkMessage _mes = null);
 
 	/**
 	 * @typedef GiveUpAfterCallback
 	 * @brief 途中で諦める (試合を途中で試合停止させて負けにしてしまう) の際のコールバック
 	 */
-	public delegate bool GiveUpAfterCallback(Message message);
+	public delegate bool GiveUpAfterCallback(Core.NetworkMessage message);
 
 	/**
 	 * @field m_startGame
@@ -172,10 +172,10 @@ public class TheGame : MonoBehaviour
 	/// </summary>
 	/// <param name="message">メッセージ情報</param>
 	/// <returns>処理結果</returns>
-	private bool StartTheGameCallback(Message message)
+	private bool StartTheGameCallback(Core.NetworkMessage message)
     {
         // エラー判定
-        if (!message.success || message.errorCode != 0)
+        if (!message.IsSuccess || message.Status != 0)
         {
             isStarting = false;
             GameStateManager.isFadeLock = false;
@@ -187,23 +187,23 @@ public class TheGame : MonoBehaviour
         }
 
         // 勝敗報酬の経験値を保持する
-        switch (message.eventType)
+        switch (message.Api)
         {
-            case ApiEventType.CAREER_START_MATCH:
+            case Common.ApiType.StartCareerMatch:
                 break;
             // Only the raid start response carries win, lose and draw experience. saveRatings
             // reads these later by match result.
-            case ApiEventType.CAREER_ALT_START_MATCH:
+            case Common.ApiType.StartCareerRaidMatch:
                 StartAltMatch startAltMatch = message as StartAltMatch;
                 award_win_exp = startAltMatch.award_win_exp;
                 award_lose_exp = startAltMatch.award_lose_exp;
                 award_draw_exp = startAltMatch.award_draw_exp;
                 break;
-            case ApiEventType.CUP_START_DOUBLE_KNOCKOUT_MATCH:
+            case Common.ApiType.StartCupMatch:
                 break;
-            case ApiEventType.GUILD_CUP_START_MATCH:
+            case Common.ApiType.StartGuildCupMatch:
                 break;
-            case ApiEventType.FRIEND_START_MATCH:
+            case Common.ApiType.StartFriendMatch:
                 StartFriendMatch startFriendMatch = message as StartFriendMatch;
                 // 発行されたトランザクションキーを保存時に渡す
                 transaction_key = startFriendMatch.transaction_key;
@@ -631,7 +631,7 @@ public class TheGame : MonoBehaviour
     private void StartCareerMatch(Team _playerTeam)
     {
         // The career key is reloaded unless this is a rematch without isReze.
-        if (GameStateManager.isReze || !GameStateManager.mIsReMatch)
+        if (GameStateManager.IsDisableRematch || !GameStateManager.mIsReMatch)
         {
             transaction_key = CareerDataManager.Instance.mTransactionKey;
         }
@@ -739,7 +739,7 @@ public class TheGame : MonoBehaviour
     private void StartCupMatch(Team _playerTeam)
     {
         // The tutorial first cup game sends no request and starts the cutscene directly.
-        if (GameStateManager.mCurrentCupData.eventTypeValue == CupType.FIRST_GAME)
+        if (GameStateManager.mCurrentCupData.eventTypeValue == CupType.TUTORIAL)
         {
             // 通信を行わずコールバックを直接呼ぶ
             m_startGame.Invoke(true);
@@ -755,10 +755,10 @@ public class TheGame : MonoBehaviour
 
         switch((CupType)entryCup.cup_type)
         {
-            case CupType.SINGLE_PICK:
-            case CupType.SINGLE_LEAGUE:
-            case CupType.SINGLE_MULTI:
-            case CupType.DOUBLE_KNOCKOUT:
+            case CupType.CUP:
+            case CupType.REGULATION:
+            case CupType.CHALLENGE:
+            case CupType.BEGINNER:
                 // The cup transaction key is stored so the later save and forfeit send the same
                 // key.
                 transaction_key = GameStateManager.mCurrentCupData.trans_key;
@@ -767,7 +767,7 @@ public class TheGame : MonoBehaviour
                 MatchRequest id_data = getMatchRequest(_playerTeam);
                 List<int> id_data_help_ids = getUseFrienduserIds(_playerTeam);
                 new StartDoubleKnockoutMatch(
-					(Message message) =>
+					(Core.NetworkMessage message) =>
 					{
 						return StartTheGameCallback(message);
 					},
@@ -831,7 +831,7 @@ public class TheGame : MonoBehaviour
         MatchRequest id_data = getMatchRequest(_playerTeam);
         List<int> id_data_help_ids = getUseFrienduserIds(_playerTeam);
         new StartGuildCupMatch(
-			(Message message) =>
+			(Core.NetworkMessage message) =>
 			{
 				return StartTheGameCallback(message);
 			},
@@ -883,7 +883,7 @@ public class TheGame : MonoBehaviour
     {
         int user_id = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.user_id;
 
-        new StartFriendMatch((Message message) =>
+        new StartFriendMatch((Core.NetworkMessage message) =>
             {
                 return StartTheGameCallback(message);
             }, user_id).FireNCommit();
@@ -900,7 +900,7 @@ public class TheGame : MonoBehaviour
         int exid = 0;
         // The opponent ID is the NPC source ID for an NPC team with a source, and the user ID
         // otherwise.
-        if (opposingTeam.mUserOrNPC == UserOrNpc.NPC && opposingTeam.mNpcTeamSource != null)
+        if (opposingTeam.mUserOrNPC == OpponentType.NPC && opposingTeam.mNpcTeamSource != null)
         {
             exid = opposingTeam.mNpcTeamSource.id;
         }
@@ -1012,7 +1012,7 @@ public class TheGame : MonoBehaviour
     {
         // The tutorial cup keeps the result locally, then continues to the second-half cutscene
         // without a request.
-        if (GameStateManager.mCurrentCupData.eventTypeValue == CupType.FIRST_GAME)
+        if (GameStateManager.mCurrentCupData.eventTypeValue == CupType.TUTORIAL)
         {
             // チュートリアル制御
             setTutorialCupResult();
@@ -1028,10 +1028,10 @@ public class TheGame : MonoBehaviour
 
         switch ((CupType)entryCup.cup_type)
         {
-            case CupType.SINGLE_PICK:
-            case CupType.SINGLE_LEAGUE:
-            case CupType.SINGLE_MULTI:
-            case CupType.DOUBLE_KNOCKOUT:
+            case CupType.CUP:
+            case CupType.REGULATION:
+            case CupType.CHALLENGE:
+            case CupType.BEGINNER:
                 match_status_obj = new match_status();
                 MatchRequest id_data = getMatchRequest(_playerTeam);
                 new SaveDoubleKnockoutMatch(
@@ -1141,7 +1141,7 @@ public class TheGame : MonoBehaviour
         int user_id = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.user_id;
 
         new SaveFriendMatch(
-            (Message message) => {
+            (Core.NetworkMessage message) => {
                 return SaveCallbackMessage(message);
             },
             transaction_key,
@@ -1171,10 +1171,10 @@ public class TheGame : MonoBehaviour
     /// </summary>
     /// <param name="message">外部から受信したメッセージ情報</param>
     /// <returns>処理の結果成否</returns>
-    private bool SaveCallbackMessage(Message message)
+    private bool SaveCallbackMessage(Core.NetworkMessage message)
     {
         // エラーチェックを先に行う
-        if (!message.success || message.errorCode != 0)
+        if (!message.IsSuccess || message.Status != 0)
         {
             // A failed save sets messageErrorFlag, which stops the next StartingGame from
             // simulating chances.
@@ -1190,9 +1190,9 @@ public class TheGame : MonoBehaviour
         // A normal save clears the surrender flag. The forfeit callbacks set it.
         data.mSurrender = false;
 
-        switch (message.eventType)
+        switch (message.Api)
         {
-            case ApiEventType.CUP_SAVE_DOUBLE_KNOCKOUT_MATCH_RESULT:
+            case Common.ApiType.SaveCupMatch:
                 {
                     SaveDoubleKnockoutMatch save = message as SaveDoubleKnockoutMatch ;
                     data.mNewUserData = save.new_user;
@@ -1210,7 +1210,7 @@ public class TheGame : MonoBehaviour
                     GameStateManager.mCurrentCupData.resultCup = save.result_cup;
                 }
                 break;
-            case ApiEventType.GUILD_CUP_SAVE_MATCH_RESULT:
+            case Common.ApiType.SaveGuildCupMatch:
                 {
                     SaveGuildCupMatch save = message as SaveGuildCupMatch;
                     data.mNewUserData = save.new_user;
@@ -1226,7 +1226,7 @@ public class TheGame : MonoBehaviour
                     }
                 }
                 break;
-            case ApiEventType.CAREER_SAVE_MATCH_RESULT:
+            case Common.ApiType.SaveCareerMatch:
                 {
                     SaveNormalLeagueMatch save = message as SaveNormalLeagueMatch;
 
@@ -1240,7 +1240,7 @@ public class TheGame : MonoBehaviour
                     }
                 }
                 break;
-            case ApiEventType.CAREER_ALT_SAVE_MATCH_RESULT:
+            case Common.ApiType.SaveCareerRaidMatch:
                 {
                     SaveRaidLeagueMatch save = message as SaveRaidLeagueMatch;
 
@@ -1254,7 +1254,7 @@ public class TheGame : MonoBehaviour
                     }
                 }
                 break;
-            case ApiEventType.FRIEND_SAVE_MATCH_RESULT:
+            case Common.ApiType.SaveFriendMatch:
                 {
                     SaveFriendMatch save = message as SaveFriendMatch;
 
@@ -1370,14 +1370,14 @@ public class TheGame : MonoBehaviour
         playerTeamPower = playerTeamControl + playerTeamDefense;
 
         //最終ラインの人数が5バックの場合、ポゼッション計算用のチーム力を下げる
-        int lastlineplayer = playerTeam.mRoleIndex[(int)Rank.RankType.PType.BACK_LAST_LINE].Length;
+        int lastlineplayer = playerTeam.mRoleIndex[(int)Team.Roles.BACK_LAST_LINE].Length;
         if (lastlineplayer == MatchConstantDataManager.Get("5_BACK_LAST_LINE_NUMBER").intValue)
         {
             // A five-man last line scales power by the reducer percentage. Example: a reducer of
             // 80 turns 1000 into 800. The cast truncates toward zero.
             playerTeamPower = (int)(playerTeamPower * (MatchConstantDataManager.Get("5_BACK_POSSESION_REDUCER").floatValue / 100.0f));
         }
-        lastlineplayer = opposingTeam.mRoleIndex[(int)Rank.RankType.PType.BACK_LAST_LINE].Length;
+        lastlineplayer = opposingTeam.mRoleIndex[(int)Team.Roles.BACK_LAST_LINE].Length;
         if (lastlineplayer == MatchConstantDataManager.Get("5_BACK_LAST_LINE_NUMBER").intValue)
         {
             opposingTeamPower = (int)(opposingTeamPower * (MatchConstantDataManager.Get("5_BACK_POSSESION_REDUCER").floatValue / 100.0f));
@@ -2339,8 +2339,8 @@ public class TheGame : MonoBehaviour
         Team team = TeamManager.FindPlayerTeam;
         MatchRequest id_data = getMatchRequest(team);
         new SaveDoubleKnockoutMatch(
-            (Message message) => {
-                if (message.success)
+            (Core.NetworkMessage message) => {
+                if (message.IsSuccess)
                 {
                     MatchSceneData data = MatchSceneData.GetInstance();
                     SaveDoubleKnockoutMatch save = (SaveDoubleKnockoutMatch)message;
@@ -2461,9 +2461,9 @@ public class TheGame : MonoBehaviour
     /// <summary>
     /// ギルド大会の試合放棄のコールバック
     /// </summary>
-    private bool CallbackMessageGiveUpGuild(Message message)
+    private bool CallbackMessageGiveUpGuild(Core.NetworkMessage message)
     {
-        if (message.success)
+        if (message.IsSuccess)
         {
             MatchSceneData data = MatchSceneData.GetInstance();
             SaveGuildCupMatch save = (SaveGuildCupMatch)message;
@@ -2492,9 +2492,9 @@ public class TheGame : MonoBehaviour
     /// </summary>
     private void GiveUpCareer()
     {
-        new ProposalNormalLeagueMatch((Message message) =>
+        new ProposalNormalLeagueMatch((Core.NetworkMessage message) =>
         {
-            if (message.success)
+            if (message.IsSuccess)
             {
                 ProposalNormalLeagueMatch mess = (ProposalNormalLeagueMatch)message;
                 if (mess != null)
@@ -2519,9 +2519,9 @@ public class TheGame : MonoBehaviour
     /// </summary>
     private void GiveUpCareerRaid()
     {
-        new ProposalRaidLeagueMatch((Message message) =>
+        new ProposalRaidLeagueMatch((Core.NetworkMessage message) =>
         {
-            if (message.success)
+            if (message.IsSuccess)
             {
                 ProposalRaidLeagueMatch mess = (ProposalRaidLeagueMatch)message;
                 if (mess != null)
@@ -2565,7 +2565,7 @@ public class TheGame : MonoBehaviour
             }
             else
             {
-                switch (message.errorCode)
+                switch (message.Status)
                 {
                     // シーズン切り替わり判定
                     case Network.StatusCode.CAREER_RAID_EXPIRED:
@@ -2609,14 +2609,14 @@ public class TheGame : MonoBehaviour
     /// <summary>
     /// イベントリーグの次の試合確認のコールバック
     /// </summary>
-    private bool CallbackMessage(Message message)
+    private bool CallbackMessage(Core.NetworkMessage message)
     {
         bool conn = false;
 
         // Failed replies, or event types not listed here, return false and call nothing.
-        switch (message.eventType)
+        switch (message.Api)
         {
-            case ApiEventType.CAREER_ALT_CHECK_MATCH:
+            case Common.ApiType.GetCareerRaidMatchOpponent:
                 CheckRaidEventMatch set = (CheckRaidEventMatch)message;
                 if (set.success)
                 {
@@ -2642,7 +2642,7 @@ public class TheGame : MonoBehaviour
                     conn = true;
                 }
                 break;
-            case ApiEventType.CAREER_ALT_SHOW_MATCH:
+            case Common.ApiType.GetUserCareerRaidResults:
                 ShowRaidLeaguePossibleMatchList result = (ShowRaidLeaguePossibleMatchList)message;
                 if (result.success)
                 {

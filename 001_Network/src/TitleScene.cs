@@ -767,36 +767,36 @@ public class TitleScene : SceneBase
 		}
 		else
 		{
-			if (GameStateManager.isFastGameBoot)
+			if (GameStateManager.IsExistInstance)
 			{
 				// タイトルに戻る処理
-				if (GameStateManager.backToTitleState.mIsBackToTitle)
+				if (GameStateManager.Instance.mIsBackToTitle)
 				{
 					// 呼び出し対象のタイトルは表示するので
 					e_Title.SetActive(true);
 					m_isGetUrlRedirect = true;
 					// アニメーションオブジェクトの受け渡し
 					m_animCon = e_AnimCon;
-					if (GameStateManager.backToTitleState.mIsMaintenance)
+					if (GameStateManager.Instance.mIsMaintenance)
 					{
 						// ニュースへ
 						ResetState(State.AFTER_NEWS_BTN);
 					}
 					else
 					{
-						ResetState(State.TITLE, GameStateManager.backToTitleState.m_IsCashDelete);
+						ResetState(State.TITLE, GameStateManager.Instance.m_IsCashDelete);
 					}
 
-					GameStateManager.backToTitleState.mIsBackToTitle = false;
-					GameStateManager.backToTitleState.mIsMaintenance = false;
+					GameStateManager.Instance.mIsBackToTitle = false;
+					GameStateManager.Instance.mIsMaintenance = false;
 				}
-				else if (GameStateManager.backToTitleState.mIsChangeRegion)
+				else if (GameStateManager.Instance.mIsChangeRegion)
 				{
 					m_isGetUrlRedirect = true;
 					// アニメーションオブジェクトの受け渡し
 					m_animCon = e_AnimCon;
 					ResetState(State.CHANGE_LANGUAGE, true);
-					GameStateManager.backToTitleState.mIsChangeRegion = false;
+					GameStateManager.Instance.mIsChangeRegion = false;
 				}
 
 				// 最後に、ロードしたものを使用するように
@@ -834,8 +834,8 @@ public class TitleScene : SceneBase
 					}
 
 					m_isReset = false;
-					m_isDelete = GameStateManager.backToTitleState.m_IsCashDelete;
-					GameStateManager.backToTitleState.m_IsCashDelete = false;	// 変な判定を回避しておく
+					m_isDelete = GameStateManager.Instance.m_IsCashDelete;
+					GameStateManager.Instance.m_IsCashDelete = false;	// 変な判定を回避しておく
 
 					// チーム初期化待ちステートでMenuCommonをONにするので、
 					// 最初はOFFする
@@ -857,7 +857,7 @@ public class TitleScene : SceneBase
 						if (m_state == State.TITLE)
 						{
 							//　セーブデータを全削除する（マスターデータはチェックが入るので削除しない）
-							string assetSavePath = CommonUtil.GetSaveFilePath();
+							string assetSavePath = PathUtil.GetSaveDirectoryPath();
 							DirectoryInfo saveDir = new DirectoryInfo(assetSavePath);
 							if (saveDir.Exists == true)
 							{
@@ -894,7 +894,7 @@ public class TitleScene : SceneBase
 
 			if (e_DivisionObj != null)
 			{
-				if (GameStateManager.isUseDivisionBanner)
+				if (GameStateManager.IsDisableDivision)
 				{
 					e_DivisionObj.SetActive(false);
 				}
@@ -1051,7 +1051,7 @@ public class TitleScene : SceneBase
 		yield return 0;
 
 		// 永続化されるパス情報の取得
-		CommonUtil.DataPath = Application.dataPath;
+		Core.FileStorage.SavePath = Application.dataPath;
 		yield return 0;
 		DialogManager.GetInstance();
 
@@ -1325,7 +1325,7 @@ public class TitleScene : SceneBase
 				if(!DialogManager.mInstance.IsExistDialogAll)
 				{
 					string sMessage = TextDataManager.Change("MSG_TITLE_01_01");
-					DialogManager.mInstance.CallAppliDialogBase( CommonUtil.Format(TextDataManager.Change("MSG_COMMON_D_CLOSE"), sMessage), BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) =>
+					DialogManager.mInstance.CallAppliDialogBase( StringUtility.Format(TextDataManager.Change("MSG_COMMON_D_CLOSE"), sMessage), BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) =>
 					{
 						if(result == 1)
 						{
@@ -1622,7 +1622,7 @@ public class TitleScene : SceneBase
 
 			// URLリダイレクト通信実行
 			case StartAfterState.GET_URL_REDIRECT:
-				new MessageGetURLRedirect( isBuiltForStoreRelease() ? 1 : 0 , SaveDataManager.Data.region_id, callbackMessage ).send();
+				new MessageGetURLRedirect( isBuiltForStoreRelease() ? 1 : 0 , SaveDataManager.Data.region_id, callbackMessage ).Send();
 
 				// 通信待ち状態へ
 				m_startAfterState = StartAfterState.WAIT_GET_URL_REDIRECT;
@@ -1634,7 +1634,7 @@ public class TitleScene : SceneBase
 
 			// アプリケーションステータスAPI実行
 			case StartAfterState.GET_APPLICATION_STATUS:
-				new MessageGetApplicationStatus( callbackMessage ).send();
+				new MessageGetApplicationStatus( callbackMessage ).Send();
 				// 通信待ち状態へ
 				m_startAfterState = StartAfterState.WAIT_GET_APPLICATION_STATUS;
 				break;
@@ -1661,7 +1661,7 @@ public class TitleScene : SceneBase
 
 					if (isLogin)
 					{
-						new MessageLogin( callbackMessage ).send();
+						new MessageLogin( callbackMessage ).Send();
 						m_startAfterState = StartAfterState.WAIT_LOGIN;
 					}
 				}
@@ -1724,11 +1724,11 @@ public class TitleScene : SceneBase
 				bool is_download_resource = BootFlowManager.IsDownloadResource();
 				if (is_download_resource)
 				{
-					new MessageGetMasterPacks( callbackMessage ).send();
+					new MessageGetMasterPacks( callbackMessage ).Send();
 				}
 				else
 				{
-					new MessageGetVersions(callbackMessage, null).send();
+					new MessageGetVersions(callbackMessage, null).Send();
 				}
 
 				// バージョン情報取得完了待ち状態へ
@@ -1857,7 +1857,7 @@ public class TitleScene : SceneBase
 				List<string> names = new List<string>();
 				names.Add( RegionDataManager.GetDatabaseName() );
 				names.Add( NationalityDataManager.GetDatabaseName() );
-				new MessageGetVersions( callbackMessageMasterBefore_Nationality, names ).send();
+				new MessageGetVersions( callbackMessageMasterBefore_Nationality, names ).Send();
 
 				// 設定変遷完了待ち状態へ
 				m_startAfterState = StartAfterState.SET_UP_REGION_MASTER_INIT;
@@ -1902,7 +1902,7 @@ public class TitleScene : SceneBase
 
 			// 仮アカウント作成
 			case StartAfterState.CREATE_DUMMY_USER:
-				new MessageCreateDummyUser( callbackMessage ).send();
+				new MessageCreateDummyUser( callbackMessage ).Send();
 
 				m_startAfterState = StartAfterState.WAIT_CREATE_DUMMY_USER;
 				break;
@@ -1935,11 +1935,11 @@ public class TitleScene : SceneBase
 						bool isDownloadResource = BootFlowManager.IsDownloadResource();
 						if (isDownloadResource)
 						{
-							new MessageGetMasterPacks( callbackMessage ).send();
+							new MessageGetMasterPacks( callbackMessage ).Send();
 						}
 						else
 						{
-							new MessageGetVersions(callbackMessage, null).send();
+							new MessageGetVersions(callbackMessage, null).Send();
 						}
 					}
 					else
@@ -1968,7 +1968,7 @@ public class TitleScene : SceneBase
 							RegionData agreementRegionData = RegionDataManager.Get( SaveDataManager.Data.region_id );
 							m_useAgreement = agreementRegionData.use_agreement_version;
 							m_startAfterState = StartAfterState.AGREEMENT_SAVE_WAIT;
-							new MessageSaveUseAgreement( callbackMessage ).send();
+							new MessageSaveUseAgreement( callbackMessage ).Send();
 							break;
 						// 処理をキャンセル
 						default:
@@ -2034,7 +2034,7 @@ public class TitleScene : SceneBase
 				}
 				else
 				{
-					new MessageGetURLRedirect(isBuiltForStoreRelease() ? 1 : 0, SaveDataManager.Data.region_id, callbackMessage).send();
+					new MessageGetURLRedirect(isBuiltForStoreRelease() ? 1 : 0, SaveDataManager.Data.region_id, callbackMessage).Send();
 					// 通信待ち状態へ
 					m_newsAfterState = NewsAfterState.WAIT_GET_URL_REDIRECT;
 				}
@@ -2048,7 +2048,7 @@ public class TitleScene : SceneBase
 			case NewsAfterState.GET_MASTER_VERSIONS:
 				List<string> masterName = new List<string>();
 				masterName.Add(WebViewUrlDataManager.GetDatabaseName());
-				new MessageGetVersions(callbackMessage, masterName).send();
+				new MessageGetVersions(callbackMessage, masterName).Send();
 				m_newsAfterState = NewsAfterState.WAIT_GET_MASTER_VERSIONS;
 				break;
 
@@ -2091,7 +2091,7 @@ public class TitleScene : SceneBase
 				}
 				else
 				{
-					new MessageGetURLRedirect( isBuiltForStoreRelease() ? 1 : 0, SaveDataManager.Data.region_id, callbackMessage ).send();
+					new MessageGetURLRedirect( isBuiltForStoreRelease() ? 1 : 0, SaveDataManager.Data.region_id, callbackMessage ).Send();
 					// 通信待ち状態へ
 					m_deviceAfterState = DeviceAfterState.WAIT_GET_URL_REDIRECT;
 				}
@@ -2103,7 +2103,7 @@ public class TitleScene : SceneBase
 
 			// アプリケーションステータスAPI実行
 			case DeviceAfterState.GET_APPLICATION_STATUS:
-				new MessageGetApplicationStatus( callbackMessage ).send();
+				new MessageGetApplicationStatus( callbackMessage ).Send();
 				// 通信待ち状態へ
 				m_deviceAfterState = DeviceAfterState.WAIT_GET_APPLICATION_STATUS;
 				break;
@@ -2150,7 +2150,7 @@ public class TitleScene : SceneBase
 				}
 				else
 				{
-					new MessageGetURLRedirect( isBuiltForStoreRelease() ? 1 : 0, SaveDataManager.Data.region_id, callbackMessage ).send();
+					new MessageGetURLRedirect( isBuiltForStoreRelease() ? 1 : 0, SaveDataManager.Data.region_id, callbackMessage ).Send();
 					// 通信待ち状態へ
 					m_divisionAfterState = DivisionAfterState.WAIT_GET_URL_REDIRECT;
 				}
@@ -2725,16 +2725,16 @@ public class TitleScene : SceneBase
 	/// </summary>
 	/// <returns><c>true</c>, if message was callbacked, <c>false</c> otherwise.</returns>
 	/// <param name="iMsg">I message.</param>
-	private bool callbackMessage( MessageBase message )
+	private bool callbackMessage( Core.NetworkMessage message )
 	{
 		bool result = false;
 
 		// ボタン系を初期化する
 		m_isPushStartButton = false;
 
-		switch (message.ApiType)
+		switch (message.Api)
 		{
-			case APIType.URL_REDIRECT:
+			case Common.ApiType.GetUrlRedirect:
 				Network.MessageGetURLRedirect msgGetURLRedirect = message as Network.MessageGetURLRedirect;
 				if (msgGetURLRedirect == null)
 				{
@@ -2748,7 +2748,7 @@ public class TitleScene : SceneBase
 						m_isGetUrlRedirect = true;
 
 						// URLを渡して、GetApiを起動
-						NetworkManager.Instance.setServerUrls(
+						NetworkManager.Instance.SetProtocolInfo(
 							msgGetURLRedirect.mApiUrl,
 							msgGetURLRedirect.mAssetUrl,
 							msgGetURLRedirect.mWebviewUrl,
@@ -2784,7 +2784,7 @@ public class TitleScene : SceneBase
 					}
 				}
 				break;
-			case APIType.GET_APPLICATION_STATUS:
+			case Common.ApiType.GetApplicationStatus:
 				MessageGetApplicationStatus msgGetApplicationStatus = message as MessageGetApplicationStatus;
 				if (msgGetApplicationStatus == null)
 				{
@@ -2804,10 +2804,10 @@ public class TitleScene : SceneBase
 						GameStateManager.maintenanceFreedialTransitionFlag = msgGetApplicationStatus.mMaintenanceFreedialTransitionFlag == 1 ? true : false;
 
 						// 時間を保存
-						DateTime serverTime = msgGetApplicationStatus.mServerTime;
+						DateTime serverTime = msgGetApplicationStatus.ServerTime;
 						GameStateManager.UpdateServerTime(serverTime.ToString());
 						// サーバーとの時間差
-						TimeSpan diff = GameStateManager.GetCurrentTime() - msgGetApplicationStatus.mServerTime;
+						TimeSpan diff = GameStateManager.GetCurrentTime() - msgGetApplicationStatus.ServerTime;
 						NetworkManager.Instance.SetDiffServerTime(diff);
 
 						// 状態を戻す
@@ -2828,7 +2828,7 @@ public class TitleScene : SceneBase
 					}
 				}
 				break;
-			case APIType.GET_VERSIONS:
+			case Common.ApiType.GetMasterVersions:
 				MessageGetVersions msgGetVersions = message as MessageGetVersions;
 				if (msgGetVersions == null)
 				{
@@ -2847,14 +2847,14 @@ public class TitleScene : SceneBase
 
 						//　バージョン情報を保存
 						//　ここでTable定義ファイルも落としておく
-						mVersionsList = msgGetVersions.mVersionsList;
+						mVersionsList = msgGetVersions.VersionList;
 						m_hasMasterVersion = true;
 						return true;
 					}
 				}
 				break;
 
-			case APIType.GET_MASTER_PACKS:
+			case Common.ApiType.GetMasterPacks:
 				Network.MessageGetMasterPacks msgGetMasterPacks = message as Network.MessageGetMasterPacks;
 				if (msgGetMasterPacks == null)
 				{
@@ -2874,7 +2874,7 @@ public class TitleScene : SceneBase
 				}
 				break;
 
-			case APIType.CREATE_DUMMY_USER:
+			case Common.ApiType.CreateDummyUser:
 				Network.MessageCreateDummyUser msgCreateDummyUser = message as Network.MessageCreateDummyUser;
 				if (msgCreateDummyUser == null)
 				{
@@ -2888,9 +2888,9 @@ public class TitleScene : SceneBase
 
 						if (m_startGameData != null)
 						{
-							m_startGameData.mUserData = msgCreateDummyUser.mUserData;
+							m_startGameData.mUserData = msgCreateDummyUser.User;
 						}
-						GameStateManager.SetUserId( msgCreateDummyUser.mUserData.user_id );
+						GameStateManager.SetUserId( msgCreateDummyUser.User.user_id );
 						NetworkManager.Instance.SetSessionId( m_sessionId );
 
 						SaveDataManager.Data.CreateUserInit();
@@ -2909,7 +2909,7 @@ public class TitleScene : SceneBase
 					else
 					{
 						//情報がない場合
-						if (msgCreateDummyUser.StatusCode == StatusCode.PUBLISHER_NOT_MATCH)
+						if (msgCreateDummyUser.Status == StatusCode.PUBLISHER_NOT_MATCH)
 						{
 							DialogManager.mInstance.CallAppliDialogError(TextDataManager.Change("MSG_ERROR_01"),
 								BaseDialog.ButtonType.Ok,
@@ -2917,14 +2917,14 @@ public class TitleScene : SceneBase
 								{
 									ResetState(State.TITLE);
 								},
-								msgCreateDummyUser.StatusCode);
+								msgCreateDummyUser.Status);
 							return true;
 						}
 					}
 				}
 				break;
 
-			case APIType.USE_AGREEMENT_SAVE:
+			case Common.ApiType.SaveUseAgreement:
 				Network.MessageSaveUseAgreement msgSaveUseAgreement = message as Network.MessageSaveUseAgreement;
 				if (msgSaveUseAgreement == null)
 				{
@@ -2971,7 +2971,7 @@ public class TitleScene : SceneBase
 		}
 
 		// ログイン
-		if ( message.ApiType == APIType.LOGIN )
+		if ( message.Api == Common.ApiType.Login )
 		{
 			Network.MessageLogin msg = message as Network.MessageLogin;
 			if ( msg == null )
@@ -3028,7 +3028,7 @@ public class TitleScene : SceneBase
 				else
 				{
 					// 失敗の場合のStatusCodeによって分岐してエラーメッセージ付与
-					switch (msg.StatusCode)
+					switch (msg.Status)
 					{
 						case StatusCode.LOGIN_BLACKLIST:
 							// ダイアログ表示
@@ -3072,7 +3072,7 @@ public class TitleScene : SceneBase
 	private void procSuccessLoginApi(Network.MessageLogin msg)
 	{
 		// ログインした上のユーザーデータがあったらやっと処理再開
-		if (msg.mUserData != null)
+		if (msg.User != null)
 		{
 			// セッションを確保しないと古いセッションが入り、サインアップで落ちる！
 			m_sessionId = msg.mSessionId;
@@ -3103,7 +3103,7 @@ public class TitleScene : SceneBase
 	/// </summary>
 	/// <param name="iMsg"></param>
 	/// <returns></returns>
-	bool callbackMessageMasterBefore_Nationality( MessageBase message )
+	bool callbackMessageMasterBefore_Nationality( Core.NetworkMessage message )
 	{
 		bool result = false;
 		MessageGetVersions msg = message as MessageGetVersions;
@@ -3117,7 +3117,7 @@ public class TitleScene : SceneBase
 			bool isUpdate = false;
 			// バージョン情報を保存
 			// ここでTable定義ファイルも落としておく
-			if ( msg.mVersionsList != null )
+			if ( msg.VersionList != null )
 			{
 				// ダウンロードファイルの十分なチェック
 				Network.Versions regionVersion = msg.GetVersion( RegionDataManager.GetDatabaseName() );
@@ -3135,7 +3135,7 @@ public class TitleScene : SceneBase
 				{
 					// いったんOwnerマスター以外を反映
 					m_startAfterState = StartAfterState.SET_UP_REGION_MASTER_INIT;
-					mVersionsList = msg.mVersionsList;
+					mVersionsList = msg.VersionList;
 					mMasterPackUrlList = null;
 					m_isSetupRegions = true;
 				}
@@ -3201,7 +3201,7 @@ public class TitleScene : SceneBase
 
 		// DL情報クリア
 		{
-			string assetSavePath = CommonUtil.GetSaveFilePath();
+			string assetSavePath = PathUtil.GetSaveDirectoryPath();
 			DirectoryInfo saveDir = new DirectoryInfo( assetSavePath );
 
 			if( saveDir.Exists == true )
@@ -3334,7 +3334,7 @@ public class TitleScene : SceneBase
 		m_isSetupRegions = false;
 
 		// ゲームステートにもキャッシュクリアの可否を渡しておく
-		GameStateManager.backToTitleState.m_IsCashDelete = m_isDelete;
+		GameStateManager.Instance.m_IsCashDelete = m_isDelete;
 
 		// 状態を戻しておく
 		resetAfterState();
@@ -3459,7 +3459,7 @@ public class TitleScene : SceneBase
 			string filepath = string.Empty;
 			int titleBgIdx = 1;
 			titleBgIdx = 1;
-			filepath = CommonUtil.Format("Common/Bg/TitleBG{0}", titleBgIdx);
+			filepath = StringUtility.Format("Common/Bg/TitleBG{0}", titleBgIdx);
 			Sprite sprite = Resources.Load<Sprite>( filepath );
 			if( sprite != null )
 			{
@@ -3475,7 +3475,7 @@ public class TitleScene : SceneBase
 	{
 		if (m_startGameData != null && msg != null)
 		{
-			m_startGameData.mUserData = msg.mUserData;
+			m_startGameData.mUserData = msg.User;
 			m_startGameData.mLoginBonusAll = msg.mLoginBonusAll;
 			m_startGameData.mUserBadges = msg.mUserBadges;
 			m_startGameData.mTeamDataList = msg.mTeamDataList;
@@ -3492,7 +3492,7 @@ public class TitleScene : SceneBase
 	{
 		if (m_startGameData != null && msg != null)
 		{
-			m_startGameData.mUserData = msg.mUserData;
+			m_startGameData.mUserData = msg.User;
 			m_startGameData.mLoginBonusAll = msg.mLoginBonusAll;
 			m_startGameData.mUserBadges = msg.mUserBadges;
 			m_startGameData.mTeamDataList = msg.mUserTeams;

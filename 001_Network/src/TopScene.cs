@@ -103,7 +103,7 @@ public class TopScene : SceneBaseInMenuCommon
 		m_isGetBadge = true;
 		m_isCallGetBadge = true;
 
-		new Network.MessageGetBadge(callbackMessage).send();
+		new Network.MessageGetBadge(callbackMessage).Send();
 
 		updateBadgeIconAll();
 		// END
@@ -194,7 +194,7 @@ public class TopScene : SceneBaseInMenuCommon
 		switch (m_state)
 		{
 			case State.CHEAT_TOOL_CHECK:
-				if (CheatChecker.GetInstance().isCheatUser())
+				if (CheatToolCheck.mInstance.UpdateCheat())
 				{
 					m_state = State.CHEAT_TOOL_CHECK_WAIT;
 				}
@@ -212,7 +212,7 @@ public class TopScene : SceneBaseInMenuCommon
 				// START バッジだけサーバーから取ってアイコン表示更新
 				if (!m_isGetBadge && !m_isCallGetBadge)
 				{
-					new Network.MessageGetBadge(callbackMessage).send();
+					new Network.MessageGetBadge(callbackMessage).Send();
 					m_isCallGetBadge = true;
 				}
 				m_isGetBadge = false;
@@ -220,7 +220,7 @@ public class TopScene : SceneBaseInMenuCommon
 				break;
 
 			case State.LOGIN_BONUS:
-				if (GameStateManager.m_isLoginBonusInitialize)
+				if (GameStateManager.IsUnreceivedLoginBonus)
 				{
 					//何かのダイアログが出ていたらログインボーナスは表示しない
 					if (!mTraningOpen && !mAchievementOpen&& !mReLogin)
@@ -239,14 +239,14 @@ public class TopScene : SceneBaseInMenuCommon
 							// This flag is cleared only after the bonus has been shown or skipped.
 							// While it stays true the state remains LOGIN_BONUS, and it goes to
 							// SCENE_PRE_LOAD only once the flag is false.
-							GameStateManager.m_isLoginBonusInitialize = false;
+							GameStateManager.IsUnreceivedLoginBonus = false;
 						}
 						else
 						{
 							// mLoginBonusAll is null, so the server is asked again. mReLogin
 							// blocks a second send until callbackMessage clears it or changes the
 							// scene.
-							new Network.MessageLogin(callbackMessage).send();
+							new Network.MessageLogin(callbackMessage).Send();
 							mReLogin = true;
 						}
 					}
@@ -523,7 +523,7 @@ public class TopScene : SceneBaseInMenuCommon
 			// The format string takes index {1}, so only session_id is inserted and m_user_id, at
 			// index {0}, is not used. Braces inside the URL from GetURL would also be read as
 			// format items.
-			string url = string.Format(urlData.GetURL() + "&user_id={1}", NetworkManager.Instance.m_user_id, session_id);
+			string url = string.Format(urlData.GetURL() + "&user_id={1}", NetworkManager.Instance.mUserID, session_id);
 			DialogManager.mInstance.CallWebViewDialog(WebViewDialog.ButtonType.UpClose, TextDataManager.Change("MSG_WEBSCHEDULE_T_TITLE_TOP"), TextDataManager.Change("MSG_WEBSCHEDULE_B_TODAYBUTTON"), url, false,
 				(dialog, result) =>{
 					// In the web dialog, result 1 switches between the schedule and event pages,
@@ -546,7 +546,7 @@ public class TopScene : SceneBaseInMenuCommon
 		{
 			string session_id = NetworkManager.Instance.getCurrentSessionID();
 
-			string url = string.Format(urlData.GetURL() + "&user_id={1}", NetworkManager.Instance.m_user_id, session_id);
+			string url = string.Format(urlData.GetURL() + "&user_id={1}", NetworkManager.Instance.mUserID, session_id);
 			DialogManager.mInstance.CallWebViewDialog(WebViewDialog.ButtonType.UpClose, TextDataManager.Change("MSG_WEBTODAY_T_TITLE_TOP"), TextDataManager.Change("MSG_WEBTODAY_B_SCHEDULEBUTTON"), url, true,
 				(dialog, result) =>{
 					if (result == 1) {
@@ -566,7 +566,7 @@ public class TopScene : SceneBaseInMenuCommon
 		// The box scene opens only after the master check. If new master versions arrive, the
 		// change waits for setup in masterSetupUpdateProc, otherwise it happens directly in
 		// callbackMessage.
-		new Network.MessageMasterCheck(callbackMessage, SceneDefine.m_MasterCheckList[82]).send();
+		new Network.MessageMasterCheck(callbackMessage, SceneDefine.m_MasterCheckList[82]).Send();
 	}
 
 	public void OnButtonClickAchievement() 
@@ -812,7 +812,7 @@ public class TopScene : SceneBaseInMenuCommon
 		}
 	}
 
-	private bool callbackMessage(MessageBase message)
+	private bool callbackMessage(Core.NetworkMessage message)
 	{
 		bool ret = false;
 
@@ -821,13 +821,13 @@ public class TopScene : SceneBaseInMenuCommon
 			return ret;
 		}
 
-		if (message.m_ID == MessageID.LOGIN){
-			if (message.m_IsSuccess)
+		if (message.Api == Common.ApiType.Login){
+			if (message.IsSuccess)
 			{
 				Network.MessageLogin messageLogin = message as Network.MessageLogin;
 				if (messageLogin != null)
 				{
-					NetworkManager.Instance.setCurrentSessionID(messageLogin.mSessionId);
+					NetworkManager.Instance.SetSessionId(messageLogin.mSessionId);
 					SaveDataManager.Data.division_id = messageLogin.mNoticeData.division_id;
 					SaveDataManager.Save();
 
@@ -842,7 +842,7 @@ public class TopScene : SceneBaseInMenuCommon
 						LoginBonusScene.mLoginBonusAll = null;
 						mReLogin = false;
 					}
-					GameStateManager.m_isLoginBonusInitialize = false;
+					GameStateManager.IsUnreceivedLoginBonus = false;
 					ret = true;
 				}
 			}
@@ -853,9 +853,9 @@ public class TopScene : SceneBaseInMenuCommon
 			}
 		}
 		// START マイページよりバッジ取得
-		else if (message.m_ID == MessageID.GetBadge)
+		else if (message.Api == Common.ApiType.GetBadge)
 		{
-			if (message.m_IsSuccess)
+			if (message.IsSuccess)
 			{
 				Network.MessageGetBadge messageGetBadge = message as Network.MessageGetBadge;
 				if (messageGetBadge != null)
@@ -885,16 +885,16 @@ public class TopScene : SceneBaseInMenuCommon
 			m_isCallGetBadge = false;
 		}
 		// END マイページよりバッジ取得
-		else if (message.m_ID == MessageID.MASTER_CHECK)
+		else if (message.Api == Common.ApiType.GetMasterVersions)
 		{
-			if (message.m_IsSuccess)
+			if (message.IsSuccess)
 			{
 				Network.MessageMasterCheck messageMasterCheck = message as Network.MessageMasterCheck;
 				if (messageMasterCheck != null)
 				{
-					if (messageMasterCheck.mVersionsList != null)
+					if (messageMasterCheck.VersionList != null)
 					{
-						GameTotalDataManager.mInstance.SetupAll(messageMasterCheck.mVersionsList);
+						GameTotalDataManager.mInstance.SetupAll(messageMasterCheck.VersionList);
 						m_isSetupMaster = true;
 						m_afterMasterSetupScene = m_nextScene;
 					}

@@ -247,7 +247,7 @@ public class TopSceneTutorial
 		}
 		// The player must come back to the top after the entire-training step. Until then, only
 		// the tap cursor is shown.
-		if (!GameStateManager.iag.GetTutorialEntireTrainingEndAndGoneToTop())
+		if (!GameStateManager.Instance.GetTutorialEntireTrainingEndAndGoneToTop())
 		{
 			m_onlyTapCursol = true;
 			return;
@@ -395,7 +395,7 @@ public class TopSceneTutorial
 					else if (_result == 2)
 					{
 						SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_ASSISTANT_OPEN");
-						SaveDataManager.Data.m_TutorialEventData.SendUserSaveData(delegate(ApiMessage _message)
+						SaveDataManager.Data.m_TutorialEventData.SendUserSaveData(delegate(Core.NetworkMessage _message)
 						{
 							if (_message.status_code == 0 && _message.result_code == 0)
 							{
@@ -435,7 +435,7 @@ public class TopSceneTutorial
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_2_4_END");
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_PHASE_2_END");
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_AWARD_RECEIVE");
-				SaveDataManager.Data.m_TutorialEventData.SendUserSaveData(delegate(ApiMessage message)
+				SaveDataManager.Data.m_TutorialEventData.SendUserSaveData(delegate(Core.NetworkMessage message)
 				{
 					if (message.status_code == ApiManager.Status.SUCCESS)
 					{

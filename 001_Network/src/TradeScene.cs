@@ -93,10 +93,10 @@ public class TradeScene : SceneBaseInMenuCommon {
 	//-------------------------------------------
 	// message callbacks
 	//-------------------------------------------
-	private bool callbackMessageGetTrade( Network.Message message ) {
+	private bool callbackMessageGetTrade( Core.NetworkMessage message ) {
 		MessageGetTrade msg = (MessageGetTrade)message;
 		bool res = true;
-		if (msg.IsSuccess())
+		if (msg.IsSuccess)
 		{
 			GameStateManager.OwnedFootballerDataReSetup(msg.mUserFootballers);
 

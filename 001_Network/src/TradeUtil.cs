@@ -188,7 +188,7 @@ public static class TradeUtil {
 	}
 
 	// 枚数だけ数える
-	public static int CalcItemTotalNum( List<UserItemStack> item_list )
+	public static int CalcItemTotalNum( List<ItemStack> item_list )
 	{
 		int result = 0;
 		if ( item_list != null )

@@ -11,7 +11,7 @@ public class TutorialFootballerData : CommonFootballerData{
 
 	// newを使わないように封印
 	private TutorialFootballerData() {}
-	public TutorialFootballerData(int rarity_id, PlayerPlayingPositionCategory position_id, int nationality_id, string name, string playing_year, int kick_power, int kick_accuracy, int heading, int speed, int toughness, int finish, int assist, int control, int vision, int tackle, int defense, int stamina, int jump, int saving, int positioning, int reaction, int coarching, int skill_id1, int skill_id2, int skill_id3, int setplay_skill_id, PersonAvatarInfomation avatar_info)
+	public TutorialFootballerData(int rarity_id, Player.category position_id, int nationality_id, string name, string playing_year, int kick_power, int kick_accuracy, int heading, int speed, int toughness, int finish, int assist, int control, int vision, int tackle, int defense, int stamina, int jump, int saving, int positioning, int reaction, int coarching, int skill_id1, int skill_id2, int skill_id3, int setplay_skill_id, PersonAvatarInfomation avatar_info)
 		:base(rarity_id, position_id, nationality_id, name, playing_year, kick_power, kick_accuracy, heading, speed, toughness, finish, assist, control, vision, tackle, defense, stamina, jump, saving, positioning, reaction, coarching, skill_id1, skill_id2, skill_id3, setplay_skill_id)
 	{
 		// 追加情報

@@ -6,7 +6,7 @@ public class UUIDUtility {
 	/// </summary>
 	public static string Get()
 	{
-		return NetworkUtility.GetUuid();
+		return UiidUtility.Get();
 	}
 
 	public static void Reset()

@@ -267,8 +267,8 @@ public class UnionCupDataManager : MonoBehaviour
 	/// </summary>
 	public void GoToUnionCupSceneFromMenu(){
         // Master data is checked first; the cup info request is sent only from the callback.
-        var check = new MasterCheckMessage(new MessageBase.Callback(callbackMessageMasterCheck), SceneDefine.GetGuildEventSceneMasterCheckList());
-        check.send();
+        var check = new MasterCheckMessage(new Core.NetworkMessage.MessageCallback(callbackMessageMasterCheck), SceneDefine.GetGuildEventSceneMasterCheckList());
+        check.Send();
 	}
 	
 	public void GoToUnionCupSceneFromResult()
@@ -297,14 +297,14 @@ public class UnionCupDataManager : MonoBehaviour
         }
         else if (messanger.mStatusCode == Network.StatusCode.GUILD_NOT_BELONG)
         {
-            DialogManager.mInstance.CallAppliDialogBase( TextFormatter.Format( TextDataManager.Change( "MSG_ERROR_33" ) ),BaseDialog.ButtonType.Ok, null, true);
+            DialogManager.mInstance.CallAppliDialogBase( StringUtility.Format( TextDataManager.Change( "MSG_ERROR_33" ) ),BaseDialog.ButtonType.Ok, null, true);
         }
         else if (messanger.mStatusCode == Network.StatusCode.GUILD_CUP_NOT_JOIN)
         {
-            DialogManager.mInstance.CallAppliDialogBase(TextFormatter.Format( TextDataManager.Change( "MSG_GUILDCUP_D_GUILDCUPBEFORE4" ) ), BaseDialog.ButtonType.Ok, null, true);
+            DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format( TextDataManager.Change( "MSG_GUILDCUP_D_GUILDCUPBEFORE4" ) ), BaseDialog.ButtonType.Ok, null, true);
         }
 	}
-    private bool callbackMessageMasterCheck(MessageBase message)
+    private bool callbackMessageMasterCheck(Core.NetworkMessage message)
     {
         bool result = false;
         if (message == null)
@@ -316,16 +316,16 @@ public class UnionCupDataManager : MonoBehaviour
         // The callback returns true only when the check reports a master update.
         if (check != null && check.master_update)
         {
-            if (check.mVersionsList != null)
+            if (check.VersionList != null)
             {
-                GameTotalDataManager.mInstance.SetupAll(check.mVersionsList, true);
+                GameTotalDataManager.mInstance.SetupAll(check.VersionList, true);
                 // The new masters load asynchronously, so the cup info request waits in the
                 // coroutine until setup succeeds.
                 StartCoroutine(checkUpdateMaster());
             }
             else
             {
-                mMessanger.GetGuildCupInfo(new MessageBase.Callback(callbackGetUnionCupInfo));
+                mMessanger.GetGuildCupInfo(new Core.NetworkMessage.MessageCallback(callbackGetUnionCupInfo));
             }
             result = true;
         }
@@ -344,7 +344,7 @@ public class UnionCupDataManager : MonoBehaviour
                 // dialog's OK goes to the title.
                 if (!mDialog)
                 {
-                    mMessanger.GetGuildCupInfo(new MessageBase.Callback(callbackGetUnionCupInfo));
+                    mMessanger.GetGuildCupInfo(new Core.NetworkMessage.MessageCallback(callbackGetUnionCupInfo));
                 }
                 yield return true;
                 yield break;
@@ -365,7 +365,7 @@ public class UnionCupDataManager : MonoBehaviour
             yield return 0;
         }
     }
-    private bool callbackGetUnionCupInfo(MessageBase message)
+    private bool callbackGetUnionCupInfo(Core.NetworkMessage message)
     {
         mMessanger.callbackGetGuildCupInfo(message);
         bool result = false;
@@ -432,12 +432,12 @@ public class UnionCupDataManager : MonoBehaviour
                 result = true;
             }
         }else
-        if (message.status == StatusCode.GUILD_NOT_BELONG) {
-			DialogManager.mInstance.CallAppliDialogBase( TextFormatter.Format( TextDataManager.Change( "MSG_GUILDCUP_D_GUILDCUPBEFORE1" ) ),BaseDialog.ButtonType.Ok, null, true);
+        if (message.Status == StatusCode.GUILD_NOT_BELONG) {
+			DialogManager.mInstance.CallAppliDialogBase( StringUtility.Format( TextDataManager.Change( "MSG_GUILDCUP_D_GUILDCUPBEFORE1" ) ),BaseDialog.ButtonType.Ok, null, true);
             result = true;
 		}else
-        if (message.status == StatusCode.GUILD_CUP_NOT_JOIN) {
-			DialogManager.mInstance.CallAppliDialogBase(TextFormatter.Format( TextDataManager.Change( "MSG_GUILDCUP_D_GUILDCUPBEFORE4" ) ), BaseDialog.ButtonType.Ok, null, true);
+        if (message.Status == StatusCode.GUILD_CUP_NOT_JOIN) {
+			DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format( TextDataManager.Change( "MSG_GUILDCUP_D_GUILDCUPBEFORE4" ) ), BaseDialog.ButtonType.Ok, null, true);
             result = true;
 		}
 

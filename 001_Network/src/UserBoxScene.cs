@@ -528,7 +528,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 			m_userBoxListOnePageNum,
 			1,/*1ページ目で良い*/
 			m_offset
-		).SendStart();
+		).Send();
 	}
 	//=========================================================
 	//	ユーザーボックス履歴データ取得
@@ -547,7 +547,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 			callbackMessage,
 			page,
 			(int)type
-		).SendStart();
+		).Send();
 	}
 
 	private void dialogProcReceive()
@@ -752,7 +752,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 					new Network.MessageSellUserBoxItem(
 						callbackMessage,
 						m_selectItemId
-					).SendStart();
+					).Send();
 				}
 			},
 			true
@@ -875,7 +875,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 					new Network.MessageReceiveUserBoxItem(
 						callbackMessage,
 						items
-					).SendStart();
+					).Send();
 				}
 				else
 				{
@@ -929,7 +929,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 												callbackMessage,
 												items,
 												(int)receiveType
-											).SendStart();
+											).Send();
 										}
 									}
 								},
@@ -967,7 +967,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 							callbackMessage,
 							items,
 							(int)m_receiveType
-						).SendStart();
+						).Send();
 					}
 				}
 			}
@@ -979,7 +979,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 			new Network.MessageReceiveUserBoxItem(
 				callbackMessage,
 				items
-			).SendStart();
+			).Send();
 		}
 	}
 
@@ -1207,7 +1207,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 															new Network.MessageSellUserBoxItem(
 																callbackMessage,
 																id
-															).SendStart();
+															).Send();
 														}
 													},
 													true
@@ -1218,7 +1218,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 												new Network.MessageSellUserBoxItem(
 													callbackMessage,
 													id
-												).SendStart();
+												).Send();
 											}
 										}
 									},
@@ -1238,7 +1238,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 											new Network.MessageSellUserBoxItem(
 												callbackMessage,
 												id
-											).SendStart();
+											).Send();
 										}
 									},
 									true
@@ -1249,7 +1249,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 								new Network.MessageSellUserBoxItem(
 									callbackMessage,
 									id
-								).SendStart();
+								).Send();
 							}
 						}
 					},
@@ -1322,7 +1322,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 			new Network.MessageReceiveUserBoxItem(
 				callbackMessage,
 				items
-			).SendStart();
+			).Send();
 		}
 		else
 		{
@@ -1770,16 +1770,16 @@ public class UserBoxScene : SceneBaseInMenuCommon
 		);
 	}
 
-	private bool callbackMessage(Network.NetworkMessage message)
+	private bool callbackMessage(Core.NetworkMessage message)
 	{
 		bool result = false;
 		
-		switch (message.messageType)
+		switch (message.Api)
 		{
-		case Network.MessageType.GET_USER_BOX:
+		case Common.ApiType.GetUserBoxItems:
 			Network.MessageGetUserBoxItems msgDataGUBI = (Network.MessageGetUserBoxItems)message;
 			
-			if (msgDataGUBI.success)
+			if (msgDataGUBI.IsSuccess)
 			{
 				m_userBoxList = msgDataGUBI.mItems;
 				m_totalCount = msgDataGUBI.mTotalCount;
@@ -1836,10 +1836,10 @@ public class UserBoxScene : SceneBaseInMenuCommon
 				result = true;
 			}
 			break;
-		case Network.MessageType.GET_USER_BOX_HISTORIES:
+		case Common.ApiType.GetUserBoxHistories:
 			Network.MessageGetUserBoxHistories msgDataGUBH = (Network.MessageGetUserBoxHistories)message;
 			
-			if (msgDataGUBH.success)
+			if (msgDataGUBH.IsSuccess)
 			{
 				m_page = msgDataGUBH.mNowPage;
 				m_pageMax = msgDataGUBH.mMaxPage;
@@ -1861,10 +1861,10 @@ public class UserBoxScene : SceneBaseInMenuCommon
 				result = true;
 			}
 			break;
-		case Network.MessageType.RECEIVE_USER_BOX:
+		case Common.ApiType.ReceiveUserBoxItem:
 			Network.MessageReceiveUserBoxItem msgDataRUB = (Network.MessageReceiveUserBoxItem)message;
 
-			if (msgDataRUB.success)
+			if (msgDataRUB.IsSuccess)
 			{
 				//一括受取りの時に取得アイテムに【オーバー】が含まれているかチェックする
 				if (msgDataRUB.mReceiveItemResults != null) 
@@ -1992,7 +1992,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 					}
 				}
 
-				if (msgDataRUB.statusCode == Network.StatusCode.TOO_MANY_ITEM_STACK)
+				if (msgDataRUB.Status == Network.StatusCode.TOO_MANY_ITEM_STACK)
 				{
 					// When claiming all, a full-stack error does not stop the flow. It is shown as
 					// an overflow inside the result dialog, which then reloads the page.
@@ -2010,7 +2010,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 					}
 					result = true;
 				}
-				if (msgDataRUB.statusCode == Network.StatusCode.USER_BOX_FOOTBALLER_MAX_LEVEL)
+				if (msgDataRUB.Status == Network.StatusCode.USER_BOX_FOOTBALLER_MAX_LEVEL)
 				{
 					str = TextDataManager.Change("MSG_USERBOX_D_WINDOW6");
 					
@@ -2018,7 +2018,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 					str = str.Replace("{AGE}", age);
 					result = true;
 				}
-				if (msgDataRUB.statusCode == Network.StatusCode.CANNOT_ABSORB_ON_ABROAD)
+				if (msgDataRUB.Status == Network.StatusCode.CANNOT_ABSORB_ON_ABROAD)
 				{
 					str = TextDataManager.Change("MSG_USERBOX_D_WINDOW20");
 					
@@ -2026,17 +2026,17 @@ public class UserBoxScene : SceneBaseInMenuCommon
 					str = str.Replace("{AGE}", age);
 					result = true;
 				}
-				if (msgDataRUB.statusCode == Network.StatusCode.TOO_MANY_USER_FOOTBALLERS)
+				if (msgDataRUB.Status == Network.StatusCode.TOO_MANY_USER_FOOTBALLERS)
 				{
 					str = TextDataManager.Change("MSG_USERBOX_D_WINDOW4");
 					result = true;
 				}
-				if (msgDataRUB.statusCode == Network.StatusCode.TOO_MANY_USER_STOCKS)
+				if (msgDataRUB.Status == Network.StatusCode.TOO_MANY_USER_STOCKS)
 				{
 					str = TextDataManager.Change("MSG_USERBOX_D_WINDOW4");
 					result = true;
 				}
-				if (msgDataRUB.statusCode == Network.StatusCode.GIFT_NOT_FOUND)
+				if (msgDataRUB.Status == Network.StatusCode.GIFT_NOT_FOUND)
 				{
 					str = TextDataManager.Change("MSG_USERBOX_D_WINDOW23");
 					result = true;
@@ -2053,7 +2053,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 						{
 							m_state = State.NONE;
 						},
-						msgDataRUB.statusCode,
+						msgDataRUB.Status,
 						false
 					);
 				}
@@ -2063,10 +2063,10 @@ public class UserBoxScene : SceneBaseInMenuCommon
 				}
 			}
 			break;
-		case Network.MessageType.SELL_USER_BOX_ITEM:
+		case Common.ApiType.SellUserBoxItem:
 			Network.MessageSellUserBoxItem msgDataSUB = (Network.MessageSellUserBoxItem)message;
 			
-			if (msgDataSUB.success)
+			if (msgDataSUB.IsSuccess)
 			{
 				dialogProcSell();
 				
@@ -2078,7 +2078,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 			{
 				string str = string.Empty;
 
-				if (msgDataSUB.statusCode == Network.StatusCode.GIFT_NOT_FOUND)
+				if (msgDataSUB.Status == Network.StatusCode.GIFT_NOT_FOUND)
 				{
 					str = TextDataManager.Change("MSG_USERBOX_D_WINDOW14");
 					result = true;
@@ -2093,7 +2093,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 						{
 							m_state = State.NONE;
 						},
-						msgDataSUB.statusCode,
+						msgDataSUB.Status,
 						false
 					);
 				}

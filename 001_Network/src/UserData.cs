@@ -139,14 +139,14 @@ public class UserData : ICloneable, IDataAfterSetup
 	{
 		// Get(level) is only called when the club level table has entries; otherwise clubLevelData
 		// stays as it was, possibly null.
-		if (DataBase.ClubLevelDataManager.Count > 0)
+		if (ClubLevelDataManager.Count > 0)
 		{
 			// 参照を持たせる             
-			this.clubLevelData = DataBase.ClubLevelDataManager.Get(level);
+			this.clubLevelData = ClubLevelDataManager.Get(level);
 		}
 
 		// アイテムデータが準備出来ていないと、アイテム情報が取得できない
-		if (DataBase.ItemDataManager.Count > 0)
+		if (ItemDataManager.Count > 0)
 		{
 			// ウェアの着用中情報を更新する
 			this.UpdateWorkUniform();
@@ -235,12 +235,12 @@ public class UserData : ICloneable, IDataAfterSetup
 	/// <summary>
 	/// 現在のレベルの試合ポイント最大値 (load_multiの値)
 	/// </summary>
-	public int match_point_max { get { return DataBase.ClubLevelDataManager.Get(level).match_point_max; } }
+	public int match_point_max { get { return ClubLevelDataManager.Get(level).match_point_max; } }
 
 	/// <summary>
 	/// 現在のレベルのトレーニングポイント最大値 (load_multiの値)
 	/// </summary>
-	public int training_point_max { get { return DataBase.ClubLevelDataManager.Get(level).training_point_max; } }
+	public int training_point_max { get { return ClubLevelDataManager.Get(level).training_point_max; } }
 
 	/// <summary>
 	/// OtherUser型に変換する UIでのユーザー情報表示用

@@ -55,7 +55,7 @@ public class WebViewUrlData : DataBasis
 
 		// Each placeholder falls back to the literal text "null" when its source is missing, so
 		// the URL still forms but carries "null" values.
-		retUrl = retUrl.Replace("<url>", (instance == null) ? "null" : instance.CreateCipherText);
+		retUrl = retUrl.Replace("<url>", (instance == null) ? "null" : instance.MakeUserHash());
 		retUrl = retUrl.Replace("<region_id>", (mUserData == null ) ? "null" : mUserData.region_id.ToString());
 		// 言語追加
 		retUrl = retUrl.Replace("<language_id>", (mUserData == null) ? "null" : mUserData.language_id.ToString());
@@ -70,7 +70,7 @@ public class WebViewUrlData : DataBasis
 		retUrl = retUrl.Replace("<xxxasd>", (instance == null) ? "null" : wordsalt);
 
 		// セッションID取得
-		retUrl = retUrl.Replace("<session_id>", (instance == null) ? "null" : instance.session_id);
+		retUrl = retUrl.Replace("<session_id>", (instance == null) ? "null" : instance.getCurrentSessionID());
 		
 
 		
@@ -150,7 +150,7 @@ public class WebViewUrlData : DataBasis
 		}
 
 
-		retUrl = retUrl.Replace("<url>", (instance == null) ? "null" : instance.CreateCipherText);
+		retUrl = retUrl.Replace("<url>", (instance == null) ? "null" : instance.MakeUserHash());
 		retUrl = retUrl.Replace("<region_id>", (regionIdToReturn == null) ? "null" : regionIdToReturn.Value.ToString());
 		// 言語追加
 		retUrl = retUrl.Replace("<language_id>", (languageIdToRetturn == null) ? "null" : languageIdToRetturn.Value.ToString());
@@ -165,7 +165,7 @@ public class WebViewUrlData : DataBasis
 		retUrl = retUrl.Replace("<xxxasd>", (instance == null) ? "null" : wordsalt);
 
 		// セッションID取得
-		retUrl = retUrl.Replace("<session_id>", (instance == null) ? "null" : instance.session_id);
+		retUrl = retUrl.Replace("<session_id>", (instance == null) ? "null" : instance.getCurrentSessionID());
 		
 		// アンケート用クエリ
 		retUrl = retUrl.Replace("<survey>", (instance == null) ? "null" : this.getSurveyQuery());
@@ -208,7 +208,7 @@ public class WebViewUrlData : DataBasis
 			// The fields are joined with ':' as uid, user_id, invitation_id, division_id and
 			// publisher, then Base64-encoded. The region lookup must find a row, because
 			// .publisher is read directly.
-			string raw = instance.m_Uid + ":" + mUserData.user_id + ":" + uid + ":" + division_id + ":" + region_id;			
+			string raw = instance.mOriginalDeviceID + ":" + mUserData.user_id + ":" + uid + ":" + division_id + ":" + region_id;			
 
 			queryRet = StringManager.Base64Encrypt(raw);
 		}

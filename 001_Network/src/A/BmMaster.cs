@@ -53,10 +53,10 @@ namespace A
 
 		private string m_UserId = string.Empty;
 		/// <summary>
-		/// Starts as -1 cast to ca.cc, which a cast enum can hold even without a matching named
+		/// Starts as -1 cast to MiniGame.MenuType, which a cast enum can hold even without a matching named
 		/// member.
 		/// </summary>
-		private ca.cc isFacebook = (ca.cc)(-1);
+		private MiniGame.MenuType isFacebook = (MiniGame.MenuType)(-1);
 
 		/// <summary>
 		/// Debuggers step over this constructor.

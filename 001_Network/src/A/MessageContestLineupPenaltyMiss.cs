@@ -12,7 +12,7 @@ namespace A
 	/// failure when the status is a cup regulation violation, so callers must check
 	/// mRegulationViolationFootballers as well as the callback result.
 	/// </summary>
-	public class MessageContestLineupPenaltyMiss : ai
+	public class MessageContestLineupPenaltyMiss : Core.NetworkMessage
 	{
 		private	int					m_contestId;
 		private	System.Nullable<int>	m_guestSquadId;
@@ -34,7 +34,7 @@ namespace A
 		private	int					m_doPush;
 		private	System.Collections.Generic.List<Rating>	m_clubRatings;
 		private	System.Collections.Generic.List<Rating>	m_enemyClubRatings;
-		private	ae						m_playerFormation;
+		private	TeamData					m_playerFormation;
 		private	System.Collections.Generic.Dictionary<string,int>	m_rateLineupArrangement;
 		private	System.Nullable<int>	m_cardPartRed1p;
 		private	System.Nullable<int>	m_cardPartRedFront1p;
@@ -54,7 +54,7 @@ namespace A
 		private	System.Nullable<int>	m_popSkillRelease;
 		private	System.Collections.Generic.List<int>	m_reserverMatchInterrupt;
 		public	System.Collections.Generic.List<RegulationCheck>	mRegulationViolationFootballers;
-		public MessageContestLineupPenaltyMiss(cg callback,int contestId,System.Nullable<int> guestSquadId,System.Nullable<int> enemySquadId,string lineupString,int logId,int logIndex,System.Collections.Generic.List<ScorerFootballer> guestScorers,System.Collections.Generic.List<ScorerFootballer> homeScorers,int homeScore,int guestScore,int delayTime,int logPlayerId,int completeInfo,int errorInfo,int isAdvantage,int isApproach,int isOrphan,int doPush,System.Collections.Generic.List<Rating> clubRatings,System.Collections.Generic.List<Rating> enemyClubRatings,ae playerFormation,System.Collections.Generic.Dictionary<string,int> rateLineupArrangement,System.Nullable<int> cardPartRed1p,System.Nullable<int> cardPartRedFront1p,System.Nullable<int> cardPartRedCenter1p,System.Nullable<int> cardPartRedBack1p,System.Nullable<int> cardPartRedWing1p,System.Nullable<int> cardPartRed2p,System.Nullable<int> cardPartRedFront2p,System.Nullable<int> cardPartRedCenter2p,System.Nullable<int> cardPartRedBack2p,System.Nullable<int> cardPartRedWing2p,System.Nullable<int> popAbroadEquip,System.Nullable<int> popAbroadCard,System.Nullable<int> popPotentialItem,System.Nullable<int> popOrphanPower,System.Nullable<int> popCoachTraining,System.Nullable<int> popSkillRelease,System.Collections.Generic.List<int> reserverMatchInterrupt):base(ah.CONTEST_LINEUP_PENALTY_MISS,callback,null,null,false,default(System.Nullable<int>))
+		public MessageContestLineupPenaltyMiss(MessageCallback callback,int contestId,System.Nullable<int> guestSquadId,System.Nullable<int> enemySquadId,string lineupString,int logId,int logIndex,System.Collections.Generic.List<ScorerFootballer> guestScorers,System.Collections.Generic.List<ScorerFootballer> homeScorers,int homeScore,int guestScore,int delayTime,int logPlayerId,int completeInfo,int errorInfo,int isAdvantage,int isApproach,int isOrphan,int doPush,System.Collections.Generic.List<Rating> clubRatings,System.Collections.Generic.List<Rating> enemyClubRatings,TeamData playerFormation,System.Collections.Generic.Dictionary<string,int> rateLineupArrangement,System.Nullable<int> cardPartRed1p,System.Nullable<int> cardPartRedFront1p,System.Nullable<int> cardPartRedCenter1p,System.Nullable<int> cardPartRedBack1p,System.Nullable<int> cardPartRedWing1p,System.Nullable<int> cardPartRed2p,System.Nullable<int> cardPartRedFront2p,System.Nullable<int> cardPartRedCenter2p,System.Nullable<int> cardPartRedBack2p,System.Nullable<int> cardPartRedWing2p,System.Nullable<int> popAbroadEquip,System.Nullable<int> popAbroadCard,System.Nullable<int> popPotentialItem,System.Nullable<int> popOrphanPower,System.Nullable<int> popCoachTraining,System.Nullable<int> popSkillRelease,System.Collections.Generic.List<int> reserverMatchInterrupt):base(Common.ApiType.ContestLineupPenaltyMiss,callback,null,null,false,default(System.Nullable<int>))
 		{
 			m_contestId=contestId;
 			m_guestSquadId=guestSquadId;
@@ -103,13 +103,13 @@ namespace A
 		/// </summary>
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(ai.iax);
-			data=base.azy();
-			// When azy() returns null nothing is added, yet true is still returned.
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
+			// When GetCheckData() returns null nothing is added, yet true is still returned.
 			if(data!=null)
 			{
 				// IDictionary.Add throws on a duplicate key, so each key here must stay unique and
-				// must not clash with anything azy() already put in.
+				// must not clash with anything GetCheckData() already put in.
 				data.Add("ct_id",m_contestId);
 				if(m_guestSquadId!=null)
 				{
@@ -124,11 +124,11 @@ namespace A
 				data.Add("log_index",m_logIndex);
 				if(m_guestScorers!=null)
 				{
-					data.Add("guest_c_scorers",this.bai<ScorerFootballer>(m_guestScorers));
+					data.Add("guest_c_scorers",this._CreateObjectList<ScorerFootballer>(m_guestScorers));
 				}
 				if(m_homeScorers!=null)
 				{
-					data.Add("home_c_scorers",this.bai<ScorerFootballer>(m_homeScorers));
+					data.Add("home_c_scorers",this._CreateObjectList<ScorerFootballer>(m_homeScorers));
 				}
 				data.Add("home_c_score",m_homeScore);
 				data.Add("guest_c_score",m_guestScore);
@@ -140,11 +140,11 @@ namespace A
 				data.Add("is_approach",m_isApproach);
 				data.Add("is_orphan",m_isOrphan);
 				data.Add("do_push",m_doPush);
-				data.Add("club_ratings",this.bai<Rating>(m_clubRatings));
-				data.Add("enemy_club_ratings",this.bai<Rating>(m_enemyClubRatings));
-				// m_playerFormation is dereferenced without a check, so a null formation throws
-				// here.
-				data.Add("player_formation",m_playerFormation.ajk());
+				data.Add("club_ratings",this._CreateObjectList<Rating>(m_clubRatings));
+				data.Add("enemy_club_ratings",this._CreateObjectList<Rating>(m_enemyClubRatings));
+				// m_playerFormation (the player's team) goes as its JSON fields; a null formation is sent as
+				// null.
+				data.Add("player_formation",JsonHelper.ToJson(m_playerFormation));
 				data.Add("rate_lineup_arrangement",m_rateLineupArrangement);
 				// Each red-card count is sent only when it has a value, so a null and a zero reach
 				// the server differently.
@@ -236,7 +236,7 @@ namespace A
 			System.Collections.Generic.List<object> footballersJSON=null;
 			// A missing or mistyped key fails the whole callback. A present but null value leaves
 			// mRegulationViolationFootballers unset.
-			if(!ai.azz(data,"regulation_violation_footballers",out footballersJSON))
+			if(!GetPacketParam(data,"regulation_violation_footballers",out footballersJSON))
 			{
 				return false;
 			}

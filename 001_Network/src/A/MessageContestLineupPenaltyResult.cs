@@ -10,7 +10,7 @@ namespace A
 	/// Sends a penalty result using a team type where the miss request sends contest and squad ids.
 	/// The reply body is ignored, and only success matters.
 	/// </summary>
-	public class MessageContestLineupPenaltyResult : ai
+	public class MessageContestLineupPenaltyResult : Core.NetworkMessage
 	{
 		private	int					m_teamType;
 		private	string				m_lineupString;
@@ -30,7 +30,7 @@ namespace A
 		private	int					m_doPush;
 		private	System.Collections.Generic.List<Rating>	m_clubRatings;
 		private	System.Collections.Generic.List<Rating>	m_enemyClubRatings;
-		private	ae						m_playerFormation;
+		private	TeamData					m_playerFormation;
 		private	System.Collections.Generic.Dictionary<string,int>	m_rateLineupArrangement;
 		private	System.Nullable<int>	m_cardPartRed1p;
 		private	System.Nullable<int>	m_cardPartRedFront1p;
@@ -49,7 +49,7 @@ namespace A
 		private	System.Nullable<int>	m_popCoachTraining;
 		private	System.Nullable<int>	m_popSkillRelease;
 		private	System.Collections.Generic.List<int>	m_reserverMatchInterrupt;
-		public MessageContestLineupPenaltyResult(cg callback,int teamType,string lineupString,int logId,int logIndex,System.Collections.Generic.List<ScorerFootballer> guestScorers,System.Collections.Generic.List<ScorerFootballer> homeScorers,int homeScore,int guestScore,int delayTime,int logPlayerId,int completeInfo,int errorInfo,int isAdvantage,int isApproach,int isOrphan,int doPush,System.Collections.Generic.List<Rating> clubRatings,System.Collections.Generic.List<Rating> enemyClubRatings,ae playerFormation,System.Collections.Generic.Dictionary<string,int> rateLineupArrangement,System.Nullable<int> cardPartRed1p,System.Nullable<int> cardPartRedFront1p,System.Nullable<int> cardPartRedCenter1p,System.Nullable<int> cardPartRedBack1p,System.Nullable<int> cardPartRedWing1p,System.Nullable<int> cardPartRed2p,System.Nullable<int> cardPartRedFront2p,System.Nullable<int> cardPartRedCenter2p,System.Nullable<int> cardPartRedBack2p,System.Nullable<int> cardPartRedWing2p,System.Nullable<int> popAbroadEquip,System.Nullable<int> popAbroadCard,System.Nullable<int> popPotentialItem,System.Nullable<int> popOrphanPower,System.Nullable<int> popCoachTraining,System.Nullable<int> popSkillRelease,System.Collections.Generic.List<int> reserverMatchInterrupt):base(ah.CONTEST_LINEUP_PENALTY_RESULT,callback,null,null,false,default(System.Nullable<int>))
+		public MessageContestLineupPenaltyResult(MessageCallback callback,int teamType,string lineupString,int logId,int logIndex,System.Collections.Generic.List<ScorerFootballer> guestScorers,System.Collections.Generic.List<ScorerFootballer> homeScorers,int homeScore,int guestScore,int delayTime,int logPlayerId,int completeInfo,int errorInfo,int isAdvantage,int isApproach,int isOrphan,int doPush,System.Collections.Generic.List<Rating> clubRatings,System.Collections.Generic.List<Rating> enemyClubRatings,TeamData playerFormation,System.Collections.Generic.Dictionary<string,int> rateLineupArrangement,System.Nullable<int> cardPartRed1p,System.Nullable<int> cardPartRedFront1p,System.Nullable<int> cardPartRedCenter1p,System.Nullable<int> cardPartRedBack1p,System.Nullable<int> cardPartRedWing1p,System.Nullable<int> cardPartRed2p,System.Nullable<int> cardPartRedFront2p,System.Nullable<int> cardPartRedCenter2p,System.Nullable<int> cardPartRedBack2p,System.Nullable<int> cardPartRedWing2p,System.Nullable<int> popAbroadEquip,System.Nullable<int> popAbroadCard,System.Nullable<int> popPotentialItem,System.Nullable<int> popOrphanPower,System.Nullable<int> popCoachTraining,System.Nullable<int> popSkillRelease,System.Collections.Generic.List<int> reserverMatchInterrupt):base(Common.ApiType.ContestLineupPenaltyResult,callback,null,null,false,default(System.Nullable<int>))
 		{
 			m_teamType=teamType;
 			m_lineupString=lineupString;
@@ -95,14 +95,14 @@ namespace A
 		/// </summary>
 		protected override bool SendContent(ref string _url,ref System.Collections.IDictionary _data)
 		{
-			_url=this.azx(ai.iax);
-			_data=base.azy();
-			// When azy() returns null the request still goes out with no fields and true is
+			_url=this.GetUrl(Api);
+			_data=base.GetCheckData();
+			// When GetCheckData() returns null the request still goes out with no fields and true is
 			// returned.
 			if(_data!=null)
 			{
 				// IDictionary.Add throws on a key that is already present, so the keys written
-				// here must stay distinct from those azy() adds.
+				// here must stay distinct from those GetCheckData() adds.
 				_data.Add("sp_team_type",m_teamType);
 				_data.Add("lineup_string",m_lineupString);
 				_data.Add("log_id",m_logId);
@@ -111,11 +111,11 @@ namespace A
 				// empty.
 				if(m_guestScorers!=null)
 				{
-					_data.Add("guest_c_scorers",this.bai<ScorerFootballer>(m_guestScorers));
+					_data.Add("guest_c_scorers",this._CreateObjectList<ScorerFootballer>(m_guestScorers));
 				}
 				if(m_homeScorers!=null)
 				{
-					_data.Add("home_c_scorers",this.bai<ScorerFootballer>(m_homeScorers));
+					_data.Add("home_c_scorers",this._CreateObjectList<ScorerFootballer>(m_homeScorers));
 				}
 				_data.Add("home_c_score",m_homeScore);
 				_data.Add("guest_c_score",m_guestScore);
@@ -129,9 +129,9 @@ namespace A
 				_data.Add("do_push",m_doPush);
 				// The ratings lists, formation and arrangement are written with no null check, and
 				// a null formation throws on ajk().
-				_data.Add("club_ratings",this.bai<Rating>(m_clubRatings));
-				_data.Add("enemy_club_ratings",this.bai<Rating>(m_enemyClubRatings));
-				_data.Add("player_formation",m_playerFormation.ajk());
+				_data.Add("club_ratings",this._CreateObjectList<Rating>(m_clubRatings));
+				_data.Add("enemy_club_ratings",this._CreateObjectList<Rating>(m_enemyClubRatings));
+				_data.Add("player_formation",JsonHelper.ToJson(m_playerFormation));
 				_data.Add("rate_lineup_arrangement",m_rateLineupArrangement);
 				// Red-card and POP_ values are sent only when they have a value, so null is not
 				// the same as zero for the server.

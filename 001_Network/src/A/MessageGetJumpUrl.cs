@@ -6,18 +6,18 @@ namespace A
 	/// <summary>
 	/// Sends the login state and reads back a jump URL.
 	/// </summary>
-	public class MessageGetJumpUrl : ai
+	public class MessageGetJumpUrl : Core.NetworkMessage
 	{
 		private	int				m_loginState;
 		public	string			mJumpUrl;
-		public MessageGetJumpUrl(cg callback,int loginState):base(ah.GET_JUMP_URL,callback,null,null,false,default(System.Nullable<int>))
+		public MessageGetJumpUrl(MessageCallback callback,int loginState):base(Common.ApiType.GetJumpUrl,callback,null,null,false,default(System.Nullable<int>))
 		{
 			m_loginState=loginState;
 		}
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(ai.iax);
-			data=base.azy();
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
 			if(data!=null)
 			{
 				data.Add("sp_login_state",m_loginState);
@@ -31,7 +31,7 @@ namespace A
 				return false;
 			}
 			// A successful status alone is not enough, because jump_url must also be present.
-			if(!ai.azz(data,"jump_url",out mJumpUrl))
+			if(!GetPacketParam(data,"jump_url",out mJumpUrl))
 			{
 				return false;
 			}

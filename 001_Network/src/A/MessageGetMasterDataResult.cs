@@ -8,7 +8,7 @@ namespace A
 	/// Sends the position and grouping parameters together with the master versions, and reads back
 	/// a message string.
 	/// </summary>
-	public class MessageGetMasterDataResult : ai
+	public class MessageGetMasterDataResult : Core.NetworkMessage
 	{
 		private	int				m_start;
 		private	int				m_clusterId;
@@ -19,7 +19,7 @@ namespace A
 		private	System.Collections.Generic.List<MasterVersion>	m_masterVersions;
 		private	System.Collections.Generic.List<int>	m_folders;
 		public	string			mMessage;
-		public MessageGetMasterDataResult(cg callback,int start,int clusterId,int groupId,int attribute,int x,int y,System.Collections.Generic.List<MasterVersion> masterVersions,System.Collections.Generic.List<int> folders):base(ah.GET_MASTERDATA_RESULT,callback,null,null,false,default(System.Nullable<int>))
+		public MessageGetMasterDataResult(MessageCallback callback,int start,int clusterId,int groupId,int attribute,int x,int y,System.Collections.Generic.List<MasterVersion> masterVersions,System.Collections.Generic.List<int> folders):base(Common.ApiType.GetMasterdataResult,callback,null,null,false,default(System.Nullable<int>))
 		{
 			m_start=start;
 			m_clusterId=clusterId;
@@ -32,8 +32,8 @@ namespace A
 		}
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(ai.iax);
-			data=base.azy();
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
 			if(data!=null)
 			{
 				// The keys x and y are sent exactly as named, since the server matches on them.
@@ -43,7 +43,7 @@ namespace A
 				data.Add("attribute",m_attribute);
 				data.Add("x",m_x);
 				data.Add("y",m_y);
-				data.Add("master_versions",this.bai<MasterVersion>(m_masterVersions));
+				data.Add("master_versions",this._CreateObjectList<MasterVersion>(m_masterVersions));
 				data.Add("folders",m_folders);
 			}
 			return true;
@@ -55,7 +55,7 @@ namespace A
 				return false;
 			}
 			// A successful reply that has no readable message still fails the request.
-			if(!ai.azz(data,"message",out this.mMessage))
+			if(!GetPacketParam(data,"message",out this.mMessage))
 			{
 				return false;
 			}

@@ -8,13 +8,13 @@ namespace A
 	/// Requests master-data recovery from the client master version, per-master versions and folder
 	/// ids, and reads back a jump URL.
 	/// </summary>
-	public class MessageMasterDataRecovery : ai
+	public class MessageMasterDataRecovery : Core.NetworkMessage
 	{
 		private	int					m_clientMasterVersion;
 		private	System.Collections.Generic.List<MasterVersion>	m_masterVersions;
 		private	System.Collections.Generic.List<int>	m_folders;
 		public	string				mJumpUrl;
-		public MessageMasterDataRecovery(cg callback,int clientMasterVersion,System.Collections.Generic.List<MasterVersion> masterVersions,System.Collections.Generic.List<int> folders,System.Collections.Generic.List<string> options=null):base(ah.MASTERDATA_RECOVERY,callback,null,options,false,default(System.Nullable<int>))
+		public MessageMasterDataRecovery(MessageCallback callback,int clientMasterVersion,System.Collections.Generic.List<MasterVersion> masterVersions,System.Collections.Generic.List<int> folders,System.Collections.Generic.List<string> options=null):base(Common.ApiType.MasterdataRecovery,callback,null,options,false,default(System.Nullable<int>))
 		{
 			m_clientMasterVersion=clientMasterVersion;
 			m_masterVersions=masterVersions;
@@ -22,12 +22,12 @@ namespace A
 		}
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(ai.iax);
-			data=base.azy();
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
 			if(data!=null)
 			{
 				data.Add("client_master_version",m_clientMasterVersion);
-				data.Add("master_versions",this.bai<MasterVersion>(m_masterVersions));
+				data.Add("master_versions",this._CreateObjectList<MasterVersion>(m_masterVersions));
 				data.Add("folders",m_folders);
 			}
 			return true;
@@ -39,7 +39,7 @@ namespace A
 				return false;
 			}
 			// A success reply without a readable jump_url counts as a failure.
-			if(!ai.azz(data,"jump_url",out mJumpUrl))
+			if(!GetPacketParam(data,"jump_url",out mJumpUrl))
 			{
 				return false;
 			}

@@ -116,7 +116,7 @@ namespace A
 
 		public static GetItem getItem = null;
 
-		public static List<ResultBonusItem> bonusItems = null;
+		public static List<AwardItem> bonusItems = null;
 
 		public static int bonusValue = 0;
 	}

@@ -7,7 +7,7 @@ namespace A
 	/// Request object for finishing a campaign match. Fields are sent as given, and the parsed
 	/// reply is exposed through the public fields below.
 	/// </summary>
-	public class WEB05_API_CampaignEnd : Network.API
+	public class WEB05_API_CampaignEnd : Core.NetworkMessage
 	{
 		// 引数
 		private string _uuid;
@@ -58,7 +58,7 @@ namespace A
 		public GetItem addDetectData;
 		public System.Collections.Generic.List<RegulationCheck> regulationDetect;
 		
-		public WEB05_API_CampaignEnd(CallbackObject callback, string uuid, int campaignId, int? csId, int? deckId, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<RentedHelper> rentedHelpers, System.Collections.Generic.List<Experience> experiences, GameResult gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Network.KitKat.WEB_05_API_CampaignEnd, callback)
+		public WEB05_API_CampaignEnd(MessageCallback callback, string uuid, int campaignId, int? csId, int? deckId, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<RentedHelper> rentedHelpers, System.Collections.Generic.List<Experience> experiences, GameResult gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Common.ApiType.CampaignEnd, callback)
 		{
 			_uuid = uuid;
 			_campaignId = campaignId;
@@ -103,13 +103,13 @@ namespace A
 		}
 		
 		/// <summary>
-		/// Builds the request body. If createData returns null nothing is added, but true is still
+		/// Builds the request body. If GetCheckData returns null nothing is added, but true is still
 		/// returned.
 		/// </summary>
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = getBaseUrl(URLKIT);
-			data = createData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 			
 			if (data != null)
 			{
@@ -142,13 +142,13 @@ namespace A
 				{
 					// goal_details and og_details are omitted entirely when their list is null. An
 					// empty list is still sent as an empty array.
-					data.Add("goal_details", this.createList(_goals));
+					data.Add("goal_details", this._CreateObjectList(_goals));
 				}
 
 				// OG情報（得点された時の選手）
 				if (_ownGoals != null)
 				{
-					data.Add("og_details", this.createList(_ownGoals));
+					data.Add("og_details", this._CreateObjectList(_ownGoals));
 				}
 
 				// ボーナスポイント
@@ -179,21 +179,21 @@ namespace A
 				data.Add("extra_value_2", _extraValue2);
 
 				// 選手毎の評価（味方）
-				data.Add("ratings_me", createList(_ratingsMe));
+				data.Add("ratings_me", _CreateObjectList(_ratingsMe));
 
 				// 選手毎の評価（敵）
-				data.Add("ratings_com", createList(_ratingsCom));
+				data.Add("ratings_com", _CreateObjectList(_ratingsCom));
 
 				// レンタル選手情報（使われた時のみ）
 				if (_rentedHelpers != null)
 				{
-					data.Add("rental_details", this.createList(_rentedHelpers));
+					data.Add("rental_details", this._CreateObjectList(_rentedHelpers));
 				}
 
 				// 経験値情報
 				if (_experiences != null)
 				{
-					data.Add("experience_details", this.createList(_experiences));
+					data.Add("experience_details", this._CreateObjectList(_experiences));
 				}
 
 				// ゲーム演出結果
@@ -301,13 +301,13 @@ namespace A
 
 			// Parsing stops at the first missing or malformed section. Fields filled before that
 			// point keep their values.
-			if (!getFootballerDetects(data, out footballerDetectDatas))
+			if (!_Obj2Footballers(data, out footballerDetectDatas))
 			{
 				return false;
 			}
 			
 			System.Collections.Generic.List<object> campaignItemList = null;
-			if (!getValue(data, "reward_detects", out campaignItemList))
+			if (!GetPacketParam(data, "reward_detects", out campaignItemList))
 			{
 				return false;
 			}
@@ -343,7 +343,7 @@ namespace A
 			}
 			
 			System.Collections.Generic.List<object> regulationCheckList = null;
-			if (!getValue(data, "regulation_detect_list", out regulationCheckList))
+			if (!GetPacketParam(data, "regulation_detect_list", out regulationCheckList))
 			{
 				return false;
 			}

@@ -6,7 +6,7 @@ namespace A
 	/// Request object for ending a daily training session. It carries the score, the per-round
 	/// results and the status.
 	/// </summary>
-	public class WEB05_API_CampaignEndDaily : Network.API
+	public class WEB05_API_CampaignEndDaily : Core.NetworkMessage
 	{
 		// 引数
 		private string _uuid;
@@ -16,7 +16,7 @@ namespace A
 		private System.Collections.Generic.Dictionary<string, int> _battleStats;
 		
 		// 戻り値
-		public System.Collections.Generic.List<ResultBonus> bonuses;
+		public System.Collections.Generic.List<AwardItem> bonuses;
 		public int starCount;
 		public int todayStar;
 		public System.Collections.Generic.List<GetItem> bonusItems;
@@ -26,7 +26,7 @@ namespace A
 		/// <summary>
 		/// コンストラクタ
 		/// </summary>
-		public WEB05_API_CampaignEndDaily(CallbackObject callback, string uuid, int score, System.Collections.Generic.List<DailyTrainingResult> results, DailyTrainingStatus status, System.Collections.Generic.Dictionary<string, int> battleStats) : base(Network.KitKat.WEB_05_API_CampaignEndDaily , callback)
+		public WEB05_API_CampaignEndDaily(MessageCallback callback, string uuid, int score, System.Collections.Generic.List<DailyTrainingResult> results, DailyTrainingStatus status, System.Collections.Generic.Dictionary<string, int> battleStats) : base(Common.ApiType.CampaignEndDaily , callback)
 		{
 			// 画面間の引数受け渡し
 			_uuid = uuid;
@@ -39,8 +39,8 @@ namespace A
 		// リクエスト先のURLとデータを生成
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = this.getBaseUrl(URLKIT);
-			data = this.createData();
+			url = this.GetUrl(Api);
+			data = this.GetCheckData();
 
 			if (data != null)
 			{
@@ -55,7 +55,7 @@ namespace A
 				{
 					// results and status are optional and left out when null. battle_stats is
 					// always added, even when null.
-					data.Add("results", this.createList(_results));
+					data.Add("results", this._CreateObjectList(_results));
 				}
 
 				// ステータス
@@ -82,9 +82,9 @@ namespace A
 			
 			// bonuses and bonusItems are always created before parsing, so they are empty rather
 			// than null when the server sends no list.
-			this.bonuses = new System.Collections.Generic.List<ResultBonus>();
+			this.bonuses = new System.Collections.Generic.List<AwardItem>();
 			System.Collections.Generic.List<object> dictionaryBonusList = null;
-			if (!getValue(data, "bonuses", out dictionaryBonusList))
+			if (!GetPacketParam(data, "bonuses", out dictionaryBonusList))
 			{
 				return false;
 			}
@@ -93,8 +93,8 @@ namespace A
 				for (int i = 0; i < dictionaryBonusList.Count; ++i)
 				{
 					IDictionary dictionaryData = dictionaryBonusList[i] as IDictionary;
-					ResultBonus getBonus = null;
-					if(!JsonHelper.FromJson<ResultBonus>(dictionaryData, out getBonus))
+					AwardItem getBonus = null;
+					if(!JsonHelper.FromJson<AwardItem>(dictionaryData, out getBonus))
 					{
 						return false;
 					}
@@ -102,12 +102,12 @@ namespace A
 				}
 			}
 			
-			if (!getValue(data, "star_count", out starCount))
+			if (!GetPacketParam(data, "star_count", out starCount))
 			{
 				return false;
 			}
 			
-			if (!getValue(data, "today_star", out todayStar))
+			if (!GetPacketParam(data, "today_star", out todayStar))
 			{
 				return false;
 			}
@@ -116,7 +116,7 @@ namespace A
 			System.Collections.Generic.List<object> dictionaryBounusItemList = null;
 			// The "bonus" key holds a list here, whereas the standard end request reads a single
 			// item from the same key.
-			if (!getValue(data, "bonus", out dictionaryBounusItemList))
+			if (!GetPacketParam(data, "bonus", out dictionaryBounusItemList))
 			{
 				return false;
 			}
@@ -136,11 +136,11 @@ namespace A
 			
 			// valid_result and seq_id are required. A reply without them fails even after the
 			// bonuses have been filled.
-			if (!getValue(data, "valid_result", out validResult))
+			if (!GetPacketParam(data, "valid_result", out validResult))
 			{
 				return false;
 			}
-			if (!getValue(data, "seq_id", out seqId))
+			if (!GetPacketParam(data, "seq_id", out seqId))
 			{
 				return false;
 			}

@@ -7,7 +7,7 @@ namespace A
 	/// Request object for ending a grade-up match. It sends the same match data as the standard end
 	/// request, without course, deck or rental fields, plus two grade-up values.
 	/// </summary>
-	public class WEB05_API_CampaignEndGradeup : Network.API
+	public class WEB05_API_CampaignEndGradeup : Core.NetworkMessage
 	{
 		// 引数
 		private string _uuid;
@@ -51,10 +51,10 @@ namespace A
 		private int? _isSkySmart;
 
 		// 戻り値
-		public System.Collections.Generic.List<UserItemStack> cardDetects;
+		public System.Collections.Generic.List<ItemStack> cardDetects;
 		public System.Collections.Generic.List<OwnedFootballerData> footballerDetectDatas;
 
-		public WEB05_API_CampaignEndGradeup(CallbackObject callback, string uuid, int campaignId, int gradeupValue1, int gradeupValue2, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<Experience> experiences, GameResult gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Network.KitKat.WEB_05_API_CampaignEnd_grade_up, callback)
+		public WEB05_API_CampaignEndGradeup(MessageCallback callback, string uuid, int campaignId, int gradeupValue1, int gradeupValue2, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<Experience> experiences, GameResult gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Common.ApiType.CampaignEndGradeUp, callback)
 		{
 			_uuid = uuid;
 			_campaignId = campaignId;
@@ -99,8 +99,8 @@ namespace A
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = getBaseUrl(URLKIT);
-			data = createData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 			
 			if (data != null)
 			{
@@ -122,13 +122,13 @@ namespace A
 				if (_goals != null)
 				{
 					// The goal and own-goal lists are omitted when null, not sent as empty arrays.
-					data.Add("goal_details", this.createList(_goals));
+					data.Add("goal_details", this._CreateObjectList(_goals));
 				}
 
 				// OG情報（得点された時の選手）
 				if (_ownGoals != null)
 				{
-					data.Add("og_details", this.createList(_ownGoals));
+					data.Add("og_details", this._CreateObjectList(_ownGoals));
 				}
 
 				// ボーナスポイント
@@ -159,15 +159,15 @@ namespace A
 				data.Add("extra_value_2", _extraValue2);
 
 				// 選手毎の評価（味方）
-				data.Add("ratings_me", createList(_ratingsMe));
+				data.Add("ratings_me", _CreateObjectList(_ratingsMe));
 
 				// 選手毎の評価（敵）
-				data.Add("ratings_com", createList(_ratingsCom));
+				data.Add("ratings_com", _CreateObjectList(_ratingsCom));
 
 				// 経験値情報
 				if (_experiences != null)
 				{
-					data.Add("experience_details", this.createList(_experiences));
+					data.Add("experience_details", this._CreateObjectList(_experiences));
 				}
 
 				// ゲーム演出結果
@@ -273,7 +273,7 @@ namespace A
 			
 			// カード情報
 			System.Collections.Generic.List<object> dictionaryCardDetectsList = null;
-			if (!getValue(data, "card_detects", out dictionaryCardDetectsList))
+			if (!GetPacketParam(data, "card_detects", out dictionaryCardDetectsList))
 			{
 				return false;
 			}
@@ -281,12 +281,12 @@ namespace A
 			// fails the whole reply.
 			if (dictionaryCardDetectsList != null)
 			{
-				this.cardDetects = new System.Collections.Generic.List<UserItemStack>();
+				this.cardDetects = new System.Collections.Generic.List<ItemStack>();
 				for (int i = 0; i < dictionaryCardDetectsList.Count; ++i)
 				{
 					IDictionary dictionaryData = dictionaryCardDetectsList[i] as IDictionary;
-					UserItemStack card = null;
-					if(!JsonHelper.FromJson<UserItemStack>(dictionaryData, out card))
+					ItemStack card = null;
+					if(!JsonHelper.FromJson<ItemStack>(dictionaryData, out card))
 					{
 						return false;
 					}
@@ -296,7 +296,7 @@ namespace A
 
 			// Footballer detections are read after the cards, so a card parse failure leaves
 			// footballerDetectDatas unset.
-			if (!getFootballerDetects(data, out footballerDetectDatas))
+			if (!_Obj2Footballers(data, out footballerDetectDatas))
 			{
 				return false;
 			}

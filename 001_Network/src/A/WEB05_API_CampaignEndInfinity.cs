@@ -7,7 +7,7 @@ namespace A
 	/// Request object for ending an endless-stage match. Its body and reply handling match the
 	/// grade-up request except that there are no grade-up values.
 	/// </summary>
-	public class WEB05_API_CampaignEndInfinity : Network.API
+	public class WEB05_API_CampaignEndInfinity : Core.NetworkMessage
 	{
 		// 引数
 		private string _uuid;
@@ -49,10 +49,10 @@ namespace A
 		private int? _isSkySmart;
 		
 		// 戻り値
-		public System.Collections.Generic.List<UserItemStack> cardDetects;
+		public System.Collections.Generic.List<ItemStack> cardDetects;
 		public System.Collections.Generic.List<OwnedFootballerData> footballerDetectDatas;
 		
-		public WEB05_API_CampaignEndInfinity(CallbackObject callback, string uuid, int campaignId, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<Experience> experiences, GameResult gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Network.KitKat.WEB_05_API_CampaignEnd_Infinity, callback)
+		public WEB05_API_CampaignEndInfinity(MessageCallback callback, string uuid, int campaignId, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<Experience> experiences, GameResult gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Common.ApiType.CampaignEndInfinity, callback)
 		{
 			_uuid = uuid;
 			_campaignId = campaignId;
@@ -95,8 +95,8 @@ namespace A
 		
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = getBaseUrl(URLKIT);
-			data = createData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 			
 			if (data != null)
 			{
@@ -110,13 +110,13 @@ namespace A
 				{
 					// goal_details and og_details are omitted when null. An empty list is still
 					// sent.
-					data.Add("goal_details", this.createList(_goals));
+					data.Add("goal_details", this._CreateObjectList(_goals));
 				}
 
 				// OG情報（得点された時の選手）
 				if (_ownGoals != null)
 				{
-					data.Add("og_details", this.createList(_ownGoals));
+					data.Add("og_details", this._CreateObjectList(_ownGoals));
 				}
 
 				// ボーナスポイント
@@ -147,15 +147,15 @@ namespace A
 				data.Add("extra_value_2", _extraValue2);
 
 				// 選手毎の評価（味方）
-				data.Add("ratings_me", createList(_ratingsMe));
+				data.Add("ratings_me", _CreateObjectList(_ratingsMe));
 
 				// 選手毎の評価（敵）
-				data.Add("ratings_com", createList(_ratingsCom));
+				data.Add("ratings_com", _CreateObjectList(_ratingsCom));
 
 				// 経験値情報
 				if (_experiences != null)
 				{
-					data.Add("experience_details", this.createList(_experiences));
+					data.Add("experience_details", this._CreateObjectList(_experiences));
 				}
 
 				// ゲーム演出結果
@@ -244,7 +244,7 @@ namespace A
 			
 			// カード情報
 			System.Collections.Generic.List<object> dictionaryCardDetectsList = null;
-			if (!getValue(data, "card_detects", out dictionaryCardDetectsList))
+			if (!GetPacketParam(data, "card_detects", out dictionaryCardDetectsList))
 			{
 				return false;
 			}
@@ -252,12 +252,12 @@ namespace A
 			{
 				// cardDetects is allocated only when the server sends the list, so it can be null
 				// after a successful parse.
-				this.cardDetects = new System.Collections.Generic.List<UserItemStack>();
+				this.cardDetects = new System.Collections.Generic.List<ItemStack>();
 				for (int i = 0; i < dictionaryCardDetectsList.Count; ++i)
 				{
 					IDictionary dictionaryData = dictionaryCardDetectsList[i] as IDictionary;
-					UserItemStack card = null;
-					if(!JsonHelper.FromJson<UserItemStack>(dictionaryData, out card))
+					ItemStack card = null;
+					if(!JsonHelper.FromJson<ItemStack>(dictionaryData, out card))
 					{
 						return false;
 					}
@@ -266,7 +266,7 @@ namespace A
 			}
 
 			// A failure here returns false with cardDetects already filled.
-			if (!getFootballerDetects(data, out footballerDetectDatas))
+			if (!_Obj2Footballers(data, out footballerDetectDatas))
 			{
 				return false;
 			}

@@ -7,7 +7,7 @@ namespace A
 	/// Request object for ending a life-limited stage. Its body differs entirely from the other end
 	/// requests. unclampIds is handed to the base constructor.
 	/// </summary>
-	public class WEB05_API_CampaignEnd_Life : Network.API
+	public class WEB05_API_CampaignEnd_Life : Core.NetworkMessage
 	{
 		// 引数
 		private int _life;
@@ -29,8 +29,8 @@ namespace A
 		/// <summary>
 		/// WEB_05_API_CampaignEnd_Life
 		/// </summary>
-		public WEB05_API_CampaignEnd_Life (CallbackObject callback, int life, int score, int The_continue, int finish, System.Collections.Generic.List<MasterVersion> version1, System.Collections.Generic.List<int> version2, System.Collections.Generic.List<string> unclampIds)
-			: base(Network.KitKat.WEB_05_API_CampaignEnd_Life, callback, null, unclampIds)
+		public WEB05_API_CampaignEnd_Life (MessageCallback callback, int life, int score, int The_continue, int finish, System.Collections.Generic.List<MasterVersion> version1, System.Collections.Generic.List<int> version2, System.Collections.Generic.List<string> unclampIds)
+			: base(Common.ApiType.CampaignEndLife, callback, null, unclampIds)
 		{
 			_life = life;
 			_score = score;
@@ -42,8 +42,8 @@ namespace A
 		
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = getBaseUrl(URLKIT);
-			data = createData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 			if (data != null)
 			{
 				data.Add("life", _life);
@@ -51,8 +51,8 @@ namespace A
 				data.Add("continue", _continue);
 				data.Add("finish", _finish);
 				// version1 and version2 are sent without null checks. version2 is passed as the
-				// raw list, while version1 goes through createList.
-				data.Add("version1", this.createList(_version1));
+				// raw list, while version1 goes through _CreateObjectList.
+				data.Add("version1", this._CreateObjectList(_version1));
 				data.Add("version2", _version2);
 			}
 			return true;
@@ -67,17 +67,17 @@ namespace A
 
 			// The footballer detections here are a dictionary keyed by long, unlike the list used
 			// by the other end requests.
-			if (!getFootballerDetects(data, out footballerDetectDatas))
+			if (!_Obj2Footballers(data, out footballerDetectDatas))
 			{
 				return false;
 			}
 			
-			if (!getValue(data, "recovery_point", out recoveryPoint))
+			if (!GetPacketParam(data, "recovery_point", out recoveryPoint))
 			{
 				return false;
 			}
 			
-			if (!getValue(data, "continue_point", out continuePoint))
+			if (!GetPacketParam(data, "continue_point", out continuePoint))
 			{
 				return false;
 			}
@@ -86,7 +86,7 @@ namespace A
 			// no list.
 			this.addDetects = new System.Collections.Generic.List<GetItem>();
 			System.Collections.Generic.List<object> dictionaryAddDetectList = null;
-			if (!getValue(data, "add_detects", out dictionaryAddDetectList))
+			if (!GetPacketParam(data, "add_detects", out dictionaryAddDetectList))
 			{
 				return false;
 			}
@@ -117,14 +117,14 @@ namespace A
 				return false;
 			}
 			
-			if (!getValue(data, "continue_left", out continueLeft))
+			if (!GetPacketParam(data, "continue_left", out continueLeft))
 			{
 				return false;
 			}
 			
 			// footballer_gradeup_count is required. Its absence fails the whole reply even after
 			// all the earlier fields were parsed.
-			if (!getValue(data, "footballer_gradeup_count", out footballerGradeupCount))
+			if (!GetPacketParam(data, "footballer_gradeup_count", out footballerGradeupCount))
 			{
 				return false;
 			}

@@ -64,7 +64,7 @@ namespace ClubInfoClient
         public GameObject eItemObject = null;
         public float eFlickMagnification = 0.2f;
         public GameObject eBgBlack = null;
-        public Footballer ePreviewFootballer = null;
+        public Scout.Footballer ePreviewFootballer = null;
         public Flick eFlick = null;
         public RectTransform eRectPreviewAvater = null;
         public RectTransform eRectPreviewArea = null;
@@ -272,7 +272,7 @@ namespace ClubInfoClient
             // and the save request, because all three read from that object.
             setItemIdToUserData(m_mode, m_itemStack, m_selecting);
             UserData user = GameStateManager.mUserData.mValue;
-            GameStateManager.mUniform.UpdateUserUniform(user);
+            GameStateManager.Instance.UpdateUserUniform(user);
             StartCoroutine(TeamManager.mInstance.UpdateTeamUniform());
 			// The window does not close here. CallbackMessage closes it only after the server
 			// confirms the save.
@@ -289,7 +289,7 @@ namespace ClubInfoClient
                                 user.field_uniform_items,
                                 user.keeper_uniform_items,
                                 user.assistant_item_id, 
-                                null).send();
+                                null).Send();
         }
 
         /// <summary>
@@ -812,7 +812,7 @@ namespace ClubInfoClient
             return player_id;
         }
 		
-        private bool CallbackMessage(Message message)
+        private bool CallbackMessage(Core.NetworkMessage message)
         {
             MessageSaveUser accessor = (MessageSaveUser)message;
 			// Returning true marks the response as handled. The error dialog for
@@ -822,7 +822,7 @@ namespace ClubInfoClient
 				SetActive(false);
 				return true;
 			}
-			else if(accessor.statusCode == StatusCode.USER_ITEM_NOT_FOUND)
+			else if(accessor.Status == StatusCode.USER_ITEM_NOT_FOUND)
 			{
 			    DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_ERROR_11")
 				                                           , BaseDialog.ButtonType.Ok, (dialog, result) => { }, true, null, false);

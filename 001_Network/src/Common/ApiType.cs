@@ -356,10 +356,43 @@ namespace Common
 		/// </summary>
 		[Network.Url("use_item_footballer_del_skill")]
 		UseItemFootballerDelSkill2 = 172,
+		// The calls below have no path in the code; their paths are named after the calls.
+		[Network.Url("get_sns_league")]
+		GetSnsLeague = 173,
+		[Network.Url("get_jump_url")]
+		GetJumpUrl = 174,
+		[Network.Url("get_masterdata_result")]
+		GetMasterdataResult = 175,
+		[Network.Url("masterdata_recovery")]
+		MasterdataRecovery = 176,
+		[Network.Url("contest_lineup_penalty_miss")]
+		ContestLineupPenaltyMiss = 177,
+		[Network.Url("contest_lineup_penalty_result")]
+		ContestLineupPenaltyResult = 178,
+		[Network.Url("match_result")]
+		MatchResult = 179,
+		[Network.Url("match_result_detail")]
+		MatchResultDetail = 180,
+		[Network.Url("campaign_end")]
+		CampaignEnd = 181,
+		[Network.Url("campaign_end_daily")]
+		CampaignEndDaily = 182,
+		[Network.Url("campaign_end_grade_up")]
+		CampaignEndGradeUp = 183,
+		[Network.Url("campaign_end_infinity")]
+		CampaignEndInfinity = 184,
+		[Network.Url("campaign_end_life")]
+		CampaignEndLife = 185,
+		[Network.Url("get_preparation_guild_cup")]
+		GetPreparationGuildCup = 186,
+		[Network.Url("get_preparation_career_event")]
+		GetPreparationCareerEvent = 187,
+		[Network.Url("get_career_leagues")]
+		GetCareerLeagues = 188,
 		/// <summary>
 		/// Max is one greater than the last endpoint and has no Url. It can size tables indexed by
 		/// ApiType, and it must stay last and be bumped whenever an endpoint is added.
 		/// </summary>
-		Max = 173,
+		Max = 189,
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Network;
+using Common;
 
 namespace Core
 {
@@ -23,7 +24,7 @@ namespace Core
 		private IDictionary m_data;
 		private bool m_isValid;
 		private List<string> m_keys;
-		private MessageApi m_api;
+		private ApiType m_api;
 		private bool m_isFinished;
 		private bool m_isSending;
 		private StatusCode m_status;
@@ -59,7 +60,7 @@ namespace Core
 		/// Initialize runs inside the base constructor, before the subclass constructor body, so
 		/// subclass fields still hold their defaults there.
 		/// </summary>
-		protected NetworkMessage(MessageApi api,
+		protected NetworkMessage(ApiType api,
 			MessageCallback callback,
 			ErrorCallback errorCallback = null,
 			List<string> keys = null,
@@ -89,7 +90,7 @@ namespace Core
 			protected set { m_isValid = value; }
 		}
 
-		public MessageApi Api
+		public ApiType Api
 		{
 			get { return m_api; }
 			private set { m_api = value; }

@@ -248,6 +248,16 @@ namespace DataBase {
         /// </summary>
         public ManagerBase(string _databaseName, int _managerVersion, bool _is_define_os, bool _is_define_region, bool _is_define_language) : this(_databaseName,_managerVersion,_is_define_os,_is_define_region,_is_define_language,DEFAULT_IDNT_FIELD) {
         }
+        /// <summary>
+        /// A table with no region or language variants.
+        /// </summary>
+        public ManagerBase(string _databaseName, int _managerVersion, bool _is_define_os) : this(_databaseName,_managerVersion,_is_define_os,false,false) {
+        }
+        /// <summary>
+        /// Manager version 1, no client-type, region or language variants.
+        /// </summary>
+        public ManagerBase(string _databaseName) : this(_databaseName,1,false) {
+        }
         
         //PUBLIC　ファイルパス取得
         public string GetBaseNamePlus(bool force_use_region = false) {
@@ -379,6 +389,8 @@ namespace DataBase {
 
                     string idnt = (string)unpacker.Unpack(typeof(string), stream);
                     TData  data = (TData) unpacker.Unpack(typeof(TData), stream);
+                    // The packer fills the stored fields only; the row builds its derived state here.
+                    data.AfterSetup();
 
                     // A repeated key in the file throws from Dictionary.Add.
                     tmp_dictionary.Add(idnt, data);
@@ -545,6 +557,8 @@ namespace DataBase {
 
                 string idnt = (string)unpacker.Unpack(typeof(string), stream);
                 TData  data = (TData) unpacker.Unpack(typeof(TData), stream);
+                // The packer fills the stored fields only; the row builds its derived state here.
+                data.AfterSetup();
 
                 tmp_dictionary.Add(idnt, data);
 
@@ -895,7 +909,7 @@ namespace DataBase {
                 idnt = null; 
             } else {
                 idnt = type.InvokeMember(autoIdnt,
-                         BindingFlags.GetProperty, null, data, null).ToString();                
+                         BindingFlags.GetField | BindingFlags.GetProperty, null, data, null).ToString();                
             }
             
         }

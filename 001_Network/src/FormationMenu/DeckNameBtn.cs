@@ -68,7 +68,7 @@ namespace FormationMenu
             // label.
             DialogManager.mInstance.CallAppliDialogBaseInput(tital, string.Format(name_format, m_name), body, BaseDialog.ButtonType.OkClose, 16, (dialog, result) =>
             {
-                if (result == (int)Dialog.ResultCode.OK)
+                if (result == (int)BaseDialog.Result.Ok)
                 {
                     var _dialog = (BaseDialog)dialog;
                     var _input_text = _dialog.GetInputText();

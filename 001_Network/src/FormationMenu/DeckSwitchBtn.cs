@@ -246,7 +246,7 @@ namespace FormationMenu
 
         void checkDeckCreate(int deck_num, bool is_left)
         {
-            var dialog_text = StringHelper.Format(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_COPY"), new object[] { deck_num });
+            var dialog_text = StringUtility.Format(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_COPY"), new object[] { deck_num });
 
             DialogManager.mInstance.CallAppliDialogBase(dialog_text,
                 BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog, int result)

@@ -50,7 +50,7 @@ namespace FormationMenu
         void GetTeamInfo(Team _team)
         {
             var team_text = TextDataManager.Change("MSG_FORMATION_T_ENEMY_TEAM_01");
-            eTeamName.text = StringHelper.Format(team_text, new object[] { _team.mTeamName });
+            eTeamName.text = StringUtility.Format(team_text, new object[] { _team.mTeamName });
 
             GameCommonManager.SetEmblemItemImage(eEmblem.gameObject, _team.mEmblermID);
             GameCommonManager.SetNationalityImage(eNationality.gameObject, _team.mNationalityID);
@@ -86,7 +86,7 @@ namespace FormationMenu
                     unionScore = mOpponentWeekMaxPoint.Value.ToString();
                 }
 
-                eUnionScore.text = StringHelper.Format(TextDataManager.Change("MSG_MATCH_BEFORE_T_UNION_SCORE_02"), new object[] { unionScore });
+                eUnionScore.text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_BEFORE_T_UNION_SCORE_02"), new object[] { unionScore });
             }
 
             if (eVictory != null)
@@ -120,20 +120,20 @@ namespace FormationMenu
             if (eRecord != null)
             {
                 var record_msg = TextDataManager.Change("MSG_COMMON_T_RESULT02");
-                eRecord.text = StringHelper.Format(record_msg, new object[] { result.mWin, result.mDraw, result.mLose });
+                eRecord.text = StringUtility.Format(record_msg, new object[] { result.mWin, result.mDraw, result.mLose });
             }
 
             if (eVictory != null)
             {
                 var victory_msg = TextDataManager.Change("MSG_COMMON_T_RESULT04_PTS");
-                eVictory.text = StringHelper.Format(victory_msg, new object[] { result.mHpoints });
+                eVictory.text = StringUtility.Format(victory_msg, new object[] { result.mHpoints });
                 eVictory.gameObject.SetActive(true);
             }
 
             if (ePenalty != null)
             {
                 var penalty_msg = TextDataManager.Change("MSG_COMMON_T_RESULT03_GD");
-                ePenalty.text = StringHelper.Format(penalty_msg, new object[] { result.mGoalDifference });
+                ePenalty.text = StringUtility.Format(penalty_msg, new object[] { result.mGoalDifference });
                 ePenalty.gameObject.SetActive(true);
             }
 

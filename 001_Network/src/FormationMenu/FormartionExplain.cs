@@ -35,7 +35,7 @@ namespace FormationMenu
             // ラベル
             if ((bool)m_formationLabel)
             {
-                m_formationLabel.text = StringHelper.Format(TextDataManager.Change("MSG_FORMATION_B_SET_FORMATION_INFO"), new object[] { Formation.mNames[m_formartionID] });
+                m_formationLabel.text = StringUtility.Format(TextDataManager.Change("MSG_FORMATION_B_SET_FORMATION_INFO"), new object[] { Formation.mNames[m_formartionID] });
 
             }
 
@@ -44,7 +44,7 @@ namespace FormationMenu
             {
                 // Text keys are 1-based and two digits wide, e.g. id 0 gives
                 // MSG_FORMATION_T_INFOMATION_01.
-                var format = StringHelper.Format(EXPLAIN_MSG, new object[] { m_formartionID + 1 });
+                var format = StringUtility.Format(EXPLAIN_MSG, new object[] { m_formartionID + 1 });
                 m_context.text = TextDataManager.Change(format);
             }
 

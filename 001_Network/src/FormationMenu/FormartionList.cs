@@ -321,7 +321,7 @@ namespace FormationMenu
             if (change_label_id >= 0)
             {
                 m_currentSetID = change_label_id;
-                eFormationText.text = StringHelper.Format(TextDataManager.Change("MSG_FORMATION_T_SET_FORMATION"), new object[] { Formation.mNames[m_currentSetID] });
+                eFormationText.text = StringUtility.Format(TextDataManager.Change("MSG_FORMATION_T_SET_FORMATION"), new object[] { Formation.mNames[m_currentSetID] });
             }
         }
 

@@ -9,7 +9,7 @@ using Viewer;
 using PlayerAvatar;
 using RequestParameter;
 using HoverEventListeners;
-using SceneChanger;
+using static SceneChanger;
 
 namespace FormationMenu
 {
@@ -161,8 +161,8 @@ namespace FormationMenu
 		public override void awake()
 		{
 			base.awake();
-			m_field = A.af.aoj<FieldPlayerManager>(eFieldList);
-			m_bench = A.af.aoj<BenchManager>(eBenchList);
+			m_field = Util.GetComponentSafe<FieldPlayerManager>(eFieldList);
+			m_bench = Util.GetComponentSafe<BenchManager>(eBenchList);
 
 			//--開始演出用フラグを設定している？？
 			if ( m_field )
@@ -634,7 +634,7 @@ namespace FormationMenu
 
 				if( eReserveList )
 				{
-					m_reserve = A.af.aoj<ReserveManager>(eReserveList);
+					m_reserve = Util.GetComponentSafe<ReserveManager>(eReserveList);
 				}
 
 				// ソート
@@ -659,7 +659,7 @@ namespace FormationMenu
 		{
 			MessageGetUserTeam msg = new MessageGetUserTeam( ( message ) =>
 			                            {
-				if(message.isSucceeded)
+				if(message.IsSuccess)
 				{
 					MessageGetUserTeam getter = (MessageGetUserTeam )message;
 					
@@ -692,7 +692,7 @@ namespace FormationMenu
 							int num = 0;
 							switch( GameStateManager.mCurrentCupData.mCupType )
 							{
-							case CupType.RegulationCup:	// 模様替え杯
+							case CupType.REGULATION:	// 模様替え杯
 								CurrentCup cup2 = GameStateManager.mCurrentCupData.mCupStatusResponse.GetEntryCup( (int)GameStateManager.mCurrentCupData.mCupType );
 								int targetScheduleValue2 = 0;
 								// A missing entry or a missing schedule value falls back to 0
@@ -704,10 +704,10 @@ namespace FormationMenu
 								}
 								num = GameStateManager.GetRegulationCupDeckNum( targetScheduleValue2 );
 								break;
-							case CupType.ChallengeCup:	// チャレンジカップ
+							case CupType.CHALLENGE:	// チャレンジカップ
 								num = GameStateManager.GetChallengeCupDeckNum();
 								break;
-							case CupType.DesignatedCup:	// 指定杯
+							case CupType.CUP:	// 指定杯
 								CurrentCup cup = GameStateManager.mCurrentCupData.mCupStatusResponse.GetEntryCup( (int)GameStateManager.mCurrentCupData.mCupType );
 								int targetScheduleValue = 0;
 								if( ( null != cup ) &&
@@ -739,10 +739,10 @@ namespace FormationMenu
 					{
 						switch( GameStateManager.mCurrentCupData.mCupType )
 						{
-						case CupType.DesignatedCup:	// 指定杯
+						case CupType.CUP:	// 指定杯
 							edit_team.ChangeCurrentDeck(EditTeamData.SelectType.CUP_ENTRY);
 							break;
-						case CupType.RegulationCup:	// 模様替え杯
+						case CupType.REGULATION:	// 模様替え杯
 							edit_team.ChangeCurrentDeck(EditTeamData.SelectType.REGULATION_ENTRY);
 							break;
 						}
@@ -773,7 +773,7 @@ namespace FormationMenu
 					// ロード終了
 					NowLoadingImage.Instance.Disable(true);
 
-					switch( message.errorCode )
+					switch( message.Status )
 					{
 					case StatusCode.UNKNOWN_ERROR:
 						// メニューへ
@@ -1483,7 +1483,7 @@ namespace FormationMenu
 						message = TextDataManager.Change( "MSG_FORMATION_D_EXIT_MATCH_01" );
 						break;
 					case TheGame.MatchType.CareerRaidMatch:
-						message = A.af.aqg( TextDataManager.Change( "MSG_FORMATION_D_EXIT_MATCH_02" ) ,arg1 );
+						message = StringUtility.Format( TextDataManager.Change( "MSG_FORMATION_D_EXIT_MATCH_02" ) ,arg1 );
 						break;
 					case TheGame.MatchType.GuildMatch:
 						message = TextDataManager.Change( "MSG_GUILDCUP_D_GUILDCUPRESULT1" );
@@ -1505,7 +1505,7 @@ namespace FormationMenu
 							// without choosing a scene per match type.
 							if(_result == FirstPlayAlias.TPL_DLG_YES)
 							{
-							bool result = m_game.GiveUp( delegate( Network.ServerResponse _message )
+							bool result = m_game.GiveUp( delegate( Core.NetworkMessage _message )
 							                            {
 								//--返事が真なら戻る
 								TeamManager.mInstance.DestroyOpposingTeam();
@@ -1513,7 +1513,7 @@ namespace FormationMenu
 								// エラー確認
 								if( _message != null )
 								{
-									switch( _message.errorCode )
+									switch( _message.Status )
 									{
 									case StatusCode.TRANSACTION_NOT_FOUND:
 									case StatusCode.TRANSACTION_ALREADY_COMMITTED:
@@ -2015,7 +2015,7 @@ namespace FormationMenu
 			// ユニオン大会ユニフォームを使用しているならデフォルトのユニフォームに戻す
 			if( TeamManager.mInstance.mPlayerTeam.mIsUseGuildUniform == true )
 			{
-				GameStateManager.iag.ClearGuildUniform();
+				GameStateManager.Instance.ClearGuildUniform();
 				TeamManager.mInstance.mPlayerTeam.mIsUseGuildUniform = false;
 				StartCoroutine( TeamManager.mInstance.UpdateTeamUniform() );
 			}

@@ -37,32 +37,32 @@ namespace FormationMenu
 
         private bool m_showScore;
 
-        private FrontBoardManager.Type m_type = FrontBoardManager.Type.All;
+        private Type m_type = Type.All;
 
         /// <summary>
         /// Only records state and the label text; the boards change only when SetBoard runs, which
         /// Start does once.
         /// </summary>
-        public void ShowScore(FrontBoardManager.Type _type)
+        public void ShowScore(Type _type)
         {
             this.m_type = _type;
             // Survey leaves the label text as it was, and any value not listed changes nothing but
             // m_type.
             switch (this.m_type)
             {
-                case FrontBoardManager.Type.Edit:
-                case FrontBoardManager.Type.Select:
-                case FrontBoardManager.Type.Rematch:
-                case FrontBoardManager.Type.Briefing:
-                case FrontBoardManager.Type.Entry:
+                case Type.Edit:
+                case Type.Select:
+                case Type.Rematch:
+                case Type.Briefing:
+                case Type.Entry:
                     this.m_showScore = false;
                     this.eLabelText.text = TextDataManager.Change(FrontBoardManager.LABEL_LIST[(int)_type]);
                     return;
-                case FrontBoardManager.Type.Score:
+                case Type.Score:
                     this.m_showScore = true;
                     this.eLabelText.text = TextDataManager.Change(FrontBoardManager.LABEL_LIST[(int)_type]);
                     return;
-                case FrontBoardManager.Type.Survey:
+                case Type.Survey:
                     this.m_showScore = false;
                     break;
                 default:
@@ -79,7 +79,7 @@ namespace FormationMenu
         {
             // Survey hides the whole root board; every other type shows it and turns on the score
             // board only when m_showScore is set.
-            if (this.m_type == FrontBoardManager.Type.Survey)
+            if (this.m_type == Type.Survey)
             {
                 if (this.eRootBoard != null)
                 {
@@ -112,7 +112,7 @@ namespace FormationMenu
             if (this.ePlayerScore != null)
             {
                 string playerFormat = TextDataManager.Change("MSG_FORMATION_T_POINT_01");
-                this.ePlayerScore.text = StringUtil.Format(playerFormat, new object[]
+                this.ePlayerScore.text = StringUtility.Format(playerFormat, new object[]
 				{
 					PlayerMatchData.mPlayerScore.ToString()
 				});
@@ -121,7 +121,7 @@ namespace FormationMenu
             if (this.eOpposeScore != null)
             {
                 string opposeFormat = TextDataManager.Change("MSG_FORMATION_T_POINT_03");
-                this.eOpposeScore.text = StringUtil.Format(opposeFormat, new object[]
+                this.eOpposeScore.text = StringUtility.Format(opposeFormat, new object[]
 				{
 					PlayerMatchData.mOpponentScore.ToString()
 				});

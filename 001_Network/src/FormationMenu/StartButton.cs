@@ -83,13 +83,13 @@ namespace FormationMenu {
 				// flag.
 				switch( GameStateManager.mCurrentCupData.cupType ) {
 				// ワールドカップエントリー
-				case CupType.WorldCup:
+				case CupType.CUP:
 					m_entry_flag = GameConstantDataManager.Get( "DECK_TYPE_CUP" ).intValue;
 					entryLimit.matchType = TheGame.MatchType.RepresentationGame;
 					entryLimit.cupScheduleValue = GameStateManager.mCurrentCupData.scheduleValue;
 					break;
 				// 日本代表エントリー
-				case CupType.RegulationCup:
+				case CupType.REGULATION:
 					m_entry_flag = GameConstantDataManager.Get( "DECK_TYPE_REGULATION_CUP" ).intValue;
 					entryLimit.matchType = TheGame.MatchType.RegulationRepresentationGame;
 					entryLimit.regulationScheduleValue = GameStateManager.mCurrentCupData.scheduleValue;
@@ -239,16 +239,16 @@ namespace FormationMenu {
 			// For any cup type but these two, the name stays empty and the message is formatted
 			// with an empty string.
 			switch( GameStateManager.mCurrentCupData.cupType ) {
-			case CupType.WorldCup:
+			case CupType.CUP:
 				CupScheduleData data = CupScheduleDataManager.Get( GameStateManager.mCurrentCupData.scheduleValue );
 				name = data.name;
 				break;
-			case CupType.RegulationCup:
+			case CupType.REGULATION:
 				RegulationCupScheduleData cupdata = RegulationCupScheduleDataManager.Get( GameStateManager.mCurrentCupData.scheduleValue );
 				name = cupdata.name;
 				break;
 			}
-			string msg = StringUtil.Format( TextDataManager.Change( "MSG_FORMATION_D_MATCH_ENTRY_02" ), new object[] { name } );
+			string msg = StringUtility.Format( TextDataManager.Change( "MSG_FORMATION_D_MATCH_ENTRY_02" ), new object[] { name } );
 			DialogManager dialogManager;
 			dialogManager = DialogManager.mInstance;
 			dialogManager.CallAppliDialogBase( msg, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result) {
@@ -312,7 +312,7 @@ namespace FormationMenu {
 							// A World Cup entry in the current cup list replaces the schedule
 							// stored on the deck. Only the first match is used.
 							foreach( CurrentCup entryCup in entryCupData ) {
-								if( entryCup.cup_type == (int)CupType.WorldCup && entryCup.target_schedule_value != null ) {
+								if( entryCup.cup_type == (int)CupType.CUP && entryCup.target_schedule_value != null ) {
 									scheduleValue = entryCup.target_schedule_value.Value;
 									break;
 								}
@@ -451,9 +451,9 @@ namespace FormationMenu {
 			team.AfterSetup();
 
 			new MessageSaveUserTeam(
-				delegate( MessageBase message ) {
+				delegate( Core.NetworkMessage message ) {
 					MessageSaveUserTeam msg = message as MessageSaveUserTeam;
-					if (msg.IsResultStatusSuccess) {
+					if (msg.IsSuccess) {
 						// キャンペーンアイテム
 						MatchSceneData.GetInstance().mGetCampaignItems = msg.mGetCampaignItems;
 						
@@ -472,7 +472,7 @@ namespace FormationMenu {
 				null,
 				team.deck_num, team,
 				0, null
-			).Request();
+			).Send();
 		}
 
 
@@ -512,9 +512,9 @@ namespace FormationMenu {
 				mes_id = "MSG_FORMATION_D_DECKCHECK_05";
 			}
 			new MessageSaveUserTeam(
-				delegate( MessageBase message ) {
+				delegate( Core.NetworkMessage message ) {
 					MessageSaveUserTeam msg = message as MessageSaveUserTeam;
-					if (message.IsResultStatusSuccess) {
+					if (message.IsSuccess) {
 						// キャンペーンアイテム
 						MatchSceneData.GetInstance().mGetCampaignItems = msg.mGetCampaignItems;
 						
@@ -547,7 +547,7 @@ namespace FormationMenu {
 				override_deck_type,
 				teamData.deck_num, teamData,
 				call_cup_type, call_schedule_value
-			).Request();
+			).Send();
 
 			return true;
 		}
@@ -558,7 +558,7 @@ namespace FormationMenu {
 		/// message, make _after get false right away, except that a null message skips _after
 		/// entirely.
 		/// </summary>
-		public bool SaveTeamError( MessageBase _message, SaveAfter _after = null ) {
+		public bool SaveTeamError( Core.NetworkMessage _message, SaveAfter _after = null ) {
 			bool ret = true;
 			string errorMesId = string.Empty;
 			bool returnToCup = false;
@@ -567,7 +567,7 @@ namespace FormationMenu {
 				return false;
 			}
 
-			switch( _message.mStatusCode ) {
+			switch( _message.Status ) {
 			case StatusCode.CANNOT_TEAM_SAVE_ON_ABROAD:
 				break;
 			case StatusCode.CANNOT_TEAM_SAVE_ON_TRADE:
@@ -583,11 +583,11 @@ namespace FormationMenu {
 					CupType cupType = GameStateManager.mCurrentCupData.cupType;
 					int scheduleValue = -1;
 					switch( cupType ) {
-					case CupType.WorldCup:
+					case CupType.CUP:
 						matchType = TheGame.MatchType.RepresentationGame;
 						scheduleValue = GameStateManager.mCurrentCupData.scheduleValue;
 						break;
-					case CupType.RegulationCup:
+					case CupType.REGULATION:
 						matchType = TheGame.MatchType.RegulationRepresentationGame;
 						scheduleValue = GameStateManager.mCurrentCupData.scheduleValue;
 						break;
@@ -637,9 +637,9 @@ namespace FormationMenu {
 		/// changes.
 		/// </summary>
 		void sceneChangeCup() {
-			new MessageGetPossibilityCup( delegate( MessageBase message ) {
+			new MessageGetPossibilityCup( delegate( Core.NetworkMessage message ) {
 				MessageGetPossibilityCup possibilityMessage = message as MessageGetPossibilityCup;
-				if( possibilityMessage != null && message.IsResultStatusSuccess ) {
+				if( possibilityMessage != null && message.IsSuccess ) {
 					// 次に入力されうるカップの登録
 					GameStateManager.SetCurrentCupData( possibilityMessage );
 
@@ -649,7 +649,7 @@ namespace FormationMenu {
 				} else {
 					return false;
 				}
-			}, null).Request();
+			}, null).Send();
 		}
 
 

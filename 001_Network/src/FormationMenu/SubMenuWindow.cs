@@ -180,19 +180,19 @@ namespace FormationMenu
 			EditTeamData editTeamData = TeamManager.mInstance.mEditTeam;
 			int cupType = editTeamData.mEntryCupType;
 			int? schedule_id = editTeamData.mEntryScheduleValue;
-			if( cupType == (int)CupType.WorldCup ) {
+			if( cupType == (int)CupType.CUP ) {
 				List<CurrentCup> entryCupData = GameStateManager.GetEntryCupData();
 				// The current World Cup entry replaces the deck's stored schedule. This loop
 				// assumes the list is not null and that target_schedule_value is set.
 				foreach( CurrentCup entryCup in entryCupData ) {
-					if( entryCup.cup_type == (int)CupType.WorldCup ) {
+					if( entryCup.cup_type == (int)CupType.CUP ) {
 						schedule_id = entryCup.target_schedule_value.Value;
 						break;
 					}
 				}
 			}
 
-			if( cupType == (int)CupType.WorldCup && schedule_id != null ) {
+			if( cupType == (int)CupType.CUP && schedule_id != null ) {
 				CupScheduleData cupScheduleData = CupScheduleDataManager.Get( schedule_id.Value );
 				if( cupScheduleData != null ) {
 					// World cup types 2 and 3 use a different cancel warning.
@@ -215,13 +215,13 @@ namespace FormationMenu
 			EditTeamData editTeamData = TeamManager.mInstance.mEditTeam;
 			cupType = editTeamData.mEntryCupType;
 			if( schedule_id != null ) {
-				new MessageCancelCupEntry( callBackMessage, cupType, schedule_id.Value ).Request();
+				new MessageCancelCupEntry( callBackMessage, cupType, schedule_id.Value ).Send();
 			}
 		}
 
 
-		bool callBackMessage( MessageBase message ) {
-			if( message.IsResultStatusSuccess ) {
+		bool callBackMessage( Core.NetworkMessage message ) {
+			if( message.IsSuccess ) {
 				EditTeamData editTeamData = TeamManager.mInstance.mEditTeam;
 				if( GameStateManager.mCurrentCupData != null && GameStateManager.mCurrentCupData.currentCups != null ) {
 					GameStateManager.mCurrentCupData.currentCups.CancelCurrentCups( editTeamData.mEntryCupType, editTeamData.mEntryScheduleValue );

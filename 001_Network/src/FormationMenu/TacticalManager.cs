@@ -128,9 +128,9 @@ namespace FormationMenu
 			case FormationMenu.Type.Briefing:
 				switch( GameStateManager.mCurrentCupData.mCupType )
 				{
-				case CupMaster.CupType.TEAM_REGULATION:				// 派閥大会
-				case CupMaster.CupType.TEAM_REGULATION_CHALLENGE:	// 派閥大会挑戦
-				case CupMaster.CupType.TEAM_REGULATION_REWARD:		// 派閥大会報酬
+				case CupType.REGULATION:				// 派閥大会
+				case CupType.CHALLENGE:	// 派閥大会挑戦
+				case CupType.BEGINNER:		// 派閥大会報酬
 					isLocked = false;
 					break;
 				default:
@@ -420,7 +420,7 @@ namespace FormationMenu
 						var text = string.Empty;
 						RegulationText sr = new RegulationText();
 						bool isCheck = false;
-						text = sr.GetText( m_game.matchType, -1, CupMaster.CupType.UNKNOWN, true, false, ref isCheck );
+						text = sr.GetText( m_game.matchType, -1, CupType.NONE, true, false, ref isCheck );
 
 						CreateRegulationDialog( text );
 					}
@@ -446,7 +446,7 @@ namespace FormationMenu
 
 					// Only TEAM_NORMAL maps to the plain representation match; every other cup
 					// type is treated as a regulation match.
-					if( my_cup_type == (CupMaster.CupType)CupMaster.CupType.TEAM_NORMAL){
+					if( my_cup_type == (CupType)CupType.CUP){
 						type2 = TheGame.MatchType.RepresentationGame;
 					}else{
 						type2 = TheGame.MatchType.RegulationRepresentationGame;
@@ -481,7 +481,7 @@ namespace FormationMenu
 					}
 
 					bool check = false;
-					text = sr.GetText( type2, id, (CupMaster.CupType)type, true, true, ref check );
+					text = sr.GetText( type2, id, (CupType)type, true, true, ref check );
 
 					CreateRegulationDialog( text );
 				}
@@ -501,7 +501,7 @@ namespace FormationMenu
 					{ 
 						match_type = TheGame.MatchType.CareerRaidMatch;
 					}
-					text = sr.GetText( match_type, id, CupMaster.CupType.UNKNOWN, true, false, ref check );
+					text = sr.GetText( match_type, id, CupType.NONE, true, false, ref check );
 
 					CreateRegulationDialog( text );
 				}
@@ -629,7 +629,7 @@ namespace FormationMenu
 					RegulationID reg = new RegulationID();
 					reg.mID = CupData[i].id;
 					reg.mType = TheGame.MatchType.RepresentationGame;
-					reg.mCupType = CupMaster.CupType.TEAM_NORMAL;
+					reg.mCupType = CupType.CUP;
 					m_regList.Add( reg );
 				}
 			}
@@ -649,7 +649,7 @@ namespace FormationMenu
 					RegulationID reg = new RegulationID();
 					reg.mID = ReguData[i].id;
 					reg.mType = TheGame.MatchType.RegulationRepresentationGame;
-					reg.mCupType = CupMaster.CupType.TEAM_REGULATION;
+					reg.mCupType = CupType.REGULATION;
 					m_regList.Add( reg );
 				}
 			}
@@ -661,7 +661,7 @@ namespace FormationMenu
 				RegulationID reg = new RegulationID();
 				reg.mID = challeng.id;
 				reg.mType = TheGame.MatchType.RepresentationGame;
-				reg.mCupType = CupMaster.CupType.TEAM_REGULATION_CHALLENGE;
+				reg.mCupType = CupType.CHALLENGE;
 				m_regList.Add( reg );
 			}
 
@@ -807,18 +807,18 @@ namespace FormationMenu
 		/// Return true only on success so the message can close. On failure nothing continues the
 		/// career walk, so the dialog is not shown.
 		/// </summary>
-		private bool CallbackMessage( Network.Message message )
+		private bool CallbackMessage( Core.NetworkMessage message )
 		{
 			bool isClose = false;
 
-			var msg = message.messageType;
+			var msg = message.Api;
 
 			switch (msg)
 			{
-			case Network.Message.QUERY.EDITOR_GET_CAREER_STAT:
+			case Common.ApiType.GetCareerStats:
 				{
 					var cast = (Network.MessageGetCareerStats)message;
-					if ( cast.isSuccess )
+					if ( cast.IsSuccess )
 					{
 						// マスタを作成
 						CareerDataManager.GetInstance();
@@ -838,10 +838,10 @@ namespace FormationMenu
 				}
 				break;
 
-			case Network.Message.QUERY.GET_CAREER_LEAGUE:
+			case Common.ApiType.GetCareerLeagues:
 				{
 					var cast = (Network.MessageGetCareerLeagues)message;
-					if ( cast.isSuccess )
+					if ( cast.IsSuccess )
 					{
 						// A null league list neither continues the walk nor shows the dialog,
 						// although the message still closes.
@@ -856,7 +856,7 @@ namespace FormationMenu
 									RegulationID reg = new RegulationID();
 									reg.mType = TheGame.MatchType.CareerMatch;
 									reg.mID = id;
-									reg.mCupType = CupMaster.CupType.UNKNOWN;
+									reg.mCupType = CupType.NONE;
 									m_regList.Add( reg );
 								}
 							}
@@ -882,7 +882,7 @@ namespace FormationMenu
 			public int mID;	// 現在の説明文から特定できるか
 
 			public TheGame.MatchType mType;	// なんの対戦か
-			public CupMaster.CupType mCupType;	// どのような対戦か
+			public CupType mCupType;	// どのような対戦か
 		}
 	}
 }

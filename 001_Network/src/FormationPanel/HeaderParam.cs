@@ -100,10 +100,10 @@ public class HeaderParam : MonoBehaviour
 		Team team = _player.mHisTeam;
 		// The bonus text shows only for teams other than MYTEAM and only when the bonus is
 		// positive; otherwise the label is cleared rather than left stale.
-		if (team != null && team.mTeamType != Define.TeamType.MYTEAM && bonus > 0)
+		if (team != null && team.mTeamType != AppDefines.Match.MatchUserType.MYTEAM && bonus > 0)
 		{
 			string resStr = TextDataManager.Change("MSG_FORMATION_T_HUMBNAIL_PARAM_02");
-			text = Util.Format(resStr, new object[]{ bonus.ToString() });
+			text = StringUtility.Format(resStr, new object[]{ bonus.ToString() });
 		}
 
 		m_bonusLabel.text = text;
@@ -124,7 +124,7 @@ public class HeaderParam : MonoBehaviour
 		if (allocatable > 0)
 		{
 			string resStr = TextDataManager.Change("MSG_FORMATION_T_HUMBNAIL_POINT");
-			text = Util.Format(resStr, new object[]{ allocatable.ToString() });
+			text = StringUtility.Format(resStr, new object[]{ allocatable.ToString() });
 		}
 
 		m_additionalLabel.text = text;

@@ -322,7 +322,7 @@ namespace FriendList
 			if( e_ObjDivision != null )
 			{
 				// ディビジョン表示するかどうかの判定
-				bool disp = ! GameStateManager.mIsSingleLeague && ( DivisionDataManager.Count > 1 );
+				bool disp = ! GameStateManager.IsDisableDivision && ( DivisionDataManager.Count > 1 );
 
 				if( disp )
 				{

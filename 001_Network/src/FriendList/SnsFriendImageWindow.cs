@@ -199,7 +199,7 @@ namespace FriendList
 			{
 				// The division is shown only while rank_finish is false and more than one division
 				// exists, and otherwise the object is hidden.
-				bool is_disp_division = (!GameStateManager.rank_finish) && (DivisionDataManager.Count > 1);
+				bool is_disp_division = (!GameStateManager.IsDisableDivision) && (DivisionDataManager.Count > 1);
 				if( is_disp_division == true )
 				{	// ロールインターバル中はディビジョン無しを表示
 					GameCommonManager.SetDivisionImage( e_ObjDivision, m_snsuserInfo.division_id );

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 using PlayerAvatar;
 
 namespace Login
@@ -219,7 +218,7 @@ namespace Login
 					uniformAvatarInfoamtion.socks_id		= GameStateManager.mUserData.mValue.field_uniform_items.socks_item_id;
 					uniformAvatarInfoamtion.shoes_id		= GameStateManager.mUserData.mValue.field_uniform_items.shoes_item_id;
 					uniformAvatarInfoamtion.gloves_id		= GameStateManager.mUserData.mValue.field_uniform_items.gloves_item_id;
-					avatarInfomation.SetInfomation(uniformAvatarInfoamtion, GameStateManager.InGameData.GetFeildPlayerBodyTexture(false));
+					avatarInfomation.SetInfomation(uniformAvatarInfoamtion, GameStateManager.Instance.GetFeildPlayerBodyTexture(false));
 					avatarInfomation.uniformNumber = 10;
 					break;
 				case 4:
@@ -228,7 +227,7 @@ namespace Login
 					uniformAvatarInfoamtion.socks_id		= GameStateManager.mUserData.mValue.keeper_uniform_items.socks_item_id;
 					uniformAvatarInfoamtion.shoes_id		= GameStateManager.mUserData.mValue.keeper_uniform_items.shoes_item_id;
 					uniformAvatarInfoamtion.gloves_id		= GameStateManager.mUserData.mValue.keeper_uniform_items.gloves_item_id;
-					avatarInfomation.SetInfomation(uniformAvatarInfoamtion, GameStateManager.InGameData.GetGoalKeeperBodyTexture(false));
+					avatarInfomation.SetInfomation(uniformAvatarInfoamtion, GameStateManager.Instance.GetGoalKeeperBodyTexture(false));
 					avatarInfomation.uniformNumber = 1;
 					break;
 			}

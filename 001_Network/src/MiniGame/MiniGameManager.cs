@@ -1031,17 +1031,17 @@ namespace MiniGame
 		}
 
 		// 開始コールバック
-		bool CallbackMessageStartDailyTraining(Network.Message message)
+		bool CallbackMessageStartDailyTraining(Core.NetworkMessage message)
 		{
 			MessageStartDailyTraining mes = (MessageStartDailyTraining)message;
-			if (mes.isSucceeded)
+			if (mes.IsSuccess)
 			{
 				m_is_continue_message = true;
 				GameManager.Instance().ApplyDailyTrainingMasterHash(mes.master_versions_hash);
                 GameManager.Instance().SetSchduleIdList(GetCampaignScheduleIds());
                 return true;
 			}
-			switch (mes.m_StatusCode)
+			switch (mes.Status)
 			{
 				case StatusCode.INVALID_REQUEST_BODY:
 					// This status is read as the daily schedule having ended. The flag and the
@@ -1091,7 +1091,7 @@ namespace MiniGame
 		}
 
 		// 結果通知コールバック
-		bool CallbackMessageSaveDailyTraining(Network.Message message)
+		bool CallbackMessageSaveDailyTraining(Core.NetworkMessage message)
 		{
 			MessageSaveDailyTraining mes = (MessageSaveDailyTraining)message;
 
@@ -1099,9 +1099,9 @@ namespace MiniGame
 
 			bool is_change_record = false;
 
-			if (mes.isSucceeded)
+			if (mes.IsSuccess)
 			{
-				if (mes.m_StatusCode == StatusCode.NOTHING)
+				if (mes.Status == StatusCode.NOTHING)
 				{
 					GameStateManager.mDailyTrainingTotalPoint = mes.totalPoint;
 					GameStateManager.mDailyTrainingMaxPoint = mes.maxPoint;
@@ -1118,7 +1118,7 @@ namespace MiniGame
 				// A date-change status clears the daily game id, so later branches treat the
 				// session as non-daily. The dialog is only opened when no other dialog is already
 				// showing.
-				if (mes.m_StatusCode == StatusCode.DAILY_TRAINING_CHANGE_DATE)
+				if (mes.Status == StatusCode.DAILY_TRAINING_CHANGE_DATE)
 				{
 					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
@@ -1174,10 +1174,10 @@ namespace MiniGame
         }
 
 		// 開始コールバック
-		bool CallbackMessageStartIndividualTraining(Network.Message message)
+		bool CallbackMessageStartIndividualTraining(Core.NetworkMessage message)
 		{
 			MessageStartIndividualTraining mes = (MessageStartIndividualTraining)message;
-			if (mes.isSucceeded)
+			if (mes.IsSuccess)
 			{
 				GameManager.Instance().ApplyIndividualTrainingMasterHash(mes.master_versions_hash);
 				GameManager.Instance().SetSchduleIdList(GetCampaignScheduleIds());
@@ -1188,7 +1188,7 @@ namespace MiniGame
 			}
 
             string message_str = string.Empty;
-			switch (mes.m_StatusCode)
+			switch (mes.Status)
 			{
 				case StatusCode.USER_FOOTBALLER_NOT_FOUND:
 					break;   // 落としておく
@@ -1264,7 +1264,7 @@ namespace MiniGame
 		}
 
 		// 結果通知コールバック(リフティング用)
-		bool CallbackMessageSaveIndividualTrainingLifting(Network.Message message)
+		bool CallbackMessageSaveIndividualTrainingLifting(Core.NetworkMessage message)
 		{
 			MessageSaveIndividualTraining mes = (MessageSaveIndividualTraining)message;
 
@@ -1274,7 +1274,7 @@ namespace MiniGame
 
             param.m_Score = this.eHeader.Score;
 
-            if (mes.isSucceeded)
+            if (mes.IsSuccess)
             {
                 OwnedFootballerData ofd = null;
                 if (mes.finallyOwnedFootballer != null)
@@ -1341,7 +1341,7 @@ namespace MiniGame
 		}
 
 		// マスターバージョンコールバック
-		bool CallbackMessageMasterCheck(Network.Message message)
+		bool CallbackMessageMasterCheck(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null)
@@ -1350,12 +1350,12 @@ namespace MiniGame
 			}
 
 			MessageMasterCheck mes = message as MessageMasterCheck;
-			if (mes != null && mes.isSucceeded == true)
+			if (mes != null && mes.IsSuccess == true)
 			{
 				m_is_master_check = true;
-				if (mes.mVersionsList != null)
+				if (mes.VersionList != null)
 				{
-					GameTotalDataManager.mInstance.SetupAll(mes.mVersionsList, true);
+					GameTotalDataManager.mInstance.SetupAll(mes.VersionList, true);
 					m_is_master_setup = true;
 				}
 				else

@@ -12,7 +12,7 @@ namespace Network {
 	/// </summary>
 	public class MessageAcceptFriendshipProposals : Core.NetworkMessage {
 		public MessageAcceptFriendshipProposals (MessageCallback _callback, string friendChatRoomNo, int userId)
-			: base (Core.MessageApi.AcceptFriendshipProposals, _callback) {
+			: base (Common.ApiType.AcceptFriendshipProposals, _callback) {
 			m_friendChatRoomNo = friendChatRoomNo;
 			m_userId = userId;
 		}

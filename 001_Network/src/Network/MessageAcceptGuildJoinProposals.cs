@@ -15,7 +15,7 @@ namespace Network
 	public class MessageAcceptGuildJoinProposals : Core.NetworkMessage
     {
 		public MessageAcceptGuildJoinProposals (MessageCallback callback, int userId)
-			: base( Core.MessageApi.AcceptGuildJoinProposals, callback )
+			: base( Common.ApiType.AcceptGuildJoinProposals, callback )
 		{
 			m_userId = userId;
 		}

@@ -17,7 +17,7 @@ namespace Network
         // constructor
         //---------------------------------------
 		public MessageAcceptGuildScoutProposals(MessageCallback callback, int guildId)
-			: base( Core.MessageApi.AcceptGuildScoutProposals, callback )
+			: base( Common.ApiType.AcceptGuildScoutProposals, callback )
 		{
 			mGuildId = guildId;
 		}

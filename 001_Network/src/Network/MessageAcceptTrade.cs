@@ -28,7 +28,7 @@ namespace Network
 		int? userFootballerId3,
 		List<UserTradeItem> userTradeItemList,
 		List<UserBoxTradeFootballer> userBoxTradeFootballerList)
-			: base(Core.MessageApi.AcceptTrade, callback)
+			: base(Common.ApiType.AcceptTrade, callback)
 		{
 			m_tradeId = tradeId;
 			m_userFootballerId1 = userFootballerId1;

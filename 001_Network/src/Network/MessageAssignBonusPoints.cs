@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// ボーナスポイントを割り振るメッセージ
 	/// </summary>
-	public class MessageAssignBonusPoints : Message
+	public class MessageAssignBonusPoints : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -76,8 +76,8 @@ namespace Network
 		/// <param name="positioning">Positioning</param>
 		/// <param name="reaction">Reaction</param>
 		/// <param name="coaching">Coaching</param>
-		public MessageAssignBonusPoints( Callback callback, int user_footballer_id, int? finish, int? heading, int? control, int? assist, int? vision, int? deffence, int? tackle, int? kickPower, int? kickAccuracy, int? speed, int? toughness, int? stamina, int? saving, int? jump, int? positioning, int? reaction, int? coaching )
-			: base( MessageType.ASSIGN_BONUS_POINTS, callback )
+		public MessageAssignBonusPoints( MessageCallback callback, int user_footballer_id, int? finish, int? heading, int? control, int? assist, int? vision, int? deffence, int? tackle, int? kickPower, int? kickAccuracy, int? speed, int? toughness, int? stamina, int? saving, int? jump, int? positioning, int? reaction, int? coaching )
+			: base( Common.ApiType.AssignBonusPoints, callback )
 		{
 			// Abilities passed as null are left out of the request entirely; a value of 0 is still
 			// sent, so the server sees the key with zero.
@@ -107,11 +107,11 @@ namespace Network
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// The endpoint comes from the message type given to the base constructor.
-			url = makeSendUrl( base.mMessageUrl );
+			url = GetUrl( Api );
 
 			// A fresh table is made on every send, so calling SendContent again does not carry
 			// over keys from an earlier call.
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The footballer ID is always sent; every ability key after it is optional and is

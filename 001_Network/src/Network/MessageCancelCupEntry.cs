@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// カップエントリー取消のためのメッセージ
 	/// </summary>
-	public class MessageCancelCupEntry : Message
+	public class MessageCancelCupEntry : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -28,8 +28,8 @@ namespace Network
 		/// <param name="callback">通信完了時のコールバック</param>
 		/// <param name="cup_type">カップ種別</param>
 		/// <param name="target_schedule_value">対象のカップ開催スケジュールの値</param>
-		public MessageCancelCupEntry( Callback callback, int cup_type, int? target_schedule_value )
-			: base( MessageType.CANCEL_CUP_ENTRY, callback )
+		public MessageCancelCupEntry( MessageCallback callback, int cup_type, int? target_schedule_value )
+			: base( Common.ApiType.CancelCupEntry, callback )
 		{
 			m_cupType = cup_type;
 			// A null schedule value leaves "target_schedule_value" out of the request, so only the
@@ -42,9 +42,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( base.mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				data.Add ("cup_type", m_cupType);
@@ -67,7 +67,7 @@ namespace Network
 			List<object> teams = null;
 			// The parse fails only when FromJson reports an error; a missing or null "user_teams"
 			// leaves mUserTeams untouched.
-			if (FromJson( data, "user_teams", out teams) == false)
+			if (GetPacketParam( data, "user_teams", out teams) == false)
 			{
 				return false;
 			}

@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// 去門解消メッセージ
 	/// </summary>
-	public class MessageCancelDisciples : Message
+	public class MessageCancelDisciples : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -25,8 +25,8 @@ namespace Network
 		/// </summary>
 		/// <param name="_callback">通信完了時のコールバック</param>
 		/// <param name="userId">ユーザーID</param>
-		public MessageCancelDisciples( Callback _callback, int userId  )
-			: base( MessageType.CANCEL_DISCIPLES, _callback )
+		public MessageCancelDisciples( MessageCallback _callback, int userId  )
+			: base( Common.ApiType.CancelDisciples, _callback )
 		{
 			m_userId = userId;
 		}
@@ -36,9 +36,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string _url, ref IDictionary _data )
 		{
-			_url = makeSendUrl( mMessageUrl );
+			_url = GetUrl( Api );
 
-			_data = new Hashtable();
+			_data = GetCheckData();
 			if( _data != null )
 			{
 				_data.Add( "user_id", m_userId);
@@ -55,7 +55,7 @@ namespace Network
 			if( success == false ) { return false; }
 
 			//　再徒弟時期
-			if ( FromJson( data, "re_studied_time", out mReStudiedTime) == false )
+			if ( GetPacketParam( data, "re_studied_time", out mReStudiedTime) == false )
 			{
 				return false;
 			}

@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// 取り消し/フレンド解除メッセージ
 	/// </summary>
-	public class MessageCancelFriendships : Message
+	public class MessageCancelFriendships : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -33,8 +33,8 @@ namespace Network
 		/// </summary>
 		/// <param name="_callback">通信完了時のコールバック</param>
 		/// <param name="_userid">ユーザーID</param>
-		public MessageCancelFriendships( Callback _callback, int _userid )
-			: base( MessageType.CANCEL_FRIENDSHIPS, _callback )
+		public MessageCancelFriendships( MessageCallback _callback, int _userid )
+			: base( Common.ApiType.CancelFriendships, _callback )
 		{
 			m_userId = _userid;
 		}
@@ -44,9 +44,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string _url, ref IDictionary _data )
 		{
-			_url = makeSendUrl( mMessageUrl );
+			_url = GetUrl( Api );
 
-			_data = new Hashtable();
+			_data = GetCheckData();
 			if( _data != null )
 			{
 				_data.Add( "user_id", m_userId);
@@ -66,7 +66,7 @@ namespace Network
 			List<object> friends = null;
 			// The three lists are parsed in order and the first failure stops the rest, so later
 			// lists keep their earlier values.
-			if (FromJson( data, "friends", out friends) == false)
+			if (GetPacketParam( data, "friends", out friends) == false)
 			{
 				return false;
 			}
@@ -90,7 +90,7 @@ namespace Network
 			
 			//  ユーザーが申請を出したフレンド
 			List<object> inviting = null;
-			if (FromJson( data, "inviting", out inviting) == false)
+			if (GetPacketParam( data, "inviting", out inviting) == false)
 			{
 				return false;
 			}
@@ -113,7 +113,7 @@ namespace Network
 			List<object> invited = null;
 			// The inviting and invited lists are separate fields, so each one refreshes only when
 			// its key parses to a list.
-			if (FromJson( data, "invited", out invited) == false)
+			if (GetPacketParam( data, "invited", out invited) == false)
 			{
 				return false;
 			}

@@ -1,20 +1,19 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameEnum;
 
 namespace Network
 {
 	/// <summary>
 	/// クラブメンバーの取消メッセージ
 	/// </summary>
-	public class MessageCancelGuildUsers : Message
+	public class MessageCancelGuildUsers : Core.NetworkMessage
 	{
 		/// <summary>
 		/// クラブメンバーの取消メッセージ
 		/// </summary>
 		/// <param name="callback">通信完了時のコールバック</param>
-		public MessageCancelGuildUsers( Callback callback )
-			: base( MessageType.CANCEL_GUILD_USERS, callback )
+		public MessageCancelGuildUsers( MessageCallback callback )
+			: base( Common.ApiType.CancelGuildUsers, callback )
 		{
 			
 		}
@@ -24,10 +23,10 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( mMessageUrl );
+			url = GetUrl( Api );
 
 			// No parameters are sent; an empty table still goes with the request.
-			data = new Hashtable();
+			data = GetCheckData();
 
 			return true;
 		}

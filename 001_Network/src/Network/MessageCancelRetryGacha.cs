@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// ガチャのリトライ取消
 	/// </summary>
-	public class MessageCancelRetryGacha : Message
+	public class MessageCancelRetryGacha : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -40,8 +40,8 @@ namespace Network
 		/// <summary>
 		/// ガチャのリトライ取消
 		/// </summary>
-		public MessageCancelRetryGacha( Callback callback, string transactionKey, int gachaScheduleId )
-			: base( MessageType.CANCEL_RETRY_GACHA, callback )
+		public MessageCancelRetryGacha( MessageCallback callback, string transactionKey, int gachaScheduleId )
+			: base( Common.ApiType.CancelRetryGacha, callback )
 		{
 			m_transactionKey = transactionKey;
 			m_gachaScheduleId = gachaScheduleId;
@@ -52,9 +52,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( base.mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The transaction key and schedule ID have to identify the draw that is pending
@@ -76,7 +76,7 @@ namespace Network
 			if( success == false ) { return false; }
 			
 			List<object> gachaResults = null;
-			if (FromJson( data, "gacha_results", out gachaResults) == false)
+			if (GetPacketParam( data, "gacha_results", out gachaResults) == false)
 			{
 				return false;
 			}
@@ -99,7 +99,7 @@ namespace Network
 			List<object> userGachaList = null;
 			// A false from FromJson means the key could not be converted, which is different from
 			// the key being absent.
-			if( FromJson( data, "user_gachas", out userGachaList ) == false ) { return false; }
+			if( GetPacketParam( data, "user_gachas", out userGachaList ) == false ) { return false; }
 			if( userGachaList != null )
 			{
 				mUserGachas = new List<UserGacha>();
@@ -114,7 +114,7 @@ namespace Network
 				}
 			}
 			List<object> userTicketList = null;
-			if( FromJson( data, "user_tickets", out userTicketList ) == false ) { return false; }
+			if( GetPacketParam( data, "user_tickets", out userTicketList ) == false ) { return false; }
 			if( userTicketList != null )
 			{
 				mUserTickets = new List<UserTicket>();
@@ -128,7 +128,7 @@ namespace Network
 			}
 			
 			List<object> teams = null;
-			if (FromJson( data, "user_teams", out teams) == false)
+			if (GetPacketParam( data, "user_teams", out teams) == false)
 			{
 				return false;
 			}
@@ -150,7 +150,7 @@ namespace Network
 			// Footballers are kept in list form here, while MessageCancelTrade keys them in a
 			// dictionary.
 			List<object> footballers = null;
-			if (FromJson( data, "user_footballers", out footballers) == false)
+			if (GetPacketParam( data, "user_footballers", out footballers) == false)
 			{
 				return false;
 			}

@@ -1,13 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameEnum;
 
 namespace Network
 {
 	/// <summary>
 	/// トレードを取り消すメッセージ
 	/// </summary>
-	public class MessageCancelTrade : Message
+	public class MessageCancelTrade : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -30,8 +29,8 @@ namespace Network
 		/// </summary>
 		/// <param name="callback">通信完了時のコールバック</param>
 		/// <param name="_trade_id">取り消すトレードID</param>
-		public MessageCancelTrade( Callback callback, int _trade_id )
-			: base( MessageType.CANCEL_TRADE, callback )
+		public MessageCancelTrade( MessageCallback callback, int _trade_id )
+			: base( Common.ApiType.CancelTrade, callback )
 		{
 			m_tradeId = _trade_id;
 		}
@@ -41,9 +40,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( base.mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The trade ID is the only parameter sent.
@@ -61,7 +60,7 @@ namespace Network
 			if( success == false ) { return false; }
 			
 			List<object> friends = null;
-			if (FromJson( data, "friends", out friends) == false)
+			if (GetPacketParam( data, "friends", out friends) == false)
 			{
 				return false;
 			}
@@ -80,9 +79,9 @@ namespace Network
 				}
 			}
 			
-			// FromJsonUserFootballers writes the footballers keyed by long ID straight into the
+			// _Obj2Footballers writes the footballers keyed by long ID straight into the
 			// field.
-			if ( FromJsonUserFootballers( data, out mUserFootballers ) == false )
+			if ( _Obj2Footballers( data, out mUserFootballers ) == false )
 			{
 				return false;
 			}

@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// ギルドカップの対戦相手を別の対戦相手に変更する
 	/// </summary>
-	public class MessageChangeGuildCupMatchOpponent : Message
+	public class MessageChangeGuildCupMatchOpponent : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -30,8 +30,8 @@ namespace Network
 		/// ギルドカップの対戦相手を別の対戦相手に変更する
 		/// </summary>
 		/// <param name="callback">通信完了時のコールバック</param>
-		public MessageChangeGuildCupMatchOpponent( Callback callback, int nowPlayDay )
-			: base( MessageType.CHANGE_GUILD_CUP_MATCH_OPPONENT, callback )
+		public MessageChangeGuildCupMatchOpponent( MessageCallback callback, int nowPlayDay )
+			: base( Common.ApiType.ChangeGuildCupMatchOpponent, callback )
 		{
 			m_nowPlayDay = nowPlayDay;
 		}
@@ -41,9 +41,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( base.mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				data.Add( "now_play_day", m_nowPlayDay );
@@ -66,11 +66,11 @@ namespace Network
 				return false;
 			}
 			// The rankings are nullable ints, so a missing or null value can be stored as null.
-			if ( FromJson( data, "opponent_guild_ranking", out mOpponentGuildRanking ) == false )
+			if ( GetPacketParam( data, "opponent_guild_ranking", out mOpponentGuildRanking ) == false )
 			{
 				return false;
 			}
-			if ( FromJson( data, "opponent_week_max_point", out mOpponentWeekMaxPoint ) == false )
+			if ( GetPacketParam( data, "opponent_week_max_point", out mOpponentWeekMaxPoint ) == false )
 			{
 				return false;
 			}

@@ -7,7 +7,7 @@ namespace Network
 	/// <summary>
 	/// 機種変更を行う
 	/// </summary>
-	public class MessageChangeUserTerminal : Message
+	public class MessageChangeUserTerminal : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -44,8 +44,8 @@ namespace Network
 		/// <summary>
 		/// ユーザーの指定した機種変更を行います。
 		/// </summary>
-		public MessageChangeUserTerminal( Callback callback, string uuid, string invitationId, string password, string deviceModel, string pushNotification, string os, int? isRewriting )
-			: base( MessageType.CHANGE_USER_TERMINAL, callback )
+		public MessageChangeUserTerminal( MessageCallback callback, string uuid, string invitationId, string password, string deviceModel, string pushNotification, string os, int? isRewriting )
+			: base( Common.ApiType.ChangeUserTerminal, callback )
 		{
 			m_uuid = uuid;
 			m_invitationId = invitationId;
@@ -61,9 +61,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( base.mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The string fields are added even when they are null.
@@ -93,16 +93,16 @@ namespace Network
 				&& statusCode != StatusCode.TERMINAL_CHANGE_UUID_ALREADY_EXIST
 				&& statusCode != StatusCode.TERMINAL_CHANGE_USER_BANNED
 				&& statusCode != StatusCode.TERMINAL_CHANGE_USER_PASSWORD_BANNED	) { return false; }
-			if ( FromJson( data, "terminal_changed_at", out mTerminalChangedAt) == false )
+			if ( GetPacketParam( data, "terminal_changed_at", out mTerminalChangedAt) == false )
 			{
 				return false;
 			}
-			if ( FromJson( data, "password_banned_at", out mPasswordBannedAt) == false )
+			if ( GetPacketParam( data, "password_banned_at", out mPasswordBannedAt) == false )
 			{
 				return false;
 			}
 			List<object> users = null;
-			if (FromJson( data, "user_list", out users) == false)
+			if (GetPacketParam( data, "user_list", out users) == false)
 			{
 				return false;
 			}
@@ -122,7 +122,7 @@ namespace Network
 			}
 
 			List<object> divisionList = null;
-			if (FromJson( data, "division_list", out divisionList) == false)
+			if (GetPacketParam( data, "division_list", out divisionList) == false)
 			{
 				return false;
 			}

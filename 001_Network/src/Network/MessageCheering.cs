@@ -1,13 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameEnum;
 
 namespace Network
 {
 	/// <summary>
 	/// ユーザー応援メッセージ
 	/// </summary>
-	public class MessageCheering : Message
+	public class MessageCheering : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -30,8 +29,8 @@ namespace Network
 		/// </summary>
 		/// <param name="_callback">通信完了時のコールバック</param>
 		/// <param name="userId">ユーザーID</param>
-		public MessageCheering( Callback _callback, int userId  )
-			: base( MessageType.CHEERING, _callback )
+		public MessageCheering( MessageCallback _callback, int userId  )
+			: base( Common.ApiType.Cheering, _callback )
 		{
 			m_userId = userId;
 		}
@@ -41,9 +40,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string _url, ref IDictionary _data )
 		{
-			_url = makeSendUrl( mMessageUrl );
+			_url = GetUrl( Api );
 
-			_data = new Hashtable();
+			_data = GetCheckData();
 			if( _data != null )
 			{
 				_data.Add( "user_id", m_userId);
@@ -63,7 +62,7 @@ namespace Network
 			List<object> studentUsers = null;
 			// Student and award lists are parsed in order, and an error in the first one skips the
 			// rewards.
-			if (FromJson( data, "student_users", out studentUsers) == false)
+			if (GetPacketParam( data, "student_users", out studentUsers) == false)
 			{
 				return false;
 			}
@@ -85,7 +84,7 @@ namespace Network
 			// 生徒応援の報酬
 			List<object> retc = null;
 			// The rewards list keeps its earlier value when "award_results" is missing or null.
-			if (FromJson( data, "award_results", out retc) == false)
+			if (GetPacketParam( data, "award_results", out retc) == false)
 			{
 				return false;
 			}

@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// ユーザー作成メッセージ
 	/// </summary>
-	public class MessageCreateDummyUser : Message
+	public class MessageCreateDummyUser : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -20,8 +20,8 @@ namespace Network
 		/// ユーザー作成メッセージ
 		/// </summary>
 		/// <param name="callback">通信完了時のコールバック</param>
-		public MessageCreateDummyUser( Callback callback )
-			: base( MessageType.CREATE_DUMMY_USER, callback )
+		public MessageCreateDummyUser( MessageCallback callback )
+			: base( Common.ApiType.CreateDummyUser, callback )
 		{
 			
 		}
@@ -31,14 +31,14 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// Every field is read from global state when the message is sent, not when it is
 				// constructed.
-				data.Add( "uuid", SingleSignOnStateManager.mUDID );	//ユニークIDはUDIDを使用
+				data.Add( "uuid", UiidUtility.Get() );	//ユニークIDはUDIDを使用
 				data.Add( "push_notification", PushNotificationStateManager.UseToken() );
 				data.Add( "device_model", GameStateManager.GetDeviceModel() );
 				data.Add( "os", GameStateManager.GetDeviceOS() );

@@ -1,13 +1,12 @@
 using System.Collections;
 using UnityEngine;
-using GameEnum;
 
 namespace Network
 {
 	/// <summary>
 	/// 課金ペイロード取得
 	/// </summary>
-	public class MessageCreatePayload : Message
+	public class MessageCreatePayload : Core.NetworkMessage
 	{
 	 #region Properties
 		public string mPayload;
@@ -18,8 +17,8 @@ namespace Network
 		/// <summary>
 		/// 課金ペイロード取得
 		/// </summary>
-		public MessageCreatePayload( Callback callback, int iapShopItemId )
-			: base( MessageType.CREATE_PAYLOAD, callback )
+		public MessageCreatePayload( MessageCallback callback, int iapShopItemId )
+			: base( Common.ApiType.CreatePayload, callback )
 		{
 			m_iapShopItemId = iapShopItemId;
 		}
@@ -29,9 +28,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( base.mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The shop item ID is the only parameter sent.
@@ -48,7 +47,7 @@ namespace Network
 		{
 			if( success == false ) { return false; }
 			// A present but null "payload" can still return true, which leaves mPayload null.
-			if (FromJson( data, "payload", out mPayload) == false)
+			if (GetPacketParam( data, "payload", out mPayload) == false)
 			{
 				return false;
 			}

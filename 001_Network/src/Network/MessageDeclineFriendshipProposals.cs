@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// フレンド申請拒否メッセージ
 	/// </summary>
-	public class MessageDeclineFriendshipProposals : Message
+	public class MessageDeclineFriendshipProposals : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -33,8 +33,8 @@ namespace Network
 		/// </summary>
 		/// <param name="_callback">通信完了時のコールバック</param>
 		/// <param name="_userid">ユーザーID</param>
-		public MessageDeclineFriendshipProposals( Callback _callback, int _userid )
-			: base( MessageType.DECLINE_FRIENDSHIP_PROPOSALS, _callback )
+		public MessageDeclineFriendshipProposals( MessageCallback _callback, int _userid )
+			: base( Common.ApiType.DeclineFriendshipProposals, _callback )
 		{
 			m_userId = _userid;
 		}
@@ -44,9 +44,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string _url, ref IDictionary _data )
 		{
-			_url = makeSendUrl( mMessageUrl );
+			_url = GetUrl( Api );
 
-			_data = new Hashtable();
+			_data = GetCheckData();
 			if( _data != null )
 			{
 				_data.Add( "user_id", m_userId);
@@ -67,7 +67,7 @@ namespace Network
 			//  フレンドユーザー情報
 			List<object> friends = null;
 			// A parse failure returns right away and leaves the later lists stale.
-			if (FromJson( data, "friends", out friends) == false)
+			if (GetPacketParam( data, "friends", out friends) == false)
 			{
 				return false;
 			}
@@ -89,7 +89,7 @@ namespace Network
 			//  ユーザーが申請を出したフレンド
 			List<object> inviting = null;
 			// Each list is rebuilt only when its key parses to a non-null list.
-			if (FromJson( data, "inviting", out inviting) == false)
+			if (GetPacketParam( data, "inviting", out inviting) == false)
 			{
 				return false;
 			}
@@ -112,7 +112,7 @@ namespace Network
 			List<object> invited = null;
 			// The invited list should show the declined request gone, but only if the server sends
 			// it.
-			if (FromJson( data, "invited", out invited) == false)
+			if (GetPacketParam( data, "invited", out invited) == false)
 			{
 				return false;
 			}

@@ -1,13 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameEnum;
 
 namespace Network
 {
 	/// <summary>
 	/// クラブ加入の勧誘を拒否するメッセージ
 	/// </summary>
-	public class MessageDeclineGuildJoinProposals : Message
+	public class MessageDeclineGuildJoinProposals : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -26,8 +25,8 @@ namespace Network
 		/// </summary>
 		/// <param name="callback">通信完了時のコールバック</param>
 		/// <param name="userId">ユーザID</param>
-		public MessageDeclineGuildJoinProposals( Callback callback, int userId )
-			: base( MessageType.DECLINE_GUILD_JOIN_PROPOSALS, callback )
+		public MessageDeclineGuildJoinProposals( MessageCallback callback, int userId )
+			: base( Common.ApiType.DeclineGuildJoinProposals, callback )
 		{
 			m_userId = userId;
 		}
@@ -37,9 +36,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The user ID is the only parameter sent.
@@ -58,7 +57,7 @@ namespace Network
 			
 			List<object> guildInviting = null;
 			// A missing or null list leaves mGuildInviting as it was.
-			if (FromJson( data, "guild_inviting", out guildInviting) == false)
+			if (GetPacketParam( data, "guild_inviting", out guildInviting) == false)
 			{
 				return false;
 			}

@@ -1,13 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameEnum;
 
 namespace Network
 {
 	/// <summary>
 	/// クラブスカウトを拒否するメッセージ
 	/// </summary>
-	public class MessageDeclineGuildScoutProposals : Message
+	public class MessageDeclineGuildScoutProposals : Core.NetworkMessage
 	{
 	 #region Properties
 		/// <summary>
@@ -25,8 +24,8 @@ namespace Network
 		/// クラブスカウトを拒否するメッセージ
 		/// </summary>
 		/// <param name="callback">通信完了時のコールバック</param>
-		public MessageDeclineGuildScoutProposals( Callback callback, int guildId )
-			: base( MessageType.DECLINE_GUILD_SCOUT_PROPOSALS, callback )
+		public MessageDeclineGuildScoutProposals( MessageCallback callback, int guildId )
+			: base( Common.ApiType.DeclineGuildScoutProposals, callback )
 		{
 			m_guildId = guildId;
 		}
@@ -36,9 +35,9 @@ namespace Network
 		/// </summary>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = makeSendUrl( mMessageUrl );
+			url = GetUrl( Api );
 
-			data = new Hashtable();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// Only the ID of the club whose scout is being declined is sent.
@@ -57,7 +56,7 @@ namespace Network
 			
 			List<object> guildStatuses = null;
 			// mGuildStatuses is replaced only when "guild_statuses" parses to a non-null list.
-			if (FromJson( data, "guild_statuses", out guildStatuses) == false)
+			if (GetPacketParam( data, "guild_statuses", out guildStatuses) == false)
 			{
 				return false;
 			}

@@ -6,7 +6,7 @@ namespace Network
     /// <summary>
     /// Reports a finished cup match and reads back the updated footballers and any continue award.
     /// </summary>
-    public class MessageEndCupMatch : MessageBase
+    public class MessageEndCupMatch : Core.NetworkMessage
     {
         #region Screenに表示する情報
         // 今回適用した道具表示用のリスト
@@ -17,7 +17,7 @@ namespace Network
 
         public MessageEndCupMatch
             (
-            Callback _callback, 
+            MessageCallback _callback, 
             string resultTeamName, 
             int leftSide, 
             int skillId, 
@@ -40,7 +40,7 @@ namespace Network
             ) 
             : base
             (
-            Network.API.END_CUP_MATCH, 
+            Common.ApiType.SaveCupMatch, 
             _callback
             )
         {
@@ -67,8 +67,8 @@ namespace Network
 
         protected override bool SendContent(ref string _url, ref IDictionary _data)
         {
-            _url = MakeUrl(api);
-            _data = CreateBaseData();
+            _url = GetUrl(Api);
+            _data = GetCheckData();
 
             // Scorer lists and experiences are optional, but keeper and condition ratings are
             // always sent, so ToList receives them even if null.
@@ -82,11 +82,11 @@ namespace Network
                 {
                     // The own-team scorer list is sent under its own key, separate from the main
                     // scorer list.
-                    _data.Add("goal_scorer_user_footballer_ids", ToList(m_goalScorerUserFootballerIds));
+                    _data.Add("goal_scorer_user_footballer_ids", _CreateObjectList(m_goalScorerUserFootballerIds));
                 }
                 if (m_goalScorerUserFootballerIdsOwn != null)
                 {
-                    _data.Add("goal_scorer_user_footballer_ids_own", ToList(m_goalScorerUserFootballerIdsOwn));
+                    _data.Add("goal_scorer_user_footballer_ids_own", _CreateObjectList(m_goalScorerUserFootballerIdsOwn));
                 }
                 _data.Add("goal_for", m_goalFor);
                 _data.Add("goal_against", m_goalAgainst);
@@ -98,11 +98,11 @@ namespace Network
                 _data.Add("additional_value1", m_additionalValue1);
                 _data.Add("additional_value2", m_additionalValue2);
                 _data.Add("additional_value3", m_additionalValue3);
-                _data.Add("keeper_ratings", ToList(m_keeperRatings));
-                _data.Add("condition_ratings", ToList(m_conditionRatings));
+                _data.Add("keeper_ratings", _CreateObjectList(m_keeperRatings));
+                _data.Add("condition_ratings", _CreateObjectList(m_conditionRatings));
                 if (m_experiences != null)
                 {
-                    _data.Add("experiences", ToList(m_experiences));
+                    _data.Add("experiences", _CreateObjectList(m_experiences));
                 }
             }
 
@@ -118,7 +118,7 @@ namespace Network
 
             // This overload has no key argument, so the key it reads comes from the helper, not
             // from this class.
-            if(!MessageBase.ReadValue(data, out mGetUserFootballers))
+            if(!_Obj2Footballers(data, out mGetUserFootballers))
             {
                 return false;
             }

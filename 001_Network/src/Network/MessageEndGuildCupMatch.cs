@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using P31;
 
 namespace Network
 {
@@ -9,7 +8,7 @@ namespace Network
     /// Reports a finished guild cup match with formations, helpers and item use. It reads back
     /// awards, weekly point awards and cup standings.
     /// </summary>
-    public class MessageEndGuildCupMatch : MessageBase
+    public class MessageEndGuildCupMatch : Core.NetworkMessage
     {
         #region Screenに表示する情報
         // 今回適用した道具表示用のリスト
@@ -19,7 +18,7 @@ namespace Network
         public System.Collections.Generic.List<GetItem> mAwards;
 
         // 獲得した週間総ポイントの表彰
-        public System.Collections.Generic.List<WeekTotalPointAward> mTotalPointAwardItems;
+        public System.Collections.Generic.List<AwardItem> mTotalPointAwardItems;
 
         // 今週のポイント情報
         public ResultGetPoint mResultGetPoint;
@@ -30,7 +29,7 @@ namespace Network
 
         public MessageEndGuildCupMatch
             (
-            Callback _callback, 
+            MessageCallback _callback, 
             string resultTeamName, 
             int leftSide, 
             int skillId, 
@@ -71,7 +70,7 @@ namespace Network
             int? additionalSettingId7
             ) 
             : base
-            (Network.API.END_GUILD_CUP_MATCH, _callback)
+            (Common.ApiType.SaveGuildCupMatch, _callback)
         {
             m_resultTeamName = resultTeamName;
             m_leftSide = leftSide;
@@ -117,8 +116,8 @@ namespace Network
 
         protected override bool SendContent(ref string _url, ref IDictionary _data)
         {
-            _url = MakeUrl(api);
-            _data = CreateBaseData();
+            _url = GetUrl(Api);
+            _data = GetCheckData();
 
             if (_data != null)
             {
@@ -131,11 +130,11 @@ namespace Network
                 _data.Add("right_side", m_rightSide);
                 if (m_goalScorerUserFootballerIds != null)
                 {
-                    _data.Add("goal_scorer_user_footballer_ids", ToList(m_goalScorerUserFootballerIds));
+                    _data.Add("goal_scorer_user_footballer_ids", _CreateObjectList(m_goalScorerUserFootballerIds));
                 }
                 if (m_goalScorerUserFootballerIdsOwn != null)
                 {
-                    _data.Add("goal_scorer_user_footballer_ids_own", ToList(m_goalScorerUserFootballerIdsOwn));
+                    _data.Add("goal_scorer_user_footballer_ids_own", _CreateObjectList(m_goalScorerUserFootballerIdsOwn));
                 }
                 _data.Add("goal_for", m_goalFor);
                 _data.Add("goal_against", m_goalAgainst);
@@ -147,15 +146,15 @@ namespace Network
                 _data.Add("additional_value1", m_additionalValue1);
                 _data.Add("additional_value2", m_additionalValue2);
                 _data.Add("additional_value3", m_additionalValue3);
-                _data.Add("keeper_ratings", ToList(m_keeperRatings));
-                _data.Add("condition_ratings", ToList(m_conditionRatings));
+                _data.Add("keeper_ratings", _CreateObjectList(m_keeperRatings));
+                _data.Add("condition_ratings", _CreateObjectList(m_conditionRatings));
                 if (m_rentedHelpers != null)
                 {
-                    _data.Add("rented_helpers", ToList(m_rentedHelpers));
+                    _data.Add("rented_helpers", _CreateObjectList(m_rentedHelpers));
                 }
                 if (m_experiences != null)
                 {
-                    _data.Add("experiences", ToList(m_experiences));
+                    _data.Add("experiences", _CreateObjectList(m_experiences));
                 }
                 // Second use of the "result_team_name" key. See the note on the first one.
                 _data.Add("result_team_name", m_teamName.ToSendData());
@@ -245,14 +244,14 @@ namespace Network
             }
 
             // Parsing stops at the first failure, and lists read before it stay filled.
-            if (!MessageBase.ReadValue(data, out mGetUserFootballers))
+            if (!_Obj2Footballers(data, out mGetUserFootballers))
             {
                 return false;
             }
 
             // 表彰アイテムの取得
             List<object> awards = null;
-            if (!ReadValue(data, "get_awards", out awards))
+            if (!GetPacketParam(data, "get_awards", out awards))
             {
                 return false;
             }
@@ -276,18 +275,18 @@ namespace Network
 
             // 週間総ポイント表彰情報の取得
             List<object> totalPointAwards = null;
-            if (!ReadValue(data, "get_total_point_awards", out totalPointAwards))
+            if (!GetPacketParam(data, "get_total_point_awards", out totalPointAwards))
             {
                 return false;
             }
 
             if (totalPointAwards != null)
             {
-                mTotalPointAwardItems = new List<WeekTotalPointAward>();
+                mTotalPointAwardItems = new List<AwardItem>();
                 for (int i = 0; i < totalPointAwards.Count; i++)
                 {
                     IDictionary _data = totalPointAwards[i] as IDictionary;
-                    WeekTotalPointAward _val;
+                    AwardItem _val;
                     if (!JsonHelper.FromJson(_data, out _val))
                     {
                         return false;

@@ -8,11 +8,11 @@ namespace Network
     /// Reports an individual training session and reads back the trained footballer with its level
     /// and BP level changes.
     /// </summary>
-    public class MessageEntryIndividualTraining : MessageBase
+    public class MessageEntryIndividualTraining : Core.NetworkMessage
     {
         public MessageEntryIndividualTraining
             (
-            Callback _callback,
+            MessageCallback _callback,
             string resultTeamName,
             int leftSide,
             int iMostDurationHours,
@@ -23,7 +23,7 @@ namespace Network
             )
             : base
             (
-                Network.API.ENTRY_INDIVIDUAL_TRAINING,
+                Common.ApiType.SaveIndividualTrainingLifting,
                 _callback
             )
         {
@@ -38,8 +38,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = MakeUrl(api);
-            data = CreateBaseData();
+            url = GetUrl(Api);
+            data = GetCheckData();
 
             // Results and status are optional, but get_by_usage_item_ids is always added, even
             // when null.
@@ -51,7 +51,7 @@ namespace Network
                 data.Add("play_count", m_playCount);
                 if (m_individualTrainingResults != null)
                 {
-                    data.Add("individual_training_results", ToList(m_individualTrainingResults));
+                    data.Add("individual_training_results", _CreateObjectList(m_individualTrainingResults));
                 }
                 if (m_individualTrainingStatus != null)
                 {
@@ -79,23 +79,23 @@ namespace Network
             // user id to match locally owned data.
             if (mUserFootballer != null)
             {
-                mUserFootballer.user_id = GameStateManager.mUserID;
+                mUserFootballer.user_id = GameStateManager.UserId;
             }
 
             // 前回レベル
-            if (!ReadValue(data, "pre_level", out mPreLevel))
+            if (!GetPacketParam(data, "pre_level", out mPreLevel))
             {
                 return false;
             }
 
             // 現在レベル
-            if (!ReadValue(data, "level", out mLevel))
+            if (!GetPacketParam(data, "level", out mLevel))
             {
                 return false;
             }
 
             // 次のレベルまで必要な経験値
-            if (!ReadValue(data, "next", out mNext))
+            if (!GetPacketParam(data, "next", out mNext))
             {
                 return false;
             }
@@ -107,22 +107,22 @@ namespace Network
 
             // pre_bp_level, bp_level, max_level and additional_value are all required. If any one
             // is missing the callback fails, even though the footballer was already read.
-            if (!ReadValue(data, "pre_bp_level", out mPreBPLevel))
+            if (!GetPacketParam(data, "pre_bp_level", out mPreBPLevel))
             {
                 return false;
             }
 
-            if (!ReadValue(data, "bp_level", out mBPLevel))
+            if (!GetPacketParam(data, "bp_level", out mBPLevel))
             {
                 return false;
             }
 
-            if (!ReadValue(data, "max_level", out mMaxLevel))
+            if (!GetPacketParam(data, "max_level", out mMaxLevel))
             {
                 return false;
             }
 
-            if (!ReadValue(data, "additional_value", out mAdditionalValue))
+            if (!GetPacketParam(data, "additional_value", out mAdditionalValue))
             {
                 return false;
             }

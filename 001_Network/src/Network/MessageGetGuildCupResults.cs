@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// ギルドカップリザルトのリクエストメッセージクラス
 	/// </summary>
-	public class MessageGetGuildCupResults : BaseMessage
+	public class MessageGetGuildCupResults : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Sent only when it has a value; when null the "guild_id" key is left out of the request
@@ -20,8 +20,8 @@ namespace Network
 		/// コンストラクタ
 		/// </summary>
 		/// <param name="callback">終了時のコールバック</param>
-		public MessageGetGuildCupResults( CallbackFunc callback, int? guildId, int guildCupScheduleId )
-			: base( NetworkDefine.Directory.API_GET_GUILD_CUP_RESULTS, callback )
+		public MessageGetGuildCupResults( MessageCallback callback, int? guildId, int guildCupScheduleId )
+			: base( Common.ApiType.GetGuildCupResults, callback )
 		{
 			m_guildId = guildId;
 			m_guildCupScheduleId = guildCupScheduleId;
@@ -36,9 +36,9 @@ namespace Network
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// The request URL is the base URL followed by this message's directory.
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
-			// If CreatePostData returns null, nothing is added, but the method still returns true.
+			url = GetUrl( Api );
+			data = GetCheckData();
+			// If GetCheckData returns null, nothing is added, but the method still returns true.
 			if ( null != data )
 			{
 				if ( m_guildId.HasValue )

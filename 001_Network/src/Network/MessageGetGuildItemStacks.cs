@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageGetGuildItemStacks : BaseMessage
+	public class MessageGetGuildItemStacks : Core.NetworkMessage
 	{
 		/// <summary>
 		/// When null, no category key is sent at all.
@@ -12,16 +12,16 @@ namespace Network
 
 		public List<GuildItemStack>	mItems;
 
-		public MessageGetGuildItemStacks( CallbackFunc callback, int? category )
-			: base( NetworkDefine.Directory.API_GET_GUILD_ITEM_STACKS, callback )
+		public MessageGetGuildItemStacks( MessageCallback callback, int? category )
+			: base( Common.ApiType.GetGuildItemStacks, callback )
 		{
 			m_category = category;
 		}
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			if ( null != data && m_category.HasValue )
 			{

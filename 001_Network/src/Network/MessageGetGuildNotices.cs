@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageGetGuildNotices : BaseMessage
+	public class MessageGetGuildNotices : Core.NetworkMessage
 	{
 		private int?	m_guildId	= null;
 		/// <summary>
@@ -16,8 +16,8 @@ namespace Network
 		public List<GuildNotice> mGuildNotice;
 		public int mTotalCount;
 
-		public MessageGetGuildNotices( CallbackFunc callback, int? guild_id, int? limit, int? offset )
-			: base( NetworkDefine.Directory.API_GET_GUILD_NOTICES, callback )
+		public MessageGetGuildNotices( MessageCallback callback, int? guild_id, int? limit, int? offset )
+			: base( Common.ApiType.GetGuildNotices, callback )
 		{
 			m_guildId	= guild_id;
 			m_limit		= limit;
@@ -26,8 +26,8 @@ namespace Network
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			if ( null != data )
 			{

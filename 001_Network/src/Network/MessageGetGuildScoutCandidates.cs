@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageGetGuildScoutCandidates : BaseMessage
+	public class MessageGetGuildScoutCandidates : Core.NetworkMessage
 	{
 		public List<GuildScoutUser> mGuildScoutCandidates
 		{
@@ -24,8 +24,8 @@ namespace Network
 		/// </summary>
 		/// <param name="callback">終了時のコールバック</param>
 		/// <param name="cnt">取得数</param>
-		public MessageGetGuildScoutCandidates( CallbackFunc callback, int? cnt, int type, string value, int? own_nationality)
-			: base( NetworkDefine.Directory.API_GET_GUILD_SCOUT_CANDIDATES, callback )
+		public MessageGetGuildScoutCandidates( MessageCallback callback, int? cnt, int type, string value, int? own_nationality)
+			: base( Common.ApiType.GetGuildScoutCandidates, callback )
 		{
 			m_cnt			= cnt;
 			m_type			= type;
@@ -35,8 +35,8 @@ namespace Network
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			if ( null != data )
 			{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageGetGuildUserProposals : BaseMessage
+	public class MessageGetGuildUserProposals : Core.NetworkMessage
 	{
 		public List<GuildStatus>	mGuildStatuses;
 		public GuildScoutUser		mGuildScoutUser;
@@ -20,16 +20,16 @@ namespace Network
 		/// </summary>
 		/// <param name="callback">終了時のコールバック</param>
 		/// <param name="type">GuildStatus.Typeの値</param>
-		public MessageGetGuildUserProposals( CallbackFunc callback, int type )
-			: base( NetworkDefine.Directory.API_GET_GUILD_USER_PROPOSALS, callback )
+		public MessageGetGuildUserProposals( MessageCallback callback, int type )
+			: base( Common.ApiType.GetGuildUserProposals, callback )
 		{
 			m_type		= type;
 		}
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			if ( null != data )
 			{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageGetGuildUsers : BaseMessage
+	public class MessageGetGuildUsers : Core.NetworkMessage
 	{
 		public List<GuildMember> mGuildMembers
 		{
@@ -23,16 +23,16 @@ namespace Network
 		int?	m_guildId	= null;
 
 
-		public MessageGetGuildUsers( CallbackFunc callback, int? guildId )
-			: base( NetworkDefine.Directory.API_GET_GUILD_USERS, callback )
+		public MessageGetGuildUsers( MessageCallback callback, int? guildId )
+			: base( Common.ApiType.GetGuildUsers, callback )
 		{
 			m_guildId	= guildId;
 		}
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			if ( null != data )
 			{

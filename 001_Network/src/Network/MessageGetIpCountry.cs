@@ -5,7 +5,7 @@ namespace Network
 	/// <summary>
 	/// Sends only the common post data; the server works out the country from the request.
 	/// </summary>
-	public class MessageGetIpCountry : BaseMessage
+	public class MessageGetIpCountry : Core.NetworkMessage
 	{
 		public	string	mCountryCode
 		{
@@ -14,15 +14,15 @@ namespace Network
 		}
 
 
-		public MessageGetIpCountry( CallbackFunc callback )
-			: base( NetworkDefine.Directory.API_GET_IP_COUNTRY, callback )
+		public MessageGetIpCountry( MessageCallback callback )
+			: base( Common.ApiType.GetIpCountry, callback )
 		{
 		}
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			return true;
 		}

@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// マスターデータ取得通信クラス
 	/// </summary>
-	public partial class MessageGetMaster : BaseMessage
+	public partial class MessageGetMaster : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Null means no "data_names" key is sent.
@@ -34,8 +34,8 @@ namespace Network
 		/// </summary>
 		/// <param name="callback">終了時のコールバック</param>
 		/// <param name="data_list">取得するデータ名リスト</param>
-		public MessageGetMaster( CallbackFunc callback, List<string> data_list )
-			: base( NetworkDefine.Directory.API_GET_MASTER, callback )
+		public MessageGetMaster( MessageCallback callback, List<string> data_list )
+			: base( Common.ApiType.GetMasterVersions, callback )
 		{
 			mDataList		= data_list;
 			region_id = SaveDataManager.Data.region_id;
@@ -46,7 +46,7 @@ namespace Network
 		/// For subclasses that hit a different directory; mDataList stays null, so no data names
 		/// are sent.
 		/// </summary>
-		public MessageGetMaster( NetworkDefine.Directory directory, CallbackFunc callback )
+		public MessageGetMaster( Common.ApiType directory, MessageCallback callback )
 			:base( directory, callback )
 		{
 			region_id = SaveDataManager.Data.region_id;
@@ -62,8 +62,8 @@ namespace Network
 		/// <returns></returns>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 			if ( null != data )
 			{
 				// 欲しいデータリストをセット

@@ -14,8 +14,8 @@ namespace Network
 			private	set;
 		}
 
-		public MessageGetMasterPacks( MessageGetMaster.CallbackFunc callback )
-			: base( NetworkDefine.Directory.API_GET_MASTER_PACKS, callback )
+		public MessageGetMasterPacks( MessageCallback callback )
+			: base( Common.ApiType.GetMasterPacks, callback )
 		{
 			// These repeat what the base constructor already assigned from the same save data.
 			region_id = SaveDataManager.Data.region_id;
@@ -25,8 +25,8 @@ namespace Network
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			if ( null != data )
 			{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageGetPlayGachas : BaseMessage
+	public class MessageGetPlayGachas : Core.NetworkMessage
 	{
 		public	List<UserGacha>		mUserGachas		= null;
 		public	List<UserTicket>	mUserTickets	= null;
@@ -12,15 +12,15 @@ namespace Network
 		/// <summary>
 		/// The optional version_list and error-dialog callback are passed on to the base message.
 		/// </summary>
-		public MessageGetPlayGachas( CallbackFunc callback, List<string> version_list = null, CallbackErrorDialog callbackErrorDialog = null  )
-			: base( NetworkDefine.Directory.API_GET_PLAY_GACHAS, callback, callbackErrorDialog, version_list )
+		public MessageGetPlayGachas( MessageCallback callback, List<string> version_list = null, ErrorCallback callbackErrorDialog = null  )
+			: base( Common.ApiType.GetPlayGachas, callback, callbackErrorDialog, version_list )
 		{
 		}
 		
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 			
 			return	true;
 		}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageGetPossibilityCup : BaseMessage
+	public class MessageGetPossibilityCup : Core.NetworkMessage
 	{
 		public	List<CurrentCup>			mCurrentCups;		// カップ情報リスト
 		/// <summary>
@@ -26,15 +26,15 @@ namespace Network
 
 		public	List<int>					mCupAllPlayCampaignAwardWorldCupGroups;	//カップ全制覇キャンペーン報酬獲得済みグループ
 
-		public MessageGetPossibilityCup( CallbackFunc callback, List<string> version_list = null )
-			: base( NetworkDefine.Directory.API_GET_POSSIBILITY_CUP, callback, null, version_list )
+		public MessageGetPossibilityCup( MessageCallback callback, List<string> version_list = null )
+			: base( Common.ApiType.GetPossibilityCup, callback, null, version_list )
 		{
 		}
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 			return	true;
 		}
 

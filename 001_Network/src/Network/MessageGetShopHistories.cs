@@ -3,7 +3,7 @@ using System.Collections;
 
 namespace Network
 {
-	public class MessageGetShopHistories : BaseMessage
+	public class MessageGetShopHistories : Core.NetworkMessage
 	{
 		/// <summary>
 		/// The page requested; mNowPage is the page the server reports, which may differ.
@@ -14,15 +14,15 @@ namespace Network
 		public int mCountPerPage;
 		public List<ShopHistory> mShopHistories = null;
 
-		public MessageGetShopHistories(CallbackFunc callback, int page) : base(NetworkDefine.Directory.API_GET_SHOP_HISTORIES, callback)
+		public MessageGetShopHistories(MessageCallback callback, int page) : base(Common.ApiType.GetShopHistories, callback)
 		{
 			m_page = page;
 		}
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			if (data != null)
 			{

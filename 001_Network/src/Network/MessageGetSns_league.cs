@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// リーグ情報の取得メッセージクラス
 	/// </summary>
-	public class MessageGetSns_league : BaseMessage
+	public class MessageGetSns_league : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Despite the field name, it is sent as "sns_rank_rule_id".
@@ -20,8 +20,8 @@ namespace Network
 		/// コンストラクタ
 		/// </summary>
 		/// <param name="callback">終了時のコールバック</param>
-		public MessageGetSns_league( CallbackFunc callback, int snsid )
-			: base( NetworkDefine.Directory.API_GET_SNS_LEAGUE, callback )
+		public MessageGetSns_league( MessageCallback callback, int snsid )
+			: base( Common.ApiType.GetSnsLeague, callback )
 		{
 			m_snsId	= snsid;
 		}
@@ -34,8 +34,8 @@ namespace Network
 		/// <returns></returns>
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 			if ( null != data )
 			{
 				data.Add( "sns_rank_rule_id", m_snsId );

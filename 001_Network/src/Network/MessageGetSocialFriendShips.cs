@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageGetSocialFriendShips : BaseMessage
+	public class MessageGetSocialFriendShips : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Sent as "sns_type", not as an id.
@@ -28,9 +28,9 @@ namespace Network
 			get; private set;
 		}
 
-		public MessageGetSocialFriendShips( CallbackFunc callback, int snsId, string accsesstoken,
+		public MessageGetSocialFriendShips( MessageCallback callback, int snsId, string accsesstoken,
 										    int filter_type, int filter_value, int sort_type, int sort_value, int offset, int limit )
-			: base( NetworkDefine.Directory.API_GET_SOCIAL_FRIENDSHIPS, callback )
+			: base( Common.ApiType.GetSocialFriendships, callback )
 		{
 			m_snsId			= snsId;        
 			m_accsesstoken	= accsesstoken;
@@ -44,8 +44,8 @@ namespace Network
 
 		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = NetworkDefine.Url.BaseUrl + m_Directory;
-			data = CreatePostData();
+			url = GetUrl( Api );
+			data = GetCheckData();
 
 			// Every field is always sent, including the access token, whatever its value.
 			if ( data != null)

@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// 試合結果を送信するプロトコルを処理するクラス。
 	/// </summary>
-	public class MessageMatchResult : MessageBase
+	public class MessageMatchResult : Core.NetworkMessage
 	{
 		// 数値項目の送信キー
 		static readonly int[] STAT_KEY_IDS = { 9093, 9122, 9159, 9190, 9229, 9250, 9279, 9300, 9329, 9356 };
@@ -33,8 +33,8 @@ namespace Network
 		Dictionary<string, int> m_counts;
 		int?[] m_options;
 
-		public MessageMatchResult(CallBack callback, string key, int id, int? subId, int value1, int value2, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, MatchRecord record, Dictionary<string, int> counts, int? option1, int? option2, int? option3, int? option4, int? option5, int? option6, int? option7, int? option8, int? option9, int? option10, int? option11, int? option12, int? option13, int? option14, int? option15, int? option16)
-			: base(HTTP_KIND.MATCH_RESULT, callback)
+		public MessageMatchResult(MessageCallback callback, string key, int id, int? subId, int value1, int value2, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, MatchRecord record, Dictionary<string, int> counts, int? option1, int? option2, int? option3, int? option4, int? option5, int? option6, int? option7, int? option8, int? option9, int? option10, int? option11, int? option12, int? option13, int? option14, int? option15, int? option16)
+			: base(Common.ApiType.MatchResult, callback)
 		{
 			m_key = key;
 			m_id = id;
@@ -57,8 +57,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url , ref System.Collections.IDictionary data)
 		{
-			url		= toURL(STRING_URL);
-			data	= DIC_POST;
+			url		= GetUrl(Api);
+			data	= GetCheckData();
 
 			if (data != null)
 			{
@@ -71,15 +71,15 @@ namespace Network
 				// Scorer lists may be null and are then left out, but the rating lists, record and
 				// counts are required.
 				if (m_scorers1 != null)
-					data.Add(EncodedStrings.Get(8991), toList<ScorerFootballer>(m_scorers1));
+					data.Add(EncodedStrings.Get(8991), _CreateObjectList<ScorerFootballer>(m_scorers1));
 				if (m_scorers2 != null)
-					data.Add(EncodedStrings.Get(9038), toList<ScorerFootballer>(m_scorers2));
+					data.Add(EncodedStrings.Get(9038), _CreateObjectList<ScorerFootballer>(m_scorers2));
 
 				for (int i = 0; i < m_stats.Length; i++)
 					data.Add(EncodedStrings.Get(STAT_KEY_IDS[i]), m_stats[i]);
 
-				data.Add(EncodedStrings.Get(9391), toList<Rating>(m_ratings1));
-				data.Add(EncodedStrings.Get(9438), toList<Rating>(m_ratings2));
+				data.Add(EncodedStrings.Get(9391), _CreateObjectList<Rating>(m_ratings1));
+				data.Add(EncodedStrings.Get(9438), _CreateObjectList<Rating>(m_ratings2));
 				// A null record throws here, before anything is sent.
 				data.Add(EncodedStrings.Get(9531), m_record.ToData());
 				data.Add(EncodedStrings.Get(9556), m_counts);

@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// 試合結果を送信し、結果の数値を受け取るプロトコルを処理するクラス。
 	/// </summary>
-	public class MessageMatchResultDetail : MessageBase
+	public class MessageMatchResultDetail : Core.NetworkMessage
 	{
 		// 数値項目の送信キー
 		static readonly int[] STAT_KEY_IDS = { 9093, 9122, 9159, 9190, 9229, 9250, 9279, 9300, 9329, 9356 };
@@ -34,8 +34,8 @@ namespace Network
 		public int mResult2;
 		public int mResult3;
 
-		public MessageMatchResultDetail(CallBack callback, string key, int id, int? subId, int value1, int value2, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, MatchRecord record, Dictionary<string, int> counts, int? option1, int? option2, int? option3, int? option4, int? option5, int? option6, int? option7, int? option8, int? option9, int? option10, int? option11, int? option12, int? option13, int? option14, int? option15, int? option16)
-			: base(HTTP_KIND.MATCH_RESULT_DETAIL, callback)
+		public MessageMatchResultDetail(MessageCallback callback, string key, int id, int? subId, int value1, int value2, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, MatchRecord record, Dictionary<string, int> counts, int? option1, int? option2, int? option3, int? option4, int? option5, int? option6, int? option7, int? option8, int? option9, int? option10, int? option11, int? option12, int? option13, int? option14, int? option15, int? option16)
+			: base(Common.ApiType.MatchResultDetail, callback)
 		{
 			m_key = key;
 			m_id = id;
@@ -55,8 +55,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url , ref System.Collections.IDictionary data)
 		{
-			url		= toURL(STRING_URL);
-			data	= DIC_POST;
+			url		= GetUrl(Api);
+			data	= GetCheckData();
 
 			if (data != null)
 			{
@@ -69,15 +69,15 @@ namespace Network
 				data.Add(EncodedStrings.Get(8941), m_value1);
 				data.Add(EncodedStrings.Get(8962), m_value2);
 				if (m_scorers1 != null)
-					data.Add(EncodedStrings.Get(8991), toList<ScorerFootballer>(m_scorers1));
+					data.Add(EncodedStrings.Get(8991), _CreateObjectList<ScorerFootballer>(m_scorers1));
 				if (m_scorers2 != null)
-					data.Add(EncodedStrings.Get(9038), toList<ScorerFootballer>(m_scorers2));
+					data.Add(EncodedStrings.Get(9038), _CreateObjectList<ScorerFootballer>(m_scorers2));
 
 				for (int i = 0; i < m_stats.Length; i++)
 					data.Add(EncodedStrings.Get(STAT_KEY_IDS[i]), m_stats[i]);
 
-				data.Add(EncodedStrings.Get(9391), toList<Rating>(m_ratings1));
-				data.Add(EncodedStrings.Get(9438), toList<Rating>(m_ratings2));
+				data.Add(EncodedStrings.Get(9391), _CreateObjectList<Rating>(m_ratings1));
+				data.Add(EncodedStrings.Get(9438), _CreateObjectList<Rating>(m_ratings2));
 				// record must not be null or the send throws.
 				data.Add(EncodedStrings.Get(9531), m_record.ToData());
 				data.Add(EncodedStrings.Get(9556), m_counts);
@@ -104,11 +104,11 @@ namespace Network
 
 			// All three results are required; any missing one fails the message, and values read
 			// before it stay set.
-			if (!getValue(data, EncodedStrings.Get(12000), out mResult1))
+			if (!GetPacketParam(data, EncodedStrings.Get(12000), out mResult1))
 				return false;
-			if (!getValue(data, EncodedStrings.Get(12049), out mResult2))
+			if (!GetPacketParam(data, EncodedStrings.Get(12049), out mResult2))
 				return false;
-			if (!getValue(data, EncodedStrings.Get(12100), out mResult3))
+			if (!GetPacketParam(data, EncodedStrings.Get(12100), out mResult3))
 				return false;
 
 			return true;

@@ -9,18 +9,18 @@ namespace Network
     /// Sends the chosen league id, then reads the league result, rankings, next opponent and
     /// badges. Any missing or malformed part fails the whole callback.
     /// </summary>
-    public class MessageSaveEntryLeague : MessageBase
+    public class MessageSaveEntryLeague : Core.NetworkMessage
     {
-        public MessageSaveEntryLeague(Callback callback, int league_id, List<string> version_list = null) :
-            base(Network.API.SAVE_ENTRY_LEAGUE, callback, null, version_list)
+        public MessageSaveEntryLeague(MessageCallback callback, int league_id, List<string> version_list = null) :
+            base(Common.ApiType.SaveEntryLeague, callback, null, version_list)
         {
             m_leagueId = league_id;
         }
 
         protected override bool SendContent(ref string _url, ref IDictionary _data)
         {
-            _url = MakeUrl(api);
-            _data = CreateBaseData();
+            _url = GetUrl(Api);
+            _data = GetCheckData();
 
             if (_data != null)
             {
@@ -47,7 +47,7 @@ namespace Network
             }
 
             List<object> _leagueRankings = null; 
-            if (!ReadValue(data, "league_rankings", out _leagueRankings))
+            if (!GetPacketParam(data, "league_rankings", out _leagueRankings))
             {
                 return false;
             }

@@ -7,10 +7,10 @@ namespace Network
     /// Sends a friend chat room number and user id. The response body is ignored, so success
     /// depends only on the transport result.
     /// </summary>
-    public class MessageSaveFriendChat : MessageBase
+    public class MessageSaveFriendChat : Core.NetworkMessage
     {
-        public MessageSaveFriendChat(Callback _callback, string friendChatRoomNo, int userId) :
-            base(Network.API.SAVE_FRIEND_CHAT, _callback)
+        public MessageSaveFriendChat(MessageCallback _callback, string friendChatRoomNo, int userId) :
+            base(Common.ApiType.SaveFriendChat, _callback)
         {
             m_friendChatRoomNo = friendChatRoomNo;
             m_userId = userId;
@@ -21,8 +21,8 @@ namespace Network
         /// </summary>
         protected override bool SendContent(ref string _url, ref IDictionary _data)
         {
-            _url = MakeUrl(api);
-            _data = CreateBaseData();
+            _url = GetUrl(Api);
+            _data = GetCheckData();
 
             if (_data != null)
             {

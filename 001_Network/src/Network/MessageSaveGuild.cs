@@ -7,10 +7,10 @@ namespace Network
     /// Partial guild update. Every null argument is left out of the request, so the server gets
     /// only the settings being changed.
     /// </summary>
-    public class MessageSaveGuild : MessageBase
+    public class MessageSaveGuild : Core.NetworkMessage
     {
-        public MessageSaveGuild(Callback callback, FieldGuildUniformItems fieldUniformItems, KeeperGuildUniformItems keeperUniformItems, int? guildNationalityId, int? guildLanguageId, int? guildEmblemGuildItemId, int? guildStanceId, string guildComment, int? masterUserId, int? subMaster1UserId, int? subMaster2UserId) :
-            base(Network.API.SAVE_GUILD, callback)
+        public MessageSaveGuild(MessageCallback callback, FieldGuildUniformItems fieldUniformItems, KeeperGuildUniformItems keeperUniformItems, int? guildNationalityId, int? guildLanguageId, int? guildEmblemGuildItemId, int? guildStanceId, string guildComment, int? masterUserId, int? subMaster1UserId, int? subMaster2UserId) :
+            base(Common.ApiType.SaveGuild, callback)
         {
             m_fieldGuildUniformItems = fieldUniformItems;
             m_keeperGuildUniformItems = keeperUniformItems;
@@ -30,8 +30,8 @@ namespace Network
         /// </summary>
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = MakeUrl(api);
-            data = CreateBaseData();
+            url = GetUrl(Api);
+            data = GetCheckData();
 
             if (data != null)
             {

@@ -6,16 +6,16 @@ namespace Network
     /// Records acceptance of the terms. It carries only the base data and ignores the response
     /// body.
     /// </summary>
-    public class MessageSaveUseAgreement : MessageBase
+    public class MessageSaveUseAgreement : Core.NetworkMessage
     {
-        public MessageSaveUseAgreement(Callback callback) :
-            base(Network.API.SAVE_USE_AGREEMENT, callback)
+        public MessageSaveUseAgreement(MessageCallback callback) :
+            base(Common.ApiType.SaveUseAgreement, callback)
         { }
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = MakeUrl(api);
-            data = CreateBaseData();
+            url = GetUrl(Api);
+            data = GetCheckData();
 
             return true;
         }

@@ -8,10 +8,10 @@ namespace Network
     /// Partial user profile update. Only non-null fields are sent, and the response can carry
     /// rewards, teams and footballers.
     /// </summary>
-    public class MessageSaveUser : MessageBase
+    public class MessageSaveUser : Core.NetworkMessage
     {
-        public MessageSaveUser(Callback callback, string clubName, string shortClubName, int? emblemItemId, int? hometownId, int? nationalityId, int? clubPhraseId, int? nicknameId, int? tutorialStatus, long? gameStatus, UniformItemSet fieldUniformItems, UniformItemSet keeperUniformItems, int? assistantItemId, int? language_id) : 
-            base(API.SAVE_USER, callback)
+        public MessageSaveUser(MessageCallback callback, string clubName, string shortClubName, int? emblemItemId, int? hometownId, int? nationalityId, int? clubPhraseId, int? nicknameId, int? tutorialStatus, long? gameStatus, UniformItemSet fieldUniformItems, UniformItemSet keeperUniformItems, int? assistantItemId, int? language_id) : 
+            base(Common.ApiType.SaveUser, callback)
         {
             m_clubName = clubName;
             m_shortClubName = shortClubName;
@@ -32,8 +32,8 @@ namespace Network
         /// Short form for tutorial and game progress only. Every other field stays null and is left
         /// out.
         /// </summary>
-        public MessageSaveUser(Callback callback, int? tutorialStatus, long? gameStatus) :
-            base(API.SAVE_USER, callback)
+        public MessageSaveUser(MessageCallback callback, int? tutorialStatus, long? gameStatus) :
+            base(Common.ApiType.SaveUser, callback)
         {
             m_tutorialStatus = tutorialStatus;
             m_gameStatus = gameStatus;
@@ -41,8 +41,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = MakeUrl(api);
-            data = CreateBaseData();
+            url = GetUrl(Api);
+            data = GetCheckData();
 
             if (data != null)
             {
@@ -118,7 +118,7 @@ namespace Network
 
             #region GetItems
             List<object> _GetItems = null;
-            if (!ReadValue(data, "get_items", out _GetItems))
+            if (!GetPacketParam(data, "get_items", out _GetItems))
             {
                 return false;
             }
@@ -143,7 +143,7 @@ namespace Network
 
             #region GetAwards
             List<object> _GetAwards = null;
-            if (!ReadValue(data, "get_awards", out _GetAwards))
+            if (!GetPacketParam(data, "get_awards", out _GetAwards))
             {
                 return false;
             }
@@ -166,7 +166,7 @@ namespace Network
 
             #region UserTeams
             List<object> _UserTeams = null;
-            if (!ReadValue(data, "user_teams", out _UserTeams))
+            if (!GetPacketParam(data, "user_teams", out _UserTeams))
             {
                 return false;
             }
@@ -189,7 +189,7 @@ namespace Network
 
             #region UserFootballers
             List<object> _UserFootballers = null;
-            if (!ReadValue(data, "user_footballers", out _UserFootballers))
+            if (!GetPacketParam(data, "user_footballers", out _UserFootballers))
             {
                 return false;
             }

@@ -6,9 +6,9 @@ namespace Network
     /// <summary>
     /// Sends the device uuid with the division id chosen as active. The response body is ignored.
     /// </summary>
-    public class MessageSaveUserActiveDivision : MessageBase
+    public class MessageSaveUserActiveDivision : Core.NetworkMessage
     {
-        public MessageSaveUserActiveDivision(Callback callback, string uuid, int divisionId) : base(API.SAVE_USER_ACTIVE_DIVISION, callback)
+        public MessageSaveUserActiveDivision(MessageCallback callback, string uuid, int divisionId) : base(Common.ApiType.SaveUserActiveDivision, callback)
         {
             mUuid = uuid;
             mDivisionId = divisionId;
@@ -23,8 +23,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = MakeUrl(api);
-            data = CreateBaseData();
+            url = GetUrl(Api);
+            data = GetCheckData();
 
             if (data != null)
             {

@@ -7,19 +7,19 @@ namespace Network
     /// Saves the footballer picked as cup helper. Note that the callback comes second in this
     /// constructor, unlike the other messages.
     /// </summary>
-    public class MessageSaveUserCupHelperFootballer : MessageBase
+    public class MessageSaveUserCupHelperFootballer : Core.NetworkMessage
     {
         int m_cupHelperUserFootballerId;
-        public MessageSaveUserCupHelperFootballer(int cup_helper_user_footballer_id, Callback callback) :
-            base(Network.API.SAVE_USER_CUP_HELPER_FOOTBALLER, callback)
+        public MessageSaveUserCupHelperFootballer(int cup_helper_user_footballer_id, MessageCallback callback) :
+            base(Common.ApiType.SaveUserCupHelperFootballer, callback)
         {
             m_cupHelperUserFootballerId = cup_helper_user_footballer_id;
         }
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = MakeUrl(api);
-            data = CreateBaseData();
+            url = GetUrl(Api);
+            data = GetCheckData();
 
             if (data != null)
             {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 using System.Collections;
 
 namespace Network
@@ -8,7 +7,7 @@ namespace Network
 	/// Saves the five cup helper user ids and the manual mode flag for the regular cup; the guild
 	/// cup has its own message with the same fields.
 	/// </summary>
-	public class MessageSaveUserCupHelperSetting : MessageBase
+	public class MessageSaveUserCupHelperSetting : Core.NetworkMessage
 	{
 		private int m_manualMode;
 		private int m_cupHelperUserId1;
@@ -17,14 +16,14 @@ namespace Network
 		private int m_cupHelperUserId4;
 		private int m_cupHelperUserId5;
 
-		public MessageSaveUserCupHelperSetting( MessageBase.CallbackFunction callback,
+		public MessageSaveUserCupHelperSetting( MessageCallback callback,
 																			int manualMode,
 																			int helperUserId1,
 																			int helperUserId2,
 																			int helperUserId3,
 																			int helperUserId4,
 																			int helperUserId5 )
-			: base( MessagePort.SAVE_USER_CUP_HELPER_SETTING_POST, callback )
+			: base( Common.ApiType.SaveUserCupHelperSetting, callback )
 		{
 			this.m_manualMode = manualMode;
 			this.m_cupHelperUserId1 = helperUserId1;
@@ -38,11 +37,11 @@ namespace Network
 		/// Fields are added only when MakeRequestData returns a dictionary, yet the method still
 		/// reports success, so a null base payload is sent as is.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
-			data = MakeRequestData();
+			data = GetCheckData();
 			
 			if( null != data )
 			{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 using System.Collections;
 
 namespace Network
@@ -7,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// Same payload shape as the regular cup helper setting, but posted to the guild cup port.
 	/// </summary>
-	public class MessageSaveUserGuildCupHelperSetting : MessageBase
+	public class MessageSaveUserGuildCupHelperSetting : Core.NetworkMessage
 	{
 		private int m_manualMode;
 		private int m_cupHelperUserId1;
@@ -16,14 +15,14 @@ namespace Network
 		private int m_cupHelperUserId4;
 		private int m_cupHelperUserId5;
 
-		public MessageSaveUserGuildCupHelperSetting( MessageBase.CallbackFunction callback,
+		public MessageSaveUserGuildCupHelperSetting( MessageCallback callback,
 																			int manualMode,
 																			int cupHelperUserId1,
 																			int cupHelperUserId2,
 																			int cupHelperUserId3,
 																			int cupHelperUserId4,
 																			int cupHelperUserId5 )
-			: base( MessagePort.SAVE_USER_GUILD_CUP_HELPER_SETTING_POST, callback )
+			: base( Common.ApiType.SaveUserGuildCupHelperSetting, callback )
 		{
 			this.m_manualMode = manualMode;
 			this.m_cupHelperUserId1 = cupHelperUserId1;
@@ -37,11 +36,11 @@ namespace Network
 		/// Fields are added only when MakeRequestData returns a dictionary; success is reported
 		/// either way.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
-			data = MakeRequestData();
+			data = GetCheckData();
 			
 			if( null != data )
 			{

@@ -1,4 +1,3 @@
-using P31RestKit;
 using MiniJSON;
 using System.Collections;
 
@@ -7,15 +6,15 @@ namespace Network
 	/// <summary>
 	/// 手動設定称号
 	/// </summary>
-	public class MessageSaveUserNicknames : MessageBase
+	public class MessageSaveUserNicknames : Core.NetworkMessage
 	{
 		private int m_id;
 
 		/// <summary>
 		/// コンストラクタ.
 		/// </summary>
-		public MessageSaveUserNicknames( MessageBase.CallbackFunction callback, int id )
-			: base( MessagePort.SAVE_USER_NICKNAMES_POST, callback )
+		public MessageSaveUserNicknames( MessageCallback callback, int id )
+			: base( Common.ApiType.SaveUserNicknames, callback )
 		{
 			// The id is sent as is; no range check is made on the client.
 			m_id = id;
@@ -24,13 +23,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			// When MakeRequestData returns null, the request goes out without the id and still
 			// counts as built.
 			if( data != null )

@@ -1,4 +1,3 @@
-using P31RestKit;
 using MiniJSON;
 using System.Collections;
 
@@ -7,15 +6,15 @@ namespace Network
 	/// <summary>
 	/// お知らせ既読
 	/// </summary>
-	public class MessageSaveUserNotices : MessageBase
+	public class MessageSaveUserNotices : Core.NetworkMessage
 	{
 		private int m_id;
 
 		/// <summary>
 		/// コンストラクタ.
 		/// </summary>
-		public MessageSaveUserNotices( MessageBase.CallbackFunction callback, int id )
-			: base( MessagePort.SAVE_USER_NOTICES, callback )
+		public MessageSaveUserNotices( MessageCallback callback, int id )
+			: base( Common.ApiType.SaveUserNotices, callback )
 		{
 			// The notice id is sent unchanged; marking the same notice twice sends the same
 			// request again.
@@ -25,13 +24,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			// Without base data the id is not attached, but the method still returns true.
 			if( data != null )
 			{

@@ -1,4 +1,3 @@
-using P31RestKit;
 using MiniJSON;
 using System.Collections;
 
@@ -7,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// パスワード設定
 	/// </summary>
-	public class MessageSaveUserPassword : MessageBase
+	public class MessageSaveUserPassword : Core.NetworkMessage
 	{
 		private string m_password;
 
@@ -19,8 +18,8 @@ namespace Network
 		/// <summary>
 		/// コンストラクタ.
 		/// </summary>
-		public MessageSaveUserPassword( MessageBase.CallbackFunction callback, string password )
-			: base( MessagePort.SAVE_USER_PASSWORD_POST, callback )
+		public MessageSaveUserPassword( MessageCallback callback, string password )
+			: base( Common.ApiType.SaveUserPassword, callback )
 		{
 			m_password = password;
 		}
@@ -28,13 +27,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The password is added to the request data as given, with no length or format
@@ -56,7 +55,7 @@ namespace Network
 				return false;
 
 			// 端末変更日時を取得.
-			if( data.IsParseProperty( "terminal_changed_at", out mTerminalChangedAt ) == false )
+			if( GetPacketParam( data, "terminal_changed_at", out mTerminalChangedAt ) == false )
 				return false;
 
 			// 後処理完了.

@@ -1,13 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
-using P31RestKit;
 
 namespace Network
 {
 	/// <summary>
 	/// ユーザーチーム保存
 	/// </summary>
-	public class MessageSaveUserTeam : MessageBase
+	public class MessageSaveUserTeam : Core.NetworkMessage
 	{
 		private int m_cup_type;
 		/// <summary>
@@ -53,8 +52,8 @@ namespace Network
 		/// <summary>
 		/// コンストラクタ.
 		/// </summary>
-		public MessageSaveUserTeam( MessageBase.CallbackFunction callback, int? deck_type, int deck_num, TeamData teamData, int cup_type = 0, int? target_schedule_value = null )
-			: base( MessagePort.SAVE_USER_TEAM, callback )
+		public MessageSaveUserTeam( MessageCallback callback, int? deck_type, int deck_num, TeamData teamData, int cup_type = 0, int? target_schedule_value = null )
+			: base( Common.ApiType.SaveUserTeam, callback )
 		{
 			// With a null teamData only deck_type, deck_num and cup_type are ignored too; every
 			// field keeps its default and only cup_type 0 and deck_num 0 are sent.
@@ -98,13 +97,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			if( data != null )
 			{
 				data.Add( "cup_type", m_cup_type );
@@ -167,7 +166,7 @@ namespace Network
 				List<object> token = null;
 				// A parse failure on any block aborts the callback, so results already filled by
 				// earlier blocks remain on the object.
-				if( data.IsParseProperty( "get_campaign_items", out token ) == false ) return false;
+				if( GetPacketParam( data, "get_campaign_items", out token ) == false ) return false;
 				if( token != null )
 				{
 					mGetCampaignItems = new List<GetCampaignItem>();
@@ -186,7 +185,7 @@ namespace Network
 			{
 				List<object> token = null;
 				// Filled on a regulation violation as well as on success.
-				if( data.IsParseProperty( "regulation_check", out token ) == false ) return false;
+				if( GetPacketParam( data, "regulation_check", out token ) == false ) return false;
 				if( token != null )
 				{
 					mRegulationCheck = new List<RegulationCheck>();
@@ -203,7 +202,7 @@ namespace Network
 			// ユーザーチーム情報取得.
 			{
 				List<object> token = null;
-				if( data.IsParseProperty( "user_teams", out token ) == false ) return false;
+				if( GetPacketParam( data, "user_teams", out token ) == false ) return false;
 				if( token != null )
 				{
 					mUserTeams = new List<TeamData>();

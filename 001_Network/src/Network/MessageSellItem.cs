@@ -1,11 +1,10 @@
-using P31RestKit;
 using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
 
 namespace Network
 {
-	public class MessageSellItem : MessageBase
+	public class MessageSellItem : Core.NetworkMessage
 	{
 		/// <summary>
 		/// The labels give the item kind strings used by the sell entries.
@@ -29,8 +28,8 @@ namespace Network
 		/// Each SellItem is converted to a dictionary once, here, so later changes to the caller's
 		/// list do not affect the request.
 		/// </summary>
-		public MessageSellItem( MessageBase.CallbackFunction callback, List<SellItem> sellItems )
-			: base( MessagePort.SELL_ITEM, callback )
+		public MessageSellItem( MessageCallback callback, List<SellItem> sellItems )
+			: base( Common.ApiType.SellItem, callback )
 		{
 			// A null sellItems leaves m_sellItems null, which is then serialized as the JSON null
 			// value.
@@ -47,13 +46,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The list is sent as one JSON string field, not as nested form fields.
@@ -77,7 +76,7 @@ namespace Network
 				List<object> token = null;
 				// Updated footballers and teams come back after the sale; either list stays null
 				// when its key is null.
-				if( data.IsParseProperty( "user_footballers", out token ) == false ) return false;
+				if( GetPacketParam( data, "user_footballers", out token ) == false ) return false;
 				if( token != null )
 				{
 					mUserFootballers = new List<OwnedFootballerData>();
@@ -96,7 +95,7 @@ namespace Network
 
 			{
 				List<object> token = null;
-				if( data.IsParseProperty( "user_teams", out token ) == false ) return false;
+				if( GetPacketParam( data, "user_teams", out token ) == false ) return false;
 				if( token != null )
 				{
 					mUserTeams = new List<TeamData>();

@@ -1,4 +1,3 @@
-using P31RestKit;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -7,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// 交換所で商品を売却する
 	/// </summary>
-	public class MessageSellUserBoxItem : MessageBase
+	public class MessageSellUserBoxItem : Core.NetworkMessage
 	{
 		private int m_id;
 
@@ -19,8 +18,8 @@ namespace Network
 		/// <summary>
 		/// コンストラクタ.
 		/// </summary>
-		public MessageSellUserBoxItem( MessageBase.CallbackFunction callback, int id )
-			: base( MessagePort.SELL_USER_BOX_ITEM, callback )
+		public MessageSellUserBoxItem( MessageCallback callback, int id )
+			: base( Common.ApiType.SellUserBoxItem, callback )
 		{
 			m_id = id;
 		}
@@ -28,13 +27,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			if( data != null )
 			{
 				data.Add( "id", m_id );
@@ -54,7 +53,7 @@ namespace Network
 				return false;
 
 			// The callback fails if game_point is missing, even on a success status.
-			if( data.IsParseProperty( "game_point", out mGamePoint ) == false )
+			if( GetPacketParam( data, "game_point", out mGamePoint ) == false )
 				return false;
 
 			return true;

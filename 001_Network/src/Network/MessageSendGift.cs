@@ -1,4 +1,3 @@
-using P31RestKit;
 using System.Collections;
 
 namespace Network
@@ -11,7 +10,7 @@ namespace Network
 	/// - description:
 	///		指定したユーザーにアイテムを送ります。	
 	/// </summary>
-	public class MessageSendGift : MessageBase
+	public class MessageSendGift : Core.NetworkMessage
 	{
 		private int m_toUserId;
 		private int m_itemId;
@@ -20,8 +19,8 @@ namespace Network
 		/// <summary>
 		/// cnt is optional; when null, the cnt key is left out.
 		/// </summary>
-		public MessageSendGift( MessageBase.CallbackFunction callback, int to_user_id, int item_id, int? cnt )
-			: base( MessagePort.SEND_GIFT, callback )
+		public MessageSendGift( MessageCallback callback, int to_user_id, int item_id, int? cnt )
+			: base( Common.ApiType.SendGift, callback )
 		{
 			m_toUserId = to_user_id;
 			m_itemId = item_id;
@@ -29,13 +28,13 @@ namespace Network
 		}
 
 		/// <summary> リクエスト用データ作成. </summary>
-		protected override bool SendContent( out string _url, out IDictionary _data )
+		protected override bool SendContent( ref string _url, ref IDictionary _data )
 		{
 			// 送信URL作成.
-			_url = MakeUrl( _URL_WEBAPI );
+			_url = GetUrl( Api );
 
 			// 送信データ作成.
-			_data = MakeRequestData();
+			_data = GetCheckData();
 			if( _data != null )
 			{
 				_data.Add( "to_user_id", m_toUserId );

@@ -1,10 +1,9 @@
-using P31RestKit;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace Network
 {
-	public class MessageSendGuildBoxes : MessageBase
+	public class MessageSendGuildBoxes : Core.NetworkMessage
 	{
 		private int m_sendType;
 		private int m_sendId;
@@ -16,8 +15,8 @@ namespace Network
 		/// <summary>
 		/// コンストラクタ.
 		/// </summary>
-		public MessageSendGuildBoxes( MessageBase.CallbackFunction callback, int sendType, int sendId, int? cnt )
-			: base( MessagePort.SEND_GUILD_BOXES, callback )
+		public MessageSendGuildBoxes( MessageCallback callback, int sendType, int sendId, int? cnt )
+			: base( Common.ApiType.SendGuildBoxes, callback )
 		{
 			m_sendType = sendType;
 			m_sendId = sendId;
@@ -27,13 +26,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			if( data != null )
 			{
 				data.Add( "send_type", m_sendType );
@@ -62,7 +61,7 @@ namespace Network
 				List<object> token = null;
 				// Footballer and team lists are refreshed from the response and stay null when
 				// their key is null.
-				if( data.IsParseProperty( "user_footballers", out token ) == false ) return false;
+				if( GetPacketParam( data, "user_footballers", out token ) == false ) return false;
 				if( token != null )
 				{
 					mUserFootballers = new List<OwnedFootballerData>();
@@ -83,7 +82,7 @@ namespace Network
 				List<object> token = null;
 				// Parsed only after the footballers succeed; this order decides which list is set
 				// when a later step fails.
-				if( data.IsParseProperty( "user_teams", out token ) == false ) return false;
+				if( GetPacketParam( data, "user_teams", out token ) == false ) return false;
 				if( token != null )
 				{
 					mUserTeams = new List<TeamData>();

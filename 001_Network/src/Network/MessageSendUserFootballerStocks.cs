@@ -1,4 +1,3 @@
-using P31RestKit;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,7 +9,7 @@ namespace Network
 	/// - description:
 	/// 	フットボーラー強化に使用するストックを送る
 	/// </summary>
-	public class MessageSendUserFootballerStocks : MessageBase
+	public class MessageSendUserFootballerStocks : Core.NetworkMessage
 	{
 		private int m_userFootballerId;
 
@@ -20,8 +19,8 @@ namespace Network
 		/// <summary>
 		/// コンストラクタ.
 		/// </summary>
-		public MessageSendUserFootballerStocks( MessageBase.CallbackFunction callback, int userFootballerId )
-			: base( MessagePort.SEND_USER_FOOTBALLER_STOCKS, callback )
+		public MessageSendUserFootballerStocks( MessageCallback callback, int userFootballerId )
+			: base( Common.ApiType.SendUserFootballerStocks, callback )
 		{
 			m_userFootballerId = userFootballerId;
 		}
@@ -29,13 +28,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out IDictionary data )
+		protected override bool SendContent( ref string url, ref IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			if( data != null )
 			{
 				data.Add( "user_footballer_id", m_userFootballerId );
@@ -62,7 +61,7 @@ namespace Network
 				// The list is created before parsing, so a null user_teams leaves an empty list
 				// instead of null, unlike the other messages.
 				mUserTeams = new List<TeamData>();
-				if( data.IsParseProperty( "user_teams", out token ) == false ) return false;
+				if( GetPacketParam( data, "user_teams", out token ) == false ) return false;
 				if( token != null )
 				{
 					for( int i = 0; i < token.Count; ++i )
@@ -81,7 +80,7 @@ namespace Network
 				List<object> token = null;
 				// Same rule: an empty list, never null, once this block is reached.
 				mUserFootballers = new List<OwnedFootballerData>();
-				if( data.IsParseProperty( "user_footballers", out token ) == false ) return false;
+				if( GetPacketParam( data, "user_footballers", out token ) == false ) return false;
 				if( token != null )
 				{
 					for( int i = 0; i < token.Count; ++i )

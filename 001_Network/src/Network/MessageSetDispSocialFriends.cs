@@ -1,6 +1,6 @@
 namespace Network
 {
-	public class MessageSetDispSocialFriends : MessageBase
+	public class MessageSetDispSocialFriends : Core.NetworkMessage
 	{
 		private int m_snsId;
 		private string m_accsesstoken;
@@ -16,8 +16,8 @@ namespace Network
 		/// <summary>
 		/// user_snstype is sent as target_sns_type and user_id as target_identification_num.
 		/// </summary>
-		public MessageSetDispSocialFriends( MessageBase.CallbackFunction callback, int snsId, string accsesstoken, int user_snstype, string user_id, int is_disable )
-			: base( MessagePort.SET_DISP_SOCIAL_FRIENDS, callback )
+		public MessageSetDispSocialFriends( MessageCallback callback, int snsId, string accsesstoken, int user_snstype, string user_id, int is_disable )
+			: base( Common.ApiType.SetDispSocialFriend, callback )
 		{
 			m_snsId = snsId;
 			m_accsesstoken = accsesstoken;
@@ -29,13 +29,13 @@ namespace Network
 		/// <summary>
 		/// リクエスト用データ作成.
 		/// </summary>
-		protected override bool SendContent( out string url, out System.Collections.IDictionary data )
+		protected override bool SendContent( ref string url, ref System.Collections.IDictionary data )
 		{
 			// 送信URL作成.
-			url = MakeUrl( _URL_WEBAPI );
+			url = GetUrl( Api );
 
 			// 送信データ作成.
-			data = MakeRequestData();
+			data = GetCheckData();
 			if( data != null )
 			{
 				// The caller's own sns type and access token go with the target friend's sns type

@@ -7,7 +7,7 @@ namespace Network
 	/// Sends the new club's profile and reads back the user's starting teams, footballers,
 	/// formations, badges and login bonus.
 	/// </summary>
-	public class MessageSignUp : MessageBase
+	public class MessageSignUp : Core.NetworkMessage
 	{
 		string m_clubName;
 		string m_shortClubName;
@@ -33,8 +33,8 @@ namespace Network
 		/// </summary>
 		public List<int>							mUserFormations	{ get; private set; }
 
-		public MessageSignUp(CallBack callback, UserData userData)
-			: base(HTTP_KIND.SIGN_UP, callback)
+		public MessageSignUp(MessageCallback callback, UserData userData)
+			: base(Common.ApiType.SignUp, callback)
 		{
 			// With a null userData the fields keep their defaults: null names and zero ids are
 			// posted.
@@ -52,8 +52,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url , ref System.Collections.IDictionary data)
 		{
-			url		= toURL(STRING_URL);
-			data	= DIC_POST;
+			url		= GetUrl(Api);
+			data	= GetCheckData();
 
 			if (data != null)
 			{
@@ -95,7 +95,7 @@ namespace Network
 			List<object> list = null;
             // A missing key fails the parse, while a present but null list yields an empty team
             // list.
-            if (!getValue(data, "user_teams", out list))
+            if (!GetPacketParam(data, "user_teams", out list))
 				return false;
 			if (list != null)
 			{
@@ -121,7 +121,7 @@ namespace Network
 
 			// ユーザー選手リストを作成する
 			Dictionary<long, OwnedFootballerData> footballerList;
-			if (!LoadUserOwnFootballerListData(data, out footballerList))
+			if (!_Obj2Footballers(data, out footballerList))
 				return false;
 
 			mUserFootballers = footballerList;
@@ -129,7 +129,7 @@ namespace Network
 			// ユーザーフォーメーションリストを作成する
 			List<int> formationList = new List<int>();
 			list = null;
-			if (!getValue(data, "user_formations", out list))
+			if (!GetPacketParam(data, "user_formations", out list))
 				return false;
 			if (list != null)
 			{
@@ -141,7 +141,7 @@ namespace Network
 						return false;
 
 					int formationId = -1;
-					if (!getValue(formationData, "formation_id", out formationId))
+					if (!GetPacketParam(formationData, "formation_id", out formationId))
 						return false;
 
 					formationList.Add(formationId);

@@ -6,7 +6,7 @@ namespace Network
 	/// <summary>
 	/// チュートリアルステータススキップで通信するための情報を作成する。
 	/// </summary>
-	public class MessageSkipTutorialStatus : MessageBase
+	public class MessageSkipTutorialStatus : Core.NetworkMessage
 	{
 		/// <summary>
 		/// 受取バッジ情報。
@@ -32,8 +32,8 @@ namespace Network
 		/// コンストラクタ。
 		/// </summary>
 		/// <param name="callback">通信のコールバック。</param>
-		public MessageSkipTutorialStatus(CallBack callback)
-			: base(HTTP_KIND.SKIP_TUTORIAL_STATUS, callback)
+		public MessageSkipTutorialStatus(MessageCallback callback)
+			: base(Common.ApiType.SkipTutorialStatus, callback)
 		{
 		}
 
@@ -43,8 +43,8 @@ namespace Network
 		protected override bool SendContent(ref string url , ref System.Collections.IDictionary data)
 		{
 			// No fields are posted; the server identifies the user from the session alone.
-			url		= toURL(STRING_URL);
-			data	= DIC_POST;
+			url		= GetUrl(Api);
+			data	= GetCheckData();
 
 			return true;
 		}
@@ -68,7 +68,7 @@ namespace Network
 			// ユーザーのチームリストを作成する
 			List<TeamData> teamDataList = new List<TeamData>();
 			List<object> list = null;
-			if (!getValue(data, "user_teams", out list))
+			if (!GetPacketParam(data, "user_teams", out list))
 				return false;
 			if (list != null)
 			{
@@ -90,7 +90,7 @@ namespace Network
 
 			// ユーザー選手リストを作成する
 			Dictionary<long, OwnedFootballerData> footballerList;
-			if (!LoadUserOwnFootballerListData(data, out footballerList))
+			if (!_Obj2Footballers(data, out footballerList))
 				return false;
 
 			mOwnedFootballers = footballerList;
@@ -98,7 +98,7 @@ namespace Network
 			// ユーザーフォーメーションリストを作成する
 			List<object> formationids = null;
 			// Unlike sign-up, formations arrive here as bare ids rather than objects.
-			if (!getValue(data, "user_formations", out formationids))
+			if (!GetPacketParam(data, "user_formations", out formationids))
 				return false;
 			// A null list leaves mFormations null instead of empty, so callers must handle both.
 			if (formationids != null)

@@ -7,7 +7,7 @@ namespace Network
 	/// Moves the account to this device using a social login, optionally checking first or forcing
 	/// an overwrite.
 	/// </summary>
-	public class MessageSocialChangeUserTerminal : MessageBase
+	public class MessageSocialChangeUserTerminal : Core.NetworkMessage
 	{
 		string m_uuid = null;				// UUID
 		int m_snsId = 0;					// ソーシャルログインID
@@ -24,8 +24,8 @@ namespace Network
 
 		public List<int>				mDivisionList;		// 紐づいているログインプラットフォーム
 
-		public MessageSocialChangeUserTerminal(MessageBase.CallBack callback, string uuid, int snsId, string accsesstoken, string deviceModel, string pushNotification, string os, int is_data_check, int? isRewriting)
-			: base(HTTP_KIND.SOCIAL_CHANGE_USER_TERMINAL, callback)
+		public MessageSocialChangeUserTerminal(MessageCallback callback, string uuid, int snsId, string accsesstoken, string deviceModel, string pushNotification, string os, int is_data_check, int? isRewriting)
+			: base(Common.ApiType.SocialChangeUserTerminal, callback)
 		{
 			m_uuid = uuid;
 			m_snsId = snsId;
@@ -40,8 +40,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url , ref System.Collections.IDictionary data)
 		{
-			url		= toURL(STRING_URL);
-			data	= DIC_POST;
+			url		= GetUrl(Api);
+			data	= GetCheckData();
 
 			if (data != null)
 			{
@@ -72,13 +72,13 @@ namespace Network
 				return false;
 
 			// The dates stay strings exactly as received; parsing them is left to the caller.
-			if (!getValue(data, "terminal_changed_at", out mTerminalChangedAt))
+			if (!GetPacketParam(data, "terminal_changed_at", out mTerminalChangedAt))
 				return false;
-			if (!getValue(data, "password_banned_at", out mPasswordBannedAt))
+			if (!GetPacketParam(data, "password_banned_at", out mPasswordBannedAt))
 				return false;
 
 			List<object> list = null;
-			if (!getValue(data, "user_list", out list))
+			if (!GetPacketParam(data, "user_list", out list))
 				return false;
 			if (list != null)
 			{
@@ -95,7 +95,7 @@ namespace Network
 			}
 
 			list = null;
-			if (!getValue(data, "division_list", out list))
+			if (!GetPacketParam(data, "division_list", out list))
 				return false;
 			if (list != null)
 			{

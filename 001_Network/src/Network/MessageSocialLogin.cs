@@ -5,14 +5,14 @@ namespace Network
 	/// <summary>
 	/// Logs in with a social account; the reply body is not read, only success or failure.
 	/// </summary>
-	public class MessageSocialLogin : MessageBase
+	public class MessageSocialLogin : Core.NetworkMessage
 	{
 		int m_snsId;						// ソーシャルログインID
 		string m_accsesstoken;				// ソーシャルログイン認証鍵
 		int? m_isRewriting = null;			// 強制上書きフラグ
 
-		public MessageSocialLogin(MessageBase.CallBack callback, int snsId, string accsesstoken, int? isRewriting)
-			: base(HTTP_KIND.SOCIAL_LOGIN, callback)
+		public MessageSocialLogin(MessageCallback callback, int snsId, string accsesstoken, int? isRewriting)
+			: base(Common.ApiType.SocialLogin, callback)
 		{
 			m_snsId = snsId;
 			m_accsesstoken = accsesstoken;
@@ -21,8 +21,8 @@ namespace Network
 		
 		protected override bool SendContent(ref string url , ref System.Collections.IDictionary data)
 		{
-			url		= toURL(STRING_URL);
-			data	= DIC_POST;
+			url		= GetUrl(Api);
+			data	= GetCheckData();
 
 			if (data != null)
 			{

@@ -6,15 +6,15 @@ namespace Network
 	/// <summary>
 	/// Looks up the game users linked to the given social account.
 	/// </summary>
-	public class MessageSocialUserInfo : MessageBase
+	public class MessageSocialUserInfo : Core.NetworkMessage
 	{
 		int m_snsId = 0;					// ソーシャルログインID
 		string m_accsesstoken = null;		// ソーシャルログイン認証鍵
 
 		public List<DivisionUser> mUserList;				// ユーザーリスト
 
-		public MessageSocialUserInfo(MessageBase.CallBack callback, int snsId, string accsesstoken)
-			: base(HTTP_KIND.SOCIAL_USER_INFO, callback)
+		public MessageSocialUserInfo(MessageCallback callback, int snsId, string accsesstoken)
+			: base(Common.ApiType.SocialUserInfo, callback)
 		{
 			m_snsId = snsId;
 			m_accsesstoken = accsesstoken;
@@ -22,8 +22,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url , ref System.Collections.IDictionary data)
 		{
-			url		= toURL(STRING_URL);
-			data	= DIC_POST;
+			url		= GetUrl(Api);
+			data	= GetCheckData();
 
 			if (data != null)
 			{
@@ -39,7 +39,7 @@ namespace Network
 				return false;
 
 			List<object> list = null;
-			if (!getValue(data, "user_list", out list))
+			if (!GetPacketParam(data, "user_list", out list))
 				return false;
 			// A null list leaves mUserList null rather than empty.
 			if (list != null)

@@ -6,13 +6,13 @@ namespace Network
 	/// <summary>
 	/// Asks the server which of the user's linked social logins are still alive.
 	/// </summary>
-	public class MessageSocialUserLoginCheck : MessageBase
+	public class MessageSocialUserLoginCheck : Core.NetworkMessage
 	{
 		public List<Dictionary<string, int>> m_user_social_data;
 		public List<UserSocials> m_social_logins;
 
-		public MessageSocialUserLoginCheck(MessageBase.CallBack callback, List<UserSpData> user_social_data)
-			: base(HTTP_KIND.SOCIAL_USER_LOGIN_CHECK, callback)
+		public MessageSocialUserLoginCheck(MessageCallback callback, List<UserSpData> user_social_data)
+			: base(Common.ApiType.SocialUserLoginCheck, callback)
 		{
 			// Only sns_type is kept from each entry; a null user_social_data throws here.
 			m_user_social_data = new List<Dictionary<string,int>>();
@@ -27,8 +27,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url , ref System.Collections.IDictionary data)
 		{
-			url		= toURL(STRING_URL);
-			data	= DIC_POST;
+			url		= GetUrl(Api);
+			data	= GetCheckData();
 
 			if (data != null)
 			{
@@ -43,7 +43,7 @@ namespace Network
 				return false;
 
 			List<object> list = null;
-			if (!getValue(data, "user_social_logins", out list))
+			if (!GetPacketParam(data, "user_social_logins", out list))
 				return false;
 			
 			// A null user_social_logins list throws inside the try block and ends up as a false
@@ -60,10 +60,10 @@ namespace Network
 				{
 					IDictionary dic = list[i] as IDictionary;
 					int sns_type;
-					if (!getValue(dic, "sns_type", out sns_type))
+					if (!GetPacketParam(dic, "sns_type", out sns_type))
 						return false;
 					int alive;
-					if (!getValue(dic, "is_alive", out alive))
+					if (!GetPacketParam(dic, "is_alive", out alive))
 						return false;
 					
 

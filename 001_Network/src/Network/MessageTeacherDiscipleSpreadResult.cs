@@ -6,19 +6,19 @@ namespace Network
 	/// <summary>
 	/// Sends a spread type and reads the spread time along with any award items.
 	/// </summary>
-	public class MessageTeacherDiscipleSpreadResult : A.ai
+	public class MessageTeacherDiscipleSpreadResult : Core.NetworkMessage
 	{
 		private	int			m_spreadType;
 		public	SpreadTime	mSpreadTime;
 		public	System.Collections.Generic.List<AwardItem>	mAwardItems;
-		public MessageTeacherDiscipleSpreadResult(A.ai.cg _callback,int spreadType):base(A.ah.TEACHER_DISCIPLE_SPREAD_RESULT,_callback,null,null,false,default(System.Nullable<int>))
+		public MessageTeacherDiscipleSpreadResult(MessageCallback _callback,int spreadType):base(Common.ApiType.TeacherDiscipleSpreadResult,_callback,null,null,false,default(System.Nullable<int>))
 		{
 			m_spreadType=spreadType;
 		}
 		protected override bool SendContent(ref string _url,ref System.Collections.IDictionary _data)
 		{
-			_url=this.azx(A.ai.iax);
-			_data=base.azy();
+			_url=this.GetUrl(Api);
+			_data=base.GetCheckData();
 			if(_data!=null)
 			{
 				_data.Add("spread_type",m_spreadType);
@@ -41,7 +41,7 @@ namespace Network
 					return false;
 				}
 				System.Collections.Generic.List<object> ditemAwardItemsJSON=null;
-				if(!A.ai.azz(data,"award_items",out ditemAwardItemsJSON))
+				if(!GetPacketParam(data,"award_items",out ditemAwardItemsJSON))
 				{
 					return false;
 				}

@@ -7,7 +7,7 @@ namespace Network
 	/// Applies an abroad ticket to a footballer slot. The reply returns the updated footballer, the
 	/// abroad entries and the item stacks.
 	/// </summary>
-	public class MessageUseAbroadTicket : A.ai
+	public class MessageUseAbroadTicket : Core.NetworkMessage
 	{
 		private	int						m_userFootballerId;
 		private	int						m_abroadSlot;
@@ -16,8 +16,8 @@ namespace Network
 		private	System.Collections.Generic.List<int>	m_campaignScheduleIds;
 		public	OwnedFootballerData	mUserFootballer;
 		public	System.Collections.Generic.List<UserAbroad>	mUserAbroads;
-		public	System.Collections.Generic.List<UserItemStack>	mUserItemStacks;
-		public MessageUseAbroadTicket(A.ai.cg callback,int user_footballer_id,int abroad_slot,int abroad_training_id,System.Collections.Generic.List<MasterVersion> master_versions,System.Collections.Generic.List<int> campaign_schedule_ids):base(A.ah.APPLY_ABROAD_TICKET,callback,null,null,false,default(System.Nullable<int>))
+		public	System.Collections.Generic.List<ItemStack>	mUserItemStacks;
+		public MessageUseAbroadTicket(MessageCallback callback,int user_footballer_id,int abroad_slot,int abroad_training_id,System.Collections.Generic.List<MasterVersion> master_versions,System.Collections.Generic.List<int> campaign_schedule_ids):base(Common.ApiType.UseAbroadTicket,callback,null,null,false,default(System.Nullable<int>))
 		{
 			this.m_userFootballerId=user_footballer_id;
 			this.m_abroadSlot=abroad_slot;
@@ -27,14 +27,14 @@ namespace Network
 		}
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(A.ai.iax);
-			data=base.azy();
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
 			if(data!=null)
 			{
 				data.Add("user_footballer_id",this.m_userFootballerId);
 				data.Add("abroad_slot",this.m_abroadSlot);
 				data.Add("abroad_training_id",this.m_abroadTrainingId);
-				data.Add("master_versions",this.bai<MasterVersion>(this.m_masterVersions));
+				data.Add("master_versions",this._CreateObjectList<MasterVersion>(this.m_masterVersions));
 				data.Add("campaign_schedule_ids",m_campaignScheduleIds);
 			}
 			return true;
@@ -55,7 +55,7 @@ namespace Network
 					return false;
 				}
 				System.Collections.Generic.List<object> ditemUserAbroadsJSON=null;
-				if(!A.ai.azz(data,"user_abroads",out ditemUserAbroadsJSON))
+				if(!GetPacketParam(data,"user_abroads",out ditemUserAbroadsJSON))
 				{
 					return false;
 				}
@@ -78,7 +78,7 @@ namespace Network
 					}
 				}
 				System.Collections.Generic.List<object> ditemUserItemStacksJSON=null;
-				if(!A.ai.azz(data,"user_item_stacks",out ditemUserItemStacksJSON))
+				if(!GetPacketParam(data,"user_item_stacks",out ditemUserItemStacksJSON))
 				{
 					return false;
 				}
@@ -86,12 +86,12 @@ namespace Network
 				// server sends null.
 				if(ditemUserItemStacksJSON!=null)
 				{
-					this.mUserItemStacks=new System.Collections.Generic.List<UserItemStack>();
+					this.mUserItemStacks=new System.Collections.Generic.List<ItemStack>();
 					for(int j=0;j<ditemUserItemStacksJSON.Count;j=j+1)
 					{
 						System.Collections.IDictionary data3=ditemUserItemStacksJSON[j] as System.Collections.IDictionary;
-						UserItemStack item2;
-						if(!JsonHelper.FromJson<UserItemStack>(data3,out item2,null))
+						ItemStack item2;
+						if(!JsonHelper.FromJson<ItemStack>(data3,out item2,null))
 						{
 							return false;
 						}

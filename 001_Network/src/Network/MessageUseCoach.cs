@@ -6,13 +6,13 @@ namespace Network
 	/// <summary>
 	/// Uses coach items on one footballer and reads back the updated footballer.
 	/// </summary>
-	public class MessageUseCoach : A.ai
+	public class MessageUseCoach : Core.NetworkMessage
 	{
 		private	int						m_userFootballerId;
 		private	System.Collections.Generic.List<UserTicket>	m_itemIds;
 		private	System.Collections.Generic.List<MasterVersion>	m_masterVersions;
 		public	OwnedFootballerData	mUserFootballer;
-		public MessageUseCoach(A.ai.cg callback,int userFootballerId,System.Collections.Generic.List<UserTicket> itemIds,System.Collections.Generic.List<MasterVersion> masterVersions):base(A.ah.USE_COACH,callback,null,null,false,default(System.Nullable<int>))
+		public MessageUseCoach(MessageCallback callback,int userFootballerId,System.Collections.Generic.List<UserTicket> itemIds,System.Collections.Generic.List<MasterVersion> masterVersions):base(Common.ApiType.UseCoach,callback,null,null,false,default(System.Nullable<int>))
 		{
 			this.m_userFootballerId=userFootballerId;
 			this.m_itemIds=itemIds;
@@ -20,14 +20,14 @@ namespace Network
 		}
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(A.ai.iax);
-			data=base.azy();
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
 			if(data!=null)
 			{
 				data.Add("user_footballer_id",this.m_userFootballerId);
-				// The tickets are serialised with baj where the master versions use bai.
-				data.Add("item_ids",this.baj<UserTicket>(this.m_itemIds));
-				data.Add("master_versions",this.bai<MasterVersion>(this.m_masterVersions));
+				// Both lists go through _CreateObjectList.
+				data.Add("item_ids",this._CreateObjectList<UserTicket>(this.m_itemIds));
+				data.Add("master_versions",this._CreateObjectList<MasterVersion>(this.m_masterVersions));
 			}
 			return true;
 		}

@@ -7,13 +7,13 @@ namespace Network
 	/// Uses an experience item, with optional rewriting and forcing flags that are sent only when
 	/// set.
 	/// </summary>
-	public class MessageUseExpTicket : A.ai
+	public class MessageUseExpTicket : Core.NetworkMessage
 	{
 		private	int			m_itemId;
 		private	System.Nullable<int>	m_rewriting;
 		private	System.Nullable<int>	m_forcing;
 		private	string		m_maintenanceStartAt;
-		public MessageUseExpTicket(A.ai.cg callback,int item_id,System.Nullable<int> rewriting,System.Nullable<int> forcing):base(A.ah.USE_ITEM_EXP,callback,null,null,false,default(System.Nullable<int>))
+		public MessageUseExpTicket(MessageCallback callback,int item_id,System.Nullable<int> rewriting=null,System.Nullable<int> forcing=null):base(Common.ApiType.UseExpTicket,callback,null,null,false,default(System.Nullable<int>))
 		{
 			this.m_itemId=item_id;
 			this.m_rewriting=rewriting;
@@ -21,8 +21,8 @@ namespace Network
 		}
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(A.ai.iax);
-			data=base.azy();
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
 			if(data!=null)
 			{
 				data.Add("item_id",this.m_itemId);
@@ -44,7 +44,7 @@ namespace Network
 			// once maintenance_start_at has been read.
 			if(statusCode==StatusCode.ITEM_NOT_USE_BEFORE_MAINTENANCE)
 			{
-				if(!A.ai.azz(data,"maintenance_start_at",out this.m_maintenanceStartAt))
+				if(!GetPacketParam(data,"maintenance_start_at",out this.m_maintenanceStartAt))
 				{
 					return false;
 				}

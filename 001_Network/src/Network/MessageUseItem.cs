@@ -6,17 +6,17 @@ namespace Network
 	/// <summary>
 	/// Uses an item by id and ignores the reply body.
 	/// </summary>
-	public class MessageUseItem : A.ai
+	public class MessageUseItem : Core.NetworkMessage
 	{
 		private	int				m_itemId;
-		public MessageUseItem(A.ai.cg callback,int itemId):base(A.ah.USE_ITEM,callback,null,null,false,default(System.Nullable<int>))
+		public MessageUseItem(MessageCallback callback,int itemId):base(Common.ApiType.UseItem,callback,null,null,false,default(System.Nullable<int>))
 		{
 			this.m_itemId=itemId;
 		}
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(A.ai.iax);
-			data=base.azy();
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
 			if(data!=null)
 			{
 				data.Add("item_id",this.m_itemId);

@@ -7,7 +7,7 @@ namespace Network
 	/// Sends a long footballer id and an item id, and reads back the updated footballers and teams.
 	/// It is built with the USE_ITEM_FOOTBALLER_GIVE_SKILL type.
 	/// </summary>
-	public class MessageUseItemFootballerDelSkill : A.ai
+	public class MessageUseItemFootballerDelSkill : Core.NetworkMessage
 	{
 		private	long	m_userFootballerId;
 		private	int		m_itemId;
@@ -17,15 +17,15 @@ namespace Network
 		/// callbackErrorDialog is passed through to the base class, while the other message types
 		/// here pass null.
 		/// </summary>
-		public MessageUseItemFootballerDelSkill(A.ai.cg in_callback,long in_user_footballer_id,int in_item_id,A.ai.ch callbackErrorDialog=null):base(A.ah.USE_ITEM_FOOTBALLER_GIVE_SKILL,in_callback,callbackErrorDialog,null,false,default(System.Nullable<int>))
+		public MessageUseItemFootballerDelSkill(MessageCallback in_callback,long in_user_footballer_id,int in_item_id,ErrorCallback callbackErrorDialog=null):base(Common.ApiType.UseItemFootballerDelSkill,in_callback,callbackErrorDialog,null,false,default(System.Nullable<int>))
 		{
 			this.m_userFootballerId=in_user_footballer_id;
 			this.m_itemId=in_item_id;
 		}
 		protected override bool SendContent(ref string url,ref System.Collections.IDictionary data)
 		{
-			url=this.azx(A.ai.iax);
-			data=base.azy();
+			url=this.GetUrl(Api);
+			data=base.GetCheckData();
 			if(data!=null)
 			{
 				data.Add("user_footballer_id",this.m_userFootballerId);
@@ -43,7 +43,7 @@ namespace Network
 			else
 			{
 				System.Collections.Generic.List<object> ditemUserFootballersJSON=null;
-				if(!A.ai.azz(data,"user_footballers",out ditemUserFootballersJSON))
+				if(!GetPacketParam(data,"user_footballers",out ditemUserFootballersJSON))
 				{
 					return false;
 				}
@@ -65,7 +65,7 @@ namespace Network
 					}
 				}
 				System.Collections.Generic.List<object> ditemUserTeamsJSON=null;
-				if(!A.ai.azz(data,"user_teams",out ditemUserTeamsJSON))
+				if(!GetPacketParam(data,"user_teams",out ditemUserTeamsJSON))
 				{
 					return false;
 				}

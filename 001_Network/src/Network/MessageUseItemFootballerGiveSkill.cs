@@ -5,19 +5,19 @@ namespace Network
 	/// <summary>
 	/// アイテム使用スキル付与API
 	/// </summary>
-	public class MessageUseItemFootballerGiveSkill : MessageBase
+	public class MessageUseItemFootballerGiveSkill : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Builds a request that uses an item to give a footballer a skill in one slot; the reply
 		/// replaces the caller's owned footballers and team lists.
 		/// </summary>
 		public MessageUseItemFootballerGiveSkill(
-			CallbackDelegate in_callback,
+			MessageCallback in_callback,
 			long in_user_footballer_id,
 			int in_item_id,
 			int in_skill_slot_number,
-			CallbackErrorDialogDelegate callbackErrorDialog = null )
-			: base((int)Constant.apiName.API_NAME_POST_USE_ITEM_FOOTBALLER_GIVE_SKILL, in_callback, callbackErrorDialog)
+			ErrorCallback callbackErrorDialog = null )
+			: base(Common.ApiType.UseItemFootballerGiveSkill, in_callback, callbackErrorDialog)
 		{
 			m_requestGiveSkill = new cRequestGiveSkill(in_user_footballer_id,in_item_id,in_skill_slot_number);
 		}
@@ -39,8 +39,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url = getApiURL(mApiinfo);
-			data = getPostData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 
 			// Fields are only added when the post data exists; with a null dictionary the request
 			// still goes out with no parameters, because the method always returns true.

@@ -5,15 +5,15 @@ namespace Network
 	/// <summary>
 	/// ステータスリセットAPI
 	/// </summary>
-	public class MessageUseItemFootballerStatusReset : MessageBase
+	public class MessageUseItemFootballerStatusReset : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Same reply shape as the skill grant: an item resets a footballer's stats, and the
 		/// updated footballers and teams are returned.
 		/// </summary>
 		public MessageUseItemFootballerStatusReset(
-			CallbackDelegate callback, int userFootballerId, int itemId)
-			: base((int)Constant.apiName.API_NAME_POST_USE_ITEM_FOOTBALLER_STATUS_RESET, callback, null)
+			MessageCallback callback, int userFootballerId, int itemId)
+			: base(Common.ApiType.UseItemFootballerStatusReset, callback, null)
 		{
 			m_userFootballerId = userFootballerId;
 			m_itemId = itemId;
@@ -37,8 +37,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url = getApiURL(mApiinfo);
-			data = getPostData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 
 			// A null post dictionary sends the request without the footballer and item fields.
 			if( data != null )

@@ -5,15 +5,15 @@ namespace Network
 	/// <summary>
 	/// レベルマッチ再戦権利消費API
 	/// </summary>
-	public class MessageUseRematchCareerMatch : MessageBase
+	public class MessageUseRematchCareerMatch : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Spends a rematch right for a level match; the server returns a transaction key the
 		/// caller reads from mTransactionKey.
 		/// </summary>
 		public MessageUseRematchCareerMatch(
-			CallbackDelegate callback, string transaction_key, int league_id)
-			: base((int)Constant.apiName.API_NAME_POST_USE_REMATCH_CAREER_MATCH, callback, null)
+			MessageCallback callback, string transaction_key, int league_id)
+			: base(Common.ApiType.UseRematchCareerMatch, callback, null)
 		{
 			m_transactionKey = transaction_key;
 			m_leagueId = league_id;
@@ -32,8 +32,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url = getApiURL(mApiinfo);
-			data = getPostData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 
 			if( data != null )
 			{
@@ -51,7 +51,7 @@ namespace Network
 			}
 			// The key the server returns replaces the public field; the key that was sent is kept
 			// separately in m_transactionKey.
-			if (!TryGetValue(data, "transaction_key", out mTransactionKey))
+			if (!GetPacketParam(data, "transaction_key", out mTransactionKey))
 			{
 				return false;
 			}

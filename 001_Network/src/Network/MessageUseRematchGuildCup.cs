@@ -5,15 +5,15 @@ namespace Network
 	/// <summary>
 	/// ギルドカップ再戦権利消費API
 	/// </summary>
-	public class MessageUseRematchGuildCup : MessageBase
+	public class MessageUseRematchGuildCup : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Spends a guild cup rematch right for the given play day and returns today's user result
 		/// and guild match result.
 		/// </summary>
 		public MessageUseRematchGuildCup(
-			CallbackDelegate callback, int nowPlayDay)
-			: base((int)Constant.apiName.API_NAME_POST_USE_REMATCH_GUILD_CUP, callback, null)
+			MessageCallback callback, int nowPlayDay)
+			: base(Common.ApiType.UseRematchGuildCup, callback, null)
 		{
 			m_nowPlayDay = nowPlayDay;
 		}
@@ -35,8 +35,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url = getApiURL(mApiinfo);
-			data = getPostData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 
 			if( data != null )
 			{

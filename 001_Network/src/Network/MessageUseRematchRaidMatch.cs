@@ -5,14 +5,14 @@ namespace Network
 	/// <summary>
 	/// ギルドレイド再戦権利消費API
 	/// </summary>
-	public class MessageUseRematchRaidMatch : MessageBase
+	public class MessageUseRematchRaidMatch : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Spends a guild raid rematch right; raid_id is posted under the key "career_raid_id".
 		/// </summary>
 		public MessageUseRematchRaidMatch(
-			CallbackDelegate callback, string transaction_key, int raid_id)
-			: base((int)Constant.apiName.API_NAME_POST_USE_REMATCH_RAID_MATCH, callback, null)
+			MessageCallback callback, string transaction_key, int raid_id)
+			: base(Common.ApiType.UseRematchRaidMatch, callback, null)
 		{
 			m_transactionKey = transaction_key;
 			m_careerRaidId = raid_id;
@@ -31,8 +31,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url = getApiURL(mApiinfo);
-			data = getPostData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 
 			if( data != null )
 			{
@@ -49,7 +49,7 @@ namespace Network
 				return false;
 			}
 			// The reply must carry "transaction_key", otherwise the call is reported as failed.
-			if (!TryGetValue(data, "transaction_key", out mTransactionKey))
+			if (!GetPacketParam(data, "transaction_key", out mTransactionKey))
 			{
 				return false;
 			}

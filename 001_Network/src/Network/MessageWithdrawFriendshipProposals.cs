@@ -5,15 +5,15 @@ namespace Network
 	/// <summary>
 	/// フレンド申請取り下げAPI
 	/// </summary>
-	public class MessageWithdrawFriendshipProposals : MessageBase
+	public class MessageWithdrawFriendshipProposals : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Withdraws a friend request to the given user and returns the refreshed friends, inviting
 		/// and invited lists.
 		/// </summary>
 		public MessageWithdrawFriendshipProposals(
-			CallbackDelegate _callback, int _userid)
-			: base((int)Constant.apiName.API_NAME_POST_WITHDRAW_FRIENDSHIP_PROPOSALS, _callback, null)
+			MessageCallback _callback, int _userid)
+			: base(Common.ApiType.WithdrawFriendshipProposals, _callback, null)
 		{
 			m_userId = _userid;
 		}
@@ -31,8 +31,8 @@ namespace Network
 
 		protected override bool SendContent(ref string _url, ref System.Collections.IDictionary _data)
 		{
-			_url = getApiURL(mApiinfo);
-			_data = getPostData();
+			_url = GetUrl(Api);
+			_data = GetCheckData();
 
 			if( _data != null )
 			{
@@ -48,7 +48,7 @@ namespace Network
 				return false;
 			}
 			System.Collections.Generic.List<object> friends = null;
-			if (!TryGetValue(data, "friends", out friends))
+			if (!GetPacketParam(data, "friends", out friends))
 			{
 				return false;
 			}
@@ -74,7 +74,7 @@ namespace Network
 			}
 			// The same local is reused for each key, so it is cleared before every lookup.
 			friends = null;
-			if (!TryGetValue(data, "inviting", out friends))
+			if (!GetPacketParam(data, "inviting", out friends))
 			{
 				return false;
 			}
@@ -96,7 +96,7 @@ namespace Network
 			}
 			friends = null;
 			// Lists parsed earlier stay assigned even if a later key is missing or fails.
-			if (!TryGetValue(data, "invited", out friends))
+			if (!GetPacketParam(data, "invited", out friends))
 			{
 				return false;
 			}

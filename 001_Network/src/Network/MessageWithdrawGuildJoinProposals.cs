@@ -5,15 +5,15 @@ namespace Network
 	/// <summary>
 	/// ギルド参加依頼取り下げAPI
 	/// </summary>
-	public class MessageWithdrawGuildJoinProposals : MessageBase
+	public class MessageWithdrawGuildJoinProposals : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Withdraws this user's join request to the given guild and returns the updated
 		/// recruitment statuses.
 		/// </summary>
 		public MessageWithdrawGuildJoinProposals(
-			CallbackDelegate callback, int guildId)
-			: base((int)Constant.apiName.API_NAME_POST_WITHDRAW_GUILD_JOIN_PROPOSALS, callback, null)
+			MessageCallback callback, int guildId)
+			: base(Common.ApiType.WithdrawGuildJoinProposals, callback, null)
 		{
 			m_guildId = guildId;
 		}
@@ -30,8 +30,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url = getApiURL(mApiinfo);
-			data = getPostData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 
 			if( data != null )
 			{
@@ -47,7 +47,7 @@ namespace Network
 				return false;
 			}
 			System.Collections.Generic.List<object> guild = null;
-			if (!TryGetValue(data, "guild_statuses", out guild))
+			if (!GetPacketParam(data, "guild_statuses", out guild))
 			{
 				return false;
 			}

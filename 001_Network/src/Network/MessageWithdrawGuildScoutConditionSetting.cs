@@ -5,15 +5,15 @@ namespace Network
 	/// <summary>
 	/// 自ユーザー勧誘条件解除API
 	/// </summary>
-	public class MessageWithdrawGuildScoutConditionSetting : MessageBase
+	public class MessageWithdrawGuildScoutConditionSetting : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Clears the user's own scout conditions; the request carries no fields, and the reply
 		/// carries nothing read beyond success.
 		/// </summary>
 		public MessageWithdrawGuildScoutConditionSetting(
-			CallbackDelegate callback)
-			: base((int)Constant.apiName.API_NAME_POST_WITHDRAW_GUILD_SCOUT_CONDITION_SETTING, callback, null)
+			MessageCallback callback)
+			: base(Common.ApiType.WithdrawGuildScoutConditionSetting, callback, null)
 		{
 		}
 
@@ -21,8 +21,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url = getApiURL(mApiinfo);
-			data = getPostData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 
 			return true;
 		}

@@ -5,15 +5,15 @@ namespace Network
 	/// <summary>
 	/// ギルド勧誘取り下げAPI
 	/// </summary>
-	public class MessageWithdrawGuildScoutProposals : MessageBase
+	public class MessageWithdrawGuildScoutProposals : Core.NetworkMessage
 	{
 		/// <summary>
 		/// Withdraws a guild invitation sent to the given user and returns the remaining
 		/// invitations.
 		/// </summary>
 		public MessageWithdrawGuildScoutProposals(
-			CallbackDelegate callback, int userId)
-			: base((int)Constant.apiName.API_NAME_POST_WITHDRAW_GUILD_SCOUT_PROPOSALS, callback, null)
+			MessageCallback callback, int userId)
+			: base(Common.ApiType.WithdrawGuildScoutProposals, callback, null)
 		{
 			m_userId = userId;
 		}
@@ -30,8 +30,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url = getApiURL(mApiinfo);
-			data = getPostData();
+			url = GetUrl(Api);
+			data = GetCheckData();
 
 			if( data != null )
 			{
@@ -47,7 +47,7 @@ namespace Network
 				return false;
 			}
 			System.Collections.Generic.List<object> guild = null;
-			if (!TryGetValue(data, "guild_invited", out guild))
+			if (!GetPacketParam(data, "guild_invited", out guild))
 			{
 				return false;
 			}

@@ -137,11 +137,11 @@ namespace PlayerAvatar
 			this.bodyTextureArray								= _uniformImage;
 		}
 
-		public void SetInfomation( UniformAvatarInfomation src, Utility.FootballerType fbType )
+		public void SetInfomation( UniformAvatarInfomation src, Player.category fbType )
 		{
 			UnityEngine.Color32[] colorTex;
 			PlayerType playerType;
-			if ( fbType == Utility.FootballerType.GoalKeeper )
+			if ( fbType == Player.category.GK )
 			{
 				colorTex					= GameStateManager.Instance.GetGoalKeeperBodyTexture( false );
 				playerType					= PlayerType.GoalKeeper;

@@ -13,8 +13,8 @@ namespace RentalPlayerSetting
 	/// </summary>
 	public class Messanger
 	{
-		private CommandList.Commands m_command;
-		public CommandList.Commands mCommand
+		private Common.ApiType m_command;
+		public Common.ApiType mCommand
 		{
 			get {return m_command;}
 			private set{m_command = value;}
@@ -165,24 +165,24 @@ namespace RentalPlayerSetting
 		// ユーザーのチーム所属情報を取得
 		public void GetUserTeam()
 		{
-			mCommand = CommandList.Commands.USER_TEAM_LIST;
+			mCommand = Common.ApiType.GetUserTeam;
 			MessageGetUserTeam message = new MessageGetUserTeam(callbackGetUserTeam, null, null, null);
-			message.SendCommand();
+			message.Send();
 			m_connect = true;
 		}
 
-		private bool callbackGetUserTeam(Message message)
+		private bool callbackGetUserTeam(Core.NetworkMessage message)
 		{
 			bool result = false;
 			// A null message returns false without clearing m_connect, so the request still counts
 			// as in flight.
 			if (message == null) return result;
-			mStatusCode = message.mStatusCode;
+			mStatusCode = message.Status;
 			
-			if (message.mCommand == CommandList.Commands.USER_TEAM_LIST) 
+			if (message.Api == Common.ApiType.GetUserTeam) 
 			{
 				MessageGetUserTeam recv_data = (MessageGetUserTeam)message;
-				if (message.mResult == true)
+				if (message.IsSuccess == true)
 				{
 					GameStateManager.mOwnedFootballerData.UpdateData(recv_data.mUserFootballers);
 					GameStateManager.UpdateTeamData(recv_data.mUserTeams);
@@ -202,7 +202,7 @@ namespace RentalPlayerSetting
 				{
 					// On failure the error dialog callback takes over and m_connect is left set;
 					// IsConnect clears it once the error dialog appears.
-					message.mErrorDialogCB = CallBackErrorDialog;
+					message.OnError = CallBackErrorDialog;
 					return false;
 				}
 			}
@@ -214,18 +214,18 @@ namespace RentalPlayerSetting
 		// カップ投稿選手設定：選手保存
 		public void SaveUserCupHelperFootballer(int pc_footballer_id)
 		{
-			mCommand = CommandList.Commands.CUP_HELPER_FOOTBALLER_SAVE;
+			mCommand = Common.ApiType.SaveUserCupHelperFootballer;
 			MessageSaveUserCupHelperFootballer message = new MessageSaveUserCupHelperFootballer(pc_footballer_id, callbackSaveUserCupHelperFootballer);
-			message.SendCommand();
+			message.Send();
 			m_connect = true;
 		}		
-		private bool callbackSaveUserCupHelperFootballer(Message message)
+		private bool callbackSaveUserCupHelperFootballer(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null) return result;
-			mStatusCode = message.mStatusCode;
+			mStatusCode = message.Status;
 			
-			if (message.mCommand == CommandList.Commands.CUP_HELPER_FOOTBALLER_SAVE && message.mResult == true)
+			if (message.Api == Common.ApiType.SaveUserCupHelperFootballer && message.IsSuccess == true)
 			{
 				result = true;
 			}
@@ -240,21 +240,21 @@ namespace RentalPlayerSetting
 		// カップ投稿選手設定：情報取得
 		public void GetUserCupHelperSetting()
 		{
-			mCommand = CommandList.Commands.CUP_HELPER_SETTING_GET;
+			mCommand = Common.ApiType.GetUserCupHelperSetting;
 			MessageGetUserCupHelperSetting message = new MessageGetUserCupHelperSetting(callbackGetUserCupHelperSetting);
-			message.SendCommand();
+			message.Send();
 			m_connect = true;
 		}
-		private bool callbackGetUserCupHelperSetting(Message message)
+		private bool callbackGetUserCupHelperSetting(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null) return result;
-			mStatusCode = message.mStatusCode;
+			mStatusCode = message.Status;
 			
-			if (message.mCommand == CommandList.Commands.CUP_HELPER_SETTING_GET) 
+			if (message.Api == Common.ApiType.GetUserCupHelperSetting) 
 			{
 				MessageGetUserCupHelperSetting recv_data = (MessageGetUserCupHelperSetting)message;
-				if (message.mResult == true)
+				if (message.IsSuccess == true)
 				{
 					mFriendManualMode = recv_data.mManualMode;
 					mFriendHelperUserId1 = recv_data.mCupHelperUserId1;
@@ -284,18 +284,18 @@ namespace RentalPlayerSetting
 		// カップ投稿選手設定：情報保存
 		public void SaveUserCupHelperSetting(int manual_mode, int user_id_1, int user_id_2, int user_id_3, int user_id_4, int user_id_5)
 		{
-			mCommand = CommandList.Commands.CUP_HELPER_SETTING_SAVE;
+			mCommand = Common.ApiType.SaveUserCupHelperSetting;
 			MessageSaveUserCupHelperSetting message = new MessageSaveUserCupHelperSetting(callbackSaveUserCupHelperSetting, manual_mode, user_id_1, user_id_2, user_id_3, user_id_4, user_id_5);
-			message.SendCommand();
+			message.Send();
 			m_connect = true;
 		}		
-		private bool callbackSaveUserCupHelperSetting(Message message)
+		private bool callbackSaveUserCupHelperSetting(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null) return result;
-			mStatusCode = message.mStatusCode;
+			mStatusCode = message.Status;
 			
-			if (message.mCommand == CommandList.Commands.CUP_HELPER_SETTING_SAVE && message.mResult == true)
+			if (message.Api == Common.ApiType.SaveUserCupHelperSetting && message.IsSuccess == true)
 			{
 				result = true;
 			}
@@ -310,22 +310,22 @@ namespace RentalPlayerSetting
 		// ギルドカップヘルパー情報取得
 		public void GetUserGuildCupHelperSetting()
 		{
-			mCommand = CommandList.Commands.GUILD_CUP_HELPER_SETTING_GET;
+			mCommand = Common.ApiType.GetUserGuildCupHelperSetting;
 			MessageGetUserGuildCupHelperSetting message = new MessageGetUserGuildCupHelperSetting(callbackGetUserGuildCupHelperSetting);
-			message.SendCommand();
+			message.Send();
 			m_connect = true;
 		}
 
-		private bool callbackGetUserGuildCupHelperSetting(Message message)
+		private bool callbackGetUserGuildCupHelperSetting(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null) return result;
-			mStatusCode = message.mStatusCode;
+			mStatusCode = message.Status;
 			
-			if (message.mCommand == CommandList.Commands.GUILD_CUP_HELPER_SETTING_GET) 
+			if (message.Api == Common.ApiType.GetUserGuildCupHelperSetting) 
 			{
 				MessageGetUserGuildCupHelperSetting recv_data = (MessageGetUserGuildCupHelperSetting)message;
-				if (recv_data.mResult == true)
+				if (recv_data.IsSuccess == true)
 				{
 					mGuildManualMode = recv_data.mManualMode;
 					mGuildHelperUserId1 = recv_data.mCupHelperUserId1;
@@ -340,7 +340,7 @@ namespace RentalPlayerSetting
 					mGuild = recv_data.mGuild;
 					result = true;
 				}
-				else if (message.mStatusCode == StatusCode.GUILD_NOT_BELONG)
+				else if (message.Status == StatusCode.GUILD_NOT_BELONG)
 				{
 					DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER5"), BaseDialog.ButtonType.Ok, 
 						RentalPlayer.CallBackDialogCommon, true, null, false);
@@ -354,7 +354,7 @@ namespace RentalPlayerSetting
 		// ギルドカップヘルパー情報保存
 		public void SaveUserGuildCupHelperSetting(int manual_mode, int user_id_1, int user_id_2, int user_id_3, int user_id_4, int user_id_5)
 		{
-			mCommand = CommandList.Commands.GUILD_CUP_HELPER_SETTING_SAVE;
+			mCommand = Common.ApiType.SaveUserGuildCupHelperSetting;
 			// Stored before sending, because the callback only learns whether the save succeeded
 			// and not which values were sent.
 			m_manual_mode = manual_mode;
@@ -364,17 +364,17 @@ namespace RentalPlayerSetting
 			m_helper_user_id_4 = user_id_4;
 			m_helper_user_id_5 = user_id_5;
 			MessageSaveUserGuildCupHelperSetting message = new MessageSaveUserGuildCupHelperSetting(callbackSaveUserGuildCupHelperSetting, manual_mode, user_id_1, user_id_2, user_id_3, user_id_4, user_id_5);
-			message.SendCommand();
+			message.Send();
 			m_connect = true;
 		}
 
-		private bool callbackSaveUserGuildCupHelperSetting(Message message)
+		private bool callbackSaveUserGuildCupHelperSetting(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null) return result;
-			mStatusCode = message.mStatusCode;
+			mStatusCode = message.Status;
 
-			if (message.mCommand == CommandList.Commands.GUILD_CUP_HELPER_SETTING_SAVE && message.mResult == true)
+			if (message.Api == Common.ApiType.SaveUserGuildCupHelperSetting && message.IsSuccess == true)
 			{
 				// The public guild fields change only on a successful save; on failure they keep
 				// the last fetched values.
@@ -397,7 +397,7 @@ namespace RentalPlayerSetting
 		/// <summary>
 		/// Only these three codes return to the title screen; every code returns true.
 		/// </summary>
-		public bool CallBackErrorDialog(Message message,StatusCode code)
+		public bool CallBackErrorDialog(Core.NetworkMessage message,StatusCode code)
 		{
 			switch( code )
 			{

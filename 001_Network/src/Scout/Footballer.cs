@@ -2,8 +2,6 @@ using System.IO;
 using UnityEngine;
 using DataType;
 using DataTable;
-using Message;
-using MessagePack;
 using PlayerAvatar;
 
 
@@ -99,7 +97,7 @@ namespace Scout
 				UniformItemSet set = null;
 
 				// キーパーは要照会
-				if (footballer.commonData.position_id == ePosition.GK)
+				if (footballer.commonData.position_id == Player.category.GK)
 				{
 					avatar = user.keeper_uniform;
 					set = user.keeper_uniform_items;
@@ -143,7 +141,7 @@ namespace Scout
 				//------------------------
 
 				// GK
-				if (footballer.commonData.position_id == ePosition.GK)
+				if (footballer.commonData.position_id == Player.category.GK)
 				{
 					is_field_player = false;
 
@@ -250,6 +248,55 @@ namespace Scout
 				footballer.levelData = null;
 				footballer = null;
 			}
+		}
+
+		/// <summary>
+		/// ウェアのプレビュー用に選手を設定する
+		/// The footballer wears the given field kit, or the keeper kit when is_field_player is
+		/// false; a missing kit leaves the user's own.
+		/// </summary>
+		public void Init(FieldUniformItems field_uniform, KeeperUniformItems keeper_uniform, int footballer_id, bool is_field_player)
+		{
+			UniformItemSet set = null;
+			if (is_field_player && field_uniform != null)
+			{
+				set = new UniformItemSet() { shirt_item_id = field_uniform.shirt_item_id, pants_item_id = field_uniform.pants_item_id, socks_item_id = field_uniform.socks_item_id, shoes_item_id = field_uniform.shoes_item_id, gloves_item_id = field_uniform.gloves_item_id };
+			}
+			else if (!is_field_player && keeper_uniform != null)
+			{
+				set = new UniformItemSet() { shirt_item_id = keeper_uniform.shirt_item_id, pants_item_id = keeper_uniform.pants_item_id, socks_item_id = keeper_uniform.socks_item_id, shoes_item_id = keeper_uniform.shoes_item_id, gloves_item_id = keeper_uniform.gloves_item_id };
+			}
+			Init(footballer_id, false, 0, set);
+		}
+
+		/// <summary>
+		/// ギルドのユニフォームで選手を設定する
+		/// The footballer is built with the user's kit, then the guild kit is laid over it
+		/// (GameStateManager.GenerateGuildUniform), the field kit or the keeper kit by
+		/// is_field_player. A number outside 1 to 11 keeps the default.
+		/// </summary>
+		public void Init(FieldGuildUniformItems field_guild_uniform, KeeperGuildUniformItems keeper_guild_uniform, int footballer_id, bool is_field_player, int _number, bool isAsync)
+		{
+			Init(footballer_id, false, _number, null, SHOES_TEX.NORMAL, isAsync);
+
+			UserData user = GameStateManager.mUserData.mValue;
+			if (m_avatar == null || user == null)
+			{
+				return;
+			}
+			Color32[] bodyTextures;
+			UniformAvatarInfomation uni;
+			if (is_field_player)
+			{
+				bodyTextures = GameStateManager.GetInstance().GenerateGuildUniform(user.field_uniform_items, field_guild_uniform);
+				uni = user.field_uniform;
+			}
+			else
+			{
+				bodyTextures = GameStateManager.GetInstance().GenerateGuildUniform(user.keeper_uniform_items, keeper_guild_uniform);
+				uni = user.keeper_uniform;
+			}
+			m_avatar.UpdateUniform(uni, bodyTextures);
 		}
 
 		/// <summary>
@@ -577,7 +624,7 @@ namespace Scout
 
 
 			// GKか
-			if (m_player.mPositionID == (int)ePosition.GK)
+			if (m_player.mPositionID == (int)Player.category.GK)
 			{
 				// ゴールキーパーの設定
 				GoalKeeper gk = m_avatar.gameObject.GetComponent<GoalKeeper>();
@@ -591,7 +638,7 @@ namespace Scout
 				gk = null;
 			}
 			// GkじゃなかったらFP
-			else if (m_player.mPositionID != (int)ePosition.none)
+			else if (m_player.mPositionID != (int)Player.category.NONE)
 			{
 				// フィールドプレイヤーの設定
 				FieldPlayer player = m_avatar.gameObject.GetComponent<FieldPlayer>();

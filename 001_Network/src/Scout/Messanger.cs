@@ -1,5 +1,4 @@
 using DataBase;
-using tallanex;
 using Network;
 using NetworkBase;
 using System;
@@ -43,7 +42,7 @@ namespace Scout
 			}
 		}
 
-		private MessageId m_command;
+		private Common.ApiType m_command;
 
 		private StatusCode m_statusCode;
 
@@ -144,7 +143,7 @@ namespace Scout
 
 		private readonly int INVALID_GACHA_ID = -1;
 
-		public MessageId mCommand
+		public Common.ApiType mCommand
 		{
 			get
 			{
@@ -475,7 +474,7 @@ namespace Scout
 			{
 				return false;
 			}
-			this.mCommand = MessageId.DEF_MSGID_MASTER;
+			this.mCommand = Common.ApiType.GetMasterVersions;
 			this.playGetMasterVersions();
 			return true;
 		}
@@ -486,10 +485,10 @@ namespace Scout
 			this.mSuccess = false;
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			new MessageGetMasterVersions(new MessageBase.Callback(this.callbackGetMasterVersions), SceneDefine.m_MasterCheckList[12]).phase2Request();
+			new MessageGetMasterVersions(new Core.NetworkMessage.MessageCallback(this.callbackGetMasterVersions), SceneDefine.m_MasterCheckList[12]).Send();
 		}
 
-		private bool callbackGetMasterVersions(MessageBase message)
+		private bool callbackGetMasterVersions(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null)
@@ -498,15 +497,15 @@ namespace Scout
 			}
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			this.mStatusCode = message.status;
-			if (message.messageId == MessageId.DEF_MSGID_MASTER)
+			this.mStatusCode = message.Status;
+			if (message.Api == Common.ApiType.GetMasterVersions)
 			{
 				MessageGetMasterVersions messageGetMasterVersions = (MessageGetMasterVersions)message;
-				if (message.success)
+				if (message.IsSuccess)
 				{
-					if (messageGetMasterVersions.mVersionsList != null && GameTotalDataManager.mInstance.CheckUpdate(messageGetMasterVersions.mVersionsList))
+					if (messageGetMasterVersions.VersionList != null && GameTotalDataManager.mInstance.CheckUpdate(messageGetMasterVersions.VersionList))
 					{
-						GameTotalDataManager.mInstance.SetupAll(messageGetMasterVersions.mVersionsList, true, null);
+						GameTotalDataManager.mInstance.SetupAll(messageGetMasterVersions.VersionList, true, null);
 						this.mMasterDownload = true;
 						this.mMasterDownloadDialog = false;
 					}
@@ -535,7 +534,7 @@ namespace Scout
 			{
 				return false;
 			}
-			this.mCommand = MessageId.GET_PLAY_GACHAS;
+			this.mCommand = Common.ApiType.GetPlayGachas;
 			this.playGetPlayGachas();
 			return true;
 		}
@@ -562,10 +561,10 @@ namespace Scout
 				this.m_stepupLimitOver = false;
 			}
 			this.mRetryEndTime = null;
-			new MessageGetPlayGachas(new MessageBase.Callback(this.callbackGetPlayGachas), SceneDefine.m_MasterCheckList[12], new MessageBase.ErrorCallback(this.callbackErrorDialogGetPlayGachas)).phase2Request();
+			new MessageGetPlayGachas(new Core.NetworkMessage.MessageCallback(this.callbackGetPlayGachas), SceneDefine.m_MasterCheckList[12], new Core.NetworkMessage.ErrorCallback(this.callbackErrorDialogGetPlayGachas)).Send();
 		}
 
-		private bool callbackGetPlayGachas(MessageBase message)
+		private bool callbackGetPlayGachas(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null)
@@ -574,11 +573,11 @@ namespace Scout
 			}
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			this.mStatusCode = message.status;
-			if (message.messageId == MessageId.GET_PLAY_GACHAS)
+			this.mStatusCode = message.Status;
+			if (message.Api == Common.ApiType.GetPlayGachas)
 			{
 				MessageGetPlayGachas messageGetPlayGachas = (MessageGetPlayGachas)message;
-				if (message.success)
+				if (message.IsSuccess)
 				{
 					if (messageGetPlayGachas.mUserGachas != null && messageGetPlayGachas.mUserGachas.Count > 0)
 					{
@@ -627,9 +626,9 @@ namespace Scout
 					// what is shown.
 					this.removeAdditionGachaResult();
 					this.duplicateGachaResults();
-					if (messageGetPlayGachas.mMasterVersions != null && GameTotalDataManager.mInstance.CheckUpdate(messageGetPlayGachas.mMasterVersions))
+					if (messageGetPlayGachas.VersionList != null && GameTotalDataManager.mInstance.CheckUpdate(messageGetPlayGachas.VersionList))
 					{
-						GameTotalDataManager.mInstance.SetupAll(messageGetPlayGachas.mMasterVersions, true, null);
+						GameTotalDataManager.mInstance.SetupAll(messageGetPlayGachas.VersionList, true, null);
 						this.mMasterDownload = true;
 						this.mMasterDownloadDialog = false;
 					}
@@ -650,7 +649,7 @@ namespace Scout
 		/// Error callback for loading the draw list: any non-success status marks both the dialog
 		/// and its close as done and ends the connection, so callers polling mConnect stop waiting.
 		/// </summary>
-		private bool callbackErrorDialogGetPlayGachas(MessageBase message, StatusCode status)
+		private bool callbackErrorDialogGetPlayGachas(Core.NetworkMessage message, StatusCode status)
 		{
 			bool result = false;
 			if (message == null)
@@ -659,8 +658,8 @@ namespace Scout
 			}
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			this.mStatusCode = message.status;
-			if (message.status != StatusCode.SUCCESS)
+			this.mStatusCode = message.Status;
+			if (message.Status != StatusCode.SUCCESS)
 			{
 				this.mErrDialog = true;
 				this.mErrDialogClose = true;
@@ -677,7 +676,7 @@ namespace Scout
 			{
 				return false;
 			}
-			this.mCommand = MessageId.PLAY_GACHAS;
+			this.mCommand = Common.ApiType.PlayGacha;
 			if (this.m_scout != null)
 			{
 				this.m_scout.ResetReviewFlag();
@@ -702,10 +701,10 @@ namespace Scout
 				new MasterVersion(DataBase.ManagerBase<GachaUnitsDataManager, GachaUnitsData>.GetDatabaseName(), DataBase.ManagerBase<GachaUnitsDataManager, GachaUnitsData>.GetMasterVersion()),
 				new MasterVersion(DataBase.ManagerBase<CampaignSchedulesDataManager, CampaignSchedulesData>.GetDatabaseName(), DataBase.ManagerBase<CampaignSchedulesDataManager, CampaignSchedulesData>.GetMasterVersion())
 			};
-			new MessagePlayGacha(new MessageBase.Callback(this.callbackPlayGacha), this.mTransactionKey, this.mScheduleId, this.mStepId, new int?(this.mUsePriorityTicket), list, Messanger.m_CampaignScheduleIDs).phase2Request();
+			new MessagePlayGacha(new Core.NetworkMessage.MessageCallback(this.callbackPlayGacha), this.mTransactionKey, this.mScheduleId, this.mStepId, new int?(this.mUsePriorityTicket), list, Messanger.m_CampaignScheduleIDs).Send();
 		}
 
-		private bool callbackPlayGacha(MessageBase message)
+		private bool callbackPlayGacha(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null)
@@ -714,11 +713,11 @@ namespace Scout
 			}
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			this.mStatusCode = message.status;
-			if (message.messageId == MessageId.PLAY_GACHAS)
+			this.mStatusCode = message.Status;
+			if (message.Api == Common.ApiType.PlayGacha)
 			{
 				MessagePlayGacha messagePlayGacha = (MessagePlayGacha)message;
-				if (message.success)
+				if (message.IsSuccess)
 				{
 					if (messagePlayGacha.mGachaResults != null && messagePlayGacha.mGachaResults.Count > 0)
 					{
@@ -788,7 +787,7 @@ namespace Scout
 			{
 				return false;
 			}
-			this.mCommand = MessageId.CANCEL_RETRY_GACHA;
+			this.mCommand = Common.ApiType.CancelRetryGacha;
 			this.playCancelRetryGacha(id);
 			return true;
 		}
@@ -799,10 +798,10 @@ namespace Scout
 			this.mSuccess = false;
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			new MessageCancelRetryGacha(new MessageBase.Callback(this.callbackCancelRetryGacha), this.mTransactionKey, id).phase2Request();
+			new MessageCancelRetryGacha(new Core.NetworkMessage.MessageCallback(this.callbackCancelRetryGacha), this.mTransactionKey, id).Send();
 		}
 
-		private bool callbackCancelRetryGacha(MessageBase message)
+		private bool callbackCancelRetryGacha(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null)
@@ -811,11 +810,11 @@ namespace Scout
 			}
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			this.mStatusCode = message.status;
-			if (message.messageId == MessageId.CANCEL_RETRY_GACHA)
+			this.mStatusCode = message.Status;
+			if (message.Api == Common.ApiType.CancelRetryGacha)
 			{
 				MessageCancelRetryGacha messageCancelRetryGacha = (MessageCancelRetryGacha)message;
-				if (message.success)
+				if (message.IsSuccess)
 				{
 					// A cancelled retry ends the transaction, so the key is cleared before
 					// msgChatRarityGet, which then announces the kept results.
@@ -885,7 +884,7 @@ namespace Scout
 			{
 				return false;
 			}
-			this.mCommand = MessageId.RESET_BOX_GACHA;
+			this.mCommand = Common.ApiType.ResetBoxGacha;
 			this.playResetBoxGacha(id);
 			return true;
 		}
@@ -896,10 +895,10 @@ namespace Scout
 			this.mSuccess = false;
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			new MessageResetBoxGacha(new MessageBase.Callback(this.callbackResetBoxGacha), id).phase2Request();
+			new MessageResetBoxGacha(new Core.NetworkMessage.MessageCallback(this.callbackResetBoxGacha), id).Send();
 		}
 
-		private bool callbackResetBoxGacha(MessageBase message)
+		private bool callbackResetBoxGacha(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null)
@@ -908,11 +907,11 @@ namespace Scout
 			}
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			this.mStatusCode = message.status;
-			if (message.messageId == MessageId.RESET_BOX_GACHA)
+			this.mStatusCode = message.Status;
+			if (message.Api == Common.ApiType.ResetBoxGacha)
 			{
 				MessageResetBoxGacha messageResetBoxGacha = (MessageResetBoxGacha)message;
-				if (message.success)
+				if (message.IsSuccess)
 				{
 					if (messageResetBoxGacha.mUserGachas != null && messageResetBoxGacha.mUserGachas.Count > 0)
 					{
@@ -941,7 +940,7 @@ namespace Scout
 			{
 				return false;
 			}
-			this.mCommand = MessageId.GET_GACHA_HISTORIES;
+			this.mCommand = Common.ApiType.GetGachaHistories;
 			this.playGachaFootballerHistories(page);
 			return true;
 		}
@@ -957,10 +956,10 @@ namespace Scout
 			this.mGachaHistories = null;
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			new MessageGetGachaHistories(new MessageBase.Callback(this.callbackGetGachaFootballerHistories), page).phase2Request();
+			new MessageGetGachaHistories(new Core.NetworkMessage.MessageCallback(this.callbackGetGachaFootballerHistories), page).Send();
 		}
 
-		private bool callbackGetGachaFootballerHistories(MessageBase message)
+		private bool callbackGetGachaFootballerHistories(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null)
@@ -969,11 +968,11 @@ namespace Scout
 			}
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			this.mStatusCode = message.status;
-			if (message.messageId == MessageId.GET_GACHA_HISTORIES)
+			this.mStatusCode = message.Status;
+			if (message.Api == Common.ApiType.GetGachaHistories)
 			{
 				MessageGetGachaHistories messageGetGachaHistories = (MessageGetGachaHistories)message;
-				if (message.success)
+				if (message.IsSuccess)
 				{
 					this.mNowPage = messageGetGachaHistories.mNowPage;
 					// The minimum page is 1 only when the server reports any pages; with no
@@ -1006,7 +1005,7 @@ namespace Scout
 			{
 				return false;
 			}
-			this.mCommand = MessageId.SELL_ITEMS;
+			this.mCommand = Common.ApiType.SellItem;
 			this.playSellItem(ref result);
 			return true;
 		}
@@ -1026,14 +1025,14 @@ namespace Scout
 			if (result.gacha_result == ScoutScene.AddFootballerToUserFootballer || result.gacha_result == ScoutScene.AddFootballerToClubHouse)
 			{
 				list.Add(new SellItem(2, result.target_value, 1));
-				new MessageSellItem(new MessageBase.Callback(this.callbackSellItem), list).phase2Request();
+				new MessageSellItem(new Core.NetworkMessage.MessageCallback(this.callbackSellItem), list).Send();
 			}
 			else if (result.gacha_result == ScoutScene.AddFootballerToBox || result.gacha_result == ScoutScene.AddFootballerToBox2 || result.gacha_result == ScoutScene.AddItemToBox1)
 			{
 				int? user_box_id = result.user_box_id;
 				if (user_box_id.HasValue)
 				{
-					new MessageSellUserBoxItem(new MessageBase.Callback(this.callbackSellItem), result.user_box_id.Value).phase2Request();
+					new MessageSellUserBoxItem(new Core.NetworkMessage.MessageCallback(this.callbackSellItem), result.user_box_id.Value).Send();
 				}
 				else
 				{
@@ -1044,7 +1043,7 @@ namespace Scout
 			else if (result.gacha_result == ScoutScene.AddItemToStacks)
 			{
 				list.Add(new SellItem(1, result.target_value, result.cnt));
-				new MessageSellItem(new MessageBase.Callback(this.callbackSellItem), list).phase2Request();
+				new MessageSellItem(new Core.NetworkMessage.MessageCallback(this.callbackSellItem), list).Send();
 			}
 			else
 			{
@@ -1054,7 +1053,7 @@ namespace Scout
 			}
 		}
 
-		private bool callbackSellItem(MessageBase message)
+		private bool callbackSellItem(Core.NetworkMessage message)
 		{
 			bool result = false;
 			if (message == null)
@@ -1063,11 +1062,11 @@ namespace Scout
 			}
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			this.mStatusCode = message.status;
-			if (message.messageId == MessageId.SELL_ITEMS)
+			this.mStatusCode = message.Status;
+			if (message.Api == Common.ApiType.SellItem)
 			{
 				MessageSellItem messageSellItem = (MessageSellItem)message;
-				if (message.success)
+				if (message.IsSuccess)
 				{
 					if (messageSellItem.mUserFootballers != null)
 					{
@@ -1088,9 +1087,9 @@ namespace Scout
 					this.mSuccess = false;
 				}
 			}
-			else if (message.messageId == MessageId.SELL_USER_BOX_ITEM)
+			else if (message.Api == Common.ApiType.SellUserBoxItem)
 			{
-				if (message.success)
+				if (message.IsSuccess)
 				{
 					this.mSuccess = true;
 					result = true;
@@ -1435,7 +1434,7 @@ namespace Scout
 		/// layer's own error dialog sets mErrDialogClose when closed, and mErrDialog marks that
 		/// this path was taken.
 		/// </summary>
-		private void callErrorDialog(MessageBase message)
+		private void callErrorDialog(Core.NetworkMessage message)
 		{
 			bool flag = true;
 			for (int i = 0; i < this.errorDataTable.Length; i++)
@@ -1443,10 +1442,10 @@ namespace Scout
 				ErrorData errorData = this.errorDataTable[i];
 				if (errorData != null)
 				{
-					if (message.status == errorData.code)
+					if (message.Status == errorData.code)
 					{
 						string inText = null;
-						inText = ((!errorData.disp) ? TextUtil.Format(TextDataManager.Change(errorData.text), new object[0]) : TextUtil.Format(TextDataManager.Change(errorData.text), new object[]
+						inText = ((!errorData.disp) ? StringUtility.Format(TextDataManager.Change(errorData.text), new object[0]) : StringUtility.Format(TextDataManager.Change(errorData.text), new object[]
 						{
 							(int)errorData.code
 						}));
@@ -1458,7 +1457,7 @@ namespace Scout
 			}
 			if (flag)
 			{
-				message.fail = new MessageBase.ErrorCallback(this.CallBackErrorDialog);
+				message.OnError = new Core.NetworkMessage.ErrorCallback(this.CallBackErrorDialog);
 				this.mErrDialog = true;
 			}
 		}
@@ -1468,7 +1467,7 @@ namespace Scout
 			ScoutScene.CallBackDialogCommon(dialog, result);
 		}
 
-		public bool CallBackErrorDialog(MessageBase message, StatusCode code)
+		public bool CallBackErrorDialog(Core.NetworkMessage message, StatusCode code)
 		{
 			this.mErrDialogClose = true;
 			return true;
@@ -1489,7 +1488,7 @@ namespace Scout
 						OwnedFootballerData ownedFootballerData = ScoutScene.GetOwnedFootballerData(gachaResult, this.m_scout.m_UsedMyTicket);
 						if (ownedFootballerData != null && ownedFootballerData.commonData != null && this.isRarityCheck(ownedFootballerData.commonData.rarity_id))
 						{
-							string text = TextUtil.Format(TextDataManager.Change("MSG_CHAT_T_7GET"), new object[]
+							string text = StringUtility.Format(TextDataManager.Change("MSG_CHAT_T_7GET"), new object[]
 							{
 								value.club_name,
 								value.short_club_name,

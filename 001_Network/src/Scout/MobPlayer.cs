@@ -3,8 +3,6 @@ using System.Text;
 using UnityEngine;
 using DataType;
 using DataTable;
-using Message;
-using MessagePack;
 using PlayerAvatar;
 
 namespace Scout
@@ -146,11 +144,11 @@ namespace Scout
 			int num = UNIFORM_NUMBER;
 			// Without user data, uni keeps its defaults, so the number texture name is built from
 			// a default number_id.
-			string name = StringUtils.Format(PlayerAttributeExtensions.GetNameFormat(BodyPart.Number, PlayerType.FieldPlayer), uni.number_id, uni.number_id, num);
+			string name = StringUtility.Format(PlayerAttributeExtensions.GetNameFormat(BodyPart.Number, PlayerType.FieldPlayer), uni.number_id, uni.number_id, num);
 			numberTexture = loadTexture(ref name);
 
 			string asset_name = AssetBundleData.GetScoutAssetFileName(AssetBundleData.SCOUT.PREFAB);
-			string file_name = StringUtils.Format(asset_name, PREFAB_ASSETBUNDLE_NO);
+			string file_name = StringUtility.Format(asset_name, PREFAB_ASSETBUNDLE_NO);
 			if (!string.IsNullOrEmpty(file_name))
 			{
 				if (AssetBundleLoader.mInstance.IsExistFile(file_name))

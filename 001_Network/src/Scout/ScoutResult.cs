@@ -713,7 +713,7 @@ namespace Scout
 					uniformInfo.shoes_id = GameStateManager.mUserData.mValue.field_uniform_items.shoes_item_id;
 					uniformInfo.gloves_id = GameStateManager.mUserData.mValue.field_uniform_items.gloves_item_id;
 					uniformInfo.player_type = PlayerAvatarType.FieldPlayer;
-					info.SetInfomation(uniformInfo, GameStateManager.iag.GetFeildPlayerBodyTexture(false));
+					info.SetInfomation(uniformInfo, GameStateManager.Instance.GetFeildPlayerBodyTexture(false));
 					// Field players render with number 10 and keepers with number 1. A position
 					// outside these cases gets no uniform settings.
 					info.uniformNumber = 10;
@@ -725,7 +725,7 @@ namespace Scout
 					uniformInfo.shoes_id = GameStateManager.mUserData.mValue.keeper_uniform_items.shoes_item_id;
 					uniformInfo.gloves_id = GameStateManager.mUserData.mValue.keeper_uniform_items.gloves_item_id;
 					uniformInfo.player_type = PlayerAvatarType.GoalKeeper;
-					info.SetInfomation(uniformInfo, GameStateManager.iag.GetGoalKeeperBodyTexture(false));
+					info.SetInfomation(uniformInfo, GameStateManager.Instance.GetGoalKeeperBodyTexture(false));
 					info.uniformNumber = 1;
 					break;
 			}

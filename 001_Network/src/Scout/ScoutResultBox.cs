@@ -150,7 +150,7 @@ namespace Scout
 					}
 
 					// Reset ?
-					if (m_dialogResult == (int)Dialog.SELECT_ITEM.A)
+					if (m_dialogResult == (int)BaseDialog.Result.Yes)
 					{
 						// Success ?
 						if (message != null &&
@@ -164,7 +164,7 @@ namespace Scout
 							m_state			= State.RESET;
 						}
 					}
-					else if (m_dialogResult == (int)Dialog.SELECT_ITEM.B || m_dialogResult == (int)Dialog.SELECT_ITEM.C)
+					else if (m_dialogResult == (int)BaseDialog.Result.No || m_dialogResult == (int)BaseDialog.Result.Close)
 					{
 						// Panel.off.
 						gameObject.SetActive(false);
@@ -197,7 +197,7 @@ namespace Scout
 						generate();
 
 						// DisplayDialog confirmation.
-                        DialogManager.mInstance.CallAppliDialogBase(TextUtility.Sprintf(TextDataManager.Change("MSG_GACHA_D_CHECK12")),
+                        DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format(TextDataManager.Change("MSG_GACHA_D_CHECK12")),
                                                BaseDialog.ButtonType.Ok, new Dialog.Callback(callBackDialogCommon), true, null, false);
 					}
 				}
@@ -212,10 +212,10 @@ namespace Scout
         public void ClickResetButton()
         {
 			// Initialize dialog result.
-			m_dialogResult							= (int)Dialog.SELECT_ITEM.NONE;
+			m_dialogResult							= (int)BaseDialog.Result.Kind;
 
 			// Dialog Open.
-            DialogManager.mInstance.CallAppliDialogBase(TextUtility.Sprintf(TextDataManager.Change("MSG_GACHA_D_CHECK11")), BaseDialog.ButtonType.YesNoClose, new Dialog.Callback(callBackDialogCommon), true, null, false);
+            DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format(TextDataManager.Change("MSG_GACHA_D_CHECK11")), BaseDialog.ButtonType.YesNoClose, new Dialog.Callback(callBackDialogCommon), true, null, false);
 
 			// Confirmation of resetting state.
 			m_state									= State.CONFIRM;
@@ -366,7 +366,7 @@ namespace Scout
 			{
 				if (eBoxTexts[box_index].title != null && box_index < TEXT_BOX_RARERITY_NUM.Length)
 				{
-                    eBoxTexts[box_index].title.text = TextUtility.Sprintf(TextDataManager.Change("MSG_GACHA_T_BOX_03"), TEXT_BOX_RARERITY_NUM[box_index].ToString());
+                    eBoxTexts[box_index].title.text = StringUtility.Format(TextDataManager.Change("MSG_GACHA_T_BOX_03"), TEXT_BOX_RARERITY_NUM[box_index].ToString());
 				}
 
 				if (eBoxTexts[box_index].speciality != null)
@@ -386,7 +386,7 @@ namespace Scout
 						int scored							= (amount - num);
 						result								+= scored;
 
-						eBoxTexts[box_index].value.text		= TextUtility.Sprintf(TextDataManager.Change("MSG_GACHA_T_BOX_18"), scored.ToString(), amount.ToString());
+						eBoxTexts[box_index].value.text		= StringUtility.Format(TextDataManager.Change("MSG_GACHA_T_BOX_18"), scored.ToString(), amount.ToString());
 					}
 					else
 					{

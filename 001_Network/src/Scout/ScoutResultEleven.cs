@@ -148,15 +148,15 @@ namespace Scout
 				{
 					if (ScoutScene.IsGachaResultAllPlayer(message.mGachaResults))
 					{
-                        eText.text = TextUtility.Sprintf(TextDataManager.Change("MSG_GACHARESULT_D_CHECK17"), message.mGachaResults.Count.ToString());
+                        eText.text = StringUtility.Format(TextDataManager.Change("MSG_GACHARESULT_D_CHECK17"), message.mGachaResults.Count.ToString());
 					}
 					else if(ScoutScene.IsGachaResultAllItem(message.mGachaResults))
 					{
-						eText.text					= TextUtility.Sprintf(TextDataManager.Change("MSG_GACHARESULT_D_CHECK17_ITEM"), message.mGachaResults.Count.ToString());
+						eText.text					= StringUtility.Format(TextDataManager.Change("MSG_GACHARESULT_D_CHECK17_ITEM"), message.mGachaResults.Count.ToString());
 					}
 					else if(ScoutScene.IsGachaResultMixture(message.mGachaResults))
 					{
-                        eText.text = TextUtility.Sprintf(TextDataManager.Change("MSG_GACHARESULT_D_CHECK17_MIX"), ScoutScene.GetGachaResultPlayerCount(message.mGachaResults).ToString(), ScoutScene.GetGachaResultItemCount(message.mGachaResults).ToString());
+                        eText.text = StringUtility.Format(TextDataManager.Change("MSG_GACHARESULT_D_CHECK17_MIX"), ScoutScene.GetGachaResultPlayerCount(message.mGachaResults).ToString(), ScoutScene.GetGachaResultItemCount(message.mGachaResults).ToString());
 					}
 				}
 

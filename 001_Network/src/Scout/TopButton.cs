@@ -125,7 +125,7 @@ namespace Scout
 			
 			if (eTextScoutTitle != null)
 			{
-				eTextScoutTitle.text = Language.Format( TextDataManager.Change("MSG_GACHAHISTORY_T_10"), schedule.name);
+				eTextScoutTitle.text = StringUtility.Format( TextDataManager.Change("MSG_GACHAHISTORY_T_10"), schedule.name);
 			}
 
 			if (eInfoButton != null)
@@ -216,15 +216,15 @@ namespace Scout
 					if (schedule.step_num > SCOUT_STEP_1 && step.step < SCOUT_STEP_2 && first_cost != second_cost)
 					{
 						// ステップアップガチャの初回で次ステップと費用が異なれば取り消し線付きで表示する
-						eTextCostValue[index].text = Language.Format(TextDataManager.Change("MSG_GACHAMENU_T_ICON_03_DISCOUNT"), second_cost.ToString(), first_cost.ToString(), first_cost.ToString());
+						eTextCostValue[index].text = StringUtility.Format(TextDataManager.Change("MSG_GACHAMENU_T_ICON_03_DISCOUNT"), second_cost.ToString(), first_cost.ToString(), first_cost.ToString());
 					}
 					else if (schedule.step_num > SCOUT_STEP_1)
 					{
-						eTextCostValue[index].text = Language.Format(TextDataManager.Change("MSG_GACHAMENU_T_ICON_03"), second_cost.ToString(), second_cost.ToString());
+						eTextCostValue[index].text = StringUtility.Format(TextDataManager.Change("MSG_GACHAMENU_T_ICON_03"), second_cost.ToString(), second_cost.ToString());
 					}
 					else
 					{
-						eTextCostValue[index].text = Language.Format(TextDataManager.Change("MSG_GACHAMENU_T_ICON_03"), first_cost.ToString(), first_cost.ToString());
+						eTextCostValue[index].text = StringUtility.Format(TextDataManager.Change("MSG_GACHAMENU_T_ICON_03"), first_cost.ToString(), first_cost.ToString());
 					}
 				}
 			}

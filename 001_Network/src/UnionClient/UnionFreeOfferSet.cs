@@ -171,7 +171,7 @@ namespace UnionClient
 			if(isEdit())
 			{
 				DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change(TextDataManager.MSG_COMMON_D_WINDOWCLOSE)), BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) => {
-					if (result == (int)BaseDialog.RetType.YES)
+					if (result == (int)BaseDialog.Result.Yes)
 					{
 						if (m_unionScene != null)
 						{
@@ -332,7 +332,7 @@ namespace UnionClient
 		{
 			// Labels are refreshed even on a negative result, so cancelling a selection redraws
 			// the current choice unchanged.
-			if (result == (int)Dialog.Result.POSITIVE)
+			if (result == (int)SelectWindowDialog.Result.OK)
 			{
 				SelectWindowDialog castDialog = (SelectWindowDialog)dialog;
 				m_selectNationalityId = castDialog.GetToggleId();
@@ -345,7 +345,7 @@ namespace UnionClient
 
 		private void callbackLanguageSelectDialog(Dialog dialog, int result)
 		{
-			if(result == (int)Dialog.Result.POSITIVE)
+			if(result == (int)SelectWindowDialog.Result.OK)
 			{
 				SelectWindowDialog castDialog = (SelectWindowDialog)dialog;
 				m_selectLanguageId = castDialog.GetToggleId();
@@ -358,7 +358,7 @@ namespace UnionClient
 
 		private void callbackStanceSelectDialog(Dialog dialog, int result)
 		{
-			if (result == (int)Dialog.Result.POSITIVE)
+			if (result == (int)SelectWindowDialog.Result.OK)
 			{
 				SelectWindowDialog castDialog = (SelectWindowDialog)dialog;
 				m_selectStanceId = castDialog.GetToggleId();
@@ -672,7 +672,7 @@ namespace UnionClient
 
 			DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) => {
 
-				if (result == (int)BaseDialog.RetType.YES)
+				if (result == (int)BaseDialog.Result.Yes)
 				{
 					// The withdraw request is sent only after the player confirms; Update then
 					// waits for its result.

@@ -932,7 +932,7 @@ namespace UnionClient {
 				if(! UnionMessenger.Instance.IsConnect() ) {
 					// The flow moves to the fade-out only when the request finished with no error
 					// status. Otherwise it stays in this state.
-					if(UnionMessenger.Instance.mStatusCode == HttpStatusCode.None) {
+					if(UnionMessenger.Instance.mStatusCode == StatusCode.None) {
 						// フェード開始
 						Fader.Instance.FadeStart(Fader.Type.FADE_OUT, 0.25f, false);
 

@@ -816,7 +816,7 @@ namespace UnionClient
 			{
 				// 捜査設定
 				case SubState.INIT:
-					if (UnionUtility.IsGuildToOffer(GameStateManager.UserID))
+					if (UnionUtility.IsGuildToOffer(GameStateManager.UserId))
 					{
 						UnionSearchUser.OpenUserSearchSettingDialog(new Dialog.Callback(callbackUserSearchDialog));
 						m_is_search_start = false;
@@ -1618,7 +1618,7 @@ namespace UnionClient
 						// When the dismissed sub leader is the current user, the screen leaves
 						// after the dialog closes instead of reloading, because the user no longer
 						// holds the role that this list was opened with.
-						if (m_GuildScoutUserData.other_user.user_id == GameStateManager.UserID)
+						if (m_GuildScoutUserData.other_user.user_id == GameStateManager.UserId)
 						{
 							m_subState = SubState.EXIT;
 						}
@@ -1705,11 +1705,11 @@ namespace UnionClient
 										// slot the new leader held. When the target holds no sub
 										// leader slot, both ids stay null and SaveGuild receives
 										// no sub leader change.
-										sub_leader_id1 = GameStateManager.UserID;
+										sub_leader_id1 = GameStateManager.UserId;
 									}
 									else if (position == UnionUtility.UnionPosition.SUB_LEADER2)
 									{
-										sub_leader_id2 = GameStateManager.UserID;
+										sub_leader_id2 = GameStateManager.UserId;
 									}
 									UnionMessenger.Instance.SaveGuild(null, null, null, null, null, null, null, null, sub_leader_id1, sub_leader_id2);
 									m_subState = SubState.MAIN;
@@ -1797,7 +1797,7 @@ namespace UnionClient
 							{
 								if (_result == 1)
 								{
-									int user_id = GameStateManager.UserID;
+									int user_id = GameStateManager.UserId;
 									// The current user's id goes in the eighth SaveGuild argument,
 									// and both sub leader slots are left null.
 									UnionMessenger.Instance.SaveGuild(null, null, null, null, null, null, null, user_id, null, null);
@@ -2036,10 +2036,10 @@ namespace UnionClient
 					if(master_id == data_list[ii].other_user.user_id)
 					{
 						int day = GameConstantDataManager.Get("MASTER_CHANGE_LOGIN_DAY").intValue;
-						DateTime std_play_at = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.DB_ASIA).AddDays(-day);
+						DateTime std_play_at = GameStateManager.GetTimeZoneTypeTime((int)GameStateManager.TimeZoneType.UTC).AddDays(-day);
 						// played_at is parsed with DateTime.Parse, which throws on a null or
 						// malformed string.
-						DateTime play_at = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.DB_ASIA, DateTime.Parse(data_list[ii].other_user.played_at));
+						DateTime play_at = GameStateManager.GetTimeZoneTypeTime((int)GameStateManager.TimeZoneType.UTC, DateTime.Parse(data_list[ii].other_user.played_at));
 
 						// If the leader last played more than MASTER_CHANGE_LOGIN_DAY days before
 						// the current DB_ASIA time, the list switches to DISMISS_LEADER display so

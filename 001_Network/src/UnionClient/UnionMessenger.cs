@@ -47,7 +47,7 @@ namespace UnionClient
 		}
 		
 		// クラブ通信メッセージ
-		public A.ah       mCommand      { get; private set; }       // 通信を行ったメッセージ
+		public Common.ApiType mCommand      { get; private set; }       // 通信を行ったメッセージ
 		/// <summary>
 		/// Set by every callback that gets a non-null message, whether the reply succeeded or
 		/// failed, so it always holds the latest reply.
@@ -252,7 +252,7 @@ namespace UnionClient
 		/// @brief クラブ作成
 		public void GuildSignUp(string name, int nationality_id, int language_id, int stance_id, string comment, string chat_room_id)
 		{
-			mCommand = A.ah.GUILD_SIGNUP;
+			mCommand = Common.ApiType.GuildSignUp;
 
             // The new club starts with the emblem and both uniform sets taken from game constants,
             // not from caller input.
@@ -280,24 +280,24 @@ namespace UnionClient
 			m_connect = true;
 		}
 		
-		private bool callbackGuildSignUp(A.ai message)
+		private bool callbackGuildSignUp(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GUILD_SIGNUP)
+			if (message.Api == Common.ApiType.GuildSignUp)
 			{
-				if (message.iaz == true)
+				if (message.IsSuccess == true)
 				{
 					// The callbacks return true for success and for the error codes they handle
 					// themselves. False means the caller must deal with the status.
 					ret = true;
 				}
-				else if(( message.iba == StatusCode.GUILD_ALREADY_BELONGS ))
+				else if(( message.Status == StatusCode.GUILD_ALREADY_BELONGS ))
 				{
 					mNotBelong = false;
 					ret = true;
@@ -312,7 +312,7 @@ namespace UnionClient
 		/// @brief クラブ情報取得
 		public void GetGuild(int? guild_id = null)
 		{
-			mCommand = A.ah.GET_GUILD;
+			mCommand = Common.ApiType.GetGuild;
 
             // A null guild_id asks for the player's own club, and only then is the whole cache
             // reset first. Fetching another club keeps the current data.
@@ -328,20 +328,20 @@ namespace UnionClient
 			m_connect = true;
 		}
 
-		private bool callbackGetGuild(A.ai message)
+		private bool callbackGetGuild(Core.NetworkMessage message)
 		{
 			bool ret = false;
 
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 
-			if (message.iax == A.ah.GET_GUILD)
+			if (message.Api == Common.ApiType.GetGuild)
 			{
 				MessageGetGuild GetGuildMes = (MessageGetGuild)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					// A null guild in the reply keeps the previous mGuild.
 					if( GetGuildMes.mGuild != null ) {
@@ -387,14 +387,14 @@ namespace UnionClient
 
 					// Master data in the reply is applied at once. mMasterDownload lets
 					// MasterDownload later check whether a restart dialog is needed.
-					if (GetGuildMes.ibd != null)
+					if (GetGuildMes.VersionList != null)
 					{
-						GameTotalDataManager.mInstance.SetupAll( GetGuildMes.ibd, true );
+						GameTotalDataManager.mInstance.SetupAll( GetGuildMes.VersionList, true );
 						mMasterDownload = true;
 					}
 
 				}
-				else if (message.iba == StatusCode.GUILD_NOT_BELONG)
+				else if (message.Status == StatusCode.GUILD_NOT_BELONG)
 				{
 					mNotBelong = true;
 					ret = true;
@@ -419,7 +419,7 @@ namespace UnionClient
 				                    , int? sub_master2_user_id)
 		{
 
-			mCommand = A.ah.SAVE_GUILD;
+			mCommand = Common.ApiType.SaveGuild;
 		
 			// Each null argument means "unchanged" and is filled from mGuild, so mGuild must
 			// already be loaded before this is called. Only the arguments themselves, nulls
@@ -442,18 +442,18 @@ namespace UnionClient
 			m_connect = true;
 		}
 		
-		private bool callbackSaveGuild(A.ai message)
+		private bool callbackSaveGuild(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.SAVE_GUILD)
+			if (message.Api == Common.ApiType.SaveGuild)
 			{
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					// Role reconciliation runs before anything is copied into mGuild. If the
 					// master changed, any sub-master slot that holds the new master is cleared to
@@ -512,12 +512,12 @@ namespace UnionClient
 					
 					ret = true;
 				}
-				else if (message.iba == StatusCode.GUILD_NOT_BELONG)
+				else if (message.Status == StatusCode.GUILD_NOT_BELONG)
 				{
 					mNotBelong = true;
 					ret = true;
 				}
-				else if (message.iba == StatusCode.REQUIREMENTS)
+				else if (message.Status == StatusCode.REQUIREMENTS)
 				{
 					mNotBelong = false;
 					ret = true;
@@ -537,27 +537,27 @@ namespace UnionClient
 		/// @brief クラブユーザー情報取得
 		public void GetGuildUsers(int? guild_id = null)
 		{
-			mCommand = A.ah.GET_GUILD_USERS;
+			mCommand = Common.ApiType.GetGuildUsers;
 			
 			new MessageGetGuildUsers(callbackGetGuildUsers, guild_id).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackGetGuildUsers(A.ai message)
+		private bool callbackGetGuildUsers(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_USERS)
+			if (message.Api == Common.ApiType.GetGuildUsers)
 			{
 				MessageGetGuildUsers GetGuildUsersMes = (MessageGetGuildUsers)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					if( GetGuildUsersMes.mGuildMembers != null ) {
 						mGuildMembers = GetGuildUsersMes.mGuildMembers;
@@ -577,7 +577,7 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if (message.iba == StatusCode.GUILD_NOT_BELONG)
+				else if (message.Status == StatusCode.GUILD_NOT_BELONG)
 				{
 					mNotBelong = true;
 					ret = true;
@@ -592,7 +592,7 @@ namespace UnionClient
 		/// @brief クラブ候補者取得
 		public void GetGuildCandidates(int? cnt, int type, string value, UnionSearchMode mode, int? own_nationality)
 		{
-			mCommand = A.ah.GET_GUILD_CANDIDATES;
+			mCommand = Common.ApiType.GetGuildCandidates;
 			
 			// mode is sent as its int value, and own_nationality may be null.
 			new MessageGetGuildCandidates(callbackGetGuildCandidates, cnt, type, value, (int?)mode, own_nationality).Send();
@@ -600,20 +600,20 @@ namespace UnionClient
 			m_connect = true;
 		}
 		
-		private bool callbackGetGuildCandidates(A.ai message)
+		private bool callbackGetGuildCandidates(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_CANDIDATES)
+			if (message.Api == Common.ApiType.GetGuildCandidates)
 			{
 				MessageGetGuildCandidates GetGuildCandidatesMes = (MessageGetGuildCandidates)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					// Assigned without a null check, unlike most callbacks, so a reply with no
 					// list clears the previous candidates.
@@ -632,27 +632,27 @@ namespace UnionClient
 		/// @brief クラブ参加申請
 		public void ProposeGuildJoins(int guild_id, string comment)
 		{
-			mCommand = A.ah.PROPOSE_GUILD_JOINS;
+			mCommand = Common.ApiType.ProposeGuildJoins;
 			
 			new MessageProposeGuildJoins(callbackProposeGuildJoins, guild_id, comment).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackProposeGuildJoins(A.ai message)
+		private bool callbackProposeGuildJoins(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.PROPOSE_GUILD_JOINS)
+			if (message.Api == Common.ApiType.ProposeGuildJoins)
 			{
 				MessageProposeGuildJoins ProposeGuildJoinsMes = (MessageProposeGuildJoins)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( ProposeGuildJoinsMes.mGuildStatuses != null ) {
 						mGuildStatuses = ProposeGuildJoinsMes.mGuildStatuses;
@@ -660,11 +660,11 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_NOT_FOUND ) )
+				else if( ( message.Status == StatusCode.GUILD_NOT_FOUND ) )
 				{
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_BELONGS ) ) 
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_BELONGS ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
@@ -679,27 +679,27 @@ namespace UnionClient
 		/// @brief クラブ参加申請取下げ
 		public void WithdrawGuildJoinProposals(int guild_id)
 		{
-			mCommand = A.ah.WITHDRAW_GUILD_JOIN_PROPOSALS;
+			mCommand = Common.ApiType.WithdrawGuildJoinProposals;
 			
 			new MessageWithdrawGuildJoinProposals(callbackWithdrawGuildJoinProposals, guild_id).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackWithdrawGuildJoinProposals(A.ai message)
+		private bool callbackWithdrawGuildJoinProposals(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.WITHDRAW_GUILD_JOIN_PROPOSALS)
+			if (message.Api == Common.ApiType.WithdrawGuildJoinProposals)
 			{
 				MessageWithdrawGuildJoinProposals WithdrawGuildJoinProposalsMes = (MessageWithdrawGuildJoinProposals)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					if( WithdrawGuildJoinProposalsMes.mGuildStatuses != null ) {
 						mGuildStatuses = WithdrawGuildJoinProposalsMes.mGuildStatuses;
@@ -708,11 +708,11 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_NOT_FOUND ) )
+				else if( ( message.Status == StatusCode.GUILD_NOT_FOUND ) )
 				{
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_INCONSISTENT ) ) 
+				else if( ( message.Status == StatusCode.GUILD_INCONSISTENT ) ) 
 				{
 					ret = true;
 				}
@@ -728,7 +728,7 @@ namespace UnionClient
 		{
 			// The accepted user id is recorded before sending the request.
 			m_guildJoinUserId = user_id;
-			mCommand = A.ah.ACCEPT_GUILD_JOIN_PROPOSALS;
+			mCommand = Common.ApiType.AcceptGuildJoinProposals;
 			
 			new MessageAcceptGuildJoinProposals(callbackAcceptGuildJoinProposals, user_id).Send();
 			
@@ -736,20 +736,20 @@ namespace UnionClient
 		}
 		
 		
-		private bool callbackAcceptGuildJoinProposals(A.ai message)
+		private bool callbackAcceptGuildJoinProposals(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.ACCEPT_GUILD_JOIN_PROPOSALS)
+			if (message.Api == Common.ApiType.AcceptGuildJoinProposals)
 			{
 				MessageAcceptGuildJoinProposals AcceptGuildJoinProposalsMes = (MessageAcceptGuildJoinProposals)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( AcceptGuildJoinProposalsMes.mGuildInviting != null ) {
 						mGuildInviting = AcceptGuildJoinProposalsMes.mGuildInviting;
@@ -764,22 +764,22 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_BELONGS ) )
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_BELONGS ) )
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_INCONSISTENT ) )
+				else if( ( message.Status == StatusCode.GUILD_INCONSISTENT ) )
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_LIMIT_JOIN ) )
+				else if( ( message.Status == StatusCode.GUILD_LIMIT_JOIN ) )
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if (message.iba == StatusCode.REQUIREMENTS)
+				else if (message.Status == StatusCode.REQUIREMENTS)
 				{
 					mNotBelong = false;
 					ret = true;
@@ -794,27 +794,27 @@ namespace UnionClient
 		/// @brief クラブ参加申請拒否
 		public void DeclineGuildJoinProposals(int user_id)
 		{
-			mCommand = A.ah.DECLINE_GUILD_JOIN_PROPOSALS;
+			mCommand = Common.ApiType.DeclineGuildJoinProposals;
 			
 			new MessageDeclineGuildJoinProposals(callbackDeclineGuildJoinProposals, user_id).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackDeclineGuildJoinProposals(A.ai message)
+		private bool callbackDeclineGuildJoinProposals(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.DECLINE_GUILD_JOIN_PROPOSALS)
+			if (message.Api == Common.ApiType.DeclineGuildJoinProposals)
 			{
 				MessageDeclineGuildJoinProposals DeclineGuildJoinProposalsMes = (MessageDeclineGuildJoinProposals)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( DeclineGuildJoinProposalsMes.mGuildInviting != null ) {
 						mGuildInviting = DeclineGuildJoinProposalsMes.mGuildInviting;
@@ -824,17 +824,17 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_BELONGS ) )
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_BELONGS ) )
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_INCONSISTENT ) )
+				else if( ( message.Status == StatusCode.GUILD_INCONSISTENT ) )
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if (message.iba == StatusCode.REQUIREMENTS)
+				else if (message.Status == StatusCode.REQUIREMENTS)
 				{
 					mNotBelong = false;
 					ret = true;
@@ -849,25 +849,25 @@ namespace UnionClient
 		/// @brief クラブへの参加申請又は招待の一括取下げ 
 		public void CancelGuildUsers()
 		{
-			mCommand = A.ah.CANCEL_GUILD_USERS;
+			mCommand = Common.ApiType.CancelGuildUsers;
 			
 			new MessageCancelGuildUsers(callbackCancelGuildUsers).Send();
 			
 			m_connect = true;
 		}
 
-		private bool callbackCancelGuildUsers(A.ai message)
+		private bool callbackCancelGuildUsers(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.CANCEL_GUILD_USERS)
+			if (message.Api == Common.ApiType.CancelGuildUsers)
 			{
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					ret = true;
 				}
@@ -881,27 +881,27 @@ namespace UnionClient
 		/// @brief クラブへの参加申請又は招待一覧
 		public void GetGuildUserProposals(int type)
 		{
-			mCommand = A.ah.GET_GUILD_USER_PROPOSALS;
+			mCommand = Common.ApiType.GetGuildUserProposals;
 			
 			new MessageGetGuildUserProposals(callbackGetGuildUserProposals, type).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackGetGuildUserProposals(A.ai message)
+		private bool callbackGetGuildUserProposals(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_USER_PROPOSALS)
+			if (message.Api == Common.ApiType.GetGuildUserProposals)
 			{
 				MessageGetGuildUserProposals GetGuildUserProposalsMes = (MessageGetGuildUserProposals)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					if( GetGuildUserProposalsMes.mGuildStatuses != null ) {
 						mGuildStatuses = GetGuildUserProposalsMes.mGuildStatuses;
@@ -914,7 +914,7 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_BELONGS ) )
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_BELONGS ) )
 				{
 					mNotBelong = false;
 					ret = true;
@@ -929,33 +929,33 @@ namespace UnionClient
 		/// @brief クラブへの参加希望申請
 		public void GuildScoutConditionSetting(int nationality_id, int guild_stance_id, int language_id, string message)
 		{
-			mCommand = A.ah.GUILD_SCOUT_CONDITION_SETTING;
+			mCommand = Common.ApiType.GuildScoutConditionSetting;
 			
 			new MessageGuildScoutConditionSetting(callbackGuildScoutConditionSetting, nationality_id, guild_stance_id, language_id, message).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackGuildScoutConditionSetting(A.ai message)
+		private bool callbackGuildScoutConditionSetting(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GUILD_SCOUT_CONDITION_SETTING)
+			if (message.Api == Common.ApiType.GuildScoutConditionSetting)
 			{
 				MessageGuildScoutConditionSetting GuildScoutConditionSettingMes = (MessageGuildScoutConditionSetting)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					mGuildScoutUser = GuildScoutConditionSettingMes.mGuildScoutUser;
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_BELONGS ) ) 
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_BELONGS ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
@@ -970,25 +970,25 @@ namespace UnionClient
 		/// @brief クラブへの参加希望申請取下げ
 		public void WithdrawGuildScoutConditionSetting()
 		{
-			mCommand = A.ah.WITHDRAW_GUILD_SCOUT_CONDITION_SETTING;
+			mCommand = Common.ApiType.WithdrawGuildScoutConditionSetting;
 			
 			new MessageWithdrawGuildScoutConditionSetting(callbackWithdrawGuildScoutConditionSetting).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackWithdrawGuildScoutConditionSetting(A.ai message)
+		private bool callbackWithdrawGuildScoutConditionSetting(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.WITHDRAW_GUILD_SCOUT_CONDITION_SETTING)
+			if (message.Api == Common.ApiType.WithdrawGuildScoutConditionSetting)
 			{
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					// Withdrawing the scout conditions also drops the cached statuses, since they
 					// belonged to that setting.
@@ -997,7 +997,7 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_BELONGS ) )
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_BELONGS ) )
 				{
 					mNotBelong = false;
 					ret = true;
@@ -1012,7 +1012,7 @@ namespace UnionClient
 		/// @brief クラブ候補者取得
 		public void GetGuildScoutCandidates(int? cnt, int type, string value)
 		{
-			mCommand = A.ah.GET_GUILD_SCOUT_CANDIDATES;
+			mCommand = Common.ApiType.GetGuildScoutCandidates;
 			
 			// The fifth argument is always null for this search.
 			new MessageGetGuildScoutCandidates(callbackGetGuildScoutCandidates, cnt, type, value, null).Send();
@@ -1020,20 +1020,20 @@ namespace UnionClient
 			m_connect = true;
 		}
 		
-		private bool callbackGetGuildScoutCandidates(A.ai message)
+		private bool callbackGetGuildScoutCandidates(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_SCOUT_CANDIDATES)
+			if (message.Api == Common.ApiType.GetGuildScoutCandidates)
 			{
 				MessageGetGuildScoutCandidates GetGuildScoutCandidatesMes = (MessageGetGuildScoutCandidates)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( GetGuildScoutCandidatesMes.mGuildScoutCandidates != null ) {
 						mGuildScoutCandidates = GetGuildScoutCandidatesMes.mGuildScoutCandidates;
@@ -1042,7 +1042,7 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if (message.iba == StatusCode.REQUIREMENTS)
+				else if (message.Status == StatusCode.REQUIREMENTS)
 				{
 					mNotBelong = false;
 					ret = true;
@@ -1057,27 +1057,27 @@ namespace UnionClient
 		/// @brief クラブ参加誘い申請
 		public void ProposeGuildScouts(int user_id, string comment)
 		{
-			mCommand = A.ah.PROPOSE_GUILD_SCOUTS;
+			mCommand = Common.ApiType.ProposeGuildScouts;
 			
 			new MessageProposeGuildScouts(callbackProposeGuildScouts, user_id, comment).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackProposeGuildScouts(A.ai message)
+		private bool callbackProposeGuildScouts(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.PROPOSE_GUILD_SCOUTS)
+			if (message.Api == Common.ApiType.ProposeGuildScouts)
 			{
 				MessageProposeGuildScouts ProposeGuildScoutsMes = (MessageProposeGuildScouts)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( ProposeGuildScoutsMes.mGuildInvited != null ) {
 						mGuildInvited = ProposeGuildScoutsMes.mGuildInvited;
@@ -1085,37 +1085,37 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_BELONGS ) ) 
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_BELONGS ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_INVITED ) ) 
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_INVITED ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_ALREADY_REQUEST ) ) 
+				else if( ( message.Status == StatusCode.GUILD_ALREADY_REQUEST ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_LIMIT_JOIN ) ) 
+				else if( ( message.Status == StatusCode.GUILD_LIMIT_JOIN ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_LIMIT_SCOUT ) ) 
+				else if( ( message.Status == StatusCode.GUILD_LIMIT_SCOUT ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.USER_LIMIT_SCOUT ) ) 
+				else if( ( message.Status == StatusCode.USER_LIMIT_SCOUT ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if (message.iba == StatusCode.REQUIREMENTS)
+				else if (message.Status == StatusCode.REQUIREMENTS)
 				{
 					mNotBelong = false;
 					ret = true;
@@ -1131,27 +1131,27 @@ namespace UnionClient
 		/// @brief クラブ参加誘い申請取下げ
 		public void WithdrawGuildScoutProposals(int user_id)
 		{
-			mCommand = A.ah.WITHDRAW_GUILD_SCOUT_PROPOSALS;
+			mCommand = Common.ApiType.WithdrawGuildScoutProposals;
 			
 			new MessageWithdrawGuildScoutProposals(callbackWithdrawGuildScoutProposals, user_id).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackWithdrawGuildScoutProposals(A.ai message)
+		private bool callbackWithdrawGuildScoutProposals(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.WITHDRAW_GUILD_SCOUT_PROPOSALS)
+			if (message.Api == Common.ApiType.WithdrawGuildScoutProposals)
 			{
 				MessageWithdrawGuildScoutProposals WithdrawGuildScoutProposalsMes = (MessageWithdrawGuildScoutProposals)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( WithdrawGuildScoutProposalsMes.mGuildInvited != null ) {
 						mGuildInvited = WithdrawGuildScoutProposalsMes.mGuildInvited;
@@ -1160,12 +1160,12 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_INCONSISTENT ) ) 
+				else if( ( message.Status == StatusCode.GUILD_INCONSISTENT ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if (message.iba == StatusCode.REQUIREMENTS)
+				else if (message.Status == StatusCode.REQUIREMENTS)
 				{
 					mNotBelong = false;
 					ret = true;
@@ -1181,39 +1181,39 @@ namespace UnionClient
 		/// @brief クラブ参加誘い承認
 		public void AcceptGuildScoutProposals(int guild_id)
 		{
-			mCommand = A.ah.ACCEPT_GUILD_SCOUT_PROPOSALS;
+			mCommand = Common.ApiType.AcceptGuildScoutProposals;
 			
 			new MessageAcceptGuildScoutProposals(callbackAcceptGuildScoutProposals, guild_id).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackAcceptGuildScoutProposals(A.ai message)
+		private bool callbackAcceptGuildScoutProposals(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.ACCEPT_GUILD_SCOUT_PROPOSALS)
+			if (message.Api == Common.ApiType.AcceptGuildScoutProposals)
 			{
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					// After accepting a scout, the player joins the new club's chat room. The room
 					// number comes from the reply and the user id is built from the local user
 					// data.
-					KonnectChatInterface.Invite(message.ibc.guild_chat_room_no, KonnectUser.GetUserId(GameStateManager.mUserData.mValue.invitation_id, GameStateManager.mUserData.mValue.division_id));
+					KonnectChatInterface.Invite(message.User.guild_chat_room_no, KonnectUser.GetUserId(GameStateManager.mUserData.mValue.invitation_id, GameStateManager.mUserData.mValue.division_id));
 
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_NOT_FOUND ) )
+				else if( ( message.Status == StatusCode.GUILD_NOT_FOUND ) )
 				{
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_INCONSISTENT ) ) 
+				else if( ( message.Status == StatusCode.GUILD_INCONSISTENT ) ) 
 				{
 					ret = true;
 				}
@@ -1227,27 +1227,27 @@ namespace UnionClient
 		/// @brief クラブ参加誘い拒否
 		public void DeclineGuildScoutProposals(int guild_id)
 		{
-			mCommand = A.ah.DECLINE_GUILD_SCOUT_PROPOSALS;
+			mCommand = Common.ApiType.DeclineGuildScoutProposals;
 			
 			new MessageDeclineGuildScoutProposals(callbackDeclineGuildScoutProposals, guild_id).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackDeclineGuildScoutProposals(A.ai message)
+		private bool callbackDeclineGuildScoutProposals(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.DECLINE_GUILD_SCOUT_PROPOSALS)
+			if (message.Api == Common.ApiType.DeclineGuildScoutProposals)
 			{
 				MessageDeclineGuildScoutProposals DeclineGuildScoutProposalsMes = (MessageDeclineGuildScoutProposals)message;
 
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( DeclineGuildScoutProposalsMes.mGuildStatuses != null ) {
 						mGuildStatuses = DeclineGuildScoutProposalsMes.mGuildStatuses;
@@ -1256,11 +1256,11 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if( ( message.iba == StatusCode.GUILD_NOT_FOUND ) )
+				else if( ( message.Status == StatusCode.GUILD_NOT_FOUND ) )
 				{
 					ret = true;
 				}
-				else if( ( message.iba == StatusCode.GUILD_INCONSISTENT ) ) 
+				else if( ( message.Status == StatusCode.GUILD_INCONSISTENT ) ) 
 				{
 					ret = true;
 				}
@@ -1274,7 +1274,7 @@ namespace UnionClient
 		/// @brief クラブメンバー強制脱退
 		public void ForcedWithdrawGuilds(int user_id)
 		{
-			mCommand = A.ah.FORCED_WITHDRAW_GUILDS;
+			mCommand = Common.ApiType.ForcedWithdrawGuilds;
 			// Stored before sending because the callback needs it to update the member list.
 			m_forcedWithdrawUserId = user_id;
 			
@@ -1283,18 +1283,18 @@ namespace UnionClient
 			m_connect = true;
 		}
 		
-		private bool callbackForcedWithdrawGuilds(A.ai message)
+		private bool callbackForcedWithdrawGuilds(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.FORCED_WITHDRAW_GUILDS)
+			if (message.Api == Common.ApiType.ForcedWithdrawGuilds)
 			{
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					//脱退チャットメッセージ
 					callChatSendMemberChange("MSG_CHAT_T_MEMBEROUT",m_forcedWithdrawUserId,true,true);
@@ -1314,17 +1314,17 @@ namespace UnionClient
 						mGuild.guild_member_count = mGuildMembers.Count;
 					}
 				}
-				else if( ( message.iba == StatusCode.GUILD_INCONSISTENT ) ) 
+				else if( ( message.Status == StatusCode.GUILD_INCONSISTENT ) ) 
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if (message.iba == StatusCode.REQUIREMENTS)
+				else if (message.Status == StatusCode.REQUIREMENTS)
 				{
 					mNotBelong = false;
 					ret = true;
 				}
-				else if (message.iba == StatusCode.GUILD_CUP_NOT_WITHDRAW)
+				else if (message.Status == StatusCode.GUILD_CUP_NOT_WITHDRAW)
 				{
 					mNotBelong = false;
 					ret = true;
@@ -1339,27 +1339,27 @@ namespace UnionClient
 
 		public void GetGuildItemStacks(int? category)
 		{
-			mCommand = A.ah.GET_GUILD_ITEM_STACKS;
+			mCommand = Common.ApiType.GetGuildItemStacks;
 			
 			new MessageGetGuildItemStacks(callbackGetGuildItemStacks,category).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackGetGuildItemStacks(A.ai message)
+		private bool callbackGetGuildItemStacks(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_ITEM_STACKS)
+			if (message.Api == Common.ApiType.GetGuildItemStacks)
 			{
 				MessageGetGuildItemStacks MessageGetGuildItemStacksMes = (MessageGetGuildItemStacks)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					if( MessageGetGuildItemStacksMes.mItems != null ) {
 						mGuildItemStacks = MessageGetGuildItemStacksMes.mItems;
@@ -1375,7 +1375,7 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if (message.iba == StatusCode.GUILD_NOT_BELONG)
+				else if (message.Status == StatusCode.GUILD_NOT_BELONG)
 				{
 					mNotBelong = true;
 					ret = true;
@@ -1389,25 +1389,25 @@ namespace UnionClient
 		
 		public void SendGuildBoxes(int targetType,int targetId, int? cnt)
 		{
-			mCommand = A.ah.SEND_GUILD_BOXES;
+			mCommand = Common.ApiType.SendGuildBoxes;
 			
 			new MessageSendGuildBoxes(callbackSendGuildBoxes,targetType,targetId,cnt).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackSendGuildBoxes(A.ai message)
+		private bool callbackSendGuildBoxes(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.SEND_GUILD_BOXES)
+			if (message.Api == Common.ApiType.SendGuildBoxes)
 			{
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					ret = true;
 				}
 			}
@@ -1419,7 +1419,7 @@ namespace UnionClient
 		
 		public void GetGuildBoxItems(int? limit, GUILD_BOX_FILTER_TYPE filterType, int? offset)
 		{
-			mCommand = A.ah.GET_GUILD_BOX_ITEMS;
+			mCommand = Common.ApiType.GetGuildBoxItems;
 			
 			// filterType goes to the server as its int value. limit and offset may be null.
 			new MessageGetGuildBoxItems(callbackGetGuildBoxItems,limit,(int)filterType,offset).Send();
@@ -1427,20 +1427,20 @@ namespace UnionClient
 			m_connect = true;
 		}
 		
-		private bool callbackGetGuildBoxItems(A.ai message)
+		private bool callbackGetGuildBoxItems(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_BOX_ITEMS)
+			if (message.Api == Common.ApiType.GetGuildBoxItems)
 			{
 				MessageGetGuildBoxItems MessageGetGuildBoxItemsMes = (MessageGetGuildBoxItems)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( MessageGetGuildBoxItemsMes.mItems != null ) {
 						// A null list keeps the previous items, but the total count below is
@@ -1462,27 +1462,27 @@ namespace UnionClient
 		
 		public void ReceiveGuildBoxItem( int item_id )
 		{
-			mCommand = A.ah.RECEIVE_GUILD_BOX_ITEM;
+			mCommand = Common.ApiType.ReceiveGuildBoxItem;
 			
 			new MessageReceiveGuildBoxItem(callbackReceiveGuildBoxItem,item_id).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackReceiveGuildBoxItem(A.ai message)
+		private bool callbackReceiveGuildBoxItem(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.RECEIVE_GUILD_BOX_ITEM)
+			if (message.Api == Common.ApiType.ReceiveGuildBoxItem)
 			{
 				MessageReceiveGuildBoxItem MessageReceiveGuildBoxItemMes = (MessageReceiveGuildBoxItem)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( MessageReceiveGuildBoxItemMes.mUserFootballers != null ) {
 						// Only the non-null parts of the reply replace the cached footballers and
@@ -1505,27 +1505,27 @@ namespace UnionClient
 		
 		public void GetGuildBoxHistories(int page, GUILD_BOX_HISTORY_TYPE type)
 		{
-			mCommand = A.ah.GET_GUILD_BOX_HISTORIES;
+			mCommand = Common.ApiType.GetGuildBoxHistories;
 			
 			new MessageGetGuildBoxHistories(callbackGetGuildBoxHistories,page,(int)type).Send();
 			
 			m_connect = true;
 		}
 		
-		private bool callbackGetGuildBoxHistories(A.ai message)
+		private bool callbackGetGuildBoxHistories(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_BOX_HISTORIES)
+			if (message.Api == Common.ApiType.GetGuildBoxHistories)
 			{
 				MessageGetGuildBoxHistories MessageGetGuildBoxHistoriesMes = (MessageGetGuildBoxHistories)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					// Only the paging values are kept from this reply.
 					mNowPage = MessageGetGuildBoxHistoriesMes.mNowPage;
@@ -1546,7 +1546,7 @@ namespace UnionClient
 		/// @brief クラブ実績情報取得
 		public void GetGuildAchievements(int? guild_id)
 		{
-			mCommand = A.ah.GET_GUILD_ACHIEVEMENTS;
+			mCommand = Common.ApiType.GetGuildAchievements;
 
 			// Shares the notice guild id field, so IsMyGuildData reflects whichever achievements
 			// or notices request was sent last.
@@ -1558,20 +1558,20 @@ namespace UnionClient
 			m_connect = true;
 		}
 
-		private bool callbackGetGuildAchievements(A.ai message)
+		private bool callbackGetGuildAchievements(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_ACHIEVEMENTS)
+			if (message.Api == Common.ApiType.GetGuildAchievements)
 			{
 				MessageGetGuildAchievements MessageGetGuildAchievementsMes = (MessageGetGuildAchievements)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					if( MessageGetGuildAchievementsMes.mGuildGetAchievements != null ) {
 						mGuildGetAchievements = MessageGetGuildAchievementsMes.mGuildGetAchievements;
@@ -1584,7 +1584,7 @@ namespace UnionClient
 					ret = true;
 
 				}
-				else if (message.iba == StatusCode.GUILD_NOT_BELONG)
+				else if (message.Status == StatusCode.GUILD_NOT_BELONG)
 				{
 					mNotBelong = true;
 					ret = true;
@@ -1600,7 +1600,7 @@ namespace UnionClient
 		/// @brief お知らせデータ取得
 		public void GetGuildNotices(int? guild_id, int? limit, int? offset)
 		{
-			mCommand = A.ah.GET_GUILD_NOTICES;
+			mCommand = Common.ApiType.GetGuildNotices;
 			
 			// Remembered here because the callback uses it to decide whether the notices belong to
 			// "my" club or another one.
@@ -1611,20 +1611,20 @@ namespace UnionClient
 			m_connect = true;
 		}
 		
-		private bool callbackGetGuildNotices(A.ai message)
+		private bool callbackGetGuildNotices(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_NOTICES)
+			if (message.Api == Common.ApiType.GetGuildNotices)
 			{
 				MessageGetGuildNotices MessageGetGuildNoticesMes = (MessageGetGuildNotices)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 
 					// A null request id means the player's own club, so those notices go to the
 					// "my" slots.
@@ -1643,7 +1643,7 @@ namespace UnionClient
 					ret = true;
 					
 				}
-				else if (message.iba == StatusCode.GUILD_NOT_BELONG)
+				else if (message.Status == StatusCode.GUILD_NOT_BELONG)
 				{
 					mNotBelong = true;
 					ret = true;
@@ -1659,7 +1659,7 @@ namespace UnionClient
 		/// @brief 過去のクラブ対抗戦のランキング取得
 		public void GetGuildCupResults(int guild_id,int schedule_id)
 		{
-			mCommand = A.ah.GET_GUILD_CUP_RESULTS;
+			mCommand = Common.ApiType.GetGuildCupResults;
 			// Recorded when the request is sent, so it changes even if the reply fails.
 			mScheduleId = schedule_id;
 			new MessageGetGuildCupResults(callbackGetGuildCupResults, guild_id,schedule_id).Send();
@@ -1667,20 +1667,20 @@ namespace UnionClient
 			m_connect = true;
 		}
 
-		private bool callbackGetGuildCupResults(A.ai message)
+		private bool callbackGetGuildCupResults(Core.NetworkMessage message)
 		{
 			bool ret = false;
 			
 			if (message == null)
 				return ret;
 			
-			mStatusCode = message.iba;
+			mStatusCode = message.Status;
 			
-			if (message.iax == A.ah.GET_GUILD_CUP_RESULTS)
+			if (message.Api == Common.ApiType.GetGuildCupResults)
 			{
 				MessageGetGuildCupResults MessageGetGuildCupResultsMes = (MessageGetGuildCupResults)message;
 				
-				if (message.iaz == true) {
+				if (message.IsSuccess == true) {
 					
 					if( MessageGetGuildCupResultsMes.mGuildCupResult != null ) {
 						mGuildCupResult = MessageGetGuildCupResultsMes.mGuildCupResult;
@@ -1689,7 +1689,7 @@ namespace UnionClient
 					ret = true;
 					
 				}
-				else if (message.iba == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
+				else if (message.Status == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
 				{
 					ret = true;
 				}

@@ -168,7 +168,7 @@ namespace UnionCup
 					// Runs only after the request ends. GUILD_CUP_RANKING_NOT_FOUND is accepted
 					// with any command, so a tournament with no ranks still opens the standings,
 					// showing an empty table.
-					if ((m.mCommand == NetworkCommand.GET_GUILD_CUP_RANKS && m.mStatusCode == StatusCode.OK) ||
+					if ((m.mCommand == Common.ApiType.GetGuildCupRanks && m.mStatusCode == StatusCode.OK) ||
 						m.mStatusCode == StatusCode.GUILD_CUP_RANKING_NOT_FOUND)
 					{
 						//順位表Prefabを表示して処理を行う

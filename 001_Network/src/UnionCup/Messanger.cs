@@ -24,7 +24,7 @@ namespace UnionCup
         }
         
         #region property
-        public ah mCommand
+        public Common.ApiType mCommand
         {
             get; private set;
         }
@@ -183,7 +183,7 @@ namespace UnionCup
             get; private set;
         }
 
-        public List<WeekTotalPointAward> mWeekTotalPointAwards
+        public List<AwardItem> mWeekTotalPointAwards
         {
             get; private set;
         }
@@ -249,7 +249,7 @@ namespace UnionCup
         /// <param name="guild_id"> 該当者が所属しているギルドID or MessageBrowseStart.ChatInfo_GuildId</param>
         public void GetGuild(int? guild_id = null)
         {
-            mCommand = ah.ggu;
+            mCommand = Common.ApiType.GetGuild;
 
             // A null guild_id means the user's own guild, so all cached cup state is cleared
             // first; asking about another guild keeps the current cup data.
@@ -259,26 +259,26 @@ namespace UnionCup
             }
 
             List<string> masterCheckList = SceneDefine.m_MasterCheckList[109];
-            new Network.MessageGetGuild(callbackGetGuild, guild_id, masterCheckList).azg();
+            new Network.MessageGetGuild(callbackGetGuild, guild_id, masterCheckList).Send();
             m_connect = true;
         }
 
         /// <summary>
         /// gguリクエストに対するコールバック
         /// </summary>
-        private bool callbackGetGuild(ai message)
+        private bool callbackGetGuild(Core.NetworkMessage message)
         {
             bool isSuccess = false;
             if (message == null)
             {
                 return isSuccess;
             }
-            mStatusCode = message.iba;
+            mStatusCode = message.Status;
 
-            if (message.iax == ah.ggu)
+            if (message.Api == Common.ApiType.GetGuild)
             {
                 MessageGetGuild restRequest = (MessageGetGuild)message;
-                if (message.iaz == true)
+                if (message.IsSuccess == true)
                 {
                     // ギルド情報
                     if (restRequest.mGuild != null)
@@ -293,16 +293,16 @@ namespace UnionCup
                     // A non-null ibd carries master data to apply; the network access count is
                     // raised here and lowered again in MasterDownload, so the two must stay paired
                     // through mMasterDownload.
-                    if (restRequest.ibd != null)
+                    if (restRequest.VersionList != null)
                     {
-                        GameTotalDataManager.mInstance.SetupAll(restRequest.ibd, true, null);
+                        GameTotalDataManager.mInstance.SetupAll(restRequest.VersionList, true, null);
                         DialogManager.mInstance.AddNetworkAccess();
 
                         mMasterDownload = true;
                     }
                 }
                 else 
-				if(message.iba == StatusCode.GUILD_NOT_BELONG) {
+				if(message.Status == StatusCode.GUILD_NOT_BELONG) {
 					// ギルド所属なし
 					mNotBelong = true;
 					isSuccess = true;
@@ -317,15 +317,15 @@ namespace UnionCup
         ///////////////////////////////////////////////////////
         public void GetGuildCupInfo()
         {
-            mCommand = ah.gcpi;
+            mCommand = Common.ApiType.GetGuildCupInfo;
 
-            new Network.MessageGetGuildCupInfo(callbackGetGuildCupInfo).azg();
+            new Network.MessageGetGuildCupInfo(callbackGetGuildCupInfo).Send();
             m_connect = true;
         }
 
-        public void GetGuildCupInfo(ai.cg callback)
+        public void GetGuildCupInfo(Core.NetworkMessage.MessageCallback callback)
         {
-            mCommand = ah.gcpi;
+            mCommand = Common.ApiType.GetGuildCupInfo;
 
             // This overload hands the reply to the caller's callback instead of
             // callbackGetGuildCupInfo, so the guild and finished result are cleared up front;
@@ -333,26 +333,26 @@ namespace UnionCup
             mGuild = null;
             mFinishedGuildCupResult = null;
 
-            new Network.MessageGetGuildCupInfo(callback).azg();
+            new Network.MessageGetGuildCupInfo(callback).Send();
             m_connect = true;
         }
 
         /// <summary>
         /// gcpiリクエストに対するコールバック
         /// </summary>
-        public bool callbackGetGuildCupInfo(ai message)
+        public bool callbackGetGuildCupInfo(Core.NetworkMessage message)
         {
             bool isSuccess = false;
             if (message == null)
             {
                 return isSuccess;
             }
-            mStatusCode = message.iba;
+            mStatusCode = message.Status;
 
-            if (message.iax == ah.gcpi)
+            if (message.Api == Common.ApiType.GetGuildCupInfo)
             {
                 MessageGetGuildCupInfo restRequest = (MessageGetGuildCupInfo)message;
-                if (message.iaz == true)
+                if (message.IsSuccess == true)
                 {
                     if (restRequest.mGuild != null)
                     {
@@ -398,7 +398,7 @@ namespace UnionCup
 
                     // Not belonging to a guild and not having joined the cup count as success, so
                     // the caller treats them as states to display and not as errors.
-                    if (message.iba == StatusCode.GUILD_NOT_BELONG)
+                    if (message.Status == StatusCode.GUILD_NOT_BELONG)
                     {
                         // ギルド所属なし
                         mGuild = null;
@@ -406,7 +406,7 @@ namespace UnionCup
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_NOT_JOIN)
+                    if (message.Status == StatusCode.GUILD_CUP_NOT_JOIN)
                     {
                         // ユニオンカップ未参加
                         isSuccess = true;
@@ -422,33 +422,33 @@ namespace UnionCup
         ///////////////////////////////////////////////////////
         public void GetGuildCupMatchOpponent()
         {
-            mCommand = ah.gcpmo;
+            mCommand = Common.ApiType.GetGuildCupMatchOpponent;
 
             // With no current schedule the id becomes 0, and GetGuildCupDay returns day 1 for 0,
             // so the request is still sent with day 1.
             int scheduleId = mCurrentGuildCupScheduleId ?? 0;
             int day = GetGuildCupDay(scheduleId);
             
-            new Network.MessageGetGuildCupMatchOpponent(callbackGetGuildCupMatchOpponent, day).azg();
+            new Network.MessageGetGuildCupMatchOpponent(callbackGetGuildCupMatchOpponent, day).Send();
             m_connect = true;
         }
 
         /// <summary>
         /// gcpmoリクエストに対するコールバック
         /// </summary>
-        private bool callbackGetGuildCupMatchOpponent(ai message)
+        private bool callbackGetGuildCupMatchOpponent(Core.NetworkMessage message)
         {
             bool isSuccess = false;
             if (message == null)
             {
                 return isSuccess;
             }
-            mStatusCode = message.iba;
+            mStatusCode = message.Status;
 
-            if (message.iax == ah.gcpmo)
+            if (message.Api == Common.ApiType.GetGuildCupMatchOpponent)
             {
                 MessageGetGuildCupMatchOpponent restRequest = (MessageGetGuildCupMatchOpponent)message;
-                if (message.iaz == true)
+                if (message.IsSuccess == true)
                 {
                     // 今日の相手
                     if (restRequest.mOpponent != null)
@@ -468,7 +468,7 @@ namespace UnionCup
                     }
                     // The transaction key is recorded even when it is null, unlike mTransactionKey
                     // above, which keeps its old value when the reply has none.
-                    bm.cay().cba(restRequest.mTransactionKey); // ValidationのTransactionKeyを記録させる
+                    TransactionManager.instance.SetReserveCommention(restRequest.mTransactionKey); // ValidationのTransactionKeyを記録させる
 
                     isSuccess = true;
                 }
@@ -477,34 +477,34 @@ namespace UnionCup
                     // Some failures open their own dialog and return true so that the caller shows
                     // no second error. GUILD_CUP_NOT_OPEN and the daily match limit return false
                     // and are left to the caller.
-                    if (message.iba == StatusCode.GUILD_NOT_BELONG)
+                    if (message.Status == StatusCode.GUILD_NOT_BELONG)
                     {
                         // ギルド所属なし
                         OpenGuildNotBelongErrorDialog();
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_NOT_JOIN)
+                    if (message.Status == StatusCode.GUILD_CUP_NOT_JOIN)
                     {
                         // ユニオンカップ未参加
                         OpenNotJoinErrorDialog();
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_NOT_OPEN)
+                    if (message.Status == StatusCode.GUILD_CUP_NOT_OPEN)
                     {
                         // ユニオンカップ開催中ではない
                         isSuccess = false;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_DAY_NOT_MATCH)
+                    if (message.Status == StatusCode.GUILD_CUP_DAY_NOT_MATCH)
                     {
                         // 期日外
                         OpenDayNotMatchErrorDialog();
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_UPPER_LIMIT_TODAY_MATCH)
+                    if (message.Status == StatusCode.GUILD_CUP_UPPER_LIMIT_TODAY_MATCH)
                     {
                         // 上限
                         isSuccess = false;
@@ -521,31 +521,31 @@ namespace UnionCup
         ///////////////////////////////////////////////////////
         public void GetGuildCupHelpers()
         {
-            mCommand = ah.gcph;
+            mCommand = Common.ApiType.GetGuildCupHelpers;
 
             int scheduleId = mCurrentGuildCupScheduleId ?? 0;
             int day = GetGuildCupDay(scheduleId);
 
-            new Network.MessageGetGuildCupHelpers(callbackGetGuildCupHelpers, day).azg();
+            new Network.MessageGetGuildCupHelpers(callbackGetGuildCupHelpers, day).Send();
             m_connect = true;
         }
 
         /// <summary>
         /// gcphリクエストに対するコールバック
         /// </summary>
-        private bool callbackGetGuildCupHelpers(ai message)
+        private bool callbackGetGuildCupHelpers(Core.NetworkMessage message)
         {
             bool isSuccess = false;
             if (message == null)
             {
                 return isSuccess;
             }
-            mStatusCode = message.iba;
+            mStatusCode = message.Status;
 
-            if (message.iax == ah.gcph)
+            if (message.Api == Common.ApiType.GetGuildCupHelpers)
             {
                 MessageGetGuildCupHelpers restRequest = (MessageGetGuildCupHelpers)message;
-                if (message.iaz == true)
+                if (message.IsSuccess == true)
                 {
                     //サポート
                     if (restRequest.mHelpers != null)
@@ -581,14 +581,14 @@ namespace UnionCup
                 }
                 else
                 {
-                    if (message.iba == StatusCode.GUILD_NOT_BELONG)
+                    if (message.Status == StatusCode.GUILD_NOT_BELONG)
                     {
                         // ギルド所属なし
                         mNotBelong = true;
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_NOT_JOIN)
+                    if (message.Status == StatusCode.GUILD_CUP_NOT_JOIN)
                     {
                         // ユニオンカップ未参加
                         isSuccess = true;
@@ -605,31 +605,31 @@ namespace UnionCup
         ///////////////////////////////////////////////////////
         public void UseRematchGuildCup()
         {
-            mCommand = ah.grgc;
+            mCommand = Common.ApiType.UseRematchGuildCup;
 
             int scheduleId = mCurrentGuildCupScheduleId ?? 0;
             int day = GetGuildCupDay(scheduleId);
             
-            new Network.MessageUseRematchGuildCup(callbackUseRematchGuildCup, day).azg();
+            new Network.MessageUseRematchGuildCup(callbackUseRematchGuildCup, day).Send();
             m_connect = true;
         }
 
         /// <summary>
         /// grgcリクエストに対するコールバック
         /// </summary>
-        private bool callbackUseRematchGuildCup(ai message)
+        private bool callbackUseRematchGuildCup(Core.NetworkMessage message)
         {
             bool isSuccess = false;
             if (message == null)
             {
                 return isSuccess;
             }
-            mStatusCode = message.iba;
+            mStatusCode = message.Status;
 
-            if (message.iax == ah.grgc)
+            if (message.Api == Common.ApiType.UseRematchGuildCup)
             {
                 MessageUseRematchGuildCup restRequest = (MessageUseRematchGuildCup)message;
-                if (message.iaz == true)
+                if (message.IsSuccess == true)
                 {
                     //該当者が参加しているユニオンカップ結果(個人)のDTO
                     if (restRequest.mCurrentUserGuildCupResult != null)
@@ -647,7 +647,7 @@ namespace UnionCup
                 }
                 else
                 {
-                    if (message.iba == StatusCode.GUILD_NOT_BELONG)
+                    if (message.Status == StatusCode.GUILD_NOT_BELONG)
                     {
                         // ギルド所属なし
                         OpenGuildNotBelongErrorDialog();
@@ -655,34 +655,34 @@ namespace UnionCup
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_NOT_JOIN)
+                    if (message.Status == StatusCode.GUILD_CUP_NOT_JOIN)
                     {
                         // ユニオンカップ未参加
                         OpenNotJoinErrorDialog();
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_NOT_OPEN)
+                    if (message.Status == StatusCode.GUILD_CUP_NOT_OPEN)
                     {
                         // ユニオンカップ開催中ではない
                         OpenCupNotOpenErrorDialog();
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_DAY_NOT_MATCH)
+                    if (message.Status == StatusCode.GUILD_CUP_DAY_NOT_MATCH)
                     {
                         // 期日外
                         OpenDayNotMatchErrorDialog();
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_NOT_USE_REVENGE_TICKET)
+                    if (message.Status == StatusCode.GUILD_CUP_NOT_USE_REVENGE_TICKET)
                     {
                         // 再戦チケット未使用
                         isSuccess = false;
                     }
                     else
-                    if (message.iba == StatusCode.NOT_ENOUGH_REVENGE_TICKET)
+                    if (message.Status == StatusCode.NOT_ENOUGH_REVENGE_TICKET)
                     {
                         // 再戦チケット不足
                         isSuccess = true;
@@ -698,7 +698,7 @@ namespace UnionCup
         ///////////////////////////////////////////////////////
         public void ChangeGuildCupMatchOpponent(MessageAfter after = null)
         {
-            mCommand = ah.gccmo;
+            mCommand = Common.ApiType.ChangeGuildCupMatchOpponent;
 
             // 通信後に呼ぶ処理を一旦、保存しておく
             mMessageAfter = after; 
@@ -709,13 +709,13 @@ namespace UnionCup
             int scheduleId = mCurrentGuildCupScheduleId ?? 0;
             int day = GetGuildCupDay(scheduleId);
 
-            new Network.MessageChangeGuildCupMatchOpponent(callbackChangeGuildCupMatchOpponent, day).azg();
+            new Network.MessageChangeGuildCupMatchOpponent(callbackChangeGuildCupMatchOpponent, day).Send();
             m_connect = true;
         }
         /// <summary>
         /// gccmoリクエストに対するコールバック
         /// </summary>
-        private bool callbackChangeGuildCupMatchOpponent(ai message)
+        private bool callbackChangeGuildCupMatchOpponent(Core.NetworkMessage message)
         {
             bool isSuccess = false;
 
@@ -730,12 +730,12 @@ namespace UnionCup
 
                 return isSuccess;
             }
-            mStatusCode = message.iba;
+            mStatusCode = message.Status;
 
-            if (message.iax == ah.gccmo)
+            if (message.Api == Common.ApiType.ChangeGuildCupMatchOpponent)
             {
                 MessageChangeGuildCupMatchOpponent restRequest = (MessageChangeGuildCupMatchOpponent)message;
-                if (message.iaz == true)
+                if (message.IsSuccess == true)
                 {
                     //今日の相手
                     if (restRequest.mOpponent != null)
@@ -750,14 +750,14 @@ namespace UnionCup
                 }
                 else
                 {
-                    if (message.iba == StatusCode.GUILD_NOT_BELONG)
+                    if (message.Status == StatusCode.GUILD_NOT_BELONG)
                     {
                         // ギルド所属なし
                         mNotBelong = true;
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_NOT_JOIN)
+                    if (message.Status == StatusCode.GUILD_CUP_NOT_JOIN)
                     {
                         // ユニオンカップ未参加
                         isSuccess = true;
@@ -779,19 +779,19 @@ namespace UnionCup
         ///////////////////////////////////////////////////////
         public void GetGuildCupRanks(int schedule_id)
         {
-            mCommand = ah.gcpr;
+            mCommand = Common.ApiType.GetGuildCupRanks;
             mRankingGuildCupScheduleId = schedule_id;
             // カップをまたぐと前回分も表示されるのでいっかい初期化
             mGuildRankings = null;
 
-            new Network.MessageGetGuildCupRanks(callbackGetGuildCupRanks, schedule_id).azg();
+            new Network.MessageGetGuildCupRanks(callbackGetGuildCupRanks, schedule_id).Send();
             m_connect = true;
         }
 
         /// <summary>
         /// gcprリクエストに対するコールバック
         /// </summary>
-        private bool callbackGetGuildCupRanks(ai message)
+        private bool callbackGetGuildCupRanks(Core.NetworkMessage message)
         {
             bool isSuccess = false;
             if (message == null)
@@ -805,12 +805,12 @@ namespace UnionCup
 
                 return isSuccess;
             }
-            mStatusCode = message.iba;
+            mStatusCode = message.Status;
 
-            if (message.iax == ah.gcpr)
+            if (message.Api == Common.ApiType.GetGuildCupRanks)
             {
                 MessageGetGuildCupRanks restRequest = (MessageGetGuildCupRanks)message;
-                if (message.iaz == true)
+                if (message.IsSuccess == true)
                 {
                     //ギルド順位一覧
                     if (restRequest.mGuildRankings != null)
@@ -822,20 +822,20 @@ namespace UnionCup
                 }
                 else
                 {
-                    if (message.iba == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
+                    if (message.Status == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
                     {
                         // 該当スケジュールが見つからない
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_NOT_BELONG)
+                    if (message.Status == StatusCode.GUILD_NOT_BELONG)
                     {
                         // ギルド所属なし
                         mNotBelong = true;
                         isSuccess = true;
                     }
                     else
-                    if (message.iba == StatusCode.GUILD_CUP_RANKING_NOT_FOUND)
+                    if (message.Status == StatusCode.GUILD_CUP_RANKING_NOT_FOUND)
                     {
                         // ギルド順位が見つからない
                         isSuccess = true;
@@ -859,19 +859,19 @@ namespace UnionCup
         ///////////////////////////////////////////////////////
         public void GetGuildCupResults(int guild_id, int schedule_id, MessageAfter after = null)
         {
-            mCommand = ah.gcre;
+            mCommand = Common.ApiType.GetGuildCupResults;
 
             // 通信後に呼ぶ処理を一旦、保存しておく
             mMessageAfter = after;
 
-            new Network.MessageGetGuildCupResults(callbackGetGuildCupResults, guild_id, schedule_id).azg();
+            new Network.MessageGetGuildCupResults(callbackGetGuildCupResults, guild_id, schedule_id).Send();
             m_connect = true;
         }
 
         /// <summary>
         /// gcreリクエストに対するコールバック
         /// </summary>
-        private bool callbackGetGuildCupResults(ai message)
+        private bool callbackGetGuildCupResults(Core.NetworkMessage message)
         {
             bool isSuccess = false;
             // Unlike the ranking and opponent-change callbacks, a null message returns here
@@ -880,12 +880,12 @@ namespace UnionCup
             {
                 return isSuccess;
             }
-            mStatusCode = message.iba;
+            mStatusCode = message.Status;
 
-            if (message.iax == ah.gcre)
+            if (message.Api == Common.ApiType.GetGuildCupResults)
             {
                 MessageGetGuildCupResults restRequest = (MessageGetGuildCupResults)message;
-                if (message.iaz == true)
+                if (message.IsSuccess == true)
                 {
                     //ユニオンカップ結果
                     if (restRequest.mGuildCupResult != null)
@@ -897,7 +897,7 @@ namespace UnionCup
                 }
                 else
                 {
-                    if (message.iba == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
+                    if (message.Status == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
                     {
                         // 該当スケジュールが見つからない
                         isSuccess = true;
@@ -977,20 +977,20 @@ namespace UnionCup
         }
 
         // ユニオンカップ結果のメッセージをメンバ変数に格納
-        public void SetUnionCupResult(aw message)
+        public void SetUnionCupResult(MessageEndGuildCupMatch message)
         {
             if (message == null)
             {
                 return;
             }
-            mGetItems = message.bkv;
-            mWeekTotalPointAwards = message.bkw;
-            mResultGetPoint = message.bkx;
+            mGetItems = message.mAwards;
+            mWeekTotalPointAwards = message.mTotalPointAwardItems;
+            mResultGetPoint = message.mResultGetPoint;
             // Assigning through the property moves the outgoing result into
             // mPrevUserGuildCupResult first, so this must stay a property assignment and not write
             // the backing field directly.
-            mCurrentUserGuildCupResult = message.bky; // setterで前回分がmPrevUserGuildCupResultにはいる
-            mCurrentGuildCupResult = message.bkz;
+            mCurrentUserGuildCupResult = message.mUserGuildCupResult; // setterで前回分がmPrevUserGuildCupResultにはいる
+            mCurrentGuildCupResult = message.mGuildCupResult;
         }
 
         public void ResetWeekTotalPointAwards()

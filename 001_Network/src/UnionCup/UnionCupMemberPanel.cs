@@ -141,7 +141,7 @@ namespace UnionCup
                 // チャット名
                 if (eChatNameText != null)
                 {
-                    eChatNameText.text = Util.Format(TextDataManager.Change("MSG_COMMON_T_CHATNAME"), member.user.short_club_name);
+                    eChatNameText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_CHATNAME"), member.user.short_club_name);
                 }
             }
 
@@ -152,7 +152,7 @@ namespace UnionCup
                 if (member.week_max_point != null)
                 {
                     int point = member.week_max_point != null ? (int)member.week_max_point : 0;
-                    ePointText.text = Util.Format(TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE"), point.ToString());
+                    ePointText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE"), point.ToString());
                 }
                 else
                 {
@@ -196,7 +196,7 @@ namespace UnionCup
 
                 if (eCorrectionText != null)
                 {
-                    eCorrectionText.text = Util.Format(TextDataManager.Change("MSG_GUILDCUP_T_REVISIONSCORE"), correction_point.ToString());
+                    eCorrectionText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_REVISIONSCORE"), correction_point.ToString());
                 }
             }
             else

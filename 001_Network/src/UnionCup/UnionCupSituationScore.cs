@@ -141,7 +141,7 @@ namespace UnionCup
                 int guild_total_point = result.total_guild_get_point != null ? (int)result.total_guild_get_point : 0;
                 if (eTotalPointText != null)
                 {
-                    eTotalPointText.text = Util.Format(TextDataManager.Change("MSG_GUILD_B_GUILDCUPPOINT"), guild_total_point.ToString());
+                    eTotalPointText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILD_B_GUILDCUPPOINT"), guild_total_point.ToString());
                 }
             }
             else
@@ -188,7 +188,7 @@ namespace UnionCup
                 {
                     // The threshold text depends only on the schedule, so it is shown even when
                     // there is no result.
-                    eAwardPointText.text = Util.Format(TextDataManager.Change("MSG_COMMON_T_PARTICIPATIONAWARD2"), schedule.condition_join_award.ToString());
+                    eAwardPointText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PARTICIPATIONAWARD2"), schedule.condition_join_award.ToString());
 
                 }
             }

@@ -167,7 +167,7 @@ namespace UnionCup
 
 			m_matchCountMax = GameConstantDataManager.Get("GUILD_CUP_DAY_MAX_GAME").intValue;
 			UserGuildCupResult result = UnionCupDataManager.GetInstance().mMessanger.mCurrentUserGuildCupResult;
-			eTitleText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_CUPTITLE_2"));
+			eTitleText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_CUPTITLE_2"));
             
             if (result != null)
             {
@@ -183,7 +183,7 @@ namespace UnionCup
 					}
 					else
 					{
-						eRankScoreText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_GUILDRANK6"), in_guild_ranking.ToString() + GameCommonManager.GetRankEndString(in_guild_ranking));
+						eRankScoreText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_GUILDRANK6"), in_guild_ranking.ToString() + GameCommonManager.GetRankEndString(in_guild_ranking));
 						eRankScoreText.gameObject.SetActive(true);
 					}
 					eRankScoreTexture.gameObject.SetActive(true);
@@ -204,7 +204,7 @@ namespace UnionCup
                 string schedule_name = cur_schedule != null ? cur_schedule.name : string.Empty;
 
                 eSituationText.text
-                    = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE2"), schedule_name, UnionCupDataManager.GetInstance().mMessanger.GetGuildCupDay(schedule_id).ToString());
+                    = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE2"), schedule_name, UnionCupDataManager.GetInstance().mMessanger.GetGuildCupDay(schedule_id).ToString());
 
                 // With no weekly best, the "no data" text replaces both the best score and today's
                 // best.
@@ -212,22 +212,22 @@ namespace UnionCup
                 {
                     eBestScoreNotExistText.gameObject.SetActive(false);
                     eBestScoreText.gameObject.SetActive(true);
-                    eBestScoreText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE"), now_result.week_max_point.ToString());
+                    eBestScoreText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE"), now_result.week_max_point.ToString());
 
                     eTodayBestScoreText.gameObject.SetActive(true);
                     int today_max_score = UnionCupDataManager.GetInstance().mMessanger.GetGuildCupTodayMaxScore();
-                    eTodayBestScoreText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_TODAYSCORE"), today_max_score.ToString());
+                    eTodayBestScoreText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_TODAYSCORE"), today_max_score.ToString());
                 }
                 else
                 {
                     eBestScoreNotExistText.gameObject.SetActive(true);
                     eBestScoreText.gameObject.SetActive(false);
                     eTodayBestScoreText.gameObject.SetActive(false);
-                    eBestScoreNotExistText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILD_T_NO_GAMEPLAY_DATA"));
+                    eBestScoreNotExistText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILD_T_NO_GAMEPLAY_DATA"));
                 }
 
                 int point = UnionCupDataManager.GetInstance().mMessanger.GetCurrentGetPoint();
-                eCurrentScoreText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT"), point.ToString());
+                eCurrentScoreText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT"), point.ToString());
 
                 int count = UnionCupDataManager.GetInstance().mMessanger.GetMatchCount();
 				int match_count_max = GameConstantDataManager.Get("GUILD_CUP_DAY_MAX_GAME").intValue;
@@ -246,7 +246,7 @@ namespace UnionCup
                     eResetLockImage.mLocked = true;
                 }
 
-				eMatchCountText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_TODAYGAMENUM"),
+				eMatchCountText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_TODAYGAMENUM"),
 					count.ToString(),
 					match_count_max.ToString());
 
@@ -256,32 +256,32 @@ namespace UnionCup
                     eTotalScoreText.gameObject.SetActive(true);
                     eTotalScoreNotExistText.gameObject.SetActive(false);
                     eTotalScoreText.text
-                        = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT"), now_result.week_total_point.ToString());
+                        = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT"), now_result.week_total_point.ToString());
                 }
                 else
                 {
                     eTotalScoreText.gameObject.SetActive(false);
                     eTotalScoreNotExistText.gameObject.SetActive(true);
-                    eTotalScoreNotExistText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILD_T_NO_GAMEPLAY_DATA"));
+                    eTotalScoreNotExistText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILD_T_NO_GAMEPLAY_DATA"));
                 }
 			}
 			else
 			{
 				// With no result, zeros are shown and next game stays unlocked.
 				int score = 0;
-                eBestScoreText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE"), score.ToString());
+                eBestScoreText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE"), score.ToString());
 
                 int point = 0;
-                eCurrentScoreText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT"), point.ToString());
+                eCurrentScoreText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT"), point.ToString());
 
                 int count = 0;
-                eMatchCountText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_TODAYGAMENUM"),
+                eMatchCountText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_TODAYGAMENUM"),
                     count.ToString(),
                     m_matchCountMax.ToString());
 
                 int total = 0;
                 eTotalScoreText.text
-                    = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT"), total.ToString());
+                    = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT"), total.ToString());
 
                 eNextGameLockImage.mLocked = false;
                 eResetLockImage.mLocked = true;
@@ -309,7 +309,7 @@ namespace UnionCup
             if (user_data != null)
             {
                 ePennantText.text
-                   = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_TODAYGAMENUM"), user_data.guild_point.ToString(),
+                   = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_TODAYGAMENUM"), user_data.guild_point.ToString(),
                    GameConstantDataManager.Get("MAX_GUILD_POINT").intValue);
             }
 
@@ -352,9 +352,9 @@ namespace UnionCup
 							{
 								PcFootballerSpecialtiesData pc = PcFootballerSpecialtiesDataManager.Get(target.commonData.other_pc_footballers_specialty_id);
 								if (pc != null && pc.name != null)
-									eAwardDetailText.text = TextFormatter.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"),pc.name, target.commonData.name, target.commonData.playing_year);
+									eAwardDetailText.text = StringUtility.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"),pc.name, target.commonData.name, target.commonData.playing_year);
 								else
-									eAwardDetailText.text = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), target.commonData.name, target.commonData.playing_year);
+									eAwardDetailText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), target.commonData.name, target.commonData.playing_year);
 							}
 						}
 						break;
@@ -363,7 +363,7 @@ namespace UnionCup
 							ItemData item = ItemDataManager.Get(award.target_value);
 							if (item != null)
 							{
-								eAwardDetailText.text = TextFormatter.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETITEM"), item.name,  next_award.cnt.ToString());
+								eAwardDetailText.text = StringUtility.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETITEM"), item.name,  next_award.cnt.ToString());
 							}
 						}
 						break;
@@ -380,9 +380,9 @@ namespace UnionCup
 								{
 									PcFootballerSpecialtiesData pc = PcFootballerSpecialtiesDataManager.Get(target.commonData.other_pc_footballers_specialty_id);
 									if (pc != null)
-										eAwardDetailText.text = TextFormatter.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pc.name, target.commonData.name, target.commonData.playing_year);
+										eAwardDetailText.text = StringUtility.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"), pc.name, target.commonData.name, target.commonData.playing_year);
 									else
-										eAwardDetailText.text = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), target.commonData.name, target.commonData.playing_year);
+										eAwardDetailText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), target.commonData.name, target.commonData.playing_year);
 								}
 							}
 						}
@@ -391,7 +391,7 @@ namespace UnionCup
 				// Points still missing to the next award. With a threshold of 300 and a total of
 				// 250 this shows 50. A missing total counts as 0, so the full threshold is shown.
 				int cnt = next_award.week_total_point - (result != null && result.week_total_point != null ? result.week_total_point ?? 0 : 0);
-				eNextAwardText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_NEXTTOTALPOINT2"), cnt.ToString());
+				eNextAwardText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_NEXTTOTALPOINT2"), cnt.ToString());
 			}
 			else
 			{
@@ -399,7 +399,7 @@ namespace UnionCup
 				eNextAwardBaseObj.SetActive(false);
 				eAwardDetailBaseObj.SetActive(false);
 				eAwardNotExistText.gameObject.SetActive(true);
-				eAwardNotExistText.text = TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_T_GUILD_ACHIEVEMENTNOITEM"));
+				eAwardNotExistText.text = StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_T_GUILD_ACHIEVEMENTNOITEM"));
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace UnionCup
             }
 			else
             {
-                DialogManager.mInstance.CallAppliDialogBase(TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN4"), m_matchCountMax.ToString()),
+                DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN4"), m_matchCountMax.ToString()),
 					BaseDialog.ButtonType.Ok, null);
             }
         }
@@ -487,14 +487,14 @@ namespace UnionCup
                 itemunitname = item_data.name;
             }
 
-            DialogManager.mInstance.CallAppliDialogBase(TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN1"),
+            DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN1"),
                    itemunitname,
                    this.m_matchCountMax,
                    m_useWhistle.cnt)
                    , BaseDialog.ButtonType.YesNo, delegate (Dialog dialog, int result)
                    {
                        // Only YES starts the server rematch request in proc_reset.
-                       if (result == (int)Dialog.YNResult.YES)
+                       if (result == (int)BaseDialog.Result.Yes)
                        {
                            m_next_state = STATE.RESET;
                        }
@@ -740,7 +740,7 @@ namespace UnionCup
                 ItemData item_data = ItemDataManager.Get(this.m_useWhistle.item_id);
                 if (item_data != null)
                 {
-                    DialogManager.mInstance.CallAppliDialogBase(TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN2"),
+                    DialogManager.mInstance.CallAppliDialogBase(StringUtility.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN2"),
                         m_useWhistle.cnt.ToString(),
                         (m_useWhistle.cnt-1).ToString(),
                         item_data.name),
@@ -921,7 +921,7 @@ namespace UnionCup
             }
 
             string _text = TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK2");
-            _text = TextFormatter.Format(_text, itemunitname);
+            _text = StringUtility.Format(_text, itemunitname);
 
             DialogManager.mInstance.CallAppliDialogBase(_text, BaseDialog.ButtonType.YesNo, delegate (Dialog dialog, int result)
              {

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+namespace A
+{
+	/// <summary>
+	/// Helpers of this part: request key derivation, the user hash, the master storage folder and
+	/// posing an animator.
+	/// </summary>
+	public static class af
+	{
+		/// <summary>
+		/// Derives a key and an IV from a pass phrase and a salt (PBKDF2 with HMAC-SHA1 and 1000
+		/// rounds): the first keyBits/8 bytes are the key, the next ivBits/8 bytes the IV. The
+		/// receiver repeats the same derivation with the salt it was sent.
+		/// </summary>
+		public static void apm(string pass, byte[] salt, int keyBits, out byte[] key, int ivBits, out byte[] iv)
+		{
+			using (Rfc2898DeriveBytes derive = new Rfc2898DeriveBytes(pass, salt, 1000, HashAlgorithmName.SHA1))
+			{
+				key = derive.GetBytes(keyBits / 8);
+				iv = derive.GetBytes(ivBits / 8);
+			}
+		}
+
+		/// <summary>
+		/// The user hash: SHA-256 of the numeric user id and the user id string NetworkManager holds.
+		/// </summary>
+		public static byte[] app(int userId, string uid)
+		{
+			using (SHA256 sha = SHA256.Create())
+			{
+				return sha.ComputeHash(Encoding.UTF8.GetBytes(userId.ToString() + ":" + uid));
+			}
+		}
+
+		/// <summary>
+		/// Folder where the master data packs are downloaded and unpacked, with a trailing
+		/// separator. It is kept apart from the save file because the pack setup reads and deletes
+		/// every file in it.
+		/// </summary>
+		public static string aov()
+		{
+			return Path.Combine(Application.persistentDataPath, "master") + Path.DirectorySeparatorChar;
+		}
+
+		/// <summary>
+		/// Puts the animator on a state at a normalized time of the given layer.
+		/// </summary>
+		public static void aqh(Animator animator, string stateName, int layer, float normalizedTime)
+		{
+			animator.Play(stateName, layer, normalizedTime);
+		}
+	}
+}

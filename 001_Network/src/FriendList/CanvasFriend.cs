@@ -1,0 +1,236 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+using Network;
+
+namespace FriendList
+{
+	/// <summary>
+	/// フレンド一覧のキャンバス．
+	/// The friend screen, the friendly-match opponent list and the trade partner list share it; the
+	/// mode decides the buttons of each row (FriendImageWindow). Row actions send the friendship
+	/// requests and refill the list from the reply, or open the profile, the trade or the match.
+	/// </summary>
+	public class CanvasFriend : MonoBehaviour
+	{
+		public enum Mode
+		{
+			FRIENDS,			// フレンド一覧
+			FRIENDLY_MATCH,		// フレンドマッチの相手選び
+			TRADE,				// トレード相手選び
+		}
+
+		public GameObject	e_FriendPanelPrefab;		// FriendImageWindow
+		public Transform	e_Content;
+		public Text			e_TextEmpty;
+
+		private Mode				m_mode = Mode.FRIENDS;
+		private TradeNotify			m_tradeNotify = null;
+		private CanvasTrade			m_canvasTrade = null;
+		private List<GameObject>	m_panelList = new List<GameObject>();
+
+		/// <summary>
+		/// Opens the list in a mode. The trade screen hands over its notice and friends itself
+		/// (SetFriendList); the other modes ask the server for the friendships.
+		/// </summary>
+		public void Init(Mode mode, TradeNotify trade_notify)
+		{
+			m_mode = mode;
+			m_tradeNotify = trade_notify;
+			gameObject.SetActive(true);
+			clearPanels();
+			if (m_mode != Mode.TRADE)
+			{
+				new MessageGetFriendships(callbackFriendships).Send();
+			}
+		}
+
+		public void Uninit()
+		{
+			clearPanels();
+			m_canvasTrade = null;
+			gameObject.SetActive(false);
+		}
+
+		public void SetCanvasTrade(CanvasTrade canvas_trade)
+		{
+			m_canvasTrade = canvas_trade;
+		}
+
+		/// <summary>
+		/// 一覧を作り直す
+		/// </summary>
+		public void SetFriendList(List<Friend> friends)
+		{
+			clearPanels();
+			if (friends != null)
+			{
+				foreach (Friend friend in friends)
+				{
+					addFriendPanel(friend.other_user);
+				}
+			}
+			if (e_TextEmpty != null)
+			{
+				e_TextEmpty.gameObject.SetActive(m_panelList.Count == 0);
+			}
+		}
+
+		#region 行のアクション
+
+		/// <summary>フレンド申請</summary>
+		public void ApplicationFriendship(OtherUser user)
+		{
+			new MessageProposeFriendships(callbackFriendships, user.user_id).Send();
+		}
+
+		/// <summary>フレンド申請の承認</summary>
+		public void ApprovalFriendship(OtherUser user)
+		{
+			new MessageAcceptFriendshipProposals(callbackFriendships, user.friend_chat_room_no, user.user_id).Send();
+		}
+
+		/// <summary>フレンド申請の拒否</summary>
+		public void DenialFriendship(OtherUser user)
+		{
+			new MessageDeclineFriendshipProposals(callbackFriendships, user.user_id).Send();
+		}
+
+		/// <summary>フレンド申請の取り消し</summary>
+		public void CancelFriendship(OtherUser user)
+		{
+			new MessageWithdrawFriendshipProposals(callbackFriendships, user.user_id).Send();
+		}
+
+		/// <summary>プロフィール（クラブ情報）</summary>
+		public void DispProfileFriendship(OtherUser user)
+		{
+			ClubInformation.CreateInstance();
+			ClubInformation.Instance.SetActive(true);
+			ClubInformation.Instance.SetOtherClubInfo(user);
+		}
+
+		/// <summary>トレードを始める：トレード券の数を取り直してからトレード画面を開く</summary>
+		public void TradeFriendship(OtherUser user)
+		{
+			if (m_canvasTrade == null)
+			{
+				return;
+			}
+			new MessageGetTrade((Core.NetworkMessage message) => {
+				MessageGetTrade msg = (MessageGetTrade)message;
+				if (msg.IsSuccess)
+				{
+					gameObject.SetActive(false);
+					m_canvasTrade.Open(TradeUtil.CalcItemTotalNum(msg.mUserItemStacks), m_tradeNotify, user);
+				}
+				return msg.IsSuccess;
+			}).Send();
+		}
+
+		/// <summary>フレンドマッチ：相手を決めて編成画面へ</summary>
+		public void CompetitionFriendship(OtherUser user)
+		{
+			GameStateManager.mGameMode = GameStateManager.GameMode.FriendlyMatch;
+			GameStateManager.mIsFriendlyMatchType = GameStateManager.FriendlyMatchType.Friend;
+			MatchSceneData.GetInstance().m_OpponentOtherUser = user;
+			SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FORMATION, true);
+		}
+
+		/// <summary>SNSフレンドの表示・非表示（つながりの有効・無効）</summary>
+		public void SNSFriendPanelNoDisp(SnsFriend sns_friend, bool is_disp)
+		{
+			sns_friend.social_data.is_disable = is_disp ? 0 : 1;
+		}
+
+		/// <summary>SNSフレンドへのフレンド申請</summary>
+		public void SNSApplicationFriendship(SnsFriend sns_friend, OtherUser user)
+		{
+			ApplicationFriendship(user);
+		}
+
+		/// <summary>SNSフレンドのプロフィール</summary>
+		public void SNSDispProfileFriendship(OtherUser user, SnsFriend sns_friend)
+		{
+			DispProfileFriendship(user);
+		}
+
+		#endregion
+
+		// フレンド関係の返答から一覧を作る
+		private bool callbackFriendships(Core.NetworkMessage message)
+		{
+			if (!message.IsSuccess)
+			{
+				return false;
+			}
+			List<Friend> friends = new List<Friend>();
+			MessageGetFriendships get = message as MessageGetFriendships;
+			if (get != null)
+			{
+				addFriends(friends, get.mInvited, get.mInviting, get.mFriends);
+			}
+			MessageAcceptFriendshipProposals accept = message as MessageAcceptFriendshipProposals;
+			if (accept != null)
+			{
+				addFriends(friends, accept.mInvited, accept.mInviting, accept.mFriends);
+			}
+			MessageDeclineFriendshipProposals decline = message as MessageDeclineFriendshipProposals;
+			if (decline != null)
+			{
+				addFriends(friends, decline.mInvited, decline.mInviting, decline.mFriends);
+			}
+			MessageCancelFriendships cancel = message as MessageCancelFriendships;
+			if (cancel != null)
+			{
+				addFriends(friends, cancel.mInvited, cancel.mInviting, cancel.mFriends);
+			}
+			if (get == null && accept == null && decline == null && cancel == null)
+			{
+				// Replies without a list: ask for the friendships again.
+				new MessageGetFriendships(callbackFriendships).Send();
+				return true;
+			}
+			SetFriendList(friends);
+			return true;
+		}
+
+		// 申請を受けた人、申請中の人、フレンドの順に並べる
+		private void addFriends(List<Friend> list, List<Friend> invited, List<Friend> inviting, List<Friend> friends)
+		{
+			if (invited != null)
+			{
+				list.AddRange(invited);
+			}
+			if (inviting != null)
+			{
+				list.AddRange(inviting);
+			}
+			if (friends != null)
+			{
+				list.AddRange(friends);
+			}
+		}
+
+		private void addFriendPanel(OtherUser user)
+		{
+			GameObject obj = Instantiate(e_FriendPanelPrefab) as GameObject;
+			obj.transform.SetParent(e_Content, false);
+			obj.SetActive(true);
+			FriendImageWindow window = obj.GetComponent<FriendImageWindow>();
+			window.SetCanvasFriend(this);
+			window.SetMode(m_mode);
+			window.SetUserData(user);
+			m_panelList.Add(obj);
+		}
+
+		private void clearPanels()
+		{
+			foreach (GameObject panel in m_panelList)
+			{
+				Destroy(panel);
+			}
+			m_panelList.Clear();
+		}
+	}
+}

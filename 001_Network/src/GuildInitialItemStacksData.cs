@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.Serialization;
+
+// data
+[Serializable]
+public class GuildInitialItemStacksData : DataBase.DataBasis
+{
+	public readonly int	id = 0;		//id
+
+	// "private" because only the manager creates rows.
+	private GuildInitialItemStacksData() { }
+
+	protected GuildInitialItemStacksData(SerializationInfo info, StreamingContext context)
+	{
+		SerializeHelper.Constructor(this, info, context);
+	}
+}

@@ -1,0 +1,5 @@
+// manager
+public class GuildItemsDataManager : DataBase.ManagerBase<GuildItemsDataManager, GuildItemsData>
+{
+	public GuildItemsDataManager() : base("guild_items", 1, false, false, true) { }
+}

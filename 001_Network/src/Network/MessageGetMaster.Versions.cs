@@ -1,0 +1,39 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// マスターデータ取得通信クラス: 受信データの読み取り
+	/// </summary>
+	public partial class MessageGetMaster
+	{
+		/// <summary>
+		/// バージョン情報 ("master_versions": data_name, file_url, version). null なら null.
+		/// </summary>
+		protected bool GetMasterVersionsInfo( IDictionary data )
+		{
+			List<Versions>	versions	= null;
+			if ( !GetPacketParam( data, "master_versions", out versions ) )
+			{
+				return	false;
+			}
+			mVersionsList	= versions;
+			return	true;
+		}
+
+		/// <summary>
+		/// マスターデータとして返る WebView 用URLリスト ("web_view_urls"). null なら null.
+		/// </summary>
+		protected bool GetMasterDataVersionsInfo( IDictionary data )
+		{
+			List<WebViewUrlData>	urls	= null;
+			if ( !GetPacketParam( data, "web_view_urls", out urls ) )
+			{
+				return	false;
+			}
+			m_WebViewUrlsList	= urls;
+			return	true;
+		}
+	}
+}

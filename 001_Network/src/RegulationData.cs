@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.Serialization;
+
+// data
+[Serializable]
+public class RegulationData : DataBase.DataBasis
+{
+	public readonly int	id = 0;		//id
+	public readonly string	name = default(string);		//name
+
+	// "private" because only the manager creates rows.
+	private RegulationData() { }
+
+	protected RegulationData(SerializationInfo info, StreamingContext context)
+	{
+		SerializeHelper.Constructor(this, info, context);
+	}
+}

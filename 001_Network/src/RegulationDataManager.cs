@@ -1,0 +1,5 @@
+// manager
+public class RegulationDataManager : DataBase.ManagerBase<RegulationDataManager, RegulationData>
+{
+	public RegulationDataManager() : base("regulations", 1, false, false, true) { }
+}

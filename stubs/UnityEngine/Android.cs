@@ -1,0 +1,44 @@
+// Stand-in of the engine (UnityEngine): the Android bridge. There is no device and no Java here: every
+// call answers nothing (null, 0, false or the type's default) and throws nothing.
+using System;
+
+namespace UnityEngine
+{
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+
+		public void Call(string methodName, params object[] args) { }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+		public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
+		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+		public IntPtr GetRawClass() { return IntPtr.Zero; }
+		public IntPtr GetRawObject() { return IntPtr.Zero; }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+
+#pragma warning disable CS8981 // the engine's name
+	public struct jvalue
+	{
+		public IntPtr l;
+	}
+#pragma warning restore CS8981
+
+	public static class AndroidJNI
+	{
+		public static IntPtr CallObjectMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return IntPtr.Zero; }
+	}
+
+	public static class AndroidJNIHelper
+	{
+		public static jvalue[] CreateJNIArgArray(object[] args) { return new jvalue[args != null ? args.Length : 0]; }
+		public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature) { return IntPtr.Zero; }
+	}
+}

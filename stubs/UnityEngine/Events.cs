@@ -1,0 +1,39 @@
+// Stand-in of the engine (UnityEngine.Events): events with listeners added in code.
+// (The inspector's persistent listeners are not here.)
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public abstract class UnityEventBase
+	{
+	}
+
+	public class UnityEvent : UnityEventBase
+	{
+		readonly List<UnityAction> m_listeners = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) { m_listeners.Add(call); }
+
+		// Calls the listeners in the order they were added.
+		public void Invoke()
+		{
+			foreach (UnityAction call in m_listeners.ToArray()) { call(); }
+		}
+	}
+
+	public abstract class UnityEvent<T0> : UnityEventBase
+	{
+		readonly List<UnityAction<T0>> m_listeners = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) { m_listeners.Add(call); }
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in m_listeners.ToArray()) { call(arg0); }
+		}
+	}
+}
