@@ -1131,7 +1131,7 @@ public class CareerDataManager : MonoBehaviour
 		{
 			// The scene change happens later in callbackMessage once the area status, and possibly
 			// the league status, comes back.
-			new CareerAreaStatusMessage (new Core.NetworkMessage.MessageCallback (this.callbackMessage), areaId)
+			new Network.MessageGetAreaStatus (new Core.NetworkMessage.MessageCallback (this.callbackMessage), areaId)
 				.Send ();
 		}
 		else
@@ -1208,10 +1208,10 @@ public class CareerDataManager : MonoBehaviour
 
 		switch (message.Api){
 		case Common.ApiType.GetAreaStats:		// リーグエリア取得
-			CareerAreaStatusMessage areaMessage = (CareerAreaStatusMessage)message;
+			Network.MessageGetAreaStatus areaMessage = (Network.MessageGetAreaStatus)message;
 			if (areaMessage.IsSuccess)
 			{
-				if (areaMessage.user_career_leagues != null)
+				if (areaMessage.mLeagues != null)
 				{
 					// flg ends up true if at least one received league was already known. This
 					// means the list is being refreshed rather than loaded for the first time.
@@ -1223,9 +1223,9 @@ public class CareerDataManager : MonoBehaviour
 					}
 					foreach (var value in mAreaStatusResponse.leagues)
 					{
-						for (int k = 0; k < areaMessage.user_career_leagues.Count; k++)
+						for (int k = 0; k < areaMessage.mLeagues.Count; k++)
 						{
-							if (areaMessage.user_career_leagues [k].career_league_id == value.id)
+							if (areaMessage.mLeagues [k].career_league_id == value.id)
 							{
 								flg = true;
 								break;
@@ -1242,14 +1242,14 @@ public class CareerDataManager : MonoBehaviour
 					{
 						flg = false;
 					}
-					for (int i = 0; i < areaMessage.user_career_leagues.Count; i++)
+					for (int i = 0; i < areaMessage.mLeagues.Count; i++)
 					{
 						bool add = true;
 						PanelData data = null;
 
 						foreach (var value in mAreaStatusResponse.leagues)
 						{
-							if (value.id == areaMessage.user_career_leagues [i].career_league_id)
+							if (value.id == areaMessage.mLeagues [i].career_league_id)
 							{
 								data = value;
 								// The existing entry is taken out and re-added at the end, so
@@ -1263,10 +1263,10 @@ public class CareerDataManager : MonoBehaviour
 						{
 							data = new PanelData ();
 						}
-						data.id = areaMessage.user_career_leagues [i].career_league_id;
+						data.id = areaMessage.mLeagues [i].career_league_id;
 						data.clear = 0;
-						data.evaluations = areaMessage.user_career_leagues [i].league_evaluations;
-						data.league_drops = areaMessage.user_career_leagues [i].league_drops;
+						data.evaluations = areaMessage.mLeagues [i].league_evaluations;
+						data.league_drops = areaMessage.mLeagues [i].league_drops;
 						data.clear = GetClearParam (data.evaluations);
 						if (flg && add)
 						{
@@ -1290,9 +1290,9 @@ public class CareerDataManager : MonoBehaviour
 					}
 				}
 
-				if (areaMessage.current_league_id != null)
+				if (areaMessage.mCurrentLeagueId != null)
 				{
-					int current_league_id = (int)areaMessage.current_league_id;
+					int current_league_id = (int)areaMessage.mCurrentLeagueId;
 					// A current league of 0 means none is in progress. The area screen opens
 					// instead of requesting league details.
 					if (current_league_id != 0)
@@ -1301,7 +1301,7 @@ public class CareerDataManager : MonoBehaviour
 						mSelectLeagueNo[mSelectTypeNo] = current_league_id;
 						// The second request reuses this callback. Its CAREER_LEAGUE_STATUS branch
 						// then opens the league situation screen.
-						new CareerLeagueStatusMessage (new Core.NetworkMessage.MessageCallback (this.callbackMessage), current_league_id)
+						new Network.MessageGetLeagueStatus (new Core.NetworkMessage.MessageCallback (this.callbackMessage), current_league_id)
 							.Send ();
 					}
 					else
@@ -1317,12 +1317,12 @@ public class CareerDataManager : MonoBehaviour
 			}
 			break;
 		case Common.ApiType.GetLeagueStats:		// リーグ明細取得
-			CareerLeagueStatusMessage leagueMessage = (CareerLeagueStatusMessage)message;
+			Network.MessageGetLeagueStatus leagueMessage = (Network.MessageGetLeagueStatus)message;
 			if (leagueMessage.IsSuccess)
 			{
-				mUserCareerLeagueResult = leagueMessage.user_career_league_result;
-				Instance.SetLeagueRanking (leagueMessage.league_rankings);
-				mNextMatchUser = leagueMessage.next_match_user;
+				mUserCareerLeagueResult = leagueMessage.mUserCareerLeagueResult;
+				Instance.SetLeagueRanking (leagueMessage.mLeagueRankings);
+				mNextMatchUser = leagueMessage.mNextMatchUser;
 
 				// current_league_id must be non-null here. This branch is reached only after the
 				// area response set it.

@@ -484,7 +484,7 @@ public class CoachingScene : SceneBaseInMenuCommon
         m_is_master_check = false;
         m_is_master_setup = false;
 
-        new MessageMasterVersionVersion(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.COACHING]).Send();
+        new MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.COACHING]).Send();
     }
 
     /// <summary>
@@ -497,7 +497,7 @@ public class CoachingScene : SceneBaseInMenuCommon
             return bExec;
         }
 
-        MessageMasterVersionVersion result = message as MessageMasterVersionVersion;
+        MessageGetMaster result = message as MessageGetMaster;
         if ((result != null) && result.IsSuccess)
         {
             m_is_master_check = true;

@@ -340,7 +340,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 	/// Any loaded asset bundle is unloaded before the grade icons are loaded. Returns null when the
 	/// bundle or the sprite is missing.
 	/// </summary>
-	public static Sprite LoadGradeSprite(CupAward.GRADE cup_grade)
+	public static Sprite LoadGradeSprite(CupScheduleData.WorldCupType cup_grade)
 	{
 		if (AssetBundleLoader.mInstance != null)
 		{

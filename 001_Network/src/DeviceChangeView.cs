@@ -245,12 +245,12 @@ public class DeviceChangeView : MonoBehaviour {
 			{
 				string mess_str = string.Empty;
 				Network.MessageChangeUserTerminal mess_ChangeUserTerminal = (Network.MessageChangeUserTerminal)mess;
-				// This flag is checked before mStatusCode, so a success here wins over any status
+				// Success is checked before Status, so a success here wins over any status
 				// code sent with it.
-				if (mess_ChangeUserTerminal.isGetDivisionTeamRoulette)
+				if (mess_ChangeUserTerminal.IsSuccess)
 				{
 					// Only the first user entry is read here, so mUserList must hold at least one
-					// element when isGetDivisionTeamRoulette is set.
+					// element when IsSuccess is set.
 					SaveDataManager.Data.region_id = mess_ChangeUserTerminal.mUserList[0].division_id;
 					// The language is taken from the moved account, so any later text lookup uses
 					// the restored setting.

@@ -979,7 +979,7 @@ public class DiscipleWanted : MonoBehaviour
 		case Common.ApiType.GetTeacherDisciples:
 		{
 			Network.MessageGetTeacherDisciples messageGetTeacherDisciples = (Network.MessageGetTeacherDisciples)message;
-			if (messageGetTeacherDisciples.isSend)
+			if (messageGetTeacherDisciples.IsSuccess)
 			{
 				instance.mReStudiedTime = messageGetTeacherDisciples.mReStudiedTime;
 				instance.mTeacherUser = messageGetTeacherDisciples.mTeacherUser;
@@ -997,7 +997,7 @@ public class DiscipleWanted : MonoBehaviour
 		case Common.ApiType.TeacherDiscipleSpreadResult:
 		{
 			Network.MessageTeacherDiscipleSpreadResult messageTeacherDiscipleSpreadResult = (Network.MessageTeacherDiscipleSpreadResult)message;
-			if (messageTeacherDiscipleSpreadResult.isSend)
+			if (messageTeacherDiscipleSpreadResult.IsSuccess)
 			{
 				// The server's new spread times restart the per-network cooldown texts on the next
 				// refresh tick.

@@ -660,7 +660,7 @@ public class EntireTraining : MonoBehaviour
 				masterVersionList,
 				campaignIdList,
 				SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ENTIRE_TRAINING]
-				).Request();
+				).Send();
 
 		}
 		else
@@ -1236,7 +1236,7 @@ public class EntireTraining : MonoBehaviour
 			else
 			{
 				//ホーム画面に戻る。
-				MenuCommon.Instance.OnButtonClickTraining( (int)FacilityManager.TrainingMenu.Entire );
+				MenuCommon.Instance.OnButtonClickTraining( (int)MenuCommon.SUBMENU_TRAINING_PANELS.ENTIRE_TRAINING );
 			}
 			return true;
 		}
@@ -1432,7 +1432,7 @@ public class EntireTraining : MonoBehaviour
 				{
 					mState = State.Wait;
 					// 総合トレーニング画面に戻る
-					MenuCommon.Instance.OnButtonClickTraining((int)FacilityManager.TrainingMenu.Entire);
+					MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.ENTIRE_TRAINING);
 				},true);
 			}
 			return;

@@ -1078,7 +1078,7 @@ public partial class GameStateManager : MonoBehaviour
 
 		if (Instance.mTitleScene) {
 			TitleScene title = Instance.mTitleScene.GetComponent<TitleScene> ();
-			TitleScene.State state = (isMaintenance) ? TitleScene.State.TERMINAL_ERROR : TitleScene.State.LOGIN;
+			TitleScene.State state = (isMaintenance) ? TitleScene.State.AFTER_NEWS_BTN : TitleScene.State.TITLE;
 			title.ResetState (state, isDelete);
 		} else {
 			Instance.mIsMaintenance = isMaintenance;

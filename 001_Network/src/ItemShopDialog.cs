@@ -1411,7 +1411,7 @@ public class ItemShopDialog : ShopBase
 						{
 							// After a master mismatch, master versions are fetched again;
 							// masterSetupUpdateProc then blocks Update until setup finishes.
-							new Network.MessageCheckMasterVersion(new Core.NetworkMessage.MessageCallback(this.CallbackMessageMasterCheck), SceneDefine.m_MasterCheckList[13]).Send();
+							new Network.MessageGetMaster(new Core.NetworkMessage.MessageCallback(this.CallbackMessageMasterCheck), SceneDefine.m_MasterCheckList[13]).Send();
 						}, messagePurchaseShopItem.Status, true, null);
 						handled = true;
 					}
@@ -1437,7 +1437,7 @@ public class ItemShopDialog : ShopBase
 
 	private bool CallbackMessageMasterCheck(Core.NetworkMessage message)
 	{
-		Network.MessageCheckMasterVersion messageCheck = (Network.MessageCheckMasterVersion)message;
+		Network.MessageGetMaster messageCheck = (Network.MessageGetMaster)message;
 		if (messageCheck.IsSuccess)
 		{
 			if (messageCheck.VersionList != null)

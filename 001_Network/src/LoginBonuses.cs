@@ -15,7 +15,7 @@ public class LoginBonuses {
     /// </summary>
     public static bool GetTodayFirstPlay(IDictionary data) {
         object login_bonusesJsonData;
-        if (!JsonUtility.GetData<object>(data, "login_bonuses", out login_bonusesJsonData)) {
+        if (!Core.NetworkMessage.GetPacketParam<object>(data, "login_bonuses", out login_bonusesJsonData)) {
             return false;
         }
         if (login_bonusesJsonData == null) {
@@ -30,7 +30,7 @@ public class LoginBonuses {
     /// </summary>
     public static LoginBonuses GetJsonLoginBonuses(IDictionary data) {
         object login_bonusesJsonData;
-        if (!JsonUtility.GetData<object>(data, "login_bonuses", out login_bonusesJsonData)) {
+        if (!Core.NetworkMessage.GetPacketParam<object>(data, "login_bonuses", out login_bonusesJsonData)) {
             return null;
         }
         if (login_bonusesJsonData != null) { 
@@ -40,7 +40,7 @@ public class LoginBonuses {
             IDictionary iDictionary_login_bonuses = login_bonusesJsonData as IDictionary;
 
             List<object> login_bonus_five_days = null;
-            if (!JsonUtility.GetData<List<object>>(iDictionary_login_bonuses, "login_bonus_five_days", out login_bonus_five_days)) {
+            if (!Core.NetworkMessage.GetPacketParam<List<object>>(iDictionary_login_bonuses, "login_bonus_five_days", out login_bonus_five_days)) {
                 return null;
             }
             // A null day list is accepted and leaves the list empty; a missing key is rejected
@@ -57,7 +57,7 @@ public class LoginBonuses {
                     // The -1 starting value is always overwritten on success; it is never stored,
                     // because a failed read returns early.
                     int login_day = -1;
-                    if (!JsonUtility.GetData(iDictionary_login_bonus_five_days, "login_day", out login_day)) {
+                    if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_bonus_five_days, "login_day", out login_day)) {
                         return null;
                     }
                     login_bonus_daily.login_day = login_day;
@@ -74,7 +74,7 @@ public class LoginBonuses {
 
             // Read after the day list, so a bad day entry returns before this field is looked at.
             int get_login_bonus_day = -1;
-            if (!JsonUtility.GetData(iDictionary_login_bonuses, "get_login_bonus_day", out get_login_bonus_day)) {
+            if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_bonuses, "get_login_bonus_day", out get_login_bonus_day)) {
                 return null;
             }
             login_bonuses.get_login_bonus_day = get_login_bonus_day;

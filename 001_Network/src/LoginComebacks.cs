@@ -21,7 +21,7 @@ public class LoginComebacks
         object login_comebacksJsonData = null;
         // Created before the key check, so it is discarded on every null return.
         LoginComebacks loginComebacks = new LoginComebacks();
-        if (!JsonUtility.GetData(data, "login_comebacks", out login_comebacksJsonData))
+        if (!Core.NetworkMessage.GetPacketParam(data, "login_comebacks", out login_comebacksJsonData))
         {
             return null;
         }
@@ -32,7 +32,7 @@ public class LoginComebacks
             IDictionary iDictionary_login_comebacks = login_comebacksJsonData as IDictionary;
 
             int present_reason_id = -1;
-            if (!JsonUtility.GetData(iDictionary_login_comebacks, "present_reason_id", out present_reason_id))
+            if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_comebacks, "present_reason_id", out present_reason_id))
             {
                 return null;
             }

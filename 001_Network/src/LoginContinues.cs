@@ -33,7 +33,7 @@ public class LoginContinues
     public static LoginContinues GetJsonLoginContinues(IDictionary data)
     {
         List<object> login_continuesJsonData = null;
-        if (!JsonUtility.GetData(data, "login_continues", out login_continuesJsonData))
+        if (!Core.NetworkMessage.GetPacketParam(data, "login_continues", out login_continuesJsonData))
         {
             return null;
         }
@@ -51,7 +51,7 @@ public class LoginContinues
                 LoginBonusContinue loginBonusContinue = new LoginBonusContinue();
 
                 int continue_day = -1;
-                if (!JsonUtility.GetData(iDictionary_login_continues, "continue_day", out continue_day))
+                if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_continues, "continue_day", out continue_day))
                 {
                     return null;
                 }

@@ -23,7 +23,7 @@ public class LoginItem
     public static bool JsonDeserializeArray(IDictionary data, string key, ref List<LoginItem> list)
     {
         List<object> itemsJsonData = null;
-        if (!JsonUtility.GetData<List<object>>(data, key, out itemsJsonData))
+        if (!Core.NetworkMessage.GetPacketParam<List<object>>(data, key, out itemsJsonData))
         {
             return false;
         }

@@ -18,7 +18,7 @@ public class LoginSpecials
     public static LoginSpecials GetJsonLoginSpecials(IDictionary data)
     {
         List<object> login_specialsJsonData = null;
-        if (!JsonUtility.GetData(data, "login_specials", out login_specialsJsonData))
+        if (!Core.NetworkMessage.GetPacketParam(data, "login_specials", out login_specialsJsonData))
         {
             return null;
         }
@@ -38,21 +38,21 @@ public class LoginSpecials
                 // Each required field is read in turn and any failure ends the parse at once; the
                 // starting values never reach the result.
                 string name = string.Empty;
-                if (!JsonUtility.GetData(iDictionary_login_special, "name", out name))
+                if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_special, "name", out name))
                 {
                     return null;
                 }
                 loginBonusSpecial.name = name;
 
                 int login_day = -1;
-                if (!JsonUtility.GetData(iDictionary_login_special, "login_day", out login_day))
+                if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_special, "login_day", out login_day))
                 {
                     return null;
                 }
                 loginBonusSpecial.login_day = login_day;
 
                 int last_day = -1;
-                if (!JsonUtility.GetData(iDictionary_login_special, "last_day", out last_day))
+                if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_special, "last_day", out last_day))
                 {
                     return null;
                 }
@@ -61,14 +61,14 @@ public class LoginSpecials
                 // start_at and end_at are kept as the raw strings and are not parsed into dates
                 // here.
                 string start_at = null;
-                if (!JsonUtility.GetData(iDictionary_login_special, "start_at", out start_at))
+                if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_special, "start_at", out start_at))
                 {
                     return null;
                 }
                 loginBonusSpecial.start_at = start_at;
 
                 string end_at = null;
-                if (!JsonUtility.GetData(iDictionary_login_special, "end_at", out end_at))
+                if (!Core.NetworkMessage.GetPacketParam(iDictionary_login_special, "end_at", out end_at))
                 {
                     return null;
                 }

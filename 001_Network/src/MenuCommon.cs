@@ -1550,7 +1550,7 @@ public partial class MenuCommon : MonoBehaviour
         Sound.PlayDecideSE();
         // The club info opens only after the master check. If the server sends versions, it waits
         // for masterSetupUpdateProc.
-        new Network.MessageMasterCheck(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[(int)OtherMasterDefine.MASTER_NAME.CLUB_INFORMATION]).Send();
+        new Network.MessageGetMaster(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[(int)OtherMasterDefine.MASTER_NAME.CLUB_INFORMATION]).Send();
         GameStateManager.m_advertiseModeTimerEnable = false;
     }
     #endregion
@@ -2424,7 +2424,7 @@ public partial class MenuCommon : MonoBehaviour
             break;
         case SUBMENU_GAME_PANELS.FRIENDLY_MATCH:
             m_nextScene = SceneChanger.SceneName.FRIENDLY_MATCH;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.MATCH]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.MATCH]).Send();
             break;
         }
 
@@ -2471,15 +2471,15 @@ public partial class MenuCommon : MonoBehaviour
             break;
         case SUBMENU_TRAINING_PANELS.COACH:
             m_nextScene = SceneChanger.SceneName.COACHING;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.COACHING]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.COACHING]).Send();
             break;
         case SUBMENU_TRAINING_PANELS.ENTIRE_TRAINING:
             m_nextScene = SceneChanger.SceneName.ENTIRE_TRAINING;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ENTIRE_TRAINING]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ENTIRE_TRAINING]).Send();
             break;
         case SUBMENU_TRAINING_PANELS.INDIVIDUAL_TRAINING:
             m_nextScene = SceneChanger.SceneName.INDIVIDUAL_TRAINING;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.INDIVIDUAL_TRAINING]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.INDIVIDUAL_TRAINING]).Send();
             break;
         case SUBMENU_TRAINING_PANELS.ABROAD:
             new Network.MessageGetAbroadTraining(CallbackMessageGetAbroadTraining, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ABROAD]).Send();
@@ -2513,28 +2513,28 @@ public partial class MenuCommon : MonoBehaviour
             GameStateManager.mGameMode = GameStateManager.GameMode.Top;
             // The scene enum is used directly as the master-check index for these scenes. This
             // relies on the order of SceneDefine.m_MasterCheckList.
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
             break;
         case SUBMENU_TEAM_PANELS.STOCKYARD:
             StockyardDataManager.mType = StockyardDataManager.StockyardType.DEFAULT;
             m_nextScene = SceneChanger.SceneName.STOCKYARD;
             GameStateManager.mGameMode = GameStateManager.GameMode.Top;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
             break;
         case SUBMENU_TEAM_PANELS.ITEM:
             m_nextScene = SceneChanger.SceneName.ITEM;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ITEM]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ITEM]).Send();
             break;
         case SUBMENU_TEAM_PANELS.SELL:
             m_nextScene = SceneChanger.SceneName.PLAYER_SELL_LIST;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
             break;
         case SUBMENU_TEAM_PANELS.USER:
-            new Network.MessageMasterCheck(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[(int)OtherMasterDefine.MASTER_NAME.CLUB_INFORMATION]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[(int)OtherMasterDefine.MASTER_NAME.CLUB_INFORMATION]).Send();
             break;
         case SUBMENU_TEAM_PANELS.USER_FOOTBALLER:
             m_nextScene = SceneChanger.SceneName.PLAYER_LIST;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Send();
             break;
         }
 
@@ -2565,15 +2565,15 @@ public partial class MenuCommon : MonoBehaviour
             break;
         case SUBMENU_SCOUT_PANELS.SHOP:
             m_nextScene = SceneChanger.SceneName.ITEM_SHOP;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ITEM_SHOP]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ITEM_SHOP]).Send();
             break;
         case SUBMENU_SCOUT_PANELS.MEDAL:
             m_nextScene = SceneChanger.SceneName.MEDAL_TRADE;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.EXCHANGE_MEDAL]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.EXCHANGE_MEDAL]).Send();
             break;
         case SUBMENU_SCOUT_PANELS.EXCHANGE_TICKETS:
             m_nextScene = SceneChanger.SceneName.EXCHANGE_TICKETS;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.EXCHANGE_TICKET]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.EXCHANGE_TICKET]).Send();
             break;
         }
 
@@ -2618,7 +2618,7 @@ public partial class MenuCommon : MonoBehaviour
             break;
         case SUBMENU_COMMUNITY_PANELS.FRIENDSHIP:
             m_nextScene = SceneChanger.SceneName.FRIEND;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.FRIEND]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.FRIEND]).Send();
             break;
         case SUBMENU_COMMUNITY_PANELS.TEACHERDISCIPLE:
             new Network.MessageGetTeacherDisciples(CallbackMessage, 1, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.INVITE]).Send();
@@ -2629,7 +2629,7 @@ public partial class MenuCommon : MonoBehaviour
             if (TradeUtil.CheckMyTotalLoginDay())
             {
                 m_nextScene = SceneChanger.SceneName.TRADE;
-                new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.TRADE]).Send();
+                new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.TRADE]).Send();
             }
             break;
         }
@@ -2676,7 +2676,7 @@ public partial class MenuCommon : MonoBehaviour
         {
         case SUBMENU_OTHERS_PANELS.OPTION:
             m_nextScene = SceneChanger.SceneName.OTHERS;
-            new Network.MessageMasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.OTHERS]).Send();
+            new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.OTHERS]).Send();
             GameStateManager.mOthersButtonIndex = index;
             break;
         case SUBMENU_OTHERS_PANELS.CHANGEUSERTERMINAL:
@@ -2879,7 +2879,7 @@ public partial class MenuCommon : MonoBehaviour
 
         case Common.ApiType.GetAreaStats: // AreaStatus受信
             {
-                Network.MessageCareerAreaStatus areaMessage = (Network.MessageCareerAreaStatus)message;
+                Network.MessageGetAreaStatus areaMessage = (Network.MessageGetAreaStatus)message;
                 if (areaMessage.IsSuccess == true)
                 {
                     CareerDataManager.Instance.mAreaStatusResponse.current_league_id = areaMessage.mCurrentLeagueId;
@@ -2967,7 +2967,7 @@ public partial class MenuCommon : MonoBehaviour
                     if (areaMessage.mCurrentLeagueId != null && areaMessage.mCurrentLeagueId != 0)
                     {
                         CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo] = areaMessage.mCurrentLeagueId.Value;
-                        new Network.MessageCareerLeagueStatus(CallbackMessage, areaMessage.mCurrentLeagueId.Value).Send();
+                        new Network.MessageGetLeagueStatus(CallbackMessage, areaMessage.mCurrentLeagueId.Value).Send();
                     }
                     return (true);
                 }
@@ -2975,7 +2975,7 @@ public partial class MenuCommon : MonoBehaviour
             break;
         case Common.ApiType.GetLeagueStats: // CareerResult受信
             {
-                Network.MessageCareerLeagueStatus leagueMessage = (Network.MessageCareerLeagueStatus)message;
+                Network.MessageGetLeagueStatus leagueMessage = (Network.MessageGetLeagueStatus)message;
                 if (leagueMessage.IsSuccess)
                 {
                     CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo] = (int)CareerDataManager.Instance.mAreaStatusResponse.current_league_id;
@@ -3007,7 +3007,7 @@ public partial class MenuCommon : MonoBehaviour
                         CareerDataManager.Instance.mSelectLeague = selectedArea;
                     }
                     CareerDataManager.Instance.mUserCareerLeagueResult = leagueMessage.mUserCareerLeagueResult;
-                    CareerDataManager.Instance.SetLeagueRanking(leagueMessage.mRankings);
+                    CareerDataManager.Instance.SetLeagueRanking(leagueMessage.mLeagueRankings);
                     CareerDataManager.Instance.mNextMatchUser = leagueMessage.mNextMatchUser;
 
                     SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LEAGUE_SITUATION);
@@ -3117,7 +3117,7 @@ public partial class MenuCommon : MonoBehaviour
 
     private bool CallbackMessageMasterCheck(Core.NetworkMessage message)
     {
-        Network.MessageMasterCheck mcMessage = (Network.MessageMasterCheck)message;
+        Network.MessageGetMaster mcMessage = (Network.MessageGetMaster)message;
         if (mcMessage.IsSuccess)
         {
             if (mcMessage.VersionList != null)
@@ -3139,7 +3139,7 @@ public partial class MenuCommon : MonoBehaviour
 
     private bool CallbackMessageMasterCheckClubInfo(Core.NetworkMessage message)
     {
-        Network.MessageMasterCheck mcMessage = (Network.MessageMasterCheck)message;
+        Network.MessageGetMaster mcMessage = (Network.MessageGetMaster)message;
         if (mcMessage.IsSuccess)
         {
             if (mcMessage.VersionList != null)

@@ -553,7 +553,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 
 			// Saved before moving on so a restart does not show sign-up again.
 			SaveDataManager.Data.first_boot_saved = true;
-			SaveDataManager.Data.division_id = _message.response.division_id;
+			SaveDataManager.Data.division_id = _message.User.division_id;
 			SaveDataManager.Save();
 
 			if( GameStateManager.Instance.mTitleScene )
@@ -562,7 +562,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 				scene.SetStartGameData(_message);
 			}
 
-			KonnectChatInterface.SetAccount( KonnectUser.GetUserId( _message.response.invitation_id, _message.response.division_id ),
+			KonnectChatInterface.SetAccount( KonnectUser.GetUserId( _message.User.invitation_id, _message.User.division_id ),
 				KonnectUser.GetPassword( NetworkManager.Instance.mUserID ) );
 			KonnectChatInterface.Connect();
 

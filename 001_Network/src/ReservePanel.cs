@@ -116,7 +116,7 @@ public class ReservePanel : IconPanel {
             settingData.GetSortRoleForMessage(),
             settingData.GetSortTypeForMessage(),
             offset
-            ).Run( );
+            ).Send( );
         }
     }
     private void UpdateList()
@@ -131,7 +131,7 @@ public class ReservePanel : IconPanel {
                 return true;
             }
             return false;
-        } ).Run( );
+        } ).Send( );
     }
 
 	protected override void ChangePanel() {

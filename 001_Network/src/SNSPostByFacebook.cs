@@ -66,7 +66,7 @@ public class SNSPostByFacebook : SNSPostBy
     public override IEnumerator OnPost(int timeout, object content, string text, string caption, Action<PostResult, string> end_callback)
     {
         string msg;
-        if (! CPortUtil.IsNetConnect())
+        if (! A.bj.bwn())
         {
             NotifyClientError(ClientError.UNCONNECT, out msg);
             end_callback(PostResult.POST_FAILED, msg);

@@ -682,7 +682,7 @@ public class TheGame : MonoBehaviour
 					id_data.id_bench_3,
 					id_data.id_bench_4,
 					id_data.id_bench_5
-				).FireNCommit();
+				).Send();
 				break;
             case GameStateManager.CareerMatchType.Raid:
                 match_status_obj = new match_status();
@@ -726,7 +726,7 @@ public class TheGame : MonoBehaviour
 					id_data.id_bench_3,
 					id_data.id_bench_4,
 					id_data.id_bench_5
-				).FireNCommit();
+				).Send();
 				break;
 			default:
 				break;
@@ -812,7 +812,7 @@ public class TheGame : MonoBehaviour
 					id_data.id_bench_5, // long? main_userfootball_id_16,
 
 					id_data_help_ids // List<int> use_frienduser_ids
-				).FireNCommit();
+				).Send();
                 break;
             default:
                 break;
@@ -873,7 +873,7 @@ public class TheGame : MonoBehaviour
 			id_data.id_bench_5, // long? main_userfootball_id_16,
 
 			id_data_help_ids // List<int> use_frienduser_ids
-		).FireNCommit();
+		).Send();
     }
 
     /// <summary>
@@ -886,7 +886,7 @@ public class TheGame : MonoBehaviour
         new StartFriendMatch((Core.NetworkMessage message) =>
             {
                 return StartTheGameCallback(message);
-            }, user_id).FireNCommit();
+            }, user_id).Send();
     }
 
     /// <summary>
@@ -955,7 +955,7 @@ public class TheGame : MonoBehaviour
 					id_data.id_bench_3,
 					id_data.id_bench_4,
 					id_data.id_bench_5
-				).FireNCommit();
+				).Send();
 				break;
             case GameStateManager.CareerMatchType.Raid:
                 match_status_obj = new match_status();
@@ -998,7 +998,7 @@ public class TheGame : MonoBehaviour
 					id_data.id_bench_3,
 					id_data.id_bench_4,
 					id_data.id_bench_5
-				).FireNCommit();
+				).Send();
 				break;
 			default:
 				break;
@@ -1076,7 +1076,7 @@ public class TheGame : MonoBehaviour
 					id_data.id_bench_3,
 					id_data.id_bench_4,
 					id_data.id_bench_5
-				).FireNCommit();
+				).Send();
 				break;
             default:
                 break;
@@ -1130,7 +1130,7 @@ public class TheGame : MonoBehaviour
 			id_data.id_bench_3,
 			id_data.id_bench_4,
 			id_data.id_bench_5
-		).FireNCommit();
+		).Send();
     }
 
     /// <summary>
@@ -1163,7 +1163,7 @@ public class TheGame : MonoBehaviour
             MatchData.PlayerRatings,
             MatchData.OpponentRatings,
             sendingExpData
-        ).FireNCommit();
+        ).Send();
     }
 
     /// <summary>
@@ -1258,9 +1258,9 @@ public class TheGame : MonoBehaviour
                 {
                     SaveFriendMatch save = message as SaveFriendMatch;
 
-                    if (!save.success)
+                    if (!save.IsSuccess)
                     {
-                        switch (save.errorCode)
+                        switch (save.Status)
                         {
                             case Network.StatusCode.TRANSACTION_NOT_FOUND:         // transaction key が存在しない
                             case Network.StatusCode.TRANSACTION_ALREADY_COMMITTED: // 既にcommitが通ってる
@@ -2404,7 +2404,7 @@ public class TheGame : MonoBehaviour
             id_data.id_bench_3,
             id_data.id_bench_4,
             id_data.id_bench_5
-        ).FireNCommit();
+        ).Send();
     }
 
     /// <summary>
@@ -2455,7 +2455,7 @@ public class TheGame : MonoBehaviour
             id_data.id_bench_3,
             id_data.id_bench_4,
             id_data.id_bench_5
-        ).FireNCommit();
+        ).Send();
     }
 
     /// <summary>
@@ -2511,7 +2511,7 @@ public class TheGame : MonoBehaviour
             }
 
             return m_giveupAfter.Invoke(message);
-        }, this.transaction_key, CareerDataManager.Instance.GetLeagueId(), 1, MatchData.PlayerScore, MatchData.OpponentScore).FireNCommit();
+        }, this.transaction_key, CareerDataManager.Instance.GetLeagueId(), 1, MatchData.PlayerScore, MatchData.OpponentScore).Send();
     }
 
     /// <summary>
@@ -2554,7 +2554,7 @@ public class TheGame : MonoBehaviour
 
                         if (chkID != 0)
                         {
-                            new CheckRaidEventMatch(CallbackMessage, chkID).FireNCommit();
+                            new CheckRaidEventMatch(CallbackMessage, chkID).Send();
                             // Returning true here defers m_giveupAfter until the check replies.
                             return true;
                         }
@@ -2603,7 +2603,7 @@ public class TheGame : MonoBehaviour
             }
 
             return m_giveupAfter.Invoke(message);
-        }, this.transaction_key, CareerDataManager.Instance.GetLeagueRaidId(), 1, MatchData.PlayerScore, MatchData.OpponentScore).FireNCommit();
+        }, this.transaction_key, CareerDataManager.Instance.GetLeagueRaidId(), 1, MatchData.PlayerScore, MatchData.OpponentScore).Send();
     }
 
     /// <summary>
@@ -2618,7 +2618,7 @@ public class TheGame : MonoBehaviour
         {
             case Common.ApiType.GetCareerRaidMatchOpponent:
                 CheckRaidEventMatch set = (CheckRaidEventMatch)message;
-                if (set.success)
+                if (set.IsSuccess)
                 {
                     if (set.next_match_away_user_id != null)
                     {
@@ -2627,7 +2627,7 @@ public class TheGame : MonoBehaviour
                         {
                             // A nonzero next opponent leads to a match-list request. The callback
                             // fires when that list arrives.
-                            new ShowRaidLeaguePossibleMatchList(CallbackMessage, chkID).FireNCommit();
+                            new ShowRaidLeaguePossibleMatchList(CallbackMessage, chkID).Send();
                         }
                         else
                         {
@@ -2644,7 +2644,7 @@ public class TheGame : MonoBehaviour
                 break;
             case Common.ApiType.GetUserCareerRaidResults:
                 ShowRaidLeaguePossibleMatchList result = (ShowRaidLeaguePossibleMatchList)message;
-                if (result.success)
+                if (result.IsSuccess)
                 {
                     CareerDataManager.Instance.mUserCareerLeagueResult = result.user_raid_league_result;
                     CareerDataManager.Instance.SetLeagueRanking(result.raid_league_overall_ranking);

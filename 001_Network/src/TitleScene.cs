@@ -92,7 +92,7 @@ public class TitleScene : SceneBase
 	public GameObject e_DivisionObj;
 
 	[Space(10)]
-	public SNSDeviceSelect e_SNSDeviceSelect;
+	public SNSSelect e_SNSDeviceSelect;
 	/// <summary>
 	/// シーンの状態
 	/// </summary>
@@ -1728,7 +1728,7 @@ public class TitleScene : SceneBase
 				}
 				else
 				{
-					new MessageGetVersions(callbackMessage, null).Send();
+					new MessageGetMaster(callbackMessage, null).Send();
 				}
 
 				// バージョン情報取得完了待ち状態へ
@@ -1857,7 +1857,7 @@ public class TitleScene : SceneBase
 				List<string> names = new List<string>();
 				names.Add( RegionDataManager.GetDatabaseName() );
 				names.Add( NationalityDataManager.GetDatabaseName() );
-				new MessageGetVersions( callbackMessageMasterBefore_Nationality, names ).Send();
+				new MessageGetMaster( callbackMessageMasterBefore_Nationality, names ).Send();
 
 				// 設定変遷完了待ち状態へ
 				m_startAfterState = StartAfterState.SET_UP_REGION_MASTER_INIT;
@@ -1939,7 +1939,7 @@ public class TitleScene : SceneBase
 						}
 						else
 						{
-							new MessageGetVersions(callbackMessage, null).Send();
+							new MessageGetMaster(callbackMessage, null).Send();
 						}
 					}
 					else
@@ -2048,7 +2048,7 @@ public class TitleScene : SceneBase
 			case NewsAfterState.GET_MASTER_VERSIONS:
 				List<string> masterName = new List<string>();
 				masterName.Add(WebViewUrlDataManager.GetDatabaseName());
-				new MessageGetVersions(callbackMessage, masterName).Send();
+				new MessageGetMaster(callbackMessage, masterName).Send();
 				m_newsAfterState = NewsAfterState.WAIT_GET_MASTER_VERSIONS;
 				break;
 
@@ -2829,7 +2829,7 @@ public class TitleScene : SceneBase
 				}
 				break;
 			case Common.ApiType.GetMasterVersions:
-				MessageGetVersions msgGetVersions = message as MessageGetVersions;
+				MessageGetMaster msgGetVersions = message as MessageGetMaster;
 				if (msgGetVersions == null)
 				{
 					return result;
@@ -3106,7 +3106,7 @@ public class TitleScene : SceneBase
 	bool callbackMessageMasterBefore_Nationality( Core.NetworkMessage message )
 	{
 		bool result = false;
-		MessageGetVersions msg = message as MessageGetVersions;
+		MessageGetMaster msg = message as MessageGetMaster;
 		if ( msg == null )
 		{
 			return result;

@@ -566,7 +566,7 @@ public class TopScene : SceneBaseInMenuCommon
 		// The box scene opens only after the master check. If new master versions arrive, the
 		// change waits for setup in masterSetupUpdateProc, otherwise it happens directly in
 		// callbackMessage.
-		new Network.MessageMasterCheck(callbackMessage, SceneDefine.m_MasterCheckList[82]).Send();
+		new Network.MessageGetMaster(callbackMessage, SceneDefine.m_MasterCheckList[82]).Send();
 	}
 
 	public void OnButtonClickAchievement() 
@@ -889,7 +889,7 @@ public class TopScene : SceneBaseInMenuCommon
 		{
 			if (message.IsSuccess)
 			{
-				Network.MessageMasterCheck messageMasterCheck = message as Network.MessageMasterCheck;
+				Network.MessageGetMaster messageMasterCheck = message as Network.MessageGetMaster;
 				if (messageMasterCheck != null)
 				{
 					if (messageMasterCheck.VersionList != null)

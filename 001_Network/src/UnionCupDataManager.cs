@@ -267,7 +267,7 @@ public class UnionCupDataManager : MonoBehaviour
 	/// </summary>
 	public void GoToUnionCupSceneFromMenu(){
         // Master data is checked first; the cup info request is sent only from the callback.
-        var check = new MasterCheckMessage(new Core.NetworkMessage.MessageCallback(callbackMessageMasterCheck), SceneDefine.GetGuildEventSceneMasterCheckList());
+        var check = new MessageGetMaster(new Core.NetworkMessage.MessageCallback(callbackMessageMasterCheck), SceneDefine.GetGuildEventSceneMasterCheckList());
         check.Send();
 	}
 	
@@ -312,9 +312,9 @@ public class UnionCupDataManager : MonoBehaviour
             return result;
         }
             // マスタ更新確認
-        MasterCheckMessage check = message as MasterCheckMessage;
+        MessageGetMaster check = message as MessageGetMaster;
         // The callback returns true only when the check reports a master update.
-        if (check != null && check.master_update)
+        if (check != null && check.IsSuccess)
         {
             if (check.VersionList != null)
             {

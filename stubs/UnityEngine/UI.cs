@@ -28,17 +28,19 @@ namespace UnityEngine.UI
 		public bool supportRichText { get; set; } = true;
 
 		// A plain estimate: a wide (CJK) character is as wide as the font size, others 0.55 of it.
+		float LineWidth(string line)
+		{
+			float w = 0f;
+			foreach (char ch in line) { w += ch >= 0x2E80 ? fontSize : fontSize * 0.55f; }
+			return w;
+		}
+
 		public float preferredWidth
 		{
 			get
 			{
 				float widest = 0f;
-				foreach (string line in PlainText.Split('\n'))
-				{
-					float w = 0f;
-					foreach (char ch in line) { w += ch >= 0x2E80 ? fontSize : fontSize * 0.55f; }
-					widest = Math.Max(widest, w);
-				}
+				foreach (string line in PlainText.Split('\n')) { widest = Math.Max(widest, LineWidth(line)); }
 				return widest;
 			}
 		}
@@ -50,12 +52,7 @@ namespace UnityEngine.UI
 			{
 				float width = rectTransform.rect.width;
 				int lines = 0;
-				foreach (string line in PlainText.Split('\n'))
-				{
-					float w = 0f;
-					foreach (char ch in line) { w += ch >= 0x2E80 ? fontSize : fontSize * 0.55f; }
-					lines += width > 0f ? Math.Max(1, (int)Math.Ceiling(w / width)) : 1;
-				}
+				foreach (string line in PlainText.Split('\n')) { lines += width > 0f ? Math.Max(1, (int)Math.Ceiling(LineWidth(line) / width)) : 1; }
 				return lines * fontSize * 1.15f;
 			}
 		}

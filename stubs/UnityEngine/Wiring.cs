@@ -108,7 +108,7 @@ namespace UnityEngine
 		static bool IsMarkedSerializable(Type t) { return (t.Attributes & TypeAttributes.Serializable) != 0; }
 #pragma warning restore SYSLIB0050
 
-		static bool IsSerializable(Type t)
+		internal static bool IsSerializable(Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t))
 			{
@@ -224,7 +224,8 @@ namespace UnityEngine
 				return CanAdd(type) ? NewObject(name, owner.m_transform, depth + 1).AddComponent(type) : null;
 			}
 			if (typeof(Object).IsAssignableFrom(type)) { return type.IsAbstract || type == typeof(Object) ? null : Asset(type, name); }
-			return null;
+			// A serializable class (or an event) is never null after loading, as in the engine.
+			return type.IsClass && !type.IsAbstract && Cloner.IsSerializable(type) ? Activator.CreateInstance(type, true) : null;
 		}
 
 		// A blank asset of the type (a Sprite gets a blank texture).

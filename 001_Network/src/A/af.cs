@@ -14,16 +14,16 @@ namespace A
 	{
 		/// <summary>
 		/// Derives a key and an IV from a pass phrase and a salt (PBKDF2 with HMAC-SHA1 and 1000
-		/// rounds): the first keyBits/8 bytes are the key, the next ivBits/8 bytes the IV. The
-		/// receiver repeats the same derivation with the salt it was sent.
+		/// rounds, the pass phrase as UTF-8): the first keyBits/8 bytes are the key, the next ivBits/8
+		/// bytes the IV. The receiver repeats the same derivation with the salt it was sent.
 		/// </summary>
 		public static void apm(string pass, byte[] salt, int keyBits, out byte[] key, int ivBits, out byte[] iv)
 		{
-			using (Rfc2898DeriveBytes derive = new Rfc2898DeriveBytes(pass, salt, 1000, HashAlgorithmName.SHA1))
-			{
-				key = derive.GetBytes(keyBits / 8);
-				iv = derive.GetBytes(ivBits / 8);
-			}
+			byte[] bytes = Rfc2898DeriveBytes.Pbkdf2(Encoding.UTF8.GetBytes(pass), salt, 1000, HashAlgorithmName.SHA1, keyBits / 8 + ivBits / 8);
+			key = new byte[keyBits / 8];
+			iv = new byte[ivBits / 8];
+			Array.Copy(bytes, 0, key, 0, key.Length);
+			Array.Copy(bytes, key.Length, iv, 0, iv.Length);
 		}
 
 		/// <summary>

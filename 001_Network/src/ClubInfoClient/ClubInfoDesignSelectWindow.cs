@@ -817,7 +817,7 @@ namespace ClubInfoClient
             MessageSaveUser accessor = (MessageSaveUser)message;
 			// Returning true marks the response as handled. The error dialog for
 			// USER_ITEM_NOT_FOUND leaves the window open.
-			if(accessor.responseSaveUser)
+			if(accessor.IsSuccess)
 			{
 				SetActive(false);
 				return true;

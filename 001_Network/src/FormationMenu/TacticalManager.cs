@@ -691,7 +691,7 @@ namespace FormationMenu
 					// checkSeasonData.
 					if( checkSeasonData( 1, area_id ) )
 					{
-						new Network.MessageGetCareerLeagues(CallbackMessage,area_id).Run();
+						new Network.MessageGetCareerLeagues(CallbackMessage,area_id).Send();
 						m_check_count++;
 					}else{
 						m_check_count++;
@@ -715,7 +715,7 @@ namespace FormationMenu
 					var area_id = data.mCareerStatusResponse.mOpenEventAreas[m_check_count].id;
 					if( checkSeasonData( 2, area_id ) )
 					{
-						new Network.MessageGetCareerLeagues(CallbackMessage,area_id).Run();
+						new Network.MessageGetCareerLeagues(CallbackMessage,area_id).Send();
 						m_check_count++;
 					}else{
 						m_check_count++;

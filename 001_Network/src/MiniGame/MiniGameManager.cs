@@ -1337,7 +1337,7 @@ namespace MiniGame
 				scene = 5;
 			}
 
-			new MessageMasterCheck(this.CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[scene]).Send();
+			new MessageGetMaster(this.CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[scene]).Send();
 		}
 
 		// マスターバージョンコールバック
@@ -1349,7 +1349,7 @@ namespace MiniGame
 				return result;
 			}
 
-			MessageMasterCheck mes = message as MessageMasterCheck;
+			MessageGetMaster mes = message as MessageGetMaster;
 			if (mes != null && mes.IsSuccess == true)
 			{
 				m_is_master_check = true;

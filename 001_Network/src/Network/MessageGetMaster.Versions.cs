@@ -35,5 +35,17 @@ namespace Network
 			m_WebViewUrlsList	= urls;
 			return	true;
 		}
+
+		/// <summary>
+		/// 指定データ名のバージョン情報. 無ければ null.
+		/// </summary>
+		public Versions GetVersion( string dataName )
+		{
+			if ( mVersionsList == null )
+			{
+				return	null;
+			}
+			return	mVersionsList.Find( v => v.data_name == dataName );
+		}
 	}
 }

@@ -485,7 +485,7 @@ namespace Scout
 			this.mSuccess = false;
 			this.mErrDialog = false;
 			this.mErrDialogClose = false;
-			new MessageGetMasterVersions(new Core.NetworkMessage.MessageCallback(this.callbackGetMasterVersions), SceneDefine.m_MasterCheckList[12]).Send();
+			new MessageGetMaster(new Core.NetworkMessage.MessageCallback(this.callbackGetMasterVersions), SceneDefine.m_MasterCheckList[12]).Send();
 		}
 
 		private bool callbackGetMasterVersions(Core.NetworkMessage message)
@@ -500,7 +500,7 @@ namespace Scout
 			this.mStatusCode = message.Status;
 			if (message.Api == Common.ApiType.GetMasterVersions)
 			{
-				MessageGetMasterVersions messageGetMasterVersions = (MessageGetMasterVersions)message;
+				MessageGetMaster messageGetMasterVersions = (MessageGetMaster)message;
 				if (message.IsSuccess)
 				{
 					if (messageGetMasterVersions.VersionList != null && GameTotalDataManager.mInstance.CheckUpdate(messageGetMasterVersions.VersionList))

@@ -1,0 +1,232 @@
+// Stand-in of the game's server: the master data it serves, built from plain CSV files through the
+// client's own file format. It is not the real server.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using System.Text;
+
+namespace LocalServer
+{
+	/// <summary>
+	/// The master tables: one entry per manager of DataBase.DataDefine.AllManager (the client needs
+	/// every table). A table's rows come from master/&lt;table&gt;.csv; a table without a file is
+	/// served with its header only, made from the row class's columns. Each table becomes a file
+	/// "&lt;table&gt;_o0_r0_&lt;all|language code&gt;.enc" (a msgpack string of the CSV text, at
+	/// least 256 bytes, encrypted with MasterSaveDataEncoder); all files go flat into one zip pack.
+	/// A table's version is a hash of its text, so it stays the same between sessions until the CSV
+	/// changes.
+	/// </summary>
+	public sealed class MasterData
+	{
+		/// <summary>Smallest plain file the client reads as holding data.</summary>
+		private const int MIN_FILE_SIZE = 256;
+
+		private readonly List<Dictionary<string, object>> m_versions = new List<Dictionary<string, object>>();
+		private readonly string m_packName;
+		private readonly byte[] m_pack;
+
+		/// <summary>URL of the one pack (the zip's name is the last part of it).</summary>
+		public string PackUrl { get; private set; }
+
+		/// <summary>Table names in DataDefine.AllManager order.</summary>
+		public List<string> TableNames { get; private set; }
+
+		public MasterData(string folder, string packRootUrl)
+		{
+			TableNames = new List<string>();
+			Dictionary<string, string> files = new Dictionary<string, string>();
+			List<string> languageCodes = null;
+			List<string> languageTables = new List<string>();
+			uint packHash = 2166136261;
+
+			foreach (Type managerType in DataBase.DataDefine.AllManager)
+			{
+				// The manager's constructor names its table and says whether it has a file per
+				// language.
+				object manager = Activator.CreateInstance(managerType, true);
+				string table = (string)managerType.GetProperty("DatabaseName").GetValue(manager);
+				bool perLanguage = (bool)managerType.GetProperty("IsDefineLanguage").GetValue(manager);
+
+				string path = Path.Combine(folder, table + ".csv");
+				string csv = File.Exists(path) ? File.ReadAllText(path) : Header(RowType(managerType));
+				csv = Pad(csv);
+				int version = Version(csv);
+				packHash = Hash(packHash, table + version);
+
+				TableNames.Add(table);
+				files[table + "_o0_r0_all"] = csv;
+				if (perLanguage)
+				{
+					languageTables.Add(table);
+				}
+				if (table == "languages")
+				{
+					languageCodes = Column(csv, "language_code");
+				}
+				m_versions.Add(new Dictionary<string, object> {
+					{ "data_name", table },
+					{ "file_url", null },
+					{ "version", version },
+				});
+			}
+
+			// Language tables also go under each language code: the table may be named before the
+			// languages table is set up, or after.
+			foreach (string table in languageTables)
+			{
+				foreach (string code in languageCodes ?? new List<string>())
+				{
+					files[table + "_o0_r0_" + code] = files[table + "_o0_r0_all"];
+				}
+			}
+
+			m_packName = "master_" + (packHash & 0x7fffffff) + ".zip";
+			PackUrl = packRootUrl + m_packName;
+			foreach (Dictionary<string, object> version in m_versions)
+			{
+				version["file_url"] = PackUrl;
+			}
+			m_pack = Zip(files);
+		}
+
+		/// <summary>
+		/// Version entries {data_name, file_url, version} of the named tables (unknown names are
+		/// left out), or of every table when names is null.
+		/// </summary>
+		public List<object> Versions(ICollection<string> names)
+		{
+			List<object> list = new List<object>();
+			foreach (Dictionary<string, object> version in m_versions)
+			{
+				if (names == null || names.Contains((string)version["data_name"]))
+				{
+					list.Add(new Dictionary<string, object>(version));
+				}
+			}
+			return list;
+		}
+
+		/// <summary>The pack of that file name, or null.</summary>
+		public byte[] GetPack(string name)
+		{
+			return name == m_packName ? m_pack : null;
+		}
+
+		//------------------------------------------------------------------------------
+		// private
+		//------------------------------------------------------------------------------
+
+		/// <summary>TData of ManagerBase&lt;TManager, TData&gt;.</summary>
+		private static Type RowType(Type managerType)
+		{
+			for (Type t = managerType; t != null; t = t.BaseType)
+			{
+				if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(DataBase.ManagerBase<,>))
+				{
+					return t.GetGenericArguments()[1];
+				}
+			}
+			throw new ArgumentException("not a table manager: " + managerType);
+		}
+
+		/// <summary>The header row of a table without rows: the row class's columns.</summary>
+		private static string Header(Type rowType)
+		{
+			List<string> columns = new List<string>();
+			foreach (FieldInfo field in SerializeHelper.GetFields(rowType))
+			{
+				if (!field.IsDefined(typeof(JsonNonSerializedAttribute), true))
+				{
+					columns.Add(field.Name);
+				}
+			}
+			return string.Join(",", columns) + "\n";
+		}
+
+		/// <summary>
+		/// Ends the text with a line break and adds comment rows ('@') until the packed file
+		/// reaches the size the client reads as data.
+		/// </summary>
+		private static string Pad(string csv)
+		{
+			StringBuilder text = new StringBuilder(csv.Replace("\r\n", "\n"));
+			if (text.Length == 0 || text[text.Length - 1] != '\n')
+			{
+				text.Append('\n');
+			}
+			while (Encoding.UTF8.GetByteCount(text.ToString()) < MIN_FILE_SIZE)
+			{
+				text.Append("@\n");
+			}
+			return text.ToString();
+		}
+
+		/// <summary>The values of one column, read with the client's CSV reader.</summary>
+		private static List<string> Column(string csv, string name)
+		{
+			List<string> values = new List<string>();
+			string[,] cells = DataBase.CsvReader.Analyze(csv);
+			int column = -1;
+			for (int c = 0; c < cells.GetLength(1); c++)
+			{
+				if (cells[0, c] == name)
+				{
+					column = c;
+				}
+			}
+			for (int row = 1; column >= 0 && row < cells.GetLength(0); row++)
+			{
+				string value = cells[row, column];
+				if (!string.IsNullOrEmpty(value) && !cells[row, 0].StartsWith("@", StringComparison.Ordinal) && !values.Contains(value))
+				{
+					values.Add(value);
+				}
+			}
+			return values;
+		}
+
+		private static int Version(string csv)
+		{
+			// 1 .. int.MaxValue: never 0, the version of a table that was never set up.
+			return (int)(Hash(2166136261, csv) % int.MaxValue) + 1;
+		}
+
+		/// <summary>FNV-1a over the UTF-16 units: stable between runs, unlike string.GetHashCode.</summary>
+		private static uint Hash(uint hash, string text)
+		{
+			foreach (char c in text)
+			{
+				hash = (hash ^ c) * 16777619;
+			}
+			return hash;
+		}
+
+		/// <summary>Each CSV text as one msgpack string, encrypted, flat in a zip.</summary>
+		private static byte[] Zip(Dictionary<string, string> files)
+		{
+			using (MemoryStream zip = new MemoryStream())
+			{
+				using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+				{
+					foreach (KeyValuePair<string, string> file in files)
+					{
+						byte[] packed;
+						using (MemoryStream stream = new MemoryStream())
+						{
+							new MsgPack.ObjectPacker().Pack(stream, file.Value);
+							packed = stream.ToArray();
+						}
+						byte[] encoded = MasterSaveDataEncoder.encode(packed);
+						using (Stream entry = archive.CreateEntry(file.Key + ".enc").Open())
+						{
+							entry.Write(encoded, 0, encoded.Length);
+						}
+					}
+				}
+				return zip.ToArray();
+			}
+		}
+	}
+}
