@@ -66,7 +66,7 @@ public partial class	FinishPattern : MonoBehaviour
 	private	FinishPattern.AttackStep	GetAttackStepFromSkillStep( int skill_emit_step )
 	{
 		FinishPattern.AttackStep	attack_step = FinishPattern.AttackStep.AS_01;
-		for ( FinishPattern.AttackStep i = FinishPattern.AttackStep.AS_01; i < FinishPattern.AttackStep.MAX; ++ i )
+		for ( FinishPattern.AttackStep i = FinishPattern.AttackStep.AS_01; i < FinishPattern.AttackStep.AS_MAX; ++ i )
 		{
 			if ( m_OffenseSkillEmitStepsByAttackStep[i] == (FinishPattern.SkillEmitStep)skill_emit_step
 				|| m_DefenseSkillEmitStepsByAttackStep[i] == (FinishPattern.SkillEmitStep)skill_emit_step )
@@ -748,11 +748,11 @@ public partial class	FinishPattern : MonoBehaviour
 	{
 		if ( this.team == this.playerTeam )
 		{
-			ApplicationManager.MatchRecord.PlayerTeamStats.SetPlayShotCount ++;
+			MatchData.PlayerStats.setPlayCount ++;
 		}
 		else
 		{
-			ApplicationManager.MatchRecord.OpponentTeamStats.SetPlayShotCount++;
+			MatchData.OpponentStats.setPlayCount++;
 		}
 	}
 
@@ -761,11 +761,11 @@ public partial class	FinishPattern : MonoBehaviour
 	{
 		if ( this.team == this.playerTeam )
 		{
-			ApplicationManager.MatchRecord.PlayerTeamStats.ShotCount ++;
+			MatchData.PlayerStats.shootCount ++;
 		}
 		else
 		{
-			ApplicationManager.MatchRecord.OpponentTeamStats.ShotCount ++;
+			MatchData.OpponentStats.shootCount ++;
 		}
 	}
 
@@ -861,7 +861,7 @@ public partial class	FinishPattern : MonoBehaviour
 	//攻撃シュートのスキル発動スキル解析ステップを先から割り出す
 	private	static	int	GetAttackStepFromSkillEmitStep( int skill_emit_step, Dictionary<AttackStep, SkillEmitStep> dic )
 	{
-		for ( int i = (int)FinishPattern.AttackStep.AS_01; i < (int)FinishPattern.AttackStep.MAX;++i )
+		for ( int i = (int)FinishPattern.AttackStep.AS_01; i < (int)FinishPattern.AttackStep.AS_MAX;++i )
 		{
 			if ( dic[ (FinishPattern.AttackStep)i ] == (FinishPattern.SkillEmitStep)skill_emit_step )
 			{

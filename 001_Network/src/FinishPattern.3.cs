@@ -480,7 +480,7 @@ public partial class FinishPattern : MonoBehaviour
             }
 
             // コーナーからボレーを打つプレイヤーが10人抜くなら素直にシュート
-            if (whichTypeOfShot == ShotType.NONE)
+            if (whichTypeOfShot == ShotType.Kick)
             {
                 whichTypeOfShot = ShotType.DirectShot;
             }

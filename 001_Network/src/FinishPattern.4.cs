@@ -211,7 +211,7 @@ public partial class FinishPattern : MonoBehaviour {
 	/// フィニッシュパターン：逆サイドコーナーキック
 	/// </summary>
 	/// <returns>The R corner kick.</returns>
-	private IEnumerator R_CornerKick()
+	public IEnumerator R_CornerKick()
 	{
 		VsFieldPlayer (FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
 		if(isIntercepted){
@@ -235,7 +235,7 @@ public partial class FinishPattern : MonoBehaviour {
 	/// フィニッシュパターン：アーリークロス(左右反転)
 	/// </summary>
 	/// <returns>The R to C early cross.</returns>
-	private IEnumerator RtoC_EarlyCross()
+	public IEnumerator RtoC_EarlyCross()
 	{
 		// Mirrored patterns reuse the same-side routine with reverseFlag set; the flag must be set
 		// before starting it so its duels run with sides swapped.
@@ -248,7 +248,7 @@ public partial class FinishPattern : MonoBehaviour {
 	/// フィニッシュパターン：ショートパス(左右反転)
 	/// </summary>
 	/// <returns>The R to R short pass.</returns>
-	private IEnumerator RtoR_ShortPass()
+	public IEnumerator RtoR_ShortPass()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine (LtoL_ShortPass ());
@@ -259,7 +259,7 @@ public partial class FinishPattern : MonoBehaviour {
 	/// フィニッシュパターン：センターからポストプレイ(左右反転)
 	/// </summary>
 	/// <returns>The C to R post play.</returns>
-	private IEnumerator CtoR_PostPlay()
+	public IEnumerator CtoR_PostPlay()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine (CtoL_PostPlay ());
@@ -296,7 +296,7 @@ public partial class FinishPattern : MonoBehaviour {
 	/// フィニッシュパターン：センターからワンツー(左右反転)
 	/// </summary>
 	/// <returns>The C to L one two.</returns>
-	private IEnumerator CtoL_OneTwo()
+	public IEnumerator CtoL_OneTwo()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine (CtoR_OneTwo ());
@@ -307,7 +307,7 @@ public partial class FinishPattern : MonoBehaviour {
 	/// フィニッシュパターン：コーナーキック(左右反転)
 	/// </summary>
 	/// <returns>The L corner kick.</returns>
-	private IEnumerator L_CornerKick()
+	public IEnumerator L_CornerKick()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine (R_CornerKick ());

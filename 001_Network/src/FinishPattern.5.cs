@@ -3,7 +3,7 @@ using UnityEngine;
 
 public partial class FinishPattern : MonoBehaviour
 {
-	private IEnumerator LtoC_Cross_backpass()
+	public IEnumerator LtoC_Cross_backpass()
 	{
 		bool result = VsFieldPlayer(FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
 		// isIntercepted is checked only after step 1; an interception hands control to Intercepted
@@ -56,7 +56,7 @@ public partial class FinishPattern : MonoBehaviour
 		yield return true;
 	}
 
-	private IEnumerator RtoC_Cross_backpass()
+	public IEnumerator RtoC_Cross_backpass()
 	{
 		// reverseFlag is set before the shared left-side move starts, so every duel and keeper
 		// step in it runs mirrored; the shared method itself never sets or clears the flag.
@@ -65,7 +65,7 @@ public partial class FinishPattern : MonoBehaviour
 		yield return true;
 	}
 
-	private IEnumerator LtoC_CutInDribble()
+	public IEnumerator LtoC_CutInDribble()
 	{
 		bool result = VsFieldPlayer(FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
 		if (isIntercepted)
@@ -95,14 +95,14 @@ public partial class FinishPattern : MonoBehaviour
 		yield return true;
 	}
 
-	private IEnumerator RtoC_CutInDribble()
+	public IEnumerator RtoC_CutInDribble()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine(LtoC_CutInDribble());
 		yield return true;
 	}
 
-	private IEnumerator LtoC_CutInShot()
+	public IEnumerator LtoC_CutInShot()
 	{
 		// The results of steps 1 to 3 are not used; step 4 decides whether the shot happens.
 		VsFieldPlayer(FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
@@ -134,14 +134,14 @@ public partial class FinishPattern : MonoBehaviour
 		yield return true;
 	}
 
-	private IEnumerator RtoC_CutInShot()
+	public IEnumerator RtoC_CutInShot()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine(LtoC_CutInShot());
 		yield return true;
 	}
 
-	private IEnumerator LtoL_SideBackAttack()
+	public IEnumerator LtoL_SideBackAttack()
 	{
 		bool result = VsFieldPlayer(FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
 		if (isIntercepted)
@@ -172,14 +172,14 @@ public partial class FinishPattern : MonoBehaviour
 		yield return true;
 	}
 
-	private IEnumerator RtoR_SideBackAttack()
+	public IEnumerator RtoR_SideBackAttack()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine(LtoL_SideBackAttack());
 		yield return true;
 	}
 
-	private IEnumerator R_ShortCorner()
+	public IEnumerator R_ShortCorner()
 	{
 		bool result = VsFieldPlayer(FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
 		if (isIntercepted)
@@ -210,14 +210,14 @@ public partial class FinishPattern : MonoBehaviour
 		yield return true;
 	}
 
-	private IEnumerator L_ShortCorner()
+	public IEnumerator L_ShortCorner()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine(R_ShortCorner());
 		yield return true;
 	}
 
-	private IEnumerator LtoR_FarSideVolley()
+	public IEnumerator LtoR_FarSideVolley()
 	{
 		bool result = VsFieldPlayer(FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
 		if (isIntercepted)
@@ -272,7 +272,7 @@ public partial class FinishPattern : MonoBehaviour
 		yield return true;
 	}
 
-	private IEnumerator RtoL_FarSideVolley()
+	public IEnumerator RtoL_FarSideVolley()
 	{
 		reverseFlag = true;
 		yield return StartCoroutine(LtoR_FarSideVolley());

@@ -8,7 +8,7 @@ using UnityEngine;
 public partial class FinishPattern : MonoBehaviour
 {
     // RIGHT TO CENTER - GROUND CROSS
-    IEnumerator RtoC_GrounderCross ()
+    public IEnumerator RtoC_GrounderCross ()
     {
         // The step 4 and 5 emit flags go on the shared SkillSquadsTop instance before the
         // left-side routine runs. Steps 4 and 5 are the last field contest and the keeper contest
@@ -32,7 +32,7 @@ public partial class FinishPattern : MonoBehaviour
 
 
     // RIGHT TO RIGHT - ONE TWO THREE
-    IEnumerator RtoR_OneTwoThree ()
+    public IEnumerator RtoR_OneTwoThree ()
     {
         reverseFlag = true;
         yield return StartCoroutine (LtoL_OneTwoThree ());
@@ -42,7 +42,7 @@ public partial class FinishPattern : MonoBehaviour
 
 
     // RIGHT TO CENTER - TIKI TAKA
-    IEnumerator RtoC_TikiTaka ()
+    public IEnumerator RtoC_TikiTaka ()
     {
 		// The tiki-taka wrapper raises the same step 4 and 5 flags as the grounder cross before
 		// handing over to the left-side routine.
@@ -60,7 +60,7 @@ public partial class FinishPattern : MonoBehaviour
 
 
     // RIGHT TO CENTER - DECOY
-    IEnumerator RtoC_Decoy ()
+    public IEnumerator RtoC_Decoy ()
     {
 		// Only the step 5 flags are raised here, and step 5 is the keeper contest in DecoyProcess.
 		SkillSquadsTop.Instance.EmitStep_Offense5 = true;
@@ -76,7 +76,7 @@ public partial class FinishPattern : MonoBehaviour
 
 
     // CENTER TO RIGHT - TWO TOP COUNTER
-    IEnumerator CtoR_TwoTopCounter ()
+    public IEnumerator CtoR_TwoTopCounter ()
     {
         reverseFlag = true;
         yield return StartCoroutine (CtoL_TwoTopCounter ());
@@ -86,7 +86,7 @@ public partial class FinishPattern : MonoBehaviour
 
 
     // RIGHT TO CENTER - VOLLEY
-    IEnumerator RtoC_Volley ()
+    public IEnumerator RtoC_Volley ()
     {
         reverseFlag = true;
         yield return StartCoroutine (LtoC_Volley ());

@@ -117,12 +117,12 @@ public partial class FinishPattern : MonoBehaviour
 		
 		// Index 1 of a step's selection pair is the defence entry and index 0 is the offence
 		// entry, in the order VsFieldPlayer builds the pair.
-		pmh = ((FinishPatternPlayerSelection)(mPlayerSelections[(int)AttackStep.FirstPass][1])).playerObject.GetComponent<PlayerModelHandler>();
+		pmh = ((FinishPatternPlayerSelection)(mPlayerSelections[(int)AttackStep.AS_01][1])).playerObject.GetComponent<PlayerModelHandler>();
 		pmh.prepareGrab();
 		
 		yield return new WaitForSeconds(1f);
 		
-		pmh = ((FinishPatternPlayerSelection)(mPlayerSelections[(int)AttackStep.FirstPass][0])).playerObject.GetComponent<PlayerModelHandler>();
+		pmh = ((FinishPatternPlayerSelection)(mPlayerSelections[(int)AttackStep.AS_01][0])).playerObject.GetComponent<PlayerModelHandler>();
 
 		//trap whether it is fumble or not
 		if ( ThePlayPlayer.instance.isClient )
@@ -130,7 +130,7 @@ public partial class FinishPattern : MonoBehaviour
 			//if fumbled, go down
 			if(test_parameters.instance.fumble)
 			{
-				polygonal_controller.instance.play_polygonal(PlayerModelHandler.AnimationParams.PolygonalFumbled, ((FinishPatternPlayerSelection)(mPlayerSelections[(int)AttackStep.FirstPass][0])).playerObject);
+				polygonal_controller.instance.play_polygonal(PlayerModelHandler.AnimationParams.PolygonalFumbled, ((FinishPatternPlayerSelection)(mPlayerSelections[(int)AttackStep.AS_01][0])).playerObject);
 				pmh.goDown();
 			}
 		}
@@ -392,14 +392,14 @@ public partial class FinishPattern : MonoBehaviour
 			
 			// These four checks compare the score and the attacking side with target_team cast to
 			// bool. A drawn score never sets is_my_player, so a draw gives no bonus.
-			if(MatchScore.instance.playerScore < MatchScore.instance.opponentScore && (team == playerTeam) == (bool)target_team)
+			if(MatchData.PlayerScore < MatchData.OpponentScore && (team == playerTeam) == (bool)target_team)
 				is_my_player = true;
-			else if (MatchScore.instance.playerScore > MatchScore.instance.opponentScore && (team == opposingTeam) != (bool)target_team)
+			else if (MatchData.PlayerScore > MatchData.OpponentScore && (team == opposingTeam) != (bool)target_team)
 				is_my_player = true;
 			
-			if(MatchScore.instance.playerScore > MatchScore.instance.opponentScore && (team == opposingTeam) == (bool)target_team)
+			if(MatchData.PlayerScore > MatchData.OpponentScore && (team == opposingTeam) == (bool)target_team)
 				is_my_player = true;
-			else if (MatchScore.instance.playerScore < MatchScore.instance.opponentScore && (team == playerTeam) != (bool)target_team)
+			else if (MatchData.PlayerScore < MatchData.OpponentScore && (team == playerTeam) != (bool)target_team)
 				is_my_player = true;
 			
 			if(is_my_player)
@@ -415,7 +415,7 @@ public partial class FinishPattern : MonoBehaviour
 	private bool IsOffencePlayerSelection(FinishPatternPlayerSelection player_selection)
 	{
 		bool is_offence = false;
-		if(player_selection.player_role > (int)PlayerRole.Unknown && player_selection.player_role < (int)PlayerRole.Max)
+		if(player_selection.player_role > (int)PlayerRole.Dummy && player_selection.player_role < (int)PlayerRole.Max)
 		{
             is_offence = m_playerRolesAccessor[(PlayerRole)(player_selection.player_role)].IsOffense;
 		}
@@ -448,7 +448,7 @@ public partial class FinishPattern : MonoBehaviour
 
         GameObject player_obj = null;
 
-        if (player_selection.player_role > (int)PlayerRole.Unknown && player_selection.player_role < (int)PlayerRole.Max)
+        if (player_selection.player_role > (int)PlayerRole.Dummy && player_selection.player_role < (int)PlayerRole.Max)
         {
             player_obj = m_playerRolesAccessor[(PlayerRole)(player_selection.player_role)].GetPlayer();
 		}
@@ -558,7 +558,7 @@ public partial class FinishPattern : MonoBehaviour
 	/// </summary>
 	private GameObject getHigherParamPlayer(FinishPatternPlayerSelection player_selection, int role_ID, bool is_logging, int gk_param = -1){
 		
-		if(player_selection.player_role <= (int)PlayerRole.Unknown || player_selection.player_role >= (int)PlayerRole.Max)
+		if(player_selection.player_role <= (int)PlayerRole.Dummy || player_selection.player_role >= (int)PlayerRole.Max)
 		{
 			return null;
 		}
@@ -723,7 +723,7 @@ public partial class FinishPattern : MonoBehaviour
 				foreach (SkillEmittersData skill_emitters in skill_emitters_data)
 				{
 					if(IsContainEmitGroup2(skill_emitters) &&
-					   IsDecisionPropFlag(skill_emitters, shot_type, cut_scene_id, skill_emit_step))
+					   IsDecisionPropFlag(skill_emitters, shot_type, cut_scene_id, skill_emit_step, null))
 					{
 						use_emit_data.Add(skill_emitters);
 					}	
@@ -804,7 +804,7 @@ public partial class FinishPattern : MonoBehaviour
 		{
 			if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, player_obj.GetComponent<Player>(), fp_sel[i].skill_logic_id) &&
 			    fp_sel[i].mPropFieldPlayerGroup2[(int)(player_obj.GetComponent<FieldPlayer>().mPositionType)] == 1 &&
-			    IsSkillEmit(fp_sel[ i ], skill_emit_step, player_obj, ref emit_rate) == true)
+			    IsSkillEmit(fp_sel[ i ], skill_emit_step, player_obj, ref emit_rate, 0) == true)
 			{
 				SetPlayerRole((PlayerRole)(player_selection.player_role), player_obj.gameObject);
 				
@@ -904,28 +904,28 @@ public partial class FinishPattern : MonoBehaviour
 	{
 		switch((PlayerRole)player_selection.player_role)
 		{
-		case PlayerRole.MainPasser:
+		case PlayerRole.LastPasser:
 			mChanceResultLog.mLastPasser = player_obj;
 			break;
-		case PlayerRole.MainShooter:
+		case PlayerRole.Shooter:
 			mChanceResultLog.mShooter = player_obj;
 			break;
-		case PlayerRole.RevalShooter:
+		case PlayerRole.ShooterOpponent:
 			mChanceResultLog.mShooterOpponent = player_obj;
 			break;
-		case PlayerRole.SubPasser:
-		case PlayerRole.SubShooter1:
-		case PlayerRole.SubShooter2:
-		case PlayerRole.SubShooter3:
-		case PlayerRole.SubShooter4:
+		case PlayerRole.Initiator:
+		case PlayerRole.OtherAttackerA:
+		case PlayerRole.OtherAttackerB:
+		case PlayerRole.OtherAttackerC:
+		case PlayerRole.OtherAttackerD:
 			mChanceResultLog.mOffencePlayer.Add(player_obj);
 			break;
-		case PlayerRole.RevalMainHeader:
-		case PlayerRole.RevalSubHeader1:
-		case PlayerRole.RevalSubHeader2:
-		case PlayerRole.RevalSubHeader3:
-		case PlayerRole.RevalSubHeader4:
-		case PlayerRole.RevalSubHeader5:
+		case PlayerRole.InitiatorOpponent:
+		case PlayerRole.LastPasserOpponent:
+		case PlayerRole.OtherOpponentA:
+		case PlayerRole.OtherOpponentB:
+		case PlayerRole.OtherOpponentC:
+		case PlayerRole.OtherOpponentD:
 			mChanceResultLog.mDefencePlayer.Add(player_obj);
 			break;
 		}

@@ -364,7 +364,7 @@ public class InAppPurchaseManager : MonoBehaviour
                     e.FinalErrorCallback(error);
                 });
                 var ret = IapManager.Instance.FinishTransaction(e.TransactionID, finishedCallback);
-                if (ret == IapManager.IapError.NONE)
+                if (ret == IapManager.IapError.None)
                 {
                     mRunningBuyProcess = false;
                 }
@@ -375,7 +375,7 @@ public class InAppPurchaseManager : MonoBehaviour
                 // リカバリー中に課金が完了した場合
                 if (isInRecovery)
                 {
-                    e.FinalErrorCallback(IapManager.IapError.INTERNAL_ERROR);
+                    e.FinalErrorCallback(IapManager.IapError.InternalError);
                 }
             }
             mRunningBuyProcess  = false;
@@ -395,7 +395,7 @@ public class InAppPurchaseManager : MonoBehaviour
                 // リカバリー中に課金が完了した場合
                 if (isInRecovery)
                 {
-                    e.FinalErrorCallback(IapManager.IapError.INTERNAL_ERROR);
+                    e.FinalErrorCallback(IapManager.IapError.InternalError);
                 }
                 return;
             }
@@ -423,14 +423,14 @@ public class InAppPurchaseManager : MonoBehaviour
         if (string.IsNullOrEmpty(e.TransactionID) == false)
         {
             var ret = IapManager.Instance.FinishTransaction(e.TransactionID, finishedCallback);
-            if (ret != IapManager.IapError.NONE)
+            if (ret != IapManager.IapError.None)
             {
                 mErrorType = ERROR_TYPE.E_UNKNOWN;
             }
         }
         else
         {
-            finishedCallback(e.TransactionID, IapManager.IapError.PURCHASE_FAILED);
+            finishedCallback(e.TransactionID, IapManager.IapError.PurchaseFailed);
             mErrorType = ERROR_TYPE.E_UNKNOWN;
         }
     }
@@ -445,7 +445,7 @@ public class InAppPurchaseManager : MonoBehaviour
 
     public void OnPurchaseDeferred(object sender, IapManager.PurchaseDeferredEventArgs e)
     {
-        var error = IapManager.IapError.PURCHASE_DEFERRED;
+        var error = IapManager.IapError.PurchaseDeferred;
         e.FinalErrorCallback(error);
 
         mRunningBuyProcess  = false;

@@ -418,7 +418,7 @@ public class ItemShopDialog : ShopBase
 				// Runs once the store call ends; a success shows the coin result, a failure shows
 				// the store error and then re-enters RECOVERY.
 				InAppPurchaseManager.ERROR_TYPE error = InAppPurchaseManager.GetInstance().GetError();
-				if (error == InAppPurchaseManager.ERROR_TYPE.NONE)
+				if (error == InAppPurchaseManager.ERROR_TYPE.E_OK)
 				{
 					this.itemPurchaseDialog();
 				}

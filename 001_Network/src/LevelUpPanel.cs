@@ -72,7 +72,7 @@ public class LevelUpPanel : MonoBehaviour
 		float new_ratio = ratio(m_param.m_Experience, m_param.m_LevelExperience);
 		float total = levels + new_ratio - old_ratio;
 		float position = old_ratio + total * rate;
-		int level = m_param.m_OldLevel + Mathf.Min((int)position, levels);
+		int level = m_param.m_OldLevel + System.Math.Min((int)position, levels);
 		float fill = (level == m_param.m_NewLevel) ? Mathf.Min(position - levels, new_ratio) : position - (int)position;
 
 		eLevelText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), level);

@@ -4135,7 +4135,7 @@ public class ScoutScene : SceneBaseInMenuCommon
 		Network.MessageGetFriendships mess = (Network.MessageGetFriendships)message;
 		bool res = true;
 
-		if (mess.mIsDone)
+		if (mess.IsSuccess)
 		{
 			for (int i = 0; i < mess.mFriends.Count ; ++i)
 			{

@@ -2,6 +2,7 @@
 // client's own file format. It is not the real server.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection;
@@ -24,6 +25,7 @@ namespace LocalServer
 		private const int MIN_FILE_SIZE = 256;
 
 		private readonly List<Dictionary<string, object>> m_versions = new List<Dictionary<string, object>>();
+		private readonly Dictionary<string, List<Dictionary<string, string>>> m_rows = new Dictionary<string, List<Dictionary<string, string>>>();
 		private readonly string m_packName;
 		private readonly byte[] m_pack;
 
@@ -52,6 +54,7 @@ namespace LocalServer
 				string path = Path.Combine(folder, table + ".csv");
 				string csv = File.Exists(path) ? File.ReadAllText(path) : Header(RowType(managerType));
 				csv = Pad(csv);
+				m_rows[table] = Rows(csv);
 				int version = Version(csv);
 				packHash = Hash(packHash, table + version);
 
@@ -63,7 +66,11 @@ namespace LocalServer
 				}
 				if (table == "languages")
 				{
-					languageCodes = Column(csv, "language_code");
+					languageCodes = new List<string>();
+					foreach (Dictionary<string, string> row in m_rows[table])
+					{
+						languageCodes.Add(row["language_code"]);
+					}
 				}
 				m_versions.Add(new Dictionary<string, object> {
 					{ "data_name", table },
@@ -106,6 +113,32 @@ namespace LocalServer
 				}
 			}
 			return list;
+		}
+
+		/// <summary>The row of table whose column equals value, or null.</summary>
+		public Dictionary<string, string> Row(string table, string column, string value)
+		{
+			List<Dictionary<string, string>> rows;
+			if (m_rows.TryGetValue(table, out rows))
+			{
+				foreach (Dictionary<string, string> row in rows)
+				{
+					string cell;
+					if (row.TryGetValue(column, out cell) && cell == value)
+					{
+						return row;
+					}
+				}
+			}
+			return null;
+		}
+
+		/// <summary>A number of the game_constants table (its "value" column); 0 when missing.</summary>
+		public long Constant(string name)
+		{
+			Dictionary<string, string> row = Row("game_constants", "name", name);
+			long value;
+			return row != null && long.TryParse(row["value"], NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
 		}
 
 		/// <summary>The pack of that file name, or null.</summary>
@@ -163,28 +196,28 @@ namespace LocalServer
 			return text.ToString();
 		}
 
-		/// <summary>The values of one column, read with the client's CSV reader.</summary>
-		private static List<string> Column(string csv, string name)
+		/// <summary>The rows of a CSV text (header names → cells), read with the client's CSV reader.</summary>
+		private static List<Dictionary<string, string>> Rows(string csv)
 		{
-			List<string> values = new List<string>();
+			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
 			string[,] cells = DataBase.CsvReader.Analyze(csv);
-			int column = -1;
-			for (int c = 0; c < cells.GetLength(1); c++)
+			for (int row = 1; row < cells.GetLength(0); row++)
 			{
-				if (cells[0, c] == name)
+				if (cells[row, 0].StartsWith("@", StringComparison.Ordinal))
 				{
-					column = c;
+					continue;
 				}
-			}
-			for (int row = 1; column >= 0 && row < cells.GetLength(0); row++)
-			{
-				string value = cells[row, column];
-				if (!string.IsNullOrEmpty(value) && !cells[row, 0].StartsWith("@", StringComparison.Ordinal) && !values.Contains(value))
+				Dictionary<string, string> values = new Dictionary<string, string>();
+				for (int column = 0; column < cells.GetLength(1); column++)
 				{
-					values.Add(value);
+					if (!string.IsNullOrEmpty(cells[0, column]))
+					{
+						values[cells[0, column]] = cells[row, column] ?? string.Empty;
+					}
 				}
+				rows.Add(values);
 			}
-			return values;
+			return rows;
 		}
 
 		private static int Version(string csv)

@@ -66,8 +66,9 @@ namespace DataBase
 		/// <summary>
 		/// Converts the text of one cell to type. Numbers and dates are read with the invariant
 		/// culture; an enum takes its name or its number; a bool takes "true"/"false" or a number
-		/// (0 is false). It returns false when the cell is empty and type is not string, so the
-		/// field keeps its value. Text that does not fit the type throws.
+		/// (0 is false); a list or object column is JSON text. It returns false when the cell is
+		/// empty and type is not string, so the field keeps its value. Text that does not fit the
+		/// type throws.
 		/// </summary>
 		private static bool ParseValue(string cell, Type type, out object value)
 		{
@@ -108,9 +109,14 @@ namespace DataBase
 			{
 				value = DateTime.Parse(cell, CultureInfo.InvariantCulture);
 			}
-			else
+			else if (type.IsPrimitive || type == typeof(decimal))
 			{
 				value = Convert.ChangeType(cell, type, CultureInfo.InvariantCulture);
+			}
+			else
+			{
+				// A list or object column holds JSON text.
+				return JsonHelper.ConvertValue(MiniJSON.Json.Deserialize(cell), type, out value);
 			}
 			return true;
 		}

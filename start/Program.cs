@@ -1,0 +1,127 @@
+// The start: in the engine, the first scene's root AppRootScene starts the program. This host plays the
+// engine's part and no more: it starts the server stand-in and points the game at it, registers the scene
+// table, creates AppRootScene, and then runs frames while it reads the user's commands.
+using System;
+using System.IO;
+using System.Text;
+using LocalServer;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | show | help | quit";
+
+	public static int Main(string[] args)
+	{
+		using (GameServer server = GameServer.Start())
+		{
+			Boot(server);
+			Console.WriteLine(HELP);
+			string line;
+			while ((line = Console.ReadLine()) != null && !EngineHost.QuitRequested)
+			{
+				if (!Command(line.Trim()))
+				{
+					break;
+				}
+			}
+			EngineHost.Quit();
+		}
+		return 0;
+	}
+
+	/// <summary>Points the game at the server, registers the scenes and wakes AppRootScene.</summary>
+	public static AppRootScene Boot(GameServer server)
+	{
+		foreach (SceneTable.Entry scene in SceneTable.Scenes)
+		{
+			EngineHost.RegisterScene((int)scene.Name, scene.Name.ToString(), scene.Root);
+		}
+		NetworkManager.ServerPublicKey = server.PublicKeyModulus;
+		NetworkManager.Instance.SetProtocolInfo(server.BaseUrl, server.BaseUrl, server.BaseUrl, server.BaseUrl, "", "");
+		AppRootScene root = (AppRootScene)EngineHost.CreateRoot("AppRoot", typeof(AppRootScene));
+		// PermissionCheck's inspector link to its parent scene: the permission check has passed.
+		root.InitializeStart();
+		return root;
+	}
+
+	static bool Command(string line)
+	{
+		string[] words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return true;
+		}
+		switch (words[0])
+		{
+		case "run":
+			EngineHost.RunFrames(words.Length > 1 ? int.Parse(words[1]) : 1);
+			break;
+		case "send":
+		case "click":
+			GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			if (target == null)
+			{
+				Console.WriteLine("no active object " + (words.Length > 1 ? words[1] : ""));
+			}
+			else if (words[0] == "click")
+			{
+				Button[] buttons = target.GetComponents<Button>();
+				if (buttons.Length > 0) { buttons[0].onClick.Invoke(); } else { Console.WriteLine("no button on " + words[1]); }
+			}
+			else if (words.Length > 3)
+			{
+				target.SendMessage(words[2], words[3]);
+			}
+			else if (words.Length > 2)
+			{
+				target.SendMessage(words[2]);
+			}
+			EngineHost.RunFrame();
+			break;
+		case "show":
+			Console.Write(Screen());
+			break;
+		case "quit":
+			return false;
+		default:
+			Console.WriteLine(HELP);
+			break;
+		}
+		return true;
+	}
+
+	/// <summary>The active objects, indented by depth, each with its text where it has one.</summary>
+	public static string Screen()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject go in EngineHost.RootGameObjects())
+		{
+			if (go.activeInHierarchy)
+			{
+				Show(go.transform, 0, sb);
+			}
+		}
+		return sb.ToString();
+	}
+
+	static void Show(Transform t, int depth, StringBuilder sb)
+	{
+		// GetComponents adds nothing to a placeholder, where GetComponent would.
+		Text[] texts = t.GetComponents<Text>();
+		sb.Append(' ', depth * 2).Append(t.name);
+		if (texts.Length > 0 && !string.IsNullOrEmpty(texts[0].text))
+		{
+			sb.Append(": ").Append(texts[0].text.Replace("\n", " / "));
+		}
+		sb.Append('\n');
+		foreach (Transform child in t)
+		{
+			if (child.gameObject.activeSelf)
+			{
+				Show(child, depth + 1, sb);
+			}
+		}
+	}
+}

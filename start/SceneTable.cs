@@ -1,0 +1,95 @@
+// The scene table of the build: each scene's build index (its SceneChanger.SceneName value) and the
+// root class that registers it with SetSceneObject. Scenes with no such class are left out (README).
+using System;
+
+public static class SceneTable
+{
+	public struct Entry
+	{
+		public SceneChanger.SceneName Name;
+		public Type Root;
+
+		public Entry(SceneChanger.SceneName name, Type root) { Name = name; Root = root; }
+	}
+
+	public static readonly Entry[] Scenes =
+	{
+		new Entry(SceneChanger.SceneName.TITLE, typeof(TitleScene)),
+		new Entry(SceneChanger.SceneName.TOP, typeof(TopScene)),
+		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene)),
+		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene)),
+		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene)),
+		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene)),
+		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene)),
+		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene)),
+		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
+		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
+		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
+		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
+		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene)),
+		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene)),
+		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
+		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene)),
+		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
+		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING, typeof(EntireTrainingScene)),
+		new Entry(SceneChanger.SceneName.LEAGUE_SITUATION, typeof(LeagueSituationScene)),
+		new Entry(SceneChanger.SceneName.CAREER_RAID, typeof(CareerRaidScene)),
+		new Entry(SceneChanger.SceneName.LEAGUE_RESULT, typeof(LeagueResultScene)),
+		new Entry(SceneChanger.SceneName.LEAGUE_RANKING, typeof(CareerRankingScene)),
+		new Entry(SceneChanger.SceneName.ADVERTISE01, typeof(AdvertiseScene01)),
+		new Entry(SceneChanger.SceneName.ADVERTISE02, typeof(AdvertiseScene02)),
+		new Entry(SceneChanger.SceneName.ADVERTISE03, typeof(AdvertiseScene03)),
+		new Entry(SceneChanger.SceneName.ADVERTISE04, typeof(AdvertiseScene04)),
+		new Entry(SceneChanger.SceneName.ADVERTISE05, typeof(AdvertiseScene05)),
+		new Entry(SceneChanger.SceneName.ADVERTISE06, typeof(AdvertiseScene06)),
+		new Entry(SceneChanger.SceneName.ADVERTISE07, typeof(AdvertiseScene07)),
+		new Entry(SceneChanger.SceneName.MATCH, typeof(MatchScene)),
+		new Entry(SceneChanger.SceneName.CTOC_COUNTER, typeof(CtoC_CounterScene)),
+		new Entry(SceneChanger.SceneName.CTOC_DRIBBLE, typeof(CtoC_DribbleScene)),
+		new Entry(SceneChanger.SceneName.LTOC_CROSS, typeof(LtoC_CrossScene)),
+		new Entry(SceneChanger.SceneName.LTOC_EARLYCROSS, typeof(LtoC_EarlyCrossScene)),
+		new Entry(SceneChanger.SceneName.LTOL_SHORTPASS, typeof(LtoL_ShortPassScene)),
+		new Entry(SceneChanger.SceneName.CTOL_POSTPLAY, typeof(CtoL_PostPlayScene)),
+		new Entry(SceneChanger.SceneName.LTOL_SIDEBACKATTACK, typeof(LtoL_SideBackAttackScene)),
+		new Entry(SceneChanger.SceneName.LTOR_FARSIDE_VOLLEY, typeof(LtoR_FarSideVolleyScene)),
+		new Entry(SceneChanger.SceneName.LTOC_GROUNDER_CROSS, typeof(LtoC_GrounderCrossScene)),
+		new Entry(SceneChanger.SceneName.LTOC_VOLLEY, typeof(LtoC_VolleyScene)),
+		new Entry(SceneChanger.SceneName.LTOL_ONETWOTHREE, typeof(LtoL_OneTwoThreeScene)),
+		new Entry(SceneChanger.SceneName.CTOL_TWOTOP_COUNTER, typeof(CtoL_TwoTopCounterScene)),
+		new Entry(SceneChanger.SceneName.LTOC_TIKITAKA, typeof(LtoC_TikiTakaScene)),
+		new Entry(SceneChanger.SceneName.LTOC_DECOY, typeof(LtoC_DecoyScene)),
+		new Entry(SceneChanger.SceneName.L_FREEKICK, typeof(L_FreeKickScene)),
+		new Entry(SceneChanger.SceneName.SHORTRANGE_FREEKICK, typeof(ShortRange_FreeKickScene)),
+		new Entry(SceneChanger.SceneName.PENALTYKICK, typeof(PenaltyKickScene)),
+		new Entry(SceneChanger.SceneName.L_INDIRECT_FREEKICK, typeof(L_IndirectFreeKickScene)),
+		new Entry(SceneChanger.SceneName.FOUL, typeof(FoulScene)),
+		new Entry(SceneChanger.SceneName.FOULNEARPENALTYAREA, typeof(FoulNearPenaltyAreaScene)),
+		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene)),
+		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene)),
+		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_00, typeof(OpeningDemo00Scene)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_01, typeof(OpeningDemo01Scene)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_02A, typeof(OpeningDemo02AScene)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_02B, typeof(OpeningDemo02BScene)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_03, typeof(OpeningDemo03Scene)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_04, typeof(OpeningDemo04Scene)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene)),
+		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
+		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_02, typeof(ScoutDirectorPartBScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_03, typeof(ScoutDirectorPartBScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_04, typeof(ScoutDirectorPartBScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_02_01, typeof(ScoutDirectorPartBScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_01_01, typeof(ScoutDirectorPartCScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_02_01, typeof(ScoutDirectorPartCScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene)),
+		new Entry(SceneChanger.SceneName.ADVERTISE_2D, typeof(Advertise2DScene)),
+		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene)),
+		new Entry(SceneChanger.SceneName.UNION_CUP_TOP_MENU, typeof(UnionCup.GuildCupTopMenuScene)),
+		new Entry(SceneChanger.SceneName.UNION_CUP_USER_MENU, typeof(UnionCup.UnionCupUserMenu)),
+		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
+	};
+}

@@ -1,0 +1,249 @@
+// Stand-in of the game's server: the API paths it answers and the replies it builds from the
+// player's state. It is not the real server.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using Common;
+using Network;
+
+namespace LocalServer
+{
+	/// <summary>
+	/// Table-driven dispatch: each API path (Common.ApiType's [Url]) has the list of reply keys its
+	/// message reads, and a handler where the request changes the state or the reply is computed.
+	/// A reply key is filled by the handler or else taken from the state key of the same name
+	/// ("reply=state" names another state key); a key the state lacks is null, which every
+	/// message reads as "none". Every reply also carries "status_code", "server_time", the "user"
+	/// block once the user exists, and "master_versions" for the tables a request names in its own
+	/// "master_versions" (the master check of GetCheckData). A path that is not in the table
+	/// answers a plain success with those common keys.
+	/// </summary>
+	public sealed partial class Api
+	{
+		private delegate StatusCode Handler(IDictionary request, Dictionary<string, object> reply);
+
+		private sealed class Route
+		{
+			public string[] keys;
+			public Handler handler;
+		}
+
+		private readonly Dictionary<string, Route> m_routes = new Dictionary<string, Route>();
+		private readonly MasterData m_master;
+		private readonly string m_baseUrl;
+
+		public PlayerState State { get; private set; }
+
+		public Api(PlayerState state, MasterData master, string baseUrl)
+		{
+			State = state;
+			m_master = master;
+			m_baseUrl = baseUrl;
+
+			// Start-up, login and account.
+			On(ApiType.GetUrlRedirect, "api_url,asset_url,webview_url,other_url,env,konnect_url", GetUrlRedirect);
+			On(ApiType.GetApplicationStatus, "maintenance_flag,maintenance_start,maintenance_end,maintenance_connection_flag,maintenance_information_flag,maintenance_tapedecksystem_flag,maintenance_freedial_transition_flag");
+			On(ApiType.GetIpCountry, "country_code");
+			On(ApiType.GetMasterVersions, "end_at,web_view_urls", GetMasterVersions);
+			On(ApiType.GetMasterPacks, "packs,web_view_urls", GetMasterPacks);
+			On(ApiType.Login, "session_id,use_agreement,limit_level,user_teams,user_footballers,user_formations,user_badges,login_bonuses,login_specials,entry_cups", Login);
+			On(ApiType.CreateDummyUser, "session_id", CreateDummyUser);
+			On(ApiType.SaveUseAgreement, "", SaveUseAgreement);
+			On(ApiType.SignUp, "user_teams,user_footballers,user_formations,formation_id,user_badges,login_bonuses,login_specials", SignUp);
+			On(ApiType.SkipTutorialStatus, "user_teams,user_footballers,user_formations,user_badges", SkipTutorialStatus);
+			On(ApiType.SaveUser, "get_items,get_awards,user_teams,user_footballers", SaveUser);
+			On(ApiType.GetBadge, "user_badges");
+			On(ApiType.GetUserNotices, "user_notices");
+
+			// Team, footballers, stocks.
+			On(ApiType.GetUserTeam, "user_teams,user_footballers,user_formations,formation_ids=user_formations,cup_type,target_schedule_value");
+			On(ApiType.SaveUserTeam, "user_teams,get_campaign_items,regulation_check", SaveUserTeam);
+			On(ApiType.AssignBonusPoints, "user_footballer", AssignBonusPoints);
+			On(ApiType.GetUserFootballerStocks, "user_footballer_stocks,total_count,filter_count", GetStocks);
+			On(ApiType.SendUserFootballerStocks, "user_teams,user_footballers", SendStock);
+			On(ApiType.ReceiveUserFootballerStocks, "user_footballer_stocks,total_count,user_footballers,user_teams", ReceiveStock);
+
+			// Items, present box, shop, gacha.
+			On(ApiType.GetUserItemStacks, "user_item_stacks,items=user_item_stacks");
+			On(ApiType.UseItem, "", UseItem);
+			On(ApiType.UseExpTicket, "maintenance_start_at", UseItem);
+			On(ApiType.UseCoach, "user_footballer", UseCoach);
+			On(ApiType.UseItemFootballerGiveSkill, "user_footballers,user_teams", UseItem);
+			On(ApiType.UseItemFootballerDelSkill, "user_footballers,user_teams", UseItem);
+			On(ApiType.UseItemFootballerStatusReset, "user_footballers,user_teams", UseItem);
+			On(ApiType.SellItem, "user_footballers,user_teams", SellItem);
+			On(ApiType.SendGift, "", SendGift);
+			On(ApiType.GetUserBoxItems, "items=user_boxes,user_boxes,total_count,footballer_count", GetUserBoxItems);
+			On(ApiType.ReceiveUserBoxItem, "receive_item_results,user_footballers,user_teams,absorb_result", ReceiveUserBoxItem);
+			On(ApiType.SellUserBoxItem, "game_point", SellUserBoxItem);
+			On(ApiType.GetUserBoxHistories, "user_box_histories,now_page,max_page,count_per_page,total_count,footballer_count");
+			On(ApiType.GetUserShops, "user_shops,user_item_stacks");
+			On(ApiType.PurchaseShopItem, "user_shops,user_item_stacks", PurchaseShopItem);
+			On(ApiType.GetShopHistories, "shop_histories,now_page,max_page,count_per_page");
+			On(ApiType.CreatePayload, "payload", CreatePayload);
+			On(ApiType.PurchaseMoneyAppstore, "", RefusePurchase);
+			On(ApiType.PurchaseMoneyGoogleplay, "", RefusePurchase);
+			On(ApiType.CompletePurchase, "", RefusePurchase);
+			On(ApiType.GetPurchaseStatusAndroid, "", RefusePurchase);
+			On(ApiType.GetPlayGachas, "user_gachas,user_tickets,retry_gacha_status");
+			On(ApiType.PlayGacha, "gacha_results,user_gachas,user_tickets,user_teams,user_footballers,transaction_key,retry_end_time,retry_num", PlayGacha);
+			On(ApiType.CancelRetryGacha, "gacha_results,user_gachas,user_tickets,user_teams,user_footballers");
+			On(ApiType.ResetBoxGacha, "user_gachas");
+			On(ApiType.GetGachaHistories, "gacha_histories,now_page,max_page,count_per_page");
+			On(ApiType.GetUserExchanges, "user_exchanges,user_item_stacks");
+			On(ApiType.GetUserExchangeTickets, "user_exchange_tickets,user_item_stacks");
+			On(ApiType.ExchangeTicketItem, "user_exchange_tickets,exchange_results,user_footballers,user_teams,user_item_stacks");
+
+			// Training.
+			On(ApiType.GetDailyTraining, "daily_total_point,daily_max_point,daily_training_game_type");
+			On(ApiType.StartDailyTraining, "master_versions_hash,transaction_key", Transaction);
+			On(ApiType.SaveDailyTraining, "daily_training_status,transaction_status,total_point,max_point");
+			On(ApiType.StartIndividualTraining, "master_versions_hash,transaction_key", Transaction);
+			On(ApiType.GetAbroadTraining, "user_abroads,user_item_stacks");
+			On(ApiType.UseAbroadTicket, "user_footballer,user_abroads,user_item_stacks", UseCoach);
+			On(ApiType.GetAbroadFootballer, "user_abroads,user_item_stacks,user_footballer,footballer_exp_campaign_coefficient", GetAbroadFootballer);
+
+			// Cups, career, matches.
+			On(ApiType.GetPossibilityCup, "current_cups,cup_schedule_ids,regulation_cup_schedule_ids,challenge_cup_schedule_id,beginner_cup_schedule_id,finished_cup_results,get_campaign_items,cup_all_play_campaign_award_world_cup_groups");
+			On(ApiType.CancelCupEntry, "user_teams");
+			On(ApiType.GetCupInfo, "current_cup_result,master_recovery_result");
+			On(ApiType.GetCupMatchOpponent, "opponent,transaction_key,other_result", Transaction);
+			On(ApiType.GetCupRankUsers, "cup_result,cup_rankings,is_own_rank,ranking_total_page,page");
+			On(ApiType.GetUserCupResults, "cup_results");
+			On(ApiType.GetUserCupStats, "cup_stats");
+			On(ApiType.GetCupHelpers, "helpers");
+			On(ApiType.GetUserCupHelperSetting, "helpers,manual_mode,cup_helper_user_id1,cup_helper_user_id2,cup_helper_user_id3,cup_helper_user_id4,cup_helper_user_id5");
+			On(ApiType.GetCareerStats, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,challenge_raid");
+			On(ApiType.GetAreaStats, "leagues,current_league_id");
+			On(ApiType.GetLeagueStats, "user_career_league_result,league_rankings,rankings=league_rankings,next_match_user");
+			On(ApiType.SaveEntryLeague, "user_career_league_result,league_rankings,next_match_user,user_badges");
+			On(ApiType.RetireRaid, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas");
+			On(ApiType.GetCareerLeagues, "career_leagues");
+			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", Transaction);
+			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key", Transaction);
+			On(ApiType.UseRematchCareerMatch, "transaction_key", Transaction);
+			On(ApiType.UseRematchRaidMatch, "transaction_key", Transaction);
+			On(ApiType.GetPreparationCareerEvent, "regulation_check");
+			On(ApiType.GetPreparationGuildCup, "regulation_check");
+
+			// Friends, teacher and disciples, trade, achievements.
+			On(ApiType.GetFriendships, "friends,inviting,invited");
+			On(ApiType.AcceptFriendshipProposals, "friends,inviting,invited");
+			On(ApiType.DeclineFriendshipProposals, "friends,inviting,invited");
+			On(ApiType.WithdrawFriendshipProposals, "friends,inviting,invited");
+			On(ApiType.CancelFriendships, "friends,inviting,invited");
+			On(ApiType.GetChatMember, "guild_members,friends");
+			On(ApiType.GetTeacherDisciples, "re_studied_time,teacher_user,student_count,cheering_history,student_users,student_graduate_count,student_total_count,spread_time");
+			On(ApiType.ProposeDisciples, "award_items");
+			On(ApiType.CancelDisciples, "re_studied_time");
+			On(ApiType.Cheering, "student_users,award_results");
+			On(ApiType.TeacherDiscipleSpreadResult, "spread_time,award_items");
+			On(ApiType.GetTrade, "trade,trade_notify,user_footballers,user_item_stacks,friends");
+			On(ApiType.ProposeTrade, "user_footballers");
+			On(ApiType.AcceptTrade, "trade,friends,user_footballers");
+			On(ApiType.CancelTrade, "friends,user_footballers");
+			On(ApiType.GetUserAchievements, "get_achievements,achievement_statuses");
+			On(ApiType.ReceiveAchievementAward, "award_results,user_footballers,user_teams");
+
+			// Union (guild) and union cup.
+			On(ApiType.GetGuild, "guild,guild_inviting_count,current_guild_cup_result,current_guild_cup_schedule_id,guild_notice,total_count");
+			On(ApiType.GetGuildUsers, "guild_members,guild_inviting,guild_invited");
+			On(ApiType.GetGuildCandidates, "guild_join_candidates");
+			On(ApiType.GetGuildUserProposals, "guild_statuses,guild_scout_user");
+			On(ApiType.ProposeGuildJoins, "guild_statuses");
+			On(ApiType.WithdrawGuildJoinProposals, "guild_statuses");
+			On(ApiType.AcceptGuildJoinProposals, "guild_inviting");
+			On(ApiType.DeclineGuildJoinProposals, "guild_inviting");
+			On(ApiType.GuildScoutConditionSetting, "guild_scout_user");
+			On(ApiType.GetGuildScoutCandidates, "guild_scout_candidates");
+			On(ApiType.ProposeGuildScouts, "guild_invited");
+			On(ApiType.WithdrawGuildScoutProposals, "guild_invited");
+			On(ApiType.DeclineGuildScoutProposals, "guild_statuses");
+			On(ApiType.GetGuildItemStacks, "items=guild_item_stacks");
+			On(ApiType.SendGuildBoxes, "user_footballers,user_teams");
+			On(ApiType.GetGuildBoxItems, "items=guild_box_items,total_count");
+			On(ApiType.ReceiveGuildBoxItem, "user_footballers,user_teams");
+			On(ApiType.GetGuildBoxHistories, "now_page,max_page,count_per_page");
+			On(ApiType.GetGuildAchievements, "guild_get_achievements,guild_achievement_statuses");
+			On(ApiType.GetGuildNotices, "guild_notice,total_count");
+			On(ApiType.GetGuildCupInfo, "guild,current_user_guild_cup_result,finished_guild_cup_result,current_guild_cup_result,current_guild_cup_schedule_id");
+			On(ApiType.GetGuildCupMatchOpponent, "opponent,transaction_key,opponent_guild_ranking,opponent_week_max_point", Transaction);
+			On(ApiType.ChangeGuildCupMatchOpponent, "opponent,opponent_guild_ranking,opponent_week_max_point");
+			On(ApiType.GetGuildCupHelpers, "helpers,field_guild_uniform_items,keeper_guild_uniform_items,opponent_field_guild_uniform_items,opponent_keeper_guild_uniform_items");
+			On(ApiType.GetGuildCupRanks, "guild_rankings");
+			On(ApiType.GetGuildCupResults, "guild_cup_result");
+			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result");
+			On(ApiType.GetUserGuildCupHelperSetting, "helpers,guild,manual_mode,cup_helper_user_id1,cup_helper_user_id2,cup_helper_user_id3,cup_helper_user_id4,cup_helper_user_id5");
+
+			// Device change and SNS.
+			On(ApiType.ChangeUserTerminal, "terminal_changed_at,password_banned_at,user_list,division_list");
+			On(ApiType.SocialChangeUserTerminal, "terminal_changed_at,password_banned_at,user_list,division_list");
+			On(ApiType.SaveUserPassword, "terminal_changed_at");
+			On(ApiType.SocialUserInfo, "user_list");
+			On(ApiType.SocialUserLoginCheck, "user_social_logins,sns_type,is_alive");
+			On(ApiType.GetSocialFriendships, "total_count,is_sns_friend_count,sns_friends,sns_friend_award");
+			On(ApiType.GetSnsLeague, "league,ranking_list,my_ranking");
+			On(ApiType.GetJumpUrl, "jump_url");
+		}
+
+		private void On(ApiType api, string keys, Handler handler = null)
+		{
+			m_routes[api.GetUrl()] = new Route {
+				keys = keys.Length == 0 ? new string[0] : keys.Split(','),
+				handler = handler,
+			};
+		}
+
+		/// <summary>The reply to one request of path (an ApiType [Url]).</summary>
+		public Dictionary<string, object> Call(string path, IDictionary request)
+		{
+			Dictionary<string, object> reply = new Dictionary<string, object>();
+			StatusCode status = StatusCode.SUCCESS;
+			Route route;
+			m_routes.TryGetValue(path, out route);
+
+			lock (State)
+			{
+				if (route != null && route.handler != null)
+				{
+					status = route.handler(request, reply);
+				}
+				if (status == StatusCode.SUCCESS && route != null)
+				{
+					foreach (string spec in route.keys)
+					{
+						int eq = spec.IndexOf('=');
+						string key = eq < 0 ? spec : spec.Substring(0, eq);
+						if (!reply.ContainsKey(key))
+						{
+							reply[key] = State[eq < 0 ? spec : spec.Substring(eq + 1)];
+						}
+					}
+				}
+
+				reply["status_code"] = (int)status;
+				reply["server_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+				if (State.Registered && !reply.ContainsKey("user"))
+				{
+					reply["user"] = State.User;
+				}
+				List<object> asked = PlayerState.ListOf(request, "master_versions");
+				if (asked != null && !reply.ContainsKey("master_versions"))
+				{
+					List<string> names = new List<string>();
+					foreach (object entry in asked)
+					{
+						IDictionary version = entry as IDictionary;
+						if (version != null && version["data_name"] is string)
+						{
+							names.Add((string)version["data_name"]);
+						}
+					}
+					reply["master_versions"] = m_master.Versions(names);
+				}
+			}
+			return reply;
+		}
+	}
+}
