@@ -239,7 +239,7 @@ public class CutScene : MonoBehaviour
 
             // In a penalty shoot-out only team and playerTeam are set. theResult stays as assigned
             // in the Inspector, and the method returns early below if that is null.
-            if (MatchState.mIsPenalty)
+            if (MatchData.mIsPenalty)
             {
                 team = gameMaster.playerTeam;
                 playerTeam = gameMaster.playerTeam;
@@ -250,14 +250,14 @@ public class CutScene : MonoBehaviour
                 // index 5 reuse the fifth second-half result, at index 4.
                 if (gameMaster.CutSceneIndex == 6)
                 {
-                    theResult = MatchState.mSecondHalfResults[4];
+                    theResult = MatchData.SecondHalfChances[4];
                     team = theResult.playerTeam;
                     playerTeam = theResult.playerTeam;
                     opposingTeam = theResult.opposingTeam;
                 }
                 else if(gameMaster.is2ndHalf && gameMaster.CutSceneIndex == 5)
                 {
-                    theResult = MatchState.mSecondHalfResults[4];
+                    theResult = MatchData.SecondHalfChances[4];
                     team = theResult.playerTeam;
                     playerTeam = theResult.playerTeam;
                     opposingTeam = theResult.opposingTeam;
@@ -394,19 +394,19 @@ public class CutScene : MonoBehaviour
 
         if (!is2ndHalf)
         {
-            theResult = MatchState.mFirstHalfResults[index];
+            theResult = MatchData.FirstHalfChances[index];
         }
 
         else
         {
-            theResult = MatchState.mSecondHalfResults[index];
+            theResult = MatchData.SecondHalfChances[index];
         }
 
         if (score)
         {
             // The score shown is the running count. A goal in this scene is only added later by
             // AddScore, when the celebration starts.
-            score.text = System.String.Format(TextDataManager.Change("MSG_MATCH_NOW_T_SCORE_01"), MatchState.mPlayerTeamCountGoal, MatchState.mOpponentCountGoal);
+            score.text = System.String.Format(TextDataManager.Change("MSG_MATCH_NOW_T_SCORE_01"), MatchData.mPlayerTeamCountGoal, MatchData.mOpponentCountGoal);
         }
 
         team = theResult.team;
@@ -655,13 +655,13 @@ public class CutScene : MonoBehaviour
         int enemyTeamScore = 0;
         if (team == playerTeam)
         {
-            myTeamScore = MatchState.mPlayerTeamCountGoal;
-            enemyTeamScore = MatchState.mOpponentCountGoal;
+            myTeamScore = MatchData.mPlayerTeamCountGoal;
+            enemyTeamScore = MatchData.mOpponentCountGoal;
         }
         else
         {
-            enemyTeamScore = MatchState.mPlayerTeamCountGoal;
-            myTeamScore = MatchState.mOpponentCountGoal;
+            enemyTeamScore = MatchData.mPlayerTeamCountGoal;
+            myTeamScore = MatchData.mOpponentCountGoal;
         }
 
         // リプレイの場合はゴールパフォーマンスからSceneNameを取得（ランダムでの間違いが無いように）
@@ -790,7 +790,7 @@ public class CutScene : MonoBehaviour
 
         DestroyBallEffect();
 
-        if (MatchState.mIsPenalty)
+        if (MatchData.mIsPenalty)
         {
             yield return StartCoroutine(EndGame());
         }
@@ -804,11 +804,11 @@ public class CutScene : MonoBehaviour
 
                 if (!gameMaster.is2ndHalf)
                 {
-                    yield return StartCoroutine(PlayTheScene(MatchState.mFirstHalfResults[gameMaster.CutSceneIndex].FinishPatternID));
+                    yield return StartCoroutine(PlayTheScene(MatchData.FirstHalfChances[gameMaster.CutSceneIndex].FinishPatternID));
                 }
                 else
                 {
-                    yield return StartCoroutine(PlayTheScene(MatchState.mSecondHalfResults[gameMaster.CutSceneIndex].FinishPatternID));
+                    yield return StartCoroutine(PlayTheScene(MatchData.SecondHalfChances[gameMaster.CutSceneIndex].FinishPatternID));
                 }
             }
             else if (gameMaster.CutSceneIndex == 5) // [5] is the second half for the first half shooters
@@ -829,7 +829,7 @@ public class CutScene : MonoBehaviour
                     }
                     else
                     {
-                        yield return StartCoroutine(PlayTheScene(MatchState.mSecondHalfResults[gameMaster.CutSceneIndex].FinishPatternID));
+                        yield return StartCoroutine(PlayTheScene(MatchData.SecondHalfChances[gameMaster.CutSceneIndex].FinishPatternID));
                     }
                 }
                 else
@@ -853,7 +853,7 @@ public class CutScene : MonoBehaviour
     {
         yield return StartCoroutine(HideAllPlayers()); isGoalScene = false;
 
-        if (MatchState.mIsPenalty)
+        if (MatchData.mIsPenalty)
         {
             yield return StartCoroutine(EndGame());
         }
@@ -1388,29 +1388,29 @@ public class CutScene : MonoBehaviour
     public IEnumerator StartResultScene()
     {
         // リプレイ用にチームデータをコピーしておく
-        MatchState.mPlayerTeamCountGoal = MatchState.mPlayerTeamFinalGoal;
-        MatchState.mOpponentCountGoal = MatchState.mOpponentFinalGoal;
+        MatchData.mPlayerTeamCountGoal = MatchData.PlayerScore;
+        MatchData.mOpponentCountGoal = MatchData.OpponentScore;
 
         SceneChanger.Instance.DeleteScene(mScene);
         SceneChanger.Instance.SceneSetActive(mScene, false);
 
         // とりあえず勝ち負け分ける
-        switch (MatchState.mMatchResult)
+        switch (MatchData.MatchResult)
         {
-            case MatchState.MatchResult.WIN:
+            case MatchData.ResultType.WIN:
                 mScene = SceneChanger.SceneName.RESULT_WIN;
                 break;
 
-            case MatchState.MatchResult.LOSE:
+            case MatchData.ResultType.LOSE:
                 mScene = SceneChanger.SceneName.RESULT_LOSE;
                 break;
 
-            case MatchState.MatchResult.DRAW:
+            case MatchData.ResultType.DRAW:
                 mScene = SceneChanger.SceneName.RESULT_DRAW;
                 break;
     		
 			// A surrender skips the result scene and its sound entirely.
-			case MatchState.MatchResult.SURRENDER: 
+			case MatchData.ResultType.SURRENDER: 
 				yield return StartCoroutine(EndGame());
 				yield break;
         }
@@ -1436,10 +1436,10 @@ public class CutScene : MonoBehaviour
 
         StadiumManager.SetActive(false);
 
-        bool bTutorial = MatchState.IsTutorial();
+        bool bTutorial = MatchData.IsTutorial();
         if (bTutorial)
         {
-            MatchState.FinishTutorial();
+            MatchData.FinishTutorial();
 
             // サインアップチュートリアルが終了しているか・・・
             if (GameStateManager.mUserData.mValue.tutorial_status >= STATUS_SIGNUP)
@@ -2012,11 +2012,11 @@ public class CutScene : MonoBehaviour
     {
         if (team == playerTeam)
         {
-            MatchState.mPlayerTeamCountGoal++;
+            MatchData.mPlayerTeamCountGoal++;
         }
         if (team == opposingTeam)
         {
-            MatchState.mOpponentCountGoal++;
+            MatchData.mOpponentCountGoal++;
         }
     }
 
@@ -2043,13 +2043,13 @@ public class CutScene : MonoBehaviour
         gameMaster.replay = true;
         gameMaster.CutSceneIndex = 0;
 
-        MatchState.mPlayerTeamCountGoal = 0;
-        MatchState.mOpponentCountGoal = 0;
+        MatchData.mPlayerTeamCountGoal = 0;
+        MatchData.mOpponentCountGoal = 0;
 
         Sound.Play(Sound.BGM.ID_003, true);
 
         gameMaster.is2ndHalf = false;
-        StartCoroutine(PlayTheScene(MatchState.mFirstHalfResults[0].FinishPatternID));
+        StartCoroutine(PlayTheScene(MatchData.FirstHalfChances[0].FinishPatternID));
         yield return true;
     }
 
@@ -2065,19 +2065,19 @@ public class CutScene : MonoBehaviour
         // 得点者を表示する予定なら該当スコアを取得
         if (team == playerTeam)
         {
-            int index = MatchState.mPlayerTeamCountGoal - 1;
+            int index = MatchData.mPlayerTeamCountGoal - 1;
             //スコアが0なのに(-1となり)得点者情報取得をしようとして処理ダウン20160624
-            if (index >= 0 && index < MatchState.mGoalSceneList_Player.Length)
+            if (index >= 0 && index < MatchData.PlayerGoals.Length)
             {
-                scoredPlayer = MatchState.mGoalSceneList_Player[MatchState.mPlayerTeamCountGoal - 1];
+                scoredPlayer = MatchData.PlayerGoals[MatchData.mPlayerTeamCountGoal - 1];
             }
         }
         else
         {
-            int index = MatchState.mOpponentCountGoal - 1;
-            if (index >= 0 && index < MatchState.mGoalSceneList_Opponent.Length)
+            int index = MatchData.mOpponentCountGoal - 1;
+            if (index >= 0 && index < MatchData.OpponentGoals.Length)
             { 
-                scoredPlayer = MatchState.mGoalSceneList_Opponent[MatchState.mOpponentCountGoal - 1];
+                scoredPlayer = MatchData.OpponentGoals[MatchData.mOpponentCountGoal - 1];
             }
         }
 
