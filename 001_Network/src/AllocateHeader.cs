@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using ServerDataDefine;
-using Formula = RespawnFormula.MasterRespawnFormula;
 
 /// <summary>
 /// Adds level, total ability, spare points, mental and captaincy to the profile header.

@@ -348,7 +348,7 @@ public class AssetBundleLoader : MonoBehaviour
         m_dcallback = _callback;
         // The stall limit comes from the settings timeout in milliseconds; for example 30000 ms
         // gives 30 seconds without progress before giving up.
-        WAIT_LIMIT = (GameSettings.GetDownloadTimeoutMilliseconds() / 1000f);  //強制アプデじゃない時は待ち時間を開放して電波が悪くてもダウンロードできるように
+        WAIT_LIMIT = (A.bj.bwl() / 1000f);  //強制アプデじゃない時は待ち時間を開放して電波が悪くてもダウンロードできるように
         m_waitTime = WAIT_LIMIT;
         // The URL is escaped because pack names and folders are joined in as they are.
         m_www = new WWW( Uri.EscapeUriString(_download_url) );

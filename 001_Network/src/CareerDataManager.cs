@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using FootballClubMobile.RestData;
+using Network;
 
 //*****************************************************************************
 // キャリア情報管理クラス

@@ -96,50 +96,50 @@ public class CoachEvaluationGrading {
 	/// </summary>
 	/// <param name="player_team">プレイヤーのチーム</param>
 	public void Grading(Team player_team) {
-		if (Match.half == Match.Half.FIRST) {
+		if (MatchData.CurrentHalf == MatchData.Half.FIRST) {
 			// Only 1 to 4 chances score here; 0 or 5 and above add nothing and keep the lookup
 			// inside the four-slot array.
 			if (m_playerChanceNum > 0 && m_playerChanceNum < HALF_CHANCE_NUM) {
-				Match.coach_point += m_resultChance[m_playerChanceNum - 1];
+				MatchData.SummaryRate += m_resultChance[m_playerChanceNum - 1];
 			}
 		}
 
 		// Positive means the player's team leads; a one-goal lead counts as a win and zero as a
 		// draw below.
-		int totalScore = Match.player_score - Match.opponent_score;
+		int totalScore = MatchData.PlayerScore - MatchData.OpponentScore;
 		//前半最後のチャンスの結果ポイント
-		if (Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].LevelOfSuccess == FinishPattern.Result.Goaled && Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam == player_team) {
+		if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].LevelOfSuccess == FinishPattern.Result.Goaled && MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam == player_team) {
 			if (totalScore == MINIMUM_SCORE_DEFFERENCE) {
-				Match.coach_point += m_resultLastGoalWin;
+				MatchData.SummaryRate += m_resultLastGoalWin;
 			} else if (totalScore == 0) {
-				Match.coach_point += m_resultLastGoalDraw;
+				MatchData.SummaryRate += m_resultLastGoalDraw;
 			}
 		}
 		// The PK result is checked separately, so a chance where both the shot and the PK count as
 		// goaled can add the bonus twice.
-		if (Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].result_PK == FinishPattern.Result.Goaled && Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].shooter_PK.GetComponent<Player>().mHisTeam == player_team) {
+		if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].result_PK == FinishPattern.Result.Goaled && MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].shooter_PK.GetComponent<Player>().mHisTeam == player_team) {
 			if (totalScore == MINIMUM_SCORE_DEFFERENCE) {
-				Match.coach_point += m_resultLastGoalWin;
+				MatchData.SummaryRate += m_resultLastGoalWin;
 			} else if (totalScore == 0) {
-				Match.coach_point += m_resultLastGoalDraw;
+				MatchData.SummaryRate += m_resultLastGoalDraw;
 			}
 		}
-		if (Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].LevelOfSuccess == FinishPattern.Result.ShotFailed && Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam == player_team && totalScore == MINIMUM_SCORE_DEFFERENCE) {
-			Match.coach_point += m_resultLastClear;
+		if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].LevelOfSuccess == FinishPattern.Result.ShotFailed && MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam == player_team && totalScore == MINIMUM_SCORE_DEFFERENCE) {
+			MatchData.SummaryRate += m_resultLastClear;
 		}
 		// A saved normal shot is checked first; the PK save branch runs only when the normal shot
 		// was not saved, and it checks no team.
-		if (Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].LevelOfSuccess == FinishPattern.Result.ShotSaved) {
-			if (Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam == player_team && totalScore == MINIMUM_SCORE_DEFFERENCE) {
-				Match.coach_point += m_resultLastSave;
+		if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].LevelOfSuccess == FinishPattern.Result.ShotSaved) {
+			if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam == player_team && totalScore == MINIMUM_SCORE_DEFFERENCE) {
+				MatchData.SummaryRate += m_resultLastSave;
 			}
-		} else if (Match.finish_pattern[HALF_LAST_CHANCE_OFFSET].result_PK == FinishPattern.Result.ShotSaved && totalScore == MINIMUM_SCORE_DEFFERENCE) {
-			Match.coach_point += m_resultLastSave;
+		} else if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].result_PK == FinishPattern.Result.ShotSaved && totalScore == MINIMUM_SCORE_DEFFERENCE) {
+			MatchData.SummaryRate += m_resultLastSave;
 		}
 
-		if (Match.half == Match.Half.FIRST) {
+		if (MatchData.CurrentHalf == MatchData.Half.FIRST) {
 			// 開始メンバー以外の交代させた選手数
-			var changePlayers = Match.mChangePlayers.ToList();
+			var changePlayers = MatchData.PlayerGoals.ToList();
 			// Empty substitution slots are dropped before GetComponent is called on them.
 			changePlayers = changePlayers.Where(player => player != null).ToList();
 			if (changePlayers.Count() > 0) {
@@ -149,19 +149,19 @@ public class CoachEvaluationGrading {
 					foreach(GameObject player in changePlayers) {
 						// The slot indexed by the opponent's score is compared by reference; the
 						// winning-goal bonus is added at most once per call.
-						if (!wasAdditionalGoalByCoachInstruction && Match.mChangePlayers[Match.opponent_score] == player) {
-							Match.coach_point += m_resultChangePlayerWinningGoal;
+						if (!wasAdditionalGoalByCoachInstruction && MatchData.PlayerGoals[MatchData.OpponentScore] == player) {
+							MatchData.SummaryRate += m_resultChangePlayerWinningGoal;
 							wasAdditionalGoalByCoachInstruction = true;
 						}
 						// Every non-starting substitute adds the goal bonus, even the one that
 						// already received the winning-goal bonus.
-						Match.coach_point += m_resultChangePlayerGoal;
+						MatchData.SummaryRate += m_resultChangePlayerGoal;
 					}
 				}
 			}
-		} else if (Match.half == Match.Half.SECOND) {
+		} else if (MatchData.CurrentHalf == MatchData.Half.SECOND) {
 			// ファイナライズパターン中に発生したPKでファールを与えた選手リスト
-			List<GameObject> listPkFoulPlayer = Match.finish_pattern.ToList()
+			List<GameObject> listPkFoulPlayer = MatchData.CurrentHalfChances.ToList()
 																	.Where(finish => finish.mChanceResultLog.mPKFoul != null)
 																	.Select(finish => finish.mChanceResultLog.mPKFoul)
 																	.ToList();
@@ -171,7 +171,7 @@ public class CoachEvaluationGrading {
 				// One penalty is added per PK foul, so two fouls add m_resultChangePlayerGivePK
 				// twice.
 				for (int i = 0; i < listPkFoulPlayer.Count; i++) {
-					Match.coach_point += m_resultChangePlayerGivePK;
+					MatchData.SummaryRate += m_resultChangePlayerGivePK;
 				}
 			}
 		}
@@ -179,15 +179,15 @@ public class CoachEvaluationGrading {
 		// The grade for the final goal difference adds its own value, then clamps the running
 		// total to that grade's min and max.
 		var evaluateResult = MatchStatsCoachResultDataManager.GetGradeFromResult(
-			Match.player_score - Match.opponent_score
+			MatchData.PlayerScore - MatchData.OpponentScore
 			);
-		Match.coach_point += evaluateResult.add_value;
+		MatchData.SummaryRate += evaluateResult.add_value;
 
 		// Clamping comes last so every bonus above is bounded by the grade range.
-		if (Match.coach_point < evaluateResult.min)
-			Match.coach_point = evaluateResult.min;
+		if (MatchData.SummaryRate < evaluateResult.min)
+			MatchData.SummaryRate = evaluateResult.min;
 
-		if (Match.coach_point > evaluateResult.max)
-			Match.coach_point = evaluateResult.max;
+		if (MatchData.SummaryRate > evaluateResult.max)
+			MatchData.SummaryRate = evaluateResult.max;
 	}
 }

@@ -82,8 +82,8 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					// NextAfterGetCupInfo is called directly only when no master recovery data
 					// came back. With recovery data, the master setup runs and m_isSetupMasterCup
 					// records it.
-					if (ret.mMasterRecoveryResult != null) {
-						GameTotalDataManager.mInstance.SetupAll(ret.mMasterRecoveryResult, true);
+					if (ret.VersionList != null) {
+						GameTotalDataManager.mInstance.SetupAll(ret.VersionList, true);
 						m_isSetupMasterCup = true;
 					} else {
 						NextAfterGetCupInfo();

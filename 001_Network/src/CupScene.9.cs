@@ -94,7 +94,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 		{
 			// m_rankCupPanelId must be a valid index into m_oldCupResultNormal. Any cup_type other
 			// than NORMAL is built as a regulation cup.
-			if (m_oldCupResultNormal[m_rankCupPanelId].cup_type.Value == (int)(GameSaveData.SAVE_CUP_TYPE.NORMAL))
+			if (m_oldCupResultNormal[m_rankCupPanelId].cup_type.Value == (int)(CupType.CUP))
 			{
 				var schedule_data = CupScheduleDataManager.Get((int)m_oldCupResultNormal[m_rankCupPanelId].target_schedule_value.Value);
 				//決勝戦のIDを判定
@@ -817,7 +817,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 		// string.
 		if (m_lastCupResult != null && m_lastCupResult.Count > 0 && m_lastCupResult.Count > m_lastCupListId)
 		{
-			var cupType = (GameSaveData.SAVE_CUP_TYPE)m_lastCupResult[m_lastCupListId].cup_type;
+			var cupType = (CupType)m_lastCupResult[m_lastCupListId].cup_type;
 			// A missing phase ID falls back to 1.
 			int phaseId = m_lastCupResult[m_lastCupListId].target_phase_id.HasValue ? m_lastCupResult[m_lastCupListId].target_phase_id.Value : 1;
 			int ranking = m_lastCupResult[m_lastCupListId].phase_ranking;
@@ -826,7 +826,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 
 			switch (cupType)
 			{
-				case GameSaveData.SAVE_CUP_TYPE.NORMAL:
+				case CupType.CUP:
 					if (m_lastCupResult[m_lastCupListId].target_schedule_value.HasValue)
 					{
 						int targetSchedule = m_lastCupResult[m_lastCupListId].target_schedule_value.Value;
@@ -841,7 +841,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						}
 					}
 					break;
-				case GameSaveData.SAVE_CUP_TYPE.REGULATION:
+				case CupType.REGULATION:
 					RegulationCupPhaseData regTargetPhaseData = RegulationCupPhaseDataManager.Get(phaseId);
 					if (regTargetPhaseData != null)
 					{
@@ -850,13 +850,13 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						ret = RegulationCupPraiseTextsDataManager.GetPraiseText(regTargetPhaseData.phase_number, ranking, upper);
 					}
 					break;
-				case GameSaveData.SAVE_CUP_TYPE.CHALLENGE:
+				case CupType.CHALLENGE:
 					ret = ChallengeCupPraiseTextsDataManager.GetPraiseText(ranking);
 					break;
-				case GameSaveData.SAVE_CUP_TYPE.OVER_RATE:
+				case CupType.OVER_RATE:
 					ret = GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_01");
 					break;
-				case GameSaveData.SAVE_CUP_TYPE.UNDER_RATE:
+				case CupType.UNDER_RATE:
 					ret = GameStateManager.GetAssistantMessage("MSG_PHASERESULT_S_02");
 					break;
 			}

@@ -13,4 +13,8 @@ public enum CupType : int
 	TUTORIAL = 4,		//チュートリアル杯
 	BEGINNER = 5,		//ビギナー杯
 	HISTORY = 6,		//過去の大会 (カップ選択の履歴パネル)
+	// The rating-limited cups: only CupScene's praise text names them; no table or reply of this
+	// code carries them, so their values only follow the list.
+	OVER_RATE = 7,		//レート上限の大会
+	UNDER_RATE = 8,		//レート下限の大会
 }

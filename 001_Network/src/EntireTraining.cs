@@ -651,7 +651,7 @@ public class EntireTraining : MonoBehaviour
 				guild_point_up_time = 0;
 			}
 
-			new API.AuthenticationToGetEntireTrainingResult(
+			new AuthenticationToGetEntireTrainingResult(
 				CallbackMessage, 
 				costTbl[costId].id,
                 club_exp_up_item_id,
@@ -966,7 +966,7 @@ public class EntireTraining : MonoBehaviour
 			// 総合トレーニングの結果取得
 		case Common.ApiType.SaveEntireTraining:
 			{
-				API.AuthenticationToGetEntireTrainingResult mes = (API.AuthenticationToGetEntireTrainingResult)message;
+				AuthenticationToGetEntireTrainingResult mes = (AuthenticationToGetEntireTrainingResult)message;
 				// 証明
 				if( mes.IsSuccess )
 				{
@@ -1073,9 +1073,9 @@ public class EntireTraining : MonoBehaviour
 
 					// When the server returns newer master versions, setup must finish in
 					// MasterSetupUpdateProc before InitWait starts the scenes.
-					if ( mes.MasterVersions != null )
+					if ( mes.VersionList != null )
 					{
-						GameTotalDataManager.mInstance.SetupAll( mes.MasterVersions, true, null );
+						GameTotalDataManager.mInstance.SetupAll( mes.VersionList, true, null );
 						mState = State.MasterSetup;
 					}
 					else
@@ -1090,7 +1090,7 @@ public class EntireTraining : MonoBehaviour
 					GetInstance().mSlotUserFootballerId = slot_user_footballer_id;
 					GetInstance().SetPattern( slot_result );
 
-					GetInstance().mNewUserData = mes.NewUserData;
+					GetInstance().mNewUserData = mes.User;
 					GetInstance().mUser_footballers = mes.UserFootballers;
 					GetInstance().mGet_item = mes.GetItems;
 					GetInstance().mResultDropItems = mes.DropItem;
@@ -1105,7 +1105,7 @@ public class EntireTraining : MonoBehaviour
 				// エラー
 				else
 				{
-					if ( mes.ErrorCode == Network.StatusCode.NOT_ENOUGH_TRAINING_POINT )
+					if ( mes.Status == Network.StatusCode.NOT_ENOUGH_TRAINING_POINT )
 					{
 						// 経験値アップアイテムチェック
 						ItemManager.mInstance.GetItemStacks( ItemCategoryId.FOR_TRAINING, GetItemStack );
@@ -1113,7 +1113,7 @@ public class EntireTraining : MonoBehaviour
 						// and offers training items.
 						result = true;
 					}
-					else if (mes.ErrorCode == Network.StatusCode.CLUB_EXP_UP_ITEM_TIME_OVER )
+					else if (mes.Status == Network.StatusCode.CLUB_EXP_UP_ITEM_TIME_OVER )
 					{
 						string str_confirm = TextDataManager.Change("クラブ経験値アップアイテム効果切れ");
 						DialogManager.mInstance.CallAppliDialogError(str_confirm, BaseDialog.ButtonType.Ok, (dialog, _result) =>
@@ -1126,10 +1126,10 @@ public class EntireTraining : MonoBehaviour
 								mCallback = null;
 								GetInstance().NextScene();
 							}
-						}, mes.ErrorCode, true);
+						}, mes.Status, true);
 						result = true;
 					}
-					else if (mes.ErrorCode == Network.StatusCode.FOOTBALLER_EXP_UP_ITEM_TIME_OVER)
+					else if (mes.Status == Network.StatusCode.FOOTBALLER_EXP_UP_ITEM_TIME_OVER)
 					{
 						string str_confirm = TextDataManager.Change("選手経験値アップアイテム効果切れ");
 						DialogManager.mInstance.CallAppliDialogError(str_confirm, BaseDialog.ButtonType.Ok, (dialog, _result) =>
@@ -1140,10 +1140,10 @@ public class EntireTraining : MonoBehaviour
 								mCallback = null;
 								GetInstance().NextScene();
 							}
-						}, mes.ErrorCode, true);
+						}, mes.Status, true);
 						result = true;
 					}
-					else if (mes.ErrorCode == Network.StatusCode.GUILD_POINT_UP_ITEM_TIME_OVER)
+					else if (mes.Status == Network.StatusCode.GUILD_POINT_UP_ITEM_TIME_OVER)
 					{
 						string str_confirm = TextDataManager.Change("ユニオンポイントアップアイテム効果切れ");
 						DialogManager.mInstance.CallAppliDialogError(str_confirm, BaseDialog.ButtonType.Ok, (dialog, _result) =>
@@ -1154,10 +1154,10 @@ public class EntireTraining : MonoBehaviour
 								mCallback = null;
 								GetInstance().NextScene();
 							}
-						}, mes.ErrorCode, true);
+						}, mes.Status, true);
 						result = true;
 					}
-					else if (mes.ErrorCode == Network.StatusCode.ENTIRE_TRAINING_MASTER_NOT_MATCH)
+					else if (mes.Status == Network.StatusCode.ENTIRE_TRAINING_MASTER_NOT_MATCH)
 					{
 						// コールバックのクリア
 						if (mCallback != null)
@@ -1181,7 +1181,7 @@ public class EntireTraining : MonoBehaviour
 						result = true;
 
 					}
-					else if (mes.ErrorCode == Network.StatusCode.CAMPAIGN_EXPIRED)
+					else if (mes.Status == Network.StatusCode.CAMPAIGN_EXPIRED)
 					{
 						string str_confirm = TextDataManager.Change("MSG_ERROR_08");
 						DialogManager.mInstance.CallAppliDialogError(str_confirm, BaseDialog.ButtonType.Ok, (dialog, _result) =>
@@ -1191,7 +1191,7 @@ public class EntireTraining : MonoBehaviour
 							// 所属クラブTOP画面へ戻る
 							MenuCommon.Instance.DefaultOnButtonClickReturn();
 
-						}, mes.ErrorCode, true);
+						}, mes.Status, true);
 						result = true;
 					}
 					else

@@ -1,5 +1,4 @@
 using PlayerAvatar;
-using Sound;
 using System;
 using UnityEngine;
 
@@ -794,5 +793,13 @@ public class FieldPlayer : Player
             mToughness += max_footballer_data.ability_toughness;
             mStamina += max_footballer_data.ability_stamina;
         }
+    }
+
+    /// <summary>
+    /// インターセプトしたボールを収める (モデルの状態をコントロールにする)
+    /// </summary>
+    public void makeControlSkilled()
+    {
+        GetComponent<PlayerModelHandler>().mPlayerState.mMovingState = PlayerState.MovingState.Control;
     }
 }

@@ -315,6 +315,7 @@ public partial class FinishPattern : MonoBehaviour
 				else if (offence == null)
 				{
 					GameObject player_obj = SelectGroup1(selection);
+					selection.playerObject = player_obj;
 					if (player_obj != null)
 					{
 						offence = player_obj.GetComponent<Player>();
@@ -324,6 +325,7 @@ public partial class FinishPattern : MonoBehaviour
 			else if (defence == null)
 			{
 				GameObject player_obj = SelectGroup1(selection);
+				selection.playerObject = player_obj;
 				if (player_obj != null)
 				{
 					defence = player_obj.GetComponent<Player>();
@@ -346,6 +348,15 @@ public partial class FinishPattern : MonoBehaviour
 			else if (keeper_selection != null)
 			{
 				player_obj = m_playerRolesAccessor[(PlayerRole)keeper_selection.player_role].GetPlayer();
+			}
+
+			if (field_selection != null)
+			{
+				field_selection.playerObject = player_obj;
+			}
+			if (keeper_selection != null)
+			{
+				keeper_selection.playerObject = player_obj;
 			}
 
 			if (player_obj != null)

@@ -85,6 +85,13 @@ public class FinishPatternPlayerSelection : DataBasis
 	public float[] referenceAbilitys;
 
 	/// <summary>
+	/// The player this row selected in the chance being worked out (FinishPattern.GetRolePlayer).
+	/// Set at run time, not loaded.
+	/// </summary>
+	[NonSerialized, JsonNonSerialized]
+	public UnityEngine.GameObject playerObject;
+
+	/// <summary>
 	/// シーンタイプ
 	/// </summary>
 	public enum SceneType

@@ -163,7 +163,7 @@ public class SNSPostByFacebook : SNSPostBy
                 }
                 else if (!String.IsNullOrEmpty(result.RawResult))
                 {
-                    postFlag = loginFlag ? PostResult.LOGIN_SUCCEEDED : PostResult.POST_SUCCEEDED;
+                    postFlag = loginFlag ? PostResult.LOGIN_SUCCESS : PostResult.POST_SUCCESS;
                 }
             }
         }

@@ -71,7 +71,7 @@ public class SnsFriendWeb : MonoBehaviour {
 	public IEnumerator SNSWebNetworkStart()
 	{
 		// 待ち時間要求
-		m_waitTime = CountManager.GetNowWaitTime() / 1000.0f;
+		m_waitTime = A.bj.bwl() / 1000.0f;
 		m_isDownload = true;
 		s_isDownloadResult = false;
 		if (string.IsNullOrEmpty(m_download_url))

@@ -102,12 +102,12 @@ public class StatsWindowManager : TeamInfoWindowBase {
 			MenuCommon.Instance.SetOnButtonClickReturnCallback( new MenuCommon.CallbackFunc( PushBackButton ) );
 
 			//score
-			ePlayerPoint.text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26"), new object[]{ LastMatchResult.mPlayerScore.ToString() });
-			eOpponentPoint.text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26_ENEMY"), new object[]{ LastMatchResult.mOpponentScore.ToString() });
+			ePlayerPoint.text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26"), new object[]{ MatchData.PlayerScore.ToString() });
+			eOpponentPoint.text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26_ENEMY"), new object[]{ MatchData.OpponentScore.ToString() });
 			//opponent team name
-			eOpponentTeamName.text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), new object[]{ LastMatchResult.mOpponentClubName });
+			eOpponentTeamName.text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), new object[]{ MatchData.OpponentTeamName });
 			//OPPONENT IMAGE
-			Init( LastMatchResult.mOpponentEmblemId, LastMatchResult.mOpponentDivisionId );
+			Init( MatchData.OpponentEmblemId, MatchData.OpponentDivisionId );
 
 			createStatsWindow();
 			CreateEvaluationList();
@@ -139,7 +139,7 @@ public class StatsWindowManager : TeamInfoWindowBase {
 			}
 
 			// 監督評価計算
-			float rating_point = LastMatchResult.mCoachRatingPoint;
+			float rating_point = MatchData.SummaryRate;
 
 			// 評価格付けテーブルを上から調べる
 			// ヒットすればそれが評価格付け
@@ -347,7 +347,7 @@ public class StatsWindowManager : TeamInfoWindowBase {
 		//プレイヤー
 		team = TeamManager.GetInstance().mPlayerTeam;
 		if(team != null) {
-			for(int i = 0; i < LastMatchResult.mPlayerNames.Length; ++i)
+			for(int i = 0; i < MatchData.PlayerNames.Length; ++i)
 			{
 				GameObject playerObj = null;
 				// Index 0 is the goalkeeper, 1 to 10 are mFieldPlayers[0..9], and 11 and up are
@@ -371,7 +371,7 @@ public class StatsWindowManager : TeamInfoWindowBase {
 				// Slot names are zero-padded to two digits, so i = 3 looks up PlayerReview03.
 				Transform evaluationTransformParent = ePlayerEvaluation.transform.Find("PlayerReview" + ( i ).ToString().PadLeft( 2, '0' ) );
 				
-				string playerName = LastMatchResult.mPlayerNames[i];
+				string playerName = MatchData.PlayerNames[i];
 				// A null name marks an unused entry, and its review slot is hidden.
 				if( playerName == null ) {
 					evaluationTransformParent.gameObject.SetActive(false);
@@ -385,7 +385,7 @@ public class StatsWindowManager : TeamInfoWindowBase {
 					string nameEvaTexText = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), new object[]{ playerName, initial });
 					playerNameEvaText.text = nameEvaTexText;
 					
-					float playerPoint = LastMatchResult.mPlayerPoints[i];
+					float playerPoint = MatchData.PlayerRatingValues[i];
 					string playerPointString;
 					// Ratings below 1.0 are shown as placeholder text rather than a number.
 					// Otherwise one decimal is shown, so 7.46 becomes "7.5".
@@ -411,7 +411,7 @@ public class StatsWindowManager : TeamInfoWindowBase {
 		team = TeamManager.GetInstance().mOpposingTeam;
 		if( team != null )
 		{
-			for( int i = 0; i < LastMatchResult.mOpponentNames.Length; ++i )
+			for( int i = 0; i < MatchData.OpponentNames.Length; ++i )
 			{
 				Transform 	evaluationTransformParent = eOpponentEvaluation.transform.Find("PlayerReview" + ( i ).ToString().PadLeft(2, '0'));
 				
@@ -431,7 +431,7 @@ public class StatsWindowManager : TeamInfoWindowBase {
 				if( playerObj == null )
 					continue;
 				
-				string	playerName = LastMatchResult.mOpponentNames[i];
+				string	playerName = MatchData.OpponentNames[i];
 				if(playerName == null)
 					evaluationTransformParent.gameObject.SetActive(false);
 				else
@@ -442,7 +442,7 @@ public class StatsWindowManager : TeamInfoWindowBase {
 					string nameEvaTexText = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), new object[]{ playerName, initial });
 					playerNameEvaText.text = nameEvaTexText;
 					
-					float playerPoint = LastMatchResult.mOpponentPoints[i];
+					float playerPoint = MatchData.OpponentRatingValues[i];
 					string playerPointString;
 					if(playerPoint < 1.0f)
 						playerPointString = TextDataManager.Change("MSG_MATCH_T_STATS_12");

@@ -719,7 +719,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 	{
 		m_is_master_check = false;
 		m_is_master_setup = false;
-		MessageGetMaster message = new MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ABROAD]);
+		Network.MessageGetMaster message = new Network.MessageGetMaster(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)SceneDefine.CheckModeType.ABROAD]);
 		message.Send();
 	}
 	private bool CallbackMessageMasterCheck(Core.NetworkMessage message)
@@ -730,7 +730,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			return is_success;
 		}
 
-		MessageGetMaster mm = message as MessageGetMaster;
+		Network.MessageGetMaster mm = message as Network.MessageGetMaster;
 		if (mm != null && mm.IsSuccess)
 		{
 			m_is_master_check = true;

@@ -1253,7 +1253,7 @@ public class TeamManager : MonoBehaviour
         };
 
         if (isFieldPlayer) {
-            ids[(int)equipItemClass.GOLVES] = -1;
+            ids[(int)GameStateManager.BodyTex.GLOVE] = -1;
         }
 
         return GameStateManager.AtlasBodyTex(ids, baseTexture);

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using A;
 using DataBase;
-using Manager;
 using PlayerAvatar;
 using UnityEngine;
 using UnityEngine.UI;
@@ -194,10 +193,10 @@ public class TheGame : MonoBehaviour
             // Only the raid start response carries win, lose and draw experience. saveRatings
             // reads these later by match result.
             case Common.ApiType.StartCareerRaidMatch:
-                StartAltMatch startAltMatch = message as StartAltMatch;
-                award_win_exp = startAltMatch.award_win_exp;
-                award_lose_exp = startAltMatch.award_lose_exp;
-                award_draw_exp = startAltMatch.award_draw_exp;
+                Network.MessageMatchResultDetail startAltMatch = message as Network.MessageMatchResultDetail;
+                award_win_exp = startAltMatch.mResult1;
+                award_lose_exp = startAltMatch.mResult2;
+                award_draw_exp = startAltMatch.mResult3;
                 break;
             case Common.ApiType.StartCupMatch:
                 break;
@@ -641,9 +640,9 @@ public class TheGame : MonoBehaviour
         {
             case GameStateManager.CareerMatchType.Official:
             case GameStateManager.CareerMatchType.Friend:
-                match_status_obj = new match_status();
+                match_status_obj = new MatchRecord();
                 MatchRequest id_data = getMatchRequest(_playerTeam);
-                new StartMatch(
+                new Network.MessageMatchResult(
 					StartTheGameCallback,
 					transaction_key,
 					CareerDataManager.Instance.GetLeagueId(),
@@ -685,9 +684,9 @@ public class TheGame : MonoBehaviour
 				).Send();
 				break;
             case GameStateManager.CareerMatchType.Raid:
-                match_status_obj = new match_status();
+                match_status_obj = new MatchRecord();
                 id_data = getMatchRequest(_playerTeam);
-                new StartAltMatch(
+                new Network.MessageMatchResultDetail(
 					StartTheGameCallback,
 					transaction_key,
 					CareerDataManager.Instance.GetLeagueRaidId(),
@@ -763,10 +762,10 @@ public class TheGame : MonoBehaviour
                 // key.
                 transaction_key = GameStateManager.mCurrentCupData.trans_key;
 
-                match_status_obj = new match_status();
+                match_status_obj = new MatchRecord();
                 MatchRequest id_data = getMatchRequest(_playerTeam);
                 List<int> id_data_help_ids = getUseFrienduserIds(_playerTeam);
-                new StartDoubleKnockoutMatch(
+                new MessageContestLineupPenaltyMiss(
 					(Core.NetworkMessage message) =>
 					{
 						return StartTheGameCallback(message);
@@ -827,10 +826,10 @@ public class TheGame : MonoBehaviour
         // The guild key is stored for the later save and forfeit.
         transaction_key = UnionCupDataManager.mTransactionKey;
 
-        match_status_obj = new match_status();
+        match_status_obj = new MatchRecord();
         MatchRequest id_data = getMatchRequest(_playerTeam);
         List<int> id_data_help_ids = getUseFrienduserIds(_playerTeam);
-        new StartGuildCupMatch(
+        new MessageContestLineupPenaltyResult(
 			(Core.NetworkMessage message) =>
 			{
 				return StartTheGameCallback(message);
@@ -913,8 +912,8 @@ public class TheGame : MonoBehaviour
         {
             case GameStateManager.CareerMatchType.Official:
             case GameStateManager.CareerMatchType.Friend:
-                match_status_obj = new match_status();
-                new SaveNormalLeagueMatch(
+                match_status_obj = new MatchRecord();
+                new WEB05_API_CampaignEndGradeup(
 					SaveCallbackMessage,
 					this.transaction_key,
 					leagueID,
@@ -958,8 +957,8 @@ public class TheGame : MonoBehaviour
 				).Send();
 				break;
             case GameStateManager.CareerMatchType.Raid:
-                match_status_obj = new match_status();
-                new SaveRaidLeagueMatch(
+                match_status_obj = new MatchRecord();
+                new WEB05_API_CampaignEndInfinity(
 					SaveCallbackMessage,
 					this.transaction_key,
 					raidLeagueID,
@@ -1032,9 +1031,9 @@ public class TheGame : MonoBehaviour
             case CupType.REGULATION:
             case CupType.CHALLENGE:
             case CupType.BEGINNER:
-                match_status_obj = new match_status();
+                match_status_obj = new MatchRecord();
                 MatchRequest id_data = getMatchRequest(_playerTeam);
-                new SaveDoubleKnockoutMatch(
+                new WEB05_API_CampaignEnd(
 					SaveCallbackMessage,
 					transaction_key,
 					entryCup.cup_type,
@@ -1088,9 +1087,9 @@ public class TheGame : MonoBehaviour
     /// </summary>
     private void SaveGuildCupMatch(Team _playerTeam)
     {
-        match_status_obj = new match_status();
+        match_status_obj = new MatchRecord();
         MatchRequest id_data = getMatchRequest(_playerTeam);
-        new SaveGuildCupMatch(
+        new Network.MessageEndGuildCupMatch(
 			SaveCallbackMessage,
 			transaction_key,
 			UnionCupDataManager.mGuildCupDay,
@@ -1140,7 +1139,7 @@ public class TheGame : MonoBehaviour
     {
         int user_id = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.user_id;
 
-        new SaveFriendMatch(
+        new Network.MessageEndCupMatch(
             (Core.NetworkMessage message) => {
                 return SaveCallbackMessage(message);
             },
@@ -1194,69 +1193,69 @@ public class TheGame : MonoBehaviour
         {
             case Common.ApiType.SaveCupMatch:
                 {
-                    SaveDoubleKnockoutMatch save = message as SaveDoubleKnockoutMatch ;
-                    data.mNewUserData = save.new_user;
-                    data.mGetCampaignItems = save.first_getted_items;
+                    WEB05_API_CampaignEnd save = message as WEB05_API_CampaignEnd ;
+                    data.mNewUserData = save.User;
+                    data.mGetCampaignItems = save.rewardDetectData;
 
                     // 大会で取得した選手一覧
-                    if (save.cup_system_owned_footballer_list != null && save.cup_system_owned_footballer_list.Count > 0)
+                    if (save.footballerDetectDatas != null && save.footballerDetectDatas.Count > 0)
                     {
                         // Owned footballers are keyed by id. ToDictionary throws on a duplicate
                         // id.
-                        data.mUser_footballers = save.cup_system_owned_footballer_list.ToDictionary(ownedFootballerData => ownedFootballerData.id);
+                        data.mUser_footballers = save.footballerDetectDatas.ToDictionary(ownedFootballerData => ownedFootballerData.id);
                     }
 
                     // 大会結果を退避する
-                    GameStateManager.mCurrentCupData.resultCup = save.result_cup;
+                    GameStateManager.mCurrentCupData.resultCup = save.cupResult;
                 }
                 break;
             case Common.ApiType.SaveGuildCupMatch:
                 {
-                    SaveGuildCupMatch save = message as SaveGuildCupMatch;
-                    data.mNewUserData = save.new_user;
-                    data.mGuildCupGetItems = save.getted_items;
-                    data.mGuildCupWeekTotalPointAwards = save.target_week_rewards_list;
-                    data.mGuildCupResultGetPoint = save.item_log_quantity;
+                    Network.MessageEndGuildCupMatch save = message as Network.MessageEndGuildCupMatch;
+                    data.mNewUserData = save.User;
+                    data.mGuildCupGetItems = save.mAwards;
+                    data.mGuildCupWeekTotalPointAwards = save.mTotalPointAwardItems;
+                    data.mGuildCupResultGetPoint = save.mResultGetPoint;
                     // 各大会の結果
                     UnionCupDataManager.GetInstance().mMessanger.SetUnionCupResult(save);
                     // 大会で取得した選手一覧
-                    if (save.guild_cup_auto_owned_footballer_list != null && save.guild_cup_auto_owned_footballer_list.Count > 0)
+                    if (save.mGetUserFootballers != null && save.mGetUserFootballers.Count > 0)
                     {
-                        data.mUser_footballers = save.guild_cup_auto_owned_footballer_list.ToDictionary(ownedFootballerData => ownedFootballerData.id);
+                        data.mUser_footballers = save.mGetUserFootballers.ToDictionary(ownedFootballerData => ownedFootballerData.id);
                     }
                 }
                 break;
             case Common.ApiType.SaveCareerMatch:
                 {
-                    SaveNormalLeagueMatch save = message as SaveNormalLeagueMatch;
+                    WEB05_API_CampaignEndGradeup save = message as WEB05_API_CampaignEndGradeup;
 
-                    data.mNewUserData = save.new_user;
-                    data.mUserItemStack = save.first_giveitems_stacks;
+                    data.mNewUserData = save.User;
+                    data.mUserItemStack = save.cardDetects;
 
                     // 取得した選手一覧
-                    if (save.team_building_owned_footballer_list != null && save.team_building_owned_footballer_list.Count > 0)
+                    if (save.footballerDetectDatas != null && save.footballerDetectDatas.Count > 0)
                     {
-                        data.mUser_footballers = save.team_building_owned_footballer_list.ToDictionary(ownedFootballerData => ownedFootballerData.id);
+                        data.mUser_footballers = save.footballerDetectDatas.ToDictionary(ownedFootballerData => ownedFootballerData.id);
                     }
                 }
                 break;
             case Common.ApiType.SaveCareerRaidMatch:
                 {
-                    SaveRaidLeagueMatch save = message as SaveRaidLeagueMatch;
+                    WEB05_API_CampaignEndInfinity save = message as WEB05_API_CampaignEndInfinity;
 
-                    data.mNewUserData = save.new_user;
-                    data.mUserItemStack = save.first_giveitems_stacks;
+                    data.mNewUserData = save.User;
+                    data.mUserItemStack = save.cardDetects;
 
                     // 取得した選手一覧
-                    if (save.team_building_owned_footballer_list != null && save.team_building_owned_footballer_list.Count > 0)
+                    if (save.footballerDetectDatas != null && save.footballerDetectDatas.Count > 0)
                     {
-                        data.mUser_footballers = save.team_building_owned_footballer_list.ToDictionary(ownedFootballerData => ownedFootballerData.id);
+                        data.mUser_footballers = save.footballerDetectDatas.ToDictionary(ownedFootballerData => ownedFootballerData.id);
                     }
                 }
                 break;
             case Common.ApiType.SaveFriendMatch:
                 {
-                    SaveFriendMatch save = message as SaveFriendMatch;
+                    Network.MessageEndCupMatch save = message as Network.MessageEndCupMatch;
 
                     if (!save.IsSuccess)
                     {
@@ -1270,9 +1269,9 @@ public class TheGame : MonoBehaviour
                     }
 
                     // 取得した選手一覧
-                    if (save.team_building_owned_footballer_list != null && save.team_building_owned_footballer_list.Count > 0)
+                    if (save.mGetUserFootballers != null && save.mGetUserFootballers.Count > 0)
                     {
-                        data.mUser_footballers = save.team_building_owned_footballer_list.ToDictionary(ownedFootballerData => ownedFootballerData.id);
+                        data.mUser_footballers = save.mGetUserFootballers.ToDictionary(ownedFootballerData => ownedFootballerData.id);
                     }
                 }
                 break;
@@ -1547,127 +1546,127 @@ public class TheGame : MonoBehaviour
 
         switch (EmitSkillIndex)
         {
-            case (int)EmitSkill.CtoL_OneTwo:
+            case (int)FinishPatternsData.FinishPatternId.CtoL_OneTwo:
                 yield return StartCoroutine(Chances[index].CtoL_OneTwo());
                 break;
-            case (int)EmitSkill.CtoR_OneTwo:
+            case (int)FinishPatternsData.FinishPatternId.CtoR_OneTwo:
                 yield return StartCoroutine(Chances[index].CtoR_OneTwo());
                 break;
-            case (int)EmitSkill.LtoC_Cross:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_Cross:
                 yield return StartCoroutine(Chances[index].LtoC_Cross());
                 break;
-            case (int)EmitSkill.RtoC_Cross:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_Cross:
                 yield return StartCoroutine(Chances[index].RtoC_Cross());
                 break;
-            case (int)EmitSkill.LtoC_EarlyCross:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_EarlyCross:
                 yield return StartCoroutine(Chances[index].LtoC_EarlyCross());
                 break;
-            case (int)EmitSkill.RtoC_EarlyCross:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_EarlyCross:
                 yield return StartCoroutine(Chances[index].RtoC_EarlyCross());
                 break;
-            case (int)EmitSkill.LtoL_ShortPass:
+            case (int)FinishPatternsData.FinishPatternId.LtoL_ShortPass:
                 yield return StartCoroutine(Chances[index].LtoL_ShortPass());
                 break;
-            case (int)EmitSkill.RtoR_ShortPass:
+            case (int)FinishPatternsData.FinishPatternId.RtoR_ShortPass:
                 yield return StartCoroutine(Chances[index].RtoR_ShortPass());
                 break;
-            case (int)EmitSkill.CtoC_Counter:
+            case (int)FinishPatternsData.FinishPatternId.CtoC_Counter:
                 yield return StartCoroutine(Chances[index].CtoC_Counter());
                 break;
-            case (int)EmitSkill.CtoC_Through:
+            case (int)FinishPatternsData.FinishPatternId.CtoC_Through:
                 yield return StartCoroutine(Chances[index].CtoC_Through());
                 break;
-            case (int)EmitSkill.CtoC_Middle:
+            case (int)FinishPatternsData.FinishPatternId.CtoC_Middle:
                 yield return StartCoroutine(Chances[index].CtoC_Middle());
                 break;
-            case (int)EmitSkill.CtoC_PostPlay:
+            case (int)FinishPatternsData.FinishPatternId.CtoC_PostPlay:
                 yield return StartCoroutine(Chances[index].CtoC_PostPlay());
                 break;
-            case (int)EmitSkill.CtoC_Dribble:
+            case (int)FinishPatternsData.FinishPatternId.CtoC_Dribble:
                 yield return StartCoroutine(Chances[index].CtoC_Dribble());
                 break;
-            case (int)EmitSkill.L_CornerKick:
+            case (int)FinishPatternsData.FinishPatternId.L_CornerKick:
                 yield return StartCoroutine(Chances[index].L_CornerKick());
                 break;
-            case (int)EmitSkill.R_CornerKick:
+            case (int)FinishPatternsData.FinishPatternId.R_CornerKick:
                 yield return StartCoroutine(Chances[index].R_CornerKick());
                 break;
-            case (int)EmitSkill.CtoL_PostPlay:
+            case (int)FinishPatternsData.FinishPatternId.CtoL_PostPlay:
                 yield return StartCoroutine(Chances[index].CtoL_PostPlay());
                 break;
-            case (int)EmitSkill.CtoR_PostPlay:
+            case (int)FinishPatternsData.FinishPatternId.CtoR_PostPlay:
                 yield return StartCoroutine(Chances[index].CtoR_PostPlay());
                 break;
-            case (int)EmitSkill.LtoC_CutInShot:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_CutInShot:
                 yield return StartCoroutine(Chances[index].LtoC_CutInShot());
                 break;
-            case (int)EmitSkill.RtoC_CutInShot:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_CutInShot:
                 yield return StartCoroutine(Chances[index].RtoC_CutInShot());
                 break;
-            case (int)EmitSkill.LtoL_SideBackAttack:
+            case (int)FinishPatternsData.FinishPatternId.LtoL_SideBackAttack:
                 yield return StartCoroutine(Chances[index].LtoL_SideBackAttack());
                 break;
-            case (int)EmitSkill.RtoR_SideBackAttack:
+            case (int)FinishPatternsData.FinishPatternId.RtoR_SideBackAttack:
                 yield return StartCoroutine(Chances[index].RtoR_SideBackAttack());
                 break;
-            case (int)EmitSkill.LtoC_CutInDribble:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_CutInDribble:
                 yield return StartCoroutine(Chances[index].LtoC_CutInDribble());
                 break;
-            case (int)EmitSkill.RtoC_CutInDribble:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_CutInDribble:
                 yield return StartCoroutine(Chances[index].RtoC_CutInDribble());
                 break;
-            case (int)EmitSkill.LtoC_Cross_backpass:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_Cross_backpass:
                 yield return StartCoroutine(Chances[index].LtoC_Cross_backpass());
                 break;
-            case (int)EmitSkill.RtoC_Cross_backpass:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_Cross_backpass:
                 yield return StartCoroutine(Chances[index].RtoC_Cross_backpass());
                 break;
-            case (int)EmitSkill.L_ShortCorner:
+            case (int)FinishPatternsData.FinishPatternId.L_ShortCorner:
                 yield return StartCoroutine(Chances[index].L_ShortCorner());
                 break;
-            case (int)EmitSkill.R_ShortCorner:
+            case (int)FinishPatternsData.FinishPatternId.R_ShortCorner:
                 yield return StartCoroutine(Chances[index].R_ShortCorner());
                 break;
-            case (int)EmitSkill.LtoR_FarSideVolley:
+            case (int)FinishPatternsData.FinishPatternId.LtoR_FarSideVolley:
                 yield return StartCoroutine(Chances[index].LtoR_FarSideVolley());
                 break;
-            case (int)EmitSkill.RtoL_FarSideVolley:
+            case (int)FinishPatternsData.FinishPatternId.RtoL_FarSideVolley:
                 yield return StartCoroutine(Chances[index].RtoL_FarSideVolley());
                 break;
-            case (int)EmitSkill.LtoC_GrounderCross:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_GrounderCross:
                 yield return StartCoroutine(Chances[index].LtoC_GrounderCross());
                 break;
-            case (int)EmitSkill.RtoC_GrounderCross:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_GrounderCross:
                 yield return StartCoroutine(Chances[index].RtoC_GrounderCross());
                 break;
-            case (int)EmitSkill.LtoC_Volley:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_Volley:
                 yield return StartCoroutine(Chances[index].LtoC_Volley());
                 break;
-            case (int)EmitSkill.RtoC_Volley:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_Volley:
                 yield return StartCoroutine(Chances[index].RtoC_Volley());
                 break;
-            case (int)EmitSkill.LtoL_OneTwoThree:
+            case (int)FinishPatternsData.FinishPatternId.LtoL_OneTwoThree:
                 yield return StartCoroutine(Chances[index].LtoL_OneTwoThree());
                 break;
-            case (int)EmitSkill.RtoR_OneTwoThree:
+            case (int)FinishPatternsData.FinishPatternId.RtoR_OneTwoThree:
                 yield return StartCoroutine(Chances[index].RtoR_OneTwoThree());
                 break;
-            case (int)EmitSkill.CtoL_TwoTopCounter:
+            case (int)FinishPatternsData.FinishPatternId.CtoL_TwoTopCounter:
                 yield return StartCoroutine(Chances[index].CtoL_TwoTopCounter());
                 break;
-            case (int)EmitSkill.CtoR_TwoTopCounter:
+            case (int)FinishPatternsData.FinishPatternId.CtoR_TwoTopCounter:
                 yield return StartCoroutine(Chances[index].CtoR_TwoTopCounter());
                 break;
-            case (int)EmitSkill.LtoC_TikiTaka:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_TikiTaka:
                 yield return StartCoroutine(Chances[index].LtoC_TikiTaka());
                 break;
-            case (int)EmitSkill.RtoC_TikiTaka:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_TikiTaka:
                 yield return StartCoroutine(Chances[index].RtoC_TikiTaka());
                 break;
-            case (int)EmitSkill.LtoC_Decoy:
+            case (int)FinishPatternsData.FinishPatternId.LtoC_Decoy:
                 yield return StartCoroutine(Chances[index].LtoC_Decoy());
                 break;
-            case (int)EmitSkill.RtoC_Decoy:
+            case (int)FinishPatternsData.FinishPatternId.RtoC_Decoy:
                 yield return StartCoroutine(Chances[index].RtoC_Decoy());
                 break;
             // An index without a matching case is reset to 0 and played as a counter, so
@@ -2335,27 +2334,27 @@ public class TheGame : MonoBehaviour
 
         CurrentCup entryCup = GameStateManager.mCurrentCupData.currentCup.GetEntryCup((int)GameStateManager.mCurrentCupData.eventTypeValue);
 
-        match_status_obj = new match_status();
+        match_status_obj = new MatchRecord();
         Team team = TeamManager.FindPlayerTeam;
         MatchRequest id_data = getMatchRequest(team);
-        new SaveDoubleKnockoutMatch(
+        new WEB05_API_CampaignEnd(
             (Core.NetworkMessage message) => {
                 if (message.IsSuccess)
                 {
                     MatchSceneData data = MatchSceneData.GetInstance();
-                    SaveDoubleKnockoutMatch save = (SaveDoubleKnockoutMatch)message;
+                    WEB05_API_CampaignEnd save = (WEB05_API_CampaignEnd)message;
 
                     data.mSurrender = true;
-                    data.mNewUserData = save.new_user;
-                    data.mGetCampaignItems = save.first_getted_items;
+                    data.mNewUserData = save.User;
+                    data.mGetCampaignItems = save.rewardDetectData;
 
                     // 大会で取得した選手一覧
-                    if (save.cup_system_owned_footballer_list != null && save.cup_system_owned_footballer_list.Count > 0)
+                    if (save.footballerDetectDatas != null && save.footballerDetectDatas.Count > 0)
                     {
-                        data.mUser_footballers = save.cup_system_owned_footballer_list.ToDictionary(ownedFootballerData => ownedFootballerData.id);
+                        data.mUser_footballers = save.footballerDetectDatas.ToDictionary(ownedFootballerData => ownedFootballerData.id);
                     }
 
-                    GameStateManager.mCurrentCupData.resultCup = save.result_cup;
+                    GameStateManager.mCurrentCupData.resultCup = save.cupResult;
 
                     // The callback runs on both success and failure. Success also stores the
                     // rewards and sets the surrender flag.
@@ -2412,10 +2411,10 @@ public class TheGame : MonoBehaviour
     /// </summary>
     private void GiveUpGuild()
     {
-        match_status_obj = new match_status();
+        match_status_obj = new MatchRecord();
         Team team = TeamManager.FindPlayerTeam;
         MatchRequest id_data = getMatchRequest(team);
-        new SaveGuildCupMatch(
+        new Network.MessageEndGuildCupMatch(
             CallbackMessageGiveUpGuild,
             transaction_key,
             UnionCupDataManager.mGuildCupDay,
@@ -2466,21 +2465,21 @@ public class TheGame : MonoBehaviour
         if (message.IsSuccess)
         {
             MatchSceneData data = MatchSceneData.GetInstance();
-            SaveGuildCupMatch save = (SaveGuildCupMatch)message;
+            Network.MessageEndGuildCupMatch save = (Network.MessageEndGuildCupMatch)message;
 
             data.mSurrender = true;
-            data.mNewUserData = save.new_user;
-            data.mGuildCupGetItems = save.getted_items;
-            data.mGuildCupWeekTotalPointAwards = save.target_week_rewards_list;
-            data.mGuildCupResultGetPoint = save.item_log_quantity;
+            data.mNewUserData = save.User;
+            data.mGuildCupGetItems = save.mAwards;
+            data.mGuildCupWeekTotalPointAwards = save.mTotalPointAwardItems;
+            data.mGuildCupResultGetPoint = save.mResultGetPoint;
 
             // 各大会の結果
             UnionCupDataManager.GetInstance().mMessanger.SetUnionCupResult(save);
 
             // 大会で取得した選手一覧
-            if (save.guild_cup_auto_owned_footballer_list != null && save.guild_cup_auto_owned_footballer_list.Count > 0)
+            if (save.mGetUserFootballers != null && save.mGetUserFootballers.Count > 0)
             {
-                data.mUser_footballers = save.guild_cup_auto_owned_footballer_list.ToDictionary(ownedFootballerData => ownedFootballerData.id);
+                data.mUser_footballers = save.mGetUserFootballers.ToDictionary(ownedFootballerData => ownedFootballerData.id);
             }
         }
 
@@ -2502,7 +2501,7 @@ public class TheGame : MonoBehaviour
                     MatchData.RewardsList = mess.rewards_list;
 
                     MatchSceneData data = MatchSceneData.GetInstance();
-                    data.mNewUserData = mess.new_user;
+                    data.mNewUserData = mess.User;
                     data.mUser_footballers = GameStateManager.mOwnedFootballerData.mValue;
 
                     CareerDataManager.Instance.SetSaveCareerMatchResponse(mess.matchup, mess.career, mess.careerstatus, mess.raid, mess.present, mess.tips_rewards);
@@ -2529,7 +2528,7 @@ public class TheGame : MonoBehaviour
                     MatchData.RewardsList = mess.rewards_list;
 
                     MatchSceneData data = MatchSceneData.GetInstance();
-                    data.mNewUserData = mess.new_user;
+                    data.mNewUserData = mess.User;
                     data.mUser_footballers = GameStateManager.mOwnedFootballerData.mValue;
 
                     CareerDataManager.Instance.SetCareerStatusResonse(mess.next_match_away_user_id, mess.next_match_home_user_id, mess.next_match_place, mess.event_clear_rewards_id, null);
@@ -3029,7 +3028,7 @@ public class TheGame : MonoBehaviour
     public bool mIsEmitShotAndGoal = false;
     public string transaction_key;
 
-    private match_status match_status_obj;
+    private MatchRecord match_status_obj;
     private Dictionary<string, int> checkMasterVersions;
     private int playerFirstScore;
     private int opponentFirstScore;

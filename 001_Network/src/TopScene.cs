@@ -828,7 +828,7 @@ public class TopScene : SceneBaseInMenuCommon
 				if (messageLogin != null)
 				{
 					NetworkManager.Instance.SetSessionId(messageLogin.mSessionId);
-					SaveDataManager.Data.division_id = messageLogin.mNoticeData.division_id;
+					SaveDataManager.Data.division_id = messageLogin.User.division_id;
 					SaveDataManager.Save();
 
 					LoginBonusScene.mLoginBonusAll = messageLogin.mLoginBonusAll;

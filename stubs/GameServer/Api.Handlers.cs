@@ -116,6 +116,13 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>The nickname (title) the user shows.</summary>
+		private StatusCode SaveUserNickname(IDictionary request, Dictionary<string, object> reply)
+		{
+			State.User["nickname_id"] = PlayerState.Long(request, "id");
+			return StatusCode.SUCCESS;
+		}
+
 		//------------------------------------------------------------------------------
 		// Team, footballers, stocks
 		//------------------------------------------------------------------------------
@@ -463,6 +470,20 @@ namespace LocalServer
 		private StatusCode Transaction(IDictionary request, Dictionary<string, object> reply)
 		{
 			reply["transaction_key"] = Guid.NewGuid().ToString("N");
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The cup helpers the user chose; get_user_cup_helper_setting returns them.</summary>
+		private StatusCode SaveCupHelperSetting(IDictionary request, Dictionary<string, object> reply)
+		{
+			foreach (DictionaryEntry entry in request)
+			{
+				string key = (string)entry.Key;
+				if (key == "manual_mode" || key.StartsWith("cup_helper_user_id_", StringComparison.Ordinal))
+				{
+					State[key] = entry.Value;
+				}
+			}
 			return StatusCode.SUCCESS;
 		}
 

@@ -47,14 +47,15 @@ namespace LocalServer
 			On(ApiType.GetIpCountry, "country_code");
 			On(ApiType.GetMasterVersions, "end_at,web_view_urls", GetMasterVersions);
 			On(ApiType.GetMasterPacks, "packs,web_view_urls", GetMasterPacks);
-			On(ApiType.Login, "session_id,use_agreement,limit_level,user_teams,user_footballers,user_formations,user_badges,login_bonuses,login_specials,entry_cups", Login);
+			On(ApiType.Login, "session_id,use_agreement,limit_level,user_teams,user_footballers,user_formations,badges,login_bonuses,login_specials,entry_cups", Login);
 			On(ApiType.CreateDummyUser, "session_id", CreateDummyUser);
 			On(ApiType.SaveUseAgreement, "", SaveUseAgreement);
-			On(ApiType.SignUp, "user_teams,user_footballers,user_formations,formation_id,user_badges,login_bonuses,login_specials", SignUp);
-			On(ApiType.SkipTutorialStatus, "user_teams,user_footballers,user_formations,user_badges", SkipTutorialStatus);
+			On(ApiType.SignUp, "user_teams,user_footballers,user_formations,formation_id,badges,login_bonuses,login_specials", SignUp);
+			On(ApiType.SkipTutorialStatus, "user_teams,user_footballers,user_formations,badges", SkipTutorialStatus);
 			On(ApiType.SaveUser, "get_items,get_awards,user_teams,user_footballers", SaveUser);
-			On(ApiType.GetBadge, "user_badges");
+			On(ApiType.GetBadge, "badges");
 			On(ApiType.GetUserNotices, "user_notices");
+			On(ApiType.SaveUserNicknames, "", SaveUserNickname);
 
 			// Team, footballers, stocks.
 			On(ApiType.GetUserTeam, "user_teams,user_footballers,user_formations,formation_ids=user_formations,cup_type,target_schedule_value");
@@ -83,7 +84,7 @@ namespace LocalServer
 			On(ApiType.GetShopHistories, "shop_histories,now_page,max_page,count_per_page");
 			On(ApiType.CreatePayload, "payload", CreatePayload);
 			On(ApiType.PurchaseMoneyAppstore, "", RefusePurchase);
-			On(ApiType.PurchaseMoneyGoogleplay, "", RefusePurchase);
+			On(ApiType.PurchaseMoneyGoogleplay, "iap_shop_item_additions", RefusePurchase);
 			On(ApiType.CompletePurchase, "", RefusePurchase);
 			On(ApiType.GetPurchaseStatusAndroid, "", RefusePurchase);
 			On(ApiType.GetPlayGachas, "user_gachas,user_tickets,retry_gacha_status");
@@ -113,17 +114,23 @@ namespace LocalServer
 			On(ApiType.GetUserCupResults, "cup_results");
 			On(ApiType.GetUserCupStats, "cup_stats");
 			On(ApiType.GetCupHelpers, "helpers");
-			On(ApiType.GetUserCupHelperSetting, "helpers,manual_mode,cup_helper_user_id1,cup_helper_user_id2,cup_helper_user_id3,cup_helper_user_id4,cup_helper_user_id5");
+			On(ApiType.SaveUserCupHelperSetting, "", SaveCupHelperSetting);
+			On(ApiType.GetUserCupHelperSetting, "helpers,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5");
 			On(ApiType.GetCareerStats, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,challenge_raid");
-			On(ApiType.GetAreaStats, "leagues,current_league_id");
+			On(ApiType.GetAreaStats, "user_career_leagues,leagues,current_league_id");
 			On(ApiType.GetLeagueStats, "user_career_league_result,league_rankings,rankings=league_rankings,next_match_user");
-			On(ApiType.SaveEntryLeague, "user_career_league_result,league_rankings,next_match_user,user_badges");
+			On(ApiType.SaveEntryLeague, "user_career_league_result,league_rankings,next_match_user,badges");
 			On(ApiType.RetireRaid, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas");
 			On(ApiType.GetCareerLeagues, "career_leagues");
 			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", Transaction);
 			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key", Transaction);
 			On(ApiType.UseRematchCareerMatch, "transaction_key", Transaction);
 			On(ApiType.UseRematchRaidMatch, "transaction_key", Transaction);
+			On(ApiType.SaveCareerMatch, "user_career_league_result,league_rankings,next_match_user,new_footballers,result_drop_items,result_area_awards,result_league_awards,appear_raid,user_teams");
+			On(ApiType.SaveCareerRaidMatch, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,new_footballers,opponent_point,result_drop_items,user_teams");
+			On(ApiType.SaveFriendMatch, "continue_award_item,user_footballers");
+			On(ApiType.SaveGuildCupMatch, "get_awards,get_total_point_awards,result_get_point,user_guild_cup_result,guild_cup_result,user_footballers");
+			On(ApiType.SaveIndividualTrainingLifting, "user_footballer,pre_level,level,next,continue_award_item,pre_bp_level,bp_level,max_level,additional_value,add_club_exp,add_footballer_exp,campaign_rate,cost,grade_rate,guild_point_list,level_rate,training_num", GetAbroadFootballer);
 			On(ApiType.GetPreparationCareerEvent, "regulation_check");
 			On(ApiType.GetPreparationGuildCup, "regulation_check");
 
@@ -174,7 +181,7 @@ namespace LocalServer
 			On(ApiType.GetGuildCupRanks, "guild_rankings");
 			On(ApiType.GetGuildCupResults, "guild_cup_result");
 			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result");
-			On(ApiType.GetUserGuildCupHelperSetting, "helpers,guild,manual_mode,cup_helper_user_id1,cup_helper_user_id2,cup_helper_user_id3,cup_helper_user_id4,cup_helper_user_id5");
+			On(ApiType.GetUserGuildCupHelperSetting, "helpers,guild,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5");
 
 			// Device change and SNS.
 			On(ApiType.ChangeUserTerminal, "terminal_changed_at,password_banned_at,user_list,division_list");
@@ -185,6 +192,9 @@ namespace LocalServer
 			On(ApiType.GetSocialFriendships, "total_count,is_sns_friend_count,sns_friends,sns_friend_award");
 			On(ApiType.GetSnsLeague, "league,ranking_list,my_ranking");
 			On(ApiType.GetJumpUrl, "jump_url");
+			On(ApiType.GetMasterdataResult, "message");
+			On(ApiType.MasterdataRecovery, "jump_url");
+			On(ApiType.StartCupMatch, "regulation_violation_footballers");
 		}
 
 		private void On(ApiType api, string keys, Handler handler = null)

@@ -32,12 +32,8 @@ namespace LocalServer
 		/// <summary>URL of the one pack (the zip's name is the last part of it).</summary>
 		public string PackUrl { get; private set; }
 
-		/// <summary>Table names in DataDefine.AllManager order.</summary>
-		public List<string> TableNames { get; private set; }
-
 		public MasterData(string folder, string packRootUrl)
 		{
-			TableNames = new List<string>();
 			Dictionary<string, string> files = new Dictionary<string, string>();
 			List<string> languageCodes = null;
 			List<string> languageTables = new List<string>();
@@ -58,7 +54,6 @@ namespace LocalServer
 				int version = Version(csv);
 				packHash = Hash(packHash, table + version);
 
-				TableNames.Add(table);
 				files[table + "_o0_r0_all"] = csv;
 				if (perLanguage)
 				{
@@ -72,11 +67,7 @@ namespace LocalServer
 						languageCodes.Add(row["language_code"]);
 					}
 				}
-				m_versions.Add(new Dictionary<string, object> {
-					{ "data_name", table },
-					{ "file_url", null },
-					{ "version", version },
-				});
+				m_versions.Add(new Dictionary<string, object> { { "data_name", table }, { "version", version } });
 			}
 
 			// Language tables also go under each language code: the table may be named before the
@@ -91,10 +82,6 @@ namespace LocalServer
 
 			m_packName = "master_" + (packHash & 0x7fffffff) + ".zip";
 			PackUrl = packRootUrl + m_packName;
-			foreach (Dictionary<string, object> version in m_versions)
-			{
-				version["file_url"] = PackUrl;
-			}
 			m_pack = Zip(files);
 		}
 
@@ -109,7 +96,11 @@ namespace LocalServer
 			{
 				if (names == null || names.Contains((string)version["data_name"]))
 				{
-					list.Add(new Dictionary<string, object>(version));
+					list.Add(new Dictionary<string, object> {
+						{ "data_name", version["data_name"] },
+						{ "file_url", PackUrl },
+						{ "version", version["version"] },
+					});
 				}
 			}
 			return list;
@@ -175,7 +166,8 @@ namespace LocalServer
 					columns.Add(field.Name);
 				}
 			}
-			return string.Join(",", columns) + "\n";
+			// The header's first cell may not be empty (the client would fail the whole table).
+			return (columns.Count == 0 ? "id" : string.Join(",", columns)) + "\n";
 		}
 
 		/// <summary>

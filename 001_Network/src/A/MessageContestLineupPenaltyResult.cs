@@ -30,7 +30,7 @@ namespace A
 		private	int					m_doPush;
 		private	System.Collections.Generic.List<Rating>	m_clubRatings;
 		private	System.Collections.Generic.List<Rating>	m_enemyClubRatings;
-		private	TeamData					m_playerFormation;
+		private	MatchRecord					m_playerFormation;
 		private	System.Collections.Generic.Dictionary<string,int>	m_rateLineupArrangement;
 		private	System.Nullable<int>	m_cardPartRed1p;
 		private	System.Nullable<int>	m_cardPartRedFront1p;
@@ -49,7 +49,7 @@ namespace A
 		private	System.Nullable<int>	m_popCoachTraining;
 		private	System.Nullable<int>	m_popSkillRelease;
 		private	System.Collections.Generic.List<int>	m_reserverMatchInterrupt;
-		public MessageContestLineupPenaltyResult(MessageCallback callback,int teamType,string lineupString,int logId,int logIndex,System.Collections.Generic.List<ScorerFootballer> guestScorers,System.Collections.Generic.List<ScorerFootballer> homeScorers,int homeScore,int guestScore,int delayTime,int logPlayerId,int completeInfo,int errorInfo,int isAdvantage,int isApproach,int isOrphan,int doPush,System.Collections.Generic.List<Rating> clubRatings,System.Collections.Generic.List<Rating> enemyClubRatings,TeamData playerFormation,System.Collections.Generic.Dictionary<string,int> rateLineupArrangement,System.Nullable<int> cardPartRed1p,System.Nullable<int> cardPartRedFront1p,System.Nullable<int> cardPartRedCenter1p,System.Nullable<int> cardPartRedBack1p,System.Nullable<int> cardPartRedWing1p,System.Nullable<int> cardPartRed2p,System.Nullable<int> cardPartRedFront2p,System.Nullable<int> cardPartRedCenter2p,System.Nullable<int> cardPartRedBack2p,System.Nullable<int> cardPartRedWing2p,System.Nullable<int> popAbroadEquip,System.Nullable<int> popAbroadCard,System.Nullable<int> popPotentialItem,System.Nullable<int> popOrphanPower,System.Nullable<int> popCoachTraining,System.Nullable<int> popSkillRelease,System.Collections.Generic.List<int> reserverMatchInterrupt):base(Common.ApiType.ContestLineupPenaltyResult,callback,null,null,false,default(System.Nullable<int>))
+		public MessageContestLineupPenaltyResult(MessageCallback callback,int teamType,string lineupString,int logId,int logIndex,System.Collections.Generic.List<ScorerFootballer> guestScorers,System.Collections.Generic.List<ScorerFootballer> homeScorers,int homeScore,int guestScore,int delayTime,int logPlayerId,int completeInfo,int errorInfo,int isAdvantage,int isApproach,int isOrphan,int doPush,System.Collections.Generic.List<Rating> clubRatings,System.Collections.Generic.List<Rating> enemyClubRatings,MatchRecord playerFormation,System.Collections.Generic.Dictionary<string,int> rateLineupArrangement,System.Nullable<int> cardPartRed1p,System.Nullable<int> cardPartRedFront1p,System.Nullable<int> cardPartRedCenter1p,System.Nullable<int> cardPartRedBack1p,System.Nullable<int> cardPartRedWing1p,System.Nullable<int> cardPartRed2p,System.Nullable<int> cardPartRedFront2p,System.Nullable<int> cardPartRedCenter2p,System.Nullable<int> cardPartRedBack2p,System.Nullable<int> cardPartRedWing2p,System.Nullable<int> popAbroadEquip,System.Nullable<int> popAbroadCard,System.Nullable<int> popPotentialItem,System.Nullable<int> popOrphanPower,System.Nullable<int> popCoachTraining,System.Nullable<int> popSkillRelease,System.Collections.Generic.List<int> reserverMatchInterrupt):base(Common.ApiType.StartGuildCupMatch,callback,null,null,false,default(System.Nullable<int>))
 		{
 			m_teamType=teamType;
 			m_lineupString=lineupString;

@@ -32,7 +32,7 @@ namespace A
 		private System.Collections.Generic.List<Rating> _ratingsCom;
 		private System.Collections.Generic.List<RentedHelper> _rentedHelpers;
 		private System.Collections.Generic.List<Experience> _experiences;
-		private GameResult _gameResult;
+		private MatchRecord _gameResult;
 		private System.Collections.Generic.Dictionary<string, int> _battleStats;
 		private int? _assetNum;
 		private int? _postal;
@@ -58,7 +58,7 @@ namespace A
 		public GetItem addDetectData;
 		public System.Collections.Generic.List<RegulationCheck> regulationDetect;
 		
-		public WEB05_API_CampaignEnd(MessageCallback callback, string uuid, int campaignId, int? csId, int? deckId, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<RentedHelper> rentedHelpers, System.Collections.Generic.List<Experience> experiences, GameResult gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Common.ApiType.CampaignEnd, callback)
+		public WEB05_API_CampaignEnd(MessageCallback callback, string uuid, int campaignId, int? csId, int? deckId, int score, int conti, System.Collections.Generic.List<ScorerFootballer> goals, System.Collections.Generic.List<ScorerFootballer> ownGoals, int bonus, int minute, int numFootballers, int formation, int coachSkillId, int numSports, int numSpectators, int numCommentary, int extraValue1, int extraValue2, System.Collections.Generic.List<Rating> ratingsMe, System.Collections.Generic.List<Rating> ratingsCom, System.Collections.Generic.List<RentedHelper> rentedHelpers, System.Collections.Generic.List<Experience> experiences, MatchRecord gameResult, System.Collections.Generic.Dictionary<string, int> battleStats, int? assetNum, int? postal, int? income, int? distance, int? hasEnoughGoalPoints, int? receiveFlg, int? isFirst, int? isCareerFirst, int? transitFlg, int? mistake, int? iceCount, int? grandSlamNum, int? comboBonusRank, int? playmakerNum, int? isNomalRank, int? isSkySmart) : base(Common.ApiType.SaveCupMatch, callback)
 		{
 			_uuid = uuid;
 			_campaignId = campaignId;
@@ -197,7 +197,7 @@ namespace A
 				}
 
 				// ゲーム演出結果
-				data.Add("game_result", _gameResult.toJson());
+				data.Add("game_result", _gameResult.ToData());
 
 				// 支配率情報
 				data.Add("battle_stats", _battleStats);

@@ -40,7 +40,7 @@ namespace Network
             ) 
             : base
             (
-            Common.ApiType.SaveCupMatch, 
+            Common.ApiType.SaveFriendMatch, 
             _callback
             )
         {

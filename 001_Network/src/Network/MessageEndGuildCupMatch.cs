@@ -50,7 +50,7 @@ namespace Network
             List<Rating> conditionRatings,
             List<RentedHelper> rentedHelpers,
             List<Experience> experiences,
-            TeamName teamName,
+            MatchRecord teamName,
             Dictionary<string, int> byUsageItemIds,
             int? formationItemId,
             int? selectedSkillId,
@@ -157,7 +157,7 @@ namespace Network
                     _data.Add("experiences", _CreateObjectList(m_experiences));
                 }
                 // Second use of the "result_team_name" key. See the note on the first one.
-                _data.Add("result_team_name", m_teamName.ToSendData());
+                _data.Add("result_team_name", m_teamName.ToData());
                 // Always sent, even when null, unlike the nullable settings below.
                 _data.Add("get_by_usage_item_ids", m_getByUsageItemIds);
                 // Each formation and skill setting below is sent only when it is set. Note that
@@ -333,7 +333,7 @@ namespace Network
         List<Rating> m_conditionRatings;
         List<RentedHelper> m_rentedHelpers;
         List<Experience> m_experiences;
-        TeamName m_teamName;
+        MatchRecord m_teamName;
         Dictionary<string, int> m_getByUsageItemIds;
         int? m_main_formation_setting_id;
         int? m_selected_skill_id;

@@ -35,7 +35,7 @@ namespace Network
 		public int mResult3;
 
 		public MessageMatchResultDetail(MessageCallback callback, string key, int id, int? subId, int value1, int value2, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, MatchRecord record, Dictionary<string, int> counts, int? option1, int? option2, int? option3, int? option4, int? option5, int? option6, int? option7, int? option8, int? option9, int? option10, int? option11, int? option12, int? option13, int? option14, int? option15, int? option16)
-			: base(Common.ApiType.MatchResultDetail, callback)
+			: base(Common.ApiType.StartCareerRaidMatch, callback)
 		{
 			m_key = key;
 			m_id = id;

@@ -512,9 +512,9 @@ namespace Scout
 			// プレイヤーにスキル情報追加
 			if (player != null)
 			{
-				player.mOwnedSkill[index, (int)eSkill.ID] 	= skill.skill_id;
-				player.mOwnedSkill[index, (int)eSkill.LEVEL] = skill.level;
-				player.mOwnedSkill[index, (int)eSkill.LOGIC] = skill.skill_logic_id;
+				player.mOwnedSkill[index, (int)Player.OwnedSkillType.SKILL_ID] 	= skill.skill_id;
+				player.mOwnedSkill[index, (int)Player.OwnedSkillType.LEVEL] = skill.level;
+				player.mOwnedSkill[index, (int)Player.OwnedSkillType.SKILL_LOGIC_ID] = skill.skill_logic_id;
 				skill = null;
 			}
 		}

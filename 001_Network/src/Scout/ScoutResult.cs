@@ -704,9 +704,9 @@ namespace Scout
 			UniformAvatarInfomation uniformInfo = new UniformAvatarInfomation();
 			switch (playerData.commonData.position_id)
 			{
-				case PositionData.ID_FW:
-				case PositionData.ID_MF:
-				case PositionData.ID_DF:
+				case Player.category.FW:
+				case Player.category.MF:
+				case Player.category.DF:
 					uniformInfo.shirt_id = GameStateManager.mUserData.mValue.field_uniform_items.shirt_item_id;
 					uniformInfo.pants_id = GameStateManager.mUserData.mValue.field_uniform_items.pants_item_id;
 					uniformInfo.socks_id = GameStateManager.mUserData.mValue.field_uniform_items.socks_item_id;
@@ -718,7 +718,7 @@ namespace Scout
 					// outside these cases gets no uniform settings.
 					info.uniformNumber = 10;
 					break;
-				case PositionData.ID_GK:
+				case Player.category.GK:
 					uniformInfo.shirt_id = GameStateManager.mUserData.mValue.keeper_uniform_items.shirt_item_id;
 					uniformInfo.pants_id = GameStateManager.mUserData.mValue.keeper_uniform_items.pants_item_id;
 					uniformInfo.socks_id = GameStateManager.mUserData.mValue.keeper_uniform_items.socks_item_id;

@@ -1,4 +1,5 @@
 // Stand-in of the Facebook SDK for Unity 7.x (Facebook.Unity.FB): there is no Facebook here; Init succeeds, nobody is ever logged in, and every callback gets an error result at once.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,6 +33,26 @@ namespace Facebook.Unity
 			}
 		}
 
+		public static void LogOut()
+		{
+		}
+
+		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+		{
+			if (callback != null)
+			{
+				callback(new UnavailableResult());
+			}
+		}
+
+		public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback)
+		{
+			if (callback != null)
+			{
+				callback(new UnavailableResult());
+			}
+		}
+
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, WWWForm formData = null)
 		{
 			if (callback != null)
@@ -52,7 +73,7 @@ namespace Facebook.Unity
 		}
 
 		// The answer to every request: an error, not cancelled, with no raw result.
-		private class UnavailableResult : ILoginResult, IAccessTokenRefreshResult, IGraphResult
+		private class UnavailableResult : ILoginResult, IAccessTokenRefreshResult, IGraphResult, IShareResult, IAppLinkResult
 		{
 			public string Error
 			{
@@ -87,6 +108,31 @@ namespace Facebook.Unity
 			public Texture2D Texture
 			{
 				get { return null; }
+			}
+
+			public string PostId
+			{
+				get { return null; }
+			}
+
+			public string Url
+			{
+				get { return ""; }
+			}
+
+			public string TargetUrl
+			{
+				get { return ""; }
+			}
+
+			public string Ref
+			{
+				get { return ""; }
+			}
+
+			public IDictionary<string, object> Extras
+			{
+				get { return new Dictionary<string, object>(); }
 			}
 		}
 	}

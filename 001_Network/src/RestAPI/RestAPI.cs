@@ -1,0 +1,4 @@
+// SnsFriendImageWindow, SnsFriendWeb, TutorialFootballerDataManager and WebViewUrlDataManager
+// import this namespace; none of its types is left in this code, so it is declared empty for the
+// import to resolve.
+namespace RestAPI { }

@@ -1,0 +1,3 @@
+// Nine reply data classes (DivisionUser, Friend, Gift, MasterVersion …) import this namespace; none
+// of its types is left in this code, so it is declared empty for the import to resolve.
+namespace WebAPIRequest { }
