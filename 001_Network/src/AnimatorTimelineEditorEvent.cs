@@ -176,7 +176,7 @@ public class AnimatorTimelineEditorEvent : MonoBehaviour {
 				if( nowLoadingPre != null ){
                     nowLoadingPre.SetProgressActive( true );
                     nowLoadingPre.SetTipsActive( true );
-                    nowLoadingPre.SetTipsType( Tips.TipsType.SPECIAL_PRACTICE );
+                    nowLoadingPre.SetTipsType( (int)NowLoadingImage.TipsType.SPECIAL_PRACTICE );
                     nowLoadingPre.Enable();
 					bAssetDLShow = true;
 				}

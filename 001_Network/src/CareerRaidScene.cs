@@ -865,8 +865,8 @@ public class CareerRaidScene : SceneBaseInMenuCommon
     private void createCareerOpponentTeam(){
         CareerDataManager cm = CareerDataManager.Instance;
 
-        OpponentMark.emblem = cm.mEmblemNo;
-        OpponentMark.character = 0;
+        MatchResultData.mOpponentEmblemId = cm.mEmblemNo;
+        MatchResultData.mOpponentDivisionId = 0;
 
         OfficialGameNpcClubId npcData = CareerDataManager.Instance.GetNpcClubStatus();
 

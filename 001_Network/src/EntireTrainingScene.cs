@@ -598,7 +598,7 @@ public class EntireTrainingScene : SceneBaseInMenuCommon
         case BUTTON_TYPE.START:
             // Repeated taps are ignored while a web request is pending, so training cannot be sent
             // twice.
-            if(GameWebAPI.IsRespWait())
+            if(DialogManager.GetInstance().IsNetworkAccess)
             {
                 return;
             }

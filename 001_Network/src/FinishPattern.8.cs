@@ -247,7 +247,7 @@ public partial class FinishPattern : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 得点を記録する。攻撃側のチームの得点、得点者、得点時間が増える。
+	/// 得点を記録する。攻撃側のチームの得点が増え、得点順の欄に得点者、名前、得点時間が入る。
 	/// </summary>
 	private void Goal(GameObject scorer)
 	{
@@ -256,21 +256,21 @@ public partial class FinishPattern : MonoBehaviour
 
 		if (team == playerTeam)
 		{
-			MatchData.PlayerScore++;
+			int index = MatchData.PlayerScore;
+			MatchData.PlayerGoals[index] = scorer;
+			MatchData.PlayerGoalNames[index] = player.mName;
+			MatchData.PlayerGoalTimes[index] = whenItHappend;
 			MatchData.PlayerScorerIds.Add(player.mID);
-			System.Array.Resize(ref MatchData.PlayerGoals, MatchData.PlayerGoals.Length + 1);
-			MatchData.PlayerGoals[MatchData.PlayerGoals.Length - 1] = scorer;
-			System.Array.Resize(ref MatchData.PlayerGoalTimes, MatchData.PlayerGoalTimes.Length + 1);
-			MatchData.PlayerGoalTimes[MatchData.PlayerGoalTimes.Length - 1] = whenItHappend;
+			MatchData.PlayerScore++;
 		}
 		else
 		{
-			MatchData.OpponentScore++;
+			int index = MatchData.OpponentScore;
+			MatchData.OpponentGoals[index] = scorer;
+			MatchData.OpponentGoalNames[index] = player.mName;
+			MatchData.OpponentGoalTimes[index] = whenItHappend;
 			MatchData.OpponentScorerIds.Add(player.mID);
-			System.Array.Resize(ref MatchData.OpponentGoals, MatchData.OpponentGoals.Length + 1);
-			MatchData.OpponentGoals[MatchData.OpponentGoals.Length - 1] = scorer;
-			System.Array.Resize(ref MatchData.OpponentGoalTimes, MatchData.OpponentGoalTimes.Length + 1);
-			MatchData.OpponentGoalTimes[MatchData.OpponentGoalTimes.Length - 1] = whenItHappend;
+			MatchData.OpponentScore++;
 		}
 	}
 	#endregion

@@ -82,7 +82,7 @@ public class FriendshipApplicationProcess {
 
 			// target_user must be non-null, because its club name is read right away.
 			string text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST01");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 
 			const string TITLE = null;
 			DialogManager.mInstance.CallAppliDialogBase(text,
@@ -104,7 +104,7 @@ public class FriendshipApplicationProcess {
 			s_state = State.BUSY;
 
 			string text = TextDataManager.Change("MSG_FRIENDSHIP_D_FRIENDSHIPAPPROVAL");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 
 			const string TITLE = null;
 			DialogManager.mInstance.CallAppliDialogBase(text,
@@ -126,7 +126,7 @@ public class FriendshipApplicationProcess {
 			s_state = State.BUSY;
 
 			string text = TextDataManager.Change("MSG_FRIENDSHIP_D_FRIENDSHIPAPPLYREFUSE");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 
 			const string TITLE = null;
 			DialogManager.mInstance.CallAppliDialogBase(text,
@@ -148,7 +148,7 @@ public class FriendshipApplicationProcess {
 			s_state = State.BUSY;
 
 			string text = TextDataManager.Change("MSG_FRIENDSHIP_D_FRIENDSHIPAPPLYCANCEL");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 
 			const string TITLE = null;
 			DialogManager.mInstance.CallAppliDialogBase(text,
@@ -170,7 +170,7 @@ public class FriendshipApplicationProcess {
 			s_state = State.BUSY;
 
 			string text = TextDataManager.Change("MSG_FRIENDSHIP_D_FRIENDSHIPREMOVE");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 
 			const string TITLE = null;
 			DialogManager.mInstance.CallAppliDialogBase(text,
@@ -203,7 +203,7 @@ public class FriendshipApplicationProcess {
 			}
 			else {
 				string text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST05");
-				text = res.Close(text);
+				text = StringUtility.Format(text);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 			}
 			break;
@@ -278,29 +278,29 @@ public class FriendshipApplicationProcess {
 			KonnectChatInterface.ClearUnreadCountForRoom(s_targetUser.friend_chat_room_no);
 
 			text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST02");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {
 			switch (s_msgPropose.Status) {
 			case StatusCode.ALREADY_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03_2");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			case StatusCode.ALREADY_INVITED:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST08");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			case StatusCode.INVITER_REACHED_MAX_NUM_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST04");
-				text = res.Close(text);
+				text = StringUtility.Format(text);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			case StatusCode.TARGET_REACHED_MAX_NUM_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST05");
-				text = res.Close(text);
+				text = StringUtility.Format(text);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			// Unhandled status codes end the action here with no dialog and return false instead
@@ -325,29 +325,29 @@ public class FriendshipApplicationProcess {
 			KonnectChatInterface.ClearUnreadCountForRoom(s_targetUser.friend_chat_room_no);
 
 			text = TextDataManager.Change("MSG_FRIENDSHIP_D_FRIENDSHIPSUCCESS");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {
 			switch (s_msgAccept.Status) {
 			case StatusCode.ALREADY_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			case StatusCode.INCONSISTENT:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST18");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			case StatusCode.INVITER_REACHED_MAX_NUM_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST13");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			case StatusCode.TARGET_REACHED_MAX_NUM_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST14");
-				text = res.Close(text);
+				text = StringUtility.Format(text);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			// Same as for propose: unknown codes free the process and return false.
@@ -369,19 +369,19 @@ public class FriendshipApplicationProcess {
 
 		if (s_msgDecline.IsSuccess) {
 			text = TextDataManager.Change("MSG_FRIENDSHIP_D_FRIENDSHIPAPPLYREFUSECOMPLETION");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {
 			switch (s_msgDecline.Status) {
 			case StatusCode.ALREADY_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			case StatusCode.INCONSISTENT:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST10");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			default:
@@ -402,19 +402,19 @@ public class FriendshipApplicationProcess {
 
 		if (s_msgWithdraw.IsSuccess) {
 			text = TextDataManager.Change("MSG_FRIENDSHIP_D_FRIENDSHIPAPPLYCANCELCOMPLETION");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {
 			switch (s_msgWithdraw.Status) {
 			case StatusCode.ALREADY_FRIEND:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			case StatusCode.INCONSISTENT:
 				text = TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST12");
-				text = res.Close(text, s_targetUser.club_name);
+				text = StringUtility.Format(text, s_targetUser.club_name);
 				DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 				break;
 			default:
@@ -438,7 +438,7 @@ public class FriendshipApplicationProcess {
 			KonnectChatInterface.SendText(s_targetUser.friend_chat_room_no, "leave", true, true);
 
 			text = TextDataManager.Change("MSG_FRIENDSHIP_D_FRIENDSHIPREMOVECOMPLETION");
-			text = res.Close(text, s_targetUser.club_name);
+			text = StringUtility.Format(text, s_targetUser.club_name);
 			DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.Ok, callbackDialogResult);
 		}
 		else {

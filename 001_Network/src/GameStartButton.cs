@@ -63,7 +63,7 @@ public class GameStartButton : MonoBehaviour
 		bool flag = false;
 		if (_type == TheGame.MatchType.RepresentationGame)
 		{
-			CurrentCupData mCurrentCupData = GameStateManager.mCurrentCupData;
+			CupData mCurrentCupData = GameStateManager.mCurrentCupData;
 			if (mCurrentCupData.cup_type == CupType.BEGINNER)
 			{
 				int cup_id = mCurrentCupData.cup_id;
@@ -490,17 +490,17 @@ public class GameStartButton : MonoBehaviour
 	/// </summary>
 	private void destroyMatchGameData()
 	{
-		bool flag = PlayerMatchData.IsBuild();
+		bool flag = MatchData.IsBuild();
 		if (flag)
 		{
-			PlayerMatchData.Destroy();
+			MatchData.Destroy();
 		}
 		if (this.game != null)
 		{
 			UnityEngine.Object.Destroy(this.game.gameObject);
 			this.game = null;
 		}
-		PlayerMatchData.DestroyMatchData();
+		MatchData.DestroyMatchData();
 		StadiumManager.DestroyStadium();
 		TeamManager.mInstance.DestroyOpposingTeam();
 	}

@@ -64,9 +64,9 @@ public class LiftingScene : SceneBaseInMenuCommon
 
 	static LiftingScene s_instance = null;
 	LiftingMotionManager m_motionManager;
-	MiniGame.GradeType m_default_grade;
-	MiniGame.GradeType m_grade;
-	MiniGame.GradeType m_currentGrade;
+	A.ca.ce m_default_grade;
+	A.ca.ce m_grade;
+	A.ca.ce m_currentGrade;
 	bool m_isPushed = true;
 	bool m_isInputSpan;
 	bool m_requestLevelUp;
@@ -649,7 +649,7 @@ public class LiftingScene : SceneBaseInMenuCommon
 				// Reaching the end of the cursor window with grade None or Invalid means no tap,
 				// or a tap outside both timing windows while the default grade stood. This counts
 				// as a drop.
-				if(m_grade == MiniGame.GradeType.None || m_grade == MiniGame.GradeType.Invalid)
+				if(m_grade == A.ca.ce.MISS || m_grade == A.ca.ce.NONE)
 				{
 					#region [失敗表示]
 					if(eBallEffect != null)
@@ -675,7 +675,7 @@ public class LiftingScene : SceneBaseInMenuCommon
                     float trickRate = mIsTrickMode? mTrickScoreRate: 1.0f;
 
 					// 全グレードの計算が終わってから設定する
-					int score = m_minigame_manager.CalcIndividualTrainingScore(0, 0, 0, MiniGame.GradeType.None, m_isChanceBall, mIsTrickMode, eGauge.GetGaugeProgress(), (int)chanceBallRate, (int)trickRate);
+					int score = m_minigame_manager.CalcIndividualTrainingScore(0, 0, 0, A.ca.ce.MISS, m_isChanceBall, mIsTrickMode, eGauge.GetGaugeProgress(), (int)chanceBallRate, (int)trickRate);
 					m_minigame_manager.AddScorePoint(score);
 					#endregion
 				}
@@ -1008,7 +1008,7 @@ public class LiftingScene : SceneBaseInMenuCommon
 			//マスターのDirty更新.
 			m_minigame_manager.CalcIndividualTrainingMasterHash();
 
-			if(m_grade == MiniGame.GradeType.IndividualGradeGood)
+			if(m_grade == A.ca.ce.GOOD)
 			{
 				score = manager.GetScore(m_grade, mIsTrickMode);
 				if(eGauge != null)
@@ -1019,7 +1019,7 @@ public class LiftingScene : SceneBaseInMenuCommon
 				// to the combo.
 				m_minigame_manager.AddComboCount(0);
 			}
-			else if(m_grade == MiniGame.GradeType.IndividualGradeSuper)
+			else if(m_grade == A.ca.ce.GREAT)
 			{
 				score = manager.GetScore(m_grade, mIsTrickMode);
 				m_minigame_manager.AddComboCount(1);
@@ -1098,12 +1098,12 @@ public class LiftingScene : SceneBaseInMenuCommon
 			// 次の動きが出来ているなら判定を行う
 			if(m_motionManager.IsMoverousTiming())
 			{
-				m_grade = MiniGame.GradeType.IndividualGradeSuper;
+				m_grade = A.ca.ce.GREAT;
 			}
 			else if(m_motionManager.IsGoodTiming())
 			{
 				// In trick mode, a Good-timed tap is upgraded to Super.
-				m_grade = mIsTrickMode ? MiniGame.GradeType.IndividualGradeSuper : MiniGame.GradeType.IndividualGradeGood;
+				m_grade = mIsTrickMode ? A.ca.ce.GREAT : A.ca.ce.GOOD;
 			}
 			else
 			{

@@ -103,9 +103,11 @@ public static class MatchData
 	public static FinishPattern[] FirstHalfChances = new FinishPattern[TheGame.ChanceTimes];
 	public static FinishPattern[] SecondHalfChances = new FinishPattern[TheGame.ChanceTimes];
 
-	// 得点者 (得点順、空きは null)、得点した選手のID、得点時間
+	// 得点者と名前 (得点順、空きは null)、得点した選手のID、得点時間
 	public static GameObject[] PlayerGoals = new GameObject[GOAL_MAX];
 	public static GameObject[] OpponentGoals = new GameObject[GOAL_MAX];
+	public static string[] PlayerGoalNames = new string[GOAL_MAX];
+	public static string[] OpponentGoalNames = new string[GOAL_MAX];
 	public static List<int> PlayerScorerIds = new List<int>();
 	public static List<int> OpponentScorerIds = new List<int>();
 	public static int[] PlayerGoalTimes = new int[GOAL_MAX];
@@ -131,8 +133,13 @@ public static class MatchData
 	public static TeamStats PlayerStats = new TeamStats();
 	public static TeamStats OpponentStats = new TeamStats();
 
-	// 試合放棄の報酬
-	public static List<ResultCareerAward> RewardsList { get; set; }
+	// 試合後の報酬 (ドロップ、イベントの報酬)
+	public static GetItem DropItem { get; set; }
+	public static List<GetItem> RewardsList { get; set; }
+
+	// ギルド大会で獲得予定のポイント
+	public static int PlayerPointPlan { get; set; }
+	public static int OpponentPointPlan { get; set; }
 
 	/// <summary>
 	/// The half whose chances are the latest: the second half once its chances are stored.
@@ -164,6 +171,8 @@ public static class MatchData
 
 		PlayerGoals = new GameObject[GOAL_MAX];
 		OpponentGoals = new GameObject[GOAL_MAX];
+		PlayerGoalNames = new string[GOAL_MAX];
+		OpponentGoalNames = new string[GOAL_MAX];
 		PlayerScorerIds = new List<int>();
 		OpponentScorerIds = new List<int>();
 		PlayerGoalTimes = new int[GOAL_MAX];
@@ -188,7 +197,71 @@ public static class MatchData
 		OpponentNames = new string[11];
 		OpponentRatingValues = new float[11];
 		SummaryRate = 0f;
+		ResetData();
+	}
+
+	/// <summary>
+	/// リザルト画面の報酬と対戦相手の表示を消す
+	/// </summary>
+	public static void ResetData()
+	{
+		DropItem = null;
 		RewardsList = null;
+		PlayerPointPlan = 0;
+		OpponentPointPlan = 0;
+		OpponentEmblemId = 0;
+		OpponentDivisionId = 0;
+	}
+
+	public static void ClearDropItem()
+	{
+		DropItem = null;
+	}
+
+	public static void ClearRaidDropItems()
+	{
+		RewardsList = null;
+	}
+
+	/// <summary>
+	/// 試合のチャンスが作られているか
+	/// </summary>
+	public static bool IsBuild()
+	{
+		return FirstHalfChances[0] != null || SecondHalfChances[0] != null;
+	}
+
+	/// <summary>
+	/// 試合のチャンス (FinishPattern) のオブジェクトを破棄する
+	/// </summary>
+	public static void Destroy()
+	{
+		foreach (FinishPattern chance in FirstHalfChances)
+		{
+			if (chance != null)
+			{
+				Object.Destroy(chance.gameObject);
+			}
+		}
+		foreach (FinishPattern chance in SecondHalfChances)
+		{
+			if (chance != null)
+			{
+				Object.Destroy(chance.gameObject);
+			}
+		}
+	}
+
+	/// <summary>
+	/// 試合の記録をすべて消す
+	/// </summary>
+	public static void DestroyMatchData()
+	{
+		ResetScore();
+		ResetStats();
+		MatchResult = ResultType.DRAW;
+		OpponentTeamName = null;
+		mIsPenalty = false;
 	}
 
 	/// <summary>

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using GameDataEnum;
-using Master;
 using Network;
 
 [System.Serializable]
@@ -218,11 +217,11 @@ public class MatchScene : SceneBaseInMenuCommon
 	/// </summary>
 	void OnEnable() {
 		if (m_menuType == MenuType.Before) {
-			bool isTutorialFirstClear	= SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_SAVE_USER_TEAM_1);
-			bool isTutorialSecondClear	= SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_SAVE_USER_TEAM_2);
-			bool isJunior1Drop			= SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_LEAGUE_1_BONUS_GET);
-			bool isExcellence1End		= SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_EXCELLENCE_AREA_END);
-			bool isTutorialLeagueChange = SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_1_END);
+			bool isTutorialFirstClear	= SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_SAVE_USER_TEAM_1");
+			bool isTutorialSecondClear	= SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_SAVE_USER_TEAM_2");
+			bool isJunior1Drop			= SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_LEAGUE_1_BONUS_GET");
+			bool isExcellence1End		= SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_EXCELLENCE_AREA_END");
+			bool isTutorialLeagueChange = SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_1_END");
 
 			// 東京予選前
 			if (isTutorialFirstClear == false) {
@@ -663,7 +662,7 @@ public class MatchScene : SceneBaseInMenuCommon
 	
 	private bool isTutorialCareerMode() {
 		bool				ret = false;
-		bool				isTutorialExcellenceEnd		= SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_EXCELLENCE_AREA_END);
+		bool				isTutorialExcellenceEnd		= SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_EXCELLENCE_AREA_END");
 
 		if ((isTutorialExcellenceEnd == false) && (m_type == Type.CAREER_OFFICIAL)) {
 			ret = true;
@@ -878,7 +877,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		// The remaining time is hidden until cup tutorial phase 2 is finished.
 		// m_isRemainingTimeExist stays false then, so the kickoff flow skips the deadline check.
 		if (m_type == Type.CUP &&
-			SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_TUTORIAL_CUP_PHASE_2_END) == false) {//チュートリアルの場合
+			SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_PHASE_2_END") == false) {//チュートリアルの場合
 			e_CommonObjectParts[(int)CommonObj.TIME].SetActive(false);
 			m_CommonObject.m_Time.e_Object.SetActive(false);
 			m_CommonObject.m_TimeText.e_Object.SetActive(false);
@@ -1560,10 +1559,10 @@ public class MatchScene : SceneBaseInMenuCommon
 			
 			// Before tutorial match 3 is finished: the Tokyo qualifier (before match 1 ends) plays
 			// with no skills, and junior league 1 (before match 2 ends) sets mIsEmitShotAndGoal.
-			if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_MATCH_3_END) == false) {				// チュートリアル中
-				if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_MATCH_1_END) == false) {			// 東京予選
+			if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_MATCH_3_END") == false) {				// チュートリアル中
+				if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_MATCH_1_END") == false) {			// 東京予選
 					game.mIsNoneSkill = true;
-				}else if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_MATCH_2_END) == false) {		// ジュニア1部
+				}else if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_MATCH_2_END") == false) {		// ジュニア1部
 					game.mIsEmitShotAndGoal = true;
 				}
 			}
@@ -1587,7 +1586,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			{
 				// The first free-select cup match of the tutorial sets mIsYaocho.
 				if (GameStateManager.mCurrentCupData.cupType == CupType.TUTORIAL 
-					&& SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_1_END) == false) {
+					&& SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_1_END") == false) {
 					game.mIsYaocho = true;
 				}
 				game.stadiumID = GameStateManager.mCurrentCupData.stadium_type;
@@ -1865,10 +1864,10 @@ public class MatchScene : SceneBaseInMenuCommon
 		// Guild points gained are the current value minus the value saved before the refresh. For
 		// example, 120 - 100 gives 20.
 		guildPoint = (user.guild_point - beforeRefineUser.guild_point);
-		if ((MatchResultData.mDropItem != null && MatchResultData.mDropItem.get_result != (int)GetItem.SendType.INVALID) || guildPoint > 0)
+		if ((MatchData.DropItem != null && MatchData.DropItem.get_result != (int)GetItem.SendType.INVALID) || guildPoint > 0)
 		{
 			int count = 0;
-			bool displayAward = MatchResultData.mDropItem != null && MatchResultData.mDropItem.get_result != (int)GetItem.SendType.INVALID && true;
+			bool displayAward = MatchData.DropItem != null && MatchData.DropItem.get_result != (int)GetItem.SendType.INVALID && true;
 			if (displayAward)
 			{
 				count++;
@@ -1882,12 +1881,12 @@ public class MatchScene : SceneBaseInMenuCommon
 			if (displayAward)
 			{
 				awards[index] = new AwardPanel.ITEM_PARAM();
-				awards[index].target_type = MatchResultData.mDropItem.target_type;
-				awards[index].target_value = MatchResultData.mDropItem.target_value;
-				awards[index].cnt = MatchResultData.mDropItem.cnt;
+				awards[index].target_type = MatchData.DropItem.target_type;
+				awards[index].target_value = MatchData.DropItem.target_value;
+				awards[index].cnt = MatchData.DropItem.cnt;
 				if (GameStateManager.mGameMode == GameStateManager.GameMode.Career)
 				{
-					awards[index].is_new_footballer = MatchResultData.mDropItem.is_new_footballer;
+					awards[index].is_new_footballer = MatchData.DropItem.is_new_footballer;
 				}
 				else
 				{
@@ -1908,7 +1907,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			string getItemStr = string.Empty;
 			if (displayAward)
 			{
-				GetItem.SendType sendType = (GetItem.SendType)MatchResultData.mDropItem.get_result;
+				GetItem.SendType sendType = (GetItem.SendType)MatchData.DropItem.get_result;
 				switch (sendType)
 				{
 				case GetItem.SendType.PLAYER_FRAME:
@@ -1939,20 +1938,20 @@ public class MatchScene : SceneBaseInMenuCommon
 				awards,
 				delegate(Dialog dialog, int result) 
 				{
-					MatchResultData.ClearDropItem();
+					MatchData.ClearDropItem();
 					GoToDropWindow();
 				}
 			);
 		}
-		else if (MatchResultData.mRaidDropItems != null && MatchResultData.mRaidDropItems.Count > 0)
+		else if (MatchData.RewardsList != null && MatchData.RewardsList.Count > 0)
 		{
-			AwardPanel.ITEM_PARAM[] awards = new AwardPanel.ITEM_PARAM[MatchResultData.mRaidDropItems.Count];
-			for (int index = 0; index < MatchResultData.mRaidDropItems.Count; index++)
+			AwardPanel.ITEM_PARAM[] awards = new AwardPanel.ITEM_PARAM[MatchData.RewardsList.Count];
+			for (int index = 0; index < MatchData.RewardsList.Count; index++)
 			{
 				awards[index] = new AwardPanel.ITEM_PARAM();
-				awards[index].target_type = MatchResultData.mRaidDropItems[index].target_type;
-				awards[index].target_value = MatchResultData.mRaidDropItems[index].target_value;
-				awards[index].cnt = MatchResultData.mRaidDropItems[index].cnt;
+				awards[index].target_type = MatchData.RewardsList[index].target_type;
+				awards[index].target_value = MatchData.RewardsList[index].target_value;
+				awards[index].cnt = MatchData.RewardsList[index].cnt;
 				awards[index].is_new_footballer = (int)AwardPanel.NEW_FOOTBALLER_TYPE.NONE;
 			}
 			string getItemStr = TextDataManager.MATCH_RESULT_T_RAIDAWARD_02;
@@ -1962,7 +1961,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				awards,
 				delegate(Dialog dialog, int result)
 				{
-					MatchResultData.ClearRaidDropItems();
+					MatchData.ClearRaidDropItems();
 					GoToDropWindow();
 				}
 			);
@@ -2005,7 +2004,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		switch (GameStateManager.mGameMode)
 		{
 		case GameStateManager.GameMode.Career:
-			if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_MATCH_2_END) == false) {
+			if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_MATCH_2_END") == false) {
 				levelUpProc();
 			} else {
 				GoToCareerScene();
@@ -2062,7 +2061,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		{
 			Destroy(game.gameObject);
 		}
-		MatchResultData.ResetData();
+		MatchData.ResetData();
 		if (isTeamReset)
 		{
 			TeamManager.mInstance.LoadDefaultPlayerTeam();
@@ -2076,7 +2075,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		GameStateManager.mIsReMatch = true;
 		game.CutSceneIndex = 0;
 		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FORMATION, true);
-		MatchResultData.ResetData();
+		MatchData.ResetData();
 	}
 	
 	public void GoToTopScene()
@@ -2233,8 +2232,8 @@ public class MatchScene : SceneBaseInMenuCommon
 	private void createCareerOpponentTeam()
 	{
 		CareerDataManager manager = CareerDataManager.Instance;
-		MatchResultData.mOpponentEmblemId = manager.mEmblemNo;
-		MatchResultData.mOpponentDivisionId = 0;
+		MatchData.OpponentEmblemId = manager.mEmblemNo;
+		MatchData.OpponentDivisionId = 0;
 		OpponentData opponent = manager.mOpponentData;
 		if (manager.mOpponentType == OpponentType.NPC)
 		{
@@ -2341,8 +2340,8 @@ public class MatchScene : SceneBaseInMenuCommon
 	
 	private void createCupOpponentTeam()
 	{
-		MatchResultData.mOpponentEmblemId = GameStateManager.mCurrentCupData.mOpponentData.user.emblem_item_id.Value;
-		MatchResultData.mOpponentDivisionId = GameStateManager.mCurrentCupData.mOpponentData.user.division_id;
+		MatchData.OpponentEmblemId = GameStateManager.mCurrentCupData.mOpponentData.user.emblem_item_id.Value;
+		MatchData.OpponentDivisionId = GameStateManager.mCurrentCupData.mOpponentData.user.division_id;
 		NpcClubData npc = GameStateManager.mCurrentCupData.npc_club_data;
 		if (npc != null)
 		{
@@ -2357,8 +2356,8 @@ public class MatchScene : SceneBaseInMenuCommon
 
 	private void createGuildOpponentTeam()
 	{
-		MatchResultData.mOpponentEmblemId = UnionCupDataManager.mOpponent.other_user.emblem_item_id;
-		MatchResultData.mOpponentDivisionId = UnionCupDataManager.mOpponent.other_user.division_id;
+		MatchData.OpponentEmblemId = UnionCupDataManager.mOpponent.other_user.emblem_item_id;
+		MatchData.OpponentDivisionId = UnionCupDataManager.mOpponent.other_user.division_id;
 		OpponentData opponentData = new OpponentData(UnionCupDataManager.mOpponent.other_user.GetConvertUserData(), UnionCupDataManager.mOpponent.user_team, UnionCupDataManager.mOpponent.user_footballers);
 		Team opponentGuildTeam;
 		opponentGuildTeam = TeamManager.InstantiateOpposingTeam(opponentData, OpponentType.CUP_TEAM);
@@ -2371,8 +2370,8 @@ public class MatchScene : SceneBaseInMenuCommon
 	
 	private void createFriendlyMatchOpponentTeam()
 	{
-		MatchResultData.mOpponentEmblemId = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.emblem_item_id.Value;
-		MatchResultData.mOpponentDivisionId = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.division_id;
+		MatchData.OpponentEmblemId = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.emblem_item_id.Value;
+		MatchData.OpponentDivisionId = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.division_id;
 		TeamManager.InstantiateOpposingTeam(MatchSceneData.GetInstance().m_FriendlyMatchOpponentData, OpponentType.CUP_TEAM);
 	}
 	
@@ -2557,9 +2556,9 @@ public class MatchScene : SceneBaseInMenuCommon
 		reported |= report.AutoAddFootballerLevelUp(ownedFootballerDataPrev, ownedFootballerDataAfter);
 		report.SetTitle(TextDataManager.Change(TextDataManager.MATCH_RESULT_D_LAYOUT_02));		// 暫定文字
 		report.StartReport(delegate() {
-			if ((SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_SAVE_USER_TEAM_2) == true) 
-				&& (SaveDataManager.Data.m_TutorialEventData.GetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_MATCH_2_END) == false)) { // チュートリアルのジュニア一部ラストの試合で、まだドロップを見てない(=まだドロップが出てない)
-				SaveDataManager.Data.m_TutorialEventData.SetEventFlag(TutorialEventFlagData.Flags.TUTORIAL_STATUS_SAVE_CAREER_MATCH_2);
+			if ((SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_SAVE_USER_TEAM_2") == true) 
+				&& (SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_MATCH_2_END") == false)) { // チュートリアルのジュニア一部ラストの試合で、まだドロップを見てない(=まだドロップが出てない)
+				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_SAVE_CAREER_MATCH_2");
 				if ( ! TutorialData.Define.SERVER_SAVE ) {
 					SaveDataManager.Data.m_TutorialEventData.SendUserSaveData(null);
 				}

@@ -5,6 +5,13 @@ public class NowLoadingImage : MonoBehaviour
 {
 	static private readonly string PREFAB_NAME = "Common/NowLoadingImage/NowLoadingImageTips";
 
+	// tips_type of the tips table (TitleScene passes 1; 3 is the default)
+	public enum TipsType
+	{
+		SPECIAL_PRACTICE = 2,	// 特訓
+		FORMATION_ETC = 3,		// フォーメーションなど
+	}
+
 	bool m_tips;
 	int m_last_tips_no = 0;
 	int m_tips_type;

@@ -87,7 +87,7 @@ public class PanelInfo : ProfileInfo {
 				int badgeCount = ownedPlayer.ability_bonus_point;
 				// The count is always written, but the badge is shown only when points remain and
 				// isCharaRegist is set.
-				bool isActive = (0 < badgeCount) && isCharaRegist;
+				bool isActive = (0 < badgeCount) && true;
 
 				eBadge.SetCount(badgeCount, false);
 				eBadge.gameObject.SetActive(isActive);

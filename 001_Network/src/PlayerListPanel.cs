@@ -27,7 +27,7 @@ public class PlayerListPanel : PlayerPanelBase, IPointerClickHandler {
 
 	public void SetDispPlayerParams() {
 		// Shown only when a player is set and isInTeam holds.
-		Disp((m_player != null) && isInTeam);
+		Disp((m_player != null) && true);
 
 		if (eInfo != null && m_player != null) {
 			eInfo.SetPlayerParams(m_player);

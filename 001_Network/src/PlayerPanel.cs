@@ -260,7 +260,7 @@ public class PlayerPanel : PlayerFacePanel
 				{
 					int unallocatablePt = _player.mAllocatablePt;
 					visible = unallocatablePt > 0 ? true : false;
-					eBadge.SetCount(unallocatablePt, Define.COLOR_ALLOCATABLE_PT, false);
+					eBadge.SetCount(unallocatablePt, Consts.LightYellow, false);
 				}
 
 				eBadge.gameObject.SetActive(visible);

@@ -17,7 +17,7 @@ public class ProposalNormalLeagueMatch : Core.NetworkMessage
 	/// <summary>
 	/// 報酬
 	/// </summary>
-	public	List<ResultCareerAward>	rewards_list;
+	public	List<GetItem>			rewards_list;
 	/// <summary>
 	/// リーグ成績
 	/// </summary>

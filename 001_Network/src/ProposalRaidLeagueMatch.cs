@@ -17,7 +17,7 @@ public class ProposalRaidLeagueMatch : Core.NetworkMessage
 	/// <summary>
 	/// 報酬
 	/// </summary>
-	public	List<ResultCareerAward>	rewards_list;
+	public	List<GetItem>			rewards_list;
 	/// <summary>
 	/// 次の試合のアウェイ側/ホーム側ユーザーID (無ければ null)
 	/// </summary>

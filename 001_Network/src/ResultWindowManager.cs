@@ -158,23 +158,23 @@ public class ResultWindowManager : MonoBehaviour
 			string fTimeText = string.Empty;
 			string eTimeText = string.Empty;
 
-			fName = MatchSceneData.GetInstance ().mFPlayerName [i];
-			eName = MatchSceneData.GetInstance ().mEPlayerName [i];
+			fName = MatchData.PlayerGoalNames [i];
+			eName = MatchData.OpponentGoalNames [i];
 
 			// The name arrays can hold null past the scorers. In that case the row text comes out
 			// null and the player entry at the same index is not touched.
 			if (fName != null) {
 
-				string playingYear = MatchSceneData.GetInstance ().mFPlayer [i].GetComponent<Player>().mPlayingYear;
+				string playingYear = MatchData.PlayerGoals [i].GetComponent<Player>().mPlayingYear;
 				fName = StringUtility.Format( TextDataManager.Change ("MSG_COMMON_T_PLAYERNAME"), new object[] { fName , playingYear });
-				fTimeText = StringUtility.Format (TextDataManager.Change ("MSG_MATICH_RESULT_T_GOAL_TIME_01"), new object[] { MatchSceneData.GetInstance ().mFPlayerGoalTime [i].ToString () });
+				fTimeText = StringUtility.Format (TextDataManager.Change ("MSG_MATICH_RESULT_T_GOAL_TIME_01"), new object[] { MatchData.PlayerGoalTimes [i].ToString () });
 				fCntWithName++;
 			}
 			
 			if (eName != null) {
-				string playingYear = MatchSceneData.GetInstance ().mEPlayer [i].GetComponent<Player>().mPlayingYear;
+				string playingYear = MatchData.OpponentGoals [i].GetComponent<Player>().mPlayingYear;
 				eName = StringUtility.Format( TextDataManager.Change ("MSG_COMMON_T_PLAYERNAME"), new object[] { eName , playingYear });
-				eTimeText = StringUtility.Format (TextDataManager.Change ("MSG_MATICH_RESULT_T_GOAL_TIME_01"), new object[] { MatchSceneData.GetInstance ().mEPlayerGoalTime [i].ToString () });
+				eTimeText = StringUtility.Format (TextDataManager.Change ("MSG_MATICH_RESULT_T_GOAL_TIME_01"), new object[] { MatchData.OpponentGoalTimes [i].ToString () });
 				eCntWithName++;
 			}
 
@@ -185,8 +185,8 @@ public class ResultWindowManager : MonoBehaviour
 
 			// A scorer slot with no player object hides the rarity icon. So does a rarity image
 			// that fails to set.
-			setRarity (ref MatchSceneData.GetInstance ().mFPlayer [i], ref ePlayerPointPanael, i);
-			setRarity (ref MatchSceneData.GetInstance ().mEPlayer [i], ref eOpponentPointPanel, i);
+			setRarity (ref MatchData.PlayerGoals [i], ref ePlayerPointPanael, i);
+			setRarity (ref MatchData.OpponentGoals [i], ref eOpponentPointPanel, i);
 
 			// tmpBlankPos records the first row that is empty on both sides, but only while it
 			// still equals maxPoint. It is never read after the loop.
@@ -401,8 +401,8 @@ public class ResultWindowManager : MonoBehaviour
 		MenuCommon.Instance.ChangeMenuType (MenuCommon.MENU_TYPE.NORETURN_NOFOOTER);
 		MenuCommon.Instance.SetOnButtonClickReturnCallback (MenuCommon.Instance.DefaultOnButtonClickReturn);
 
-		int playerPoint = MatchSceneData.GetInstance ().mUserTeamPoint;
-		int opponentPoint = MatchSceneData.GetInstance ().mOpponentTeamPoint;
+		int playerPoint = MatchData.PlayerScore;
+		int opponentPoint = MatchData.OpponentScore;
 
 		//テキストの書き換え
 		ePlayerPoint.text = StringUtility.Format( TextDataManager.Change ("MSG_MATCH_RESULT_D_LAYOUT_42"), new object[] { playerPoint.ToString () });
@@ -421,19 +421,19 @@ public class ResultWindowManager : MonoBehaviour
 			eDrawObj.SetActive (true);
 		}
 
-		int fLength = MatchSceneData.GetInstance ().mFPlayer.Length;
+		int fLength = MatchData.PlayerGoals.Length;
 		// eLength starts from mFPlayer's length, not mEPlayer's, and is never read after this
 		// point; only fLength and blankPos reach setScrollingArea.
-		int eLength = MatchSceneData.GetInstance ().mFPlayer.Length;
-		int blankPos = MatchSceneData.GetInstance ().mFPlayer.Length;
+		int eLength = MatchData.PlayerGoals.Length;
+		int blankPos = MatchData.PlayerGoals.Length;
 
 		// The row count is clamped to the shorter of the two scorer arrays, so setScrollingArea
 		// can index both arrays without running past the end of either. blankPos keeps the
 		// unclamped mFPlayer length.
-		if (MatchSceneData.GetInstance ().mFPlayer.Length != MatchSceneData.GetInstance ().mEPlayer.Length) {
-			if (MatchSceneData.GetInstance ().mEPlayer.Length < fLength) {
-				fLength = MatchSceneData.GetInstance ().mEPlayer.Length;
-				eLength = MatchSceneData.GetInstance ().mEPlayer.Length;
+		if (MatchData.PlayerGoals.Length != MatchData.OpponentGoals.Length) {
+			if (MatchData.OpponentGoals.Length < fLength) {
+				fLength = MatchData.OpponentGoals.Length;
+				eLength = MatchData.OpponentGoals.Length;
 			}
 		}
 
@@ -528,8 +528,8 @@ public class ResultWindowManager : MonoBehaviour
 					} else {
 
 						//UI用
-						int bm = MatchSceneData.GetInstance ().mUserTeamPoint;
-						int bs = MatchSceneData.GetInstance ().mOpponentTeamPoint;
+						int bm = MatchData.PlayerScore;
+						int bs = MatchData.OpponentScore;
 
 						int dbm = bm - bs;
 
@@ -616,7 +616,7 @@ public class ResultWindowManager : MonoBehaviour
 				new MessageFinishedRaidMatch (CallbackMessage, mTransactionKey, mLeagueId).Send ();
 			} else {
 				new MessageFinishedCareerMatch (CallbackMessage, mTransactionKey, mLeagueId, 0,
-					MatchSceneData.GetInstance ().mUserTeamPoint, MatchSceneData.GetInstance ().mOpponentTeamPoint).Send ();
+					MatchData.PlayerScore, MatchData.OpponentScore).Send ();
 			}
 			break;
 		case GameStateManager.GameMode.Cup:
@@ -901,7 +901,7 @@ public class ResultWindowManager : MonoBehaviour
 				MessageFinishedCareerMatch sendmsg = (MessageFinishedCareerMatch)msg;
 				if (sendmsg.IsSuccess) {
 					{
-						MatchSceneData.GetInstance ().mUserTeamPoint_plan = sendmsg.mPlayerPoint;
+						MatchData.PlayerPointPlan = sendmsg.mPlayerPoint;
 						CareerDataManager.Instance.SetSaveCareerMatchResponse (
 							sendmsg.mDraftStatus, sendmsg.mDraftScoreCount, sendmsg.mDraftPosCount,
 							sendmsg.mMatchRank, sendmsg.mDraftConnect, sendmsg.fResultCareerMissions
@@ -1084,8 +1084,8 @@ public class ResultWindowManager : MonoBehaviour
 			{
 				MessageFinishedRaidMatch sendmsg = (MessageFinishedRaidMatch)msg;
 				if (sendmsg.IsSuccess) {
-					MatchSceneData.GetInstance ().mUserTeamPoint_plan = sendmsg.mPlayerPoint;
-					MatchSceneData.GetInstance ().mOpponentTeamPoint_plan = sendmsg.mOpponentPoint;
+					MatchData.PlayerPointPlan = sendmsg.mPlayerPoint;
+					MatchData.OpponentPointPlan = sendmsg.mOpponentPoint;
 					CareerDataManager.Instance.SetCareerStatusResonse (sendmsg.mDraftRematchExpireTime,
 						sendmsg.mRaidPowerUpExpireTime,
 						sendmsg.mBestResultRarity,

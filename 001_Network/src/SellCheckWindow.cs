@@ -268,7 +268,7 @@ public class SellCheckWindow : MonoBehaviour
 				if (eItemType == Network.MessageSellItem.ItemType.DECK_MEMBER)
 				{
 					// ToDictionary throws if the server returns two footballers with the same id.
-					Dictionary<long, Network.ProductApi.Data.OwnedFootballerData> footballerList = serverData.mUserFootballers.ToDictionary(ownedFootballerData => ownedFootballerData.id);
+					Dictionary<long, OwnedFootballerData> footballerList = serverData.mUserFootballers.ToDictionary(ownedFootballerData => ownedFootballerData.id);
 					GameStateManager.mOwnedFootballerData.UpdateData(footballerList);
 					GameStateManager.UpdateTeamData(serverData.mUserTeams);
 				}

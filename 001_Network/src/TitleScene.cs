@@ -1253,7 +1253,7 @@ public class TitleScene : SceneBase
 		{
 			//「改造が疑われる端末で続行できません。」
 			//「アプリを終了します。」
-			GameObject dialog = DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change(StringTable.Get(22300)),
+			GameObject dialog = DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change(EncodedStrings.Get(22300)),
 				BaseDialog.ButtonType.Ok, (Dialog db, int result) =>
 				{
 				}, true);
@@ -1721,7 +1721,7 @@ public class TitleScene : SceneBase
 
 			// バージョン情報取得開始
 			case StartAfterState.GET_MASTER_PACKS:
-				bool is_download_resource = BootFlowManager.IsDownloadResource();
+				bool is_download_resource = A.bj.bwo();
 				if (is_download_resource)
 				{
 					new MessageGetMasterPacks( callbackMessage ).Send();
@@ -1932,7 +1932,7 @@ public class TitleScene : SceneBase
 					{
 						// 前処理なのでRegionのマスター情報しか読み込まない
 						m_startAfterState = StartAfterState.SET_UP_MASTER_INIT;
-						bool isDownloadResource = BootFlowManager.IsDownloadResource();
+						bool isDownloadResource = A.bj.bwo();
 						if (isDownloadResource)
 						{
 							new MessageGetMasterPacks( callbackMessage ).Send();

@@ -9,7 +9,7 @@ using Network;
 
 namespace LocalServer
 {
-	public sealed partial class Api
+	internal sealed partial class Api
 	{
 		//------------------------------------------------------------------------------
 		// Start-up, login and account

@@ -19,7 +19,7 @@ namespace LocalServer
 	/// "master_versions" (the master check of GetCheckData). A path that is not in the table
 	/// answers a plain success with those common keys.
 	/// </summary>
-	public sealed partial class Api
+	internal sealed partial class Api
 	{
 		private delegate StatusCode Handler(IDictionary request, Dictionary<string, object> reply);
 

@@ -19,7 +19,7 @@ namespace LocalServer
 	/// A table's version is a hash of its text, so it stays the same between sessions until the CSV
 	/// changes.
 	/// </summary>
-	public sealed class MasterData
+	internal sealed class MasterData
 	{
 		/// <summary>Smallest plain file the client reads as holding data.</summary>
 		private const int MIN_FILE_SIZE = 256;

@@ -157,16 +157,6 @@ namespace LocalServer
 			return Convert.ToInt64(value, CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>dic[key] as a number, or null when missing or null.</summary>
-		public static long? NullableLong(IDictionary dic, string key)
-		{
-			if (dic == null || !dic.Contains(key) || dic[key] == null)
-			{
-				return null;
-			}
-			return Long(dic, key);
-		}
-
 		/// <summary>dic[key] as a list; a JSON text holding a list is decoded. Null when missing.</summary>
 		public static List<object> ListOf(IDictionary dic, string key)
 		{

@@ -24,6 +24,20 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) : base(className) { }
 	}
 
+	// Code run on the Java UI thread (Activity.runOnUiThread); nothing runs it here.
+	public delegate void AndroidJavaRunnable();
+
+	// A C# object standing for a Java interface; Java never calls it here.
+	public class AndroidJavaProxy
+	{
+		public AndroidJavaProxy(string javaInterface) { }
+	}
+
+	// A Java exception passed on to C#; nothing throws it here.
+	public sealed class AndroidJavaException : Exception
+	{
+	}
+
 #pragma warning disable CS8981 // the engine's name
 	public struct jvalue
 	{

@@ -11,6 +11,7 @@ namespace A
 		/// </summary>
 		public enum ce
 		{
+			NONE = -1,
 			MISS,
 			GOOD,
 			GREAT,

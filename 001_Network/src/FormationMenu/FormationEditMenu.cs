@@ -187,7 +187,7 @@ namespace FormationMenu
 			// ロード開始
 			NowLoadingImage.Instance.SetProgressActive(false);
 			NowLoadingImage.Instance.SetTipsActive(true);
-			NowLoadingImage.Instance.SetTipsType(NowLoadingImage.TipsType.FORMATION_ETC);
+			NowLoadingImage.Instance.SetTipsType((int)NowLoadingImage.TipsType.FORMATION_ETC);
 			// ローディングイメージのフェードインが終了が完了->次へのコールバックを設定
 			NowLoadingImage.Instance.SetFadeInTimingCallback(InitTutorial);
 			NowLoadingImage.Instance.Enable();
@@ -1503,7 +1503,7 @@ namespace FormationMenu
 							// The opponent team is destroyed on every path in the server callback.
 							// The listed transaction and raid errors go straight back to the menu
 							// without choosing a scene per match type.
-							if(_result == FirstPlayAlias.TPL_DLG_YES)
+							if(_result == (int)BaseDialog.Result.Yes)
 							{
 							bool result = m_game.GiveUp( delegate( Core.NetworkMessage _message )
 							                            {
@@ -1570,7 +1570,7 @@ namespace FormationMenu
 								,BaseDialog.ButtonType.YesNo
 								,delegate(Dialog _dialog , int _result)
 								{	//--ダイアログのコールバック
-									if(_result == FirstPlayAlias.TPL_DLG_YES)
+									if(_result == (int)BaseDialog.Result.Yes)
 									{
 										TeamManager.mInstance.DestroyOpposingTeam();
 										
@@ -1651,7 +1651,7 @@ namespace FormationMenu
 								,delegate(Dialog _dialog , int _result)
 								{
 									//--ダイアログのコールバック
-									if(_result == FirstPlayAlias.TPL_DLG_YES)
+									if(_result == (int)BaseDialog.Result.Yes)
 									{
 										bool is_start = eTacticalList.eStartBtn.EntryAction(
 											delegate( bool _entry_result )
@@ -1682,7 +1682,7 @@ namespace FormationMenu
 											,BaseDialog.ButtonType.YesNoClose
 											,delegate(Dialog _dialog2 , int _result2)
 											{
-												if( _result2 == FirstPlayAlias.TPL_DLG_YES )
+												if( _result2 == (int)BaseDialog.Result.Yes )
 												{
 													mNext = STATE.END;
 													GameStateManager.iar = false;
@@ -1743,7 +1743,7 @@ namespace FormationMenu
 			string msg = "MSG_FORMATION_D_DECKCHECK_01";
 			DialogManager.mInstance.CallAppliDialogBase( TextDataManager.Change( msg ) , BaseDialog.ButtonType.YesNoClose , delegate( Dialog dialog , int result) 
 			{
-				if (result == FirstPlayAlias.TPL_DLG_YES)
+				if (result == (int)BaseDialog.Result.Yes)
 				{
 					StartButton startBtn = eTacticalList.eStartBtn;
 					int kind = -1; // 違反自体の個数
@@ -1789,7 +1789,7 @@ namespace FormationMenu
 						string resetMsg = "MSG_FORMATION_D_DECKCHECK_02";
 						DialogManager.mInstance.CallAppliDialogBase( TextDataManager.Change( resetMsg ) , BaseDialog.ButtonType.YesNoClose , delegate( Dialog dialog2 , int result2 ) 
 						{
-							if (result2 == FirstPlayAlias.TPL_DLG_YES)
+							if (result2 == (int)BaseDialog.Result.Yes)
 							{
 								//--デッキ初期化
 								TeamManager.mInstance.mEditTeam.Reset();

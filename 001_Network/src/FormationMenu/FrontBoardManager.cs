@@ -114,7 +114,7 @@ namespace FormationMenu
                 string playerFormat = TextDataManager.Change("MSG_FORMATION_T_POINT_01");
                 this.ePlayerScore.text = StringUtility.Format(playerFormat, new object[]
 				{
-					PlayerMatchData.mPlayerScore.ToString()
+					MatchData.PlayerScore.ToString()
 				});
                 this.SetEmblem(this.eOwnEmblem, true);
             }
@@ -123,7 +123,7 @@ namespace FormationMenu
                 string opposeFormat = TextDataManager.Change("MSG_FORMATION_T_POINT_03");
                 this.eOpposeScore.text = StringUtility.Format(opposeFormat, new object[]
 				{
-					PlayerMatchData.mOpponentScore.ToString()
+					MatchData.OpponentScore.ToString()
 				});
                 this.SetEmblem(this.eOppEmblem, false);
             }

@@ -107,7 +107,7 @@ public class HeaderParam : MonoBehaviour
 		}
 
 		m_bonusLabel.text = text;
-		m_bonusLabel.color = Define.COLOR_BONUS;
+		m_bonusLabel.color = COLOR.LIGHTBLUE;
 	}
 	//------------------------------------------------------------
 	//獲得可能ポイント
@@ -128,7 +128,7 @@ public class HeaderParam : MonoBehaviour
 		}
 
 		m_additionalLabel.text = text;
-		m_additionalLabel.color = Define.COLOR_ALLOCATABLE_PT;
+		m_additionalLabel.color = Consts.LightYellow;
 	}
 }
 

@@ -89,7 +89,7 @@ namespace FriendList {
 					// プレイヤー名称設定
 					if (e_TextItemNameSub != null) {
 						if (footballerData != null) {
-							e_TextItemNameSub.text = res.Close(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
+							e_TextItemNameSub.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), footballerData.name, footballerData.playing_year);
 						}
 						else {
 							e_TextItemNameSub.text = null;
@@ -148,7 +148,7 @@ namespace FriendList {
 
 			// 友達人数表示
 			if (e_TextItemHuman != null) {
-				e_TextItemHuman.text = res.Close(TextDataManager.Change("MSG_SNS_FRIEND_HCOUNT"), friend_count);
+				e_TextItemHuman.text = StringUtility.Format(TextDataManager.Change("MSG_SNS_FRIEND_HCOUNT"), friend_count);
 			}
 		}
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
 using Network;
-using Master;
+using A;
 
 namespace MiniGame
 {
@@ -11,7 +11,7 @@ namespace MiniGame
 	public class MiniGameManager : MonoBehaviour
 	{
 		/* ミニゲーム共通 */
-		private Master.MenuType m_gameType = Master.MenuType.NONE;
+		private MenuType m_gameType = MenuType.NONE;
 
 		// ヘッダー(スコアやタイマー表示)
 		public Header eHeader;
@@ -363,7 +363,7 @@ namespace MiniGame
 		}
 
 		// ゲームの種類指定
-		public void SetMenuType(Master.MenuType _type, bool _app_root_start = true)
+		public void SetMenuType(MenuType _type, bool _app_root_start = true)
 		{
 			// The UI is rebuilt only when the type changes, but the game settings and campaign ids
 			// are applied on every call.
@@ -452,7 +452,7 @@ namespace MiniGame
 		}
 
 		// アルファベット演出を開始
-		public void StartGradeEffect(Grade _grade, bool _side = false)
+		public void StartGradeEffect(ca.ce _grade, bool _side = false)
 		{
 			if (_side)
 			{
@@ -474,11 +474,11 @@ namespace MiniGame
 		public void ResetGradeEffect()
 		{
 			if (eGrade != null)
-				eGrade.ResetEffect(Grade.NONE);
+				eGrade.ResetEffect(ca.ce.NONE);
 
 			if (e_GradeInSide != null)
 			{
-				e_GradeInSide.ResetEffect(Grade.NONE);
+				e_GradeInSide.ResetEffect(ca.ce.NONE);
 			}
 		}
 
@@ -927,19 +927,19 @@ namespace MiniGame
 			switch (next_type)
 			{
 				// 基礎トレのレイアウト
-				case Master.MenuType.TRAINING:
+				case MenuType.TRAINING:
 					if (eRing)
 						eRing.gameObject.SetActive(true);
 					if (eButton)
 						eButton.gameObject.SetActive(true);
 					break;
 				// 日替わりR１のレイアウト
-				case Master.MenuType.DAILY_SHOT:
+				case MenuType.DAILY_SHOT:
 					if (eButton)
 						eButton.gameObject.SetActive(true);
 					break;
                 // 鬼ドリのレイアウト
-                case Master.MenuType.DAILY_HARDCHASER:
+                case MenuType.DAILY_HARDCHASER:
 						if (eButton)
 							eButton.gameObject.SetActive(true);
                         if (eCombo)
@@ -954,7 +954,7 @@ namespace MiniGame
                             eHardChaserLine.gameObject.SetActive(true);
                         break;
                 // 日替わりフリックのレイアウト
-                case Master.MenuType.DAILY_FLICK:
+                case MenuType.DAILY_FLICK:
 						if (eButton)
 							eButton.gameObject.SetActive(true);
 						if (eButton)
@@ -971,7 +971,7 @@ namespace MiniGame
 							eFlickNotice.gameObject.SetActive(true);
 						break;
 				// 日替わりキープのレイアウト
-				case Master.MenuType.DAILY_KEEP:
+				case MenuType.DAILY_KEEP:
 						if (eButton)
 							eButton.gameObject.SetActive(true);
 						if (eLongFeedGauge)
@@ -980,7 +980,7 @@ namespace MiniGame
 							eLongFeedTarget.gameObject.SetActive(true);
 						break;
                 // 日替わりリフティングのレイアウト
-                case Master.MenuType.DAILY_LIFTING:
+                case MenuType.DAILY_LIFTING:
 						if (eCombo)
 							eCombo.gameObject.SetActive(true);
 						if (eCombo)
@@ -1474,7 +1474,7 @@ namespace MiniGame
 			int score, 
 			int combo_bonus, 
 			int combo, 
-			Grade evaluation, 
+			ca.ce evaluation, 
 			bool chance_ball, 
 			bool trick_mode,
 			int trick_gauge_progress,
@@ -1504,7 +1504,7 @@ namespace MiniGame
 			int score,
 			int combo_bonus,
 			int combo,
-			Grade evaluation,
+			ca.ce evaluation,
 			bool chance_ball,
 			int chance_ball_rate,
 			bool goal = false)

@@ -424,7 +424,7 @@ namespace Scout
 
             if (eTextTotalNum != null && m_gachaUnitsList != null && m_gachaUnitsList[(int)m_modeId] != null)
             {
-                eTextTotalNum.text = ScoutManager.GetErrMsg(TextDataManager.Change("MSG_GACHADETAIL_T_13"), m_gachaUnitsList[(int)m_modeId].Length.ToString());
+                eTextTotalNum.text = StringUtility.Format(TextDataManager.Change("MSG_GACHADETAIL_T_13"), m_gachaUnitsList[(int)m_modeId].Length.ToString());
             }
 
             if ( eTextBtnFootballer != null )

@@ -1,0 +1,3 @@
+// SellBoxPanel, SellCheckWindow and SellListManager import this namespace; none of its types is left
+// in this code, so it is declared empty for the import to resolve.
+namespace Network.ProductApi.Request { }
