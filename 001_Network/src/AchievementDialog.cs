@@ -21,6 +21,7 @@ public class AchievementDialog : Dialog
 		UNGET,
 		ALREADY,
 		All,
+		NONE,
 	}
 
 	private enum State
@@ -241,7 +242,7 @@ public class AchievementDialog : Dialog
 			return;
 		}
 		m_is_close = true;
-		m_Result = (int)Result.CANCEL;
+		m_Result = (int)BaseDialog.Result.Close;
 		Sound.PlayCancelSE();
 	}
 
@@ -491,7 +492,7 @@ public class AchievementDialog : Dialog
 			case State.CLOSE:
 				m_state = State.END;
 				m_is_close = false;
-				m_Result = (int)Result.CANCEL;
+				m_Result = (int)BaseDialog.Result.Close;
 				Finish( m_Result );
 				return;
 		}

@@ -437,7 +437,7 @@ public class AchievementPanelInfo : MonoBehaviour
 
 			// The achievement list shows only a check mark, while the other lists show the claim
 			// time. If last_updated is missing or does not parse, nothing is shown.
-			if (m_listType == AchievementDialog.ListType.ACHIEVEMENT) {
+			if (m_listType == AchievementDialog.ListType.All) {
 				if (e_CheckMark != null) {
 					e_CheckMark.SetActive(true);
 				}

@@ -83,7 +83,7 @@ public class AchievementPanelList : MonoBehaviour
 	public void Awake()
 	{
 		string txt = string.Empty;
-		if (e_ListType == AchievementDialog.ListType.ACHIEVEMENT && eAllReceiveButtonText != null) {//一括受取りボタンのテキスト変更 
+		if (e_ListType == AchievementDialog.ListType.All && eAllReceiveButtonText != null) {//一括受取りボタンのテキスト変更 
 			txt = "MSG_ACHIEVEMENT_B_GET";
 			txt = TextDataManager.Change(txt);
 			eAllReceiveButtonText.text = txt;
@@ -298,7 +298,7 @@ public class AchievementPanelList : MonoBehaviour
 			// GridLayoutGroup is turned off so these manual positions stay; layout must be
 			// non-null here.
 			if (andata.category == (int)GameDefine.ACHIEVEMENT_CATEGORY.STELLA 
-				&& e_ListType == AchievementDialog.ListType.ACHIEVEMENT) {
+				&& e_ListType == AchievementDialog.ListType.All) {
 
 				layout.enabled = false;
 
@@ -492,7 +492,7 @@ public class AchievementPanelList : MonoBehaviour
                 // The window starts two rows above the top, so MAX_DRAW_NUM panels cover the
                 // visible rows plus a margin.
                 int num = eScrollTop - 2 + i; //eScrollTopは小数点以下切捨て、-2は一画面を2パネルとしているのを表現するためのもの
-				if( e_ListType == AchievementDialog.ListType.ACHIEVEMENT ){
+				if( e_ListType == AchievementDialog.ListType.All ){
 					num--;	//先頭に用意しているタイトル描画用のパネルの表示位置分ずらす
 				}
 

@@ -773,7 +773,7 @@ public class AsyncAssetBundleDownload : MonoBehaviour
 		SaveDataManager.Save();
 
 		// Deletes only files with the download extension, and resets the resolution setting first.
-		string path = AssetBundleLoader.LOCAL_PATH_DOWNLOAD;
+		string path = PathUtil.GetSaveDirectoryPath();
 		System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo( path );
 
 		if( directoryInfo.Exists )

@@ -17,6 +17,14 @@ public class AwardPanel : MonoBehaviour
         public int is_new_footballer = 0;
     };
 
+    /// <summary>
+    /// ITEM_PARAM.is_new_footballer の値; NONE shows no NEW badge.
+    /// </summary>
+    public enum NEW_FOOTBALLER_TYPE : int
+    {
+        NONE = 0,
+    }
+
 	//フットボーラーの画像ICON
 	public UnityEngine.UI.RawImage eIconImage;
 	//国籍icon

@@ -11,8 +11,7 @@ public class CS_CtoC_Dribble : CutScene {
 		yield return StartCoroutine(SelectAttackers());
 		yield return StartCoroutine(SetDialogues());
 		yield return StartCoroutine(PrecacheFont());
-		// Unlike the counter scene, an extra argument of 1 is passed to mob selection.
-		SelectMobPlayer(CutSceneType.Normal,1);
+		SelectMobPlayer(CutSceneType.Normal);
 		Positioning();
 	}
 

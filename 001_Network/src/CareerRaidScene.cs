@@ -865,8 +865,8 @@ public class CareerRaidScene : SceneBaseInMenuCommon
     private void createCareerOpponentTeam(){
         CareerDataManager cm = CareerDataManager.Instance;
 
-        MatchResultData.mOpponentEmblemId = cm.mEmblemNo;
-        MatchResultData.mOpponentDivisionId = 0;
+        MatchData.OpponentEmblemId = cm.mEmblemNo;
+        MatchData.OpponentDivisionId = 0;
 
         OfficialGameNpcClubId npcData = CareerDataManager.Instance.GetNpcClubStatus();
 

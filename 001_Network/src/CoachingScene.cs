@@ -297,7 +297,7 @@ public class CoachingScene : SceneBaseInMenuCommon
             e_CampaignTelopScroll.AddString(text);
 
             // テロップを開始する
-            e_CampaignTelopScroll.startTelop();
+            e_CampaignTelopScroll.startTelop(0);
         }
     }
 
@@ -308,7 +308,7 @@ public class CoachingScene : SceneBaseInMenuCommon
     private void SendMessageGetUserItemStacks()
     {
         m_is_message_get_user_itemstack = false;
-        int itemtype = (int)ItemDataManager.TYPE.COACH_ALL;
+        int itemtype = (int)ItemCategoryId.COACH;
         
         new MessageGetUserItemStacks(CallbackMessageGetUserItemStacks, itemtype, null).Send();
     }

@@ -33,26 +33,26 @@ public class CupRankingPanel : MonoBehaviour {
 			}
 
 			//クラブ名
-			transform.Find("Text_UserName").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_07").Embed(info.other_user.club_name);
+			transform.Find("Text_UserName").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_07"), info.other_user.club_name);
 			//試合結果（○勝●敗△分）
-			transform.Find("Text_Win").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_14").Embed(info.other_result.win_count);
-			transform.Find("Text_Draw").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_15").Embed(info.other_result.draw_count);
-			transform.Find("Text_Lose").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_16").Embed(info.other_result.lose_count);
+			transform.Find("Text_Win").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_14"), info.other_result.win_count);
+			transform.Find("Text_Draw").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_15"), info.other_result.draw_count);
+			transform.Find("Text_Lose").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_16"), info.other_result.lose_count);
 			//総得失点
 			if(info.other_result.score_diff == 0) {
 				// Zero is written as a bare "0" and never goes through a signed format.
 				transform.Find("Text_Score").GetComponent<Text>().text = "0";
 			}
 			else if(info.other_result.score_diff > 0) {
-				transform.Find("Text_Score").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_17").Embed(info.other_result.score_diff);
+				transform.Find("Text_Score").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_17"), info.other_result.score_diff);
 			}
 			else {
 				// A negative difference is shown by its size under the D_18 format. For example,
 				// -2 is shown as 2.
-				transform.Find("Text_Score").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_18").Embed(-(info.other_result.score_diff));
+				transform.Find("Text_Score").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_18"), -(info.other_result.score_diff));
 			}
 			//勝ち点数
-			transform.Find("Text_Pts").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_19").Embed(info.other_result.GetPoints());
+			transform.Find("Text_Pts").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_19"), info.other_result.GetPoints());
 
 			//エンブレム
 			GameObject emblem = transform.Find("Emblem").gameObject;
@@ -106,7 +106,7 @@ public class CupRankingPanel : MonoBehaviour {
 
 
 			//クラブ名
-			transform.Find("Text_UserName").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_07").Embed(user_data.club_name);
+			transform.Find("Text_UserName").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_07"), user_data.club_name);
 			//試合結果（○勝●敗△分）
 			if(points == -1){
 				// Only points decides whether the statistics are blanked. When points is not -1,
@@ -118,22 +118,22 @@ public class CupRankingPanel : MonoBehaviour {
 				transform.Find("Text_Pts").GetComponent<Text>().text  = "";
 			}
 			else{
-				transform.Find("Text_Win").GetComponent<Text>().text  = TextDataManager.Change("MSG_CUPRANKING_D_14").Embed(win);
-				transform.Find("Text_Draw").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_15").Embed(draw);
-				transform.Find("Text_Lose").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_16").Embed(lose);
+				transform.Find("Text_Win").GetComponent<Text>().text  = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_14"), win);
+				transform.Find("Text_Draw").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_15"), draw);
+				transform.Find("Text_Lose").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_16"), lose);
 				//総得失点
 				if(score == 0) {
 					// Unlike the CupRanking variant, zero goes through the D_17 format here.
-					transform.Find("Text_Score").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_17").Embed(0);
+					transform.Find("Text_Score").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_17"), 0);
 				}
 				else if(score > 0) {
-					transform.Find("Text_Score").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_17").Embed(score);
+					transform.Find("Text_Score").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_17"), score);
 				}
 				else {
-					transform.Find("Text_Score").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_18").Embed(-score);
+					transform.Find("Text_Score").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_18"), -score);
 				}
 				//勝ち点数
-				transform.Find("Text_Pts").GetComponent<Text>().text = TextDataManager.Change("MSG_CUPRANKING_D_19").Embed(win*3 + draw*1);
+				transform.Find("Text_Pts").GetComponent<Text>().text = StringUtility.Format(TextDataManager.Change("MSG_CUPRANKING_D_19"), win*3 + draw*1);
 			}
 			
 

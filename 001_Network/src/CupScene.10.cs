@@ -90,7 +90,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 								{
 									// A rank group of 0 means the player has no current cup
 									// matching that phase and type, so no grade can be named.
-									int rankGroup = this.getCurrentCupRankGroupByPhaseId( cupData.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
+									int rankGroup = this.getCurrentCupRankGroupByPhaseId( cupData.id, GameStateManager.mCurrentCupData.possibilityCupInfo, CupType.CUP );
 									if ( rankGroup != 0 )
 									{
 										// The rank group is used directly as an index into
@@ -139,10 +139,10 @@ public partial class CupScene : SceneBaseInMenuCommon
 									// The schedule of the lost cup is checked first; only when it
 									// yields no rank group does the lookup fall back to the next
 									// cup's entry phase.
-									int rankGroup = this.getCurrentCupRankGroupByScheduleId( cupSchedule.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
+									int rankGroup = this.getCurrentCupRankGroupByScheduleId( cupSchedule.id, GameStateManager.mCurrentCupData.possibilityCupInfo, CupType.CUP );
 									if( rankGroup == 0 )
 									{
-										rankGroup = this.getCurrentCupRankGroupByPhaseId( nextdata.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
+										rankGroup = this.getCurrentCupRankGroupByPhaseId( nextdata.id, GameStateManager.mCurrentCupData.possibilityCupInfo, CupType.CUP );
 									}
 
 									if(rankGroup != 0)
@@ -172,7 +172,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 								
 								if ( ts.TotalSeconds >= 0 )
 								{
-									int rankGroup = this.getCurrentCupRankGroupByPhaseId( data.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
+									int rankGroup = this.getCurrentCupRankGroupByPhaseId( data.id, GameStateManager.mCurrentCupData.possibilityCupInfo, CupType.CUP );
 									if ( rankGroup != 0 )
 									{
 										str = StringUtility.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });
@@ -201,7 +201,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 							if ( ts.TotalSeconds >= 0 )
 							{
-								int rankGroup = this.getCurrentCupRankGroupByPhaseId( curPhase.id, GameStateManager.mCurrentCupData.mValue, CupType.CUP );
+								int rankGroup = this.getCurrentCupRankGroupByPhaseId( curPhase.id, GameStateManager.mCurrentCupData.possibilityCupInfo, CupType.CUP );
 								if ( rankGroup != 0 )
 								{
 									str = StringUtility.Format(GameStateManager.GetAssistantMessage( "MSG_PHASERESULT_S_21" ), new object[]{ GRADE_WORD[rankGroup] });

@@ -109,8 +109,8 @@ public partial class CupScene : SceneBaseInMenuCommon {
 							if (!(m_lastCupResult[m_lastCupListId].IsPlayMatch()))
 							{
 								// 出場取り消し.
-								GameStateManager.mCurrentCupData.mFinishedCupInfo.finished_cup_result			= null;
-								GameStateManager.mCurrentCupData.mFinishedCupInfo.campaign_item					= null;
+								GameStateManager.mCurrentCupData.possibilityCupInfo.finished_cup_result			= null;
+								GameStateManager.mCurrentCupData.possibilityCupInfo.campaign_item					= null;
 
 								// Records the lost entry in local save data and saves at once, so
 								// the flag persists even if the app closes before the next save.
@@ -145,8 +145,8 @@ public partial class CupScene : SceneBaseInMenuCommon {
 						else
 						{
 							// 出場取り消し.
-							GameStateManager.mCurrentCupData.mFinishedCupInfo.finished_cup_result			= null;
-							GameStateManager.mCurrentCupData.mFinishedCupInfo.campaign_item					= null;
+							GameStateManager.mCurrentCupData.possibilityCupInfo.finished_cup_result			= null;
+							GameStateManager.mCurrentCupData.possibilityCupInfo.campaign_item					= null;
 							
 							Sound.Play(Sound.BGM.ID_006, true);
 							// チャレンジ杯

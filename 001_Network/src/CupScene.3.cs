@@ -467,17 +467,17 @@ public partial class CupScene : SceneBaseInMenuCommon
 			// directly as the stadium id.
 			if( phase_data.stadium_type == 0 )
 			{
-				GameStateManager.mCurrentCupData.aid = StadiumManager.GetRandomStadiumId( true );
+				GameStateManager.mCurrentCupData.stadium_type = StadiumManager.GetRandomStadiumId( true );
 			}
 			else
 			{
-				GameStateManager.mCurrentCupData.aid = phase_data.stadium_type;
+				GameStateManager.mCurrentCupData.stadium_type = phase_data.stadium_type;
 			}
 			// The experience rewards for win, lose and draw are copied onto the current cup data
 			// for the next match.
-			GameStateManager.mCurrentCupData.aie = phase_data.award_win_footballer_exp;
-			GameStateManager.mCurrentCupData.aif = phase_data.award_lose_footballer_exp;
-			GameStateManager.mCurrentCupData.aig = phase_data.award_draw_footballer_exp;
+			GameStateManager.mCurrentCupData.award_win_footballer_exp = phase_data.award_win_footballer_exp;
+			GameStateManager.mCurrentCupData.award_lose_footballer_exp = phase_data.award_lose_footballer_exp;
+			GameStateManager.mCurrentCupData.award_draw_footballer_exp = phase_data.award_draw_footballer_exp;
 		}
 
 		int disp_game_count = m_nowCupResult.GetDispGameCount( phase_num, phase_game_count );
@@ -612,15 +612,15 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			if( phase_data.stadium_type == 0 )
 			{
-				GameStateManager.mCurrentCupData.aid = StadiumManager.GetRandomStadiumId( true );
+				GameStateManager.mCurrentCupData.stadium_type = StadiumManager.GetRandomStadiumId( true );
 			}
 			else
 			{
-				GameStateManager.mCurrentCupData.aid = phase_data.stadium_type;
+				GameStateManager.mCurrentCupData.stadium_type = phase_data.stadium_type;
 			}
-			GameStateManager.mCurrentCupData.aie = phase_data.award_win_footballer_exp;
-			GameStateManager.mCurrentCupData.aif = phase_data.award_lose_footballer_exp;
-			GameStateManager.mCurrentCupData.aig = phase_data.award_draw_footballer_exp;
+			GameStateManager.mCurrentCupData.award_win_footballer_exp = phase_data.award_win_footballer_exp;
+			GameStateManager.mCurrentCupData.award_lose_footballer_exp = phase_data.award_lose_footballer_exp;
+			GameStateManager.mCurrentCupData.award_draw_footballer_exp = phase_data.award_draw_footballer_exp;
 		}
 
 		int disp_game_count = m_nowCupResult.GetDispGameCount( phase_num, phase_game_count );
@@ -700,15 +700,15 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			if( cup_schedule.stadium_type == 0 )
 			{
-				GameStateManager.mCurrentCupData.aid = StadiumManager.GetRandomStadiumId( true );
+				GameStateManager.mCurrentCupData.stadium_type = StadiumManager.GetRandomStadiumId( true );
 			}
 			else
 			{
-				GameStateManager.mCurrentCupData.aid = cup_schedule.stadium_type;
+				GameStateManager.mCurrentCupData.stadium_type = cup_schedule.stadium_type;
 			}
-			GameStateManager.mCurrentCupData.aie = cup_schedule.award_win_footballer_exp;
-			GameStateManager.mCurrentCupData.aif = cup_schedule.award_lose_footballer_exp;
-			GameStateManager.mCurrentCupData.aig = cup_schedule.award_draw_footballer_exp;
+			GameStateManager.mCurrentCupData.award_win_footballer_exp = cup_schedule.award_win_footballer_exp;
+			GameStateManager.mCurrentCupData.award_lose_footballer_exp = cup_schedule.award_lose_footballer_exp;
+			GameStateManager.mCurrentCupData.award_draw_footballer_exp = cup_schedule.award_draw_footballer_exp;
 		}
 
 		int disp_game_count = m_nowCupResult.GetDispGameCount( phase_num, phase_game_count );
@@ -793,18 +793,18 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			if( opponent_data.stadium_type == 0 )
 			{
-				GameStateManager.mCurrentCupData.aid = StadiumManager.GetRandomStadiumId( true );
+				GameStateManager.mCurrentCupData.stadium_type = StadiumManager.GetRandomStadiumId( true );
 			}
 			else
 			{
-				GameStateManager.mCurrentCupData.aid = opponent_data.stadium_type;
+				GameStateManager.mCurrentCupData.stadium_type = opponent_data.stadium_type;
 			}
 		}
 
 		// Tutorial matches give no experience.
-		GameStateManager.mCurrentCupData.aie = 0;
-		GameStateManager.mCurrentCupData.aif = 0;
-		GameStateManager.mCurrentCupData.aig = 0;
+		GameStateManager.mCurrentCupData.award_win_footballer_exp = 0;
+		GameStateManager.mCurrentCupData.award_lose_footballer_exp = 0;
+		GameStateManager.mCurrentCupData.award_draw_footballer_exp = 0;
 
 		//初回説明の場合は以下実行
 		FirstInfomationCupMenu( false );
@@ -927,15 +927,15 @@ public partial class CupScene : SceneBaseInMenuCommon
 		{
 			if( phase_data.stadium_type == 0 )
 			{
-				GameStateManager.mCurrentCupData.aid = StadiumManager.GetRandomStadiumId( true );
+				GameStateManager.mCurrentCupData.stadium_type = StadiumManager.GetRandomStadiumId( true );
 			}
 			else
 			{
-				GameStateManager.mCurrentCupData.aid = phase_data.stadium_type;
+				GameStateManager.mCurrentCupData.stadium_type = phase_data.stadium_type;
 			}
-			GameStateManager.mCurrentCupData.aie = phase_data.award_win_footballer_exp;
-			GameStateManager.mCurrentCupData.aif = phase_data.award_lose_footballer_exp;
-			GameStateManager.mCurrentCupData.aig = phase_data.award_draw_footballer_exp;
+			GameStateManager.mCurrentCupData.award_win_footballer_exp = phase_data.award_win_footballer_exp;
+			GameStateManager.mCurrentCupData.award_lose_footballer_exp = phase_data.award_lose_footballer_exp;
+			GameStateManager.mCurrentCupData.award_draw_footballer_exp = phase_data.award_draw_footballer_exp;
 		}
 
 		int disp_game_count = m_nowCupResult.GetDispGameCount( phase_num, phase_game_count );

@@ -597,7 +597,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				SetStateAndObj(STATE.WAIT_RESPONSE);
 				// カップ選択設定
 				GameStateManager.mCurrentCupData.cup_type = m_cupSelectPanelTypeList[m_cupSelectPanelId];
-				GameStateManager.mCurrentCupData.target_schedule_value = m_cupSelectPanelIdList[m_cupSelectPanelId];
+				GameStateManager.mCurrentCupData.scheduleValue = m_cupSelectPanelIdList[m_cupSelectPanelId];
 				// 対戦相手取得
 				new Network.MessageGetCupMatchOpponent(
 						new Core.NetworkMessage.MessageCallback(CallbackMessage),
@@ -630,13 +630,13 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 				// カップ選択設定
 				GameStateManager.mCurrentCupData.cup_type = CupType.TUTORIAL;
-				GameStateManager.mCurrentCupData.target_schedule_value = 1;
+				GameStateManager.mCurrentCupData.scheduleValue = 1;
 				TutorialCupOpponentData data = TutorialCupOpponentDataManager.Get(nowPhaseNum);
 				List<int> npcClubList = data.GetListNpcClubId();
 				SetTutorialCupNpcDataOpponent(npcClubList[npcPos]);
 
 				// データ設定
-				GameStateManager.mCurrentCupData.cup_match_result = m_nowCupResult;
+				GameStateManager.mCurrentCupData.mResult = m_nowCupResult;
 				// The tutorial match never asks the server for an opponent, so the appearance
 				// string is a fixed value and no other user is set as the opponent.
 				GameStateManager.mCurrentCupData.appearance = "00000000";
@@ -766,7 +766,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 
 			// データ設定
 			GameStateManager.mCurrentCupData.cup_type = m_cupSelectPanelTypeList[m_cupSelectPanelId];
-			GameStateManager.mCurrentCupData.target_schedule_value = m_cupSelectPanelIdList[m_cupSelectPanelId];
+			GameStateManager.mCurrentCupData.scheduleValue = m_cupSelectPanelIdList[m_cupSelectPanelId];
 			// ゲームステート設定
 			GameStateManager.mGameMode = GameStateManager.GameMode.Cup;
 			//画面遷移

@@ -19,7 +19,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 					GameStateManager.SetCurrentCupData(ret);
 
 					// 参加カップ情報取得
-					PossibilityCupInfo posCupInfo = GameStateManager.mCurrentCupData.posCupInfo;
+					PossibilityCupInfo posCupInfo = GameStateManager.mCurrentCupData.possibilityCupInfo;
 					// Any finished cup whose IsPlayMatch() is true blocks entry. The dialog is
 					// shown and the scene restarts from INIT instead of continuing with the
 					// request below.
@@ -67,7 +67,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 				MessageGetCupInfo ret = (MessageGetCupInfo)message;
 				if (ret.IsSuccess == true) {
 					m_nowCupResult = ret.mCurrentCupResult;
-					GameStateManager.mCurrentCupData.nowCupResult = m_nowCupResult;
+					GameStateManager.mCurrentCupData.mResult = m_nowCupResult;
 					// The selected cup is refreshed from the server reply so a following opponent
 					// request uses the server's schedule value.
 					m_selectCurrentCup.cup_type = ret.mCurrentCupResult.cup_type.Value;
@@ -132,10 +132,10 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			{
 				MessageGetCupMatchOpponent ret = (MessageGetCupMatchOpponent)message;
 				if (ret.IsSuccess == true) {
-					GameStateManager.mCurrentCupData.opponentData = new OpponentData(ret.mOpponent.other_user.GetConvertUserData(), ret.mOpponent.user_team, ret.mOpponent.user_footballers);
-					GameStateManager.mCurrentCupData.opponentMission = null;
-					GameStateManager.mCurrentCupData.opponentResult = ret.mOtherResult;
-					GameStateManager.mCurrentCupData.nowCupResult = m_nowCupResult;
+					GameStateManager.mCurrentCupData.mOpponentData = new OpponentData(ret.mOpponent.other_user.GetConvertUserData(), ret.mOpponent.user_team, ret.mOpponent.user_footballers);
+					GameStateManager.mCurrentCupData.mOpponentNpcClubData = null;
+					GameStateManager.mCurrentCupData.mOtherResult = ret.mOtherResult;
+					GameStateManager.mCurrentCupData.mResult = m_nowCupResult;
 					GameStateManager.mCurrentCupData.transactionKey = ret.mTransactionKey;
 					// The game mode and opponent user are set right after the scene change is
 					// requested and in the same frame, so the match scene sees Cup mode.
@@ -606,7 +606,7 @@ public partial class CupScene : SceneBaseInMenuCommon {
 			obj.e_Text_Title.GetComponent<Text>().text     = schedule_data.name;
 			obj.e_Text_Main_Info.GetComponent<Text>().text = schedule_data.description;
 
-			PossibilityCupInfo posCupInfo = GameStateManager.mCurrentCupData.posCupInfo;
+			PossibilityCupInfo posCupInfo = GameStateManager.mCurrentCupData.possibilityCupInfo;
 			bool isEnoughCondition = false;
 			CurrentCup currentCup = null;
 			// currentCup is read below only when a matching entry was found, since after the loop

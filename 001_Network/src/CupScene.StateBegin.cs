@@ -41,13 +41,13 @@ public partial class CupScene
 		}
 
 		// サーバー結果からカップ定義のみ移し替え
-		if (GameStateManager.mCurrentCupData.m_SendMyCupInfo != null)
+		if (GameStateManager.mCurrentCupData.possibilityCupInfo != null)
 		{
 			// m_posCupInfo is set only in this branch. The entry-term and last-result code below
 			// dereference it without a null check, so it must already hold a value from an earlier
 			// visit when this is null.
-			m_lastCupResult = GameStateManager.mCurrentCupData.m_SendMyCupInfo.finished_cup_result;
-			m_posCupInfo = GameStateManager.mCurrentCupData.m_SendMyCupInfo;
+			m_lastCupResult = GameStateManager.mCurrentCupData.possibilityCupInfo.finished_cup_result;
+			m_posCupInfo = GameStateManager.mCurrentCupData.possibilityCupInfo;
 
 			m_selectCurrentCup = null;
 		}

@@ -448,12 +448,12 @@ public partial class CupScene : SceneBaseInMenuCommon
                     }
                     else if (m_cupProgressState == CUP_STATE.BEGINNER)
                     {
-                        m_nowCupResult = GameStateManager.mCurrentCupData.mCupResult;
+                        m_nowCupResult = GameStateManager.mCurrentCupData.mResult;
                         SetPhasePanelBeginnersCup(out currentPanelNum);
                     }
                     else
                     {
-                        m_nowCupResult = GameStateManager.mCurrentCupData.mCupResult;
+                        m_nowCupResult = GameStateManager.mCurrentCupData.mResult;
                         switch (m_nowCupResult.cup_type.Value)
                         {
                             case 3:

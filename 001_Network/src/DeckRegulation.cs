@@ -187,6 +187,6 @@ public class DeckRegulation
 	public static string GetViolationText(List<RegulationCheck> list, TheGame game)
 	{
 		TheGame.MatchType match_type = (game != null) ? game.matchType : TheGame.MatchType.FriendlyMatch;
-		return GetViolationText(list, match_type, GameStateManager.mCurrentCupData.cupType, GameStateManager.mCurrentCupData.scheduleValue);
+		return GetViolationText(list, match_type, GameStateManager.mCurrentCupData.cup_type, GameStateManager.mCurrentCupData.scheduleValue);
 	}
 }

@@ -221,11 +221,13 @@ public class DeviceChangeView : MonoBehaviour {
 		Sound.PlayDecideSE();
 
 		int languageID = (int)SaveDataManager.Data.m_LanguageID;
-		API.GetTransferPasswordPageUri( API.StatusCode.OK, delegate(string url) {
+		new A.MessageGetJumpUrl( delegate(Core.NetworkMessage message) {
+			if (!message.IsSuccess) { return false; }
 			// The language ID is read at click time and appended as a query parameter on the page
 			// address.
-			UnityEngine.Application.OpenURL( url + "?lang=" + languageID );
-		});
+			UnityEngine.Application.OpenURL( ((A.MessageGetJumpUrl)message).mJumpUrl + "?lang=" + languageID );
+			return true;
+		}, (int)Network.StatusCode.OK ).Send();
 	}
 
 	/// <summary>

@@ -2434,7 +2434,7 @@ public class DialogManager : MonoBehaviour
 			case GuildCupCampaignType.SWEETAPPLE:
 				string suffix = CupScene.GetCampaignName( item.cup_campaign_type, item.achieve_hurdle );
 				string msgFormat = TextDataManager.Change("MSG_RESULT_S_CAMPAIGNAWARD_02");
-				stringMessage = msgFormat.Format(suffix);
+				stringMessage = StringUtility.Format(msgFormat, suffix);
 				break;
 			}
 
@@ -2605,15 +2605,15 @@ public class DialogManager : MonoBehaviour
 							{
 								if (string.IsNullOrEmpty(pcSpecData.name)) 
 								{
-									finalMessage = pcBaseMsg.Format(pcFootballerData.name, pcFootballerData.playing_year);
+									finalMessage = StringUtility.Format(pcBaseMsg, pcFootballerData.name, pcFootballerData.playing_year);
 								} else 
 								{
 									pcBaseMsg = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER_SP");
-									finalMessage = pcBaseMsg.Format(pcSpecData.name, pcFootballerData.name, pcFootballerData.playing_year);
+									finalMessage = StringUtility.Format(pcBaseMsg, pcSpecData.name, pcFootballerData.name, pcFootballerData.playing_year);
 								}
 							} else 
 							{
-								finalMessage = pcBaseMsg.Format(pcFootballerData.name, pcFootballerData.playing_year);
+								finalMessage = StringUtility.Format(pcBaseMsg, pcFootballerData.name, pcFootballerData.playing_year);
 							}
 						}
 						else
@@ -2622,7 +2622,7 @@ public class DialogManager : MonoBehaviour
 							if (itemData != null) 
 							{
 								string itemBaseMsg = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM");
-								finalMessage = itemBaseMsg.Format(itemData.name, awards [0].cnt);
+								finalMessage = StringUtility.Format(itemBaseMsg, itemData.name, awards [0].cnt);
 							}
 							
 						}

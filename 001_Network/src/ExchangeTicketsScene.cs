@@ -47,7 +47,7 @@ public class ExchangeTicketsScene : SceneBaseInMenuCommon {
 	protected override void terminate(){
 
 		if (eExchangeTicketsDialog != null) {
-			eExchangeTicketsDialog.Exit ();
+			eExchangeTicketsDialog.ExitProc ();
 		}
 
 		base.terminate ();

@@ -31,11 +31,11 @@ public class GameStartButton : MonoBehaviour
 			switch (this.game.matchType)
 			{
 			case TheGame.MatchType.RepresentationGame:
-				this.deckLimit.cupScheduleValue = GameStateManager.mCurrentCupData.cup_id;
+				this.deckLimit.cupScheduleValue = GameStateManager.mCurrentCupData.scheduleValue;
 				this.deckLimit.cupType = GameStateManager.mCurrentCupData.cup_type;
 				break;
 			case TheGame.MatchType.RegulationRepresentationGame:
-				this.deckLimit.regulationScheduleValue = GameStateManager.mCurrentCupData.cup_id;
+				this.deckLimit.regulationScheduleValue = GameStateManager.mCurrentCupData.scheduleValue;
 				break;
 			case TheGame.MatchType.CareerMatch:
 			case TheGame.MatchType.CareerRaidMatch:
@@ -66,12 +66,12 @@ public class GameStartButton : MonoBehaviour
 			CupData mCurrentCupData = GameStateManager.mCurrentCupData;
 			if (mCurrentCupData.cup_type == CupType.BEGINNER)
 			{
-				int cup_id = mCurrentCupData.cup_id;
+				int cup_id = mCurrentCupData.scheduleValue;
 				int phase_id = 0;
 				// With no target phase the beginner-cup phase is looked up with phase 0.
-				if (mCurrentCupData.target_phase.target_phase_id != null)
+				if (mCurrentCupData.mResult.target_phase_id != null)
 				{
-					phase_id = mCurrentCupData.target_phase.target_phase_id.Value;
+					phase_id = mCurrentCupData.mResult.target_phase_id.Value;
 				}
 				BeginnerCupPhaseData data = BeginnerCupPhaseDataManager.GetData(cup_id, phase_id);
 				int time_zone_type = data.time_zone_type;
@@ -249,7 +249,7 @@ public class GameStartButton : MonoBehaviour
 			}
 			if (cup_type == CupType.CUP || cup_type == CupType.REGULATION)
 			{
-				CurrentCup entryCup = GameStateManager.mCurrentCupData.cup_entry.GetEntryCup((int)GameStateManager.mCurrentCupData.cup_type);
+				CurrentCup entryCup = GameStateManager.mCurrentCupData.possibilityCupInfo.GetEntryCup((int)GameStateManager.mCurrentCupData.cup_type);
 				// A missing schedule value is stored as 0.
 				int? num = entryCup.target_schedule_value.Value;
 				SaveDataManager.Data.m_Regist_deck_num_cup_schedule_id = ((num != null) ? num.Value : 0);

@@ -1735,7 +1735,7 @@ public partial class GameStateManager : MonoBehaviour
 	// 最後に行ったカップ開催可否APIの結果
 	public static void SetCurrentCupData(MessageGetPossibilityCup msg)
 	{
-		mCurrentCupData.ahw.Set (msg);
+		mCurrentCupData.possibilityCupInfo.Set (msg);
 		SetEntryCupData (msg.mCurrentCups);
 	}
 

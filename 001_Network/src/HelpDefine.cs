@@ -184,5 +184,11 @@ public static class HelpDefine {
 		help_165,
 		help_166,
 		help_167,
+		/// <summary>
+		/// Topics named after their screen, appended after the numbered ones so that no value
+		/// shifts: the club house list, and the same list in release (sell) mode.
+		/// </summary>
+		CLUBHOUSE,
+		CLUBHOUSE_RELEASE,
 	}
 }

@@ -16,7 +16,7 @@ public class IapShopItemData : DataBase.DataBasis
 	public readonly int	quantity = 0;		//quantity
 	public readonly int	price = 0;		//price
 	public readonly int	price_tier = 0;		//price_tier
-	public readonly string	price_str = default(string);		//price_str
+	public string	price_str = default(string);		//price_str: replaced by the store listing's price at run time
 	public readonly string	image = default(string);		//image
 	public readonly int	assetbundle_no = 0;		//assetbundle_no
 

@@ -227,7 +227,7 @@ public class ItemDialog : Dialog
 			// m_messageText is either eMessageItemText or eMessageItemCenterText. The next two
 			// checks hide whichever of the two is not in use.
 			eMessageItemText.gameObject.SetActive(true);
-			m_messageText.text = TextDataManager.Change("MSG_FRIENDSHIP_T_ITEMINFO").Fill(message_item);
+			m_messageText.text = StringUtility.Format(TextDataManager.Change("MSG_FRIENDSHIP_T_ITEMINFO"), message_item);
 		}
 		if(eMessageItemText != null && eMessageItemText != m_messageText)
 		{
@@ -243,7 +243,7 @@ public class ItemDialog : Dialog
 		}
 		if(eTextConsumptionNumber != null && consumption.Length > 0)
 		{
-			eTextConsumptionNumber.text = TextDataManager.Change("MSG_SHOP_T_PURCHASE2_CLUBMONEY").Fill(consumptionNum);
+			eTextConsumptionNumber.text = StringUtility.Format(TextDataManager.Change("MSG_SHOP_T_PURCHASE2_CLUBMONEY"), consumptionNum);
 		}
 		else
 		{
@@ -266,7 +266,7 @@ public class ItemDialog : Dialog
 		}
 		if(eTextPossessionNumber != null && possession.Length > 0)
 		{
-			eTextPossessionNumber.text = TextDataManager.Change("MSG_SHOP_T_PURCHASE4_BFBCOIN").Fill(possessionNum);
+			eTextPossessionNumber.text = StringUtility.Format(TextDataManager.Change("MSG_SHOP_T_PURCHASE4_BFBCOIN"), possessionNum);
 		}
 		else
 		{
@@ -289,7 +289,7 @@ public class ItemDialog : Dialog
 		}
 		if(eTextAfterUseNumber != null && afterUse.Length > 0)
 		{
-			eTextAfterUseNumber.text = TextDataManager.Change("MSG_SHOP_T_PURCHASE6_CLUBMONEY").Fill(afterUseNum);
+			eTextAfterUseNumber.text = StringUtility.Format(TextDataManager.Change("MSG_SHOP_T_PURCHASE6_CLUBMONEY"), afterUseNum);
 		}
 		else
 		{
@@ -1487,10 +1487,10 @@ public class ItemDialog : Dialog
 			case ButtonType.PresentClose:
 			case ButtonType.SelectClose:
 				// Gift and pick wording differs from the purchase and sell quantity wording.
-				mInputNumberText.text = TextDataManager.Change("MSG_FRIENDSHIP_T_NUMSELECT").Fill(mInputNumber.ToString());
+				mInputNumberText.text = StringUtility.Format(TextDataManager.Change("MSG_FRIENDSHIP_T_NUMSELECT"), mInputNumber.ToString());
 				break;
 			default:
-				mInputNumberText.text = TextDataManager.Change("MSG_SHOP_T_BUYNUM").Fill(mInputNumber.ToString());
+				mInputNumberText.text = StringUtility.Format(TextDataManager.Change("MSG_SHOP_T_BUYNUM"), mInputNumber.ToString());
 				break;
 		}
 		mInput.text = mInputNumber.ToString();
@@ -1519,10 +1519,10 @@ public class ItemDialog : Dialog
 		{
 			case ButtonType.PresentClose:
 			case ButtonType.SelectClose:
-				mInputNumberText.text = TextDataManager.Change("MSG_FRIENDSHIP_T_NUMSELECT").Fill(mInputNumber.ToString());
+				mInputNumberText.text = StringUtility.Format(TextDataManager.Change("MSG_FRIENDSHIP_T_NUMSELECT"), mInputNumber.ToString());
 				break;
 			default:
-				mInputNumberText.text = TextDataManager.Change("MSG_SHOP_T_BUYNUM").Fill(mInputNumber.ToString());
+				mInputNumberText.text = StringUtility.Format(TextDataManager.Change("MSG_SHOP_T_BUYNUM"), mInputNumber.ToString());
 				break;
 		}
 		mInput.text = mInputNumber.ToString();

@@ -65,7 +65,7 @@ public class ItemManager : MonoBehaviour
 	/// Stores which ticket kinds may be listed, then opens the ticket list dialog. The callback
 	/// always reports false when the dialog closes.
 	/// </summary>
-	public void ItemUseTicket(bool player_ticket, bool user_ticket, bool guild_ticket,  ItemManager.Callback callback)
+	public void ItemUseTicket(bool player_ticket, bool user_ticket = false, bool guild_ticket = false,  ItemManager.Callback callback = null)
 	{
 		mPlayerTicket = player_ticket;
 		mUserTicket = user_ticket;
@@ -86,7 +86,7 @@ public class ItemManager : MonoBehaviour
 	{
 		// The youth-protection check runs first, and the shop opens only if it passes. If it is
 		// declined, false is reported without opening the shop.
-		if (drawType == ItemShopDialog.DrawType.YOUNG_PROTECT)
+		if (drawType == ItemShopDialog.DrawType.BELLEVO_POINT)
 		{
 			ItemShopDialog.ShowYoungProtectIfNeed(delegate() {
 				DialogManager.mInstance.CallShopListDialog (drawType, shop_item_id, delegate(Dialog dialog, int result){

@@ -55,18 +55,18 @@ public class ItemPresentScene : ItemBaseScene
 		setInfoText(TextDataManager.Change("MSG_FRIENDSHIP_T_PRESENTITEMGUID"));
 
 		// ON・OFFを無効に
-		if (this.eToggle[(int)TOGGLE_TYPE.ON] != null)
+		if (this.eToggle[(int)TOGGLE_TYPE.ITEM] != null)
 		{
 			// ON and OFF are switched off and disabled so that they can never be chosen on this
 			// screen.
-			this.eToggle[(int)TOGGLE_TYPE.ON].isOn = false;
-			this.eToggle[(int)TOGGLE_TYPE.ON].enabled = false;
+			this.eToggle[(int)TOGGLE_TYPE.ITEM].isOn = false;
+			this.eToggle[(int)TOGGLE_TYPE.ITEM].enabled = false;
 		}
 		
-		if (this.eToggle[(int)TOGGLE_TYPE.OFF] != null)
+		if (this.eToggle[(int)TOGGLE_TYPE.SELL] != null)
 		{
-			this.eToggle[(int)TOGGLE_TYPE.OFF].isOn = false;
-			this.eToggle[(int)TOGGLE_TYPE.OFF].enabled = false;
+			this.eToggle[(int)TOGGLE_TYPE.SELL].isOn = false;
+			this.eToggle[(int)TOGGLE_TYPE.SELL].enabled = false;
 		}
 
 		// 最初は0番がON

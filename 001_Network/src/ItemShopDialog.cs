@@ -576,6 +576,15 @@ public class ItemShopDialog : ShopBase
 		base.StartCoroutine(HelpWindowManager.mInstance.Open(helpID));
 	}
 
+	/// <summary>
+	/// A locked entry: shows why it cannot be bought.
+	/// </summary>
+	public void OnButtonClickLock(string message_id)
+	{
+		Sound.PlayCancelSE();
+		DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change(message_id), BaseDialog.ButtonType.Ok, null);
+	}
+
 	public void OnButtonClick(ShopItemData data, IapShopItemData iap_shop_item_data)
 	{
 		switch (this.m_state)

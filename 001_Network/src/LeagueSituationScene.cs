@@ -237,7 +237,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
                     m_rankTextArray[parameter.condition_value].Length > 0 &&
                     parameter.condition_value < m_rankTextArray.Length)
                 {
-                    rankText = TextDataManager.Change(m_rankTextArray[parameter.condition_value]).Format();
+                    rankText = StringUtility.Format(TextDataManager.Change(m_rankTextArray[parameter.condition_value]));
                 }
 
                 parameter.league_evaluation_type = i + 1;                          /* 条件種別 */
@@ -249,7 +249,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
                 // The condition value and any rank suffix are concatenated into one string and
                 // passed as the single {0} argument; condition_type must stay within
                 // m_conditionTextArray.
-                parameter.condition_string = TextDataManager.Change(m_conditionTextArray[parameter.condition_type]).Format(parameter.condition_value + rankText);
+                parameter.condition_string = StringUtility.Format(TextDataManager.Change(m_conditionTextArray[parameter.condition_type]), parameter.condition_value + rankText);
                 
                 CareerDataManager.Instance.mLeagueAwardList.Add(parameter);
             }
@@ -366,10 +366,10 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
                     parameter.condition_value < m_rankTextArray.Length &&
                     m_rankTextArray[parameter.condition_value].Length > 0)
                 {
-                    rankText = TextDataManager.Change(m_rankTextArray[parameter.condition_value]).Format();
+                    rankText = StringUtility.Format(TextDataManager.Change(m_rankTextArray[parameter.condition_value]));
                 }
 
-                parameter.condition_string = TextDataManager.Change(m_conditionTextArray[parameter.condition_type]).Format(parameter.condition_value + rankText);
+                parameter.condition_string = StringUtility.Format(TextDataManager.Change(m_conditionTextArray[parameter.condition_type]), parameter.condition_value + rankText);
                 
                 CareerDataManager.Instance.mLeagueAwardList.Add(parameter);
             }
@@ -408,8 +408,8 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
         if (result != null)
         {
             // リーグステップ
-            eLeagueStep.text = TextDataManager.Change("MSG_MATCH_BEFORE_T_MATCHCLASS_01")
-                .Format(
+            eLeagueStep.text = StringUtility.Format(
+                TextDataManager.Change("MSG_MATCH_BEFORE_T_MATCHCLASS_01"),
                     CareerDataManager.Instance.GetAreaName(),
                     CareerDataManager.Instance.GetLeagueName(),
                     CareerDataManager.Instance.mLeagueStepNum,
@@ -480,8 +480,8 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
                 lose = result.lose.Value;
             }
 
-            eScoreText.text = TextDataManager.Change("MSG_COMMON_T_RESULT02").Format(win, draw, lose);
-            eGdText.text = TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS").Format(strGoalDiff, point);
+            eScoreText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT02"), win, draw, lose);
+            eGdText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS"), strGoalDiff, point);
             int consecutiveVictory = 0;
 
             consecutiveVictory = result.consecutive_victory;
@@ -489,7 +489,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
             if (consecutiveVictory > 1)
             {
                 eStreakBase.SetActive(true);
-                eWinningText.text = TextDataManager.Change("MSG_GAME_T_WINNINGSTREAK_INFO").Format(consecutiveVictory);
+                eWinningText.text = StringUtility.Format(TextDataManager.Change("MSG_GAME_T_WINNINGSTREAK_INFO"), consecutiveVictory);
                 eWinningText.gameObject.SetActive(true);
             }
             else
@@ -501,8 +501,8 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
         else
         {
             // リーグステップ
-            eLeagueStep.text = TextDataManager.Change("MSG_MATCH_BEFORE_T_MATCHCLASS_01")
-                .Format(
+            eLeagueStep.text = StringUtility.Format(
+                TextDataManager.Change("MSG_MATCH_BEFORE_T_MATCHCLASS_01"),
                     CareerDataManager.Instance.GetAreaName(),
                     CareerDataManager.Instance.GetLeagueName(),
                     CareerDataManager.Instance.mLeagueStepNum,
@@ -539,15 +539,15 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
             int win = CareerDataManager.Instance.mWin;
             int draw = CareerDataManager.Instance.mDraw;
             int lose = CareerDataManager.Instance.mLose;
-            eScoreText.text = TextDataManager.Change("MSG_COMMON_T_RESULT02").Format(win, draw, lose);
-            eGdText.text = TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS").Format(strGoalDifference, point);
+            eScoreText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT02"), win, draw, lose);
+            eGdText.text = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS"), strGoalDifference, point);
             // This path never has streak data, so the streak banner is always hidden here.
             int consecutiveVictory = 0;
 
             if (consecutiveVictory > 1)
             {
                 eStreakBase.SetActive(true);
-                eWinningText.text = TextDataManager.Change("MSG_GAME_T_WINNINGSTREAK_INFO").Format(consecutiveVictory);
+                eWinningText.text = StringUtility.Format(TextDataManager.Change("MSG_GAME_T_WINNINGSTREAK_INFO"), consecutiveVictory);
                 eWinningText.gameObject.SetActive(true);
             }
             else
@@ -616,7 +616,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
         }
 
         CareerDataManager.Instance.mTeamName = teamName;
-        eTeamName.text = TextDataManager.Change("MSG_GAME_T_NEXTOPPONENT").Format(teamName);
+        eTeamName.text = StringUtility.Format(TextDataManager.Change("MSG_GAME_T_NEXTOPPONENT"), teamName);
 
         // The opponent's emblem overwrites the stored emblem; otherwise the value kept from
         // statusDataInit is used.
@@ -929,7 +929,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 
         string text = "MSG_GAME_D_RETIRE";
         text = TextDataManager.Change(text);
-        text = text.Format(CareerDataManager.Instance.GetLeagueName());
+        text = StringUtility.Format(text, CareerDataManager.Instance.GetLeagueName());
 
         DialogManager.mInstance.CallAppliDialogBase(
             text,

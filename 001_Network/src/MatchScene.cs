@@ -322,8 +322,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				m_tutorialStep = step;
 				m_isSecretaryMsg = false;
 			},
-			endButton,
-			isForwardDisplaymessage: true
+			endButton
 		);
 	}
 	/// <summary>
@@ -343,8 +342,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				maskSetting();
 				m_isSecretaryMsg = false;
 			},
-			true,
-			isForwardDisplaymessage: false
+			true
 		);
 	}
 	/// <summary>
@@ -815,7 +813,7 @@ public class MatchScene : SceneBaseInMenuCommon
 		if (m_type == Type.CUP)
 		{
 			CupData cup = GameStateManager.mCurrentCupData;
-			return cup.GetCupType() != CupType.TUTORIAL;
+			return cup.cup_type != CupType.TUTORIAL;
 		}
 		if (m_type == Type.CAREER_RAID || m_type == Type.CUP_WORLD || m_type == Type.GUILD)
 		{
@@ -851,7 +849,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			{
 				// The grade image uses index orderIndex-1. For example, an order index of 1 loads
 				// Grade00. Zero or less shows no image.
-				int orderIndex = (int)cup.GetOrderIndex();
+				int orderIndex = (int)cup.GetCurrentRank();
 				if (orderIndex > 0)
 				{
 					int listNo = orderIndex - 1;
@@ -1019,7 +1017,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			{
 				currentWeek = current.GetMatchMax();
 			}
-			if (cup.GetCupType() == CupType.CHALLENGE)
+			if (cup.cup_type == CupType.CHALLENGE)
 			{
 				description = StringUtility.Format(TextDataManager.Change("MSG_CUPTOP_T_01_CHALLENGECUP"), cup.GetName(), currentWeek, current.GetMatchMax());
 			}
@@ -1370,8 +1368,7 @@ public class MatchScene : SceneBaseInMenuCommon
 						delegate(Dialog dialog, int result)
 						{
 								// Nothing:
-						},
-						isForwardDisplaymessage: true 
+						}
 					);
 					m_readyState = ReadyState.IDLE;
 				}
@@ -1392,8 +1389,7 @@ public class MatchScene : SceneBaseInMenuCommon
 						delegate(Dialog dialog, int result)
 						{
 								// Nothing:
-						},
-						isForwardDisplaymessage: true 
+						}
 					);
 					m_readyState = ReadyState.IDLE;
 				} else { // あらヤダ、P足りないじゃない
@@ -1434,8 +1430,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				delegate(Dialog dialog, int result)
 				{
 						// Nothing:
-				},
-				isForwardDisplaymessage: true 
+				}
 			);
 			// GO_BACK waits until this dialog is closed before it leaves the scene.
 			m_readyState = ReadyState.GO_BACK;
@@ -1500,8 +1495,7 @@ public class MatchScene : SceneBaseInMenuCommon
 					{
 						m_readyState = ReadyState.IDLE; //キャンセル選んだので試合前のステートに戻る
 					}
-				},
-				isForwardDisplaymessage: true 
+				}
 			);
 			// Set after the dialog call on purpose. The callback runs only on a later tap, and its
 			// state must replace WAIT_DIALOG, not be replaced by it.
@@ -1585,7 +1579,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			else if (GameStateManager.mGameMode == GameStateManager.GameMode.Cup) // カップにいく
 			{
 				// The first free-select cup match of the tutorial sets mIsYaocho.
-				if (GameStateManager.mCurrentCupData.cupType == CupType.TUTORIAL 
+				if (GameStateManager.mCurrentCupData.cup_type == CupType.TUTORIAL 
 					&& SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_1_END") == false) {
 					game.mIsYaocho = true;
 				}
@@ -1691,8 +1685,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				delegate(Dialog dialog, int result)
 				{
 					SceneChanger.Instance.SceneChange(UnionCupDataManager.mUnionCupTopMenuFromScene, true);
-				},
-				isForwardDisplaymessage: true 
+				}
 			);
 		}
 		else
@@ -1753,8 +1746,7 @@ public class MatchScene : SceneBaseInMenuCommon
 									SceneChangeReset();
 									SceneChanger.Instance.SceneChange(nextScene, true);
 								}
-							},
-							isForwardDisplaymessage: true
+							}
 						);
 					}
 					m_readyState = ReadyState.IDLE;
@@ -1800,8 +1792,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			BaseDialog.ButtonType.Ok,
 			delegate(Dialog dialog, int result)
 			{
-			},
-			isForwardDisplaymessage: true
+			}
 		);
 	}
 	
@@ -1864,10 +1855,10 @@ public class MatchScene : SceneBaseInMenuCommon
 		// Guild points gained are the current value minus the value saved before the refresh. For
 		// example, 120 - 100 gives 20.
 		guildPoint = (user.guild_point - beforeRefineUser.guild_point);
-		if ((MatchData.DropItem != null && MatchData.DropItem.get_result != (int)GetItem.SendType.INVALID) || guildPoint > 0)
+		if ((MatchData.DropItem != null && MatchData.DropItem.get_result != (int)GetItem.SendType.NONE) || guildPoint > 0)
 		{
 			int count = 0;
-			bool displayAward = MatchData.DropItem != null && MatchData.DropItem.get_result != (int)GetItem.SendType.INVALID && true;
+			bool displayAward = MatchData.DropItem != null && MatchData.DropItem.get_result != (int)GetItem.SendType.NONE && true;
 			if (displayAward)
 			{
 				count++;
@@ -2196,7 +2187,7 @@ public class MatchScene : SceneBaseInMenuCommon
 			}
 			break;
 		case GameStateManager.GameMode.Cup:
-			switch (GameStateManager.mCurrentCupData.cupType)
+			switch (GameStateManager.mCurrentCupData.cup_type)
 			{
 			case CupType.CUP:
 				game.matchType = TheGame.MatchType.RepresentationGame;
@@ -2342,7 +2333,7 @@ public class MatchScene : SceneBaseInMenuCommon
 	{
 		MatchData.OpponentEmblemId = GameStateManager.mCurrentCupData.mOpponentData.user.emblem_item_id.Value;
 		MatchData.OpponentDivisionId = GameStateManager.mCurrentCupData.mOpponentData.user.division_id;
-		NpcClubData npc = GameStateManager.mCurrentCupData.npc_club_data;
+		NpcClubData npc = GameStateManager.mCurrentCupData.mOpponentNpcClubData;
 		if (npc != null)
 		{
 			int nationalityId = GameStateManager.mUserData.mValue.nationality_id.Value;
@@ -2417,8 +2408,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				delegate(Dialog dialog, int result)
 				{
 					GoToCupScene();
-				},
-				isForwardDisplaymessage: true 
+				}
 			);
 			// Returns true because the dialog handles the missing schedule. The state stays at
 			// WAIT_NETWORK_MESSAGE until the scene changes.
@@ -2484,8 +2474,7 @@ public class MatchScene : SceneBaseInMenuCommon
 				delegate(Dialog dialog, int result)
 				{
 					SceneChanger.Instance.SceneChange(UnionCupDataManager.mUnionCupTopMenuFromScene, true);
-				},
-				isForwardDisplaymessage: true 
+				}
 			);
 			m_readyState = ReadyState.IDLE;
 		}
@@ -2623,8 +2612,7 @@ public class MatchScene : SceneBaseInMenuCommon
 					callTutorialSecretaryDialog2070();
 				}
 			},
-			false,
-			isForwardDisplaymessage: false
+			false
 		);
 	}
 	public void SetTutorialButtonObject(GameObject tutorialObj, GameObject baseButtonObj) {

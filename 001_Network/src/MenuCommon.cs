@@ -1122,7 +1122,7 @@ public partial class MenuCommon : MonoBehaviour
             break;
         case MENU_TYPE.ADVERTISE:
             m_advertiseTelopManager.CreateMessage();
-            m_advertiseTelopManager.StartAdvertiseTelop();
+            m_advertiseTelopManager.StartAdvertiseTelop(0);
             break;
         case MENU_TYPE.FORMATION:
             break;

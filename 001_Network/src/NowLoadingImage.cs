@@ -244,7 +244,7 @@ public class NowLoadingImage : MonoBehaviour
 	/// <param name="percent">Percent.</param>
 	public void SetProgress(int percent)
 	{
-		m_percentText.text = TextDataManager.Change("MSG_LOADING_T_PERCENT").FormatWith(percent);
+		m_percentText.text = StringUtility.Format(TextDataManager.Change("MSG_LOADING_T_PERCENT"), percent);
 	}
 
 	/// <summary>

@@ -115,7 +115,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		}
 		if(nationalityData != null)
 		{
-			eTextCountryOfCitizenship.text = TextDataManager.Change("MSG_REGISTRATION_T_NATIONALITY_ABOUT").xInFormat(nationalityData.name);
+			eTextCountryOfCitizenship.text = StringUtility.Format(TextDataManager.Change("MSG_REGISTRATION_T_NATIONALITY_ABOUT"), nationalityData.name);
 		}
 
 		// Every step starts masked; each selection callback unmasks the next one.
@@ -204,7 +204,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		{
 			var param = new SelectWindowDialog.DataParam();
 			param.id = areaDataArray[ i ].id;
-			param.name =  TextDataManager.Change("MSG_DIVSELECT_T_04").xInFormat(areaDataArray[ i ].name);
+			param.name =  StringUtility.Format(TextDataManager.Change("MSG_DIVSELECT_T_04"), areaDataArray[ i ].name);
 			param.text = TextDataManager.Change("MSG_DIVSELECT_T_02");
 			dataParamList.Add( param );
 		}
@@ -240,7 +240,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 					eHometownButton.interactable = true;
 					mAreaId = window.GetToggleId();
 					AreaData areaData = AreaDataManager.Get( mAreaId );
-					eInputCityText.text = TextDataManager.Change("MSG_REGISTRATION_T_CITY_ABOUT").xInFormat(areaData.name);
+					eInputCityText.text = StringUtility.Format(TextDataManager.Change("MSG_REGISTRATION_T_CITY_ABOUT"), areaData.name);
 					// The state only moves forward; choosing a city again later does not relock
 					// later steps.
 					if(mState == State.InputCity)
@@ -267,7 +267,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		for (int i = 0; i < hometownList.Length; i++) {
 			var param = new SelectWindowDialog.DataParam();
 			param.id = hometownList [i].id;
-			param.name = TextDataManager.Change ("MSG_DIVSELECT_T_08").xInFormat (hometownList [i].name);
+			param.name = StringUtility.Format(TextDataManager.Change ("MSG_DIVSELECT_T_08"), hometownList [i].name);
 			param.text = TextDataManager.Change ("MSG_DIVSELECT_T_06");
 			dataParamList.Add (param);
 		}
@@ -296,7 +296,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 					eInputClubNameText.interactable = true;
 					if(hometown != null)
 					{
-						eInputHomeTownText.text = TextDataManager.Change("MSG_REGISTRATION_T_HOMETOWN_ABOUT").xInFormat(hometown.name);
+						eInputHomeTownText.text = StringUtility.Format(TextDataManager.Change("MSG_REGISTRATION_T_HOMETOWN_ABOUT"), hometown.name);
 					}
 					// The first hometown choice unlocks both name fields at once, fills in their
 					// defaults and shows the Yes button.
@@ -345,7 +345,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		if (!IsInputCheck())
 		{
 			DialogManager.mInstance.CallAppliDialogBase(
-				TextDataManager.Change("MSG_USERSETTINGS_D_ERROR").xInFormat(),
+				StringUtility.Format(TextDataManager.Change("MSG_USERSETTINGS_D_ERROR")),
 				BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result) {  }, true, null, false);
 			return;
 		}
@@ -355,7 +355,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		if (!NgWordDataManager.IsValid(mClubName.Replace("\r", string.Empty).Replace("\n", string.Empty)) ||
 			!NgWordDataManager.IsValid(mChatName.Replace("\r", string.Empty).Replace("\n", string.Empty))) {
 			DialogManager.mInstance.CallAppliDialogBase(
-				TextDataManager.Change("MSG_COMMON_NGWORD").xInFormat(),
+				StringUtility.Format(TextDataManager.Change("MSG_COMMON_NGWORD")),
 				BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result) {  }, true, null, false);
 			return;
 		}
@@ -363,7 +363,7 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		if (!GameCommonManager.IsStringWordCheck(mClubName) || !GameCommonManager.IsStringWordCheck(mChatName))
 		{
 			DialogManager.mInstance.CallAppliDialogBase(
-				TextDataManager.Change("MSG_COMMON_D_NGWORD_02").xInFormat(),
+				StringUtility.Format(TextDataManager.Change("MSG_COMMON_D_NGWORD_02")),
 				BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result) {  }, true, null, false);
 			return;
 		}
@@ -424,19 +424,19 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		}
 		if(nationalityData != null)
 		{
-			eDialogCountryOfCitizenshipText.text = TextDataManager.Change("MSG_REGISTRATION_T_NATIONALITY_ABOUT").xInFormat(nationalityData.name);
+			eDialogCountryOfCitizenshipText.text = StringUtility.Format(TextDataManager.Change("MSG_REGISTRATION_T_NATIONALITY_ABOUT"), nationalityData.name);
 		}
 		AreaData areaData = AreaDataManager.Get( mAreaId );
-		eDialogCityText.text = TextDataManager.Change("MSG_REGISTRATION_T_CITY_ABOUT").xInFormat(areaData.name);
+		eDialogCityText.text = StringUtility.Format(TextDataManager.Change("MSG_REGISTRATION_T_CITY_ABOUT"), areaData.name);
 
 		HometownData hometownData = HometownDataManager.Get( mHometownId );
 		if(hometownData != null)
 		{
-			eDialogHomeTownText.text = TextDataManager.Change("MSG_REGISTRATION_T_HOMETOWN_ABOUT").xInFormat(hometownData.name);
+			eDialogHomeTownText.text = StringUtility.Format(TextDataManager.Change("MSG_REGISTRATION_T_HOMETOWN_ABOUT"), hometownData.name);
 		}
 
-		eDialogClubNameText.text = TextDataManager.Change("MSG_REGISTRATION_T_CLUBNAME_ABOUT").xInFormat(mClubName);
-		eDialogChatNameText.text = TextDataManager.Change("MSG_REGISTRATION_T_CHATNAME_ABOUT").xInFormat(mChatName);
+		eDialogClubNameText.text = StringUtility.Format(TextDataManager.Change("MSG_REGISTRATION_T_CLUBNAME_ABOUT"), mClubName);
+		eDialogChatNameText.text = StringUtility.Format(TextDataManager.Change("MSG_REGISTRATION_T_CHATNAME_ABOUT"), mChatName);
 	}
 
 	public void OnButtonYes()

@@ -110,6 +110,61 @@ public class PlayerPanel : PlayerFacePanel
 	public bool IsStudyingAbroad{ get { return m_isStudyingAbroad; } }
 	public bool IsTrading { get { return m_isTrading; } }
 
+	//レンタル選手
+	public int m_Index = 0;							//レンタル一覧での番号
+	private CupHelper m_helper = null;
+	private RentalPlayer m_rentalPlayer = null;
+	private bool m_isFriend = false;
+
+	/// <summary>
+	/// The helper shown on the panel. Setting it builds the helper's player under the rental
+	/// scene, wearing the lending user's uniform when the panel shows a friend's player and the
+	/// own uniform otherwise, and puts it on the panel; UpdateParam then draws it.
+	/// </summary>
+	public CupHelper m_Helper
+	{
+		get { return m_helper; }
+		set
+		{
+			m_helper = value;
+			if (m_helper == null || m_helper.user_footballer == null)
+			{
+				return;
+			}
+			Transform parent = (m_rentalPlayer != null) ? m_rentalPlayer.transform : transform;
+			AvatarController avatar = m_helper.user_footballer.CreateAvatar(parent, m_isFriend ? m_helper.other_user : null, true, 115);
+			Player player = avatar.GetComponent<Player>();
+			player.mHelperData = m_helper;
+			m_player = player;
+		}
+	}
+
+	/// <summary>
+	/// レンタル用の設定（所属するレンタル画面と、フレンドの選手か）
+	/// </summary>
+	public void SetRentalPlayer(RentalPlayer rental_player, bool is_friend)
+	{
+		m_rentalPlayer = rental_player;
+		m_isFriend = is_friend;
+	}
+
+	public Player GetPlayer()
+	{
+		return m_player;
+	}
+
+	/// <summary>
+	/// 選手レアリティの画像を変更する
+	/// </summary>
+	public void ImageRefresh()
+	{
+		if (m_player == null)
+		{
+			return;
+		}
+		mFooter.SetParam(m_player);
+	}
+
 	public void SwitchEnable()
 	{
 		if (mEffectManage == null) return;
@@ -138,10 +193,10 @@ public class PlayerPanel : PlayerFacePanel
 			switch(mCurrentView)
 			{
 				case View.Status:
-					type = FormationPanel.Footer.Type.STATUS;
+					type = FormationPanel.Footer.Type.Name;
 					break;
 				default:
-					type = FormationPanel.Footer.Type.TYPE;
+					type = FormationPanel.Footer.Type.Rare;
 					break;
 			}
 			

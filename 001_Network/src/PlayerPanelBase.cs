@@ -13,6 +13,8 @@ public class PlayerPanelBase : MonoBehaviour
 		ScrollList,	///スクロールリスト
 		Icon,		///アイコン
 		Drag,		///ドラッグ
+		Potential,	///ポテンシャル
+		Developement,	///育成
 	};										//パネルのカテゴリー
 
 	public	Category				ePanelCategory;		//カテゴリー

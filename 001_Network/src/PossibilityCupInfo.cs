@@ -20,6 +20,50 @@ public class PossibilityCupInfo
 	}
 
 	/// <summary>
+	/// カップ開催可否APIの結果を設定する
+	/// </summary>
+	public void Set(Network.MessageGetPossibilityCup msg)
+	{
+		current_cups = msg.mCurrentCups;
+		cup_schedule_ids = msg.mCupScheduleIds;
+		regulation_cup_schedule_ids = msg.mRegulationCupScheduleIds;
+		challenge_cup_schedule_id = msg.mChallengeCupScheduleId;
+		beginner_cup_schedule_id = msg.mBeginnerCupScheduleId;
+		finished_cup_result = msg.mFinishedCupResult;
+		campaign_item = msg.mGetCampaignItems;
+	}
+
+	/// <summary>
+	/// エントリーしたカップを登録する (登録済みなら何もしない)
+	/// </summary>
+	public void RegistCurrentCups(int cup_type, int schedule_id)
+	{
+		if (GetEntryCup(cup_type, schedule_id) != null)
+		{
+			return;
+		}
+		if (current_cups == null)
+		{
+			current_cups = new List<CurrentCup>();
+		}
+		CurrentCup cup = new CurrentCup();
+		cup.cup_type = cup_type;
+		cup.target_schedule_value = schedule_id;
+		current_cups.Add(cup);
+	}
+
+	/// <summary>
+	/// エントリーを取り消したカップを外す
+	/// </summary>
+	public void CancelCurrentCups(int cup_type, int? schedule_id)
+	{
+		if (current_cups != null)
+		{
+			current_cups.RemoveAll(cup => cup != null && cup.cup_type == cup_type && cup.target_schedule_value == schedule_id);
+		}
+	}
+
+	/// <summary>
 	/// どこかのカップにエントリーしているか
 	/// </summary>
 	public bool IsEntry()

@@ -901,7 +901,7 @@ public class ResultWindowManager : MonoBehaviour
 				MessageFinishedCareerMatch sendmsg = (MessageFinishedCareerMatch)msg;
 				if (sendmsg.IsSuccess) {
 					{
-						MatchData.PlayerPointPlan = sendmsg.mPlayerPoint;
+						MatchData.DropItem = sendmsg.mPlayerPoint;
 						CareerDataManager.Instance.SetSaveCareerMatchResponse (
 							sendmsg.mDraftStatus, sendmsg.mDraftScoreCount, sendmsg.mDraftPosCount,
 							sendmsg.mMatchRank, sendmsg.mDraftConnect, sendmsg.fResultCareerMissions
@@ -1084,7 +1084,7 @@ public class ResultWindowManager : MonoBehaviour
 			{
 				MessageFinishedRaidMatch sendmsg = (MessageFinishedRaidMatch)msg;
 				if (sendmsg.IsSuccess) {
-					MatchData.PlayerPointPlan = sendmsg.mPlayerPoint;
+					MatchData.DropItem = sendmsg.mPlayerPoint;
 					MatchData.OpponentPointPlan = sendmsg.mOpponentPoint;
 					CareerDataManager.Instance.SetCareerStatusResonse (sendmsg.mDraftRematchExpireTime,
 						sendmsg.mRaidPowerUpExpireTime,

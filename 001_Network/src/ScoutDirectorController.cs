@@ -141,7 +141,7 @@ public class ScoutDirectorController : SceneBaseInMenuCommon
 		Sound.JINGLE.ID_001,
 	};
 
-	private readonly Sound.BGM BGM_DEFAULT = Sound.BGM.ID_HOME_GENERIC;
+	private readonly Sound.BGM BGM_DEFAULT = GameStateManager.DEFAULT_BGM_PLAY;
 
 	private readonly float[][] JINGLE_DELAY_TBL = new float[][]
 	{

@@ -1962,7 +1962,7 @@ public class ScoutScene : SceneBaseInMenuCommon
 			case InternalState.TERM:
 				m_nextState = State.RESULT;
 
-				ScoutResult result = m_scoutBase[ SCENE_RESULT ].GetComponent< ScoutResult >();
+				ScoutResult termResult = m_scoutBase[ SCENE_RESULT ].GetComponent< ScoutResult >();
 
 				// 結果が残っていなければ詳細へ戻る
 				if( m_messanger != null && m_messanger.mGachaResults.Count == 0 )
@@ -1975,9 +1975,9 @@ public class ScoutScene : SceneBaseInMenuCommon
 				// 11連結果の表示.
 				if(m_prevState == State.STEP_UP || m_prevState == State.BONUS)
 				{
-					if( result != null && m_messanger != null && m_messanger.mOriginalGachaResults != null && m_messanger.mOriginalGachaResults.Count > 1 )
+					if( termResult != null && m_messanger != null && m_messanger.mOriginalGachaResults != null && m_messanger.mOriginalGachaResults.Count > 1 )
 					{
-						result.eScoutResultEleven.SetActive( true );
+						termResult.eScoutResultEleven.SetActive( true );
 					}
 				}
 				break;
@@ -4216,7 +4216,7 @@ public class ScoutScene : SceneBaseInMenuCommon
 			else
 			{
 				// 通常チケットを使用
-				ticketItem = ItemDataManager.GetItemFromCategoryID( (ItemCategoryId)schedule.ticket_item_category );
+				ticketItem = ItemDataManager.GetItemFromCategoryID( (ItemCategoryId)schedule.ticket_item_category, 0 );
 				has = GetTicketNum( schedule.ticket_item_category );
 				need = step.ticket_value;
 			}

@@ -302,7 +302,7 @@ public class SellCheckWindow : MonoBehaviour
 
             return ON;
         },
-		m_sellList).request();
+		m_sellList).Send();
     }
 
 	/// <summary>

@@ -16,6 +16,9 @@ public class SkillEmittersData : DataBase.DataBasis
 	public readonly int	prop_lead_to_shot = 0;		//prop_lead_to_shot
 	public readonly int	prop_avoid_damage = 0;		//prop_avoid_damage
 	public readonly int	prop_give_damage = 0;		//prop_give_damage
+	public readonly string	prop_move_trigger = default(string);		//prop_move_trigger: name of the MoveTriggerSwitcher object a moving skill switches
+	public readonly int	effect_player = 0;		//effect_player: bit n spawns player body effect n
+	public readonly int	effect_ball = 0;		//effect_ball: 1-based ball effect, 0 none
 	public readonly int	possibility_scale = 0;		//possibility_scale: percent
 	public readonly int	vs_keeper_priority = 0;		//vs_keeper_priority
 	public readonly int	group1_GK = 0;		//group1_GK

@@ -242,6 +242,14 @@ public class Stockyard : MonoBehaviour
 		return null;
 	}
 
+	/// <summary>
+	/// Whether the list is narrowed by the current sort setting's filter.
+	/// </summary>
+	public bool isFiltering()
+	{
+		return this.m_sortSetting.IsFiltering();
+	}
+
 	public void Update()
 	{
 		if(this.m_tutorial != null)
@@ -430,13 +438,12 @@ public class Stockyard : MonoBehaviour
 
 	private IEnumerator makePlayerList(List<OwnedFootballerData> _list)
 	{
-		// Actual values are shown unless sorting by position or total.
-		bool is_actual = m_sortSetting.mPositionSort != SettingData.POSITION_SORT.POSITION &&
-			m_sortSetting.mPositionSort != SettingData.POSITION_SORT.TOTAL;
 		UserData ud = SaveDataManager.Data.m_UserData;
 		foreach(OwnedFootballerData own in _list)
 		{
-			Player player = MakePlayer.GetPlayer(own, ud, is_actual, false);
+			// Each player is built by the team manager as a stand-alone player, one frame each.
+			Player player = null;
+			yield return TeamManager.mInstance.LoadPlayer(ud, own, (Player _data) => { player = _data; });
 			// 選手を追加.
 			if(player != null)
 			{

@@ -141,7 +141,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 			if(m_TimeMin > 0)
 			{
 				System.TimeSpan time = System.TimeSpan.FromMinutes(m_TimeMin);
-				strtime = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, time);
+				strtime = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, time, null, null, null);
 			}
 			string str = StringUtility.Format(TextDataManager.Change("MSG_STUDYABROAD_T_TIMELIMIT_NUM"), strtime);
 			if(m_IsSpecialTime)

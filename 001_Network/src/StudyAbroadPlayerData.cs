@@ -333,7 +333,7 @@ public class StudyAbroadPlayerData : TrainingPlayerDetail
 	/// </summary>
 	private int CalcAbroadTime()
 	{
-		System.DateTime now = GameStateManager.GetTimeZoneTypeTime();		//ゲーム内の現在時刻
+		System.DateTime now = GameStateManager.GetTimeZoneTypeTime((int)GameStateManager.TimeZoneType.UTC);		//ゲーム内の現在時刻
 		System.TimeSpan ts = e_EndTime - now;
 		int ret = (int)ts.TotalSeconds;
 		if(ret < 0)
@@ -346,7 +346,7 @@ public class StudyAbroadPlayerData : TrainingPlayerDetail
 		// Expects a child named "Text2" under the time counter that has a Text component.
 		GameObject obj = e_TimeCounter.transform.Find("Text2").gameObject;
 		Text timer = obj.GetComponent<Text>();
-		string str = RemainingTime.GetString(RemainingTime.RemainingType.DETAIL_DAY_2, (int)e_AbroadTimeSec);
+		string str = RemainingTime.GetString(RemainingTime.RemainingType.DETAIL_DAY_2, (int)e_AbroadTimeSec, null, null, null);
 		timer.text = str;
 	}
 	

@@ -341,7 +341,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			string msg = m_stadyabroad_comment_list[0];
 			msg = TextDataManager.Change(msg);
 			e_CampaignTelopScroll.AddString(msg);
-			e_CampaignTelopScroll.startTelop();
+			e_CampaignTelopScroll.startTelop(0);
 		}
 
 		// The position in the campaign list is the MyCampaignType value. The fourth entry (telop)

@@ -738,7 +738,7 @@ public class TheGame : MonoBehaviour
     private void StartCupMatch(Team _playerTeam)
     {
         // The tutorial first cup game sends no request and starts the cutscene directly.
-        if (GameStateManager.mCurrentCupData.eventTypeValue == CupType.TUTORIAL)
+        if (GameStateManager.mCurrentCupData.cup_type == CupType.TUTORIAL)
         {
             // 通信を行わずコールバックを直接呼ぶ
             m_startGame.Invoke(true);
@@ -750,7 +750,7 @@ public class TheGame : MonoBehaviour
 
         // The entry cup is looked up by the current event type. Its cup_type decides whether a
         // request is sent.
-        CurrentCup entryCup = GameStateManager.mCurrentCupData.currentCup.GetEntryCup((int)GameStateManager.mCurrentCupData.eventTypeValue);
+        CurrentCup entryCup = GameStateManager.mCurrentCupData.possibilityCupInfo.GetEntryCup((int)GameStateManager.mCurrentCupData.cup_type);
 
         switch((CupType)entryCup.cup_type)
         {
@@ -760,7 +760,7 @@ public class TheGame : MonoBehaviour
             case CupType.BEGINNER:
                 // The cup transaction key is stored so the later save and forfeit send the same
                 // key.
-                transaction_key = GameStateManager.mCurrentCupData.trans_key;
+                transaction_key = GameStateManager.mCurrentCupData.transactionKey;
 
                 match_status_obj = new MatchRecord();
                 MatchRequest id_data = getMatchRequest(_playerTeam);
@@ -1011,7 +1011,7 @@ public class TheGame : MonoBehaviour
     {
         // The tutorial cup keeps the result locally, then continues to the second-half cutscene
         // without a request.
-        if (GameStateManager.mCurrentCupData.eventTypeValue == CupType.TUTORIAL)
+        if (GameStateManager.mCurrentCupData.cup_type == CupType.TUTORIAL)
         {
             // チュートリアル制御
             setTutorialCupResult();
@@ -1023,7 +1023,7 @@ public class TheGame : MonoBehaviour
             return;
         }
 
-        CurrentCup entryCup = GameStateManager.mCurrentCupData.currentCup.GetEntryCup((int)GameStateManager.mCurrentCupData.eventTypeValue);
+        CurrentCup entryCup = GameStateManager.mCurrentCupData.possibilityCupInfo.GetEntryCup((int)GameStateManager.mCurrentCupData.cup_type);
 
         switch ((CupType)entryCup.cup_type)
         {
@@ -1206,7 +1206,7 @@ public class TheGame : MonoBehaviour
                     }
 
                     // 大会結果を退避する
-                    GameStateManager.mCurrentCupData.resultCup = save.cupResult;
+                    GameStateManager.mCurrentCupData.mResult = save.cupResult;
                 }
                 break;
             case Common.ApiType.SaveGuildCupMatch:
@@ -2332,7 +2332,7 @@ public class TheGame : MonoBehaviour
         // The cup scene is removed before the forfeit is sent.
         SceneChanger.Instance.DeleteScene(SceneChanger.SceneName.CUP);
 
-        CurrentCup entryCup = GameStateManager.mCurrentCupData.currentCup.GetEntryCup((int)GameStateManager.mCurrentCupData.eventTypeValue);
+        CurrentCup entryCup = GameStateManager.mCurrentCupData.possibilityCupInfo.GetEntryCup((int)GameStateManager.mCurrentCupData.cup_type);
 
         match_status_obj = new MatchRecord();
         Team team = TeamManager.FindPlayerTeam;
@@ -2354,7 +2354,7 @@ public class TheGame : MonoBehaviour
                         data.mUser_footballers = save.footballerDetectDatas.ToDictionary(ownedFootballerData => ownedFootballerData.id);
                     }
 
-                    GameStateManager.mCurrentCupData.resultCup = save.cupResult;
+                    GameStateManager.mCurrentCupData.mResult = save.cupResult;
 
                     // The callback runs on both success and failure. Success also stores the
                     // rewards and sets the surrender flag.
@@ -2857,8 +2857,8 @@ public class TheGame : MonoBehaviour
     private void setTutorialCupResult()
     {
         // 対戦経過情報
-        CupResult result = GameStateManager.mCurrentCupData.resultCup;
-        OtherResult otherResult = GameStateManager.mCurrentCupData.otherResult;
+        CupResult result = GameStateManager.mCurrentCupData.mResult;
+        OtherResult otherResult = GameStateManager.mCurrentCupData.mOtherResult;
 
         // 送信イベントIDを取得する
         int sendEvent = SaveDataManager.Data.m_TutorialEventData.GetSendEventId();

@@ -2403,7 +2403,7 @@ public class TitleScene : SceneBase
 	// サポート処理
 	void support()
 	{
-		BelleVoZendeskBridge.GetInstance( this ).ShowChoiceDialog();
+		BelleVoZendeskBridge.GetInstance( this ).ShowChoiceDialog( true );
 		m_state = State.TITLE;
 	}
 

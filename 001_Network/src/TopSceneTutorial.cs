@@ -397,7 +397,7 @@ public class TopSceneTutorial
 						SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_ASSISTANT_OPEN");
 						SaveDataManager.Data.m_TutorialEventData.SendUserSaveData(delegate(Core.NetworkMessage _message)
 						{
-							if (_message.status_code == 0 && _message.result_code == 0)
+							if (_message.Status == StatusCode.SUCCESS)
 							{
 								MenuCommon.Instance.SetBackButtonEnable(true, false);
 								MenuCommon.Instance.UpdateLockInfo();
@@ -437,12 +437,12 @@ public class TopSceneTutorial
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_AWARD_RECEIVE");
 				SaveDataManager.Data.m_TutorialEventData.SendUserSaveData(delegate(Core.NetworkMessage message)
 				{
-					if (message.status_code == ApiManager.Status.SUCCESS)
+					if (message.Status == StatusCode.SUCCESS)
 					{
 						MessageSaveUser saveMessage = (MessageSaveUser)message;
 						// The award window is only shown when the server reports the save was
 						// applied. It receives the awards returned by that save.
-						if (saveMessage.isSave)
+						if (saveMessage.IsSuccess)
 						{
 							m_textIndex = 0;
 							openTutorialAwardWindow(saveMessage.mGetAwards);
@@ -485,7 +485,7 @@ public class TopSceneTutorial
 	private void openTutorialAwardWindow(List<AwardItem> awards = null)
 	{
 		string[] message_list = new string[2] { "MSG_TUTORIAL_S_SECRETARY40050", "MSG_TUTORIAL_S_SECRETARY40060" };
-		DialogManager.mInstance.CallSecretaryWindowDialog(TextDataManager.Change("MSG_RESULT_T_TUTORIALBONUS"), GameStateManager.GetAssistantMessage(message_list[m_textIndex]), SecretaryWindow.ButtonType.Close, (m_textIndex == 0) ? awards : null, delegate
+		DialogManager.mInstance.CallSecretaryWindowDialog(TextDataManager.Change("MSG_RESULT_T_TUTORIALBONUS"), GameStateManager.GetAssistantMessage(message_list[m_textIndex]), SecretaryWindow.ButtonType.OK, (m_textIndex == 0) ? awards : null, delegate
 		{
 			m_textIndex++;
 			if (m_textIndex < message_list.Length)

@@ -18,6 +18,8 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) { m_listeners.Add(call); }
 
+		public void RemoveAllListeners() { m_listeners.Clear(); }
+
 		// Calls the listeners in the order they were added.
 		public void Invoke()
 		{

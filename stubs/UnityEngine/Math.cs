@@ -152,7 +152,7 @@ namespace UnityEngine
 
 		internal Quaternion Inverse { get { return new Quaternion(-x, -y, -z, w); } }
 
-		internal Vector3 EulerAngles
+		public Vector3 eulerAngles
 		{
 			get
 			{
@@ -338,12 +338,19 @@ namespace UnityEngine
 
 	public static class Random
 	{
+		static readonly object s_lock = new object();
 		static System.Random s_random = new System.Random();
+
+		// Seeds the generator: the same seed gives the same sequence (as the engine's Random.InitState).
+		public static void InitState(int seed)
+		{
+			lock (s_lock) { s_random = new System.Random(seed); }
+		}
 
 		// The maximum is excluded (and min is returned when max <= min).
 		public static int Range(int min, int max)
 		{
-			lock (s_random) { return max > min ? s_random.Next(min, max) : min; }
+			lock (s_lock) { return max > min ? s_random.Next(min, max) : min; }
 		}
 
 		// Both ends are included.
@@ -353,7 +360,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				lock (s_random) { return (float)(s_random.Next(0, 16777217) / 16777216.0); }
+				lock (s_lock) { return (float)(s_random.Next(0, 16777217) / 16777216.0); }
 			}
 		}
 	}

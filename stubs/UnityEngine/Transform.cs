@@ -114,7 +114,7 @@ namespace UnityEngine
 
 		public Vector3 localEulerAngles
 		{
-			get { return m_localRotation.EulerAngles; }
+			get { return m_localRotation.eulerAngles; }
 			set { m_localRotation = Quaternion.Euler(value); }
 		}
 
@@ -145,7 +145,7 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles
 		{
-			get { return rotation.EulerAngles; }
+			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler(value); }
 		}
 

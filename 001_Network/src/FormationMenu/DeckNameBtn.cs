@@ -58,7 +58,7 @@ namespace FormationMenu
 
         public void OnClickDeckName()
         {
-            Sound.Sound.PlayDecideSE();
+            Sound.PlayDecideSE();
             var tital = TextDataManager.Change("MSG_FORMATION_T_TEAM_NAME");
             var body = TextDataManager.Change("MSG_FORMATION_D_CHANGE_DECK_NAME_02");
             string name_format = TextDataManager.Change("MSG_FORMATION_D_CHANGE_DECK_NAME_01");

@@ -690,10 +690,10 @@ namespace FormationMenu
 						case TheGame.MatchType.RepresentationGame:
 						case TheGame.MatchType.RegulationRepresentationGame:
 							int num = 0;
-							switch( GameStateManager.mCurrentCupData.mCupType )
+							switch( GameStateManager.mCurrentCupData.cup_type )
 							{
 							case CupType.REGULATION:	// 模様替え杯
-								CurrentCup cup2 = GameStateManager.mCurrentCupData.mCupStatusResponse.GetEntryCup( (int)GameStateManager.mCurrentCupData.mCupType );
+								CurrentCup cup2 = GameStateManager.mCurrentCupData.possibilityCupInfo.GetEntryCup( (int)GameStateManager.mCurrentCupData.cup_type );
 								int targetScheduleValue2 = 0;
 								// A missing entry or a missing schedule value falls back to 0
 								// before the cup deck number is looked up.
@@ -708,7 +708,7 @@ namespace FormationMenu
 								num = GameStateManager.GetChallengeCupDeckNum();
 								break;
 							case CupType.CUP:	// 指定杯
-								CurrentCup cup = GameStateManager.mCurrentCupData.mCupStatusResponse.GetEntryCup( (int)GameStateManager.mCurrentCupData.mCupType );
+								CurrentCup cup = GameStateManager.mCurrentCupData.possibilityCupInfo.GetEntryCup( (int)GameStateManager.mCurrentCupData.cup_type );
 								int targetScheduleValue = 0;
 								if( ( null != cup ) &&
 								   ( null != cup.target_schedule_value ) )
@@ -737,7 +737,7 @@ namespace FormationMenu
 					}
 					else if( Type.Entry == m_type )
 					{
-						switch( GameStateManager.mCurrentCupData.mCupType )
+						switch( GameStateManager.mCurrentCupData.cup_type )
 						{
 						case CupType.CUP:	// 指定杯
 							edit_team.ChangeCurrentDeck(EditTeamData.SelectType.CUP_ENTRY);

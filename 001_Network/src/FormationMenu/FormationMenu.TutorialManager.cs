@@ -112,7 +112,7 @@ namespace FormationMenu
 namespace FormationMenu
 {
 	/// <summary>
-	/// All is last, so its value, 7, equals the count of the other seven types.
+	/// All's value, 7, equals the count of the seven types before it; Imaginary comes after it.
 	/// </summary>
 	public enum Type
 	{
@@ -123,6 +123,7 @@ namespace FormationMenu
 		Entry,
 		Score,
 		Survey,
-		All
+		All,
+		Imaginary
 	}
 }

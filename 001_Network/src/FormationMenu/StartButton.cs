@@ -81,7 +81,7 @@ namespace FormationMenu {
 				// Any cup type other than WorldCup or RegulationCup leaves m_entry_flag at 0.
 				// SaveTeam then sends no cup type or schedule, because 0 matches neither deck
 				// flag.
-				switch( GameStateManager.mCurrentCupData.cupType ) {
+				switch( GameStateManager.mCurrentCupData.cup_type ) {
 				// ワールドカップエントリー
 				case CupType.CUP:
 					m_entry_flag = GameConstantDataManager.Get( "DECK_TYPE_CUP" ).intValue;
@@ -196,7 +196,7 @@ namespace FormationMenu {
 			// The cup type and schedule are refreshed from the current cup data before checking,
 			// since that data may have changed after Init.
 			entryLimit.cupScheduleValue = GameStateManager.mCurrentCupData.scheduleValue;
-			entryLimit.cupType = GameStateManager.mCurrentCupData.cupType;
+			entryLimit.cupType = GameStateManager.mCurrentCupData.cup_type;
 			if( !entryLimit.CheckEntry( true, false, false, null ) ) {
 				return false;
 			}
@@ -238,7 +238,7 @@ namespace FormationMenu {
 			string name = string.Empty;
 			// For any cup type but these two, the name stays empty and the message is formatted
 			// with an empty string.
-			switch( GameStateManager.mCurrentCupData.cupType ) {
+			switch( GameStateManager.mCurrentCupData.cup_type ) {
 			case CupType.CUP:
 				CupScheduleData data = CupScheduleDataManager.Get( GameStateManager.mCurrentCupData.scheduleValue );
 				name = data.name;
@@ -252,9 +252,9 @@ namespace FormationMenu {
 			DialogManager dialogManager;
 			dialogManager = DialogManager.mInstance;
 			dialogManager.CallAppliDialogBase( msg, BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result) {
-				GameStateManager.mCurrentCupData.currentCups.RegistCurrentCups( (int)GameStateManager.mCurrentCupData.cupType, GameStateManager.mCurrentCupData.scheduleValue );
+				GameStateManager.mCurrentCupData.possibilityCupInfo.RegistCurrentCups( (int)GameStateManager.mCurrentCupData.cup_type, GameStateManager.mCurrentCupData.scheduleValue );
 				EditTeamData teamData = TeamManager.mInstance.mEditTeam;
-				teamData.mEntryCupType = (int)GameStateManager.mCurrentCupData.cupType;
+				teamData.mEntryCupType = (int)GameStateManager.mCurrentCupData.cup_type;
 				teamData.mEntryScheduleValue = GameStateManager.mCurrentCupData.scheduleValue;
 
 				int schedule = GameStateManager.mCurrentCupData.scheduleValue;
@@ -267,7 +267,7 @@ namespace FormationMenu {
 						phase_id = cupPhaseData.id;
 					}
 				}
-				SaveDataManager.Data.m_EntryCupType = (int)GameStateManager.mCurrentCupData.cupType;
+				SaveDataManager.Data.m_EntryCupType = (int)GameStateManager.mCurrentCupData.cup_type;
 				SaveDataManager.Data.m_EntryTargetScheduleValue = schedule;
 				SaveDataManager.Data.m_CupLastPhaseId = phase_id;
 				SaveDataManager.Data.m_IsLostEntryCup = false;
@@ -495,7 +495,7 @@ namespace FormationMenu {
 			int cup_flag = GameConstantDataManager.Get( "DECK_TYPE_CUP" ).intValue;
 			int reg_flag = GameConstantDataManager.Get( "DECK_TYPE_REGULATION_CUP" ).intValue;
 			if( _flag == cup_flag || _flag == reg_flag ) {
-				call_cup_type = (int)GameStateManager.mCurrentCupData.cupType;
+				call_cup_type = (int)GameStateManager.mCurrentCupData.cup_type;
 				call_schedule_value = GameStateManager.mCurrentCupData.scheduleValue;
 			}
 
@@ -580,7 +580,7 @@ namespace FormationMenu {
 				MessageSaveUserTeam msg = _message as MessageSaveUserTeam;
 				if( msg != null ) {
 					TheGame.MatchType matchType = TheGame.MatchType.FriendlyMatch;
-					CupType cupType = GameStateManager.mCurrentCupData.cupType;
+					CupType cupType = GameStateManager.mCurrentCupData.cup_type;
 					int scheduleValue = -1;
 					switch( cupType ) {
 					case CupType.CUP:

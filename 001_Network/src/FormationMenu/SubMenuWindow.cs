@@ -223,8 +223,8 @@ namespace FormationMenu
 		bool callBackMessage( Core.NetworkMessage message ) {
 			if( message.IsSuccess ) {
 				EditTeamData editTeamData = TeamManager.mInstance.mEditTeam;
-				if( GameStateManager.mCurrentCupData != null && GameStateManager.mCurrentCupData.currentCups != null ) {
-					GameStateManager.mCurrentCupData.currentCups.CancelCurrentCups( editTeamData.mEntryCupType, editTeamData.mEntryScheduleValue );
+				if( GameStateManager.mCurrentCupData != null && GameStateManager.mCurrentCupData.possibilityCupInfo != null ) {
+					GameStateManager.mCurrentCupData.possibilityCupInfo.CancelCurrentCups( editTeamData.mEntryCupType, editTeamData.mEntryScheduleValue );
 				}
 
 				MessageCancelCupEntry msg = message as MessageCancelCupEntry;

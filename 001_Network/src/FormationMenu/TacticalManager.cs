@@ -126,7 +126,7 @@ namespace FormationMenu
 			case FormationMenu.Type.Rematch: isLocked = true; break;
 			case FormationMenu.Type.Score:   isLocked = true; break;
 			case FormationMenu.Type.Briefing:
-				switch( GameStateManager.mCurrentCupData.mCupType )
+				switch( GameStateManager.mCurrentCupData.cup_type )
 				{
 				case CupType.REGULATION:				// 派閥大会
 				case CupType.CHALLENGE:	// 派閥大会挑戦
@@ -434,14 +434,14 @@ namespace FormationMenu
 			// 代表戦
 			if( is_rep )
 			{
-				var my_cup_type = GameStateManager.mCurrentCupData.mCupType;
+				var my_cup_type = GameStateManager.mCurrentCupData.cup_type;
 
 				if( DialogManager.mInstance.IsExistDialogAll == false )
 				{
 					string text = string.Empty;
 					// レギュレーションの文言
 					RegulationText sr = new RegulationText();
-					var id = GameStateManager.mCurrentCupData.mCupID;
+					var id = GameStateManager.mCurrentCupData.scheduleValue;
 					TheGame.MatchType type2;
 
 					// Only TEAM_NORMAL maps to the plain representation match; every other cup

@@ -313,7 +313,7 @@ namespace Login
 
 				// 秘書メッセージの作成
 				StringBuilder sb = new StringBuilder();
-				sb.Append( GameStateManager.GetAssistantMessage("MSG_LOGBO_S_COMEBACK_GETITEMS").FormatText() );
+				sb.Append( StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_LOGBO_S_COMEBACK_GETITEMS")) );
 				// The intro message always sits on a page of its own; the item lines start on the
 				// next page.
 				sb.Append( SecretaryManager.CODE_NEW_PAGE );
@@ -364,7 +364,7 @@ namespace Login
 
 				// 秘書メッセージの作成
 				StringBuilder sb = new StringBuilder();
-				sb.Append( GameStateManager.GetAssistantMessage("MSG_LOGBO_S_NORMAL_GETITEMS").FormatText() );
+				sb.Append( StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_LOGBO_S_NORMAL_GETITEMS")) );
 				sb.Append( SecretaryManager.CODE_NEW_PAGE );
 
 				// アイテム名
@@ -412,7 +412,7 @@ namespace Login
 
 				// 秘書メッセージの作成
 				StringBuilder sb = new StringBuilder();
-				sb.Append( GameStateManager.GetAssistantMessage("MSG_LOGBO_S_SPECIAL1_GETITEMS").FormatText() );
+				sb.Append( StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_LOGBO_S_SPECIAL1_GETITEMS")) );
 				sb.Append( SecretaryManager.CODE_NEW_PAGE );
 
 				// アイテム名
@@ -435,7 +435,7 @@ namespace Login
 				eTextSpecialDays.gameObject.SetActive(true);
 				
 				// Arguments are passed as login_day then last_day.
-				eTextSpecialDays.text = TextDataManager.Change("MSG_LOGBO_T_SPECIAL_DAYS").FormatText(
+				eTextSpecialDays.text = StringUtility.Format(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_DAYS"),
 					LoginBonusScene.mLoginBonusAll.mSpecial.login_specials[index].login_day.ToString(),
 					LoginBonusScene.mLoginBonusAll.mSpecial.login_specials[index].last_day.ToString()
 				);
@@ -457,7 +457,7 @@ namespace Login
 
 				string str_end	 = dt_end.ToString( GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL) );
 
-				eTextSpecial.text = TextDataManager.Change("MSG_LOGBO_T_SPECIAL_PERIOD").FormatText(str_start, str_end);
+				eTextSpecial.text = StringUtility.Format(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_PERIOD"), str_start, str_end);
 			}
 		}
 
@@ -484,7 +484,7 @@ namespace Login
 
 				// 秘書メッセージの作成
 				StringBuilder sb = new StringBuilder();
-				sb.Append( GameStateManager.GetAssistantMessage("MSG_LOGBO_S_SPECIAL2_GETITEMS").FormatText() );
+				sb.Append( StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_LOGBO_S_SPECIAL2_GETITEMS")) );
 				sb.Append( SecretaryManager.CODE_NEW_PAGE );
 
 				// アイテム名
@@ -506,7 +506,7 @@ namespace Login
 			{
 				eTextSpecialDays.gameObject.SetActive(true);
 				
-				eTextSpecialDays.text = TextDataManager.Change("MSG_LOGBO_T_SPECIAL_DAYS").FormatText(
+				eTextSpecialDays.text = StringUtility.Format(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_DAYS"),
 					LoginBonusScene.mLoginBonusAll.mSpecial.login_specials[index].login_day.ToString(),
 					LoginBonusScene.mLoginBonusAll.mSpecial.login_specials[index].last_day.ToString()
 				);
@@ -525,7 +525,7 @@ namespace Login
 
 				string str_end	 = dt_end.ToString( GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL) );
 
-				eTextSpecial.text = TextDataManager.Change("MSG_LOGBO_T_SPECIAL_PERIOD").FormatText(str_start, str_end);
+				eTextSpecial.text = StringUtility.Format(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_PERIOD"), str_start, str_end);
 			}
 		}
 
@@ -551,7 +551,7 @@ namespace Login
 				System.Text.StringBuilder sb = new System.Text.StringBuilder ();
 				// The consecutive message is formatted with continue_day, unlike the other bonus
 				// types, whose messages take no arguments.
-				sb.Append (GameStateManager.GetAssistantMessage ("MSG_LOGBO_S_CONTINUATION_GETITEMS").FormatText (LoginBonusScene.mLoginBonusAll.mContinue.login_continues [index].continue_day));
+				sb.Append (StringUtility.Format(GameStateManager.GetAssistantMessage ("MSG_LOGBO_S_CONTINUATION_GETITEMS"), LoginBonusScene.mLoginBonusAll.mContinue.login_continues [index].continue_day));
 				sb.Append (SecretaryManager.CODE_NEW_PAGE);
 
 				// アイテム名
@@ -710,11 +710,11 @@ namespace Login
 			{
 				if (sp != null && sp.name != null)
 				{
-					builder.Append( GameStateManager.GetAssistantMessage ("MSG_LOGBO_S_REWARD_PLAYER_SP").FormatText (sp.name, player.commonData.name, player.commonData.playing_year) );
+					builder.Append( StringUtility.Format(GameStateManager.GetAssistantMessage ("MSG_LOGBO_S_REWARD_PLAYER_SP"), sp.name, player.commonData.name, player.commonData.playing_year) );
 				}
 				else
 				{
-					builder.Append( GameStateManager.GetAssistantMessage ("MSG_LOGBO_S_REWARD_PLAYER_NOSP").FormatText (player.commonData.name, player.commonData.playing_year) );
+					builder.Append( StringUtility.Format(GameStateManager.GetAssistantMessage ("MSG_LOGBO_S_REWARD_PLAYER_NOSP"), player.commonData.name, player.commonData.playing_year) );
 				}
 			}
 		}
@@ -727,7 +727,7 @@ namespace Login
 		{
 			if (item != null)
 			{
-				builder.Append( GameStateManager.GetAssistantMessage("MSG_LOGBO_S_REWARD_ITEM").FormatText(item.name, count.ToString()) );
+				builder.Append( StringUtility.Format(GameStateManager.GetAssistantMessage("MSG_LOGBO_S_REWARD_ITEM"), item.name, count.ToString()) );
 			}
 		}
 

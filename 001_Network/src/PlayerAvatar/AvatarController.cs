@@ -139,7 +139,7 @@ namespace PlayerAvatar
 			}
 			// Goes through every AnimationId from F_Stand up to MAX and copies only the clips the
 			// source has, keeping the same labels so playback by AnimationId works on the target.
-			for( AnimationId aId = AnimationId.F_Stand; aId < AnimationId.MAX ; aId++ ){
+			for( AnimationId aId = AnimationId.F_Stand; aId < AnimationId.Kind ; aId++ ){
 				
 				string label = aId.GetLabel();
 				AnimationState state = fromAnime[label];

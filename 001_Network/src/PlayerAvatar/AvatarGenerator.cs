@@ -285,7 +285,7 @@ namespace PlayerAvatar
 				{
 					var tutorialAssetBundle = bundleLoader.LoadAssetBundleFromLocal( AssetBundleLoader.TUTORIAL_ASSET_BUNDLE_OPENING_DEMO_2 );
 					if ( tutorialAssetBundle != null )
-						assetObject = tutorialAssetBundle.LoadAsset( BUNDLE_HAIR_FBX_NAME.FormatWith(hairId) );
+						assetObject = tutorialAssetBundle.LoadAsset( StringUtility.Format(BUNDLE_HAIR_FBX_NAME, hairId) );
 				}
 				else
 				{
@@ -294,7 +294,7 @@ namespace PlayerAvatar
 					{
 						var modelBundle = bundleLoader.LoadAssetBundleFromLocal( ownedName );
 						if ( modelBundle != null )
-							assetObject = modelBundle.LoadAsset( BUNDLE_HAIR_FBX_NAME.FormatWith(hairId) );
+							assetObject = modelBundle.LoadAsset( StringUtility.Format(BUNDLE_HAIR_FBX_NAME, hairId) );
 					}
 				}
 			}
@@ -317,7 +317,7 @@ namespace PlayerAvatar
 				if ( tutorial )
 				{
 					var tutorialAssetBundle = bundleLoader.LoadAssetBundleFromLocal( AssetBundleLoader.TUTORIAL_ASSET_BUNDLE_OPENING_DEMO_2 );
-					assetObject = tutorialAssetBundle.LoadAsset( BUNDLE_HEAD_FBX_NAME.FormatWith(headId) );
+					assetObject = tutorialAssetBundle.LoadAsset( StringUtility.Format(BUNDLE_HEAD_FBX_NAME, headId) );
 				}
 				else
 				{
@@ -326,7 +326,7 @@ namespace PlayerAvatar
 					{
 						var modelBundle = bundleLoader.LoadAssetBundleFromLocal( ownedName );
 						if ( modelBundle != null )
-							assetObject = modelBundle.LoadAsset( BUNDLE_HEAD_FBX_NAME.FormatWith(headId) );
+							assetObject = modelBundle.LoadAsset( StringUtility.Format(BUNDLE_HEAD_FBX_NAME, headId) );
 					}
 				}
 			}
@@ -353,9 +353,9 @@ namespace PlayerAvatar
 					var modelBundle		= bundleLoader.LoadAssetBundleFromLocal( ownedName );
 					if ( modelBundle != null )
 					{
-						assetObject = modelBundle.LoadAsset( BUNDLE_BODY_TYPED_NAME.FormatWith(bodyId, ( int )playerType) );
+						assetObject = modelBundle.LoadAsset( StringUtility.Format(BUNDLE_BODY_TYPED_NAME, bodyId, ( int )playerType) );
 						if ( assetObject == null )
-							assetObject = modelBundle.LoadAsset( BUNDLE_BODY_OLD_NAME.FormatWith(( int )playerType) );
+							assetObject = modelBundle.LoadAsset( StringUtility.Format(BUNDLE_BODY_OLD_NAME, ( int )playerType) );
 					}
 
 					// Normal Bodyのみ
@@ -381,7 +381,7 @@ namespace PlayerAvatar
 			string								baseName	= BodyPart.Skin.GetNameFormat( avatarInfo.playerType );
 			int									design		= avatarInfo.bodyPartTextureDesign[ ( int )BodyPart.Skin ];
 			int									color		= avatarInfo.bodyPartTextureColor[ ( int )BodyPart.Skin ];
-			string				skinName	= baseName.FormatWith(design, color, avatarInfo.uniformNumber);
+			string				skinName	= StringUtility.Format(baseName, design, color, avatarInfo.uniformNumber);
 			int									id			= avatarInfo.bodyPartTextureDesign[ ( int )BodyPart.Number ];
 
 			string								ownedName	= AssetBundleDataManager.GetAssetModelName( AssetBundleData.MODEL_TYPE.SKIN_TEXTURE, id );
@@ -403,7 +403,7 @@ namespace PlayerAvatar
 				for ( int i = 0; i < avatarInfo.facePartTexture.Length; ++i )
 				{
 					string NameFormat = ( (FacePart)i ).GetNameFormat();
-					string	assetName	= NameFormat.FormatWith( avatarInfo.facePartTexture[i] );
+					string	assetName	= StringUtility.Format(NameFormat, avatarInfo.facePartTexture[i] );
 					textures[ i ]		= LoadTexture( assetName );
 				}
 				tex = mergeTexture( textures );
@@ -412,7 +412,7 @@ namespace PlayerAvatar
 			{
 				// face_all_idで指定されたアセットをロード
 				var bundleLoader	= AssetBundleLoader.mInstance;
-				string assetName	= "face_all_{0:d4}".FormatWith(avatarInfo.face_all_id);
+				string assetName	= StringUtility.Format("face_all_{0:d4}", avatarInfo.face_all_id);
 				string ownedName	= AssetBundleDataManager.GetAssetModelName( AssetBundleData.MODEL_TYPE.FACEALL_TEXTURE, avatarInfo.face_all_id );
 				if ( ownedName != null )
 				{
@@ -439,7 +439,7 @@ namespace PlayerAvatar
 		 
 		internal Texture LoadHairTexture( AvatarInfomation avatarInfo, bool tutorial )
 		{
-			string name		= HAIR_TEXTURE_NAME.FormatWith( avatarInfo.hairTexture, avatarInfo.hairColor );
+			string name		= StringUtility.Format(HAIR_TEXTURE_NAME, avatarInfo.hairTexture, avatarInfo.hairColor );
 			Texture hairTex	= null;
 
 			string	ownedName	= AssetBundleDataManager.GetAssetModelName(AssetBundleData.MODEL_TYPE.HAIR_TEXTURE, avatarInfo.hairTexture );
@@ -470,7 +470,7 @@ namespace PlayerAvatar
 			string baseName		= BodyPart.Number.GetNameFormat( avatarInfo.playerType );
 			int design			= avatarInfo.bodyPartTextureDesign[ ( int )BodyPart.Number ];
 			int color			= avatarInfo.bodyPartTextureColor[ ( int )BodyPart.Number ];
-			string name			= baseName.FormatWith( design, color, avatarInfo.uniformNumber );
+			string name			= StringUtility.Format(baseName, design, color, avatarInfo.uniformNumber );
 			if ( name != null )
 			{
 				// テクスチャ描画 ←→ ナンバー描画 ←→ ユニフォーム描画 が直接依存しているため統一の事

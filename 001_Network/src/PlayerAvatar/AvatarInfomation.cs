@@ -168,12 +168,12 @@ namespace PlayerAvatar
 
 			this.headMesh								= src.face_shape_id;
 			this.noseMesh								= src.nose_shape_id;
-			this.facePartTexture[ ( int )FacePart.Skin ]						= src.skin_id;
+			this.facePartTexture[ ( int )FacePart.Base ]						= src.skin_id;
 			this.facePartTexture[ ( int )FacePart.Wrinkle ]						= src.wrinkle_id;
 			this.facePartTexture[ ( int )FacePart.Eye ]							= src.eye_id;
 			this.facePartTexture[ ( int )FacePart.Eyebrow ]						= src.eyebrow_id;
 			this.facePartTexture[ ( int )FacePart.Mouth ]						= src.mouth_id;
-			this.facePartTexture[ ( int )FacePart.FacialHair ]					= src.beard_id;
+			this.facePartTexture[ ( int )FacePart.Beard ]					= src.beard_id;
 			this.hairMesh								= src.hair_shape_id;
 			this.hairTexture							= src.hair_texture_id;
 			this.hairColor								= src.hair_color_id;
@@ -237,12 +237,12 @@ namespace PlayerAvatar
 			dst.nose_shape_id	= this.noseMesh			;
 			// Overwrites the skin id taken from the body skin design above, so the face skin value
 			// is the one returned.
-			dst.skin_id			= this.facePartTexture[( int )FacePart.Skin];
+			dst.skin_id			= this.facePartTexture[( int )FacePart.Base];
 			dst.wrinkle_id		= this.facePartTexture[( int )FacePart.Wrinkle];
 			dst.eye_id			= this.facePartTexture[( int )FacePart.Eye];
 			dst.eyebrow_id		= this.facePartTexture[( int )FacePart.Eyebrow];
 			dst.mouth_id		= this.facePartTexture[( int )FacePart.Mouth];
-			dst.beard_id		= this.facePartTexture[( int )FacePart.FacialHair];
+			dst.beard_id		= this.facePartTexture[( int )FacePart.Beard];
 			dst.hair_shape_id	= this.hairMesh			;
 			dst.hair_color_id	= this.hairColor		;
 			dst.hair_texture_id	= this.hairTexture		;

@@ -1200,7 +1200,7 @@ namespace Scout
 			DateTime dateTime;
 			if (time != null && DateTime.TryParse(time, out dateTime))
 			{
-				TimeSpan timeZoneTypeTime = GameStateManager.GetTimeZoneTypeTime(time_zone_type);
+				TimeSpan timeZoneTypeTime = GameStateManager.GetTimeZoneTypeTime(time_zone_type) - DateTime.UtcNow;
 				this.m_limitTime = dateTime - timeZoneTypeTime - DateTime.UtcNow;
 			}
 			else
@@ -1214,7 +1214,7 @@ namespace Scout
 			DateTime dateTime;
 			if (time != null && DateTime.TryParse(time, out dateTime))
 			{
-				TimeSpan timeZoneTypeTime = GameStateManager.GetTimeZoneTypeTime(time_zone_type);
+				TimeSpan timeZoneTypeTime = GameStateManager.GetTimeZoneTypeTime(time_zone_type) - DateTime.UtcNow;
 				this.m_limitTime = dateTime - timeZoneTypeTime - DateTime.UtcNow;
 			}
 			else

@@ -79,6 +79,22 @@ namespace UnionCup
 		// ギルド杯の状況を示すパネル
 		private UnionCupSituation m_unionCupSituation;
 
+		/// <summary>
+		/// Whether today's round is over: the current day's play time has run out (between two
+		/// days, or outside the cup), or there is no current cup.
+		/// </summary>
+		public bool mIsClosedRound
+		{
+			get
+			{
+				if (m_Messanger == null || m_Messanger.mCurrentGuildCupScheduleId == null)
+				{
+					return true;
+				}
+				return m_Messanger.GetLimitTime(m_Messanger.mCurrentGuildCupScheduleId.Value, false).TotalSeconds <= 0;
+			}
+		}
+
         // アプリ終了
         void OnApplicationQuit()
         {

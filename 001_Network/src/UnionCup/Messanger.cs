@@ -1367,8 +1367,7 @@ namespace UnionCup
                                 {
                                     GameStateManager.GotoTitle(false);
                                 }
-                            },
-                            is_hide_background: true
+                            }
                     );
                 }
             }
@@ -1382,8 +1381,7 @@ namespace UnionCup
 					// Pressing OK returns to the scene that opened the cup top menu, whatever
 					// button was pressed.
 					SceneChanger.Instance.SceneChange(UnionCupDataManager.mUnionCupTopMenuFromScene);
-				},
-				is_hide_background: true);
+				});
 		}
 
         public void OpenDayNotMatchErrorDialog()
@@ -1402,7 +1400,7 @@ namespace UnionCup
                 string hms = dayTimeTime.ToString(GameCommonManager.GetHMS(true));
                 // [color=#ff0000]ユニオンカップは本日朝8:00に開催予定です。[/color]
                 string msg = string.Format(TextDataManager.Change("MSG_GUILDCUP_D_INTERVAL"), day, ymd, hms);
-                DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok);
+                DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null);
             }
         }
         
@@ -1415,8 +1413,7 @@ namespace UnionCup
                 (Dialog _dialog, int _result) =>
                 {
                     SceneChanger.Instance.SceneChange(UnionCupDataManager.mUnionCupTopMenuFromScene);
-                },
-                is_hide_background: true);
+                });
         }
 
         /// <summary>
@@ -1430,8 +1427,7 @@ namespace UnionCup
                     // Unlike the other cup errors, this one leads to the union scene, because
                     // without a guild the cup screens cannot be used.
                     SceneChanger.Instance.SceneChange(SceneChanger.SceneName.UNION);
-                },
-                is_hide_background: true);
+                });
         }
     }
 }

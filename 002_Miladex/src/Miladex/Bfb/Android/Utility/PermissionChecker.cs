@@ -131,7 +131,7 @@ namespace Miladex.Bfb.Android.Utility {
         /// The request is asynchronous; the result reaches the activity's permission callback, not
         /// this method.
         /// </summary>
-        public static void RequestPermissions(string[] permission_names) {
+        public static void RequestPermissions(params string[] permission_names) {
 
             Debug.Log("PermissionChecker#RequestPermissions");
 
@@ -142,6 +142,33 @@ namespace Miladex.Bfb.Android.Utility {
                 // Activity.requestPermissions only exists from API 23, so calling this on an older
                 // device fails in the bridge.
                 unity_activity.Call("requestPermissions", permission_names, requestCode);
+            }
+        }
+
+        /// <summary>
+        /// Asks the activity to show its dialog that explains why the permissions are needed. Its
+        /// OK comes back to PermissionCheck.OnPositive through the activity, as the request results
+        /// come back to OnPermit and NotAllowed.
+        /// </summary>
+        public static void RationaleDialog() {
+
+            Debug.Log("PermissionChecker#RationaleDialog");
+
+            using (AndroidJavaObject unity_activity = NativeUtility.GetUnityActivity()) {
+                unity_activity.Call("rationaleDialog");
+            }
+        }
+
+        /// <summary>
+        /// Asks the activity to show its dialog that sends the user to the app's settings page;
+        /// its OK comes back to PermissionCheck.OnPositive, which opens the page.
+        /// </summary>
+        public static void ApplicationSettingDialog() {
+
+            Debug.Log("PermissionChecker#ApplicationSettingDialog");
+
+            using (AndroidJavaObject unity_activity = NativeUtility.GetUnityActivity()) {
+                unity_activity.Call("applicationSettingDialog");
             }
         }
 
