@@ -73,7 +73,7 @@ public class ScoutDirectorPartAScene : SceneBaseInMenuCommon
             } else if (ScoutScene.IsCategoryItem (m_targetType)) {
 				if (eMobPlayer != null) {
 					if (0 < eMobPlayer.Length && eMobPlayer[0] != null) {
-						Scout.MobPlayer.SHOES_TEX	shoes = ((effect == Effect.SPECIAL)? Scout.MobPlayer.SHOES_TEX.SPECIAL:((effect == Effect.NORMAL)? Scout.MobPlayer.SHOES_TEX.NORMAL:Scout.MobPlayer.SHOES_TEX.NPC));
+						Scout.MobPlayer.SHOES_TEX	shoes = ((effect == Effect.SPECIAL)? Scout.MobPlayer.SHOES_TEX.SPECIAL:((effect == Effect.NORMAL)? Scout.MobPlayer.SHOES_TEX.NORMAL:Scout.MobPlayer.SHOES_TEX.NORMAL));
 						eMobPlayer[ 0 ].Init( true, shoes, true );
 					}
 					// Waits one frame so that Init on the first mob player can take effect before

@@ -121,9 +121,8 @@ namespace Network
 
             if (_data != null)
             {
-                // result_team_name is added here and again further down with the TeamName data. On
-                // a Hashtable the second Add of the same key throws, so this request needs only
-                // one of the two.
+                // Each key is its field's name (m_resultTeamName -> result_team_name, m_teamName ->
+                // team_name); an Add of a key already present would throw.
                 _data.Add("result_team_name", m_resultTeamName);
                 _data.Add("left_side", m_leftSide);
                 _data.Add("skill_id", m_skillId);
@@ -156,8 +155,7 @@ namespace Network
                 {
                     _data.Add("experiences", _CreateObjectList(m_experiences));
                 }
-                // Second use of the "result_team_name" key. See the note on the first one.
-                _data.Add("result_team_name", m_teamName.ToData());
+                _data.Add("team_name", m_teamName.ToData());
                 // Always sent, even when null, unlike the nullable settings below.
                 _data.Add("get_by_usage_item_ids", m_getByUsageItemIds);
                 // Each formation and skill setting below is sent only when it is set. Note that
