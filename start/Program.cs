@@ -38,6 +38,9 @@ public static class Program
 		{
 			EngineHost.RegisterScene((int)scene.Name, scene.Name.ToString(), scene.Root);
 		}
+		// The network manager's prefab path is hidden, so its blank placeholder would not hold the
+		// component: the host creates the object the prefab would have held.
+		new GameObject("NetworkManager").AddComponent<NetworkManager>();
 		NetworkManager.ServerPublicKey = server.PublicKeyModulus;
 		NetworkManager.Instance.SetProtocolInfo(server.BaseUrl, server.BaseUrl, server.BaseUrl, server.BaseUrl, "", "");
 		AppRootScene root = (AppRootScene)EngineHost.CreateRoot("AppRoot", typeof(AppRootScene));
