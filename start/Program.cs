@@ -36,14 +36,24 @@ public static class Program
 	{
 		foreach (SceneTable.Entry scene in SceneTable.Scenes)
 		{
-			EngineHost.RegisterScene((int)scene.Name, scene.Name.ToString(), scene.Root);
+			EngineHost.RegisterScene((int)scene.Name, scene.Name.ToString(), scene.Root, scene.SceneFile);
 		}
+		foreach (PrefabTable.Entry prefab in PrefabTable.Prefabs)
+		{
+			EngineHost.RegisterPrefab(prefab.Path, prefab.Build);
+		}
+		// The app's Resources: the master tables it ships (the others are blank placeholders).
+		EngineHost.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+		BundledTables.Write(Path.Combine(AppContext.BaseDirectory, "GameServerData", "master"), EngineHost.ResourcesPath);
+		EngineHost.SceneLoaded += (index, name) => Console.WriteLine("[scene] loaded " + index + " " + name);
+		EngineHost.SceneUnloaded += (index, name) => Console.WriteLine("[scene] unloaded " + index + " " + name);
 		// The network manager's prefab path is hidden, so its blank placeholder would not hold the
 		// component: the host creates the object the prefab would have held.
 		new GameObject("NetworkManager").AddComponent<NetworkManager>();
 		NetworkManager.ServerPublicKey = server.PublicKeyModulus;
 		NetworkManager.Instance.SetProtocolInfo(server.BaseUrl, server.BaseUrl, server.BaseUrl, server.BaseUrl, "", "");
 		AppRootScene root = (AppRootScene)EngineHost.CreateRoot("AppRoot", typeof(AppRootScene));
+		Console.WriteLine("[scene] loaded " + (int)SceneChanger.SceneName.APP_ROOT + " " + SceneChanger.SceneName.APP_ROOT);
 		// PermissionCheck's inspector link to its parent scene: the permission check has passed.
 		root.InitializeStart();
 		return root;

@@ -1,6 +1,8 @@
 // The scene table of the build: each scene's build index (its SceneChanger.SceneName value) and the
 // root class that registers it with SetSceneObject. Scenes with no such class are left out (README).
+// A scene's SceneFile sets what its scene file holds that blank placeholders do not (run before Awake).
 using System;
+using UnityEngine;
 
 public static class SceneTable
 {
@@ -8,13 +10,16 @@ public static class SceneTable
 	{
 		public SceneChanger.SceneName Name;
 		public Type Root;
+		public Action<MonoBehaviour> SceneFile;
 
-		public Entry(SceneChanger.SceneName name, Type root) { Name = name; Root = root; }
+		public Entry(SceneChanger.SceneName name, Type root) : this(name, root, null) { }
+
+		public Entry(SceneChanger.SceneName name, Type root, Action<MonoBehaviour> sceneFile) { Name = name; Root = root; SceneFile = sceneFile; }
 	}
 
 	public static readonly Entry[] Scenes =
 	{
-		new Entry(SceneChanger.SceneName.TITLE, typeof(TitleScene)),
+		new Entry(SceneChanger.SceneName.TITLE, typeof(TitleScene), TitleSceneFile),
 		new Entry(SceneChanger.SceneName.TOP, typeof(TopScene)),
 		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene)),
 		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene)),
@@ -92,4 +97,11 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.UNION_CUP_USER_MENU, typeof(UnionCup.UnionCupUserMenu)),
 		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
 	};
+
+	// The title scene: the account-link dialog waits inactive until the device-change button opens it.
+	static void TitleSceneFile(MonoBehaviour root)
+	{
+		TitleScene title = (TitleScene)root;
+		title.e_SNSDeviceSelect.gameObject.SetActive(false);
+	}
 }

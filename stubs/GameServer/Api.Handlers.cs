@@ -101,9 +101,16 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>Ends the tutorial. This reply lists the formations as bare ids.</summary>
 		private StatusCode SkipTutorialStatus(IDictionary request, Dictionary<string, object> reply)
 		{
 			SetTutorial("TUTORIAL_STATUS_COMPLETE");
+			List<object> formations = new List<object>();
+			foreach (object formation in State.List("user_formations"))
+			{
+				formations.Add(((IDictionary)formation)["formation_id"]);
+			}
+			reply["user_formations"] = formations;
 			return StatusCode.SUCCESS;
 		}
 
@@ -230,7 +237,7 @@ namespace LocalServer
 			return State.AddItem(PlayerState.Long(request, "item_id"), -1, 0) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_ITEM_COUNT;
 		}
 
-		/// <summary>Uses the coach (or ticket) items named on a footballer; the reply returns the footballer.</summary>
+		/// <summary>Uses the coach items named on a footballer; the reply returns the footballer.</summary>
 		private StatusCode UseCoach(IDictionary request, Dictionary<string, object> reply)
 		{
 			IDictionary footballer = Footballer(request);
@@ -238,12 +245,14 @@ namespace LocalServer
 			{
 				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
 			}
+			// "item_ids" lists {item_id, cnt} (UserTicket).
 			List<object> items = PlayerState.ListOf(request, "item_ids");
 			if (items != null)
 			{
 				foreach (object item in items)
 				{
-					if (!State.AddItem(Convert.ToInt64(item, CultureInfo.InvariantCulture), -1, 0))
+					IDictionary ticket = (IDictionary)item;
+					if (!State.AddItem(PlayerState.Long(ticket, "item_id"), -PlayerState.Long(ticket, "cnt"), 0))
 					{
 						return StatusCode.NOT_ENOUGH_ITEM_COUNT;
 					}
@@ -487,14 +496,10 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		private StatusCode GetAbroadFootballer(IDictionary request, Dictionary<string, object> reply)
+		/// <summary>The footballer the request names by user_footballer_id, if any.</summary>
+		private StatusCode NamedFootballer(IDictionary request, Dictionary<string, object> reply)
 		{
-			IDictionary footballer = Footballer(request);
-			if (footballer == null)
-			{
-				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
-			}
-			reply["user_footballer"] = footballer;
+			reply["user_footballer"] = Footballer(request);
 			return StatusCode.SUCCESS;
 		}
 

@@ -101,9 +101,10 @@ namespace LocalServer
 			On(ApiType.StartDailyTraining, "master_versions_hash,transaction_key", Transaction);
 			On(ApiType.SaveDailyTraining, "daily_training_status,transaction_status,total_point,max_point");
 			On(ApiType.StartIndividualTraining, "master_versions_hash,transaction_key", Transaction);
+			On(ApiType.SaveEntireTraining, "slot_result,slot_user_footballer_id,user_footballers,get_items,result_drop_items");
 			On(ApiType.GetAbroadTraining, "user_abroads,user_item_stacks");
 			On(ApiType.UseAbroadTicket, "user_footballer,user_abroads,user_item_stacks", UseCoach);
-			On(ApiType.GetAbroadFootballer, "user_abroads,user_item_stacks,user_footballer,footballer_exp_campaign_coefficient", GetAbroadFootballer);
+			On(ApiType.GetAbroadFootballer, "user_abroads,user_item_stacks,user_footballer,footballer_exp_campaign_coefficient", NamedFootballer);
 
 			// Cups, career, matches.
 			On(ApiType.GetPossibilityCup, "current_cups,cup_schedule_ids,regulation_cup_schedule_ids,challenge_cup_schedule_id,beginner_cup_schedule_id,finished_cup_results,get_campaign_items,cup_all_play_campaign_award_world_cup_groups");
@@ -123,14 +124,20 @@ namespace LocalServer
 			On(ApiType.RetireRaid, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas");
 			On(ApiType.GetCareerLeagues, "career_leagues");
 			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", Transaction);
-			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key", Transaction);
+			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key,next_match_away_user_id", Transaction);
+			On(ApiType.SaveDummyCareerMatch, "rewards_list,matchup,career,careerstatus,raid,present,tips_rewards");
+			On(ApiType.SaveDummyRaidMatch, "rewards_list,next_match_away_user_id,next_match_home_user_id,next_match_place,event_clear_rewards_id");
+			On(ApiType.GetUserCareerRaidResults, "user_raid_league_result,raid_league_overall_ranking,target_users");
+			// The three results of this reply are read under hidden key names.
+			On(ApiType.StartCareerRaidMatch, EncodedStrings.Get(12000) + "," + EncodedStrings.Get(12049) + "," + EncodedStrings.Get(12100));
+			On(ApiType.StartFriendMatch, "transaction_key", Transaction);
 			On(ApiType.UseRematchCareerMatch, "transaction_key", Transaction);
 			On(ApiType.UseRematchRaidMatch, "transaction_key", Transaction);
 			On(ApiType.SaveCareerMatch, "user_career_league_result,league_rankings,next_match_user,new_footballers,result_drop_items,result_area_awards,result_league_awards,appear_raid,user_teams");
 			On(ApiType.SaveCareerRaidMatch, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,new_footballers,opponent_point,result_drop_items,user_teams");
 			On(ApiType.SaveFriendMatch, "continue_award_item,user_footballers");
 			On(ApiType.SaveGuildCupMatch, "get_awards,get_total_point_awards,result_get_point,user_guild_cup_result,guild_cup_result,user_footballers");
-			On(ApiType.SaveIndividualTrainingLifting, "user_footballer,pre_level,level,next,continue_award_item,pre_bp_level,bp_level,max_level,additional_value,add_club_exp,add_footballer_exp,campaign_rate,cost,grade_rate,guild_point_list,level_rate,training_num", GetAbroadFootballer);
+			On(ApiType.SaveIndividualTrainingLifting, "user_footballer,pre_level,level,next,continue_award_item,pre_bp_level,bp_level,max_level,additional_value,add_club_exp,add_footballer_exp,campaign_rate,cost,grade_rate,guild_point_list,level_rate,training_num", NamedFootballer);
 			On(ApiType.GetPreparationCareerEvent, "regulation_check");
 			On(ApiType.GetPreparationGuildCup, "regulation_check");
 

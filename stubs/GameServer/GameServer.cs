@@ -85,6 +85,16 @@ namespace LocalServer
 			m_loop = Task.Run(Loop);
 		}
 
+		/// <summary>
+		/// Writes the master table files ("&lt;table&gt;_o0_r0_&lt;all|language&gt;.enc", the files
+		/// of the pack) into folder, for the host to offer as the client's bundled tables
+		/// (Resources "MasterData/…"), which the title reads before the first download.
+		/// </summary>
+		public void WriteMasterFiles(string folder)
+		{
+			m_master.WriteFiles(folder);
+		}
+
 		/// <summary>Stops listening and waits for the request in hand to finish.</summary>
 		public void Dispose()
 		{

@@ -27,6 +27,7 @@ namespace LocalServer
 		private readonly List<Dictionary<string, object>> m_versions = new List<Dictionary<string, object>>();
 		private readonly Dictionary<string, List<Dictionary<string, string>>> m_rows = new Dictionary<string, List<Dictionary<string, string>>>();
 		private readonly string m_packName;
+		private readonly Dictionary<string, byte[]> m_files;
 		private readonly byte[] m_pack;
 
 		/// <summary>URL of the one pack (the zip's name is the last part of it).</summary>
@@ -82,7 +83,8 @@ namespace LocalServer
 
 			m_packName = "master_" + (packHash & 0x7fffffff) + ".zip";
 			PackUrl = packRootUrl + m_packName;
-			m_pack = Zip(files);
+			m_files = Encode(files);
+			m_pack = Zip(m_files);
 		}
 
 		/// <summary>
@@ -130,6 +132,20 @@ namespace LocalServer
 			Dictionary<string, string> row = Row("game_constants", "name", name);
 			long value;
 			return row != null && long.TryParse(row["value"], NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
+		}
+
+		/// <summary>
+		/// Writes the table files into folder: the same files, in the same format, are the
+		/// client's bundled tables (Resources "MasterData/&lt;file&gt;", read by
+		/// ManagerBase.LocalSetup before the first download).
+		/// </summary>
+		public void WriteFiles(string folder)
+		{
+			Directory.CreateDirectory(folder);
+			foreach (KeyValuePair<string, byte[]> file in m_files)
+			{
+				File.WriteAllBytes(Path.Combine(folder, file.Key), file.Value);
+			}
 		}
 
 		/// <summary>The pack of that file name, or null.</summary>
@@ -228,25 +244,33 @@ namespace LocalServer
 			return hash;
 		}
 
-		/// <summary>Each CSV text as one msgpack string, encrypted, flat in a zip.</summary>
-		private static byte[] Zip(Dictionary<string, string> files)
+		/// <summary>Each CSV text as one msgpack string, encrypted (the client's table file).</summary>
+		private static Dictionary<string, byte[]> Encode(Dictionary<string, string> files)
+		{
+			Dictionary<string, byte[]> encoded = new Dictionary<string, byte[]>();
+			foreach (KeyValuePair<string, string> file in files)
+			{
+				using (MemoryStream stream = new MemoryStream())
+				{
+					new MsgPack.ObjectPacker().Pack(stream, file.Value);
+					encoded[file.Key + ".enc"] = MasterSaveDataEncoder.encode(stream.ToArray());
+				}
+			}
+			return encoded;
+		}
+
+		/// <summary>The table files flat in a zip.</summary>
+		private static byte[] Zip(Dictionary<string, byte[]> files)
 		{
 			using (MemoryStream zip = new MemoryStream())
 			{
 				using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
 				{
-					foreach (KeyValuePair<string, string> file in files)
+					foreach (KeyValuePair<string, byte[]> file in files)
 					{
-						byte[] packed;
-						using (MemoryStream stream = new MemoryStream())
+						using (Stream entry = archive.CreateEntry(file.Key).Open())
 						{
-							new MsgPack.ObjectPacker().Pack(stream, file.Value);
-							packed = stream.ToArray();
-						}
-						byte[] encoded = MasterSaveDataEncoder.encode(packed);
-						using (Stream entry = archive.CreateEntry(file.Key + ".enc").Open())
-						{
-							entry.Write(encoded, 0, encoded.Length);
+							entry.Write(file.Value, 0, file.Value.Length);
 						}
 					}
 				}

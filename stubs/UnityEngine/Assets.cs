@@ -224,10 +224,13 @@ namespace UnityEngine
 
 	// Each path answers a blank placeholder, the same one each time: a prefab GameObject (never awake;
 	// Instantiate copies it; a component asked of it is added), or a blank asset of the asked type.
-	// A text asset reads its bytes from a file under EngineHost.ResourcesPath when one is there.
+	// A prefab that the host registered (EngineHost.RegisterPrefab) is built by the host's builder.
+	// A text asset reads its bytes from a file under EngineHost.ResourcesPath when one is there; a path
+	// asked without a type is that text asset when its file is there.
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
+		internal static readonly Dictionary<string, Action<GameObject>> s_prefabs = new Dictionary<string, Action<GameObject>>();
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
@@ -236,6 +239,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);
+			if (systemTypeInstance == typeof(Object) && TextFile(path) != null) { systemTypeInstance = typeof(TextAsset); }
 			bool prefab = systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject) || typeof(Component).IsAssignableFrom(systemTypeInstance);
 			string key = (prefab ? "prefab" : systemTypeInstance.FullName) + "|" + path;
 			Object asset;
@@ -243,7 +247,7 @@ namespace UnityEngine
 			{
 				if (!s_loaded.TryGetValue(key, out asset) || Object.IsNull(asset))
 				{
-					asset = prefab ? Prefab(name) : Blank(path, name, systemTypeInstance);
+					asset = prefab ? Prefab(name, path) : Blank(path, name, systemTypeInstance);
 					s_loaded[key] = asset;
 				}
 			}
@@ -251,11 +255,14 @@ namespace UnityEngine
 			return asset;
 		}
 
-		internal static GameObject Prefab(string name)
+		internal static GameObject Prefab(string name, string path)
 		{
 			GameObject go = new GameObject(name, true);
 			go.m_isPrefab = true;
 			go.m_placeholder = true;
+			Action<GameObject> build = null;
+			lock (s_prefabs) { if (path != null) { s_prefabs.TryGetValue(path, out build); } }
+			build?.Invoke(go);
 			return go;
 		}
 
@@ -263,19 +270,19 @@ namespace UnityEngine
 		{
 			if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) { return null; }
 			Object asset = Placeholders.Asset(type, name);
-			if (asset is TextAsset text && EngineHost.ResourcesPath != null)
-			{
-				string dir = System.IO.Path.Combine(EngineHost.ResourcesPath, System.IO.Path.GetDirectoryName(path) ?? "");
-				if (System.IO.Directory.Exists(dir))
-				{
-					foreach (string file in System.IO.Directory.GetFiles(dir, name + ".*"))
-					{
-						text.m_bytes = System.IO.File.ReadAllBytes(file);
-						break;
-					}
-				}
-			}
+			string file = TextFile(path);
+			if (asset is TextAsset text && file != null) { text.m_bytes = System.IO.File.ReadAllBytes(file); }
 			return asset;
+		}
+
+		// The file under EngineHost.ResourcesPath of a path without extension, or null.
+		static string TextFile(string path)
+		{
+			if (EngineHost.ResourcesPath == null) { return null; }
+			string dir = System.IO.Path.Combine(EngineHost.ResourcesPath, System.IO.Path.GetDirectoryName(path) ?? "");
+			if (!System.IO.Directory.Exists(dir)) { return null; }
+			string[] files = System.IO.Directory.GetFiles(dir, System.IO.Path.GetFileName(path) + ".*");
+			return files.Length > 0 ? files[0] : null;
 		}
 
 		public static void UnloadAsset(Object assetToUnload) { }
@@ -285,6 +292,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			lock (s_loaded) { s_loaded.Clear(); }
+			lock (s_prefabs) { s_prefabs.Clear(); }
 		}
 	}
 
@@ -314,7 +322,7 @@ namespace UnityEngine
 				if (!m_assets.TryGetValue(key, out asset))
 				{
 					string leaf = System.IO.Path.GetFileNameWithoutExtension(name);
-					asset = prefab ? Resources.Prefab(leaf) : (type.IsAbstract ? null : Placeholders.Asset(type, leaf));
+					asset = prefab ? Resources.Prefab(leaf, null) : (type.IsAbstract ? null : Placeholders.Asset(type, leaf));
 					m_assets[key] = asset;
 				}
 			}

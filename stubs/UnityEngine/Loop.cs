@@ -16,6 +16,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		static readonly List<Object> s_destroyQueue = new List<Object>();
 		internal static readonly Dictionary<int, KeyValuePair<string, Type>> s_scenes = new Dictionary<int, KeyValuePair<string, Type>>();
+		static readonly Dictionary<int, Action<MonoBehaviour>> s_sceneFiles = new Dictionary<int, Action<MonoBehaviour>>();
 		static long s_order;
 		static int s_loopThread = System.Environment.CurrentManagedThreadId;
 		static string s_persistentDataPath;
@@ -48,10 +49,31 @@ namespace UnityEngine
 
 		internal static bool OnLoopThread { get { return System.Environment.CurrentManagedThreadId == s_loopThread; } }
 
-		// Build index -> the scene's name and the script on its root object.
-		public static void RegisterScene(int buildIndex, string name, Type rootScript)
+		// Told the build index and name when a scene has loaded (its root woke) or was unloaded.
+		public static event Action<int, string> SceneLoaded;
+		public static event Action<int, string> SceneUnloaded;
+
+		internal static void RaiseSceneLoaded(int buildIndex, bool loaded)
+		{
+			string name = s_scenes.TryGetValue(buildIndex, out KeyValuePair<string, Type> entry) ? entry.Key : "";
+			(loaded ? SceneLoaded : SceneUnloaded)?.Invoke(buildIndex, name);
+		}
+
+		// Build index -> the scene's name and the script on its root object. The optional sceneFile sets
+		// what the scene file holds that the placeholders do not (values, inactive objects); it runs on
+		// the root script after its fields are filled, before Awake.
+		public static void RegisterScene(int buildIndex, string name, Type rootScript, Action<MonoBehaviour> sceneFile = null)
 		{
 			s_scenes[buildIndex] = new KeyValuePair<string, Type>(name, rootScript);
+			s_sceneFiles[buildIndex] = sceneFile;
+		}
+
+		// What a prefab under Resources holds that the game relies on (its scripts and their inspector
+		// values): the builder gets the blank prefab (path without extension, as Resources.Load is asked)
+		// at its first load. Unregistered prefabs stay blank placeholders.
+		public static void RegisterPrefab(string path, Action<GameObject> build)
+		{
+			lock (Resources.s_prefabs) { Resources.s_prefabs[path] = build; }
 		}
 
 		// Creates a scene-root object with the script, its editor-wired fields filled with blank placeholders,
@@ -65,6 +87,7 @@ namespace UnityEngine
 			go.m_activeSelf = false;
 			MonoBehaviour script = (MonoBehaviour)go.AddComponent(rootScript);
 			Placeholders.Fill(script, 0);
+			if (s_sceneFiles.TryGetValue(scene, out Action<MonoBehaviour> sceneFile)) { sceneFile?.Invoke(script); }
 			go.SetActive(true);
 			return script;
 		}
@@ -132,6 +155,7 @@ namespace UnityEngine
 				s_behaviours.Clear();
 				s_destroyQueue.Clear();
 				s_scenes.Clear();
+				s_sceneFiles.Clear();
 			}
 			Scheduler.Clear();
 			AsyncOperation.Clear();

@@ -39,6 +39,7 @@ namespace UnityEngine.SceneManagement
 		public static bool UnloadScene(int sceneBuildIndex)
 		{
 			EngineHost.DestroyScene(scene => scene == sceneBuildIndex);
+			EngineHost.RaiseSceneLoaded(sceneBuildIndex, false);
 			return true;
 		}
 
@@ -68,6 +69,7 @@ namespace UnityEngine.SceneManagement
 				m_progress = 1f;
 				m_isDone = true;
 				EngineHost.CreateRoot(entry.Key, entry.Value, m_index);
+				EngineHost.RaiseSceneLoaded(m_index, true);
 			}
 		}
 	}

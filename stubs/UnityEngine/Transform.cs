@@ -74,7 +74,8 @@ namespace UnityEngine
 			if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Add(this); }
 		}
 
-		// A child by name, or a path of names separated by '/'; inactive children count.
+		// A child by name, or a path of names separated by '/'; inactive children count. A placeholder
+		// (whose prefab hierarchy is missing) answers a path it lacks with blank placeholder children.
 		public Transform Find(string name)
 		{
 			if (name == null) { return null; }
@@ -85,6 +86,10 @@ namespace UnityEngine
 				foreach (Transform child in current.m_children)
 				{
 					if (child.m_gameObject.m_name == part && !child.m_destroyed) { next = child; break; }
+				}
+				if (next == null && current.m_gameObject.m_placeholder)
+				{
+					next = Placeholders.NewObject(part, current, current.m_gameObject.m_placeholderDepth + 1).m_transform;
 				}
 				if (next == null) { return null; }
 				current = next;

@@ -40,11 +40,13 @@ namespace A
 		/// <summary>
 		/// Folder where the master data packs are downloaded and unpacked, with a trailing
 		/// separator. It is kept apart from the save file because the pack setup reads and deletes
-		/// every file in it.
+		/// every file in it. The folder is made if it is missing, as the pack setup lists it.
 		/// </summary>
 		public static string aov()
 		{
-			return Path.Combine(Application.persistentDataPath, "master") + Path.DirectorySeparatorChar;
+			string folder = Path.Combine(Application.persistentDataPath, "master");
+			Directory.CreateDirectory(folder);
+			return folder + Path.DirectorySeparatorChar;
 		}
 
 		/// <summary>
