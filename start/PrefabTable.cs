@@ -27,7 +27,7 @@ public static class PrefabTable
 		Script<DialogManager>("Common/GUI/DialogManager"),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
-		Script<MenuCommon>("Common/MenuCommon/MenuCommon"),
+		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
 		Script<ChatWindow>("Common/MenuCommon/Chat"),
 		new Entry("Common/Sound/SoundManager", SoundManager),
 	};
@@ -48,9 +48,20 @@ public static class PrefabTable
 		sound.eSeAudio = new AudioSource[SE_CHANNELS];
 		for (int i = 0; i < SE_CHANNELS; i++)
 		{
-			GameObject channel = new GameObject("SE" + i);
-			channel.transform.SetParent(prefab.transform, false);
-			sound.eSeAudio[i] = channel.AddComponent<AudioSource>();
+			sound.eSeAudio[i] = EngineHost.CreatePlaceholder("SE" + i, prefab.transform).AddComponent<AudioSource>();
+		}
+	}
+
+	// The header and footer menu: its header buttons (the code reads indexes 0 to 4).
+	const int HEADER_BUTTONS = 5;
+
+	static void MenuCommonPrefab(GameObject prefab)
+	{
+		MenuCommon menu = prefab.AddComponent<MenuCommon>();
+		menu.e_HeaderButton = new GameObject[HEADER_BUTTONS];
+		for (int i = 0; i < HEADER_BUTTONS; i++)
+		{
+			menu.e_HeaderButton[i] = EngineHost.CreatePlaceholder("e_HeaderButton[" + i + "]", prefab.transform);
 		}
 	}
 

@@ -10,13 +10,16 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | show | help | quit";
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | show [OBJECT] | help | quit";
 
 	public static int Main(string[] args)
 	{
 		using (GameServer server = GameServer.Start())
 		{
+			EngineHost.SceneLoaded += (index, name) => Console.WriteLine("[scene] loaded " + index + " " + name);
+			EngineHost.SceneUnloaded += (index, name) => Console.WriteLine("[scene] unloaded " + index + " " + name);
 			Boot(server);
+			Console.WriteLine("[scene] loaded " + (int)SceneChanger.SceneName.APP_ROOT + " " + SceneChanger.SceneName.APP_ROOT);
 			Console.WriteLine(HELP);
 			string line;
 			while ((line = Console.ReadLine()) != null && !EngineHost.QuitRequested)
@@ -44,16 +47,13 @@ public static class Program
 		}
 		// The app's Resources: the master tables it ships (the others are blank placeholders).
 		EngineHost.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
-		BundledTables.Write(Path.Combine(AppContext.BaseDirectory, "GameServerData", "master"), EngineHost.ResourcesPath);
-		EngineHost.SceneLoaded += (index, name) => Console.WriteLine("[scene] loaded " + index + " " + name);
-		EngineHost.SceneUnloaded += (index, name) => Console.WriteLine("[scene] unloaded " + index + " " + name);
+		server.WriteMasterFiles(Path.Combine(EngineHost.ResourcesPath, DataBase.DataDefine.RESOURCE_NAME));
 		// The network manager's prefab path is hidden, so its blank placeholder would not hold the
 		// component: the host creates the object the prefab would have held.
 		new GameObject("NetworkManager").AddComponent<NetworkManager>();
 		NetworkManager.ServerPublicKey = server.PublicKeyModulus;
 		NetworkManager.Instance.SetProtocolInfo(server.BaseUrl, server.BaseUrl, server.BaseUrl, server.BaseUrl, "", "");
 		AppRootScene root = (AppRootScene)EngineHost.CreateRoot("AppRoot", typeof(AppRootScene));
-		Console.WriteLine("[scene] loaded " + (int)SceneChanger.SceneName.APP_ROOT + " " + SceneChanger.SceneName.APP_ROOT);
 		// PermissionCheck's inspector link to its parent scene: the permission check has passed.
 		root.InitializeStart();
 		return root;
@@ -69,7 +69,7 @@ public static class Program
 		switch (words[0])
 		{
 		case "run":
-			EngineHost.RunFrames(words.Length > 1 ? int.Parse(words[1]) : 1);
+			Run(words.Length > 1 ? int.Parse(words[1]) : 1);
 			break;
 		case "send":
 		case "click":
@@ -94,7 +94,15 @@ public static class Program
 			EngineHost.RunFrame();
 			break;
 		case "show":
-			Console.Write(Screen());
+			GameObject shown = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			if (words.Length > 1 && shown == null)
+			{
+				Console.WriteLine("no active object " + words[1]);
+			}
+			else
+			{
+				Console.Write(shown != null ? Screen(shown) : Screen());
+			}
 			break;
 		case "quit":
 			return false;
@@ -103,6 +111,24 @@ public static class Program
 			break;
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// Runs frames at the engine's pace (one Time.deltaTime of real time each), as a device does: the
+	/// game's waits count frames while its network replies and table decoding take real time.
+	/// </summary>
+	public static void Run(int frames)
+	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		for (int i = 0; i < frames; i++)
+		{
+			EngineHost.RunFrame();
+			int ahead = (int)((i + 1) * EngineHost.DeltaTime * 1000f - clock.ElapsedMilliseconds);
+			if (ahead > 0)
+			{
+				System.Threading.Thread.Sleep(ahead);
+			}
+		}
 	}
 
 	/// <summary>The active objects, indented by depth, each with its text where it has one.</summary>
@@ -116,6 +142,14 @@ public static class Program
 				Show(go.transform, 0, sb);
 			}
 		}
+		return sb.ToString();
+	}
+
+	/// <summary>One active object and what is active below it.</summary>
+	public static string Screen(GameObject top)
+	{
+		StringBuilder sb = new StringBuilder();
+		Show(top.transform, 0, sb);
 		return sb.ToString();
 	}
 

@@ -25,7 +25,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene)),
 		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene)),
 		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene)),
-		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene)),
+		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene), FormationSceneFile),
 		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
@@ -103,5 +103,11 @@ public static class SceneTable
 	{
 		TitleScene title = (TitleScene)root;
 		title.e_SNSDeviceSelect.gameObject.SetActive(false);
+	}
+
+	// The formation scene: its menu (found by name), the formation editor.
+	static void FormationSceneFile(MonoBehaviour root)
+	{
+		EngineHost.CreatePlaceholder("FormationMenu", root.transform).AddComponent<FormationMenu.FormationEditMenu>();
 	}
 }

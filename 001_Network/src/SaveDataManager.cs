@@ -378,7 +378,7 @@ public class SaveData : ISerializable, IDataAfterSetup
         m_AbroadEndList = new List<DateTime>();
 
         // Assigns the backing field directly so m_OldLanguageID is not overwritten during a reset.
-        m_languageID = DataBase.Language.EN; // TEMP-BOOT-EXPLORE
+        m_languageID = DataBase.Language.Kind;
         m_ChangeLanguage = false;
         m_AgreementDataVersion = -1;
 

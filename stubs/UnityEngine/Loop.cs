@@ -76,6 +76,15 @@ namespace UnityEngine
 			lock (Resources.s_prefabs) { Resources.s_prefabs[path] = build; }
 		}
 
+		// A blank placeholder object under parent (or a root), as the stand-in makes for editor wiring: a
+		// script added to it gets its editor-wired fields filled, a component asked of it is added. For
+		// what a scene file or a prefab holds that the code finds by name.
+		public static GameObject CreatePlaceholder(string name, Transform parent)
+		{
+			int depth = parent != null && parent.m_gameObject.m_placeholder ? parent.m_gameObject.m_placeholderDepth + 1 : 1;
+			return Placeholders.NewObject(name, parent, depth);
+		}
+
 		// Creates a scene-root object with the script, its editor-wired fields filled with blank placeholders,
 		// then runs its Awake/OnEnable (as when a scene loads).
 		public static MonoBehaviour CreateRoot(string name, Type rootScript) { return CreateRoot(name, rootScript, ActiveSceneIndex); }

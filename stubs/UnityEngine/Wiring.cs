@@ -174,11 +174,14 @@ namespace UnityEngine
 	// Blank stand-ins for editor-wired fields and missing assets. A script's public or [SerializeField]
 	// field of an engine object type that is null gets a blank object named after the field: a child
 	// GameObject (with the component added) for GameObjects and components, a plain instance for assets.
-	// Arrays and lists stay empty. Placeholders' scripts are filled one level deeper, no further.
+	// A null array or list is empty. A serializable class is never null after loading, in a field or as an
+	// element of an array or list (as the engine's serializer has it), and its own fields are wired the same
+	// way. Placeholders' scripts are filled one level deeper, no further.
 	internal static class Placeholders
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		internal const int MaxDepth = 2;
+		const int MaxNest = 7;
 
 		internal static bool CanAdd(Type type)
 		{
@@ -203,25 +206,68 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (Cloner.IsSerialized(f) && f.GetValue(component) == null)
-					{
-						object blank = Blank(f.FieldType, f.Name, component.m_gameObject, depth);
-						if (blank != null) { f.SetValue(component, blank); }
-					}
+					if (Cloner.IsSerialized(f)) { FillField(component, f, () => component.m_gameObject, depth, 0); }
 				}
 			}
 		}
 
-		static object Blank(Type type, string name, GameObject owner, int depth)
+		// A null field gets its blank; a serializable class in it (alone or in an array or list) is filled.
+		// The blanks of a class's fields go under an object named after the class's place ("panel[3]").
+		static void FillField(object owner, FieldInfo f, Func<GameObject> holder, int depth, int nest)
+		{
+			object value = f.GetValue(owner);
+			if (value == null)
+			{
+				value = Blank(f.FieldType, f.Name, holder, depth);
+				if (value == null) { return; }
+				f.SetValue(owner, value);
+			}
+			if (nest < MaxNest) { FillInside(value, f.Name, holder, depth, nest + 1); }
+		}
+
+		static void FillInside(object value, string place, Func<GameObject> parent, int depth, int nest)
+		{
+			if (value is IList list)
+			{
+				Type type = value.GetType();
+				Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
+				if (element == null || !ByValue(element)) { return; }
+				for (int i = 0; i < list.Count; i++)
+				{
+					if (list[i] == null) { list[i] = Activator.CreateInstance(element, true); }
+					FillInside(list[i], place + "[" + i + "]", parent, depth, nest);
+				}
+				return;
+			}
+			if (!ByValue(value.GetType())) { return; }
+			GameObject made = null;
+			Func<GameObject> holder = () => made ?? (made = NewObject(place, parent().m_transform, depth + 1));
+			for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					if (Cloner.IsSerialized(f) && Cloner.IsSerializable(f.FieldType)) { FillField(value, f, holder, depth, nest); }
+				}
+			}
+		}
+
+		// A class of the game that the engine serializes by value (not an object, event, string or list).
+		static bool ByValue(Type t)
+		{
+			return t.IsClass && t.Assembly != typeof(Object).Assembly && !typeof(Object).IsAssignableFrom(t)
+				&& !typeof(IEnumerable).IsAssignableFrom(t) && Cloner.IsSerializable(t);
+		}
+
+		static object Blank(Type type, string name, Func<GameObject> holder, int depth)
 		{
 			if (type == typeof(string)) { return ""; }
 			if (type.IsArray) { return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null; }
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) { return Activator.CreateInstance(type); }
-			if (type == typeof(GameObject)) { return NewObject(name, owner.m_transform, depth + 1); }
+			if (type == typeof(GameObject)) { return NewObject(name, holder().m_transform, depth + 1); }
 			if (typeof(Component).IsAssignableFrom(type))
 			{
-				if (typeof(Transform).IsAssignableFrom(type)) { return NewObject(name, owner.m_transform, depth + 1).m_transform; }
-				return CanAdd(type) ? NewObject(name, owner.m_transform, depth + 1).AddComponent(type) : null;
+				if (typeof(Transform).IsAssignableFrom(type)) { return NewObject(name, holder().m_transform, depth + 1).m_transform; }
+				return CanAdd(type) ? NewObject(name, holder().m_transform, depth + 1).AddComponent(type) : null;
 			}
 			if (typeof(Object).IsAssignableFrom(type)) { return type.IsAbstract || type == typeof(Object) ? null : Asset(type, name); }
 			// A serializable class (or an event) is never null after loading, as in the engine.

@@ -22,7 +22,7 @@ namespace Sys
 				}
 				catch (Exception e)
 				{
-					Debug.LogException(e);
+					UnityEngine.Debug.LogException(e);
 				}
 			});
 			thread.IsBackground = true;
