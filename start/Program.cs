@@ -37,6 +37,16 @@ public static class Program
 	/// <summary>Points the game at the server, registers the scenes and wakes AppRootScene.</summary>
 	public static AppRootScene Boot(GameServer server)
 	{
+		Connect(server);
+		AppRootScene root = (AppRootScene)EngineHost.CreateRoot("AppRoot", typeof(AppRootScene));
+		// PermissionCheck's inspector link to its parent scene: the permission check has passed.
+		root.InitializeStart();
+		return root;
+	}
+
+	/// <summary>The host's part before the first scene: scene table, prefabs, shipped tables, server.</summary>
+	public static void Connect(GameServer server)
+	{
 		foreach (SceneTable.Entry scene in SceneTable.Scenes)
 		{
 			EngineHost.RegisterScene((int)scene.Name, scene.Name.ToString(), scene.Root, scene.SceneFile);
@@ -53,10 +63,6 @@ public static class Program
 		new GameObject("NetworkManager").AddComponent<NetworkManager>();
 		NetworkManager.ServerPublicKey = server.PublicKeyModulus;
 		NetworkManager.Instance.SetProtocolInfo(server.BaseUrl, server.BaseUrl, server.BaseUrl, server.BaseUrl, "", "");
-		AppRootScene root = (AppRootScene)EngineHost.CreateRoot("AppRoot", typeof(AppRootScene));
-		// PermissionCheck's inspector link to its parent scene: the permission check has passed.
-		root.InitializeStart();
-		return root;
 	}
 
 	static bool Command(string line)
