@@ -37,8 +37,8 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene)),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
 		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING, typeof(EntireTrainingScene)),
-		new Entry(SceneChanger.SceneName.LEAGUE_SITUATION, typeof(LeagueSituationScene)),
-		new Entry(SceneChanger.SceneName.CAREER_RAID, typeof(CareerRaidScene)),
+		new Entry(SceneChanger.SceneName.LEAGUE_SITUATION, typeof(LeagueSituationScene), LeagueSituationSceneFile),
+		new Entry(SceneChanger.SceneName.CAREER_RAID, typeof(CareerRaidScene), CareerRaidSceneFile),
 		new Entry(SceneChanger.SceneName.LEAGUE_RESULT, typeof(LeagueResultScene)),
 		new Entry(SceneChanger.SceneName.LEAGUE_RANKING, typeof(CareerRankingScene)),
 		new Entry(SceneChanger.SceneName.ADVERTISE01, typeof(AdvertiseScene01)),
@@ -109,5 +109,26 @@ public static class SceneTable
 	static void FormationSceneFile(MonoBehaviour root)
 	{
 		EngineHost.CreatePlaceholder("FormationMenu", root.transform).AddComponent<FormationMenu.FormationEditMenu>();
+	}
+
+	// The league situation scene: its row of prize icons (the code sizes the array; the scene file
+	// wires each icon).
+	static void LeagueSituationSceneFile(MonoBehaviour root)
+	{
+		PrizeIcons(((LeagueSituationScene)root).ePrizeIcon, root.transform);
+	}
+
+	// The raid scene: its row of prize icons, as in the league situation scene.
+	static void CareerRaidSceneFile(MonoBehaviour root)
+	{
+		PrizeIcons(((CareerRaidScene)root).ePrizeIcon, root.transform);
+	}
+
+	static void PrizeIcons(AwardIcon[] icons, Transform parent)
+	{
+		for (int i = 0; i < icons.Length; i++)
+		{
+			icons[i] = EngineHost.CreatePlaceholder("ePrizeIcon[" + i + "]", parent).AddComponent<AwardIcon>();
+		}
 	}
 }

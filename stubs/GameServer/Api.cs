@@ -59,7 +59,7 @@ namespace LocalServer
 
 			// Team, footballers, stocks.
 			On(ApiType.GetUserTeam, "user_teams,user_footballers,user_formations,formation_ids=user_formations,cup_type,target_schedule_value");
-			On(ApiType.SaveUserTeam, "user_teams,get_campaign_items,regulation_check", SaveUserTeam);
+			On(ApiType.SaveUserTeam, "user_teams,get_campaign_items,regulation_check", SaveCupTeam);
 			On(ApiType.AssignBonusPoints, "user_footballer", AssignBonusPoints);
 			On(ApiType.GetUserFootballerStocks, "user_footballer_stocks,total_count,filter_count", GetStocks);
 			On(ApiType.SendUserFootballerStocks, "user_teams,user_footballers", SendStock);
@@ -109,8 +109,8 @@ namespace LocalServer
 			// Cups, career, matches.
 			On(ApiType.GetPossibilityCup, "current_cups,cup_schedule_ids,regulation_cup_schedule_ids,challenge_cup_schedule_id,beginner_cup_schedule_id,finished_cup_results,get_campaign_items,cup_all_play_campaign_award_world_cup_groups");
 			On(ApiType.CancelCupEntry, "user_teams");
-			On(ApiType.GetCupInfo, "current_cup_result,master_recovery_result");
-			On(ApiType.GetCupMatchOpponent, "opponent,transaction_key,other_result", Transaction);
+			On(ApiType.GetCupInfo, "current_cup_result,master_recovery_result", CupInfo);
+			On(ApiType.GetCupMatchOpponent, "opponent,transaction_key,other_result", CupMatchOpponent);
 			On(ApiType.GetCupRankUsers, "cup_result,cup_rankings,is_own_rank,ranking_total_page,page");
 			On(ApiType.GetUserCupResults, "cup_results");
 			On(ApiType.GetUserCupStats, "cup_stats");
@@ -118,13 +118,13 @@ namespace LocalServer
 			On(ApiType.SaveUserCupHelperSetting, "", SaveCupHelperSetting);
 			On(ApiType.GetUserCupHelperSetting, "helpers,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5");
 			On(ApiType.GetCareerStats, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,challenge_raid");
-			On(ApiType.GetAreaStats, "user_career_leagues,leagues,current_league_id");
-			On(ApiType.GetLeagueStats, "user_career_league_result,league_rankings,rankings=league_rankings,next_match_user");
+			On(ApiType.GetAreaStats, "user_career_leagues,leagues,current_league_id", AreaStats);
+			On(ApiType.GetLeagueStats, "user_career_league_result,league_rankings,rankings=league_rankings,next_match_user", LeagueStats);
 			On(ApiType.SaveEntryLeague, "user_career_league_result,league_rankings,next_match_user,badges");
-			On(ApiType.RetireRaid, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas");
+			On(ApiType.RetireRaid, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas", RetireRaid);
 			On(ApiType.GetCareerLeagues, "career_leagues");
-			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", Transaction);
-			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key,next_match_away_user_id", Transaction);
+			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", CareerMatchOpponent);
+			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key,next_match_away_user_id", CareerRaidMatchOpponent);
 			On(ApiType.SaveDummyCareerMatch, "rewards_list,matchup,career,careerstatus,raid,present,tips_rewards");
 			On(ApiType.SaveDummyRaidMatch, "rewards_list,next_match_away_user_id,next_match_home_user_id,next_match_place,event_clear_rewards_id");
 			On(ApiType.GetUserCareerRaidResults, "user_raid_league_result,raid_league_overall_ranking,target_users");
@@ -133,8 +133,8 @@ namespace LocalServer
 			On(ApiType.StartFriendMatch, "transaction_key", Transaction);
 			On(ApiType.UseRematchCareerMatch, "transaction_key", Transaction);
 			On(ApiType.UseRematchRaidMatch, "transaction_key", Transaction);
-			On(ApiType.SaveCareerMatch, "user_career_league_result,league_rankings,next_match_user,new_footballers,result_drop_items,result_area_awards,result_league_awards,appear_raid,user_teams");
-			On(ApiType.SaveCareerRaidMatch, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,new_footballers,opponent_point,result_drop_items,user_teams");
+			On(ApiType.SaveCareerMatch, "user_career_league_result,league_rankings,next_match_user,new_footballers,result_drop_items,result_area_awards,result_league_awards,appear_raid,user_teams", SaveCareerMatch);
+			On(ApiType.SaveCareerRaidMatch, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,new_footballers,opponent_point,result_drop_items,user_teams", SaveCareerRaidMatch);
 			On(ApiType.SaveFriendMatch, "continue_award_item,user_footballers");
 			On(ApiType.SaveGuildCupMatch, "get_awards,get_total_point_awards,result_get_point,user_guild_cup_result,guild_cup_result,user_footballers");
 			On(ApiType.SaveIndividualTrainingLifting, "user_footballer,pre_level,level,next,continue_award_item,pre_bp_level,bp_level,max_level,additional_value,add_club_exp,add_footballer_exp,campaign_rate,cost,grade_rate,guild_point_list,level_rate,training_num", NamedFootballer);
@@ -181,14 +181,14 @@ namespace LocalServer
 			On(ApiType.GetGuildBoxHistories, "now_page,max_page,count_per_page");
 			On(ApiType.GetGuildAchievements, "guild_get_achievements,guild_achievement_statuses");
 			On(ApiType.GetGuildNotices, "guild_notice,total_count");
-			On(ApiType.GetGuildCupInfo, "guild,current_user_guild_cup_result,finished_guild_cup_result,current_guild_cup_result,current_guild_cup_schedule_id");
+			On(ApiType.GetGuildCupInfo, "guild,current_user_guild_cup_result,finished_guild_cup_result,current_guild_cup_result,current_guild_cup_schedule_id", GuildCupInfo);
 			On(ApiType.GetGuildCupMatchOpponent, "opponent,transaction_key,opponent_guild_ranking,opponent_week_max_point", Transaction);
 			On(ApiType.ChangeGuildCupMatchOpponent, "opponent,opponent_guild_ranking,opponent_week_max_point");
 			On(ApiType.GetGuildCupHelpers, "helpers,field_guild_uniform_items,keeper_guild_uniform_items,opponent_field_guild_uniform_items,opponent_keeper_guild_uniform_items");
 			On(ApiType.GetGuildCupRanks, "guild_rankings");
 			On(ApiType.GetGuildCupResults, "guild_cup_result");
 			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result");
-			On(ApiType.GetUserGuildCupHelperSetting, "helpers,guild,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5");
+			On(ApiType.GetUserGuildCupHelperSetting, "helpers=guild_helpers,guild,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5", GuildHelperSetting);
 
 			// Device change and SNS.
 			On(ApiType.ChangeUserTerminal, "terminal_changed_at,password_banned_at,user_list,division_list");

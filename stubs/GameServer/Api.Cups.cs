@@ -1,0 +1,422 @@
+// Stand-in of the game's server: the handlers of the cup, career and union cup paths whose reply
+// depends on the request or changes the player's state. It is not the real server; it applies no
+// game rules beyond what the replies report.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using Network;
+
+namespace LocalServer
+{
+	internal sealed partial class Api
+	{
+		//------------------------------------------------------------------------------
+		// Cups
+		//------------------------------------------------------------------------------
+
+		/// <summary>
+		/// The user's result in the cup of the request's cup_type and target_schedule_value
+		/// ("cup_results"). A cup on offer ("cup_schedule_ids", "regulation_cup_schedule_ids")
+		/// that the user is not in yet is entered at its first phase; any other is not found.
+		/// </summary>
+		private StatusCode CupInfo(IDictionary request, Dictionary<string, object> reply)
+		{
+			long cupType = PlayerState.Long(request, "cup_type");
+			long schedule = PlayerState.Long(request, "target_schedule_value");
+			IDictionary result = CupResult(cupType, schedule);
+			if (result == null)
+			{
+				string offer = cupType == (long)CupType.CUP ? "cup_schedule_ids" : cupType == (long)CupType.REGULATION ? "regulation_cup_schedule_ids" : null;
+				long phase = FirstPhase(cupType, schedule);
+				if (offer == null || !State.List(offer).Exists(id => Convert.ToInt64(id, CultureInfo.InvariantCulture) == schedule) || phase == 0)
+				{
+					return StatusCode.CUP_SCHEDULE_NOT_FOUND;
+				}
+				result = new Dictionary<string, object> {
+					{ "cup_type", cupType },
+					{ "target_schedule_value", schedule },
+					{ "target_phase_id", phase },
+					{ "target_rank_group", 1L },
+				};
+				State.List("cup_results").Add(result);
+				State.List("current_cups").Add(new Dictionary<string, object> {
+					{ "cup_type", cupType },
+					{ "target_schedule_value", schedule },
+					{ "target_phase_id", phase },
+					{ "is_halfway", 0L },
+					{ "rank_group", 1L },
+					{ "status", 1L },
+				});
+			}
+			reply["current_cup_result"] = result;
+			reply["master_recovery_result"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The next opponent ("cup_opponent", its standing "cup_opponent_result") in the phase the
+		/// user plays: the user must be in the cup, in that phase, with games left in it
+		/// (the phase's max_games).
+		/// </summary>
+		private StatusCode CupMatchOpponent(IDictionary request, Dictionary<string, object> reply)
+		{
+			long cupType = PlayerState.Long(request, "cup_type");
+			IDictionary result = CupResult(cupType, PlayerState.Long(request, "target_schedule_value"));
+			if (result == null)
+			{
+				return StatusCode.CUP_USER_NOT_JOINED;
+			}
+			long phase = PlayerState.Long(request, "target_phase_id");
+			if (phase != PlayerState.Long(result, "target_phase_id"))
+			{
+				return StatusCode.NOT_PHASE_OPEN;
+			}
+			Dictionary<string, string> row = m_master.Row(PhaseTable(cupType), "id", phase.ToString(CultureInfo.InvariantCulture));
+			long number = Number(row, "phase_number");
+			long games = PlayerState.Long(result, "phase_" + number + "_win") + PlayerState.Long(result, "phase_" + number + "_lose") + PlayerState.Long(result, "phase_" + number + "_draw");
+			if (row != null && games >= Number(row, "max_games"))
+			{
+				return StatusCode.CUP_GAMES_OVER;
+			}
+			reply["opponent"] = State["cup_opponent"];
+			reply["other_result"] = State["cup_opponent_result"];
+			reply["transaction_key"] = Guid.NewGuid().ToString("N");
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Saving a deck for a cup or regulation cup (cup_type 1 or 2 with its
+		/// target_schedule_value) first checks the schedule's regulation ("regulation_rules":
+		/// the highest rarity_id it allows): every footballer of the deck above it is reported in
+		/// "regulation_check" and nothing is saved.
+		/// </summary>
+		private StatusCode SaveCupTeam(IDictionary request, Dictionary<string, object> reply)
+		{
+			long cupType = PlayerState.Long(request, "cup_type");
+			string table = cupType == (long)CupType.CUP ? "cup_schedules" : cupType == (long)CupType.REGULATION ? "regulation_cup_schedules" : null;
+			long regulation = table == null ? 0 : Cell(table, PlayerState.Long(request, "target_schedule_value"), "regulation_id");
+			IDictionary rules = State["regulation_rules"] as IDictionary;
+			IDictionary rule = rules == null ? null : rules[regulation.ToString(CultureInfo.InvariantCulture)] as IDictionary;
+			if (rule != null)
+			{
+				List<object> violations = new List<object>();
+				foreach (DictionaryEntry entry in request)
+				{
+					if (!((string)entry.Key).StartsWith("user_footballer_id", StringComparison.Ordinal))
+					{
+						continue;
+					}
+					long id = PlayerState.Long(request, (string)entry.Key);
+					IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", id);
+					long pcId = PlayerState.Long(footballer, "footballer_id");
+					if (footballer != null && Cell("pc_footballers", pcId, "rarity_id") > PlayerState.Long(rule, "max_rarity_id"))
+					{
+						violations.Add(new Dictionary<string, object> { { "regulation_id", regulation }, { "user_footballer_id", id } });
+					}
+				}
+				if (violations.Count > 0)
+				{
+					reply["get_campaign_items"] = null;
+					reply["regulation_check"] = violations;
+					return StatusCode.CUP_REGULATION_VIOLATION;
+				}
+			}
+			return SaveUserTeam(request, reply);
+		}
+
+		/// <summary>The entry of "cup_results" for a cup, or null.</summary>
+		private IDictionary CupResult(long cupType, long schedule)
+		{
+			foreach (object entry in State.List("cup_results"))
+			{
+				IDictionary result = (IDictionary)entry;
+				if (PlayerState.Long(result, "cup_type") == cupType && PlayerState.Long(result, "target_schedule_value") == schedule)
+				{
+					return result;
+				}
+			}
+			return null;
+		}
+
+		private static string PhaseTable(long cupType)
+		{
+			return cupType == (long)CupType.REGULATION ? "regulation_cup_phases" : cupType == (long)CupType.BEGINNER ? "beginner_cup_phases" : "cup_phases";
+		}
+
+		/// <summary>The id of the schedule's phase number 1; 0 when it has none.</summary>
+		private long FirstPhase(long cupType, long schedule)
+		{
+			string column = cupType == (long)CupType.REGULATION ? "regulation_cup_schedule_id" : "cup_schedule_id";
+			foreach (Dictionary<string, string> row in m_master.TableRows(PhaseTable(cupType)))
+			{
+				if (Number(row, column) == schedule && Number(row, "phase_number") == 1)
+				{
+					return Number(row, "id");
+				}
+			}
+			return 0;
+		}
+
+		//------------------------------------------------------------------------------
+		// Career league and raid
+		//------------------------------------------------------------------------------
+
+		/// <summary>
+		/// The user's leagues of the requested area (career_leagues.career_area_id), and the league
+		/// being played when it lies in that area (else 0).
+		/// </summary>
+		private StatusCode AreaStats(IDictionary request, Dictionary<string, object> reply)
+		{
+			long area = PlayerState.Long(request, "area_id");
+			List<object> leagues = new List<object>();
+			foreach (object entry in State.List("user_career_leagues"))
+			{
+				if (Cell("career_leagues", PlayerState.Long((IDictionary)entry, "career_league_id"), "career_area_id") == area)
+				{
+					leagues.Add(entry);
+				}
+			}
+			long current = StateLong("current_league_id");
+			reply["user_career_leagues"] = leagues;
+			reply["leagues"] = leagues;
+			reply["current_league_id"] = Cell("career_leagues", current, "career_area_id") == area ? current : 0L;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The record, table and next opponent of the league the user plays.</summary>
+		private StatusCode LeagueStats(IDictionary request, Dictionary<string, object> reply)
+		{
+			return PlayerState.Long(request, "league_id") == StateLong("current_league_id") ? StatusCode.SUCCESS : StatusCode.INVALID_REQUEST_PARAMETER;
+		}
+
+		/// <summary>
+		/// The next opponent of the league ("next_match_user", its team "career_opponent_team";
+		/// no footballers, so the client builds them as an NPC club). A league of an event area
+		/// whose end_at has passed is closed.
+		/// </summary>
+		private StatusCode CareerMatchOpponent(IDictionary request, Dictionary<string, object> reply)
+		{
+			long league = PlayerState.Long(request, "league_id");
+			if (league != StateLong("current_league_id"))
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (AreaExpired(Cell("career_leagues", league, "career_area_id")))
+			{
+				return StatusCode.CAREER_EVENT_AREA_EXPIRED;
+			}
+			reply["other_user"] = State["next_match_user"];
+			reply["user_team"] = State["career_opponent_team"];
+			reply["user_footballers"] = null;
+			reply["transaction_key"] = Guid.NewGuid().ToString("N");
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Records a finished league match. Every league_friendly_game_num + 1-th match (the
+		/// first, then after each run of friendly matches) is official: it counts a win, draw or
+		/// loss with its points (OtherResult.WIN_POINT, DRAW_POINT) and goal difference, in the
+		/// record and in the user's row of the table, which is then ranked again by points and
+		/// goal difference. An official match in a league with a raid advent ("raid_advents")
+		/// brings that raid out when none is open.
+		/// </summary>
+		private StatusCode SaveCareerMatch(IDictionary request, Dictionary<string, object> reply)
+		{
+			long league = PlayerState.Long(request, "league_id");
+			IDictionary result = State["user_career_league_result"] as IDictionary;
+			if (result == null || league != PlayerState.Long(result, "career_league_id"))
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			long played = PlayerState.Long(result, "play_now_league");
+			bool official = played % (Cell("career_leagues", league, "friendly_game_num") + 1) == 0;
+			reply["appear_raid"] = null;
+			if (official)
+			{
+				long scored = PlayerState.Long(request, "user_team_point");
+				long conceded = PlayerState.Long(request, "opponent_team_point");
+				string outcome = scored > conceded ? "win" : scored < conceded ? "lose" : "draw";
+				long points = scored > conceded ? OtherResult.WIN_POINT : scored == conceded ? OtherResult.DRAW_POINT : 0;
+				List<object> rankings = State.List("league_rankings");
+				foreach (IDictionary record in new IDictionary[] { result, rankings.Count > 0 ? (IDictionary)rankings[0] : null })
+				{
+					if (record != null)
+					{
+						record[outcome] = PlayerState.Long(record, outcome) + 1;
+						record["point"] = PlayerState.Long(record, "point") + points;
+						record["goal_diff"] = PlayerState.Long(record, "goal_diff") + scored - conceded;
+					}
+				}
+				Rank(rankings);
+				if (rankings.Count > 0)
+				{
+					result["ranking"] = PlayerState.Long((IDictionary)rankings[0], "ranking");
+				}
+				IDictionary advents = State["raid_advents"] as IDictionary;
+				IDictionary advent = advents == null ? null : advents[league.ToString(CultureInfo.InvariantCulture)] as IDictionary;
+				if (advent != null && Cell("career_leagues", league, "advent_raid_flag") != 0 && State["challenge_raid"] == null)
+				{
+					State["challenge_raid"] = new Dictionary<string, object> {
+						{ "career_raid_id", advent["career_raid_id"] },
+						{ "raid_level", advent["raid_level"] },
+						{ "match_point_cost", advent["match_point_cost"] },
+						{ "raid_stay_time", DateTime.UtcNow.AddHours(PlayerState.Long(advent, "stay_hours")).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+						{ "raid_drops", "000" },
+						{ "win", 0L },
+					};
+					reply["appear_raid"] = State["challenge_raid"];
+				}
+			}
+			result["play_now_league"] = played + 1;
+			reply["result_drop_items"] = null;
+			reply["result_league_awards"] = null;
+			reply["result_area_awards"] = null;
+			reply["new_footballers"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The raid boss club of the open raid ("challenge_raid"), as its advent lists it. A raid
+		/// that is not open, another raid or one whose stay time has passed is over.
+		/// </summary>
+		private StatusCode CareerRaidMatchOpponent(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary advent = OpenRaid(PlayerState.Long(request, "career_raid_id"));
+			if (advent == null)
+			{
+				return StatusCode.CAREER_RAID_EXPIRED;
+			}
+			foreach (string key in new string[] { "club_power", "skill1_level", "skill2_level", "skill3_level", "setplay_skill_level", "user_team" })
+			{
+				reply[key] = advent[key];
+			}
+			reply["transaction_key"] = Guid.NewGuid().ToString("N");
+			reply["next_match_away_user_id"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>A match against the open raid: its win count goes up.</summary>
+		private StatusCode SaveCareerRaidMatch(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (OpenRaid(PlayerState.Long(request, "career_raid_id")) == null)
+			{
+				return StatusCode.CAREER_RAID_EXPIRED;
+			}
+			IDictionary raid = (IDictionary)State["challenge_raid"];
+			raid["win"] = PlayerState.Long(raid, "win") + 1;
+			reply["result_drop_items"] = null;
+			reply["opponent_point"] = 0L;
+			reply["new_footballers"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>Gives up the open raid; the reply reports the areas the user goes back to.</summary>
+		private StatusCode RetireRaid(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (OpenRaid(PlayerState.Long(request, "career_raid_id")) == null)
+			{
+				return StatusCode.CAREER_RAID_EXPIRED;
+			}
+			State["challenge_raid"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The advent of the open raid with that id, or null when it is not open.</summary>
+		private IDictionary OpenRaid(long raidId)
+		{
+			IDictionary raid = State["challenge_raid"] as IDictionary;
+			if (raid == null || PlayerState.Long(raid, "career_raid_id") != raidId
+				|| DateTime.Parse((string)raid["raid_stay_time"], CultureInfo.InvariantCulture) <= DateTime.UtcNow)
+			{
+				return null;
+			}
+			IDictionary advents = State["raid_advents"] as IDictionary;
+			if (advents != null)
+			{
+				foreach (DictionaryEntry entry in advents)
+				{
+					if (PlayerState.Long((IDictionary)entry.Value, "career_raid_id") == raidId)
+					{
+						return (IDictionary)entry.Value;
+					}
+				}
+			}
+			return null;
+		}
+
+		/// <summary>True for an event area (area_type 2) whose end_at has passed.</summary>
+		private bool AreaExpired(long area)
+		{
+			Dictionary<string, string> row = m_master.Row("career_areas", "id", area.ToString(CultureInfo.InvariantCulture));
+			string end;
+			return row != null && Number(row, "area_type") == 2 && row.TryGetValue("end_at", out end) && end.Length > 0
+				&& DateTime.Parse(end, CultureInfo.InvariantCulture) <= DateTime.UtcNow;
+		}
+
+		/// <summary>Ranks the table: more points first, then the better goal difference.</summary>
+		private static void Rank(List<object> rankings)
+		{
+			List<object> order = new List<object>(rankings);
+			order.Sort((a, b) => {
+				int byPoint = PlayerState.Long((IDictionary)b, "point").CompareTo(PlayerState.Long((IDictionary)a, "point"));
+				return byPoint != 0 ? byPoint : PlayerState.Long((IDictionary)b, "goal_diff").CompareTo(PlayerState.Long((IDictionary)a, "goal_diff"));
+			});
+			for (int i = 0; i < order.Count; i++)
+			{
+				((IDictionary)order[i])["ranking"] = (long)(i + 1);
+			}
+		}
+
+		//------------------------------------------------------------------------------
+		// Union cup
+		//------------------------------------------------------------------------------
+
+		/// <summary>
+		/// The union the user belongs to (user.guild_id in "guilds") and its union cup
+		/// ("guild_cups" by guild id). A user in no union does not belong.
+		/// </summary>
+		private StatusCode GuildCupInfo(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary cup;
+			IDictionary guild = UserGuild(out cup);
+			if (guild == null)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			reply["guild"] = guild;
+			foreach (string key in new string[] { "current_guild_cup_schedule_id", "current_user_guild_cup_result", "current_guild_cup_result", "finished_guild_cup_result" })
+			{
+				reply[key] = cup == null ? null : cup[key];
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The union helpers setting: only for a user in a union.</summary>
+		private StatusCode GuildHelperSetting(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary cup;
+			IDictionary guild = UserGuild(out cup);
+			if (guild == null)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			reply["guild"] = guild;
+			return StatusCode.SUCCESS;
+		}
+
+		private IDictionary UserGuild(out IDictionary cup)
+		{
+			long guildId = PlayerState.Long(State.User, "guild_id");
+			IDictionary guild = guildId == 0 ? null : PlayerState.Find(State.List("guilds"), "guild_id", guildId);
+			IDictionary cups = State["guild_cups"] as IDictionary;
+			cup = guild == null || cups == null ? null : cups[guildId.ToString(CultureInfo.InvariantCulture)] as IDictionary;
+			return guild;
+		}
+
+		private long StateLong(string key)
+		{
+			return State[key] == null ? 0 : Convert.ToInt64(State[key], CultureInfo.InvariantCulture);
+		}
+	}
+}

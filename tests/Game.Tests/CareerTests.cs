@@ -1,0 +1,222 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Network;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Career league and raid (GAME › CAREER).</summary>
+public class CareerTests
+{
+	// Career league: the career status (as the menu's GAME › CAREER reads it), CareerDataManager's
+	// way back to the league being played (area status, league status, the league situation
+	// screen), and its "get ready" button, which fetches the next opponent for the match.
+	[Fact]
+	public void TheLeagueBeingPlayedOpensWithItsTableAndFetchesTheNextOpponent()
+	{
+		using (GameHost host = new GameHost())
+		using (CupCareerSession.SignIn(host))
+		{
+			OpenLeagueSituation(host);
+			CareerDataManager career = CareerDataManager.Instance;
+			Assert.Equal(1, career.GetLeagueId());
+			Assert.Equal(4, career.GetMyPoint());
+			Assert.Equal(2, career.GetMyRanking());
+			Assert.Equal("Lakeside FC", career.mLeagueRanking[0].club_name);
+
+			SceneChanger.Instance.GetScene(SceneChanger.SceneName.LEAGUE_SITUATION).SendMessage("OnButtonClickGetReady");
+			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
+			Assert.Equal("Harbour Town", career.mOpponentData.user.club_name);
+			Assert.Equal(OpponentType.NPC, career.mOpponentType);
+			// The third match of a league with two friendly matches between official ones is official.
+			Assert.Equal(GameStateManager.CareerMatchType.Official, GameStateManager.mIsCareerMatchType);
+			Assert.Equal(GameStateManager.GameMode.Career, GameStateManager.mGameMode);
+		}
+	}
+
+	// An event league whose area has ended: the server refuses the opponent and the league
+	// situation screen says the event is over.
+	[Fact]
+	public void AnEndedEventLeagueIsRefusedWithTheEventOverDialog()
+	{
+		using (GameHost host = new GameHost())
+		using (CupCareerSession.SignIn(host))
+		{
+			// The player is in the event league of the ended spring event (career_areas 2).
+			host.Server.State["current_normal_area_id"] = null;
+			host.Server.State["current_event_area_id"] = 2L;
+			host.Server.State["current_league_id"] = 2L;
+			((IDictionary)host.Server.State["user_career_league_result"])["career_league_id"] = 2L;
+
+			OpenLeagueSituation(host);
+			Assert.Equal(2, CareerDataManager.Instance.GetLeagueId());
+			SceneChanger.Instance.GetScene(SceneChanger.SceneName.LEAGUE_SITUATION).SendMessage("OnButtonClickGetReady");
+			Assert.True(host.RunUntil(() => CupCareerSession.DialogMessage() != null, 10));
+			Assert.Equal(TextDataManager.Change("MSG_GAME_D_FINISHEVENT"), CupCareerSession.DialogMessage());
+			Assert.Null(CareerDataManager.Instance.mOpponentData);
+		}
+	}
+
+	// Raid: an official league win in a league where a raid boss can appear brings the raid out
+	// (the result window's save); the career status then leads to the raid screen, whose "get
+	// ready" fetches the raid boss club as the opponent.
+	[Fact]
+	public void AnOfficialLeagueWinBringsOutTheRaidWhoseBossBecomesTheOpponent()
+	{
+		using (GameHost host = new GameHost())
+		using (CupCareerSession.SignIn(host))
+		{
+			CareerDataManager career = CareerDataManager.Instance;
+			MenuCommon.SetCareerDataFromApi(CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null)));
+			Assert.False(career.IsLeagueRaid());
+
+			// ResultWindowManager's save of a league match (2-1) and what it hands to the career data.
+			MessageFinishedCareerMatch finished = CupCareerSession.Send(host, callback => new MessageFinishedCareerMatch(callback, "match-1", 1, 0, 2, 1));
+			Assert.True(finished.IsSuccess);
+			career.SetSaveCareerMatchResponse(finished.mDraftStatus, finished.mDraftScoreCount, finished.mDraftPosCount,
+				finished.mMatchRank, finished.mDraftConnect, finished.fResultCareerMissions);
+			Assert.Equal(7, career.GetMyPoint());
+			Assert.Equal(1, career.GetMyRanking());
+			Assert.True(career.IsLeagueRaid());
+
+			MessageGetCareerStats stats = CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null));
+			SceneChanger.SceneName next = MenuCommon.SetCareerDataFromApi(stats);
+			Assert.Equal(SceneChanger.SceneName.CAREER_RAID, next);
+			SceneChanger.Instance.SceneChange(next);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == next && !SceneChanger.Instance.IsSceneChanging, 10));
+
+			SceneChanger.Instance.GetScene(next).SendMessage("OnButtonClickGetReady");
+			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
+			Assert.Equal("Storm Giants", career.mOpponentData.user.club_name);
+			Assert.Equal(1200, career.GetNpcClubStatus().club_power);
+			Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
+		}
+	}
+
+	// A raid that is no longer open on the server (its stay time ran out after the raid screen
+	// opened): the opponent is refused and the raid screen says the raid is over.
+	[Fact]
+	public void ARaidThatIsNoLongerOpenIsRefusedWithTheRaidOverDialog()
+	{
+		using (GameHost host = new GameHost())
+		using (CupCareerSession.SignIn(host))
+		{
+			host.Server.State["challenge_raid"] = new Dictionary<string, object> {
+				{ "career_raid_id", 1L }, { "raid_level", 1L }, { "match_point_cost", 1L },
+				{ "raid_stay_time", DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") }, { "raid_drops", "000" }, { "win", 0L },
+			};
+			MessageGetCareerStats stats = CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null));
+			SceneChanger.Instance.SceneChange(MenuCommon.SetCareerDataFromApi(stats));
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER_RAID && !SceneChanger.Instance.IsSceneChanging, 10));
+
+			((IDictionary)host.Server.State["challenge_raid"])["raid_stay_time"] = DateTime.UtcNow.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss");
+			SceneChanger.Instance.GetScene(SceneChanger.SceneName.CAREER_RAID).SendMessage("OnButtonClickGetReady");
+			Assert.True(host.RunUntil(() => CupCareerSession.DialogMessage() != null, 10));
+			Assert.Equal(TextDataManager.Change("MSG_RAID_D_RETURN"), CupCareerSession.DialogMessage());
+			Assert.Null(CareerDataManager.Instance.mOpponentData);
+		}
+	}
+
+	// Official and friendly matches: each official match is followed by friendly_game_num
+	// friendly ones (here 2); the official match number counts the cycles; the previous match was
+	// official one match after each official one (the first match of a league has none before it).
+	[Fact]
+	public void EveryThirdMatchOfALeagueWithTwoFriendlyMatchesIsOfficial()
+	{
+		using (GameHost host = new GameHost())
+		using (CupCareerSession.UseTables(host))
+		{
+			// play_now_league, official, official match number, previous match official
+			int[,] cases = {
+				{ 0, 1, 1, 0 },
+				{ 1, 0, 1, 1 },
+				{ 2, 0, 1, 0 },
+				{ 3, 1, 2, 0 },
+				{ 4, 0, 2, 1 },
+				{ 6, 1, 3, 0 },
+			};
+			for (int i = 0; i < cases.GetLength(0); i++)
+			{
+				CareerDataManager career = LeagueOfTwoFriendlyMatches(cases[i, 0]);
+				Assert.Equal(cases[i, 1] == 1, career.IsCareerLeagueOfficalGame());
+				Assert.Equal(cases[i, 2], career.GetCareerLeagueOfficalGameNum());
+				Assert.Equal(cases[i, 3] == 1, career.IsPrevCareerLeagueOfficalGame());
+				// 4 official matches, home and away.
+				Assert.Equal(8, career.GetCareerLeagueOfficalGameNumMax());
+			}
+		}
+	}
+
+	// The player's standing comes from the league record; without a record, from the player's
+	// row (the first) of the league table.
+	[Fact]
+	public void TheStandingFallsBackToThePlayersRowOfTheTableWithoutARecord()
+	{
+		using (GameHost host = new GameHost())
+		using (CupCareerSession.UseTables(host))
+		{
+			CareerDataManager career = CareerDataManager.Instance;
+			career.mUserCareerLeagueResult = null;
+			career.mLeagueRanking = new List<LeagueRanking> {
+				new LeagueRanking { point = 10, goal_diff = 5, ranking = 3, win = 3, draw = 1, lose = 2 },
+				new LeagueRanking { point = 12, goal_diff = 6, ranking = 1, win = 4, draw = 0, lose = 1 },
+			};
+			Assert.Equal(new[] { 10, 5, 3, 3, 1, 2 }, new[] { career.GetMyPoint(), career.GetMyGoalDiff(), career.GetMyRanking(), career.GetMyWin(), career.GetMyDraw(), career.GetMyLose() });
+
+			career.mUserCareerLeagueResult = new UserCareerLeagueResult { point = 7, ranking = null };
+			Assert.Equal(7, career.GetMyPoint());
+			Assert.Equal(0, career.GetMyRanking());
+		}
+	}
+
+	// A league's or area's evaluations: each '1' is a cleared evaluation, read from the right as
+	// bits; IsNoFlag reads one position.
+	[Theory]
+	[InlineData("101", 5)]
+	[InlineData("011", 3)]
+	[InlineData("000", 0)]
+	[InlineData("1", 1)]
+	[InlineData(null, 0)]
+	public void ClearedEvaluationsReadFromTheRightAsBits(string evaluations, int clear)
+	{
+		Assert.Equal(clear, CareerDataManager.GetClearParam(evaluations));
+	}
+
+	[Theory]
+	[InlineData("100", 0, true)]
+	[InlineData("100", 1, false)]
+	[InlineData("100", 3, false)]
+	[InlineData(null, 0, false)]
+	public void ADropFlagIsSetWhereItsPositionHoldsAOne(string drops, int position, bool set)
+	{
+		Assert.Equal(set, CareerDataManager.IsNoFlag(drops, position));
+	}
+
+	//------------------------------------------------------------------------------
+
+	/// <summary>
+	/// GAME › CAREER's career status, then CareerDataManager.GotoCareerScene to the league being
+	/// played (the league situation screen).
+	/// </summary>
+	static void OpenLeagueSituation(GameHost host)
+	{
+		MessageGetCareerStats stats = CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null));
+		Assert.True(stats.IsSuccess);
+		Assert.Equal(SceneChanger.SceneName.CAREER, MenuCommon.SetCareerDataFromApi(stats));
+		CareerDataManager.Instance.GotoCareerScene();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.LEAGUE_SITUATION && !SceneChanger.Instance.IsSceneChanging, 10));
+	}
+
+	/// <summary>A selected league of 2 friendly matches, 4 official ones, home and away.</summary>
+	static CareerDataManager LeagueOfTwoFriendlyMatches(int playNowLeague)
+	{
+		CareerDataManager career = CareerDataManager.Instance;
+		Assert.True(CareerLeaguesDataManager.GetInstance().Setup(
+			"id,career_area_id,name,friendly_game_num,official_game_num,home_and_away\n" +
+			"7,1,Test League,2,4,1\n", 1));
+		career.mSelectTypeNo = (int)CareerDataManager.Type.NORMAL;
+		career.mSelectLeagueNo[career.mSelectTypeNo] = 7;
+		career.mUserCareerLeagueResult = new UserCareerLeagueResult { career_league_id = 7, play_now_league = playNowLeague };
+		return career;
+	}
+}
