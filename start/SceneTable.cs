@@ -93,7 +93,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene)),
 		new Entry(SceneChanger.SceneName.ADVERTISE_2D, typeof(Advertise2DScene)),
 		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene)),
-		new Entry(SceneChanger.SceneName.UNION_CUP_TOP_MENU, typeof(UnionCup.GuildCupTopMenuScene)),
+		new Entry(SceneChanger.SceneName.UNION_CUP_TOP_MENU, typeof(UnionCup.GuildCupTopMenuScene), GuildCupTopMenuSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_USER_MENU, typeof(UnionCup.UnionCupUserMenu)),
 		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
 	};
@@ -130,5 +130,34 @@ public static class SceneTable
 		{
 			icons[i] = EngineHost.CreatePlaceholder("ePrizeIcon[" + i + "]", parent).AddComponent<AwardIcon>();
 		}
+	}
+
+	// The union cup menu: the prefab of its situation panel, with the three panels in it, the
+	// ranking's grid and its member panel prefab (a prefab's panels are wired in the prefab, deeper than the
+	// blank placeholders go). Prefabs stay inactive; the menu activates its copy.
+	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
+	{
+		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
+		situation.gameObject.SetActive(false);
+		situation.eUnionCupSituationInfo = PrefabPart<UnionCup.UnionCupSituationInfo>("eUnionCupSituationInfo", situation.transform);
+		situation.eUnionCupSituationScore = PrefabPart<UnionCup.UnionCupSituationScore>("eUnionCupSituationScore", situation.transform);
+		situation.eUnionCupSituationRanking = PrefabPart<UnionCup.UnionCupSituationRanking>("eUnionCupSituationRanking", situation.transform);
+		situation.eUnionCupSituationRanking.eGridView = PrefabPart<ScrollGridViewControl>("eGridView", situation.eUnionCupSituationRanking.transform);
+		UnionCup.UnionCupMemberPanel member = PrefabPart<UnionCup.UnionCupMemberPanel>("eUnionCupMemberPanelPrefab", null);
+		member.gameObject.SetActive(false);
+		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
+		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
+	}
+
+	// A part of a prefab whose script's editor-wired fields are blank placeholders, then put under
+	// parent.
+	static T PrefabPart<T>(string name, Transform parent) where T : Component
+	{
+		T part = EngineHost.CreatePlaceholder(name, null).AddComponent<T>();
+		if (parent != null)
+		{
+			part.transform.SetParent(parent, false);
+		}
+		return part;
 	}
 }

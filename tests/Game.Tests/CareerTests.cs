@@ -15,8 +15,8 @@ public class CareerTests
 	public void TheLeagueBeingPlayedOpensWithItsTableAndFetchesTheNextOpponent()
 	{
 		using (GameHost host = new GameHost())
-		using (CupCareerSession.SignIn(host))
 		{
+			CupCareerSession.SignIn(host);
 			OpenLeagueSituation(host);
 			CareerDataManager career = CareerDataManager.Instance;
 			Assert.Equal(1, career.GetLeagueId());
@@ -40,8 +40,8 @@ public class CareerTests
 	public void AnEndedEventLeagueIsRefusedWithTheEventOverDialog()
 	{
 		using (GameHost host = new GameHost())
-		using (CupCareerSession.SignIn(host))
 		{
+			CupCareerSession.SignIn(host);
 			// The player is in the event league of the ended spring event (career_areas 2).
 			host.Server.State["current_normal_area_id"] = null;
 			host.Server.State["current_event_area_id"] = 2L;
@@ -64,8 +64,8 @@ public class CareerTests
 	public void AnOfficialLeagueWinBringsOutTheRaidWhoseBossBecomesTheOpponent()
 	{
 		using (GameHost host = new GameHost())
-		using (CupCareerSession.SignIn(host))
 		{
+			CupCareerSession.SignIn(host);
 			CareerDataManager career = CareerDataManager.Instance;
 			MenuCommon.SetCareerDataFromApi(CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null)));
 			Assert.False(career.IsLeagueRaid());
@@ -99,8 +99,8 @@ public class CareerTests
 	public void ARaidThatIsNoLongerOpenIsRefusedWithTheRaidOverDialog()
 	{
 		using (GameHost host = new GameHost())
-		using (CupCareerSession.SignIn(host))
 		{
+			CupCareerSession.SignIn(host);
 			host.Server.State["challenge_raid"] = new Dictionary<string, object> {
 				{ "career_raid_id", 1L }, { "raid_level", 1L }, { "match_point_cost", 1L },
 				{ "raid_stay_time", DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") }, { "raid_drops", "000" }, { "win", 0L },
@@ -124,8 +124,8 @@ public class CareerTests
 	public void EveryThirdMatchOfALeagueWithTwoFriendlyMatchesIsOfficial()
 	{
 		using (GameHost host = new GameHost())
-		using (CupCareerSession.UseTables(host))
 		{
+			CupCareerSession.UseTables(host);
 			// play_now_league, official, official match number, previous match official
 			int[,] cases = {
 				{ 0, 1, 1, 0 },
@@ -153,8 +153,8 @@ public class CareerTests
 	public void TheStandingFallsBackToThePlayersRowOfTheTableWithoutARecord()
 	{
 		using (GameHost host = new GameHost())
-		using (CupCareerSession.UseTables(host))
 		{
+			CupCareerSession.UseTables(host);
 			CareerDataManager career = CareerDataManager.Instance;
 			career.mUserCareerLeagueResult = null;
 			career.mLeagueRanking = new List<LeagueRanking> {

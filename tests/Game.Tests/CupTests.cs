@@ -1,0 +1,320 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Network;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Cups (normal, regulation, challenge, beginner, tutorial) and cup helpers (GAME › CUP).</summary>
+public class CupTests
+{
+	// The cup in progress: GAME › CUP's cup list (MenuCommon hands it to the cup data), the cup
+	// screen's request for the chosen cup's result, which the cup data reads with the cup's phase
+	// table, and its request for the next opponent of the phase.
+	[Fact]
+	public void TheCupInProgressShowsItsPhaseStandingAndFetchesTheNextOpponent()
+	{
+		using (GameHost host = new GameHost())
+		{
+			CupCareerSession.SignIn(host);
+			MessageGetPossibilityCup possibility = CupCareerSession.Send(host, callback => new MessageGetPossibilityCup(callback, null));
+			Assert.Equal(SceneChanger.SceneName.CUP, MenuCommon.SetCupDataFromApi(possibility));
+			CupData cup = GameStateManager.mCurrentCupData;
+			Assert.Equal(new List<int> { 1 }, cup.possibilityCupInfo.cup_schedule_ids);
+			Assert.Equal(new List<int> { 1 }, cup.possibilityCupInfo.regulation_cup_schedule_ids);
+			CurrentCup entry = cup.possibilityCupInfo.GetEntryCup((int)CupType.CUP, 1);
+			Assert.Equal(2, entry.target_phase_id);
+
+			// The cup screen's choice of the entered cup.
+			cup.cup_type = CupType.CUP;
+			cup.scheduleValue = 1;
+			MessageGetCupInfo info = CupCareerSession.Send(host, callback => new MessageGetCupInfo(callback, (int)CupType.CUP, 1, null));
+			cup.mResult = info.mCurrentCupResult;
+			Assert.Equal("Spring Cup", cup.GetName());
+			Assert.Equal("Last 16 Stage", cup.GetLeagueName());
+			Assert.Equal(new[] { 4, 1, 3, 1, 1, 0 }, new[] { cup.GetPoint(), cup.GetGoalDifference(), cup.GetRanking(), cup.GetWin(), cup.GetDraw(), cup.GetLose() });
+			Assert.Equal(2, cup.GetStepCount());
+			Assert.Equal(2, cup.GetMatchPointCost());
+			Assert.False(cup.mResult.IsMatchMax());
+			Assert.False(cup.mResult.IsLost());
+
+			MessageGetCupMatchOpponent opponent = CupCareerSession.Send(host, callback => new MessageGetCupMatchOpponent(callback, (int)CupType.CUP, 1, entry.target_phase_id));
+			Assert.True(opponent.IsSuccess);
+			cup.mOtherResult = opponent.mOtherResult;
+			Assert.Equal("River Rovers", opponent.mOpponent.other_user.club_name);
+			Assert.False(string.IsNullOrEmpty(opponent.mTransactionKey));
+			// Two wins at three points each.
+			Assert.Equal(6, cup.GetOpponentPoint());
+			Assert.Equal(1, cup.GetOpponentRanking());
+		}
+	}
+
+	// A deck that breaks the regulation cup's regulation (rarity 2 or lower): the server refuses
+	// the save with the footballers that break it, and the formation's start button tells the
+	// user which ones, under the regulation's name.
+	[Fact]
+	public void ADeckBreakingTheRegulationIsRefusedWithTheFootballersNamed()
+	{
+		using (GameHost host = new GameHost())
+		{
+			CupCareerSession.SignIn(host);
+			CupData cup = GameStateManager.mCurrentCupData;
+			cup.cup_type = CupType.REGULATION;
+			cup.scheduleValue = 1;
+			TeamData deck = GameStateManager.GetTeamData(1);
+			int deckType = GameConstantDataManager.Get("DECK_TYPE_REGULATION_CUP").intValue;
+			object savedDeck = ((IDictionary)host.Server.State.List("user_teams")[0])["user_footballer_id5"];
+
+			MessageSaveUserTeam save = CupCareerSession.Send(host, callback => new MessageSaveUserTeam(callback, deckType, deck.deck_num, deck, (int)cup.cup_type, cup.scheduleValue));
+			Assert.Equal(StatusCode.CUP_REGULATION_VIOLATION, save.Status);
+			// The rarity 3 footballers of the deck: two starters and two on the bench.
+			Assert.Equal(new long[] { 5, 11, 2, 17 }, save.mRegulationCheck.Select(check => check.user_footballer_id).ToArray());
+
+			GameObject holder = new GameObject("StartButton");
+			holder.SetActive(false);
+			bool? saved = null;
+			Assert.True(holder.AddComponent<FormationMenu.StartButton>().SaveTeamError(save, result => saved = result));
+			string expected = TextDataManager.Change("MSG_FORMATION_D_MATCH_ENTRY_01");
+			foreach (long id in new long[] { 5, 11, 2, 17 })
+			{
+				expected += "\nRarity 2 or lower " + GameStateManager.mOwnedFootballerData.mValue[id].commonData.name;
+			}
+			Assert.Equal(expected, CupCareerSession.DialogMessage());
+
+			CupCareerSession.PressOk();
+			Assert.True(host.RunUntil(() => saved != null, 5));
+			Assert.False(saved.Value);
+			Assert.Equal(savedDeck, ((IDictionary)host.Server.State.List("user_teams")[0])["user_footballer_id5"]);
+		}
+	}
+
+	// Cup helpers: the friends' footballers chosen for cups are saved and read back by the
+	// rental player setting, which lists the candidates most recently active first.
+	[Fact]
+	public void TheChosenCupHelpersAreKeptAndTheCandidatesComeMostRecentFirst()
+	{
+		using (GameHost host = new GameHost())
+		{
+			CupCareerSession.SignIn(host);
+			RentalPlayerSetting.Messanger messanger = new RentalPlayerSetting.Messanger();
+			messanger.SaveUserCupHelperSetting(1, 4, 5, 0, 0, 0);
+			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
+			Assert.Equal(StatusCode.SUCCESS, messanger.mStatusCode);
+
+			messanger.GetUserCupHelperSetting();
+			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
+			Assert.Equal(new[] { 1, 4, 5, 0, 0, 0 }, new[] { messanger.mFriendManualMode, messanger.mFriendHelperUserId1, messanger.mFriendHelperUserId2,
+				messanger.mFriendHelperUserId3, messanger.mFriendHelperUserId4, messanger.mFriendHelperUserId5 });
+			Assert.Equal(new[] { 5, 4 }, messanger.mFriendHelpers.Select(helper => helper.other_user.user_id).ToArray());
+		}
+	}
+
+	// Union helpers while in no union: the rental player setting says the player must join a union.
+	[Fact]
+	public void UnionHelpersOutsideAUnionAreRefusedWithTheJoinAUnionDialog()
+	{
+		using (GameHost host = new GameHost())
+		{
+			CupCareerSession.SignIn(host);
+			RentalPlayerSetting.Messanger messanger = new RentalPlayerSetting.Messanger();
+			messanger.GetUserGuildCupHelperSetting();
+			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
+			Assert.Equal(StatusCode.GUILD_NOT_BELONG, messanger.mStatusCode);
+			Assert.Equal(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER5"), CupCareerSession.DialogMessage());
+			Assert.Null(messanger.mGuild);
+		}
+	}
+
+	// The current phase of a result: the phase_number of its phase row in its cup type's phase
+	// table; a challenge cup has one phase; an unknown phase counts as the first.
+	[Fact]
+	public void TheCurrentPhaseComesFromTheCupTypesPhaseTable()
+	{
+		using (GameHost host = new GameHost())
+		{
+			SetUpPhases();
+			Assert.Equal(3, Result(CupType.CUP, 10, 13).GetCurrentPhase());
+			Assert.Equal(2, Result(CupType.REGULATION, 30, 32).GetCurrentPhase());
+			Assert.Equal(2, Result(CupType.BEGINNER, 40, 42).GetCurrentPhase());
+			Assert.Equal(1, Result(CupType.CHALLENGE, 50, 13).GetCurrentPhase());
+			Assert.Equal(1, Result(CupType.CUP, 10, 99).GetCurrentPhase());
+
+			// The standing getters read the current phase's fields.
+			CupResult third = Result(CupType.CUP, 10, 13);
+			third.phase_3_point = 7;
+			third.phase_3_win = 2;
+			third.phase_3_draw = 1;
+			third.phase_3_lose = 0;
+			Assert.Equal(7, third.GetCurrentPoints());
+			Assert.Equal(3, third.GetCurrentGames());
+
+			Assert.Equal(2, CupPhaseDataManager.GetPhaseNumber(12));
+			Assert.Equal(1, CupPhaseDataManager.GetPhaseNumber(99));
+			Assert.Equal(4, CupPhaseDataManager.GetPhaseMax(10));
+			Assert.Equal(13, CupPhaseDataManager.GetData(10, 3).id);
+			Assert.Equal(2, RegulationCupPhaseDataManager.GetPhaseMax(30));
+			Assert.Equal(2, BeginnerCupPhaseDataManager.GetPhaseNumber(42));
+		}
+	}
+
+	// A cup is lost once a finished phase's ranking is missing or below its qualifying places
+	// (upper_user_count); the current phase counts only once its result has been seen. A world
+	// cup and a challenge cup are never lost.
+	[Fact]
+	public void ACupIsLostOnceARankingFallsBelowTheQualifyingPlaces()
+	{
+		using (GameHost host = new GameHost())
+		{
+			SetUpPhases();
+			// In-country cup (schedule 10), second phase: phase 1 passes 8, phase 2 passes 4.
+			Assert.False(Result(CupType.CUP, 10, 12, 8, 5, 1).IsLost());
+			Assert.True(Result(CupType.CUP, 10, 12, 9, 1, 1).IsLost());
+			Assert.True(Result(CupType.CUP, 10, 12, 0, 1, 1).IsLost());
+			Assert.True(Result(CupType.CUP, 10, 12, 8, 5, 1, true).IsLost());
+			Assert.False(Result(CupType.CUP, 10, 12, 8, 4, 1, true).IsLost());
+			// A world cup (schedule 20) has no elimination.
+			Assert.False(Result(CupType.CUP, 20, 21, 99, 99, 1, true).IsLost());
+			// Regulation (schedule 30, phase 1 passes 4) and beginner cups (schedule 40, phase 1 passes 2).
+			Assert.True(Result(CupType.REGULATION, 30, 32, 5, 1, 1).IsLost());
+			Assert.False(Result(CupType.REGULATION, 30, 32, 4, 1, 1).IsLost());
+			Assert.True(Result(CupType.BEGINNER, 40, 42, 3, 1, 1).IsLost());
+			Assert.False(Result(CupType.CHALLENGE, 50, 0, 99, 99, 1, true).IsLost());
+		}
+	}
+
+	// A phase's match limit: max_games of the phase row, of the schedule for a challenge cup, the
+	// fixed tutorial count; it is reached when the phase's games played reach it.
+	[Fact]
+	public void ThePhasesMatchLimitIsReachedWhenItsGamesReachMaxGames()
+	{
+		using (GameHost host = new GameHost())
+		{
+			SetUpPhases();
+			CupResult cup = Result(CupType.CUP, 10, 12);
+			cup.phase_2_win = 2;
+			cup.phase_2_lose = 0;
+			cup.phase_2_draw = 0;
+			Assert.Equal(3, cup.GetMatchMax());
+			Assert.False(cup.IsMatchMax());
+			cup.phase_2_draw = 1;
+			Assert.True(cup.IsMatchMax());
+
+			CupResult challenge = Result(CupType.CHALLENGE, 50, 0);
+			challenge.phase_1_win = 5;
+			challenge.phase_1_lose = 0;
+			challenge.phase_1_draw = 0;
+			Assert.Equal(5, challenge.GetMatchMax());
+			Assert.True(challenge.IsMatchMax());
+
+			Assert.Equal(CupScene.TUTORIAL_CUP_PHASE_MAX_GAMES, Result(CupType.TUTORIAL, 1, 0).GetMatchMax());
+		}
+	}
+
+	// The order of cup grades: the next grade of a cup is the earliest cup of the next
+	// world_cup_type whose entry starts at or after the cup's own, in its division or in every
+	// division; the grades before a cup are found back along that order.
+	[Fact]
+	public void TheNextGradeOfACupIsTheEarliestOneOfTheNextTypeThatStartsAfterIt()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Assert.True(CupScheduleDataManager.GetInstance().Setup(
+				"id,region_group,division_id,name,world_cup_type,regulation_id,time_zone_type,entry_start_at,entry_end_at\n" +
+				"1,0,1,In-country,1,0,0,2090-04-01 00:00:00,2090-04-02 00:00:00\n" +
+				"2,0,1,Continent late,2,0,0,2090-04-20 00:00:00,2090-04-21 00:00:00\n" +
+				"3,0,0,Continent,2,0,0,2090-04-10 00:00:00,2090-04-11 00:00:00\n" +
+				"4,0,2,Continent other division,2,0,0,2090-04-05 00:00:00,2090-04-06 00:00:00\n" +
+				"5,0,0,World,3,0,0,2090-05-01 00:00:00,2090-05-02 00:00:00\n" +
+				"6,0,1,Continent before,2,0,0,2090-03-01 00:00:00,2090-03-02 00:00:00\n", 1));
+			Assert.Equal(3, CupScheduleDataManager.GetNextCup(CupScheduleDataManager.Get(1)).id);
+			Assert.Equal(5, CupScheduleDataManager.GetNextCup(CupScheduleDataManager.Get(3)).id);
+			Assert.Null(CupScheduleDataManager.GetNextCup(CupScheduleDataManager.Get(5)));
+			Assert.Equal(new[] { 1 }, CupScheduleDataManager.GetListBeforeCup(CupScheduleDataManager.Get(3)).Select(cup => cup.id).ToArray());
+			Assert.Empty(CupScheduleDataManager.GetListBeforeCup(CupScheduleDataManager.Get(1)));
+			// The cups of division 1 still to open, earliest entry first.
+			Assert.Equal(new[] { 6, 1, 3, 2, 5 }, CupScheduleDataManager.GetNextCupEntryStartList(1).Select(cup => cup.id).ToArray());
+		}
+	}
+
+	// A match's regulation: a normal cup's and a regulation cup's from their schedule, a career
+	// match's from its league; a friendly match has none.
+	[Fact]
+	public void TheRegulationOfAMatchComesFromItsScheduleOrLeague()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Assert.True(CupScheduleDataManager.GetInstance().Setup("id,region_group,name,regulation_id\n1,0,Cup,3\n", 1));
+			Assert.True(RegulationCupScheduleDataManager.GetInstance().Setup("id,region_group,name,regulation_id\n1,0,Rookie,4\n", 1));
+			Assert.True(CareerLeaguesDataManager.GetInstance().Setup("id,career_area_id,name,regulation_id\n1,1,League,5\n", 1));
+			Assert.Equal(3, DeckRegulation.GetRegulationId(TheGame.MatchType.RepresentationGame, CupType.CUP, 1));
+			Assert.Equal(4, DeckRegulation.GetRegulationId(TheGame.MatchType.RegulationRepresentationGame, CupType.REGULATION, 1));
+			Assert.Equal(5, DeckRegulation.GetRegulationId(TheGame.MatchType.CareerMatch, CupType.NONE, 1));
+			Assert.Equal(5, DeckRegulation.GetRegulationId(TheGame.MatchType.CareerRaidMatch, CupType.NONE, 1));
+			Assert.Equal(0, DeckRegulation.GetRegulationId(TheGame.MatchType.FriendlyMatch, CupType.NONE, 1));
+			Assert.Equal(0, DeckRegulation.GetRegulationId(TheGame.MatchType.RepresentationGame, CupType.CUP, 2));
+		}
+	}
+
+	// Beginner cup awards by final rank: every award of the group whose rank range holds the
+	// rank; shown on top when one of them is marked so; the main award is the group's marked one,
+	// else its first.
+	[Fact]
+	public void BeginnerCupAwardsGoByTheRankRangeThatHoldsTheRank()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Assert.True(BeginnerCupAwardDataManager.GetInstance().Setup(
+				"id,group,rank_min,rank_max,show_top,cup_award_items\n" +
+				"1,1,1,1,0,[]\n" +
+				"2,1,1,3,1,[]\n" +
+				"3,1,4,10,0,[]\n" +
+				"4,2,1,10,0,[]\n", 1));
+			Assert.Equal(new[] { 1, 2 }, BeginnerCupAwardDataManager.GetAwards(1, 1).Select(award => award.id).ToArray());
+			Assert.Equal(new[] { 2 }, BeginnerCupAwardDataManager.GetAwards(1, 3).Select(award => award.id).ToArray());
+			Assert.Empty(BeginnerCupAwardDataManager.GetAwards(1, 11));
+			Assert.True(BeginnerCupAwardDataManager.IsShowAwards(1, 2));
+			Assert.False(BeginnerCupAwardDataManager.IsShowAwards(1, 5));
+			Assert.Equal(2, BeginnerCupAwardDataManager.GetMainAward(1).id);
+			Assert.Equal(4, BeginnerCupAwardDataManager.GetMainAward(2).id);
+		}
+	}
+
+	//------------------------------------------------------------------------------
+
+	/// <summary>
+	/// Phases: in-country cup 10 (phases 11..14 passing 8, 4, 2, 1), world cup 20 (phase 21),
+	/// regulation cup 30 (31, 32 passing 4, 2), beginner cup 40 (41, 42 passing 2, 1); challenge
+	/// cup 50 of 5 games.
+	/// </summary>
+	static void SetUpPhases()
+	{
+		Assert.True(CupScheduleDataManager.GetInstance().Setup(
+			"id,region_group,name,world_cup_type\n10,0,In-country,1\n20,0,World,3\n", 1));
+		Assert.True(CupPhaseDataManager.GetInstance().Setup(
+			"id,cup_schedule_id,phase_number,name,max_games,upper_user_count\n" +
+			"11,10,1,First,4,8\n12,10,2,Second,3,4\n13,10,3,Third,3,2\n14,10,4,Final,3,1\n21,20,1,World,4,8\n", 1));
+		Assert.True(RegulationCupPhaseDataManager.GetInstance().Setup(
+			"id,regulation_cup_schedule_id,phase_number,name,max_games,upper_user_count\n31,30,1,First,4,4\n32,30,2,Final,3,2\n", 1));
+		Assert.True(BeginnerCupPhaseDataManager.GetInstance().Setup(
+			"id,beginner_cup_schedule_id,phase_number,name,max_games,upper_user_count\n41,40,1,First,4,2\n42,40,2,Final,3,1\n", 1));
+		Assert.True(ChallengeCupScheduleDataManager.GetInstance().Setup(
+			"id,region_group,name,max_games\n50,0,Challenge,5\n", 1));
+	}
+
+	static CupResult Result(CupType type, int schedule, int phase)
+	{
+		return new CupResult { cup_type = (int)type, target_schedule_value = schedule, target_phase_id = phase };
+	}
+
+	/// <summary>A result in its second phase (or later), with the two first phases' rankings.</summary>
+	static CupResult Result(CupType type, int schedule, int phase, int ranking1, int ranking2, int viewed1, bool secondViewed = false)
+	{
+		CupResult result = Result(type, schedule, phase);
+		result.phase_1_ranking = ranking1;
+		result.phase_1_result_viewed = viewed1;
+		result.phase_2_ranking = ranking2;
+		result.phase_2_result_viewed = secondViewed ? 1 : 0;
+		return result;
+	}
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using Network;
+using UnionCup;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Union cup (GAME › UNION).</summary>
+public class UnionCupTests
+{
+	/// <summary>The union of the seed ("guilds"), whose union cup is on its third day.</summary>
+	const long HARBOUR_UNION = 7;
+
+	// The union cup of the player's union: GAME › UNION's way in (master check, union cup info)
+	// opens the union cup menu with the union, the day of the cup and the player's matches today.
+	[Fact]
+	public void TheUnionCupOfThePlayersUnionOpensOnItsCurrentDay()
+	{
+		using (GameHost host = new GameHost())
+		{
+			CupCareerSession.SignIn(host);
+			host.Server.State.User["guild_id"] = HARBOUR_UNION;
+			UnionCupDataManager union = UnionCupDataManager.GetInstance();
+			union.GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+
+			Messanger messanger = union.mMessanger;
+			Assert.Equal(StatusCode.SUCCESS, messanger.mStatusCode);
+			Assert.Equal("Harbour Union", messanger.mGuild.guild_name);
+			Assert.Equal(1, messanger.mCurrentGuildCupScheduleId);
+			Assert.Equal(3, union.GetGuildCupDay());
+			// Two matches played today (the third day's first and second points).
+			Assert.Equal(2, messanger.GetMatchCount());
+			Assert.Equal(200, messanger.GetCurrentGetPoint());
+			Assert.Equal(1, messanger.mMineGuildCupMember.in_guild_ranking);
+		}
+	}
+
+	// The union cup while the player is in no union: the union cup is refused and the player is
+	// told to join a union first.
+	[Fact]
+	public void TheUnionCupOutsideAUnionIsRefusedWithTheJoinAUnionDialog()
+	{
+		using (GameHost host = new GameHost())
+		{
+			CupCareerSession.SignIn(host);
+			UnionCupDataManager union = UnionCupDataManager.GetInstance();
+			union.GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => CupCareerSession.DialogMessage() != null, 10));
+			Assert.Equal(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPBEFORE1"), CupCareerSession.DialogMessage());
+			Assert.Equal(StatusCode.GUILD_NOT_BELONG, union.mMessanger.mStatusCode);
+			Assert.True(union.mMessanger.mNotBelong);
+			Assert.Null(union.mMessanger.mGuild);
+			Assert.NotEqual(SceneChanger.SceneName.UNION_CUP_TOP_MENU, SceneChanger.Instance.GetNowScene());
+		}
+	}
+
+	// The day of a union cup: the day whose window holds now, or the day whose end it follows
+	// until the next day starts; none before the first day or after the last; day 1 without a
+	// schedule.
+	[Fact]
+	public void TheDayOfAUnionCupIsTheDayWhoseWindowOrFollowingGapHoldsNow()
+	{
+		using (GameHost host = new GameHost())
+		{
+			DateTime now = DateTime.UtcNow;
+			Assert.True(GuildCupSchedulesDataManager.GetInstance().Setup(
+				"id,name,time_zone_type," + DayColumns() + "\n" +
+				Schedule(1, now.AddDays(-1).AddHours(-2)) + "\n" +
+				Schedule(2, now.AddDays(-3).AddMinutes(30)) + "\n" +
+				Schedule(3, now.AddDays(-6).AddHours(-2)) + "\n" +
+				Schedule(4, now.AddHours(2)) + "\n" +
+				Schedule(5, now.AddDays(-8)) + "\n", 1));
+			Messanger messanger = new Messanger();
+			// Windows of 23 hours, one a day (UTC): now is in day 2's window, in the hour between
+			// day 3 and day 4, in day 7's window; before day 1; after day 7.
+			Assert.Equal(2, messanger.GetGuildCupDay(1));
+			Assert.Equal(3, messanger.GetGuildCupDay(2));
+			Assert.Equal(7, messanger.GetGuildCupDay(3));
+			Assert.Equal(0, messanger.GetGuildCupDay(4));
+			Assert.Equal(0, messanger.GetGuildCupDay(5));
+			Assert.Equal(1, messanger.GetGuildCupDay(0));
+		}
+	}
+
+	// The bonus of a union cup win by the level gap: a stronger opponent's gap, in whole units
+	// rounded up and capped at the highest bonus, picks GUILD_CUP_MATCH_LEVEL_DIFF_WIN_n; a
+	// weaker one gives the WIN_0 bonus.
+	[Fact]
+	public void AWinOverAStrongerOpponentEarnsTheBonusOfItsLevelGap()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Assert.True(GameConstantDataManager.GetInstance().Setup(
+				"name,value\n" +
+				"GUILD_CUP_MATCH_LEVEL_DIFF_UNIT,5\n" +
+				"GUILD_CUP_MATCH_LEVEL_DIFF_MAX,40\n" +
+				"GUILD_CUP_MATCH_LEVEL_DIFF_WIN_0,0\n" +
+				"GUILD_CUP_MATCH_LEVEL_DIFF_WIN_1,10\n" +
+				"GUILD_CUP_MATCH_LEVEL_DIFF_WIN_2,20\n" +
+				"GUILD_CUP_MATCH_LEVEL_DIFF_WIN_3,30\n" +
+				"GUILD_CUP_MATCH_LEVEL_DIFF_WIN_4,40\n" +
+				"GUILD_CUP_MATCH_LEVEL_DIFF_WIN_5,50\n", 1));
+			Assert.Equal(0, UnionCupDataManager.GetWinLvBonus(20, 10));
+			Assert.Equal(0, UnionCupDataManager.GetWinLvBonus(20, 20));
+			Assert.Equal(10, UnionCupDataManager.GetWinLvBonus(20, 21));
+			Assert.Equal(10, UnionCupDataManager.GetWinLvBonus(20, 25));
+			Assert.Equal(20, UnionCupDataManager.GetWinLvBonus(20, 26));
+			Assert.Equal(50, UnionCupDataManager.GetWinLvBonus(20, 50));
+			Assert.Equal(50, UnionCupDataManager.GetWinLvBonus(1, 99));
+		}
+	}
+
+	//------------------------------------------------------------------------------
+
+	static string DayColumns()
+	{
+		List<string> columns = new List<string>();
+		for (int day = 1; day <= 7; day++)
+		{
+			columns.Add("day_" + day + "_start_at");
+			columns.Add("day_" + day + "_end_at");
+		}
+		return string.Join(",", columns);
+	}
+
+	/// <summary>A schedule of seven daily windows of 23 hours from the first day's start.</summary>
+	static string Schedule(int id, DateTime firstDay)
+	{
+		List<string> cells = new List<string> { id.ToString(), "Union Week " + id, "0" };
+		for (int day = 0; day < 7; day++)
+		{
+			cells.Add(firstDay.AddDays(day).ToString("yyyy-MM-dd HH:mm:ss"));
+			cells.Add(firstDay.AddDays(day).AddHours(23).ToString("yyyy-MM-dd HH:mm:ss"));
+		}
+		return string.Join(",", cells);
+	}
+}
