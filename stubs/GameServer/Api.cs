@@ -55,6 +55,7 @@ namespace LocalServer
 			On(ApiType.SaveUser, "get_items,get_awards,user_teams,user_footballers", SaveUser);
 			On(ApiType.GetBadge, "badges");
 			On(ApiType.GetUserNotices, "user_notices");
+			On(ApiType.SaveUserNotices, "", SaveUserNotices);
 			On(ApiType.SaveUserNicknames, "", SaveUserNickname);
 
 			// Team, footballers, stocks.
@@ -143,29 +144,31 @@ namespace LocalServer
 
 			// Friends, teacher and disciples, trade, achievements.
 			On(ApiType.GetFriendships, "friends,inviting,invited");
-			On(ApiType.AcceptFriendshipProposals, "friends,inviting,invited");
+			On(ApiType.AcceptFriendshipProposals, "friends,inviting,invited", AcceptFriendshipProposals);
+			On(ApiType.ProposeFriendships, "", ProposeFriendships);
 			On(ApiType.DeclineFriendshipProposals, "friends,inviting,invited");
 			On(ApiType.WithdrawFriendshipProposals, "friends,inviting,invited");
 			On(ApiType.CancelFriendships, "friends,inviting,invited");
 			On(ApiType.GetChatMember, "guild_members,friends");
 			On(ApiType.GetTeacherDisciples, "re_studied_time,teacher_user,student_count,cheering_history,student_users,student_graduate_count,student_total_count,spread_time");
-			On(ApiType.ProposeDisciples, "award_items");
+			On(ApiType.ProposeDisciples, "award_items", ProposeDisciples);
 			On(ApiType.CancelDisciples, "re_studied_time");
 			On(ApiType.Cheering, "student_users,award_results");
 			On(ApiType.TeacherDiscipleSpreadResult, "spread_time,award_items");
 			On(ApiType.GetTrade, "trade,trade_notify,user_footballers,user_item_stacks,friends");
-			On(ApiType.ProposeTrade, "user_footballers");
+			On(ApiType.ProposeTrade, "user_footballers", ProposeTrade);
 			On(ApiType.AcceptTrade, "trade,friends,user_footballers");
 			On(ApiType.CancelTrade, "friends,user_footballers");
 			On(ApiType.GetUserAchievements, "get_achievements,achievement_statuses");
 			On(ApiType.ReceiveAchievementAward, "award_results,user_footballers,user_teams");
 
 			// Union (guild) and union cup.
-			On(ApiType.GetGuild, "guild,guild_inviting_count,current_guild_cup_result,current_guild_cup_schedule_id,guild_notice,total_count");
-			On(ApiType.GetGuildUsers, "guild_members,guild_inviting,guild_invited");
+			On(ApiType.GetGuild, "guild,guild_inviting_count,current_guild_cup_result,current_guild_cup_schedule_id,guild_notice,total_count", GetGuild);
+			On(ApiType.GuildSignUp, "", GuildSignUp);
+			On(ApiType.GetGuildUsers, "guild_members,guild_inviting,guild_invited", GetGuildUsers);
 			On(ApiType.GetGuildCandidates, "guild_join_candidates");
 			On(ApiType.GetGuildUserProposals, "guild_statuses,guild_scout_user");
-			On(ApiType.ProposeGuildJoins, "guild_statuses");
+			On(ApiType.ProposeGuildJoins, "guild_statuses", ProposeGuildJoins);
 			On(ApiType.WithdrawGuildJoinProposals, "guild_statuses");
 			On(ApiType.AcceptGuildJoinProposals, "guild_inviting");
 			On(ApiType.DeclineGuildJoinProposals, "guild_inviting");
@@ -176,7 +179,7 @@ namespace LocalServer
 			On(ApiType.DeclineGuildScoutProposals, "guild_statuses");
 			On(ApiType.GetGuildItemStacks, "items=guild_item_stacks");
 			On(ApiType.SendGuildBoxes, "user_footballers,user_teams");
-			On(ApiType.GetGuildBoxItems, "items=guild_box_items,total_count");
+			On(ApiType.GetGuildBoxItems, "items=guild_box_items,total_count", GetGuildBoxItems);
 			On(ApiType.ReceiveGuildBoxItem, "user_footballers,user_teams");
 			On(ApiType.GetGuildBoxHistories, "now_page,max_page,count_per_page");
 			On(ApiType.GetGuildAchievements, "guild_get_achievements,guild_achievement_statuses");

@@ -1,15 +1,18 @@
 // Stand-in of the engine (UnityEngine): the Android bridge. There is no device and no Java here: every
-// call answers nothing (null, 0, false or the type's default) and throws nothing.
+// call answers nothing (null, 0, false or the type's default) and throws nothing; the host is told of
+// each call on an object (EngineHost.AndroidCall).
 using System;
 
 namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		readonly string m_className;
 
-		public void Call(string methodName, params object[] args) { }
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+		public AndroidJavaObject(string className, params object[] args) { m_className = className; }
+
+		public void Call(string methodName, params object[] args) { EngineHost.RaiseAndroidCall(m_className, methodName, args); }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args) { EngineHost.RaiseAndroidCall(m_className, methodName, args); return default(ReturnType); }
 		public void CallStatic(string methodName, params object[] args) { }
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
 		public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }

@@ -53,6 +53,15 @@ namespace UnityEngine
 		public static event Action<int, string> SceneLoaded;
 		public static event Action<int, string> SceneUnloaded;
 
+		// Told each call the game makes on an Android Java object (class name, method, arguments):
+		// what a device's plugins would receive. Nothing answers it.
+		public static event Action<string, string, object[]> AndroidCall;
+
+		internal static void RaiseAndroidCall(string className, string methodName, object[] args)
+		{
+			AndroidCall?.Invoke(className, methodName, args);
+		}
+
 		internal static void RaiseSceneLoaded(int buildIndex, bool loaded)
 		{
 			string name = s_scenes.TryGetValue(buildIndex, out KeyValuePair<string, Type> entry) ? entry.Key : "";
@@ -173,6 +182,7 @@ namespace UnityEngine
 			Time.Reset();
 			ActiveSceneIndex = 0;
 			QuitRequested = false;
+			AndroidCall = null;
 			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			Application.targetFrameRate = -1;
 		}

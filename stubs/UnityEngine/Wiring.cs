@@ -175,8 +175,8 @@ namespace UnityEngine
 	// field of an engine object type that is null gets a blank object named after the field: a child
 	// GameObject (with the component added) for GameObjects and components, a plain instance for assets.
 	// A null array or list is empty. A serializable class is never null after loading, in a field or as an
-	// element of an array or list (as the engine's serializer has it), and its own fields are wired the same
-	// way. Placeholders' scripts are filled one level deeper, no further.
+	// element of an array or list (as the engine's serializer has it), and its own fields, as a serializable
+	// struct's, are wired the same way. Placeholders' scripts are filled one level deeper, no further.
 	internal static class Placeholders
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -222,7 +222,12 @@ namespace UnityEngine
 				if (value == null) { return; }
 				f.SetValue(owner, value);
 			}
-			if (nest < MaxNest) { FillInside(value, f.Name, holder, depth, nest + 1); }
+			if (nest < MaxNest)
+			{
+				FillInside(value, f.Name, holder, depth, nest + 1);
+				// A struct was filled as a boxed copy: it goes back into its field.
+				if (value.GetType().IsValueType) { f.SetValue(owner, value); }
+			}
 		}
 
 		static void FillInside(object value, string place, Func<GameObject> parent, int depth, int nest)
@@ -234,8 +239,9 @@ namespace UnityEngine
 				if (element == null || !ByValue(element)) { return; }
 				for (int i = 0; i < list.Count; i++)
 				{
-					if (list[i] == null) { list[i] = Activator.CreateInstance(element, true); }
-					FillInside(list[i], place + "[" + i + "]", parent, depth, nest);
+					object item = list[i] ?? Activator.CreateInstance(element, true);
+					FillInside(item, place + "[" + i + "]", parent, depth, nest);
+					list[i] = item;
 				}
 				return;
 			}
@@ -251,10 +257,10 @@ namespace UnityEngine
 			}
 		}
 
-		// A class of the game that the engine serializes by value (not an object, event, string or list).
+		// A class or struct of the game that the engine serializes by value (not an object, event, string or list).
 		static bool ByValue(Type t)
 		{
-			return t.IsClass && t.Assembly != typeof(Object).Assembly && !typeof(Object).IsAssignableFrom(t)
+			return (t.IsClass || (t.IsValueType && !t.IsPrimitive && !t.IsEnum)) && t.Assembly != typeof(Object).Assembly && !typeof(Object).IsAssignableFrom(t)
 				&& !typeof(IEnumerable).IsAssignableFrom(t) && Cloner.IsSerializable(t);
 		}
 

@@ -56,6 +56,7 @@ namespace UnionClient
 		private State					m_prevState = State.NONE;	// 戻る先
 		private RentalPlayer.WINDOW		m_rentalWindow;
 		private bool					m_isRentalOpen = false;
+		private bool					m_isGetGuild = false;
 
 		void Awake()
 		{
@@ -69,14 +70,36 @@ namespace UnionClient
 			MenuCommon.Instance.ChangeMenuType(MenuCommon.MENU_TYPE.OTHER);
 			MenuCommon.Instance.SetOnButtonClickReturnCallback(OnButtonClickReturn);
 			m_prevState = State.NONE;
-			if (isBelongUnion())
+			// The screens show the union that the messenger holds: the player's own is fetched
+			// before the first screen is chosen (waitInit).
+			changeState(State.NONE);
+			UnionMessenger.Instance.GetGuild();
+			m_isGetGuild = true;
+		}
+
+		/// <summary>
+		/// Waits for the player's union; with one the lobby opens, without one (GUILD_NOT_BELONG) the
+		/// free top.
+		/// </summary>
+		protected override bool waitInit()
+		{
+			if (m_isGetGuild)
 			{
-				GoToUnionTop();
+				if (UnionMessenger.Instance.IsConnect())
+				{
+					return false;
+				}
+				m_isGetGuild = false;
+				if (UnionMessenger.Instance.mGuild != null)
+				{
+					GoToUnionTop();
+				}
+				else
+				{
+					GoToFreeTop();
+				}
 			}
-			else
-			{
-				GoToFreeTop();
-			}
+			return base.waitInit();
 		}
 
 		void Update()

@@ -13,7 +13,7 @@ public static class KonnectChatInterface
 		get { return s_receiver; }
 	}
 
-	public static void CreateInstance() { }
+	public static void CreateInstance() { KonnectChat.HasInstance = true; }
 	public static void Initialize() { }
 	public static void SetAccount(string user, string password) { }
 	public static void Connect() { }

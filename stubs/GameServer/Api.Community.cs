@@ -1,0 +1,343 @@
+// Stand-in of the game's server: the handlers of the community paths (friends, teacher and
+// disciples, trade, union, notices). It is not the real server; it keeps the relations the replies
+// report and refuses what those replies' status codes name.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using Network;
+
+namespace LocalServer
+{
+	internal sealed partial class Api
+	{
+		// OtherUser.friendship as the lists carry it: a request the player sent, one the player
+		// received, a friend (FriendList.OtherUserUtil.IsFriendship reads 3).
+		private const long FRIENDSHIP_INVITING = 1;
+		private const long FRIENDSHIP_INVITED = 2;
+		private const long FRIENDSHIP_FRIEND = 3;
+
+		//------------------------------------------------------------------------------
+		// Friends
+		//------------------------------------------------------------------------------
+
+		/// <summary>
+		/// A friend request to another user the server knows ("other_users"): it joins "inviting".
+		/// A user the server does not know (the player included) is USER_NOT_FOUND.
+		/// </summary>
+		private StatusCode ProposeFriendships(IDictionary request, Dictionary<string, object> reply)
+		{
+			long userId = PlayerState.Long(request, "user_id");
+			IDictionary other = FindOtherUser(userId);
+			if (other == null)
+			{
+				return StatusCode.USER_NOT_FOUND;
+			}
+			if (FindFriend("friends", userId) != null)
+			{
+				return StatusCode.ALREADY_FRIEND;
+			}
+			if (FindFriend("inviting", userId) != null || FindFriend("invited", userId) != null)
+			{
+				return StatusCode.ALREADY_INVITED;
+			}
+			State.List("inviting").Add(NewFriend(other, FRIENDSHIP_INVITING));
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>A request the player received becomes a friendship with the chat room named.</summary>
+		private StatusCode AcceptFriendshipProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary invited = FindFriend("invited", PlayerState.Long(request, "user_id"));
+			if (invited == null)
+			{
+				return StatusCode.INCONSISTENT;
+			}
+			State.List("invited").Remove(invited);
+			IDictionary other = (IDictionary)invited["other_user"];
+			other["friendship"] = FRIENDSHIP_FRIEND;
+			other["friend_chat_room_no"] = request["friend_chat_room_no"];
+			State.List("friends").Add(invited);
+			return StatusCode.SUCCESS;
+		}
+
+		//------------------------------------------------------------------------------
+		// Teacher and disciples
+		//------------------------------------------------------------------------------
+
+		/// <summary>
+		/// The player becomes the disciple of a known user: that user is "teacher_user" from then
+		/// on. A teacher who already has "max_students" disciples ("student_count") is MAX_STUDENTS.
+		/// </summary>
+		private StatusCode ProposeDisciples(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary teacher = FindOtherUser(PlayerState.Long(request, "user_id"));
+			if (teacher == null)
+			{
+				return StatusCode.USER_NOT_FOUND;
+			}
+			if (PlayerState.Long(teacher, "student_count") >= StateLong("max_students"))
+			{
+				return StatusCode.MAX_STUDENTS;
+			}
+			teacher["student_count"] = PlayerState.Long(teacher, "student_count") + 1;
+			State["teacher_user"] = teacher;
+			State.User["teacher_user_id"] = teacher["user_id"];
+			reply["award_items"] = new List<object>();
+			return StatusCode.SUCCESS;
+		}
+
+		//------------------------------------------------------------------------------
+		// Trade
+		//------------------------------------------------------------------------------
+
+		/// <summary>
+		/// A trade offer to a friend: the offered footballers are marked as on trade and the offer
+		/// is the player's "trade". Only a friend can be offered a trade (INCONSISTENT otherwise).
+		/// </summary>
+		private StatusCode ProposeTrade(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary friend = FindFriend("friends", PlayerState.Long(request, "user_id"));
+			if (friend == null)
+			{
+				return StatusCode.INCONSISTENT;
+			}
+			List<IDictionary> offered = new List<IDictionary>();
+			for (int i = 1; i <= 3; i++)
+			{
+				string key = "user_footballer_id" + i;
+				if (request[key] == null)
+				{
+					continue;
+				}
+				IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long(request, key));
+				if (footballer == null)
+				{
+					return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+				}
+				offered.Add(footballer);
+			}
+			Dictionary<string, object> trade = new Dictionary<string, object> {
+				{ "id", State.NextId() },
+				{ "from_user_id", State.User["user_id"] },
+				{ "other_user", friend["other_user"] },
+				{ "advance", m_master.Constant("TRADE_ADVANCE_PROPOSE") },
+			};
+			for (int i = 0; i < offered.Count; i++)
+			{
+				offered[i]["other_trade"] = 1L;
+				trade["from_pc_footballer_id" + (i + 1)] = offered[i]["footballer_id"];
+			}
+			trade["user_footballers"] = new List<object>(offered);
+			trade["from_user_trade_items"] = PlayerState.ListOf(request, "user_trade_item_list");
+			trade["from_user_box_trade_footballers"] = PlayerState.ListOf(request, "user_box_trade_footballer_list");
+			State["trade"] = trade;
+			return StatusCode.SUCCESS;
+		}
+
+		//------------------------------------------------------------------------------
+		// Union (guild)
+		//------------------------------------------------------------------------------
+
+		/// <summary>
+		/// A union ("guilds") by the request's guild_id, or the player's own. The player's own when
+		/// the player is in none is GUILD_NOT_BELONG; an unknown union is GUILD_NOT_FOUND.
+		/// </summary>
+		private StatusCode GetGuild(IDictionary request, Dictionary<string, object> reply)
+		{
+			long guildId = request.Contains("guild_id") ? PlayerState.Long(request, "guild_id") : PlayerState.Long(State.User, "guild_id");
+			if (guildId == 0)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			IDictionary guild = FindGuild(guildId);
+			if (guild == null)
+			{
+				return StatusCode.GUILD_NOT_FOUND;
+			}
+			guild["guild_member_count"] = (long)GuildMembers(guildId).Count;
+			reply["guild"] = guild;
+			reply["guild_inviting_count"] = 0L;
+			reply["current_guild_cup_schedule_id"] = null;
+			reply["current_guild_cup_result"] = null;
+			reply["guild_notice"] = new List<object>();
+			reply["total_count"] = 0L;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Founds a union led by the player, who joins it. A player already in a union is
+		/// GUILD_ALREADY_BELONGS.
+		/// </summary>
+		private StatusCode GuildSignUp(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") != 0)
+			{
+				return StatusCode.GUILD_ALREADY_BELONGS;
+			}
+			long guildId = State.NextId();
+			Dictionary<string, object> guild = new Dictionary<string, object> {
+				{ "guild_id", guildId },
+				{ "master_user_id", State.User["user_id"] },
+				{ "master_club_name", State.User["club_name"] },
+				{ "division_id", State.User["division_id"] },
+			};
+			foreach (string key in new[] { "guild_name", "field_guild_uniform_items", "keeper_guild_uniform_items", "nationality_id", "language_id", "guild_emblem_guild_item_id", "guild_stance_id", "guild_comment" })
+			{
+				object value = request[key];
+				guild[key] = value is string && key.EndsWith("_items", StringComparison.Ordinal) ? MiniJSON.Json.Deserialize((string)value) : value;
+			}
+			State.List("guilds").Add(guild);
+			State.User["guild_id"] = guildId;
+			State.User["guild_name"] = request["guild_name"];
+			State.User["guild_chat_room_no"] = request["chat_room_id"];
+			State.User["guild_emblem_guild_item_id"] = request["guild_emblem_guild_item_id"];
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A request of the player to join a union; "guild_statuses" lists the player's requests.
+		/// A player in a union is GUILD_ALREADY_BELONGS; an unknown union is GUILD_NOT_FOUND.
+		/// </summary>
+		private StatusCode ProposeGuildJoins(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") != 0)
+			{
+				return StatusCode.GUILD_ALREADY_BELONGS;
+			}
+			IDictionary guild = FindGuild(PlayerState.Long(request, "guild_id"));
+			if (guild == null)
+			{
+				return StatusCode.GUILD_NOT_FOUND;
+			}
+			List<object> statuses = State.List("guild_statuses");
+			foreach (object entry in statuses)
+			{
+				if (PlayerState.Long((IDictionary)((IDictionary)entry)["guild"], "guild_id") == PlayerState.Long(guild, "guild_id"))
+				{
+					return StatusCode.GUILD_ALREADY_REQUEST;
+				}
+			}
+			statuses.Add(new Dictionary<string, object> {
+				{ "guild", guild },
+				{ "comment", request["comment"] },
+				{ "propose_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+			});
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The members of the request's union or the player's own (other users and the player).</summary>
+		private StatusCode GetGuildUsers(IDictionary request, Dictionary<string, object> reply)
+		{
+			long guildId = request.Contains("guild_id") ? PlayerState.Long(request, "guild_id") : PlayerState.Long(State.User, "guild_id");
+			if (guildId == 0)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			List<object> members = new List<object>();
+			foreach (IDictionary user in GuildMembers(guildId))
+			{
+				members.Add(new Dictionary<string, object> { { "other_user", user }, { "comment", null }, { "propose_time", null } });
+			}
+			reply["guild_members"] = members;
+			reply["guild_inviting"] = new List<object>();
+			reply["guild_invited"] = new List<object>();
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The union box of the player's union ("guild_box_items") and its size.</summary>
+		private StatusCode GetGuildBoxItems(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") == 0)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			reply["items"] = State.List("guild_box_items");
+			reply["total_count"] = (long)State.List("guild_box_items").Count;
+			return StatusCode.SUCCESS;
+		}
+
+		//------------------------------------------------------------------------------
+		// Notices
+		//------------------------------------------------------------------------------
+
+		/// <summary>Marks one of the player's notices read.</summary>
+		private StatusCode SaveUserNotices(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary notice = PlayerState.Find(State.List("user_notices"), "id", PlayerState.Long(request, "id"));
+			if (notice == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			notice["read_flag"] = 1L;
+			return StatusCode.SUCCESS;
+		}
+
+		//------------------------------------------------------------------------------
+		// private
+		//------------------------------------------------------------------------------
+
+		private long StateLong(string key)
+		{
+			object value = State[key];
+			return value == null ? 0 : Convert.ToInt64(value, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>Another user the server knows ("other_users"), or null.</summary>
+		private IDictionary FindOtherUser(long userId)
+		{
+			return PlayerState.Find(State.List("other_users"), "user_id", userId);
+		}
+
+		/// <summary>The entry of a friend list (friends, inviting, invited) for a user, or null.</summary>
+		private IDictionary FindFriend(string list, long userId)
+		{
+			foreach (object entry in State.List(list))
+			{
+				IDictionary friend = (IDictionary)entry;
+				if (PlayerState.Long((IDictionary)friend["other_user"], "user_id") == userId)
+				{
+					return friend;
+				}
+			}
+			return null;
+		}
+
+		private static IDictionary NewFriend(IDictionary other, long friendship)
+		{
+			Dictionary<string, object> user = new Dictionary<string, object>();
+			foreach (DictionaryEntry field in other)
+			{
+				user[(string)field.Key] = field.Value;
+			}
+			user["friendship"] = friendship;
+			return new Dictionary<string, object> {
+				{ "other_user", user },
+				{ "propose_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+			};
+		}
+
+		private IDictionary FindGuild(long guildId)
+		{
+			return PlayerState.Find(State.List("guilds"), "guild_id", guildId);
+		}
+
+		/// <summary>The other users in a union, and the player when the player is in it.</summary>
+		private List<IDictionary> GuildMembers(long guildId)
+		{
+			List<IDictionary> members = new List<IDictionary>();
+			if (PlayerState.Long(State.User, "guild_id") == guildId)
+			{
+				members.Add(State.User);
+			}
+			foreach (object entry in State.List("other_users"))
+			{
+				if (PlayerState.Long((IDictionary)entry, "guild_id") == guildId)
+				{
+					members.Add((IDictionary)entry);
+				}
+			}
+			return members;
+		}
+	}
+}
