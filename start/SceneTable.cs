@@ -31,7 +31,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
-		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene)),
+		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene)),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene)),
@@ -103,6 +103,17 @@ public static class SceneTable
 	{
 		TitleScene title = (TitleScene)root;
 		title.e_SNSDeviceSelect.gameObject.SetActive(false);
+	}
+
+	// The invite scene: its teacher views point back at the scene root (blank placeholders would be
+	// second scene roots of their own).
+	static void InviteSceneFile(MonoBehaviour root)
+	{
+		InviteScene scene = (InviteScene)root;
+		UnityEngine.Object.DestroyImmediate(scene.e_TeacherSearch.e_InviteScene.gameObject);
+		scene.e_TeacherSearch.e_InviteScene = scene;
+		UnityEngine.Object.DestroyImmediate(scene.e_TeacherAndStudent.e_InviteScene.gameObject);
+		scene.e_TeacherAndStudent.e_InviteScene = scene;
 	}
 
 	// The formation scene: its menu (found by name), the formation editor.
