@@ -32,7 +32,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
-		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene)),
+		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene)),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
@@ -114,6 +114,20 @@ public static class SceneTable
 		scene.e_TeacherSearch.e_InviteScene = scene;
 		UnityEngine.Object.DestroyImmediate(scene.e_TeacherAndStudent.e_InviteScene.gameObject);
 		scene.e_TeacherAndStudent.e_InviteScene = scene;
+	}
+
+	// The trade scene: the templates of the trade's condition rows hold their script and its parts.
+	static void TradeSceneFile(MonoBehaviour root)
+	{
+		CanvasTrade trade = ((TradeScene)root).e_CanvasTrade;
+		foreach (GameObject template in new[] { trade.e_ObjMyTradeConditionPanel, trade.e_ObjOtherTradeConditionPanel })
+		{
+			TradeConditionPanel panel = template.AddComponent<TradeConditionPanel>();
+			panel.e_TextName = EngineHost.CreatePlaceholder("e_TextName", template.transform).AddComponent<UnityEngine.UI.Text>();
+			panel.e_TextCount = EngineHost.CreatePlaceholder("e_TextCount", template.transform).AddComponent<UnityEngine.UI.Text>();
+			panel.e_ObjItemImage = EngineHost.CreatePlaceholder("e_ObjItemImage", template.transform);
+			panel.e_ObjCancelButton = EngineHost.CreatePlaceholder("e_ObjCancelButton", template.transform);
+		}
 	}
 
 	// The formation scene: its menu (found by name), the formation editor.
