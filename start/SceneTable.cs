@@ -92,7 +92,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_02_01, typeof(ScoutDirectorPartCScene)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene)),
 		new Entry(SceneChanger.SceneName.ADVERTISE_2D, typeof(Advertise2DScene)),
-		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene)),
+		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene), UnionSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_TOP_MENU, typeof(UnionCup.GuildCupTopMenuScene)),
 		new Entry(SceneChanger.SceneName.UNION_CUP_USER_MENU, typeof(UnionCup.UnionCupUserMenu)),
 		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
@@ -127,6 +127,18 @@ public static class SceneTable
 			panel.e_TextCount = EngineHost.CreatePlaceholder("e_TextCount", template.transform).AddComponent<UnityEngine.UI.Text>();
 			panel.e_ObjItemImage = EngineHost.CreatePlaceholder("e_ObjItemImage", template.transform);
 			panel.e_ObjCancelButton = EngineHost.CreatePlaceholder("e_ObjCancelButton", template.transform);
+		}
+	}
+
+	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays.
+	static void UnionSceneFile(MonoBehaviour root)
+	{
+		UnionClient.UnionMember member = ((UnionClient.UnionScene)root).e_UnionMember;
+		for (int i = 0; i < member.e_ToggleBtn.Length; i++)
+		{
+			GameObject tab = EngineHost.CreatePlaceholder("e_ToggleBtn[" + i + "]", member.transform);
+			member.e_ToggleBtn[i] = tab.AddComponent<UnityEngine.UI.Toggle>();
+			member.e_LabelToggle[i] = tab.AddComponent<LabelToggle>();
 		}
 	}
 

@@ -180,7 +180,7 @@ namespace UnityEngine
 	internal static class Placeholders
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		internal const int MaxDepth = 2;
+		internal const int MaxDepth = 4;
 		const int MaxNest = 7;
 
 		internal static bool CanAdd(Type type)

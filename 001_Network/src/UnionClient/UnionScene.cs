@@ -57,6 +57,8 @@ namespace UnionClient
 		private RentalPlayer.WINDOW		m_rentalWindow;
 		private bool					m_isRentalOpen = false;
 		private bool					m_isGetGuild = false;
+		private bool					m_isGetMembers = false;
+		private UnionMember.Mode		m_memberMode;
 
 		void Awake()
 		{
@@ -104,6 +106,13 @@ namespace UnionClient
 
 		void Update()
 		{
+			if (m_isGetMembers && !UnionMessenger.Instance.IsConnect())
+			{
+				m_isGetMembers = false;
+				changeState(State.MEMBER);
+				e_UnionMember.Init(this, m_memberMode);
+			}
+
 			switch (m_state)
 			{
 				case State.FREE_RENTAL:
@@ -182,8 +191,11 @@ namespace UnionClient
 		/// </summary>
 		public void GoToUnionMember(Guild guild)
 		{
-			changeState(State.MEMBER);
-			e_UnionMember.Init(this, guild == null ? UnionMember.Mode.MEMBER : UnionMember.Mode.OTHER_MEMBER);
+			// The member screen shows the members that the messenger holds: they are fetched
+			// first, and the screen opens with the reply (Update).
+			UnionMessenger.Instance.GetGuildUsers(guild == null ? (int?)null : guild.guild_id);
+			m_memberMode = guild == null ? UnionMember.Mode.MEMBER : UnionMember.Mode.OTHER_MEMBER;
+			m_isGetMembers = true;
 		}
 
 		public void GoToUnionSearch()

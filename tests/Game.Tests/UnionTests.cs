@@ -1,0 +1,122 @@
+using System.Collections;
+using Network;
+using UnionClient;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class UnionTests
+{
+	// The union of the server's seed: Harbour Union (10), led by Harbour FC.
+	const int UNION_ID = 10;
+
+	// The player as a member of the seed's union, signed in.
+	static void LogInAsMember(GameHost host)
+	{
+		host.Server.State.User["guild_id"] = (long)UNION_ID;
+		host.Server.State.User["guild_name"] = "Harbour Union";
+		host.LogIn();
+	}
+
+	static UnionScene EnterUnion(GameHost host, UnionScene.State screen)
+	{
+		host.Enter(SceneChanger.SceneName.UNION);
+		UnionScene scene = Object.FindObjectOfType<UnionScene>();
+		Assert.Equal(screen, scene.GetNowState());
+		return scene;
+	}
+
+	// Union lobby: a member enters the union scene; it fetches the player's union and the lobby
+	// shows its name and its number of members.
+	[Fact]
+	public void LobbyShowsThePlayersUnion()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LogInAsMember(host);
+			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
+			host.Frames(2);
+
+			Assert.Equal("Harbour Union", scene.e_UnionLobby.e_CampaignTitleUnionName.text);
+			Assert.Equal("2", scene.e_UnionLobby.e_MemberNowText.text);
+			Assert.Equal(UNION_ID, UnionMessenger.Instance.mGuild.guild_id);
+		}
+	}
+
+	// Union members: from the lobby, the member screen asks for the members and counts them
+	// against the union's limit (a leader who played lately: one long away turns the list into
+	// the leader's dismissal).
+	[Fact]
+	public void MemberScreenListsTheMembers()
+	{
+		using (GameHost host = new GameHost())
+		{
+			IDictionary leader = (IDictionary)host.Server.State.List("other_users")[1];
+			leader["played_at"] = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+			LogInAsMember(host);
+			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
+			host.Frames(2);
+			scene.e_UnionLobby.ClickButtonMember();
+
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
+			Assert.Equal(new[] { "Home FC", "Harbour FC" }, UnionMessenger.Instance.mGuildMembers.ConvertAll(m => m.other_user.club_name));
+			host.Frames(3);
+			Assert.Equal("2/30", scene.e_UnionMember.e_MemberNumText.text);
+			Assert.Equal(2, scene.e_UnionMember.e_GridLayout.transform.childCount);
+		}
+	}
+
+	// Joining a union: a player in none enters the union scene at its free top, then asks to join
+	// the seed's union; the server holds the request and the reply lists it.
+	[Fact]
+	public void PlayerWithoutAUnionAsksToJoinOne()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			EnterUnion(host, UnionScene.State.FREE_TOP);
+			Assert.True(UnionMessenger.Instance.mNotBelong);
+
+			UnionMessenger.Instance.ProposeGuildJoins(UNION_ID, "Hello");
+
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
+			Assert.Equal("Harbour Union", UnionMessenger.Instance.mGuildStatuses[0].guild.guild_name);
+			Assert.Single(host.Server.State.List("guild_statuses"));
+		}
+	}
+
+	// Union box: a member asks for the union's box and gets its items and their number.
+	[Fact]
+	public void UnionBoxListsTheItemsSentToTheUnion()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LogInAsMember(host);
+			UnionMessenger.Instance.GetGuildBoxItems(20, UnionMessenger.GUILD_BOX_FILTER_TYPE.ALL, 0);
+
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal(1, UnionMessenger.Instance.mBoxItemTotalCount);
+			Assert.Equal("Harbour FC", UnionMessenger.Instance.mItems[0].send_club_name);
+		}
+	}
+
+	// Founding a union while in one: the server answers GUILD_ALREADY_BELONGS, which the messenger
+	// takes as its own answer (no error dialog); no union is founded.
+	[Fact]
+	public void FoundingAUnionWhileInOneIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LogInAsMember(host);
+			UnionMessenger.Instance.GuildSignUp("Second Union", 1, 2, 1, "", "room");
+
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal(StatusCode.GUILD_ALREADY_BELONGS, UnionMessenger.Instance.mStatusCode);
+			Assert.False(UnionMessenger.Instance.mNotBelong);
+			host.Frames(3);
+			Assert.Empty(SignedIn.Messages());
+			Assert.Single(host.Server.State.List("guilds"));
+		}
+	}
+}
