@@ -24,12 +24,13 @@ public static class PrefabTable
 		Script<AssetBundleLoader>("Common/AssetBundleLoader/AssetBundleLoader"),
 		Script<AsyncAssetBundleDownload>("Common/AssetBundleLoader/AsyncAssetBundleDownload"),
 		Script<GameStateManager>("Common/Game/GameStateManager"),
-		Script<DialogManager>("Common/GUI/DialogManager"),
+		new Entry("Common/GUI/DialogManager", DialogManagerPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
 		Script<ChatWindow>("Common/MenuCommon/Chat"),
 		new Entry("Common/Sound/SoundManager", SoundManager),
+		Script<SNSPostTrigger>(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -49,6 +50,19 @@ public static class PrefabTable
 		for (int i = 0; i < SE_CHANNELS; i++)
 		{
 			sound.eSeAudio[i] = EngineHost.CreatePlaceholder("SE" + i, prefab.transform).AddComponent<AudioSource>();
+		}
+	}
+
+	// The dialog manager: its dialog canvases (found by these names), each drawn by its camera.
+	static readonly string[] DIALOG_CANVASES = { "CanvasDialog", "CanvasError", "CanvasBackDialog", "CanvasSecretary", "CanvasSkillDialog" };
+
+	static void DialogManagerPrefab(GameObject prefab)
+	{
+		prefab.AddComponent<DialogManager>();
+		foreach (string name in DIALOG_CANVASES)
+		{
+			GameObject canvas = EngineHost.CreatePlaceholder(name, prefab.transform);
+			canvas.AddComponent<Canvas>().worldCamera = EngineHost.CreatePlaceholder("Camera", canvas.transform).AddComponent<Camera>();
 		}
 	}
 

@@ -80,4 +80,44 @@ public class FriendTests
 			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_CHAT_D_FAILED"), "CE000005"));
 		}
 	}
+
+	static List<OtherUser> Users()
+	{
+		return new List<OtherUser> {
+			new OtherUser { user_id = 3, level = 20, nationality_id = 2, played_at = "2024-01-03 10:00:00" },
+			new OtherUser { user_id = 1, level = 30, nationality_id = 1, played_at = "2024-01-01 10:00:00" },
+			new OtherUser { user_id = 2, level = 20, nationality_id = 1, played_at = "2024-01-03 10:00:00" },
+			new OtherUser { user_id = 4, level = 10, nationality_id = 2, played_at = "2024-01-02 10:00:00" },
+		};
+	}
+
+	// The friend list's orders: by club level, nationality or last play, up or down; equal keys
+	// keep ascending user id in both directions; no order leaves the list as it is.
+	[Theory]
+	[InlineData(SortSetting.Type.CLUB_LEVEL, SortSetting.Rule.UP, new[] { 4, 2, 3, 1 })]
+	[InlineData(SortSetting.Type.CLUB_LEVEL, SortSetting.Rule.DOWN, new[] { 1, 2, 3, 4 })]
+	[InlineData(SortSetting.Type.NATIONALITY_ID, SortSetting.Rule.UP, new[] { 1, 2, 3, 4 })]
+	[InlineData(SortSetting.Type.NATIONALITY_ID, SortSetting.Rule.DOWN, new[] { 3, 4, 1, 2 })]
+	[InlineData(SortSetting.Type.LAST_PLAY_TIME, SortSetting.Rule.DOWN, new[] { 2, 3, 4, 1 })]
+	[InlineData(SortSetting.Type.LAST_PLAY_TIME, SortSetting.Rule.UP, new[] { 1, 4, 2, 3 })]
+	[InlineData(SortSetting.Type.NONE, SortSetting.Rule.UP, new[] { 3, 1, 2, 4 })]
+	public void FriendListSortsByTheChosenKeyThenByUserId(SortSetting.Type type, SortSetting.Rule rule, int[] expected)
+	{
+		List<OtherUser> users = Users();
+		OtherUserUtil.SortList(users, new SortSetting { m_Type = type, m_Rule = rule });
+		Assert.Equal(expected, users.ConvertAll(u => u.user_id));
+	}
+
+	// The nationality filter keeps the users of one nationality; no filter keeps everyone.
+	[Fact]
+	public void FriendListFilterKeepsOneNationality()
+	{
+		List<OtherUser> users = Users();
+		OtherUserUtil.FilterList(users, new FilterSetting { m_Type = FilterSetting.Type.NATIONALITY_ID, m_Value = 2 });
+		Assert.Equal(new[] { 3, 4 }, users.ConvertAll(u => u.user_id));
+
+		users = Users();
+		OtherUserUtil.FilterList(users, new FilterSetting());
+		Assert.Equal(4, users.Count);
+	}
 }

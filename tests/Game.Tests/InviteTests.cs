@@ -62,4 +62,20 @@ public class InviteTests
 			Assert.True(scene.e_TeacherSearch.gameObject.activeSelf);
 		}
 	}
+
+	// Who may take a player as disciple: only while the player is below LIMIT_DISCIPLE_LEVEL (20)
+	// and the other club has reached it.
+	[Fact]
+	public void ATeacherMustHaveReachedTheDiscipleLimitLevel()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			Assert.True(FriendList.OtherUserUtil.IsCanEnrolling(new OtherUser { level = 20 }));
+			Assert.False(FriendList.OtherUserUtil.IsCanEnrolling(new OtherUser { level = 19 }));
+			Assert.False(FriendList.OtherUserUtil.IsCanEnrolling(null));
+			GameStateManager.mUserData.mValue.level = 20;
+			Assert.False(FriendList.OtherUserUtil.IsCanEnrolling(new OtherUser { level = 30 }));
+		}
+	}
 }

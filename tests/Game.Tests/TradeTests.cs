@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using UnityEngine;
 using Xunit;
@@ -58,6 +59,38 @@ public class TradeTests
 
 			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT")));
 			Assert.Null(host.Server.State["trade"]);
+		}
+	}
+
+	// The trade tickets a player holds: the counts of the ticket stacks added up; none without
+	// stacks.
+	[Fact]
+	public void TradeTicketsAreTheStacksAddedUp()
+	{
+		Assert.Equal(7, TradeUtil.CalcItemTotalNum(new System.Collections.Generic.List<ItemStack> { new ItemStack { cnt = 3 }, new ItemStack { cnt = 4 } }));
+		Assert.Equal(0, TradeUtil.CalcItemTotalNum(null));
+	}
+
+	// Who can be offered a trade: a friend of the same publisher and division who is not trading
+	// and has played at least PRESENT_LIMIT_LOGIN_DAY (7) days.
+	[Fact]
+	public void OnlyAnIdleFriendOfTheSameDivisionWithEnoughPlayDaysCanTrade()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			Func<Action<OtherUser>, bool> canTrade = change =>
+			{
+				OtherUser user = new OtherUser { user_id = 2, division_id = 1, client_edition = 0, friendship = 3, trade_alive = 0, total_login_day = 7 };
+				change(user);
+				return TradeUtil.IsCanTrade(user);
+			};
+			Assert.True(canTrade(u => { }));
+			Assert.False(canTrade(u => u.total_login_day = 6));
+			Assert.False(canTrade(u => u.friendship = 1));
+			Assert.False(canTrade(u => u.trade_alive = 1));
+			Assert.False(canTrade(u => u.division_id = 2));
+			Assert.False(canTrade(u => u.client_edition = 5));
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using Network;
 using UnionClient;
 using UnityEngine;
@@ -118,5 +119,24 @@ public class UnionTests
 			Assert.Empty(SignedIn.Messages());
 			Assert.Single(host.Server.State.List("guilds"));
 		}
+	}
+
+	static GuildMember Member(int id, string played_at)
+	{
+		return new GuildMember { other_user = new OtherUser { user_id = id, played_at = played_at } };
+	}
+
+	// The member list's order: the latest played first; entries without a user go last.
+	[Fact]
+	public void MembersAreOrderedByLastPlayNewestFirst()
+	{
+		List<GuildMember> members = new List<GuildMember> {
+			Member(1, "2024-01-01 10:00:00"),
+			new GuildMember(),
+			Member(2, "2024-03-01 10:00:00"),
+			Member(3, "2024-02-01 10:00:00"),
+		};
+		members.Sort(new GuildMemberToSortAtPlayedAt());
+		Assert.Equal(new[] { 2, 3, 1, -1 }, members.ConvertAll(m => m.other_user == null ? -1 : m.other_user.user_id));
 	}
 }
