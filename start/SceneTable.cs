@@ -31,8 +31,8 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
-		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene)),
-		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene)),
+		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
+		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene)),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
@@ -92,7 +92,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_02_01, typeof(ScoutDirectorPartCScene)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene)),
 		new Entry(SceneChanger.SceneName.ADVERTISE_2D, typeof(Advertise2DScene)),
-		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene)),
+		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene), UnionSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_TOP_MENU, typeof(UnionCup.GuildCupTopMenuScene), GuildCupTopMenuSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_USER_MENU, typeof(UnionCup.UnionCupUserMenu)),
 		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
@@ -103,6 +103,43 @@ public static class SceneTable
 	{
 		TitleScene title = (TitleScene)root;
 		title.e_SNSDeviceSelect.gameObject.SetActive(false);
+	}
+
+	// The invite scene: its teacher views point back at the scene root (blank placeholders would be
+	// second scene roots of their own).
+	static void InviteSceneFile(MonoBehaviour root)
+	{
+		InviteScene scene = (InviteScene)root;
+		UnityEngine.Object.DestroyImmediate(scene.e_TeacherSearch.e_InviteScene.gameObject);
+		scene.e_TeacherSearch.e_InviteScene = scene;
+		UnityEngine.Object.DestroyImmediate(scene.e_TeacherAndStudent.e_InviteScene.gameObject);
+		scene.e_TeacherAndStudent.e_InviteScene = scene;
+	}
+
+	// The trade scene: the templates of the trade's condition rows hold their script and its parts.
+	static void TradeSceneFile(MonoBehaviour root)
+	{
+		CanvasTrade trade = ((TradeScene)root).e_CanvasTrade;
+		foreach (GameObject template in new[] { trade.e_ObjMyTradeConditionPanel, trade.e_ObjOtherTradeConditionPanel })
+		{
+			TradeConditionPanel panel = template.AddComponent<TradeConditionPanel>();
+			panel.e_TextName = EngineHost.CreatePlaceholder("e_TextName", template.transform).AddComponent<UnityEngine.UI.Text>();
+			panel.e_TextCount = EngineHost.CreatePlaceholder("e_TextCount", template.transform).AddComponent<UnityEngine.UI.Text>();
+			panel.e_ObjItemImage = EngineHost.CreatePlaceholder("e_ObjItemImage", template.transform);
+			panel.e_ObjCancelButton = EngineHost.CreatePlaceholder("e_ObjCancelButton", template.transform);
+		}
+	}
+
+	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays.
+	static void UnionSceneFile(MonoBehaviour root)
+	{
+		UnionClient.UnionMember member = ((UnionClient.UnionScene)root).e_UnionMember;
+		for (int i = 0; i < member.e_ToggleBtn.Length; i++)
+		{
+			GameObject tab = EngineHost.CreatePlaceholder("e_ToggleBtn[" + i + "]", member.transform);
+			member.e_ToggleBtn[i] = tab.AddComponent<UnityEngine.UI.Toggle>();
+			member.e_LabelToggle[i] = tab.AddComponent<LabelToggle>();
+		}
 	}
 
 	// The formation scene: its menu (found by name), the formation editor.

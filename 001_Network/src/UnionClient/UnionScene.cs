@@ -56,6 +56,9 @@ namespace UnionClient
 		private State					m_prevState = State.NONE;	// 戻る先
 		private RentalPlayer.WINDOW		m_rentalWindow;
 		private bool					m_isRentalOpen = false;
+		private bool					m_isGetGuild = false;
+		private bool					m_isGetMembers = false;
+		private UnionMember.Mode		m_memberMode;
 
 		void Awake()
 		{
@@ -69,18 +72,47 @@ namespace UnionClient
 			MenuCommon.Instance.ChangeMenuType(MenuCommon.MENU_TYPE.OTHER);
 			MenuCommon.Instance.SetOnButtonClickReturnCallback(OnButtonClickReturn);
 			m_prevState = State.NONE;
-			if (isBelongUnion())
+			// The screens show the union that the messenger holds: the player's own is fetched
+			// before the first screen is chosen (waitInit).
+			changeState(State.NONE);
+			UnionMessenger.Instance.GetGuild();
+			m_isGetGuild = true;
+		}
+
+		/// <summary>
+		/// Waits for the player's union; with one the lobby opens, without one (GUILD_NOT_BELONG) the
+		/// free top.
+		/// </summary>
+		protected override bool waitInit()
+		{
+			if (m_isGetGuild)
 			{
-				GoToUnionTop();
+				if (UnionMessenger.Instance.IsConnect())
+				{
+					return false;
+				}
+				m_isGetGuild = false;
+				if (UnionMessenger.Instance.mGuild != null)
+				{
+					GoToUnionTop();
+				}
+				else
+				{
+					GoToFreeTop();
+				}
 			}
-			else
-			{
-				GoToFreeTop();
-			}
+			return base.waitInit();
 		}
 
 		void Update()
 		{
+			if (m_isGetMembers && !UnionMessenger.Instance.IsConnect())
+			{
+				m_isGetMembers = false;
+				changeState(State.MEMBER);
+				e_UnionMember.Init(this, m_memberMode);
+			}
+
 			switch (m_state)
 			{
 				case State.FREE_RENTAL:
@@ -159,8 +191,11 @@ namespace UnionClient
 		/// </summary>
 		public void GoToUnionMember(Guild guild)
 		{
-			changeState(State.MEMBER);
-			e_UnionMember.Init(this, guild == null ? UnionMember.Mode.MEMBER : UnionMember.Mode.OTHER_MEMBER);
+			// The member screen shows the members that the messenger holds: they are fetched
+			// first, and the screen opens with the reply (Update).
+			UnionMessenger.Instance.GetGuildUsers(guild == null ? (int?)null : guild.guild_id);
+			m_memberMode = guild == null ? UnionMember.Mode.MEMBER : UnionMember.Mode.OTHER_MEMBER;
+			m_isGetMembers = true;
 		}
 
 		public void GoToUnionSearch()
