@@ -413,10 +413,5 @@ namespace LocalServer
 			cup = guild == null || cups == null ? null : cups[guildId.ToString(CultureInfo.InvariantCulture)] as IDictionary;
 			return guild;
 		}
-
-		private long StateLong(string key)
-		{
-			return State[key] == null ? 0 : Convert.ToInt64(State[key], CultureInfo.InvariantCulture);
-		}
 	}
 }
