@@ -231,10 +231,99 @@ namespace LocalServer
 		// Items, present box, shop, gacha
 		//------------------------------------------------------------------------------
 
-		/// <summary>Uses one of the item (use, exp ticket, skill items): the stack goes down by one.</summary>
+		/// <summary>The item stacks; only those of the request's category when it names one.</summary>
+		private StatusCode GetItemStacks(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (request.Contains("category"))
+			{
+				List<object> stacks = new List<object>();
+				foreach (object stack in State.List("user_item_stacks"))
+				{
+					if (Cell("items", PlayerState.Long((IDictionary)stack, "item_id"), "category") == PlayerState.Long(request, "category"))
+					{
+						stacks.Add(stack);
+					}
+				}
+				reply["items"] = stacks;
+				reply["user_item_stacks"] = stacks;
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Uses one of the item: the stack goes down by one. A training (FOR_TRAINING) or match
+		/// (FOR_MATCH) item fills those points up to the club level's maximum, which the reply's
+		/// user reports; points already at the maximum need no item.
+		/// </summary>
 		private StatusCode UseItem(IDictionary request, Dictionary<string, object> reply)
 		{
-			return State.AddItem(PlayerState.Long(request, "item_id"), -1, 0) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			long itemId = PlayerState.Long(request, "item_id");
+			long category = Cell("items", itemId, "category");
+			string points = category == (long)ItemCategoryId.FOR_TRAINING ? "training_point"
+				: category == (long)ItemCategoryId.FOR_MATCH ? "match_point" : null;
+			long max = points == null ? 0 : Cell("club_levels", PlayerState.Long(State.User, "level"), points + "_max");
+			if (points != null && PlayerState.Long(State.User, points) >= max)
+			{
+				return StatusCode.ITEM_NEED_NOT_BE_USED;
+			}
+			if (!State.AddItem(itemId, -1, 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			}
+			if (points != null)
+			{
+				State.User[points] = max;
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Uses an exp ticket (experience_tickets row of the item): the user's boost of its kind
+		/// (1 footballer, 2 club, 3 union points) is that item until now (UTC) + experience_time.
+		/// </summary>
+		private StatusCode UseExpTicket(IDictionary request, Dictionary<string, object> reply)
+		{
+			long itemId = PlayerState.Long(request, "item_id");
+			Dictionary<string, string> ticket = m_master.Row("experience_tickets", "item_id", itemId.ToString(CultureInfo.InvariantCulture));
+			if (ticket == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (!State.AddItem(itemId, -1, 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			}
+			string kind = Number(ticket, "experience_type") == 2 ? "club_exp" : Number(ticket, "experience_type") == 3 ? "guild_point" : "footballer_exp";
+			TimeSpan time = TimeSpan.Parse(ticket["experience_time"], CultureInfo.InvariantCulture);
+			State.User[kind + "_item_id"] = itemId;
+			State.User[kind + "_up_time"] = DateTime.UtcNow.Add(time).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Uses a skill ball on a footballer: the skill of the ball (skills.item_id) goes into the
+		/// slot the request names, which becomes the footballer's learned slot.
+		/// </summary>
+		private StatusCode GiveSkill(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary footballer = Footballer(request);
+			Dictionary<string, string> skill = m_master.Row("skills", "item_id", PlayerState.Long(request, "item_id").ToString(CultureInfo.InvariantCulture));
+			long slot = PlayerState.Long(request, "skill_slot_number");
+			if (footballer == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			if (skill == null || slot < 1 || slot > 3)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (!State.AddItem(PlayerState.Long(request, "item_id"), -1, 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			}
+			footballer["skill_id" + slot] = Number(skill, "id");
+			footballer["skill_slot_number"] = slot;
+			return StatusCode.SUCCESS;
 		}
 
 		/// <summary>Uses the coach items named on a footballer; the reply returns the footballer.</summary>

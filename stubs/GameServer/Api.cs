@@ -66,11 +66,11 @@ namespace LocalServer
 			On(ApiType.ReceiveUserFootballerStocks, "user_footballer_stocks,total_count,user_footballers,user_teams", ReceiveStock);
 
 			// Items, present box, shop, gacha.
-			On(ApiType.GetUserItemStacks, "user_item_stacks,items=user_item_stacks");
+			On(ApiType.GetUserItemStacks, "user_item_stacks,items=user_item_stacks", GetItemStacks);
 			On(ApiType.UseItem, "", UseItem);
-			On(ApiType.UseExpTicket, "maintenance_start_at", UseItem);
+			On(ApiType.UseExpTicket, "maintenance_start_at", UseExpTicket);
 			On(ApiType.UseCoach, "user_footballer", UseCoach);
-			On(ApiType.UseItemFootballerGiveSkill, "user_footballers,user_teams", UseItem);
+			On(ApiType.UseItemFootballerGiveSkill, "user_footballers,user_teams", GiveSkill);
 			On(ApiType.UseItemFootballerDelSkill, "user_footballers,user_teams", UseItem);
 			On(ApiType.UseItemFootballerStatusReset, "user_footballers,user_teams", UseItem);
 			On(ApiType.SellItem, "user_footballers,user_teams", SellItem);

@@ -276,6 +276,12 @@ namespace Core
 			if (GetPacketParam<UserData>(data, KEY_USER, out user))
 			{
 				User = user;
+				// Once the game holds a user, the user a reply carries is the user's state now;
+				// mPrevValue keeps the one before (level-up and guild-point reports compare them).
+				if (user != null && GameStateManager.mUserData.mValue != null)
+				{
+					GameStateManager.mUserData.UpdateData(user);
+				}
 			}
 			List<Versions> versions;
 			if (GetPacketParam<List<Versions>>(data, KEY_VERSIONS, out versions))

@@ -1,0 +1,62 @@
+// The player's part of a test that starts inside the game: the title's login, then the dialogs the
+// player answers. Each step goes through the game's own code (the login reply starts the game as the
+// title does; a dialog's button is pressed as its inspector wiring calls it).
+using System;
+using UnityEngine;
+using Xunit;
+
+public static class LoggedIn
+{
+	/// <summary>
+	/// The host's part, the title's save data and tables (the app's bundled ones, as with
+	/// DataDefine.IsUseLocal), then the title's login of the server's user and GameStateManager.StartGame
+	/// with the reply. The test class sets IsUseLocal back (Dispose).
+	/// </summary>
+	public static void Start(GameHost host)
+	{
+		host.Server.State.Registered = true;
+		host.Connect();
+		SaveDataManager.GetInstance();
+		if (!SaveDataManager.Load())
+		{
+			SaveDataManager.Data = new SaveData().InitialSetup();
+			SaveDataManager.Data.m_LanguageID = DataBase.Language.EN;
+		}
+		DataBase.DataDefine.IsUseLocal = true;
+		Network.MessageLogin login = new Network.MessageLogin(null);
+		login.Send();
+		Assert.True(host.RunUntil(() => login.IsFinished, 10));
+		Assert.True(login.IsSuccess);
+		GameStateManager.StartGame(new StartGameInfo {
+			mUserData = login.User, mTeamDataList = login.mTeamDataList, mOwnedFootballers = login.mOwnedFootballers,
+			mFormations = login.mFormations, mLoginBonusAll = login.mLoginBonusAll, mUserBadges = login.mUserBadges,
+			mEntryCups = login.mEntryCups });
+	}
+
+	/// <summary>Runs frames until a dialog of type T is open and takes taps (its In frame has passed).</summary>
+	public static T Dialog<T>(GameHost host, Func<T, bool> which = null) where T : Dialog
+	{
+		T found = null;
+		Assert.True(host.RunUntil(() => (found = Find(which)) != null, 10), "no " + typeof(T).Name + " opened");
+		EngineHost.RunFrames(2);
+		return found;
+	}
+
+	/// <summary>The open BaseDialog whose message is text (as TextDataManager gives it), answered with press.</summary>
+	public static BaseDialog Message(GameHost host, string text)
+	{
+		return Dialog<BaseDialog>(host, d => d.eMessageText.text == text);
+	}
+
+	static T Find<T>(Func<T, bool> which) where T : Dialog
+	{
+		foreach (T dialog in UnityEngine.Object.FindObjectsOfType<T>())
+		{
+			if (dialog.gameObject.activeInHierarchy && (which == null || which(dialog)))
+			{
+				return dialog;
+			}
+		}
+		return null;
+	}
+}
