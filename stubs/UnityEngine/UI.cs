@@ -180,7 +180,22 @@ namespace UnityEngine.UI
 		float m_vertical = 1f;
 		float m_horizontal;
 
-		public RectTransform content { get; set; }
+		RectTransform m_content;
+
+		/// <summary>
+		/// The scrolled content, wired in the prefab; a blank placeholder scroll view has a blank
+		/// placeholder child for it.
+		/// </summary>
+		public RectTransform content
+		{
+			get
+			{
+				if (m_content == null && m_gameObject != null && m_gameObject.m_placeholder) { m_content = transform.Find("Content") as RectTransform; }
+				return m_content;
+			}
+			set { m_content = value; }
+		}
+
 		public bool vertical { get; set; } = true;
 		public bool horizontal { get; set; } = true;
 		public Vector2 velocity { get; set; }

@@ -48,6 +48,18 @@ public static class LoggedIn
 		return Dialog<BaseDialog>(host, d => d.eMessageText.text == text);
 	}
 
+	/// <summary>Reads the secretary's hint to its end (each tap finishes the page, then closes).</summary>
+	public static void ReadSecretary(GameHost host)
+	{
+		SecretaryManager secretary = Dialog<SecretaryManager>(host);
+		Assert.True(host.RunUntil(() =>
+		{
+			if (secretary == null) { return true; }
+			secretary.Close();
+			return false;
+		}, 10));
+	}
+
 	static T Find<T>(Func<T, bool> which) where T : Dialog
 	{
 		foreach (T dialog in UnityEngine.Object.FindObjectsOfType<T>())
