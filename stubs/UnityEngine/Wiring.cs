@@ -231,6 +231,16 @@ namespace UnityEngine
 			{
 				Type type = value.GetType();
 				Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
+				if (element != null && typeof(Object).IsAssignableFrom(element))
+				{
+					// The slots a script's initializer made (new Image[7]) are wired in the prefab: each empty
+					// one gets its blank.
+					for (int i = 0; i < list.Count; i++)
+					{
+						if (list[i] == null) { list[i] = Blank(element, place + "[" + i + "]", parent, depth); }
+					}
+					return;
+				}
 				if (element == null || !ByValue(element)) { return; }
 				for (int i = 0; i < list.Count; i++)
 				{

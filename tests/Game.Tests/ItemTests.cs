@@ -9,6 +9,9 @@ public class ItemTests : IDisposable
 {
 	const int TRAINING_DRINK = 801;		// FOR_TRAINING, 2 held; the user has 10 of 11 training points
 	const int MATCH_DRINK = 802;		// FOR_MATCH, none held
+	const int EXP_TICKET = 401;			// footballer exp boost for an hour, 5 held
+	const int SKILL_BALL = 501;			// teaches skill 1 (any position), 1 held
+	const int FOOTBALLER = 3;			// no learned skill yet
 
 	public void Dispose()
 	{
@@ -81,16 +84,56 @@ public class ItemTests : IDisposable
 		}
 	}
 
-	// The item list as a dialog, with the tab toggles its prefab wires (item, sell, four present tabs);
-	// its first opening shows the secretary's hint, which the player reads.
+	// Exp ticket: used from the item list, it starts the footballers' exp boost that the user shows.
+	[Fact]
+	public void UsingAnExpTicketStartsTheFootballerExpBoost()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			OpenItemList(host);
+			Button(host, EXP_TICKET).OnButtonClick();
+			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickUse();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[EXP_TICKET].cnt == 4, 10));
+			Assert.Equal(EXP_TICKET, GameStateManager.mUserData.mValue.footballer_exp_item_id);
+			Assert.True(GameStateManager.IsBeforeTimeUtc(GameStateManager.mUserData.mValue.footballer_exp_up_time));
+		}
+	}
+
+	// Skill ball: used from the item list on a chosen footballer and skill slot, it teaches the ball's
+	// skill in that slot.
+	[Fact]
+	public void UsingASkillBallTeachesTheSkill()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			OpenItemList(host);
+			Button(host, SKILL_BALL).OnButtonClick();
+			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickUse();
+			SkillBallDialog footballers = LoggedIn.Dialog<SkillBallDialog>(host);
+			LoggedIn.AnimationEnds(host, footballers);
+			footballers.OnButtonClickFootballer(FOOTBALLER);
+			LoggedIn.AnimationEnds(host, footballers);
+			SkillBallDialog slots = LoggedIn.Dialog<SkillBallDialog>(host, d => d != footballers);
+			LoggedIn.AnimationEnds(host, slots);
+			slots.OnButtonClickSkill(0);
+			LoggedIn.AnimationEnds(host, slots);
+			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_USECHEAK2")).OnButtonClickYes();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_SKILLSET")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(SKILL_BALL), 10));
+			OwnedFootballerData taught = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
+			Assert.Equal(1, taught.skill_slot_number);
+			Assert.Equal(SkillDataManager.GetFormSkillBallItemId(SKILL_BALL).id, taught.skill_id1);
+		}
+	}
+
+	// The item list as a dialog; its first opening shows the secretary's hint, which the player reads.
 	static ItemBaseScene OpenItemList(GameHost host)
 	{
 		GameObject go = DialogManager.mInstance.CallItemListDialog(ItemCategoryId.NONE, (dialog, result) => { });
 		ItemBaseScene list = go.GetComponent<ItemBaseScene>();
-		for (int i = 0; i < list.eToggle.Length; i++)
-		{
-			list.eToggle[i] = EngineHost.CreatePlaceholder("eToggle" + i, go.transform).AddComponent<UnityEngine.UI.Toggle>();
-		}
 		Assert.True(host.RunUntil(() => list.mItems != null, 10));
 		LoggedIn.ReadSecretary(host);
 		return list;

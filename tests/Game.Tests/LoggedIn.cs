@@ -42,6 +42,17 @@ public static class LoggedIn
 		return found;
 	}
 
+	/// <summary>
+	/// Ends the dialog's animation as its clip's last event does (AnimationControler.OnAnimationFinish):
+	/// the engine stand-in plays no clips, and dialogs with an AnimationControler wait for it to open
+	/// and to close.
+	/// </summary>
+	public static void AnimationEnds(GameHost host, Dialog dialog)
+	{
+		dialog.GetComponent<AnimationControler>().OnAnimationFinish();
+		EngineHost.RunFrames(2);
+	}
+
 	/// <summary>The open BaseDialog whose message is text (as TextDataManager gives it), answered with press.</summary>
 	public static BaseDialog Message(GameHost host, string text)
 	{
