@@ -9,6 +9,7 @@ public class ItemTests : IDisposable
 {
 	const int TRAINING_DRINK = 801;		// FOR_TRAINING, 2 held; the user has 10 of 11 training points
 	const int MATCH_DRINK = 802;		// FOR_MATCH, none held
+	const int COACH = 301;				// giftable, 3 held
 	const int EXP_TICKET = 401;			// footballer exp boost for an hour, 5 held
 	const int SKILL_BALL = 501;			// teaches skill 1 (any position), 1 held
 	const int FOOTBALLER = 3;			// no learned skill yet
@@ -81,6 +82,26 @@ public class ItemTests : IDisposable
 			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(TRAINING_DRINK), 10));
 			Assert.Equal(0, Held(host, TRAINING_DRINK));
 			Assert.Equal(10000 + 2 * 10, GameStateManager.mUserData.mValue.game_point);
+		}
+	}
+
+	// Gift: from a friend's club the present list offers the giftable items; the chosen number of
+	// coaches goes to the friend.
+	[Fact]
+	public void GivingItemsToAFriendSendsThem()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			DialogManager.mInstance.CallPresentListDialog(new OtherUser { user_id = 2, club_name = "Friend FC" }, (dialog, result) => { });
+			Button(host, COACH).OnButtonClick();
+			ItemDialog gift = LoggedIn.Dialog<ItemDialog>(host);
+			gift.OnButtonClickRight();
+			gift.OnButtonClickPresent();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_GIFT_D_GIFTCHECK")).OnButtonClickYes();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_GIFT_D_GIFTCOMPLETION")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[COACH].cnt == 1, 10));
+			Assert.Equal(1, Held(host, COACH));
 		}
 	}
 
