@@ -491,7 +491,31 @@ namespace LocalServer
 				shops.Add(bought);
 			}
 			bought["buy_count"] = PlayerState.Long(bought, "buy_count") + cnt;
+			reply["user_shops"] = UserShops();
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The shop's items on sale now (UserShop entries: shop_item_id, the user's buy_count).</summary>
+		private StatusCode GetUserShops(IDictionary request, Dictionary<string, object> reply)
+		{
+			reply["user_shops"] = UserShops();
+			return StatusCode.SUCCESS;
+		}
+
+		private List<object> UserShops()
+		{
+			List<object> shops = new List<object>();
+			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			foreach (Dictionary<string, string> row in m_master.Table("shop_items"))
+			{
+				if (string.CompareOrdinal(row["start_at"], now) <= 0 && string.CompareOrdinal(now, row["end_at"]) < 0)
+				{
+					long id = Number(row, "id");
+					IDictionary bought = PlayerState.Find(State.List("user_shops"), "shop_item_id", id);
+					shops.Add(new Dictionary<string, object> { { "shop_item_id", id }, { "buy_count", PlayerState.Long(bought, "buy_count") } });
+				}
+			}
+			return shops;
 		}
 
 		/// <summary>A payload for a store purchase. The purchase itself is refused (RefusePurchase).</summary>

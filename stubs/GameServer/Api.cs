@@ -79,7 +79,7 @@ namespace LocalServer
 			On(ApiType.ReceiveUserBoxItem, "receive_item_results,user_footballers,user_teams,absorb_result", ReceiveUserBoxItem);
 			On(ApiType.SellUserBoxItem, "game_point", SellUserBoxItem);
 			On(ApiType.GetUserBoxHistories, "user_box_histories,now_page,max_page,count_per_page,total_count,footballer_count");
-			On(ApiType.GetUserShops, "user_shops,user_item_stacks");
+			On(ApiType.GetUserShops, "user_shops,user_item_stacks", GetUserShops);
 			On(ApiType.PurchaseShopItem, "user_shops,user_item_stacks", PurchaseShopItem);
 			On(ApiType.GetShopHistories, "shop_histories,now_page,max_page,count_per_page");
 			On(ApiType.CreatePayload, "payload", CreatePayload);

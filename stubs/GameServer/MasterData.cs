@@ -126,6 +126,13 @@ namespace LocalServer
 			return null;
 		}
 
+		/// <summary>The rows of table (header names → cells); empty when there is no such table.</summary>
+		public List<Dictionary<string, string>> Table(string table)
+		{
+			List<Dictionary<string, string>> rows;
+			return m_rows.TryGetValue(table, out rows) ? rows : new List<Dictionary<string, string>>();
+		}
+
 		/// <summary>A number of the game_constants table (its "value" column); 0 when missing.</summary>
 		public long Constant(string name)
 		{

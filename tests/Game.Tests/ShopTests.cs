@@ -1,0 +1,62 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+// Item shop and paid coins (ItemShopDialog, InAppPurchaseManager). Store billing never answers paid.
+public class ShopTests : IDisposable
+{
+	const int COACH_SET = 1;		// shop item: one coach (301) for 500 game points
+	const int COACH = 301;
+
+	public void Dispose()
+	{
+		DataBase.DataDefine.IsUseLocal = false;
+	}
+
+	// Buy: the item tab lists the shop's items; a coach bought for game points joins the stacks.
+	[Fact]
+	public void BuyingACoachPaysGamePoints()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			ItemManager.GetInstance().ItemShop(ItemShopDialog.DrawType.ITEM, 0, ok => { });
+			ShopButton(host, COACH_SET).OnButtonClick();
+			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickPurchase();
+			LoggedIn.Dialog<ItemBuyDialog>(host).OnButtonClickYes();
+			LoggedIn.Dialog<ItemBuyDialog>(host).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[COACH].cnt == 4, 10));
+			Assert.Equal(10000 - 500, GameStateManager.mUserData.mValue.game_point);
+		}
+	}
+
+	// Mistake: too few game points. The shop says so (and offers the sell screen) without buying.
+	[Fact]
+	public void BuyingWithoutEnoughGamePointsIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["game_point"] = 100L;
+			LoggedIn.Start(host);
+			ItemManager.GetInstance().ItemShop(ItemShopDialog.DrawType.ITEM, 0, ok => { });
+			ShopButton(host, COACH_SET).OnButtonClick();
+			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickPurchase();
+			LoggedIn.Dialog<ItemBuyDialog>(host).OnButtonClickYes();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_SHOP_D_GAMEPOINTSHORT")).OnButtonClickNo();
+			EngineHost.RunFrames(5);
+			Assert.Equal(3, GameStateManager.mItemStack.mValue[COACH].cnt);
+			Assert.Equal(100L, LocalServer.PlayerState.Long(host.Server.State.User, "game_point"));
+		}
+	}
+
+	// The shop's button of a shop item, once the list has built it and laid it out.
+	static ButtonItem ShopButton(GameHost host, int shopItemId)
+	{
+		ButtonItem found = null;
+		Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ButtonItem>(),
+			b => b.mIsUse && b.GetShopItemId() == shopItemId)) != null, 10));
+		EngineHost.RunFrames(3);
+		return found;
+	}
+}
