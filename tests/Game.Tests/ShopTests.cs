@@ -50,6 +50,27 @@ public class ShopTests : IDisposable
 		}
 	}
 
+	// Paid coins: a store receipt handed on as InAppPurchaseManager.OnPurchased does is refused by the
+	// server (no store here checks receipts), so no coins arrive. The store itself is absent on this
+	// build (IapManager.Instance is null off Android), so the request is sent as that handler sends it.
+	[Fact]
+	public void PaidCoinPurchaseIsNotCredited()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			Network.MessagePurchaseMoneyGoogleplay purchase = new Network.MessagePurchaseMoneyGoogleplay(
+				message => true, "{\"orderId\":\"test\"}", "signature");
+			purchase.Send();
+			Assert.True(host.RunUntil(() => purchase.IsFinished, 10));
+			Assert.False(purchase.IsSuccess);
+			Assert.Equal(Network.StatusCode.INVALID_TRANSACTION_PARAM, purchase.Status);
+			Assert.Null(purchase.mIapShopItemAdditions);
+			Assert.Equal(0L, GameStateManager.mUserData.mValue.toll_money);
+			Assert.Equal(0L, LocalServer.PlayerState.Long(host.Server.State.User, "toll_money"));
+		}
+	}
+
 	// The shop's button of a shop item, once the list has built it and laid it out.
 	static ButtonItem ShopButton(GameHost host, int shopItemId)
 	{
