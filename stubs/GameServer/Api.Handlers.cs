@@ -518,6 +518,34 @@ namespace LocalServer
 			return shops;
 		}
 
+		/// <summary>
+		/// Exchanges medals for "cnt" times the exchange_item of an exchange_medals row, at
+		/// exchange_num medals each; the reply's user reports the medals left.
+		/// </summary>
+		private StatusCode ExchangeMedalItem(IDictionary request, Dictionary<string, object> reply)
+		{
+			Dictionary<string, string> exchange = m_master.Row("exchange_medals", "id", PlayerState.Long(request, "id").ToString(CultureInfo.InvariantCulture));
+			long cnt = Math.Max(1, PlayerState.Long(request, "cnt"));
+			if (exchange == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (!State.AddUser("medal", -Number(exchange, "exchange_num") * cnt))
+			{
+				return StatusCode.NOT_ENOUGH_MEDAL;
+			}
+			List<object> items = MiniJSON.Json.Deserialize(exchange["exchange_item"]) as List<object> ?? new List<object>();
+			for (long i = 0; i < cnt; i++)
+			{
+				foreach (object item in items)
+				{
+					IDictionary award = (IDictionary)item;
+					Give(PlayerState.Long(award, "target_type"), PlayerState.Long(award, "target_value"), PlayerState.Long(award, "cnt"));
+				}
+			}
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>A payload for a store purchase. The purchase itself is refused (RefusePurchase).</summary>
 		private StatusCode CreatePayload(IDictionary request, Dictionary<string, object> reply)
 		{

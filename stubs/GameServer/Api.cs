@@ -93,6 +93,7 @@ namespace LocalServer
 			On(ApiType.ResetBoxGacha, "user_gachas");
 			On(ApiType.GetGachaHistories, "gacha_histories,now_page,max_page,count_per_page");
 			On(ApiType.GetUserExchanges, "user_exchanges,user_item_stacks");
+			On(ApiType.ExchangeMedalItem, "", ExchangeMedalItem);
 			On(ApiType.GetUserExchangeTickets, "user_exchange_tickets,user_item_stacks");
 			On(ApiType.ExchangeTicketItem, "user_exchange_tickets,exchange_results,user_footballers,user_teams,user_item_stacks");
 
