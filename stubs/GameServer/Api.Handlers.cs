@@ -546,6 +546,86 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>The ticket exchanges open now, with the user's exchange counts.</summary>
+		private StatusCode GetUserExchangeTickets(IDictionary request, Dictionary<string, object> reply)
+		{
+			reply["user_exchange_tickets"] = UserExchangeTickets();
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// UserExchangeTickets entries (exchange_ticket_id, now_exchange_count) of the
+		/// exchange_tickets rows open now; the counts are kept in the state's
+		/// "exchange_ticket_counts" ({id: count}).
+		/// </summary>
+		private List<object> UserExchangeTickets()
+		{
+			List<object> tickets = new List<object>();
+			IDictionary counts = State["exchange_ticket_counts"] as IDictionary;
+			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			foreach (Dictionary<string, string> row in m_master.Table("exchange_tickets"))
+			{
+				if (string.CompareOrdinal(row["start_at"], now) <= 0 && string.CompareOrdinal(now, row["end_at"]) < 0)
+				{
+					tickets.Add(new Dictionary<string, object> {
+						{ "exchange_ticket_id", Number(row, "id") },
+						{ "now_exchange_count", PlayerState.Long(counts, row["id"]) },
+					});
+				}
+			}
+			return tickets;
+		}
+
+		/// <summary>
+		/// Exchanges "cnt" times: each takes exchange_num of the row's ticket item and gives its
+		/// exchange_item; "exchange_results" reports each gift (5 an item, 1 a footballer who joins
+		/// the club).
+		/// </summary>
+		private StatusCode ExchangeTicketItem(IDictionary request, Dictionary<string, object> reply)
+		{
+			string id = PlayerState.Long(request, "id").ToString(CultureInfo.InvariantCulture);
+			Dictionary<string, string> exchange = m_master.Row("exchange_tickets", "id", id);
+			long cnt = Math.Max(1, PlayerState.Long(request, "cnt"));
+			IDictionary counts = State["exchange_ticket_counts"] as IDictionary;
+			if (counts == null)
+			{
+				counts = new Dictionary<string, object>();
+				State["exchange_ticket_counts"] = counts;
+			}
+			if (exchange == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (Number(exchange, "limit_number") > 0 && PlayerState.Long(counts, id) + cnt > Number(exchange, "limit_number"))
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (!State.AddItem(Number(exchange, "exchange_ticket_item_id"), -Number(exchange, "exchange_num") * cnt, 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			}
+			List<object> results = new List<object>();
+			List<object> items = MiniJSON.Json.Deserialize(exchange["exchange_item"]) as List<object> ?? new List<object>();
+			for (long i = 0; i < cnt; i++)
+			{
+				foreach (object item in items)
+				{
+					IDictionary award = (IDictionary)item;
+					IDictionary got = Give(PlayerState.Long(award, "target_type"), PlayerState.Long(award, "target_value"), PlayerState.Long(award, "cnt"));
+					results.Add(new Dictionary<string, object> {
+						{ "exchange_result", PlayerState.Long(got, "target_type") == m_master.Constant("TARGET_TYPE_ITEM") ? 5L : 1L },
+						{ "target_type", got["target_type"] },
+						{ "target_value", got["target_value"] },
+						{ "cnt", got["cnt"] },
+					});
+				}
+			}
+			counts[id] = PlayerState.Long(counts, id) + cnt;
+			reply["exchange_results"] = results;
+			reply["user_exchange_tickets"] = UserExchangeTickets();
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>A payload for a store purchase. The purchase itself is refused (RefusePurchase).</summary>
 		private StatusCode CreatePayload(IDictionary request, Dictionary<string, object> reply)
 		{

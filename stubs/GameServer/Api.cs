@@ -94,8 +94,8 @@ namespace LocalServer
 			On(ApiType.GetGachaHistories, "gacha_histories,now_page,max_page,count_per_page");
 			On(ApiType.GetUserExchanges, "user_exchanges,user_item_stacks");
 			On(ApiType.ExchangeMedalItem, "", ExchangeMedalItem);
-			On(ApiType.GetUserExchangeTickets, "user_exchange_tickets,user_item_stacks");
-			On(ApiType.ExchangeTicketItem, "user_exchange_tickets,exchange_results,user_footballers,user_teams,user_item_stacks");
+			On(ApiType.GetUserExchangeTickets, "user_exchange_tickets,user_item_stacks", GetUserExchangeTickets);
+			On(ApiType.ExchangeTicketItem, "user_exchange_tickets,exchange_results,user_footballers,user_teams,user_item_stacks", ExchangeTicketItem);
 
 			// Training.
 			On(ApiType.GetDailyTraining, "daily_total_point,daily_max_point,daily_training_game_type");

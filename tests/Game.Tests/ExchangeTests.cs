@@ -6,6 +6,8 @@ using Xunit;
 public class ExchangeTests : IDisposable
 {
 	const int COACH = 301;
+	const int SKILL_BALL = 501;
+	const int TICKET = 901;			// exchange ticket, 3 held
 
 	public void Dispose()
 	{
@@ -52,6 +54,29 @@ public class ExchangeTests : IDisposable
 			OpenMedalTrade(host);
 			ExchangeDialog exchange = LoggedIn.Dialog<ExchangeDialog>(host);
 			Assert.True(exchange.eLockButtonChange.mLocked);
+		}
+	}
+
+	// Exchange tickets: the exchange screen lists the open exchanges; two tickets buy a skill ball.
+	[Fact]
+	public void ExchangingTicketsGivesTheItem()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			// The exchange list as its scene holds it; the list's button prefab holds an ExchangeButtonItem.
+			ExchangeTicketsDialog list = (ExchangeTicketsDialog)EngineHost.CreateRoot("ExchangeTickets", typeof(ExchangeTicketsDialog));
+			list.eItemPrefab.AddComponent<ExchangeButtonItem>();
+			list.Init();
+			ExchangeButtonItem found = null;
+			Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ExchangeButtonItem>(), b => b.mIsUse)) != null, 10));
+			LoggedIn.ReadSecretary(host);
+			found.OnButtonClick();
+			LoggedIn.Dialog<ExchangeTicketsExchangeDialog>(host).OnButtonClickChange();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_TICKET_D_CONFIRMATION")).OnButtonClickYes();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_TICKET_D_COMPLETION02")).OnButtonClickOk();
+			Assert.Equal(1, GameStateManager.mItemStack.mValue[TICKET].cnt);
+			Assert.Equal(2, GameStateManager.mItemStack.mValue[SKILL_BALL].cnt);
 		}
 	}
 }
