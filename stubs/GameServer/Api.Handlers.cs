@@ -828,7 +828,7 @@ namespace LocalServer
 				}
 			}
 			return new Dictionary<string, object> {
-				{ "get_result", 1L },
+				{ "get_result", (long)(targetType == m_master.Constant("TARGET_TYPE_ITEM") ? GetItem.SendType.POSSESSION_ITEM : GetItem.SendType.PLAYER_FRAME) },
 				{ "target_type", targetType },
 				{ "target_value", targetValue },
 				{ "cnt", cnt },
