@@ -24,7 +24,8 @@ public static class PrefabTable
 		Script<AssetBundleLoader>("Common/AssetBundleLoader/AssetBundleLoader"),
 		Script<AsyncAssetBundleDownload>("Common/AssetBundleLoader/AsyncAssetBundleDownload"),
 		Script<GameStateManager>("Common/Game/GameStateManager"),
-		Script<DialogManager>("Common/GUI/DialogManager"),
+		new Entry("Common/GUI/DialogManager", DialogManagerPrefab),
+		new Entry(ACHIEVEMENT_LIST, AchievementListPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
@@ -62,6 +63,36 @@ public static class PrefabTable
 		for (int i = 0; i < HEADER_BUTTONS; i++)
 		{
 			menu.e_HeaderButton[i] = EngineHost.CreatePlaceholder("e_HeaderButton[" + i + "]", prefab.transform);
+		}
+	}
+
+	// The dialog manager: the prefabs of the dialogs that need their content (the others are blank).
+	const string ACHIEVEMENT_LIST = "Common/GUI/DialogAchievementList";
+
+	static void DialogManagerPrefab(GameObject prefab)
+	{
+		DialogManager manager = prefab.AddComponent<DialogManager>();
+		manager.e_PrefabDialogAchievementList = ACHIEVEMENT_LIST;
+	}
+
+	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code
+	// indexes; both panel lists refer to the dialog that holds them.
+	const int ACHIEVEMENT_TABS = 2;
+
+	static void AchievementListPrefab(GameObject prefab)
+	{
+		AchievementDialog dialog = prefab.AddComponent<AchievementDialog>();
+		foreach (AchievementPanelList list in new[] { dialog.e_UngetPanelList, dialog.e_AlreadyPanelList })
+		{
+			UnityEngine.Object.DestroyImmediate(list.eAchievementScene.gameObject);
+			list.eAchievementScene = dialog;
+		}
+		dialog.e_ToggleObj = new UnityEngine.UI.Toggle[ACHIEVEMENT_TABS];
+		dialog.e_LabelToggle = new LabelToggle[ACHIEVEMENT_TABS];
+		for (int i = 0; i < ACHIEVEMENT_TABS; i++)
+		{
+			dialog.e_ToggleObj[i] = EngineHost.CreatePlaceholder("e_ToggleObj[" + i + "]", prefab.transform).AddComponent<UnityEngine.UI.Toggle>();
+			dialog.e_LabelToggle[i] = EngineHost.CreatePlaceholder("e_LabelToggle[" + i + "]", prefab.transform).AddComponent<LabelToggle>();
 		}
 	}
 

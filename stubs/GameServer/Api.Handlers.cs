@@ -692,6 +692,37 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// Receives the award of a fulfilled achievement (get_achievements status 2 becomes 3,
+		/// received): the award_items of its achievements row are given and reported in
+		/// "award_results". A received one answers ALREADY_RECEIVED, any other
+		/// REQUIREMENTS_NOT_ACHIEVED.
+		/// </summary>
+		private StatusCode ReceiveAchievementAward(IDictionary request, Dictionary<string, object> reply)
+		{
+			long id = PlayerState.Long(request, "achievement_id");
+			IDictionary achievement = PlayerState.Find(State.List("get_achievements"), "id", id);
+			Dictionary<string, string> row = m_master.Row("achievements", "id", id.ToString(CultureInfo.InvariantCulture));
+			if (achievement != null && PlayerState.Long(achievement, "achievement_status") == 3)
+			{
+				return StatusCode.ALREADY_RECEIVED;
+			}
+			if (achievement == null || row == null || PlayerState.Long(achievement, "achievement_status") != 2)
+			{
+				return StatusCode.REQUIREMENTS_NOT_ACHIEVED;
+			}
+			List<object> results = new List<object>();
+			foreach (object item in MiniJSON.Json.Deserialize(row["award_items"]) as List<object> ?? new List<object>())
+			{
+				IDictionary award = (IDictionary)item;
+				results.Add(Give(PlayerState.Long(award, "target_type"), PlayerState.Long(award, "target_value"), PlayerState.Long(award, "cnt")));
+			}
+			achievement["achievement_status"] = 3L;
+			achievement["last_updated"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			reply["award_results"] = results;
+			return StatusCode.SUCCESS;
+		}
+
 		//------------------------------------------------------------------------------
 		// Training, matches
 		//------------------------------------------------------------------------------

@@ -159,7 +159,7 @@ namespace LocalServer
 			On(ApiType.AcceptTrade, "trade,friends,user_footballers");
 			On(ApiType.CancelTrade, "friends,user_footballers");
 			On(ApiType.GetUserAchievements, "get_achievements,achievement_statuses");
-			On(ApiType.ReceiveAchievementAward, "award_results,user_footballers,user_teams");
+			On(ApiType.ReceiveAchievementAward, "award_results,user_footballers,user_teams", ReceiveAchievementAward);
 
 			// Union (guild) and union cup.
 			On(ApiType.GetGuild, "guild,guild_inviting_count,current_guild_cup_result,current_guild_cup_schedule_id,guild_notice,total_count");

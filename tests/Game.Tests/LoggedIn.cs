@@ -9,7 +9,7 @@ public static class LoggedIn
 {
 	/// <summary>
 	/// The host's part, the title's save data and tables (the app's bundled ones, as with
-	/// DataDefine.IsUseLocal), then the title's login of the server's user and GameStateManager.StartGame
+	/// DataDefine.IsUseLocal), then the title's login of the server's user (past the tutorial) and GameStateManager.StartGame
 	/// with the reply. The test class sets IsUseLocal back (Dispose).
 	/// </summary>
 	public static void Start(GameHost host)
@@ -23,6 +23,9 @@ public static class LoggedIn
 			SaveDataManager.Data.m_LanguageID = DataBase.Language.EN;
 		}
 		DataBase.DataDefine.IsUseLocal = true;
+		// The jobs here are those of a user past the tutorial.
+		TutorialsDataManager.GetInstance();
+		host.Server.State.User["tutorial_status"] = (long)TutorialsDataManager.GetIdFromName("TUTORIAL_STATUS_COMPLETE");
 		Network.MessageLogin login = new Network.MessageLogin(null);
 		login.Send();
 		Assert.True(host.RunUntil(() => login.IsFinished, 10));

@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Achievements (AchievementDialog, AchievementPanelList). Seed: 1 fulfilled (a coach), 2 received,
+// 3 at 3 of 10, 4 at 14 of 20.
+public class AchievementTests : IDisposable
+{
+	const int COACH = 301;
+
+	public void Dispose()
+	{
+		DataBase.DataDefine.IsUseLocal = false;
+	}
+
+	static AchievementDialog Open(GameHost host)
+	{
+		AchievementDialog achievements = DialogManager.mInstance.CallAchievementListDialog((dialog, result) => { }).GetComponent<AchievementDialog>();
+		Assert.True(host.RunUntil(() => achievements.GetDataGetAchievement(1) != null, 10));
+		EngineHost.RunFrames(3);
+		return achievements;
+	}
+
+	// The unclaimed list's panels, top to bottom.
+	static AchievementPanelInfo[] Panels(AchievementDialog achievements)
+	{
+		return achievements.e_UngetPanelList.eScrollView.GetComponentsInChildren<AchievementPanelInfo>()
+			.Where(p => p.gameObject.activeInHierarchy).OrderByDescending(p => p.transform.localPosition.y).ToArray();
+	}
+
+	// Award: the fulfilled achievement's award is received and reported; it moves to the received ones.
+	[Fact]
+	public void ReceivingAnAwardGivesItsItems()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			AchievementDialog achievements = Open(host);
+			Panels(achievements).First(p => p.e_AchievementId == 1).OnClickButton();
+			BaseDialog award = LoggedIn.Dialog<BaseDialog>(host);
+			Assert.Contains(ItemDataManager.Get(COACH).name + " x1", award.eMessageText.text);
+			award.OnButtonClickOk();
+			Assert.True(host.RunUntil(() => achievements.GetDataGetAchievement(1)?.achievement_status == 3, 10));
+			IDictionary coaches = LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", COACH);
+			Assert.Equal(4L, LocalServer.PlayerState.Long(coaches, "cnt"));
+		}
+	}
+
+	// Mistake: the award of an achievement already received (it stays listed at the end). The server
+	// refuses it (the network error notice), the list stays open and nothing is given again.
+	[Fact]
+	public void ReceivingAnAwardTwiceIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			AchievementDialog achievements = Open(host);
+			Panels(achievements).First(p => p.e_AchievementId == 2).OnClickButton();
+			BaseDialog refused = LoggedIn.Dialog<BaseDialog>(host);
+			refused.OnButtonClickOk();
+			EngineHost.RunFrames(5);
+			Assert.True(achievements.gameObject.activeInHierarchy);
+			IDictionary tickets = LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", 401);
+			Assert.Equal(5L, LocalServer.PlayerState.Long(tickets, "cnt"));
+		}
+	}
+
+	// Progress: the unclaimed list shows fulfilled ones first, then the others by progress (14 of 20
+	// before 3 of 10), then received ones that no higher one of their category outranks.
+	[Fact]
+	public void UnclaimedListOrdersByFulfilmentThenProgress()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			AchievementDialog achievements = Open(host);
+			Assert.Equal(new[] { 1, 4, 3, 2 }, Panels(achievements).Select(p => p.e_AchievementId).ToArray());
+		}
+	}
+}
