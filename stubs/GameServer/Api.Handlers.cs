@@ -415,13 +415,16 @@ namespace LocalServer
 
 		/// <summary>
 		/// Takes the present box entries named in "ids" (or "id"): items go to the stacks,
-		/// footballers join the club. "receive_item_results" lists what was received.
+		/// footballers join the club. "receive_item_results" lists what was received; the club
+		/// (user_footballers, user_teams, which the client takes as its whole list) comes back when
+		/// a footballer joined, else null.
 		/// </summary>
 		private StatusCode ReceiveUserBoxItem(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> ids = PlayerState.ListOf(request, "ids") ?? new List<object> { request["id"] };
 			List<object> results = new List<object>();
 			List<object> boxes = State.List("user_boxes");
+			bool joined = false;
 			foreach (object id in ids)
 			{
 				IDictionary box = PlayerState.Find(boxes, "id", Convert.ToInt64(id, CultureInfo.InvariantCulture));
@@ -431,6 +434,12 @@ namespace LocalServer
 				}
 				boxes.Remove(box);
 				results.Add(Give(PlayerState.Long(box, "target_type"), PlayerState.Long(box, "target_value"), PlayerState.Long(box, "cnt")));
+				joined |= PlayerState.Long(box, "target_type") != m_master.Constant("TARGET_TYPE_ITEM");
+			}
+			if (!joined)
+			{
+				reply["user_footballers"] = null;
+				reply["user_teams"] = null;
 			}
 			reply["receive_item_results"] = results;
 			reply["absorb_result"] = null;

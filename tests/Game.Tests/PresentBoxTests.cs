@@ -1,0 +1,61 @@
+using System;
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Present box (UserBoxScene, PresentPanel). Seed box: 1 = two coaches, 2 = footballer 19, 3 = ten coins.
+public class PresentBoxTests : IDisposable
+{
+	const int COACH = 301;
+
+	public void Dispose()
+	{
+		DataBase.DataDefine.IsUseLocal = false;
+	}
+
+	// The present box scene with its gifts listed; the panel of the gift with that box id.
+	static PresentPanel Open(GameHost host, int boxId)
+	{
+		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.USER_BOX, true);
+		Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PresentPanel>().Length >= 3, 10));
+		EngineHost.RunFrames(3);
+		return UnityEngine.Object.FindObjectsOfType<PresentPanel>().First(p => p.GetId() == boxId);
+	}
+
+	static long Held(GameHost host, int itemId)
+	{
+		return LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", itemId), "cnt");
+	}
+
+	// Receive: the two coaches of gift 1 join the stacks and the gift leaves the box.
+	[Fact]
+	public void ReceivingAGiftTakesItOutOfTheBox()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			Open(host, 1).OnButtonClickReceive();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_USERBOX_D_WINDOW9")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PresentPanel>().Count(p => p.gameObject.activeInHierarchy) == 2, 10));
+			Assert.Equal(5L, Held(host, COACH));
+			Assert.Null(LocalServer.PlayerState.Find(host.Server.State.List("user_boxes"), "id", 1));
+		}
+	}
+
+	// Mistake: coins that would pass the coin limit (MAX_MONEY). The box says so and keeps the gift.
+	[Fact]
+	public void ReceivingCoinsOverTheLimitIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["free_money"] = 999995L;
+			LoggedIn.Start(host);
+			Open(host, 3).OnButtonClickReceive();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_ERROR_79")).OnButtonClickOk();
+			EngineHost.RunFrames(5);
+			Assert.NotNull(LocalServer.PlayerState.Find(host.Server.State.List("user_boxes"), "id", 3));
+			Assert.Equal(999995, GameStateManager.mUserData.mValue.free_money);
+		}
+	}
+}
