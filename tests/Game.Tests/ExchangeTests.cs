@@ -79,4 +79,30 @@ public class ExchangeTests : IDisposable
 			Assert.Equal(2, GameStateManager.mItemStack.mValue[SKILL_BALL].cnt);
 		}
 	}
+
+	// The exchange quantity: at most what the medals pay for, what fits in the item's stack (999, 3
+	// coaches held), what is left of the exchange's limit, and at least 1; the total is the
+	// quantity times the medals each.
+	[Theory]
+	[InlineData(10, 1, 0, 2)]           // 5 medals each: the balance pays for 2
+	[InlineData(100000, 1, 0, 996)]     // the coaches' stack has room for 996
+	[InlineData(100000, 2, 1, 2)]       // exp tickets: 3 at most, 1 done
+	public void ExchangeQuantityIsCappedByMedalsStackAndLimit(long medals, int exchangeId, int done, int most)
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["medal"] = medals;
+			LoggedIn.Start(host);
+			bool? fetched = null;
+			ItemManager.GetInstance().GetItemStacks(ItemCategoryId.COACH, ok => fetched = ok);
+			Assert.True(host.RunUntil(() => fetched == true, 10));
+			ExchangeMedalData data = ExchangeMedalDataManager.Get(exchangeId);
+			GameObject go = DialogManager.mInstance.CallExchangeMedalDialog(ExchangeDialog.ButtonType.ChangeClose, data, done, (dialog, result) => { });
+			ExchangeDialog exchange = go.GetComponent<ExchangeDialog>();
+			exchange.eInputField.GetComponent<UnityEngine.UI.InputField>().text = "5000";
+			exchange.InputLimitText();
+			Assert.Equal(most, exchange.GetInputValue());
+			Assert.Equal(most * data.exchange_num, exchange.GetTotal());
+		}
+	}
 }

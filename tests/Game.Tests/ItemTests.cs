@@ -150,6 +150,30 @@ public class ItemTests : IDisposable
 		}
 	}
 
+	// Lookups over the item table's rows: by category, the n-th of a category in table order, and the
+	// first of a category with the my-gacha-ticket flag.
+	[Fact]
+	public void ItemLookupsByCategoryFollowTheTableRows()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Assert.True(ItemDataManager.GetInstance().Setup(
+				"id,name,category,is_my_gacha_ticket,seq\n" +
+				"11,Ticket A,24,0,1\n" +
+				"12,Drink,7,0,2\n" +
+				"13,Ticket B,24,1,3\n" +
+				"14,Ticket C,24,0,4\n", 1));
+			Assert.Equal(3, ItemDataManager.GetItemCountFromCategoryID((ItemCategoryId)24));
+			Assert.Equal(0, ItemDataManager.GetItemCountFromCategoryID(ItemCategoryId.FOR_MATCH));
+			Assert.Equal(13, ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, 1).id);
+			Assert.Equal(14, ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, 2).id);
+			Assert.Null(ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, 3));
+			Assert.Equal(13, ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, true).id);
+			Assert.Equal(11, ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, false).id);
+			Assert.Equal(new[] { 11, 13, 14 }, ItemDataManager.GetItemListFromCategoryID((ItemCategoryId)24).ConvertAll(i => i.id).ToArray());
+		}
+	}
+
 	// The item list as a dialog; its first opening shows the secretary's hint, which the player reads.
 	static ItemBaseScene OpenItemList(GameHost host)
 	{
