@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using LocalServer;
 using UnityEngine;
 using Xunit;
 

@@ -9,8 +9,8 @@ public static class LoggedIn
 {
 	/// <summary>
 	/// The host's part, the title's save data and tables (the app's bundled ones, as with
-	/// DataDefine.IsUseLocal), then the title's login of the server's user (past the tutorial) and GameStateManager.StartGame
-	/// with the reply. The test class sets IsUseLocal back (Dispose).
+	/// DataDefine.IsUseLocal), then the title's login of the server's user (past the tutorial) and
+	/// GameStateManager.StartGame with the reply. The test class sets IsUseLocal back (Dispose).
 	/// </summary>
 	public static void Start(GameHost host)
 	{
@@ -56,7 +56,7 @@ public static class LoggedIn
 		EngineHost.RunFrames(2);
 	}
 
-	/// <summary>The open BaseDialog whose message is text (as TextDataManager gives it), answered with press.</summary>
+	/// <summary>The open BaseDialog whose message is text (as TextDataManager gives it).</summary>
 	public static BaseDialog Message(GameHost host, string text)
 	{
 		return Dialog<BaseDialog>(host, d => d.eMessageText.text == text);
