@@ -2,14 +2,15 @@
 // player answers. Each step goes through the game's own code (the login reply starts the game as the
 // title does; a dialog's button is pressed as its inspector wiring calls it).
 using System;
+using System.Collections;
 using UnityEngine;
 using Xunit;
 
 public static class LoggedIn
 {
 	/// <summary>
-	/// The host's part, the title's save data and tables (the app's bundled ones, as with
-	/// DataDefine.IsUseLocal), then the title's login of the server's user (past the tutorial) and
+	/// The host's part, the title's save data, tables (the app's bundled ones, as with
+	/// DataDefine.IsUseLocal) and sound, then the title's login of the server's user (past the tutorial) and
 	/// GameStateManager.StartGame with the reply. The test class sets IsUseLocal back (Dispose).
 	/// </summary>
 	public static void Start(GameHost host)
@@ -23,6 +24,11 @@ public static class LoggedIn
 			SaveDataManager.Data.m_LanguageID = DataBase.Language.EN;
 		}
 		DataBase.DataDefine.IsUseLocal = true;
+		// The title's sound load: without a sound bundle, the app's own clips.
+		bool soundLoaded = false;
+		Sound sound = Sound.GetInstance();
+		sound.StartCoroutine(Then(sound.SetupLocalSound(), () => soundLoaded = true));
+		Assert.True(host.RunUntil(() => soundLoaded, 10));
 		// The jobs here are those of a user past the tutorial.
 		TutorialsDataManager.GetInstance();
 		host.Server.State.User["tutorial_status"] = (long)TutorialsDataManager.GetIdFromName("TUTORIAL_STATUS_COMPLETE");
@@ -72,6 +78,12 @@ public static class LoggedIn
 			secretary.Close();
 			return false;
 		}, 10));
+	}
+
+	static IEnumerator Then(IEnumerator routine, Action done)
+	{
+		yield return routine;
+		done();
 	}
 
 	static T Find<T>(Func<T, bool> which) where T : Dialog
