@@ -231,10 +231,99 @@ namespace LocalServer
 		// Items, present box, shop, gacha
 		//------------------------------------------------------------------------------
 
-		/// <summary>Uses one of the item (use, exp ticket, skill items): the stack goes down by one.</summary>
+		/// <summary>The item stacks; only those of the request's category when it names one.</summary>
+		private StatusCode GetItemStacks(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (request.Contains("category"))
+			{
+				List<object> stacks = new List<object>();
+				foreach (object stack in State.List("user_item_stacks"))
+				{
+					if (Cell("items", PlayerState.Long((IDictionary)stack, "item_id"), "category") == PlayerState.Long(request, "category"))
+					{
+						stacks.Add(stack);
+					}
+				}
+				reply["items"] = stacks;
+				reply["user_item_stacks"] = stacks;
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Uses one of the item: the stack goes down by one. A training (FOR_TRAINING) or match
+		/// (FOR_MATCH) item fills those points up to the club level's maximum, which the reply's
+		/// user reports; points already at the maximum need no item.
+		/// </summary>
 		private StatusCode UseItem(IDictionary request, Dictionary<string, object> reply)
 		{
-			return State.AddItem(PlayerState.Long(request, "item_id"), -1, 0) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			long itemId = PlayerState.Long(request, "item_id");
+			long category = Cell("items", itemId, "category");
+			string points = category == (long)ItemCategoryId.FOR_TRAINING ? "training_point"
+				: category == (long)ItemCategoryId.FOR_MATCH ? "match_point" : null;
+			long max = points == null ? 0 : Cell("club_levels", PlayerState.Long(State.User, "level"), points + "_max");
+			if (points != null && PlayerState.Long(State.User, points) >= max)
+			{
+				return StatusCode.ITEM_NEED_NOT_BE_USED;
+			}
+			if (!State.AddItem(itemId, -1, 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			}
+			if (points != null)
+			{
+				State.User[points] = max;
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Uses an exp ticket (experience_tickets row of the item): the user's boost of its kind
+		/// (1 footballer, 2 club, 3 union points) is that item until now (UTC) + experience_time.
+		/// </summary>
+		private StatusCode UseExpTicket(IDictionary request, Dictionary<string, object> reply)
+		{
+			long itemId = PlayerState.Long(request, "item_id");
+			Dictionary<string, string> ticket = m_master.Row("experience_tickets", "item_id", itemId.ToString(CultureInfo.InvariantCulture));
+			if (ticket == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (!State.AddItem(itemId, -1, 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			}
+			string kind = Number(ticket, "experience_type") == 2 ? "club_exp" : Number(ticket, "experience_type") == 3 ? "guild_point" : "footballer_exp";
+			TimeSpan time = TimeSpan.Parse(ticket["experience_time"], CultureInfo.InvariantCulture);
+			State.User[kind + "_item_id"] = itemId;
+			State.User[kind + "_up_time"] = DateTime.UtcNow.Add(time).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Uses a skill ball on a footballer: the skill of the ball (skills.item_id) goes into the
+		/// slot the request names, which becomes the footballer's learned slot.
+		/// </summary>
+		private StatusCode GiveSkill(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary footballer = Footballer(request);
+			Dictionary<string, string> skill = m_master.Row("skills", "item_id", PlayerState.Long(request, "item_id").ToString(CultureInfo.InvariantCulture));
+			long slot = PlayerState.Long(request, "skill_slot_number");
+			if (footballer == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			if (skill == null || slot < 1 || slot > 3)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (!State.AddItem(PlayerState.Long(request, "item_id"), -1, 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			}
+			footballer["skill_id" + slot] = Number(skill, "id");
+			footballer["skill_slot_number"] = slot;
+			return StatusCode.SUCCESS;
 		}
 
 		/// <summary>Uses the coach items named on a footballer; the reply returns the footballer.</summary>
@@ -326,13 +415,16 @@ namespace LocalServer
 
 		/// <summary>
 		/// Takes the present box entries named in "ids" (or "id"): items go to the stacks,
-		/// footballers join the club. "receive_item_results" lists what was received.
+		/// footballers join the club. "receive_item_results" lists what was received; the club
+		/// (user_footballers, user_teams, which the client takes as its whole list) comes back when
+		/// a footballer joined, else null.
 		/// </summary>
 		private StatusCode ReceiveUserBoxItem(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> ids = PlayerState.ListOf(request, "ids") ?? new List<object> { request["id"] };
 			List<object> results = new List<object>();
 			List<object> boxes = State.List("user_boxes");
+			bool joined = false;
 			foreach (object id in ids)
 			{
 				IDictionary box = PlayerState.Find(boxes, "id", Convert.ToInt64(id, CultureInfo.InvariantCulture));
@@ -342,6 +434,12 @@ namespace LocalServer
 				}
 				boxes.Remove(box);
 				results.Add(Give(PlayerState.Long(box, "target_type"), PlayerState.Long(box, "target_value"), PlayerState.Long(box, "cnt")));
+				joined |= PlayerState.Long(box, "target_type") != m_master.Constant("TARGET_TYPE_ITEM");
+			}
+			if (!joined)
+			{
+				reply["user_footballers"] = null;
+				reply["user_teams"] = null;
 			}
 			reply["receive_item_results"] = results;
 			reply["absorb_result"] = null;
@@ -402,6 +500,138 @@ namespace LocalServer
 				shops.Add(bought);
 			}
 			bought["buy_count"] = PlayerState.Long(bought, "buy_count") + cnt;
+			reply["user_shops"] = UserShops();
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The shop's items on sale now (UserShop entries: shop_item_id, the user's buy_count).</summary>
+		private StatusCode GetUserShops(IDictionary request, Dictionary<string, object> reply)
+		{
+			reply["user_shops"] = UserShops();
+			return StatusCode.SUCCESS;
+		}
+
+		private List<object> UserShops()
+		{
+			List<object> shops = new List<object>();
+			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			foreach (Dictionary<string, string> row in m_master.TableRows("shop_items"))
+			{
+				if (string.CompareOrdinal(row["start_at"], now) <= 0 && string.CompareOrdinal(now, row["end_at"]) < 0)
+				{
+					long id = Number(row, "id");
+					IDictionary bought = PlayerState.Find(State.List("user_shops"), "shop_item_id", id);
+					shops.Add(new Dictionary<string, object> { { "shop_item_id", id }, { "buy_count", PlayerState.Long(bought, "buy_count") } });
+				}
+			}
+			return shops;
+		}
+
+		/// <summary>
+		/// Exchanges medals for "cnt" times the exchange_item of an exchange_medals row, at
+		/// exchange_num medals each; the reply's user reports the medals left.
+		/// </summary>
+		private StatusCode ExchangeMedalItem(IDictionary request, Dictionary<string, object> reply)
+		{
+			Dictionary<string, string> exchange = m_master.Row("exchange_medals", "id", PlayerState.Long(request, "id").ToString(CultureInfo.InvariantCulture));
+			long cnt = Math.Max(1, PlayerState.Long(request, "cnt"));
+			if (exchange == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (!State.AddUser("medal", -Number(exchange, "exchange_num") * cnt))
+			{
+				return StatusCode.NOT_ENOUGH_MEDAL;
+			}
+			List<object> items = MiniJSON.Json.Deserialize(exchange["exchange_item"]) as List<object> ?? new List<object>();
+			for (long i = 0; i < cnt; i++)
+			{
+				foreach (object item in items)
+				{
+					IDictionary award = (IDictionary)item;
+					Give(PlayerState.Long(award, "target_type"), PlayerState.Long(award, "target_value"), PlayerState.Long(award, "cnt"));
+				}
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The ticket exchanges open now, with the user's exchange counts.</summary>
+		private StatusCode GetUserExchangeTickets(IDictionary request, Dictionary<string, object> reply)
+		{
+			reply["user_exchange_tickets"] = UserExchangeTickets();
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// UserExchangeTickets entries (exchange_ticket_id, now_exchange_count) of the
+		/// exchange_tickets rows open now; the counts are kept in the state's
+		/// "exchange_ticket_counts" ({id: count}).
+		/// </summary>
+		private List<object> UserExchangeTickets()
+		{
+			List<object> tickets = new List<object>();
+			IDictionary counts = State["exchange_ticket_counts"] as IDictionary;
+			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			foreach (Dictionary<string, string> row in m_master.TableRows("exchange_tickets"))
+			{
+				if (string.CompareOrdinal(row["start_at"], now) <= 0 && string.CompareOrdinal(now, row["end_at"]) < 0)
+				{
+					tickets.Add(new Dictionary<string, object> {
+						{ "exchange_ticket_id", Number(row, "id") },
+						{ "now_exchange_count", PlayerState.Long(counts, row["id"]) },
+					});
+				}
+			}
+			return tickets;
+		}
+
+		/// <summary>
+		/// Exchanges "cnt" times: each takes exchange_num of the row's ticket item and gives its
+		/// exchange_item; "exchange_results" reports each gift (5 an item, 1 a footballer who joins
+		/// the club).
+		/// </summary>
+		private StatusCode ExchangeTicketItem(IDictionary request, Dictionary<string, object> reply)
+		{
+			string id = PlayerState.Long(request, "id").ToString(CultureInfo.InvariantCulture);
+			Dictionary<string, string> exchange = m_master.Row("exchange_tickets", "id", id);
+			long cnt = Math.Max(1, PlayerState.Long(request, "cnt"));
+			IDictionary counts = State["exchange_ticket_counts"] as IDictionary;
+			if (counts == null)
+			{
+				counts = new Dictionary<string, object>();
+				State["exchange_ticket_counts"] = counts;
+			}
+			if (exchange == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (Number(exchange, "limit_number") > 0 && PlayerState.Long(counts, id) + cnt > Number(exchange, "limit_number"))
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (!State.AddItem(Number(exchange, "exchange_ticket_item_id"), -Number(exchange, "exchange_num") * cnt, 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+			}
+			List<object> results = new List<object>();
+			List<object> items = MiniJSON.Json.Deserialize(exchange["exchange_item"]) as List<object> ?? new List<object>();
+			for (long i = 0; i < cnt; i++)
+			{
+				foreach (object item in items)
+				{
+					IDictionary award = (IDictionary)item;
+					IDictionary got = Give(PlayerState.Long(award, "target_type"), PlayerState.Long(award, "target_value"), PlayerState.Long(award, "cnt"));
+					results.Add(new Dictionary<string, object> {
+						{ "exchange_result", PlayerState.Long(got, "target_type") == m_master.Constant("TARGET_TYPE_ITEM") ? 5L : 1L },
+						{ "target_type", got["target_type"] },
+						{ "target_value", got["target_value"] },
+						{ "cnt", got["cnt"] },
+					});
+				}
+			}
+			counts[id] = PlayerState.Long(counts, id) + cnt;
+			reply["exchange_results"] = results;
+			reply["user_exchange_tickets"] = UserExchangeTickets();
 			return StatusCode.SUCCESS;
 		}
 
@@ -468,6 +698,37 @@ namespace LocalServer
 			reply["transaction_key"] = Guid.NewGuid().ToString("N");
 			reply["retry_end_time"] = null;
 			reply["retry_num"] = 0L;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Receives the award of a fulfilled achievement (get_achievements status 2 becomes 3,
+		/// received): the award_items of its achievements row are given and reported in
+		/// "award_results". A received one answers ALREADY_RECEIVED, any other
+		/// REQUIREMENTS_NOT_ACHIEVED.
+		/// </summary>
+		private StatusCode ReceiveAchievementAward(IDictionary request, Dictionary<string, object> reply)
+		{
+			long id = PlayerState.Long(request, "achievement_id");
+			IDictionary achievement = PlayerState.Find(State.List("get_achievements"), "id", id);
+			Dictionary<string, string> row = m_master.Row("achievements", "id", id.ToString(CultureInfo.InvariantCulture));
+			if (achievement != null && PlayerState.Long(achievement, "achievement_status") == 3)
+			{
+				return StatusCode.ALREADY_RECEIVED;
+			}
+			if (achievement == null || row == null || PlayerState.Long(achievement, "achievement_status") != 2)
+			{
+				return StatusCode.REQUIREMENTS_NOT_ACHIEVED;
+			}
+			List<object> results = new List<object>();
+			foreach (object item in MiniJSON.Json.Deserialize(row["award_items"]) as List<object> ?? new List<object>())
+			{
+				IDictionary award = (IDictionary)item;
+				results.Add(Give(PlayerState.Long(award, "target_type"), PlayerState.Long(award, "target_value"), PlayerState.Long(award, "cnt")));
+			}
+			achievement["achievement_status"] = 3L;
+			achievement["last_updated"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			reply["award_results"] = results;
 			return StatusCode.SUCCESS;
 		}
 
@@ -607,7 +868,7 @@ namespace LocalServer
 				}
 			}
 			return new Dictionary<string, object> {
-				{ "get_result", 1L },
+				{ "get_result", (long)(targetType == m_master.Constant("TARGET_TYPE_ITEM") ? GetItem.SendType.POSSESSION_ITEM : GetItem.SendType.PLAYER_FRAME) },
 				{ "target_type", targetType },
 				{ "target_value", targetValue },
 				{ "cnt", cnt },

@@ -67,11 +67,11 @@ namespace LocalServer
 			On(ApiType.ReceiveUserFootballerStocks, "user_footballer_stocks,total_count,user_footballers,user_teams", ReceiveStock);
 
 			// Items, present box, shop, gacha.
-			On(ApiType.GetUserItemStacks, "user_item_stacks,items=user_item_stacks");
+			On(ApiType.GetUserItemStacks, "user_item_stacks,items=user_item_stacks", GetItemStacks);
 			On(ApiType.UseItem, "", UseItem);
-			On(ApiType.UseExpTicket, "maintenance_start_at", UseItem);
+			On(ApiType.UseExpTicket, "maintenance_start_at", UseExpTicket);
 			On(ApiType.UseCoach, "user_footballer", UseCoach);
-			On(ApiType.UseItemFootballerGiveSkill, "user_footballers,user_teams", UseItem);
+			On(ApiType.UseItemFootballerGiveSkill, "user_footballers,user_teams", GiveSkill);
 			On(ApiType.UseItemFootballerDelSkill, "user_footballers,user_teams", UseItem);
 			On(ApiType.UseItemFootballerStatusReset, "user_footballers,user_teams", UseItem);
 			On(ApiType.SellItem, "user_footballers,user_teams", SellItem);
@@ -80,7 +80,7 @@ namespace LocalServer
 			On(ApiType.ReceiveUserBoxItem, "receive_item_results,user_footballers,user_teams,absorb_result", ReceiveUserBoxItem);
 			On(ApiType.SellUserBoxItem, "game_point", SellUserBoxItem);
 			On(ApiType.GetUserBoxHistories, "user_box_histories,now_page,max_page,count_per_page,total_count,footballer_count");
-			On(ApiType.GetUserShops, "user_shops,user_item_stacks");
+			On(ApiType.GetUserShops, "user_shops,user_item_stacks", GetUserShops);
 			On(ApiType.PurchaseShopItem, "user_shops,user_item_stacks", PurchaseShopItem);
 			On(ApiType.GetShopHistories, "shop_histories,now_page,max_page,count_per_page");
 			On(ApiType.CreatePayload, "payload", CreatePayload);
@@ -94,8 +94,9 @@ namespace LocalServer
 			On(ApiType.ResetBoxGacha, "user_gachas");
 			On(ApiType.GetGachaHistories, "gacha_histories,now_page,max_page,count_per_page");
 			On(ApiType.GetUserExchanges, "user_exchanges,user_item_stacks");
-			On(ApiType.GetUserExchangeTickets, "user_exchange_tickets,user_item_stacks");
-			On(ApiType.ExchangeTicketItem, "user_exchange_tickets,exchange_results,user_footballers,user_teams,user_item_stacks");
+			On(ApiType.ExchangeMedalItem, "", ExchangeMedalItem);
+			On(ApiType.GetUserExchangeTickets, "user_exchange_tickets,user_item_stacks", GetUserExchangeTickets);
+			On(ApiType.ExchangeTicketItem, "user_exchange_tickets,exchange_results,user_footballers,user_teams,user_item_stacks", ExchangeTicketItem);
 
 			// Training.
 			On(ApiType.GetDailyTraining, "daily_total_point,daily_max_point,daily_training_game_type");
@@ -160,7 +161,7 @@ namespace LocalServer
 			On(ApiType.AcceptTrade, "trade,friends,user_footballers");
 			On(ApiType.CancelTrade, "friends,user_footballers");
 			On(ApiType.GetUserAchievements, "get_achievements,achievement_statuses");
-			On(ApiType.ReceiveAchievementAward, "award_results,user_footballers,user_teams");
+			On(ApiType.ReceiveAchievementAward, "award_results,user_footballers,user_teams", ReceiveAchievementAward);
 
 			// Union (guild) and union cup.
 			On(ApiType.GetGuild, "guild,guild_inviting_count,current_guild_cup_result,current_guild_cup_schedule_id,guild_notice,total_count", GetGuild);

@@ -1,0 +1,194 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+// Items: use, sell, gift, skill ball, exp tickets (ItemManager, ItemBaseScene and their dialogs).
+public class ItemTests : IDisposable
+{
+	const int TRAINING_DRINK = 801;		// FOR_TRAINING, 2 held; the user has 10 of 11 training points
+	const int MATCH_DRINK = 802;		// FOR_MATCH, none held
+	const int COACH = 301;				// giftable, 3 held
+	const int EXP_TICKET = 401;			// footballer exp boost for an hour, 5 held
+	const int SKILL_BALL = 501;			// teaches skill 1 (any position), 1 held
+	const int FOOTBALLER = 3;			// no learned skill yet
+
+	public void Dispose()
+	{
+		DataBase.DataDefine.IsUseLocal = false;
+	}
+
+	static long Held(GameHost host, int itemId)
+	{
+		IDictionary stack = LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", itemId);
+		return stack == null ? 0 : LocalServer.PlayerState.Long(stack, "cnt");
+	}
+
+	// Use: ItemManager asks for the held stacks of the item's category, confirms, sends UseItem and
+	// reports success; the server spends one and fills the training points, which the client's user shows.
+	[Fact]
+	public void UsingATrainingItemFillsTheTrainingPoints()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			bool? used = null;
+			ItemManager.GetInstance().ItemUse(TRAINING_DRINK, ok => used = ok);
+			LoggedIn.Message(host, TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY")).OnButtonClickYes();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => used != null, 10));
+			Assert.True(used);
+			Assert.Equal(1, Held(host, TRAINING_DRINK));
+			Assert.Equal(11, GameStateManager.mUserData.mValue.training_point);
+		}
+	}
+
+	// Mistake: an item the user does not hold. ItemManager offers the shop instead of sending a use.
+	[Fact]
+	public void UsingAnItemNotHeldOffersTheShop()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			bool? used = null;
+			ItemManager.GetInstance().ItemUse(MATCH_DRINK, ok => used = ok);
+			LoggedIn.Message(host, TextDataManager.Change("MSG_TEAMTRAINING_D_NOITEM")).OnButtonClickNo();
+			Assert.True(host.RunUntil(() => used != null, 10));
+			Assert.False(used);
+			Assert.Equal(10L, LocalServer.PlayerState.Long(host.Server.State.User, "match_point"));
+		}
+	}
+
+	// Sell: on the item list's sell tab the held drinks are offered; the quantity stops at what is
+	// held, and the sale adds their sell price to the club's money.
+	[Fact]
+	public void SellingItemsPaysTheirSellPrice()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			ItemBaseScene list = OpenItemList(host);
+			list.eToggle[1].isOn = true;
+			list.OnButtonClickToggleSell();
+			Button(host, TRAINING_DRINK).OnButtonClick();
+			ItemDialog sell = LoggedIn.Dialog<ItemDialog>(host);
+			sell.OnButtonClickRight();
+			sell.OnButtonClickRight();
+			Assert.Equal(2, sell.GetInputValue());
+			sell.OnButtonClickSell();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_ITEMSSALE")).OnButtonClickYes();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_SELLCOMPLETION")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(TRAINING_DRINK), 10));
+			Assert.Equal(0, Held(host, TRAINING_DRINK));
+			Assert.Equal(10000 + 2 * 10, GameStateManager.mUserData.mValue.game_point);
+		}
+	}
+
+	// Gift: from a friend's club the present list offers the giftable items; the chosen number of
+	// coaches goes to the friend.
+	[Fact]
+	public void GivingItemsToAFriendSendsThem()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			DialogManager.mInstance.CallPresentListDialog(new OtherUser { user_id = 2, club_name = "Friend FC" }, (dialog, result) => { });
+			Button(host, COACH).OnButtonClick();
+			ItemDialog gift = LoggedIn.Dialog<ItemDialog>(host);
+			gift.OnButtonClickRight();
+			gift.OnButtonClickPresent();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_GIFT_D_GIFTCHECK")).OnButtonClickYes();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_GIFT_D_GIFTCOMPLETION")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[COACH].cnt == 1, 10));
+			Assert.Equal(1, Held(host, COACH));
+		}
+	}
+
+	// Exp ticket: used from the item list, it starts the footballers' exp boost that the user shows.
+	[Fact]
+	public void UsingAnExpTicketStartsTheFootballerExpBoost()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			OpenItemList(host);
+			Button(host, EXP_TICKET).OnButtonClick();
+			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickUse();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[EXP_TICKET].cnt == 4, 10));
+			Assert.Equal(EXP_TICKET, GameStateManager.mUserData.mValue.footballer_exp_item_id);
+			Assert.True(GameStateManager.IsBeforeTimeUtc(GameStateManager.mUserData.mValue.footballer_exp_up_time));
+		}
+	}
+
+	// Skill ball: used from the item list on a chosen footballer and skill slot, it teaches the ball's
+	// skill in that slot.
+	[Fact]
+	public void UsingASkillBallTeachesTheSkill()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LoggedIn.Start(host);
+			OpenItemList(host);
+			Button(host, SKILL_BALL).OnButtonClick();
+			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickUse();
+			SkillBallDialog footballers = LoggedIn.Dialog<SkillBallDialog>(host);
+			LoggedIn.AnimationEnds(host, footballers);
+			footballers.OnButtonClickFootballer(FOOTBALLER);
+			LoggedIn.AnimationEnds(host, footballers);
+			SkillBallDialog slots = LoggedIn.Dialog<SkillBallDialog>(host, d => d != footballers);
+			LoggedIn.AnimationEnds(host, slots);
+			slots.OnButtonClickSkill(0);
+			LoggedIn.AnimationEnds(host, slots);
+			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_USECHEAK2")).OnButtonClickYes();
+			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_SKILLSET")).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(SKILL_BALL), 10));
+			OwnedFootballerData taught = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
+			Assert.Equal(1, taught.skill_slot_number);
+			Assert.Equal(SkillDataManager.GetFormSkillBallItemId(SKILL_BALL).id, taught.skill_id1);
+		}
+	}
+
+	// Lookups over the item table's rows: by category, the n-th of a category in table order, and the
+	// first of a category with the my-gacha-ticket flag.
+	[Fact]
+	public void ItemLookupsByCategoryFollowTheTableRows()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Assert.True(ItemDataManager.GetInstance().Setup(
+				"id,name,category,is_my_gacha_ticket,seq\n" +
+				"11,Ticket A,24,0,1\n" +
+				"12,Drink,7,0,2\n" +
+				"13,Ticket B,24,1,3\n" +
+				"14,Ticket C,24,0,4\n", 1));
+			Assert.Equal(3, ItemDataManager.GetItemCountFromCategoryID((ItemCategoryId)24));
+			Assert.Equal(0, ItemDataManager.GetItemCountFromCategoryID(ItemCategoryId.FOR_MATCH));
+			Assert.Equal(13, ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, 1).id);
+			Assert.Equal(14, ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, 2).id);
+			Assert.Null(ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, 3));
+			Assert.Equal(13, ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, true).id);
+			Assert.Equal(11, ItemDataManager.GetItemFromCategoryID((ItemCategoryId)24, false).id);
+			Assert.Equal(new[] { 11, 13, 14 }, ItemDataManager.GetItemListFromCategoryID((ItemCategoryId)24).ConvertAll(i => i.id).ToArray());
+		}
+	}
+
+	// The item list as a dialog; its first opening shows the secretary's hint, which the player reads.
+	static ItemBaseScene OpenItemList(GameHost host)
+	{
+		GameObject go = DialogManager.mInstance.CallItemListDialog(ItemCategoryId.NONE, (dialog, result) => { });
+		ItemBaseScene list = go.GetComponent<ItemBaseScene>();
+		Assert.True(host.RunUntil(() => list.mItems != null, 10));
+		LoggedIn.ReadSecretary(host);
+		return list;
+	}
+
+	// The list's button of an item, once the list has built it.
+	static ButtonItem Button(GameHost host, int itemId)
+	{
+		ButtonItem found = null;
+		Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ButtonItem>(),
+			b => b.mIsUse && b.GetItemId() == itemId)) != null, 10));
+		return found;
+	}
+}
