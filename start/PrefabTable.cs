@@ -54,12 +54,15 @@ public static class PrefabTable
 		}
 	}
 
-	// The dialog manager: its dialog canvases (found by these names), each drawn by its camera.
+	// The dialog manager: its dialog canvases (found by these names), each drawn by its camera, and the
+	// prefabs of the dialogs that need their content (the others are blank).
 	static readonly string[] DIALOG_CANVASES = { "CanvasDialog", "CanvasError", "CanvasBackDialog", "CanvasSecretary", "CanvasSkillDialog" };
+	const string ACHIEVEMENT_LIST = "Common/GUI/DialogAchievementList";
 
 	static void DialogManagerPrefab(GameObject prefab)
 	{
-		prefab.AddComponent<DialogManager>();
+		DialogManager manager = prefab.AddComponent<DialogManager>();
+		manager.e_PrefabDialogAchievementList = ACHIEVEMENT_LIST;
 		foreach (string name in DIALOG_CANVASES)
 		{
 			GameObject canvas = EngineHost.CreatePlaceholder(name, prefab.transform);
@@ -78,15 +81,6 @@ public static class PrefabTable
 		{
 			menu.e_HeaderButton[i] = EngineHost.CreatePlaceholder("e_HeaderButton[" + i + "]", prefab.transform);
 		}
-	}
-
-	// The dialog manager: the prefabs of the dialogs that need their content (the others are blank).
-	const string ACHIEVEMENT_LIST = "Common/GUI/DialogAchievementList";
-
-	static void DialogManagerPrefab(GameObject prefab)
-	{
-		DialogManager manager = prefab.AddComponent<DialogManager>();
-		manager.e_PrefabDialogAchievementList = ACHIEVEMENT_LIST;
 	}
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code
