@@ -30,6 +30,7 @@ public static class PrefabTable
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
 		Script<ChatWindow>("Common/MenuCommon/Chat"),
 		new Entry("Common/Sound/SoundManager", SoundManager),
+		new Entry("Common/Player/Window/AllocateWindow", AllocateWindowPrefab),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -62,6 +63,21 @@ public static class PrefabTable
 		for (int i = 0; i < HEADER_BUTTONS; i++)
 		{
 			menu.e_HeaderButton[i] = EngineHost.CreatePlaceholder("e_HeaderButton[" + i + "]", prefab.transform);
+		}
+	}
+
+	// The bonus point window: one ability row for each outfield ability and each keeper ability (the
+	// code indexes both lists by ability).
+	static void AllocateWindowPrefab(GameObject prefab)
+	{
+		AllocateWindow window = prefab.AddComponent<AllocateWindow>();
+		for (int i = 0; i < window.eFpParam.Length; i++)
+		{
+			window.eFpParam[i] = EngineHost.CreatePlaceholder("eFpParam[" + i + "]", prefab.transform).AddComponent<AllocateParam>();
+		}
+		for (int i = 0; i < window.eGkParam.Length; i++)
+		{
+			window.eGkParam[i] = EngineHost.CreatePlaceholder("eGkParam[" + i + "]", prefab.transform).AddComponent<AllocateParam>();
 		}
 	}
 

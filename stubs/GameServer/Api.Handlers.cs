@@ -381,9 +381,10 @@ namespace LocalServer
 				return StatusCode.SHOP_MASTER_NOT_MATCH;
 			}
 			long cost = Number(shop, "cost_sale_value") > 0 ? Number(shop, "cost_sale_value") : Number(shop, "cost_value");
-			if (!Pay(Number(shop, "cost_type"), cost * cnt))
+			StatusCode paid = Pay(Number(shop, "cost_type"), cost * cnt);
+			if (paid != StatusCode.SUCCESS)
 			{
-				return StatusCode.NOT_ENOUGH_MONEY;
+				return paid;
 			}
 			List<object> contents = MiniJSON.Json.Deserialize(shop["shop_item_contents"]) as List<object> ?? new List<object>();
 			for (long i = 0; i < cnt; i++)
@@ -436,9 +437,10 @@ namespace LocalServer
 			{
 				return StatusCode.GACHA_MASTER_NOT_MATCH;
 			}
-			if (!Pay(PlayerState.Long(pool, "cost_type"), PlayerState.Long(pool, "cost_value")))
+			StatusCode paid = Pay(PlayerState.Long(pool, "cost_type"), PlayerState.Long(pool, "cost_value"));
+			if (paid != StatusCode.SUCCESS)
 			{
-				return StatusCode.NOT_ENOUGH_MONEY;
+				return paid;
 			}
 			List<object> units = PlayerState.ListOf(pool, "units");
 			List<object> results = new List<object>();
@@ -447,7 +449,7 @@ namespace LocalServer
 				IDictionary unit = (IDictionary)units[State.Random(units.Count)];
 				IDictionary got = Give(PlayerState.Long(unit, "target_type"), PlayerState.Long(unit, "target_value"), PlayerState.Long(unit, "cnt"));
 				results.Add(new Dictionary<string, object> {
-					{ "gacha_result", got["get_result"] },
+					{ "gacha_result", m_master.Constant(PlayerState.Long(unit, "target_type") == m_master.Constant("TARGET_TYPE_ITEM") ? "ADD_ITEM_TO_STAKS" : "ADD_FOOTBALLER_TO_USER_FOOTBALLER") },
 					{ "target_type", got["target_type"] },
 					{ "target_value", got["target_value"] },
 					{ "cnt", got["cnt"] },
@@ -565,31 +567,36 @@ namespace LocalServer
 			return row != null && row.TryGetValue(column, out cell) && long.TryParse(cell, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
 		}
 
-		/// <summary>Pays in game points (1), coins, free ones first (2), or medals (3).</summary>
-		private bool Pay(long costType, long cost)
+		/// <summary>
+		/// Pays in game points (1), coins, free ones first (2), or medals (3); the status names the
+		/// currency that is short.
+		/// </summary>
+		private StatusCode Pay(long costType, long cost)
 		{
 			switch (costType)
 			{
 				case 1:
-					return State.AddUser("game_point", -cost);
+					return State.AddUser("game_point", -cost) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_GAME_POINT;
 				case 2:
 					long free = Math.Min(cost, PlayerState.Long(State.User, "free_money"));
 					if (PlayerState.Long(State.User, "toll_money") < cost - free)
 					{
-						return false;
+						return StatusCode.NOT_ENOUGH_MONEY;
 					}
 					State.AddUser("free_money", -free);
-					return State.AddUser("toll_money", -(cost - free));
+					State.AddUser("toll_money", -(cost - free));
+					return StatusCode.SUCCESS;
 				case 3:
-					return State.AddUser("medal", -cost);
+					return State.AddUser("medal", -cost) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_MEDAL;
 				default:
-					return cost == 0;
+					return cost == 0 ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_MONEY;
 			}
 		}
 
 		/// <summary>
 		/// Gives an item (TARGET_TYPE_ITEM) or a new footballer (TARGET_TYPE_PC_FOOTBALLER, cnt
-		/// times) and returns the GetItem entry that reports it.
+		/// times) and returns the GetItem entry that reports it (sent to the item stacks or to the
+		/// club).
 		/// </summary>
 		private IDictionary Give(long targetType, long targetValue, long cnt)
 		{
@@ -607,7 +614,7 @@ namespace LocalServer
 				}
 			}
 			return new Dictionary<string, object> {
-				{ "get_result", 1L },
+				{ "get_result", (long)(targetType == m_master.Constant("TARGET_TYPE_ITEM") ? GetItem.SendType.POSSESSION_ITEM : GetItem.SendType.PLAYER_FRAME) },
 				{ "target_type", targetType },
 				{ "target_value", targetValue },
 				{ "cnt", cnt },

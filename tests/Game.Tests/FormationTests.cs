@@ -1,0 +1,80 @@
+using System.Collections;
+using System.Collections.Generic;
+using FormationMenu;
+using Served = LocalServer.PlayerState;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class FormationTests
+{
+	// The formation screen's action buttons as the formation menu's prefab holds them: one button a
+	// StartButton.Type, the game start button (index 3) carrying its GameStartButton; no edit menu.
+	static StartButton CreateStartButtons()
+	{
+		GameObject go = new GameObject("StartButton");
+		go.SetActive(false);
+		StartButton buttons = go.AddComponent<StartButton>();
+		for (int i = 0; i < buttons.eButtons.Length; i++)
+		{
+			buttons.eButtons[i] = EngineHost.CreatePlaceholder("Button" + i, go.transform).AddComponent<Button>();
+		}
+		buttons.eButtons[3].gameObject.AddComponent<GameStartButton>();
+		go.SetActive(true);
+		return buttons;
+	}
+
+	// Team edit: a new deck is made as a copy of the main deck and saved with MessageSaveUserTeam; the
+	// server and the client both hold it, under its default name and with no deck role.
+	[Fact]
+	public void CreatingADeckSavesACopyOfTheMainDeck()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			StartButton buttons = CreateStartButtons();
+			bool? saved = null;
+			buttons.CreateTeam(2, result => saved = result);
+			Assert.True(host.RunUntil(() => saved != null));
+
+			Assert.True(saved.Value);
+			TeamData main = GameStateManager.GetTeamData(1);
+			TeamData copy = GameStateManager.GetTeamData(2);
+			Assert.NotNull(copy);
+			Assert.Equal(main.fieldPlayers, copy.fieldPlayers);
+			Assert.Equal(main.goalKeeper, copy.goalKeeper);
+			Assert.Equal(TextDataManager.Change("MSG_FORMATION_T_DEFAULT_NAME_02"), copy.deck_name);
+			Assert.False(copy.CheckDeckType(GameConstantDataManager.Get("DECK_TYPE_MAIN").intValue));
+			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 2);
+			Assert.NotNull(served);
+			Assert.Equal(main.goalKeeper, Served.Long(served, "user_footballer_id_keeper"));
+		}
+	}
+
+	// A deck missing a starter: the save button's regulation check refuses it and nothing is sent.
+	[Fact]
+	public void ADeckMissingAStarterIsNotSaved()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			StartButton buttons = CreateStartButtons();
+			EditTeamData edit = TeamManager.mInstance.mEditTeam;
+			edit.ChangeCurrentDeck(EditTeamData.SelectType.MAIN);
+			long removed = edit.m_CurrentTeamData.fieldPlayers[3];
+			edit.m_CurrentTeamData.fieldPlayers[3] = 0;
+			edit.m_IsEditing = true;
+
+			bool entryChange;
+			int cupFlag;
+			Assert.False(buttons.CheckRegulationBeforeSaveTeam(out entryChange, out cupFlag));
+			buttons.OnClickSaveBtn();
+			host.RunUntil(() => false, 1);
+
+			Assert.Null(LoggedInClub.Dialog("MSG_FORMATION_D_DECKCHECK_01"));
+			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);
+			Assert.Equal(removed, Served.Long(served, "user_footballer_id4"));
+			Assert.Equal(removed, GameStateManager.GetTeamData(1).fieldPlayers[3]);
+		}
+	}
+}

@@ -1,0 +1,86 @@
+using System.Collections;
+using System.Linq;
+using Network;
+using UnityEngine;
+using Xunit;
+using Served = LocalServer.PlayerState;
+
+public class ScoutTests
+{
+	const int CLUB_SCOUT = 1;
+
+	static bool Play(GameHost host, Scout.Messanger scout, int scheduleId, int step)
+	{
+		Assert.True(scout.PlayGacha(scheduleId, step));
+		Assert.True(host.RunUntil(() => !scout.IsConnect()));
+		return scout.mSuccess;
+	}
+
+	// Scout: the scout screen's messenger plays one draw of the club scout (MessagePlayGacha); the
+	// drawn footballer joins the club on the server and in the client's footballers, and the scout's
+	// cost in game points is paid.
+	[Fact]
+	public void PlayingAScoutDrawsAFootballerIntoTheClub()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			Scout.Messanger scout = new Scout.Messanger();
+			long points = Served.Long(host.Server.State.User, "game_point");
+
+			Assert.True(Play(host, scout, CLUB_SCOUT, 1), "status " + scout.mStatusCode);
+
+			GachaResult result = Assert.Single(scout.mGachaResults);
+			Assert.Equal(ScoutScene.TargetTypePcFootballer, result.target_type);
+			Assert.Equal(ScoutScene.AddFootballerToUserFootballer, result.gacha_result);
+			OwnedFootballerData drawn = GameStateManager.mOwnedFootballerData.mValue.Values.Last();
+			Assert.Equal(result.target_value, drawn.footballer_id);
+			Assert.NotNull(Served.Find(host.Server.State.List("user_footballers"), "id", drawn.id));
+			Assert.Equal(points - 100, Served.Long(host.Server.State.User, "game_point"));
+		}
+	}
+
+	// A scout the club cannot afford: the server refuses it for want of game points, and the
+	// messenger answers with its game-point shortage dialog; nobody joins the club.
+	[Fact]
+	public void AScoutTheClubCannotAffordShowsTheShortageDialog()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			host.Server.State.User["game_point"] = 50L;
+			int owned = GameStateManager.mOwnedFootballerData.mValue.Count;
+			Scout.Messanger scout = new Scout.Messanger();
+
+			Assert.False(Play(host, scout, CLUB_SCOUT, 1));
+
+			Assert.Equal(StatusCode.NOT_ENOUGH_GAME_POINT, scout.mStatusCode);
+			Assert.NotNull(LoggedInClub.Dialog("MSG_SHOP_D_GAMEPOINTSHORT"));
+			Assert.Equal(owned, GameStateManager.mOwnedFootballerData.mValue.Count);
+			Assert.Equal(owned, host.Server.State.List("user_footballers").Count);
+		}
+	}
+
+	// The order of a scout's results on the result screen: footballers before items, then the higher
+	// rarity, the lower position id and the higher level first (pc_footballers rows: 1 rarity 2, 2
+	// rarity 3, 3 and 6 rarity 1 defenders, 9 rarity 1 midfielder).
+	[Theory]
+	[InlineData(2, 2, 1, 2, 1, 1, -1)]
+	[InlineData(2, 3, 1, 2, 2, 1, 1)]
+	[InlineData(2, 6, 1, 2, 9, 1, 1)]
+	[InlineData(2, 3, 1, 2, 3, 2, 1)]
+	[InlineData(1, 301, 1, 2, 3, 1, 1)]
+	[InlineData(2, 3, 1, 1, 301, 1, -1)]
+	[InlineData(1, 301, 1, 1, 401, 1, 0)]
+	public void ScoutResultsListFootballersFirstByRarityPositionAndLevel(int aType, int aValue, int aCnt, int bType, int bValue, int bCnt, int expected)
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub.Open(host))
+		{
+			GachaResult a = new GachaResult { target_type = aType, target_value = aValue, cnt = aCnt };
+			GachaResult b = new GachaResult { target_type = bType, target_value = bValue, cnt = bCnt };
+
+			Assert.Equal(expected, System.Math.Sign(new GachaResultRearitySort().Compare(a, b)));
+		}
+	}
+}
