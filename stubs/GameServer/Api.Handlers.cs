@@ -264,13 +264,17 @@ namespace LocalServer
 
 		/// <summary>
 		/// Sells items and footballers ("sell_items": {target_type 1 item / 2 footballer,
-		/// target_value, cnt}) for their sell price in game points (items.sell_price,
-		/// pc_footballers.other_sell_price).
+		/// target_value, cnt}) for their sell price in game points (items.sell_price;
+		/// pc_footballers.other_sell_price with the footballer_levels add_sell_price of his rarity
+		/// and level) and medals (pc_footballers.other_sell_medal). A footballer is named by his
+		/// pc_footballers id, as the client knows him (a scout's result, Player.mID): one of the
+		/// club's footballers with that id who is in no deck is sold.
 		/// </summary>
 		private StatusCode SellItem(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> sells = PlayerState.ListOf(request, "sell_items") ?? new List<object>();
 			long price = 0;
+			long medal = 0;
 			foreach (object entry in sells)
 			{
 				IDictionary sell = (IDictionary)entry;
@@ -286,20 +290,37 @@ namespace LocalServer
 				}
 				else
 				{
-					IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", value);
+					IDictionary footballer = null;
+					bool inDeck = false;
+					foreach (object listed in State.List("user_footballers"))
+					{
+						IDictionary owned = (IDictionary)listed;
+						if (PlayerState.Long(owned, "footballer_id") == value && footballer == null)
+						{
+							if (InDeck(PlayerState.Long(owned, "id")))
+							{
+								inDeck = true;
+							}
+							else
+							{
+								footballer = owned;
+							}
+						}
+					}
 					if (footballer == null)
 					{
-						return StatusCode.USER_FOOTBALLER_NOT_FOUND;
-					}
-					if (InDeck(value))
-					{
-						return StatusCode.ITEM_CANNOT_SELL_ON_DECK;
+						return inDeck ? StatusCode.ITEM_CANNOT_SELL_ON_DECK : StatusCode.USER_FOOTBALLER_NOT_FOUND;
 					}
 					State.List("user_footballers").Remove(footballer);
-					price += Cell("pc_footballers", PlayerState.Long(footballer, "footballer_id"), "other_sell_price");
+					Dictionary<string, string> level = m_master.Row("footballer_levels",
+						"rarity_id", Cell("pc_footballers", value, "rarity_id").ToString(CultureInfo.InvariantCulture),
+						"level", PlayerState.Long(footballer, "level").ToString(CultureInfo.InvariantCulture));
+					price += Cell("pc_footballers", value, "other_sell_price") + Number(level, "add_sell_price");
+					medal += Cell("pc_footballers", value, "other_sell_medal");
 				}
 			}
 			State.AddUser("game_point", price);
+			State.AddUser("medal", medal);
 			return StatusCode.SUCCESS;
 		}
 

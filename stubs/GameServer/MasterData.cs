@@ -111,13 +111,19 @@ namespace LocalServer
 		/// <summary>The row of table whose column equals value, or null.</summary>
 		public Dictionary<string, string> Row(string table, string column, string value)
 		{
+			return Row(table, column, value, column, value);
+		}
+
+		/// <summary>The row of table whose two columns equal the two values, or null.</summary>
+		public Dictionary<string, string> Row(string table, string column, string value, string column2, string value2)
+		{
 			List<Dictionary<string, string>> rows;
 			if (m_rows.TryGetValue(table, out rows))
 			{
 				foreach (Dictionary<string, string> row in rows)
 				{
-					string cell;
-					if (row.TryGetValue(column, out cell) && cell == value)
+					string cell, cell2;
+					if (row.TryGetValue(column, out cell) && cell == value && row.TryGetValue(column2, out cell2) && cell2 == value2)
 					{
 						return row;
 					}

@@ -24,6 +24,37 @@ public class FormationTests
 		return buttons;
 	}
 
+	// Team edit: a starter and a substitute swap places on the formation screen and the deck is
+	// saved (MessageSaveUserTeam, after the confirmation); the server and the client hold the new
+	// line-up.
+	[Fact]
+	public void SwappingAStarterWithASubstituteSavesTheDeck()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
+			StartButton buttons = CreateStartButtons();
+			Team team = TeamManager.mInstance.mPlayerTeam;
+			Player starter = team.mFieldPlayers[3].GetComponent<Player>();
+			Player substitute = team.mSubPlayers[0].GetComponent<Player>();
+			long starterId = starter.mNumberInTheClub, substituteId = substitute.mNumberInTheClub;
+
+			team.ChangePlayer(starter, substitute, true);
+			TeamManager.mInstance.mEditTeam.m_IsEditing = true;
+			buttons.OnClickSaveBtn();
+			Assert.True(club.Press("MSG_FORMATION_D_DECKCHECK_01", dialog => dialog.OnButtonClickYes()));
+			club.Settle();
+
+			Assert.NotNull(LoggedInClub.Dialog("MSG_FORMATION_D_DECKCHECK_05"));
+			Assert.Equal(substituteId, GameStateManager.GetTeamData(1).fieldPlayers[3]);
+			Assert.Contains(starterId, GameStateManager.GetTeamData(1).subPlayers);
+			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);
+			Assert.Equal(substituteId, Served.Long(served, "user_footballer_id4"));
+			Assert.Equal(starterId, Served.Long(served, "user_footballer_id_bench1"));
+		}
+	}
+
 	// Team edit: a new deck is made as a copy of the main deck and saved with MessageSaveUserTeam; the
 	// server and the client both hold it, under its default name and with no deck role.
 	[Fact]
@@ -43,7 +74,7 @@ public class FormationTests
 			Assert.NotNull(copy);
 			Assert.Equal(main.fieldPlayers, copy.fieldPlayers);
 			Assert.Equal(main.goalKeeper, copy.goalKeeper);
-			Assert.Equal(TextDataManager.Change("MSG_FORMATION_T_DEFAULT_NAME_02"), copy.deck_name);
+			Assert.Equal("Team 2", copy.deck_name);
 			Assert.False(copy.CheckDeckType(GameConstantDataManager.Get("DECK_TYPE_MAIN").intValue));
 			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 2);
 			Assert.NotNull(served);
@@ -69,7 +100,7 @@ public class FormationTests
 			int cupFlag;
 			Assert.False(buttons.CheckRegulationBeforeSaveTeam(out entryChange, out cupFlag));
 			buttons.OnClickSaveBtn();
-			host.RunUntil(() => false, 1);
+			club.Settle();
 
 			Assert.Null(LoggedInClub.Dialog("MSG_FORMATION_D_DECKCHECK_01"));
 			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);

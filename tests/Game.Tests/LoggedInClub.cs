@@ -57,6 +57,11 @@ public sealed class LoggedInClub : IDisposable
 		host.Server.State.User["region_id"] = 2L;
 		host.Server.State.User["club_name"] = "Test Club";
 
+		// The asset bundle the footballers' avatars are built from, as the first start downloaded it
+		// (its content is the engine stand-in's: blank placeholders).
+		System.IO.Directory.CreateDirectory(PathUtil.GetSaveDirectoryPath());
+		System.IO.File.WriteAllBytes(PathUtil.GetSaveDirectoryPath() + "motion_legacy_common" + AssetBundleLoader.EXTENSION_SAVE, new byte[0]);
+
 		MessageLogin login = club.Send(callback => new MessageLogin(callback));
 		Assert.True(login.IsSuccess, "login: " + login.Status);
 		NetworkManager.Instance.SetSessionId(login.mSessionId);
@@ -71,6 +76,14 @@ public sealed class LoggedInClub : IDisposable
 		create(message => { reply = (T)message; return true; }).Send();
 		Assert.True(m_host.RunUntil(() => reply != null), typeof(T).Name + " got no reply");
 		return reply;
+	}
+
+	/// <summary>Runs frames until no request is in flight (the network access mark is off).</summary>
+	public void Settle()
+	{
+		EngineHost.RunFrame();
+		Assert.True(m_host.RunUntil(() => !DialogManager.mInstance.IsNetworkAccess));
+		EngineHost.RunFrame();
 	}
 
 	/// <summary>The open dialog with that text, or null.</summary>
