@@ -23,7 +23,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.TOP, typeof(TopScene)),
 		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene)),
 		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene)),
-		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene)),
+		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene), CoachingSceneFile),
 		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene)),
 		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene), FormationSceneFile),
 		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene)),
@@ -103,6 +103,22 @@ public static class SceneTable
 	{
 		TitleScene title = (TitleScene)root;
 		title.e_SNSDeviceSelect.gameObject.SetActive(false);
+	}
+
+	// The coaching scene: its three canvases (found by name; their parts are placeholders), and the
+	// coach list's link to the scene it belongs to, in place of a blank one.
+	static void CoachingSceneFile(MonoBehaviour root)
+	{
+		CoachingScene coaching = (CoachingScene)root;
+		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW3", "CanvasCoachListNew2" })
+		{
+			EngineHost.CreatePlaceholder(canvas, root.transform);
+		}
+		if (coaching.e_CoachList.e_CoachingScene != null)
+		{
+			UnityEngine.Object.DestroyImmediate(coaching.e_CoachList.e_CoachingScene.gameObject);
+		}
+		coaching.e_CoachList.e_CoachingScene = coaching;
 	}
 
 	// The formation scene: its menu (found by name), the formation editor.

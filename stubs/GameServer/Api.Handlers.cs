@@ -263,6 +263,71 @@ namespace LocalServer
 		}
 
 		/// <summary>
+		/// Coaching: the coach items named on a footballer ("item_ids": {item_id, cnt}) are used
+		/// up. Each coach (the coaches row of its item) costs its club_money_cost in game points
+		/// and gives its footballer_exp, times COACH_POSITIONMATCH_POINT_RATIO / 10 when the
+		/// coach's position is 0 or the footballer's. His level follows his experience (the
+		/// footballer_levels rows of his rarity).
+		/// </summary>
+		private StatusCode Coach(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary footballer = Footballer(request);
+			if (footballer == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			string pcId = PlayerState.Long(footballer, "footballer_id").ToString(CultureInfo.InvariantCulture);
+			long position = Number(m_master.Row("pc_footballers", "id", pcId), "position_id");
+			long cost = 0;
+			long exp = 0;
+			foreach (object item in PlayerState.ListOf(request, "item_ids") ?? new List<object>())
+			{
+				IDictionary ticket = (IDictionary)item;
+				long cnt = PlayerState.Long(ticket, "cnt");
+				Dictionary<string, string> coach = m_master.Row("coaches", "item_id", PlayerState.Long(ticket, "item_id").ToString(CultureInfo.InvariantCulture));
+				if (coach == null)
+				{
+					return StatusCode.COACH_MASTER_NOT_MATCH;
+				}
+				if (PlayerState.Long(PlayerState.Find(State.List("user_item_stacks"), "item_id", PlayerState.Long(ticket, "item_id")), "cnt") < cnt)
+				{
+					return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+				}
+				long each = Number(coach, "footballer_exp");
+				if (Number(coach, "position_id") == 0 || Number(coach, "position_id") == position)
+				{
+					each = each * m_master.Constant("COACH_POSITIONMATCH_POINT_RATIO") / 10;
+				}
+				cost += Number(coach, "club_money_cost") * cnt;
+				exp += each * cnt;
+			}
+			if (PlayerState.Long(State.User, "game_point") < cost)
+			{
+				return StatusCode.NOT_ENOUGH_GAME_POINT;
+			}
+			StatusCode used = UseCoach(request, reply);
+			if (used != StatusCode.SUCCESS)
+			{
+				return used;
+			}
+			State.AddUser("game_point", -cost);
+
+			long experience = PlayerState.Long(footballer, "experience") + exp;
+			string rarity = Number(m_master.Row("pc_footballers", "id", pcId), "rarity_id").ToString(CultureInfo.InvariantCulture);
+			long level = PlayerState.Long(footballer, "level");
+			Dictionary<string, string> next;
+			while ((next = m_master.Row("footballer_levels", "rarity_id", rarity, "level", (level + 1).ToString(CultureInfo.InvariantCulture))) != null
+				&& Number(next, "experience") <= experience)
+			{
+				level++;
+			}
+			footballer["experience"] = experience;
+			footballer["level"] = level;
+			footballer["level_experience"] = experience - Number(m_master.Row("footballer_levels", "rarity_id", rarity, "level", level.ToString(CultureInfo.InvariantCulture)), "experience");
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
 		/// Sells items and footballers ("sell_items": {target_type 1 item / 2 footballer,
 		/// target_value, cnt}) for their sell price in game points (items.sell_price;
 		/// pc_footballers.other_sell_price with the footballer_levels add_sell_price of his rarity

@@ -69,7 +69,7 @@ namespace LocalServer
 			On(ApiType.GetUserItemStacks, "user_item_stacks,items=user_item_stacks");
 			On(ApiType.UseItem, "", UseItem);
 			On(ApiType.UseExpTicket, "maintenance_start_at", UseItem);
-			On(ApiType.UseCoach, "user_footballer", UseCoach);
+			On(ApiType.UseCoach, "user_footballer", Coach);
 			On(ApiType.UseItemFootballerGiveSkill, "user_footballers,user_teams", UseItem);
 			On(ApiType.UseItemFootballerDelSkill, "user_footballers,user_teams", UseItem);
 			On(ApiType.UseItemFootballerStatusReset, "user_footballers,user_teams", UseItem);
