@@ -108,4 +108,37 @@ public class FormationTests
 			Assert.Equal(removed, GameStateManager.GetTeamData(1).fieldPlayers[3]);
 		}
 	}
+
+	// The deck regulation the save and the entries check: a keeper and ten field players, none of
+	// the starters away on a trade or studying abroad (footballer 1 keeps goal, 5 starts).
+	[Theory]
+	[InlineData("complete", true)]
+	[InlineData("no keeper", false)]
+	[InlineData("a field player missing", false)]
+	[InlineData("a starter on a trade", false)]
+	[InlineData("a starter abroad", false)]
+	[InlineData("a reserve on a trade", true)]
+	public void ADeckNeedsAFullLineUpPresent(string deck, bool valid)
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host, state =>
+		{
+			IDictionary starter = Served.Find(state.List("user_footballers"), "id", 5);
+			IDictionary reserve = Served.Find(state.List("user_footballers"), "id", 8);
+			if (deck == "a starter on a trade") { starter["other_trade"] = 1L; }
+			if (deck == "a starter abroad") { starter["other_abroad"] = 1L; }
+			if (deck == "a reserve on a trade") { reserve["other_trade"] = 1L; }
+		}))
+		{
+			EditTeamData edit = TeamManager.mInstance.mEditTeam;
+			edit.ChangeCurrentDeck(EditTeamData.SelectType.MAIN);
+			if (deck == "no keeper") { edit.m_CurrentTeamData.goalKeeper = 0; }
+			if (deck == "a field player missing") { edit.m_CurrentTeamData.fieldPlayers[9] = 0; }
+
+			DeckRegulation regulation = new DeckRegulation();
+			regulation.Setup(false);
+
+			Assert.Equal(valid, regulation.IsValid());
+		}
+	}
 }

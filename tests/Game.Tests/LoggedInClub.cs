@@ -11,21 +11,9 @@ public sealed class LoggedInClub : IDisposable
 {
 	readonly GameHost m_host;
 
-	/// <summary>The errors and exceptions the game logged since the login began.</summary>
-	public readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
-
 	LoggedInClub(GameHost host)
 	{
 		m_host = host;
-		Application.logMessageReceivedThreaded += OnLog;
-	}
-
-	void OnLog(string condition, string stackTrace, LogType type)
-	{
-		if (type != LogType.Log && type != LogType.Warning)
-		{
-			lock (Errors) { Errors.Add(condition + "\n" + stackTrace); }
-		}
 	}
 
 	/// <summary>The host's part and the shipped tables, set up as the app does: no login.</summary>
@@ -42,12 +30,18 @@ public sealed class LoggedInClub : IDisposable
 		}
 		SaveDataManager.Data.m_LanguageID = DataBase.Language.EN;
 		SaveDataManager.Data.m_OldLanguageID = DataBase.Language.EN;
-		// The title sets the tutorial table up before it reads it.
+		// The title sets the tutorial table up before it reads it, and loads the sounds (no sound
+		// bundle on this device: the app's own).
 		TutorialsDataManager.GetInstance();
+		System.Collections.IEnumerator sounds = Sound.GetInstance().SetupLocalSound();
+		while (sounds.MoveNext())
+		{
+		}
 		return club;
 	}
 
-	public static LoggedInClub LogIn(GameHost host)
+	/// <summary>Logs the club in; seed changes the server's player state before the login.</summary>
+	public static LoggedInClub LogIn(GameHost host, Action<LocalServer.PlayerState> seed = null)
 	{
 		LoggedInClub club = Open(host);
 		// The server's player has signed up and finished the tutorial, in English in the UK.
@@ -56,6 +50,10 @@ public sealed class LoggedInClub : IDisposable
 		host.Server.State.User["language_id"] = 2L;
 		host.Server.State.User["region_id"] = 2L;
 		host.Server.State.User["club_name"] = "Test Club";
+		if (seed != null)
+		{
+			seed(host.Server.State);
+		}
 
 		// The asset bundle the footballers' avatars are built from, as the first start downloaded it
 		// (its content is the engine stand-in's: blank placeholders).
@@ -122,8 +120,6 @@ public sealed class LoggedInClub : IDisposable
 
 	public void Dispose()
 	{
-		Application.logMessageReceivedThreaded -= OnLog;
-		System.IO.File.AppendAllText("/tmp/t1-log.txt", "=== " + string.Join("\n---\n", Errors) + "\n");
 		DataBase.DataDefine.IsUseLocal = false;
 	}
 }

@@ -77,4 +77,29 @@ public class PlayerListTests
 			Assert.Equal(0, GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER].ability_bonus_point);
 		}
 	}
+
+	// The bonus point window's OK stays locked while nothing is newly assigned: a point taken back
+	// locks it again, and an ability cannot go below the bonus it had when the window opened.
+	[Fact]
+	public void TheBonusPointWindowSendsOnlyNewlyAssignedPoints()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			Player player;
+			AllocateWindow window = OpenAllocateWindow(FOOTBALLER, out player);
+			AllocateParam finish = window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT];
+			Assert.True(window.e_OkLockButton.mLocked);
+
+			finish.OnClickMinusButton();
+			Assert.True(window.e_OkLockButton.mLocked);
+			finish.OnClickPlusButton();
+			Assert.False(window.e_OkLockButton.mLocked);
+			finish.OnClickMinusButton();
+			Assert.True(window.e_OkLockButton.mLocked);
+			finish.OnClickMinusButton();
+			finish.OnClickPlusButton();
+			Assert.False(window.e_OkLockButton.mLocked);
+		}
+	}
 }

@@ -50,6 +50,32 @@ public class PlayerSellTests
 		}
 	}
 
+	// The sale's totals on the sell list: each footballer's sell price with the sell bonus of his
+	// rarity and level, and his medals; taking one off the list takes his share off (footballers 8
+	// and 14: rarity 3, 300 and 3 medals; 14 at level 3, bonus 30).
+	[Fact]
+	public void TheSellListTotalsPricesWithTheLevelBonus()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host, state => Served.Find(state.List("user_footballers"), "id", 14)["level"] = 3L))
+		{
+			SellListManager sell = SellList(8);
+			PlayerPanelBase panel = new GameObject("PlayerPanel").AddComponent<PlayerPanelBase>();
+			panel.mPlayer = new GameObject("Player").AddComponent<FieldPlayer>();
+			panel.mPlayer.SetParameter(GameStateManager.mOwnedFootballerData.mValue[14]);
+			sell.AddPanelInfo(panel);
+
+			Assert.Equal(310 + 330, sell.AfterMoney);
+			Assert.Equal(6, sell.AfterMedal);
+
+			PlayerPanelBase first = new GameObject("PlayerPanel").AddComponent<PlayerPanelBase>();
+			first.mPlayer = sell.mSellPlayers[0];
+			sell.DeletePanelInfo(first);
+			Assert.Equal(330, sell.AfterMoney);
+			Assert.Equal(3, sell.AfterMedal);
+		}
+	}
+
 	// Selling a footballer who is in a deck: his panel on the sell screen's list is marked unsellable
 	// with the deck notice, so it cannot be dragged to the sell box.
 	[Fact]
