@@ -32,6 +32,7 @@ public static class PrefabTable
 		Script<ChatWindow>("Common/MenuCommon/Chat"),
 		new Entry("Common/Sound/SoundManager", SoundManager),
 		Script<SNSPostTrigger>(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH),
+		new Entry("Common/Player/Window/AllocateWindow", AllocateWindowPrefab),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -101,6 +102,21 @@ public static class PrefabTable
 		{
 			dialog.e_ToggleObj[i] = EngineHost.CreatePlaceholder("e_ToggleObj[" + i + "]", prefab.transform).AddComponent<UnityEngine.UI.Toggle>();
 			dialog.e_LabelToggle[i] = EngineHost.CreatePlaceholder("e_LabelToggle[" + i + "]", prefab.transform).AddComponent<LabelToggle>();
+		}
+	}
+
+	// The bonus point window: one ability row for each outfield ability and each keeper ability (the
+	// code indexes both lists by ability).
+	static void AllocateWindowPrefab(GameObject prefab)
+	{
+		AllocateWindow window = prefab.AddComponent<AllocateWindow>();
+		for (int i = 0; i < window.eFpParam.Length; i++)
+		{
+			window.eFpParam[i] = EngineHost.CreatePlaceholder("eFpParam[" + i + "]", prefab.transform).AddComponent<AllocateParam>();
+		}
+		for (int i = 0; i < window.eGkParam.Length; i++)
+		{
+			window.eGkParam[i] = EngineHost.CreatePlaceholder("eGkParam[" + i + "]", prefab.transform).AddComponent<AllocateParam>();
 		}
 	}
 

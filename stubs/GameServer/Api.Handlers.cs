@@ -352,14 +352,83 @@ namespace LocalServer
 		}
 
 		/// <summary>
+		/// Coaching: the coach items named on a footballer ("item_ids": {item_id, cnt}) are used
+		/// up. Each coach (the coaches row of its item) costs its club_money_cost in game points
+		/// and gives its footballer_exp, times COACH_POSITIONMATCH_POINT_RATIO / 10 when the
+		/// coach's position is 0 or the footballer's. His level follows his experience (the
+		/// footballer_levels rows of his rarity).
+		/// </summary>
+		private StatusCode Coach(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary footballer = Footballer(request);
+			if (footballer == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			string pcId = PlayerState.Long(footballer, "footballer_id").ToString(CultureInfo.InvariantCulture);
+			long position = Number(m_master.Row("pc_footballers", "id", pcId), "position_id");
+			long cost = 0;
+			long exp = 0;
+			foreach (object item in PlayerState.ListOf(request, "item_ids") ?? new List<object>())
+			{
+				IDictionary ticket = (IDictionary)item;
+				long cnt = PlayerState.Long(ticket, "cnt");
+				Dictionary<string, string> coach = m_master.Row("coaches", "item_id", PlayerState.Long(ticket, "item_id").ToString(CultureInfo.InvariantCulture));
+				if (coach == null)
+				{
+					return StatusCode.COACH_MASTER_NOT_MATCH;
+				}
+				if (PlayerState.Long(PlayerState.Find(State.List("user_item_stacks"), "item_id", PlayerState.Long(ticket, "item_id")), "cnt") < cnt)
+				{
+					return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+				}
+				long each = Number(coach, "footballer_exp");
+				if (Number(coach, "position_id") == 0 || Number(coach, "position_id") == position)
+				{
+					each = each * m_master.Constant("COACH_POSITIONMATCH_POINT_RATIO") / 10;
+				}
+				cost += Number(coach, "club_money_cost") * cnt;
+				exp += each * cnt;
+			}
+			if (PlayerState.Long(State.User, "game_point") < cost)
+			{
+				return StatusCode.NOT_ENOUGH_GAME_POINT;
+			}
+			StatusCode used = UseCoach(request, reply);
+			if (used != StatusCode.SUCCESS)
+			{
+				return used;
+			}
+			State.AddUser("game_point", -cost);
+
+			long experience = PlayerState.Long(footballer, "experience") + exp;
+			string rarity = Number(m_master.Row("pc_footballers", "id", pcId), "rarity_id").ToString(CultureInfo.InvariantCulture);
+			long level = PlayerState.Long(footballer, "level");
+			Dictionary<string, string> next;
+			while ((next = m_master.Row("footballer_levels", "rarity_id", rarity, "level", (level + 1).ToString(CultureInfo.InvariantCulture))) != null
+				&& Number(next, "experience") <= experience)
+			{
+				level++;
+			}
+			footballer["experience"] = experience;
+			footballer["level"] = level;
+			footballer["level_experience"] = experience - Number(m_master.Row("footballer_levels", "rarity_id", rarity, "level", level.ToString(CultureInfo.InvariantCulture)), "experience");
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
 		/// Sells items and footballers ("sell_items": {target_type 1 item / 2 footballer,
-		/// target_value, cnt}) for their sell price in game points (items.sell_price,
-		/// pc_footballers.other_sell_price).
+		/// target_value, cnt}) for their sell price in game points (items.sell_price;
+		/// pc_footballers.other_sell_price with the footballer_levels add_sell_price of his rarity
+		/// and level) and medals (pc_footballers.other_sell_medal). A footballer is named by his
+		/// pc_footballers id, as the client knows him (a scout's result, Player.mID): one of the
+		/// club's footballers with that id who is in no deck is sold.
 		/// </summary>
 		private StatusCode SellItem(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> sells = PlayerState.ListOf(request, "sell_items") ?? new List<object>();
 			long price = 0;
+			long medal = 0;
 			foreach (object entry in sells)
 			{
 				IDictionary sell = (IDictionary)entry;
@@ -375,20 +444,37 @@ namespace LocalServer
 				}
 				else
 				{
-					IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", value);
+					IDictionary footballer = null;
+					bool inDeck = false;
+					foreach (object listed in State.List("user_footballers"))
+					{
+						IDictionary owned = (IDictionary)listed;
+						if (PlayerState.Long(owned, "footballer_id") == value && footballer == null)
+						{
+							if (InDeck(PlayerState.Long(owned, "id")))
+							{
+								inDeck = true;
+							}
+							else
+							{
+								footballer = owned;
+							}
+						}
+					}
 					if (footballer == null)
 					{
-						return StatusCode.USER_FOOTBALLER_NOT_FOUND;
-					}
-					if (InDeck(value))
-					{
-						return StatusCode.ITEM_CANNOT_SELL_ON_DECK;
+						return inDeck ? StatusCode.ITEM_CANNOT_SELL_ON_DECK : StatusCode.USER_FOOTBALLER_NOT_FOUND;
 					}
 					State.List("user_footballers").Remove(footballer);
-					price += Cell("pc_footballers", PlayerState.Long(footballer, "footballer_id"), "other_sell_price");
+					Dictionary<string, string> level = m_master.Row("footballer_levels",
+						"rarity_id", Cell("pc_footballers", value, "rarity_id").ToString(CultureInfo.InvariantCulture),
+						"level", PlayerState.Long(footballer, "level").ToString(CultureInfo.InvariantCulture));
+					price += Cell("pc_footballers", value, "other_sell_price") + Number(level, "add_sell_price");
+					medal += Cell("pc_footballers", value, "other_sell_medal");
 				}
 			}
 			State.AddUser("game_point", price);
+			State.AddUser("medal", medal);
 			return StatusCode.SUCCESS;
 		}
 
@@ -479,9 +565,10 @@ namespace LocalServer
 				return StatusCode.SHOP_MASTER_NOT_MATCH;
 			}
 			long cost = Number(shop, "cost_sale_value") > 0 ? Number(shop, "cost_sale_value") : Number(shop, "cost_value");
-			if (!Pay(Number(shop, "cost_type"), cost * cnt))
+			StatusCode paid = Pay(Number(shop, "cost_type"), cost * cnt);
+			if (paid != StatusCode.SUCCESS)
 			{
-				return StatusCode.NOT_ENOUGH_MONEY;
+				return paid;
 			}
 			List<object> contents = MiniJSON.Json.Deserialize(shop["shop_item_contents"]) as List<object> ?? new List<object>();
 			for (long i = 0; i < cnt; i++)
@@ -666,9 +753,10 @@ namespace LocalServer
 			{
 				return StatusCode.GACHA_MASTER_NOT_MATCH;
 			}
-			if (!Pay(PlayerState.Long(pool, "cost_type"), PlayerState.Long(pool, "cost_value")))
+			StatusCode paid = Pay(PlayerState.Long(pool, "cost_type"), PlayerState.Long(pool, "cost_value"));
+			if (paid != StatusCode.SUCCESS)
 			{
-				return StatusCode.NOT_ENOUGH_MONEY;
+				return paid;
 			}
 			List<object> units = PlayerState.ListOf(pool, "units");
 			List<object> results = new List<object>();
@@ -677,7 +765,7 @@ namespace LocalServer
 				IDictionary unit = (IDictionary)units[State.Random(units.Count)];
 				IDictionary got = Give(PlayerState.Long(unit, "target_type"), PlayerState.Long(unit, "target_value"), PlayerState.Long(unit, "cnt"));
 				results.Add(new Dictionary<string, object> {
-					{ "gacha_result", got["get_result"] },
+					{ "gacha_result", m_master.Constant(PlayerState.Long(unit, "target_type") == m_master.Constant("TARGET_TYPE_ITEM") ? "ADD_ITEM_TO_STAKS" : "ADD_FOOTBALLER_TO_USER_FOOTBALLER") },
 					{ "target_type", got["target_type"] },
 					{ "target_value", got["target_value"] },
 					{ "cnt", got["cnt"] },
@@ -826,31 +914,36 @@ namespace LocalServer
 			return row != null && row.TryGetValue(column, out cell) && long.TryParse(cell, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
 		}
 
-		/// <summary>Pays in game points (1), coins, free ones first (2), or medals (3).</summary>
-		private bool Pay(long costType, long cost)
+		/// <summary>
+		/// Pays in game points (1), coins, free ones first (2), or medals (3); the status names the
+		/// currency that is short.
+		/// </summary>
+		private StatusCode Pay(long costType, long cost)
 		{
 			switch (costType)
 			{
 				case 1:
-					return State.AddUser("game_point", -cost);
+					return State.AddUser("game_point", -cost) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_GAME_POINT;
 				case 2:
 					long free = Math.Min(cost, PlayerState.Long(State.User, "free_money"));
 					if (PlayerState.Long(State.User, "toll_money") < cost - free)
 					{
-						return false;
+						return StatusCode.NOT_ENOUGH_MONEY;
 					}
 					State.AddUser("free_money", -free);
-					return State.AddUser("toll_money", -(cost - free));
+					State.AddUser("toll_money", -(cost - free));
+					return StatusCode.SUCCESS;
 				case 3:
-					return State.AddUser("medal", -cost);
+					return State.AddUser("medal", -cost) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_MEDAL;
 				default:
-					return cost == 0;
+					return cost == 0 ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_MONEY;
 			}
 		}
 
 		/// <summary>
 		/// Gives an item (TARGET_TYPE_ITEM) or a new footballer (TARGET_TYPE_PC_FOOTBALLER, cnt
-		/// times) and returns the GetItem entry that reports it.
+		/// times) and returns the GetItem entry that reports it (sent to the item stacks or to the
+		/// club).
 		/// </summary>
 		private IDictionary Give(long targetType, long targetValue, long cnt)
 		{

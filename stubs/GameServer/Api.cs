@@ -70,7 +70,7 @@ namespace LocalServer
 			On(ApiType.GetUserItemStacks, "user_item_stacks,items=user_item_stacks", GetItemStacks);
 			On(ApiType.UseItem, "", UseItem);
 			On(ApiType.UseExpTicket, "maintenance_start_at", UseExpTicket);
-			On(ApiType.UseCoach, "user_footballer", UseCoach);
+			On(ApiType.UseCoach, "user_footballer", Coach);
 			On(ApiType.UseItemFootballerGiveSkill, "user_footballers,user_teams", GiveSkill);
 			On(ApiType.UseItemFootballerDelSkill, "user_footballers,user_teams", UseItem);
 			On(ApiType.UseItemFootballerStatusReset, "user_footballers,user_teams", UseItem);

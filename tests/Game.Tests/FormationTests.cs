@@ -1,0 +1,144 @@
+using System.Collections;
+using System.Collections.Generic;
+using FormationMenu;
+using Served = LocalServer.PlayerState;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class FormationTests
+{
+	// The formation screen's action buttons as the formation menu's prefab holds them: one button a
+	// StartButton.Type, the game start button (index 3) carrying its GameStartButton; no edit menu.
+	static StartButton CreateStartButtons()
+	{
+		GameObject go = new GameObject("StartButton");
+		go.SetActive(false);
+		StartButton buttons = go.AddComponent<StartButton>();
+		for (int i = 0; i < buttons.eButtons.Length; i++)
+		{
+			buttons.eButtons[i] = EngineHost.CreatePlaceholder("Button" + i, go.transform).AddComponent<Button>();
+		}
+		buttons.eButtons[3].gameObject.AddComponent<GameStartButton>();
+		go.SetActive(true);
+		return buttons;
+	}
+
+	// Team edit: a starter and a substitute swap places on the formation screen and the deck is
+	// saved (MessageSaveUserTeam, after the confirmation); the server and the client hold the new
+	// line-up.
+	[Fact]
+	public void SwappingAStarterWithASubstituteSavesTheDeck()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
+			StartButton buttons = CreateStartButtons();
+			Team team = TeamManager.mInstance.mPlayerTeam;
+			Player starter = team.mFieldPlayers[3].GetComponent<Player>();
+			Player substitute = team.mSubPlayers[0].GetComponent<Player>();
+			long starterId = starter.mNumberInTheClub, substituteId = substitute.mNumberInTheClub;
+
+			team.ChangePlayer(starter, substitute, true);
+			TeamManager.mInstance.mEditTeam.m_IsEditing = true;
+			buttons.OnClickSaveBtn();
+			Assert.True(club.Press("MSG_FORMATION_D_DECKCHECK_01", dialog => dialog.OnButtonClickYes()));
+			club.Settle();
+
+			Assert.NotNull(LoggedInClub.Dialog("MSG_FORMATION_D_DECKCHECK_05"));
+			Assert.Equal(substituteId, GameStateManager.GetTeamData(1).fieldPlayers[3]);
+			Assert.Contains(starterId, GameStateManager.GetTeamData(1).subPlayers);
+			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);
+			Assert.Equal(substituteId, Served.Long(served, "user_footballer_id4"));
+			Assert.Equal(starterId, Served.Long(served, "user_footballer_id_bench1"));
+		}
+	}
+
+	// Team edit: a new deck is made as a copy of the main deck and saved with MessageSaveUserTeam; the
+	// server and the client both hold it, under its default name and with no deck role.
+	[Fact]
+	public void CreatingADeckSavesACopyOfTheMainDeck()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			StartButton buttons = CreateStartButtons();
+			bool? saved = null;
+			buttons.CreateTeam(2, result => saved = result);
+			Assert.True(host.RunUntil(() => saved != null));
+
+			Assert.True(saved.Value);
+			TeamData main = GameStateManager.GetTeamData(1);
+			TeamData copy = GameStateManager.GetTeamData(2);
+			Assert.NotNull(copy);
+			Assert.Equal(main.fieldPlayers, copy.fieldPlayers);
+			Assert.Equal(main.goalKeeper, copy.goalKeeper);
+			Assert.Equal("Team 2", copy.deck_name);
+			Assert.False(copy.CheckDeckType(GameConstantDataManager.Get("DECK_TYPE_MAIN").intValue));
+			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 2);
+			Assert.NotNull(served);
+			Assert.Equal(main.goalKeeper, Served.Long(served, "user_footballer_id_keeper"));
+		}
+	}
+
+	// A deck missing a starter: the save button's regulation check refuses it and nothing is sent.
+	[Fact]
+	public void ADeckMissingAStarterIsNotSaved()
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host))
+		{
+			StartButton buttons = CreateStartButtons();
+			EditTeamData edit = TeamManager.mInstance.mEditTeam;
+			edit.ChangeCurrentDeck(EditTeamData.SelectType.MAIN);
+			long removed = edit.m_CurrentTeamData.fieldPlayers[3];
+			edit.m_CurrentTeamData.fieldPlayers[3] = 0;
+			edit.m_IsEditing = true;
+
+			bool entryChange;
+			int cupFlag;
+			Assert.False(buttons.CheckRegulationBeforeSaveTeam(out entryChange, out cupFlag));
+			buttons.OnClickSaveBtn();
+			club.Settle();
+
+			Assert.Null(LoggedInClub.Dialog("MSG_FORMATION_D_DECKCHECK_01"));
+			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);
+			Assert.Equal(removed, Served.Long(served, "user_footballer_id4"));
+			Assert.Equal(removed, GameStateManager.GetTeamData(1).fieldPlayers[3]);
+		}
+	}
+
+	// The deck regulation the save and the entries check: a keeper and ten field players, none of
+	// the starters away on a trade or studying abroad (footballer 1 keeps goal, 5 starts).
+	[Theory]
+	[InlineData("complete", true)]
+	[InlineData("no keeper", false)]
+	[InlineData("a field player missing", false)]
+	[InlineData("a starter on a trade", false)]
+	[InlineData("a starter abroad", false)]
+	[InlineData("a reserve on a trade", true)]
+	public void ADeckNeedsAFullLineUpPresent(string deck, bool valid)
+	{
+		using (GameHost host = new GameHost())
+		using (LoggedInClub club = LoggedInClub.LogIn(host, state =>
+		{
+			IDictionary starter = Served.Find(state.List("user_footballers"), "id", 5);
+			IDictionary reserve = Served.Find(state.List("user_footballers"), "id", 8);
+			if (deck == "a starter on a trade") { starter["other_trade"] = 1L; }
+			if (deck == "a starter abroad") { starter["other_abroad"] = 1L; }
+			if (deck == "a reserve on a trade") { reserve["other_trade"] = 1L; }
+		}))
+		{
+			EditTeamData edit = TeamManager.mInstance.mEditTeam;
+			edit.ChangeCurrentDeck(EditTeamData.SelectType.MAIN);
+			if (deck == "no keeper") { edit.m_CurrentTeamData.goalKeeper = 0; }
+			if (deck == "a field player missing") { edit.m_CurrentTeamData.fieldPlayers[9] = 0; }
+
+			DeckRegulation regulation = new DeckRegulation();
+			regulation.Setup(false);
+
+			Assert.Equal(valid, regulation.IsValid());
+		}
+	}
+}
