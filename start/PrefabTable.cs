@@ -4,6 +4,7 @@
 // asked of it is added, its editor-wired fields are blank placeholders).
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class PrefabTable
 {
@@ -30,6 +31,7 @@ public static class PrefabTable
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
 		Script<ChatWindow>("Common/MenuCommon/Chat"),
 		new Entry("Common/Sound/SoundManager", SoundManager),
+		new Entry("Scene/Minigame/MiniGameManager", MiniGameManagerPrefab),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -73,5 +75,16 @@ public static class PrefabTable
 			names[i] = Enum.GetName(ids, i);
 		}
 		return names;
+	}
+
+	// The mini games' shared manager: its buttons, one for each ButtonManager.Type (the code indexes them).
+	static void MiniGameManagerPrefab(GameObject prefab)
+	{
+		MiniGame.ButtonManager buttons = prefab.AddComponent<MiniGame.MiniGameManager>().eButton;
+		buttons.eButtons = new Button[(int)MiniGame.ButtonManager.Type.NUM];
+		for (int i = 0; i < buttons.eButtons.Length; i++)
+		{
+			buttons.eButtons[i] = EngineHost.CreatePlaceholder("eButtons[" + i + "]", buttons.transform).AddComponent<Button>();
+		}
 	}
 }

@@ -34,7 +34,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene)),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene)),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
-		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene)),
+		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
 		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING, typeof(EntireTrainingScene)),
 		new Entry(SceneChanger.SceneName.LEAGUE_SITUATION, typeof(LeagueSituationScene)),
@@ -109,5 +109,21 @@ public static class SceneTable
 	static void FormationSceneFile(MonoBehaviour root)
 	{
 		EngineHost.CreatePlaceholder("FormationMenu", root.transform).AddComponent<FormationMenu.FormationEditMenu>();
+	}
+
+	// The lifting scene: the trick gauge's three stages (grow, fill, burst), each an object with its
+	// animator and the controller its animation events call; the code indexes them by stage. The
+	// debug parameters (which take over the motions when attached) are not in the scene.
+	static void LiftingSceneFile(MonoBehaviour root)
+	{
+		LiftingScene lifting = (LiftingScene)root;
+		lifting.eDebug = null;
+		LiftingGauge gauge = lifting.eGauge;
+		for (int i = 0; i < (int)LiftingGauge.GaugeState.Max; i++)
+		{
+			gauge.eGauge[i] = EngineHost.CreatePlaceholder("eGauge[" + i + "]", gauge.transform);
+			gauge.eAnimator[i] = gauge.eGauge[i].AddComponent<Animator>();
+			gauge.eAnimatorCtr[i] = gauge.eGauge[i].AddComponent<AnimationControler>();
+		}
 	}
 }

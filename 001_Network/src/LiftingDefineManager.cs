@@ -45,8 +45,8 @@ public class LiftingDefineManager
 
 	// レベル : このコンボ数以上でそのレベル (LEVEL_COMBO_TBL[0] がレベル0)
 	public int[] LEVEL_COMBO_TBL = { 0, 10, 20, 35, 50 };
-	// レベルごとの再生速度
-	public float[] LEVEL_SPEED_TBL = { 1.0f, 1.1f, 1.2f, 1.35f, 1.5f };
+	// レベルごとの再生速度 (最初のレベルはリセット後の速さ 0.8)
+	public float[] LEVEL_SPEED_TBL = { 0.8f, 1.1f, 1.2f, 1.35f, 1.5f };
 	// 評価 (ca.ce の値) ごとのスコア : 通常/トリック
 	public int[] SCORE_TBL = { 0, 10, 30, 50 };
 	public int[] TRICK_SCORE_TBL = { 0, 20, 60, 100 };

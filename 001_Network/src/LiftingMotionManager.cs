@@ -31,6 +31,8 @@ public class LiftingMotionManager
 	private bool m_isPlay;
 
 	private bool m_isCursolStartPending;	// 次の Update でカーソルを出す
+	private bool m_isCrossFaded;			// 今のモーションで次へ移る点を過ぎたか
+	private bool m_isCursolEnded;			// 今のモーションでカーソルが終わったか
 	private bool m_isCrossFadeTrigger;
 	private bool m_isCursolStartTrigger;
 	private bool m_isCursolEndTrigger;
@@ -129,6 +131,8 @@ public class LiftingMotionManager
 
 	/// <summary>
 	/// 次のモーションに移る。ボールが体に当たるモーションなら true。
+	/// The motion after it is drawn at once (of the same kind, trick or not), so that NextAnim
+	/// names where the ball goes from this motion's hit (the target shows it).
 	/// </summary>
 	public bool PlayMotion(float speed)
 	{
@@ -142,7 +146,11 @@ public class LiftingMotionManager
 		m_nextAnim = PlayerAnim.Invalid;
 		m_speed = speed;
 		m_time = 0f;
-		clearTrigger();
+		m_motionTime = 0f;
+		m_isCrossFaded = false;
+		m_isCursolEnded = false;
+		// This frame's triggers stay: the end of the last motion's cursor may fall on the frame of
+		// its cross fade, and the caller reads it after starting the next motion.
 
 		AnimData data = LiftingDefineManager.MotionList[(int)m_currentAnim];
 		m_fade = (pre != PlayerAnim.Invalid) ? GetFadeInfo(pre, m_currentAnim) : GetFadeInfo(m_currentAnim, m_currentAnim);
@@ -150,6 +158,8 @@ public class LiftingMotionManager
 
 		playAnimator(m_player, data.mStateName, m_fade.mFadeTime);
 		playAnimator(m_ball, data.mStateName, m_fade.mFadeTime);
+
+		RequestNextMotion(data.mStateName.StartsWith("Trick"), PlayerAnim.Invalid);
 
 		// カーソルはヒットのあるモーションの始めから出す
 		m_isCursolStartPending = (m_hitTime >= 0f);
@@ -185,7 +195,13 @@ public class LiftingMotionManager
 	{
 		CrossFadeInfo fade = (m_fade != null) ? m_fade : LiftingDefineManager.FadeList[0];
 		float scale = (speed > 0f) ? speed : 1f;
-		m_motionTime = fade.mTime / scale;
+		float motionTime = fade.mTime / scale;
+		// A motion whose speed changes keeps how far it has run (as an animator's normalized time does).
+		if (m_motionTime > 0f)
+		{
+			m_time = m_time * motionTime / m_motionTime;
+		}
+		m_motionTime = motionTime;
 		m_hitTime = has_hit ? fade.mHit * m_motionTime : -1f;
 	}
 
@@ -232,17 +248,19 @@ public class LiftingMotionManager
 			m_isCursolStartPending = false;
 		}
 
-		float pre = m_time;
 		m_time += Time.deltaTime;
 
+		// Each point is passed once a motion, even when a change of speed has moved it.
 		float crossFade = (m_fade != null ? m_fade.mStart : 1f) * m_motionTime;
-		if (pre < crossFade && m_time >= crossFade)
+		if (!m_isCrossFaded && m_time >= crossFade)
 		{
 			m_isCrossFadeTrigger = true;
+			m_isCrossFaded = true;
 		}
-		if (m_hitTime >= 0f && pre < m_hitTime + GOOD_TIMING && m_time >= m_hitTime + GOOD_TIMING)
+		if (m_hitTime >= 0f && !m_isCursolEnded && m_time >= m_hitTime + GOOD_TIMING)
 		{
 			m_isCursolEndTrigger = true;
+			m_isCursolEnded = true;
 		}
 	}
 

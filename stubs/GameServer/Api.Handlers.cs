@@ -482,6 +482,161 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// A daily game of the day's type ("daily_training_game_type"); another type is refused as
+		/// an invalid request (the client reads it as the day's schedule having changed).
+		/// </summary>
+		private StatusCode StartDailyTraining(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(request, "daily_training_game_type") != Convert.ToInt64(State["daily_training_game_type"], CultureInfo.InvariantCulture))
+			{
+				return StatusCode.INVALID_REQUEST_BODY;
+			}
+			return Transaction(request, reply);
+		}
+
+		/// <summary>
+		/// The points of a daily game (the sum of its results' earn_point) add to the day's total;
+		/// the day's best is the best game. The reply returns the game's status.
+		/// </summary>
+		private StatusCode SaveDailyTraining(IDictionary request, Dictionary<string, object> reply)
+		{
+			long points = 0;
+			foreach (object result in PlayerState.ListOf(request, "daily_training_results") ?? new List<object>())
+			{
+				points += PlayerState.Long((IDictionary)result, "earn_point");
+			}
+			long total = Convert.ToInt64(State["daily_total_point"], CultureInfo.InvariantCulture) + points;
+			long max = Math.Max(Convert.ToInt64(State["daily_max_point"], CultureInfo.InvariantCulture), points);
+			State["daily_total_point"] = total;
+			State["daily_max_point"] = max;
+			reply["total_point"] = total;
+			reply["max_point"] = max;
+			object status = request["daily_training_status"];
+			reply["daily_training_status"] = status is string ? MiniJSON.Json.Deserialize((string)status) : status;
+			reply["transaction_status"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// An individual training of the user's footballer: not one who is abroad, and only while
+		/// the user has training points.
+		/// </summary>
+		private StatusCode StartIndividualTraining(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary footballer = Footballer(request);
+			if (footballer == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			if (PlayerState.Long(footballer, "other_abroad") != 0)
+			{
+				return StatusCode.CANNOT_TRAINING_ON_ABROAD;
+			}
+			if (PlayerState.Long(State.User, "training_point") <= 0)
+			{
+				return StatusCode.NOT_ENOUGH_TRAINING_POINT;
+			}
+			return Transaction(request, reply);
+		}
+
+		/// <summary>
+		/// An entire training pays the training points of its entire_trainings row. The stand-in
+		/// draws no slot: the result is a miss (0) that picks no footballer and gives nothing.
+		/// </summary>
+		private StatusCode SaveEntireTraining(IDictionary request, Dictionary<string, object> reply)
+		{
+			Dictionary<string, string> training = m_master.Row("entire_trainings", "id", PlayerState.Long(request, "entire_training_id").ToString(CultureInfo.InvariantCulture));
+			if (training == null)
+			{
+				return StatusCode.ENTIRE_TRAINING_MASTER_NOT_MATCH;
+			}
+			if (!State.AddUser("training_point", -Number(training, "training_point_cost")))
+			{
+				return StatusCode.NOT_ENOUGH_TRAINING_POINT;
+			}
+			reply["slot_result"] = 0L;
+			reply["slot_user_footballer_id"] = 0L;
+			reply["get_items"] = new List<object>();
+			reply["result_drop_items"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Study abroad: the reply's item stacks are the abroad passes ("abroad_ticket_item_id"),
+		/// which the client counts.
+		/// </summary>
+		private StatusCode AbroadTickets(IDictionary request, Dictionary<string, object> reply)
+		{
+			List<object> tickets = new List<object>();
+			IDictionary stack = PlayerState.Find(State.List("user_item_stacks"), "item_id", Convert.ToInt64(State["abroad_ticket_item_id"], CultureInfo.InvariantCulture));
+			if (stack != null)
+			{
+				tickets.Add(stack);
+			}
+			reply["user_item_stacks"] = tickets;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Sends a footballer who is neither abroad nor in a deck abroad in a slot: pays the
+		/// passes of the abroad_trainings row and records the stay (user_abroads) until its end.
+		/// </summary>
+		private StatusCode UseAbroadTicket(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary footballer = Footballer(request);
+			if (footballer == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			if (PlayerState.Long(footballer, "other_abroad") != 0)
+			{
+				return StatusCode.CANNOT_ABROAD_ON_ABROAD;
+			}
+			if (InDeck(PlayerState.Long(footballer, "id")))
+			{
+				return StatusCode.CANNOT_ABROAD_ON_DECK;
+			}
+			Dictionary<string, string> training = m_master.Row("abroad_trainings", "id", PlayerState.Long(request, "abroad_training_id").ToString(CultureInfo.InvariantCulture));
+			if (training == null)
+			{
+				return StatusCode.ABROAD_MASTER_NOT_MATCH;
+			}
+			if (!State.AddItem(Convert.ToInt64(State["abroad_ticket_item_id"], CultureInfo.InvariantCulture), -Number(training, "ticket_cnt"), 0))
+			{
+				return StatusCode.NOT_ENOUGH_ABROAD_TICKET;
+			}
+			footballer["other_abroad"] = 1L;
+			State.List("user_abroads").Add(new Dictionary<string, object> {
+				{ "abroad_slot", PlayerState.Long(request, "abroad_slot") },
+				{ "user_footballer_id", PlayerState.Long(footballer, "id") },
+				{ "abroad_training_id", PlayerState.Long(request, "abroad_training_id") },
+				{ "abroad_end_time", DateTime.Now.AddMinutes(Number(training, "time")).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+			});
+			reply["user_footballer"] = footballer;
+			return AbroadTickets(request, reply);
+		}
+
+		/// <summary>
+		/// Brings back the footballer of an abroad slot with the experience of his training.
+		/// </summary>
+		private StatusCode GetAbroadFootballer(IDictionary request, Dictionary<string, object> reply)
+		{
+			List<object> abroads = State.List("user_abroads");
+			IDictionary abroad = PlayerState.Find(abroads, "abroad_slot", PlayerState.Long(request, "abroad_slot"));
+			if (abroad == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			abroads.Remove(abroad);
+			IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long(abroad, "user_footballer_id"));
+			footballer["other_abroad"] = 0L;
+			footballer["experience"] = PlayerState.Long(footballer, "experience") + Cell("abroad_trainings", PlayerState.Long(abroad, "abroad_training_id"), "footballer_exp");
+			reply["user_footballer"] = footballer;
+			reply["footballer_exp_campaign_coefficient"] = 1L;
+			return AbroadTickets(request, reply);
+		}
+
 		/// <summary>The cup helpers the user chose; get_user_cup_helper_setting returns them.</summary>
 		private StatusCode SaveCupHelperSetting(IDictionary request, Dictionary<string, object> reply)
 		{

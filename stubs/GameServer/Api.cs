@@ -98,13 +98,13 @@ namespace LocalServer
 
 			// Training.
 			On(ApiType.GetDailyTraining, "daily_total_point,daily_max_point,daily_training_game_type");
-			On(ApiType.StartDailyTraining, "master_versions_hash,transaction_key", Transaction);
-			On(ApiType.SaveDailyTraining, "daily_training_status,transaction_status,total_point,max_point");
-			On(ApiType.StartIndividualTraining, "master_versions_hash,transaction_key", Transaction);
-			On(ApiType.SaveEntireTraining, "slot_result,slot_user_footballer_id,user_footballers,get_items,result_drop_items");
-			On(ApiType.GetAbroadTraining, "user_abroads,user_item_stacks");
-			On(ApiType.UseAbroadTicket, "user_footballer,user_abroads,user_item_stacks", UseCoach);
-			On(ApiType.GetAbroadFootballer, "user_abroads,user_item_stacks,user_footballer,footballer_exp_campaign_coefficient", NamedFootballer);
+			On(ApiType.StartDailyTraining, "master_versions_hash,transaction_key", StartDailyTraining);
+			On(ApiType.SaveDailyTraining, "daily_training_status,transaction_status,total_point,max_point", SaveDailyTraining);
+			On(ApiType.StartIndividualTraining, "master_versions_hash,transaction_key", StartIndividualTraining);
+			On(ApiType.SaveEntireTraining, "slot_result,slot_user_footballer_id,user_footballers,get_items,result_drop_items", SaveEntireTraining);
+			On(ApiType.GetAbroadTraining, "user_abroads,user_item_stacks", AbroadTickets);
+			On(ApiType.UseAbroadTicket, "user_footballer,user_abroads,user_item_stacks", UseAbroadTicket);
+			On(ApiType.GetAbroadFootballer, "user_abroads,user_item_stacks,user_footballer,footballer_exp_campaign_coefficient", GetAbroadFootballer);
 
 			// Cups, career, matches.
 			On(ApiType.GetPossibilityCup, "current_cups,cup_schedule_ids,regulation_cup_schedule_ids,challenge_cup_schedule_id,beginner_cup_schedule_id,finished_cup_results,get_campaign_items,cup_all_play_campaign_award_world_cup_groups");

@@ -13,7 +13,8 @@ namespace LocalServer
 	/// from player.json. Its top-level keys carry the names of the reply keys that return them
 	/// ("user", "user_footballers", "user_teams", "user_item_stacks", …), and their entries carry
 	/// the field names of the client's reply classes, so a reply hands them on as they are. Keys
-	/// that only the server reads: "registered", "gacha_pool", "next_id", "random_seed".
+	/// that only the server reads: "registered", "gacha_pool", "next_id", "random_seed",
+	/// "abroad_ticket_item_id".
 	/// </summary>
 	public sealed class PlayerState
 	{

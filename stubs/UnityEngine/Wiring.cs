@@ -201,6 +201,8 @@ namespace UnityEngine
 
 		internal static void Fill(Component component, int depth)
 		{
+			// A blank model's renderer holds a blank mesh (the art that is missing).
+			if (component is SkinnedMeshRenderer skinned && skinned.sharedMesh == null) { skinned.sharedMesh = new Mesh(); }
 			if (depth >= MaxDepth || component is Transform) { return; }
 			for (Type t = component.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
 			{

@@ -1,0 +1,272 @@
+// The mini games: the individual training (lifting) played in its scene, the daily training's
+// game flow in the shared mini-game manager, and the points their taps and shots earn.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using MiniGame;
+using Network;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class MiniGameTests
+{
+	const BindingFlags PRIVATE = BindingFlags.NonPublic | BindingFlags.Instance;
+	const string MINIGAME_MANAGER_PREFAB = "Scene/Minigame/MiniGameManager";
+
+	// A footballer of the user's deck (the seed's user_footballers).
+	const int FOOTBALLER_ID = 3;
+
+	/// <summary>The lifting scene for one of the user's footballers, as the individual training opens it.</summary>
+	static LiftingScene EnterLifting(GameHost host)
+	{
+		UserSession.LogIn(host);
+		UserSession.InstallBundles();
+		GameStateManager.mIndividualTrainingPlayerId = FOOTBALLER_ID;
+		GameStateManager.mDailyTrainingGameId = 0;
+		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LIFTING, true);
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.LIFTING && !Fader.Instance.IsFade()));
+		return Object.FindObjectOfType<LiftingScene>();
+	}
+
+	/// <summary>
+	/// A run of the lifting: the start cut-in ends (its animation's event), the player taps the
+	/// lift button at the best moment of each motion until the time is up, the finish cut-in ends,
+	/// and the result is saved.
+	/// </summary>
+	static MiniGameManager PlayLifting(GameHost host, LiftingScene scene)
+	{
+		MiniGameManager manager = LiftingScene.GetMinigameManager();
+		LiftingMotionManager motion = (LiftingMotionManager)typeof(LiftingScene).GetField("m_motionManager", PRIVATE).GetValue(scene);
+		Button lift = manager.eButton.eButtons[(int)ButtonManager.Type.LIFT];
+		manager.eStart.SendMessage("OnAnimationFinish");
+		Assert.True(host.RunUntil(() =>
+		{
+			if (motion.IsMoverousTiming())
+			{
+				lift.onClick.Invoke();
+			}
+			return manager.IsCommonFinish();
+		}));
+		manager.eFinish.SendMessage("OnAnimationFinish");
+		Assert.True(host.RunUntil(() => manager.eIndividualResult.mParam != null));
+		return manager;
+	}
+
+	// Individual training: every tap at the best moment scores GREAT and keeps the combo; the
+	// points of all taps are the run's score, which the save sends, and the result shows the
+	// footballer the save returns.
+	[Fact]
+	public void ALiftingRunScoresEachTapAndSavesTheTraining()
+	{
+		using (GameHost host = new GameHost())
+		{
+			MiniGameManager manager = PlayLifting(host, EnterLifting(host));
+
+			List<IndividualTrainingResult> taps = GameManager.Instance().GetIndividualTrainingResultList();
+			Assert.True(taps.Count > 20);
+			Assert.All(taps, tap => Assert.Equal(4, tap.evaluation));
+			Assert.Equal(taps.Count, manager.GetComboCount());
+			Assert.Equal(taps.Sum(tap => tap.earn_point), manager.eHeader.Score);
+
+			IndividualResult.ResultParam result = manager.eIndividualResult.mParam;
+			Assert.Equal(manager.eHeader.Score, result.m_Score);
+			Assert.Equal(FOOTBALLER_ID, result.m_UserFootballer.id);
+			Assert.Same(result.m_UserFootballer, GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID]);
+		}
+	}
+
+	// Training again from the result with no training points left: the start is refused and the
+	// shortage dialog is shown.
+	[Fact]
+	public void AnotherLiftingRunWithoutTrainingPointsIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			MiniGameManager manager = PlayLifting(host, EnterLifting(host));
+			host.Server.State.User["training_point"] = 0L;
+
+			manager.eIndividualResult.OnClickContinue();
+			Assert.True(host.RunUntil(() => Object.FindObjectOfType<BaseDialog>() != null));
+			Assert.Equal(TextDataManager.Change("MSG_COMMON_D_SHORTAGE02"), Object.FindObjectOfType<BaseDialog>().GetMessage());
+			Assert.False(manager.IsCommonStart());
+		}
+	}
+
+	// The lifting's speed by combo: a run starts at the first level's speed (the speed of a
+	// reset, 0.8) and speeds up at each level's combo.
+	[Theory]
+	[InlineData(0, 0.8f)]
+	[InlineData(9, 0.8f)]
+	[InlineData(10, 1.1f)]
+	[InlineData(34, 1.2f)]
+	[InlineData(35, 1.35f)]
+	[InlineData(200, 1.5f)]
+	public void TheLiftingSpeedRisesWithTheCombo(int combo, float speed)
+	{
+		LiftingDefineManager lifting = LiftingDefineManager.mInstance;
+		Assert.Equal(speed, lifting.GetSpeed(lifting.GetLevel(combo)));
+	}
+
+	/// <summary>The shared manager of the mini games, made from its prefab as their scenes make it.</summary>
+	static MiniGameManager NewManager()
+	{
+		GameObject prefab = (GameObject)Resources.Load(MINIGAME_MANAGER_PREFAB);
+		return ((GameObject)Object.Instantiate(prefab)).GetComponent<MiniGameManager>();
+	}
+
+	// The point of a lifting tap (LiftingScene.addScore): the grade's score, plus the bonus of
+	// each tenth combo, doubled by a chance ball and multiplied by the trick campaign's rate; the
+	// tap's result keeps its evaluation and flags.
+	[Fact]
+	public void ALiftingTapEarnsItsGradesPoints()
+	{
+		// grade, trick, combo, chance ball, trick rate → points, evaluation
+		object[][] taps = {
+			new object[] { A.ca.ce.GOOD, false, 0, false, 1, 10, 3 },
+			new object[] { A.ca.ce.GREAT, false, 1, false, 1, 30, 4 },
+			new object[] { A.ca.ce.GREAT, false, 10, false, 1, 40, 4 },
+			new object[] { A.ca.ce.GREAT, true, 20, false, 1, 80, 4 },
+			new object[] { A.ca.ce.GREAT, false, 1, true, 1, 60, 4 },
+			new object[] { A.ca.ce.GREAT, true, 1, false, 3, 180, 4 },
+			new object[] { A.ca.ce.MISS, false, 0, false, 1, 0, 1 },
+		};
+		using (GameHost host = new GameHost())
+		{
+			host.Connect();
+			MiniGameManager manager = NewManager();
+			LiftingDefineManager lifting = LiftingDefineManager.mInstance;
+			foreach (object[] c in taps)
+			{
+				A.ca.ce grade = (A.ca.ce)c[0];
+				bool trick = (bool)c[1], chanceBall = (bool)c[3];
+				int combo = (int)c[2];
+				manager.SetMenuType(MenuType.INDIVIDUAL_TRAINING);
+
+				int earned = manager.CalcIndividualTrainingScore(lifting.GetScore(grade, trick), lifting.GetComboScore(combo, trick), combo, grade, chanceBall, trick, 0, (int)lifting.mChanceBallRate[chanceBall ? 1 : 0], trick ? (int)c[4] : 1);
+
+				Assert.Equal((int)c[5], earned);
+				IndividualTrainingResult tap = GameManager.Instance().GetIndividualTrainingResultList().Single();
+				Assert.Equal(earned, tap.earn_point);
+				Assert.Equal((int)c[6], tap.evaluation);
+				Assert.Equal(chanceBall ? 1 : 0, tap.chance_ball);
+				Assert.Equal(trick ? 1 : 0, tap.trick_mode);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The day's game as the training menu opens it (the day's game type from the server), with
+	/// the shared manager that the game's scene makes and resets; its start cut-in ends.
+	/// </summary>
+	static MiniGameManager StartDailyGame(GameHost host, System.Action reset)
+	{
+		UserSession.LogIn(host);
+		MessageGetDailyTraining daily = new MessageGetDailyTraining(null, null);
+		daily.Send();
+		Assert.True(host.RunUntil(() => daily.IsFinished) && daily.IsSuccess);
+		MenuCommon.SetDailyTrainingDataFromApi(daily);
+
+		MiniGameManager manager = NewManager();
+		manager.SetResetCallback(() => reset());
+		manager.SetMenuType(MenuType.MINIGAME, true);
+		manager.Reset();
+		manager.eStart.SendMessage("OnAnimationFinish");
+		Assert.True(host.RunUntil(() => !manager.IsCommonStart()));
+		return manager;
+	}
+
+	/// <summary>The game is over: the finish cut-in ends and the result is saved.</summary>
+	static void FinishDailyGame(GameHost host, MiniGameManager manager)
+	{
+		manager.FinishCut();
+		manager.eFinish.SendMessage("OnAnimationFinish");
+		Assert.True(host.RunUntil(() => manager.eResult.gameObject.activeSelf));
+	}
+
+	// Daily training: the shots of the day's game earn their points, the save adds them to the
+	// day's total on the server and the result shows the server's totals; another game starts
+	// from the result.
+	[Fact]
+	public void ADailyGameAddsItsPointsToTheDaysTotal()
+	{
+		using (GameHost host = new GameHost())
+		{
+			int resets = 0;
+			host.Server.State["daily_total_point"] = 100L;
+			MiniGameManager manager = StartDailyGame(host, () => resets++);
+
+			// Three shots at the target (FreeKickScene.goto_result): 30 points each with the combo's bonus.
+			int game = 0;
+			for (int shot = 1; shot <= 3; shot++)
+			{
+				manager.CalcDailyTrainingMasterHash();
+				manager.AddComboCount(1);
+				int points = manager.CalcDailyTrainingScore(30, 5 * (shot - 1), manager.GetComboCount(), A.ca.ce.GREAT, false, 1, true);
+				manager.AddScorePoint(points);
+				game += points;
+			}
+			Assert.Equal(105, game);
+			FinishDailyGame(host, manager);
+
+			Assert.Equal(205L, host.Server.State["daily_total_point"]);
+			Assert.Equal(205, GameStateManager.mDailyTrainingTotalPoint);
+			Assert.Equal(105, GameStateManager.mDailyTrainingMaxPoint);
+			Assert.Equal("205", manager.eResult.eTotalPoint.text);
+			Assert.NotNull(manager.eResult.mStatus);
+
+			manager.eResult.OnClickContinue();
+			Assert.True(host.RunUntil(() => resets == 1));
+			Assert.True(manager.IsCommonStart());
+		}
+	}
+
+	// Playing on after the day's game has changed: the start is refused and the dialog of the
+	// changed schedule is shown.
+	[Fact]
+	public void ADailyGameAfterTheDaysGameChangedIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			int resets = 0;
+			MiniGameManager manager = StartDailyGame(host, () => resets++);
+			FinishDailyGame(host, manager);
+			host.Server.State["daily_training_game_type"] = 2L;
+
+			manager.eResult.OnClickContinue();
+			Assert.True(host.RunUntil(() => Object.FindObjectOfType<BaseDialog>() != null));
+			Assert.Equal(TextDataManager.Change("MSG_DAILY_D_SCHEDULEUPDATE"), Object.FindObjectOfType<BaseDialog>().GetMessage());
+			Assert.Equal(0, resets);
+		}
+	}
+
+	// The point of a daily shot (MiniGameManager.CalcDailyTrainingScore): score plus combo bonus,
+	// times the chance ball's rate; a goal that missed the target counts as a graded shot.
+	[Fact]
+	public void ADailyShotEarnsItsPoints()
+	{
+		// score, combo bonus, grade, chance ball, its rate, goal → points, evaluation
+		object[][] shots = {
+			new object[] { 30, 5, A.ca.ce.GREAT, false, 2, false, 35, 4 },
+			new object[] { 30, 5, A.ca.ce.GREAT, true, 2, false, 70, 4 },
+			new object[] { 10, 0, A.ca.ce.MISS, false, 1, true, 10, 2 },
+			new object[] { 0, 0, A.ca.ce.MISS, false, 1, false, 0, 1 },
+		};
+		using (GameHost host = new GameHost())
+		{
+			host.Connect();
+			MiniGameManager manager = NewManager();
+			foreach (object[] c in shots)
+			{
+				bool chanceBall = (bool)c[3];
+				manager.SetMenuType(MenuType.MINIGAME);
+
+				Assert.Equal((int)c[6], manager.CalcDailyTrainingScore((int)c[0], (int)c[1], 1, (A.ca.ce)c[2], chanceBall, (int)c[4], (bool)c[5]));
+				DailyTrainingResult shot = GameManager.Instance().GetDailyTrainingResultList().Single();
+				Assert.Equal((int)c[7], shot.evaluation);
+				Assert.Equal(chanceBall ? 1 : 0, shot.chance_ball);
+			}
+		}
+	}
+}
