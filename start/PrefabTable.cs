@@ -32,6 +32,7 @@ public static class PrefabTable
 		Script<ChatWindow>("Common/MenuCommon/Chat"),
 		new Entry("Common/Sound/SoundManager", SoundManager),
 		new Entry("Scene/Minigame/MiniGameManager", MiniGameManagerPrefab),
+		Script<EntireTraining>("Scene/EntireTraining/EntireTrainingManager"),
 	};
 
 	static Entry Script<T>(string path) where T : Component

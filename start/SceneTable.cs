@@ -3,6 +3,7 @@
 // A scene's SceneFile sets what its scene file holds that blank placeholders do not (run before Awake).
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class SceneTable
 {
@@ -24,7 +25,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene)),
 		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene)),
 		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene)),
-		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene)),
+		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene), StudyAbroadSceneFile),
 		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene), FormationSceneFile),
 		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
@@ -36,7 +37,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
-		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING, typeof(EntireTrainingScene)),
+		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING, typeof(EntireTrainingScene), EntireTrainingSceneFile),
 		new Entry(SceneChanger.SceneName.LEAGUE_SITUATION, typeof(LeagueSituationScene)),
 		new Entry(SceneChanger.SceneName.CAREER_RAID, typeof(CareerRaidScene)),
 		new Entry(SceneChanger.SceneName.LEAGUE_RESULT, typeof(LeagueResultScene)),
@@ -124,6 +125,32 @@ public static class SceneTable
 			gauge.eGauge[i] = EngineHost.CreatePlaceholder("eGauge[" + i + "]", gauge.transform);
 			gauge.eAnimator[i] = gauge.eGauge[i].AddComponent<Animator>();
 			gauge.eAnimatorCtr[i] = gauge.eGauge[i].AddComponent<AnimationControler>();
+		}
+	}
+
+	// The entire training scene: its buttons (help, start, item) and the cost toggles with their
+	// labels (three costs and their locked faces); the code indexes them.
+	static void EntireTrainingSceneFile(MonoBehaviour root)
+	{
+		EntireTrainingScene scene = (EntireTrainingScene)root;
+		for (int i = 0; i < scene.eButton.Length; i++)
+		{
+			scene.eButton[i] = EngineHost.CreatePlaceholder("eButton[" + i + "]", root.transform).AddComponent<Button>();
+		}
+		for (int i = 0; i < scene.eToggle.Length; i++)
+		{
+			GameObject toggle = EngineHost.CreatePlaceholder("eToggle[" + i + "]", root.transform);
+			scene.eToggle[i] = toggle.AddComponent<Toggle>();
+			scene.eLabelToggle[i] = toggle.AddComponent<LabelToggle>();
+		}
+	}
+
+	// The study abroad scene: its three canvases (player list, player detail, slots), found by name.
+	static void StudyAbroadSceneFile(MonoBehaviour root)
+	{
+		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW2", "CanvasSelect_New" })
+		{
+			EngineHost.CreatePlaceholder(canvas, root.transform);
 		}
 	}
 }

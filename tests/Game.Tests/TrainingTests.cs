@@ -1,0 +1,148 @@
+// The club's trainings outside the mini games: the entire (team) training and study abroad, each
+// opened from the training menu.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class TrainingTests
+{
+	const BindingFlags PRIVATE = BindingFlags.NonPublic | BindingFlags.Instance;
+
+	// The training item of the seed's items table (it gives training points back).
+	const int TRAINING_DRINK = 7001;
+
+	/// <summary>Opens a training from the training menu and runs until its scene is on.</summary>
+	static T OpenTraining<T>(GameHost host, MenuCommon.SUBMENU_TRAINING_PANELS panel, SceneChanger.SceneName scene) where T : Object
+	{
+		MenuCommon.Instance.OnButtonClickTraining((int)panel);
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == scene && !Fader.Instance.IsFade()));
+		return Object.FindObjectOfType<T>();
+	}
+
+	/// <summary>The entire training's screen for a user who has seen its guide.</summary>
+	static EntireTrainingScene EntireTraining(GameHost host)
+	{
+		UserSession.LogIn(host);
+		SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_ENTIRE_TRAINING_DESCRIPTION");
+		return OpenTraining<EntireTrainingScene>(host, MenuCommon.SUBMENU_TRAINING_PANELS.ENTIRE_TRAINING, SceneChanger.SceneName.ENTIRE_TRAINING);
+	}
+
+	// Entire training: the start button sends the first cost's training, the server takes its
+	// training points, and the training plays on with the user of the reply.
+	[Fact]
+	public void AnEntireTrainingPaysItsTrainingPoints()
+	{
+		using (GameHost host = new GameHost())
+		{
+			EntireTrainingScene scene = EntireTraining(host);
+			int cost = global::EntireTraining.GetInstance().GetCostNum(0);
+
+			scene.OnButtonClick(1);
+			Assert.True(host.RunUntil(() => global::EntireTraining.GetInstance().mState == global::EntireTraining.State.ApiOk));
+
+			Assert.Equal(5, cost);
+			Assert.Equal(10L - cost, host.Server.State.User["training_point"]);
+			Assert.Equal(10 - cost, global::EntireTraining.GetInstance().mNewUserData.training_point);
+		}
+	}
+
+	// An entire training that costs more training points than the user has is not sent: the
+	// training items are offered instead.
+	[Fact]
+	public void AnEntireTrainingBeyondTheUsersTrainingPointsIsNotSent()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["training_point"] = 2L;
+			host.Server.State.AddItem(TRAINING_DRINK, 3, (long)ItemCategoryId.FOR_TRAINING);
+			EntireTrainingScene scene = EntireTraining(host);
+
+			scene.OnButtonClick(1);
+			Assert.True(host.RunUntil(() => Object.FindObjectOfType<BaseDialog>() != null));
+
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY"), ItemDataManager.Get(TRAINING_DRINK).name, 3), Object.FindObjectOfType<BaseDialog>().GetMessage());
+			Assert.Equal(global::EntireTraining.State.Wait, global::EntireTraining.GetInstance().mState);
+			Assert.Equal(2L, host.Server.State.User["training_point"]);
+		}
+	}
+
+	// The abroad pass (the seed's abroad_ticket_item_id) and a footballer of the user who is in
+	// no deck.
+	const int ABROAD_PASS = 41;
+	const int FOOTBALLER_ID = 8;
+
+	/// <summary>The study abroad screen, opened from the training menu, for a user with three passes.</summary>
+	static StudyAbroadScene StudyAbroad(GameHost host)
+	{
+		host.Server.State.AddItem(ABROAD_PASS, 3, (long)ItemCategoryId.ITEM);
+		UserSession.LogIn(host);
+		SaveDataManager.Data.m_TutorialEventData.SetFirstFlag("studying_abroad_guide_end");
+		return OpenTraining<StudyAbroadScene>(host, MenuCommon.SUBMENU_TRAINING_PANELS.ABROAD, SceneChanger.SceneName.STUDY_ABROAD);
+	}
+
+	/// <summary>
+	/// The screen's start of a stay in a slot once its confirmation has been answered yes: the
+	/// chosen footballer (as the player list gives him), the slot and the standard course; the
+	/// screen sends it and rebuilds its slots from the reply.
+	/// </summary>
+	static void SendAbroad(GameHost host, StudyAbroadScene scene, int footballer, int slot)
+	{
+		Player chosen = null;
+		scene.StartCoroutine(TeamManager.mInstance.LoadPlayer(GameStateManager.mUserData.mValue, GameStateManager.mOwnedFootballerData.mValue[footballer], player => chosen = player));
+		Assert.True(host.RunUntil(() => chosen != null));
+
+		System.Type type = typeof(StudyAbroadScene);
+		FieldInfo state = type.GetField("m_state", PRIVATE);
+		type.GetField("m_PlayerData", PRIVATE).SetValue(scene, chosen);
+		type.GetField("m_SelectSlot", PRIVATE).SetValue(scene, slot);
+		type.GetField("m_AbroadRateSelect", PRIVATE).SetValue(scene, (int)StudyAbroadScene.AbroadType.STANDARD);
+		type.GetField("m_is_abroadstart_send", PRIVATE).SetValue(scene, false);
+		object status = state.GetValue(scene);
+		state.SetValue(scene, System.Enum.Parse(status.GetType(), "ABROAD_DATASEND"));
+		host.RunUntil(() => state.GetValue(scene).Equals(status) || Object.FindObjectOfType<BaseDialog>() != null, 10);
+	}
+
+	// Study abroad: a footballer sent abroad pays the course's passes and is away until the stay
+	// ends; brought back from his slot, he has the course's experience and the result is shown.
+	[Fact]
+	public void AFootballerStudiesAbroadAndComesBackWithTheCoursesExperience()
+	{
+		using (GameHost host = new GameHost())
+		{
+			StudyAbroadScene scene = StudyAbroad(host);
+			Assert.True(host.RunUntil(() => scene.e_AbroadPlayerListObj.transform.childCount == 3));
+			SendAbroad(host, scene, FOOTBALLER_ID, 0);
+
+			Assert.Equal(2L, LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", ABROAD_PASS), "cnt"));
+			Assert.True(GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].IsAbroad());
+			Assert.Single(SaveDataManager.Data.m_AbroadEndList);
+
+			long experience = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].experience;
+			scene.e_AbroadPlayerListObj.transform.GetChild(0).GetComponent<StudyAbroadPlayerData>().ClickResultButton();
+			Assert.True(host.RunUntil(() => Object.FindObjectOfType<TrainingResultCommonWindow>() != null));
+
+			Assert.Empty(host.Server.State.List("user_abroads"));
+			OwnedFootballerData back = (OwnedFootballerData)typeof(StudyAbroadScene).GetField("m_Result_OwnedFootballerData", PRIVATE).GetValue(scene);
+			Assert.Equal(experience + 300, back.experience);
+			Assert.False(back.IsAbroad());
+		}
+	}
+
+	// A footballer who is already abroad cannot be sent again: the server refuses and the screen
+	// says so.
+	[Fact]
+	public void AFootballerAlreadyAbroadIsNotSentAgain()
+	{
+		using (GameHost host = new GameHost())
+		{
+			StudyAbroadScene scene = StudyAbroad(host);
+			Assert.True(host.RunUntil(() => scene.e_AbroadPlayerListObj.transform.childCount == 3));
+			SendAbroad(host, scene, FOOTBALLER_ID, 0);
+			SendAbroad(host, scene, FOOTBALLER_ID, 1);
+
+			Assert.Equal(TextDataManager.Change("MSG_ERROR_121"), Object.FindObjectOfType<BaseDialog>().GetMessage());
+			Assert.Single(host.Server.State.List("user_abroads"));
+		}
+	}
+}
