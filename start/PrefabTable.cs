@@ -4,6 +4,7 @@
 // asked of it is added, its editor-wired fields are blank placeholders).
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class PrefabTable
 {
@@ -33,6 +34,8 @@ public static class PrefabTable
 		new Entry("Common/Sound/SoundManager", SoundManager),
 		Script<SNSPostTrigger>(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH),
 		new Entry("Common/Player/Window/AllocateWindow", AllocateWindowPrefab),
+		new Entry("Scene/Minigame/MiniGameManager", MiniGameManagerPrefab),
+		Script<EntireTraining>("Scene/EntireTraining/EntireTrainingManager"),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -128,5 +131,16 @@ public static class PrefabTable
 			names[i] = Enum.GetName(ids, i);
 		}
 		return names;
+	}
+
+	// The mini games' shared manager: its buttons, one for each ButtonManager.Type (the code indexes them).
+	static void MiniGameManagerPrefab(GameObject prefab)
+	{
+		MiniGame.ButtonManager buttons = prefab.AddComponent<MiniGame.MiniGameManager>().eButton;
+		buttons.eButtons = new Button[(int)MiniGame.ButtonManager.Type.NUM];
+		for (int i = 0; i < buttons.eButtons.Length; i++)
+		{
+			buttons.eButtons[i] = EngineHost.CreatePlaceholder("eButtons[" + i + "]", buttons.transform).AddComponent<Button>();
+		}
 	}
 }
