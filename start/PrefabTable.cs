@@ -88,17 +88,12 @@ public static class PrefabTable
 	}
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code
-	// indexes; both panel lists refer to the dialog that holds them.
+	// indexes.
 	const int ACHIEVEMENT_TABS = 2;
 
 	static void AchievementListPrefab(GameObject prefab)
 	{
 		AchievementDialog dialog = prefab.AddComponent<AchievementDialog>();
-		foreach (AchievementPanelList list in new[] { dialog.e_UngetPanelList, dialog.e_AlreadyPanelList })
-		{
-			UnityEngine.Object.DestroyImmediate(list.eAchievementScene.gameObject);
-			list.eAchievementScene = dialog;
-		}
 		dialog.e_ToggleObj = new UnityEngine.UI.Toggle[ACHIEVEMENT_TABS];
 		dialog.e_LabelToggle = new LabelToggle[ACHIEVEMENT_TABS];
 		for (int i = 0; i < ACHIEVEMENT_TABS; i++)

@@ -32,7 +32,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
-		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
+		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene)),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
@@ -106,17 +106,6 @@ public static class SceneTable
 		title.e_SNSDeviceSelect.gameObject.SetActive(false);
 	}
 
-	// The invite scene: its teacher views point back at the scene root (blank placeholders would be
-	// second scene roots of their own).
-	static void InviteSceneFile(MonoBehaviour root)
-	{
-		InviteScene scene = (InviteScene)root;
-		UnityEngine.Object.DestroyImmediate(scene.e_TeacherSearch.e_InviteScene.gameObject);
-		scene.e_TeacherSearch.e_InviteScene = scene;
-		UnityEngine.Object.DestroyImmediate(scene.e_TeacherAndStudent.e_InviteScene.gameObject);
-		scene.e_TeacherAndStudent.e_InviteScene = scene;
-	}
-
 	// The trade scene: the templates of the trade's condition rows hold their script and its parts.
 	static void TradeSceneFile(MonoBehaviour root)
 	{
@@ -131,10 +120,18 @@ public static class SceneTable
 		}
 	}
 
-	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays.
+	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
+	// member panel prefab with the panel's parts, the parts of the screens' campaign telops and of the
+	// free top's panel scroll.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
-		UnionClient.UnionMember member = ((UnionClient.UnionScene)root).e_UnionMember;
+		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
+		UnionClient.UnionMember member = union.e_UnionMember;
+		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
+		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager })
+		{
+			EngineHost.WireParts(part);
+		}
 		for (int i = 0; i < member.e_ToggleBtn.Length; i++)
 		{
 			GameObject tab = EngineHost.CreatePlaceholder("e_ToggleBtn[" + i + "]", member.transform);
@@ -143,20 +140,13 @@ public static class SceneTable
 		}
 	}
 
-	// The coaching scene: its three canvases (found by name; their parts are placeholders), and the
-	// coach list's link to the scene it belongs to, in place of a blank one.
+	// The coaching scene: its three canvases (found by name; their parts are placeholders).
 	static void CoachingSceneFile(MonoBehaviour root)
 	{
-		CoachingScene coaching = (CoachingScene)root;
 		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW3", "CanvasCoachListNew2" })
 		{
 			EngineHost.CreatePlaceholder(canvas, root.transform);
 		}
-		if (coaching.e_CoachList.e_CoachingScene != null)
-		{
-			UnityEngine.Object.DestroyImmediate(coaching.e_CoachList.e_CoachingScene.gameObject);
-		}
-		coaching.e_CoachList.e_CoachingScene = coaching;
 	}
 
 	// The formation scene: its menu (found by name), the formation editor.

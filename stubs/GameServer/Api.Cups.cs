@@ -191,9 +191,10 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// The next opponent of the league ("next_match_user", its team "career_opponent_team";
-		/// no footballers, so the client builds them as an NPC club). A league of an event area
-		/// whose end_at has passed is closed.
+		/// The next opponent of the league ("next_match_user", its team "career_opponent_team", and
+		/// the footballers of a user's club, "career_opponent_footballers"; without them the client
+		/// builds the footballers as an NPC club's). A league of an event area whose end_at has
+		/// passed is closed.
 		/// </summary>
 		private StatusCode CareerMatchOpponent(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -208,7 +209,7 @@ namespace LocalServer
 			}
 			reply["other_user"] = State["next_match_user"];
 			reply["user_team"] = State["career_opponent_team"];
-			reply["user_footballers"] = null;
+			reply["user_footballers"] = State["career_opponent_footballers"];
 			reply["transaction_key"] = Guid.NewGuid().ToString("N");
 			return StatusCode.SUCCESS;
 		}

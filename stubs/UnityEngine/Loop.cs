@@ -94,6 +94,13 @@ namespace UnityEngine
 			return Placeholders.NewObject(name, parent, depth);
 		}
 
+		// A part that a scene file or prefab wires deeper than the placeholders go: its script's empty
+		// editor-wired fields get their blank placeholders, as a scene root's parts do.
+		public static void WireParts(Component part)
+		{
+			Placeholders.Fill(part, 1);
+		}
+
 		// Creates a scene-root object with the script, its editor-wired fields filled with blank placeholders,
 		// then runs its Awake/OnEnable (as when a scene loads).
 		public static MonoBehaviour CreateRoot(string name, Type rootScript) { return CreateRoot(name, rootScript, ActiveSceneIndex); }

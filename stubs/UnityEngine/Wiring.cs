@@ -177,10 +177,13 @@ namespace UnityEngine
 	// A null array or list is empty. A serializable class is never null after loading, in a field or as an
 	// element of an array or list (as the engine's serializer has it), and its own fields, as a serializable
 	// struct's, are wired the same way. Placeholders' scripts are filled one level deeper, no further.
+	// A field of one of the game's scripts that an object of the same root already has (an ancestor of the
+	// field's object, up to the root, or a part the root's own scripts wire) refers to that object, as a
+	// scene file or prefab wires to its own objects, instead of getting a blank copy.
 	internal static class Placeholders
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		internal const int MaxDepth = 4;
+		internal const int MaxDepth = 2;
 		const int MaxNest = 7;
 
 		internal static bool CanAdd(Type type)
@@ -208,31 +211,31 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (Cloner.IsSerialized(f)) { FillField(component, f, () => component.m_gameObject, depth, 0); }
+					if (Cloner.IsSerialized(f)) { FillField(component, f, () => component.m_gameObject, component.m_gameObject, depth, 0); }
 				}
 			}
 		}
 
 		// A null field gets its blank; a serializable class in it (alone or in an array or list) is filled.
 		// The blanks of a class's fields go under an object named after the class's place ("panel[3]").
-		static void FillField(object owner, FieldInfo f, Func<GameObject> holder, int depth, int nest)
+		static void FillField(object owner, FieldInfo f, Func<GameObject> holder, GameObject at, int depth, int nest)
 		{
 			object value = f.GetValue(owner);
 			if (value == null)
 			{
-				value = Blank(f.FieldType, f.Name, holder, depth);
+				value = (object)Existing(f.FieldType, at) ?? Blank(f.FieldType, f.Name, holder, depth);
 				if (value == null) { return; }
 				f.SetValue(owner, value);
 			}
 			if (nest < MaxNest)
 			{
-				FillInside(value, f.Name, holder, depth, nest + 1);
+				FillInside(value, f.Name, holder, at, depth, nest + 1);
 				// A struct was filled as a boxed copy: it goes back into its field.
 				if (value.GetType().IsValueType) { f.SetValue(owner, value); }
 			}
 		}
 
-		static void FillInside(object value, string place, Func<GameObject> parent, int depth, int nest)
+		static void FillInside(object value, string place, Func<GameObject> parent, GameObject at, int depth, int nest)
 		{
 			if (value is IList list)
 			{
@@ -252,7 +255,7 @@ namespace UnityEngine
 				for (int i = 0; i < list.Count; i++)
 				{
 					object item = list[i] ?? Activator.CreateInstance(element, true);
-					FillInside(item, place + "[" + i + "]", parent, depth, nest);
+					FillInside(item, place + "[" + i + "]", parent, at, depth, nest);
 					list[i] = item;
 				}
 				return;
@@ -264,9 +267,38 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (Cloner.IsSerialized(f) && Cloner.IsSerializable(f.FieldType)) { FillField(value, f, holder, depth, nest); }
+					if (Cloner.IsSerialized(f) && Cloner.IsSerializable(f.FieldType)) { FillField(value, f, holder, at, depth, nest); }
 				}
 			}
+		}
+
+		// The object of the same root that has the game's script of the type: the nearest ancestor of the
+		// field's object (the root included) that has it, else a part that a script on the root wires. A
+		// root's own fields are its distinct parts: they refer to none of them.
+		static Component Existing(Type type, GameObject at)
+		{
+			if (!CanAdd(type) || type.Assembly == typeof(Object).Assembly) { return null; }
+			Transform root = null;
+			for (Transform t = at.m_transform.m_parent; t != null; t = t.m_parent)
+			{
+				foreach (Component c in t.m_gameObject.m_components)
+				{
+					if (type.IsInstanceOfType(c) && !c.m_destroyed) { return c; }
+				}
+				root = t;
+			}
+			if (root == null) { return null; }
+			foreach (Component script in root.m_gameObject.m_components)
+			{
+				for (Type t = script.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+				{
+					foreach (FieldInfo f in t.GetFields(Fields))
+					{
+						if (Cloner.IsSerialized(f) && type.IsAssignableFrom(f.FieldType) && f.GetValue(script) is Component part && !Object.IsNull(part)) { return part; }
+					}
+				}
+			}
+			return null;
 		}
 
 		// A class or struct of the game that the engine serializes by value (not an object, event, string or list).

@@ -6,14 +6,9 @@ using Xunit;
 
 // Achievements (AchievementDialog, AchievementPanelList). Seed: 1 fulfilled (a coach), 2 received,
 // 3 at 3 of 10, 4 at 14 of 20.
-public class AchievementTests : IDisposable
+public class AchievementTests
 {
 	const int COACH = 301;
-
-	public void Dispose()
-	{
-		DataBase.DataDefine.IsUseLocal = false;
-	}
 
 	static AchievementDialog Open(GameHost host)
 	{
@@ -36,10 +31,10 @@ public class AchievementTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			AchievementDialog achievements = Open(host);
 			Panels(achievements).First(p => p.e_AchievementId == 1).OnClickButton();
-			BaseDialog award = LoggedIn.Dialog<BaseDialog>(host);
+			BaseDialog award = host.Dialog<BaseDialog>();
 			Assert.Contains(ItemDataManager.Get(COACH).name + " x1", award.eMessageText.text);
 			award.OnButtonClickOk();
 			Assert.True(host.RunUntil(() => achievements.GetDataGetAchievement(1)?.achievement_status == 3, 10));
@@ -55,10 +50,10 @@ public class AchievementTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			AchievementDialog achievements = Open(host);
 			Panels(achievements).First(p => p.e_AchievementId == 2).OnClickButton();
-			BaseDialog refused = LoggedIn.Dialog<BaseDialog>(host);
+			BaseDialog refused = host.Dialog<BaseDialog>();
 			refused.OnButtonClickOk();
 			EngineHost.RunFrames(5);
 			Assert.True(achievements.gameObject.activeInHierarchy);
@@ -74,7 +69,7 @@ public class AchievementTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			AchievementDialog achievements = Open(host);
 			Assert.Equal(new[] { 1, 4, 3, 2 }, Panels(achievements).Select(p => p.e_AchievementId).ToArray());
 		}

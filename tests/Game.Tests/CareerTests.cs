@@ -16,13 +16,13 @@ public class CareerTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			OpenLeagueSituation(host);
 			CareerDataManager career = CareerDataManager.Instance;
 			Assert.Equal(1, career.GetLeagueId());
 			Assert.Equal(4, career.GetMyPoint());
 			Assert.Equal(2, career.GetMyRanking());
-			Assert.Equal("Lakeside FC", career.mLeagueRanking[0].club_name);
+			Assert.Equal("Home FC", career.mLeagueRanking[0].club_name);
 
 			SceneChanger.Instance.GetScene(SceneChanger.SceneName.LEAGUE_SITUATION).SendMessage("OnButtonClickGetReady");
 			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
@@ -41,7 +41,7 @@ public class CareerTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			// The player is in the event league of the ended spring event (career_areas 2).
 			host.Server.State["current_normal_area_id"] = null;
 			host.Server.State["current_event_area_id"] = 2L;
@@ -51,8 +51,8 @@ public class CareerTests
 			OpenLeagueSituation(host);
 			Assert.Equal(2, CareerDataManager.Instance.GetLeagueId());
 			SceneChanger.Instance.GetScene(SceneChanger.SceneName.LEAGUE_SITUATION).SendMessage("OnButtonClickGetReady");
-			Assert.True(host.RunUntil(() => CupCareerSession.DialogMessage() != null, 10));
-			Assert.Equal(TextDataManager.Change("MSG_GAME_D_FINISHEVENT"), CupCareerSession.DialogMessage());
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
+			Assert.Equal(TextDataManager.Change("MSG_GAME_D_FINISHEVENT"), GameHost.DialogMessage());
 			Assert.Null(CareerDataManager.Instance.mOpponentData);
 		}
 	}
@@ -65,13 +65,13 @@ public class CareerTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			CareerDataManager career = CareerDataManager.Instance;
-			MenuCommon.SetCareerDataFromApi(CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null)));
+			MenuCommon.SetCareerDataFromApi(host.Send(callback => new MessageGetCareerStats(callback, null)));
 			Assert.False(career.IsLeagueRaid());
 
 			// ResultWindowManager's save of a league match (2-1) and what it hands to the career data.
-			MessageFinishedCareerMatch finished = CupCareerSession.Send(host, callback => new MessageFinishedCareerMatch(callback, "match-1", 1, 0, 2, 1));
+			MessageFinishedCareerMatch finished = host.Send(callback => new MessageFinishedCareerMatch(callback, "match-1", 1, 0, 2, 1));
 			Assert.True(finished.IsSuccess);
 			career.SetSaveCareerMatchResponse(finished.mDraftStatus, finished.mDraftScoreCount, finished.mDraftPosCount,
 				finished.mMatchRank, finished.mDraftConnect, finished.fResultCareerMissions);
@@ -79,7 +79,7 @@ public class CareerTests
 			Assert.Equal(1, career.GetMyRanking());
 			Assert.True(career.IsLeagueRaid());
 
-			MessageGetCareerStats stats = CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null));
+			MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
 			SceneChanger.SceneName next = MenuCommon.SetCareerDataFromApi(stats);
 			Assert.Equal(SceneChanger.SceneName.CAREER_RAID, next);
 			SceneChanger.Instance.SceneChange(next);
@@ -100,19 +100,19 @@ public class CareerTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			host.Server.State["challenge_raid"] = new Dictionary<string, object> {
 				{ "career_raid_id", 1L }, { "raid_level", 1L }, { "match_point_cost", 1L },
 				{ "raid_stay_time", DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") }, { "raid_drops", "000" }, { "win", 0L },
 			};
-			MessageGetCareerStats stats = CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null));
+			MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
 			SceneChanger.Instance.SceneChange(MenuCommon.SetCareerDataFromApi(stats));
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER_RAID && !SceneChanger.Instance.IsSceneChanging, 10));
 
 			((IDictionary)host.Server.State["challenge_raid"])["raid_stay_time"] = DateTime.UtcNow.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss");
 			SceneChanger.Instance.GetScene(SceneChanger.SceneName.CAREER_RAID).SendMessage("OnButtonClickGetReady");
-			Assert.True(host.RunUntil(() => CupCareerSession.DialogMessage() != null, 10));
-			Assert.Equal(TextDataManager.Change("MSG_RAID_D_RETURN"), CupCareerSession.DialogMessage());
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
+			Assert.Equal(TextDataManager.Change("MSG_RAID_D_RETURN"), GameHost.DialogMessage());
 			Assert.Null(CareerDataManager.Instance.mOpponentData);
 		}
 	}
@@ -125,7 +125,7 @@ public class CareerTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.UseTables(host);
+			host.UseTables();
 			// play_now_league, official, official match number, previous match official
 			int[,] cases = {
 				{ 0, 1, 1, 0 },
@@ -154,7 +154,7 @@ public class CareerTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.UseTables(host);
+			host.UseTables();
 			CareerDataManager career = CareerDataManager.Instance;
 			career.mUserCareerLeagueResult = null;
 			career.mLeagueRanking = new List<LeagueRanking> {
@@ -200,7 +200,7 @@ public class CareerTests
 	/// </summary>
 	static void OpenLeagueSituation(GameHost host)
 	{
-		MessageGetCareerStats stats = CupCareerSession.Send(host, callback => new MessageGetCareerStats(callback, null));
+		MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
 		Assert.True(stats.IsSuccess);
 		Assert.Equal(SceneChanger.SceneName.CAREER, MenuCommon.SetCareerDataFromApi(stats));
 		CareerDataManager.Instance.GotoCareerScene();

@@ -39,8 +39,8 @@ public class CoachingTests
 	public void CoachingAFootballerGivesHimTheCoachesExp()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			CoachingScene coaching = OpenCoaching(host);
 			long points = Served.Long(host.Server.State.User, "game_point");
 			// Footballer 8: a rarity 3 defender at level 1 (level 3 needs 200 exp).
@@ -74,16 +74,16 @@ public class CoachingTests
 	public void ACoachTheClubDoesNotHoldIsRefused()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			CoachingScene coaching = OpenCoaching(host);
 			Choose(coaching, 8, FORWARD_COACH);
 
 			coaching.ClickStartButton();
-			club.Settle();
+			host.Settle();
 
 			string error = StringUtility.Format(TextDataManager.Change(A.c.aaq(2019)), new object[] { 1 });
-			Assert.NotNull(LoggedInClub.Dialog(error));
+			Assert.NotNull(GameHost.FindDialog(TextDataManager.Change(error)));
 			Assert.Equal(0, GameStateManager.mOwnedFootballerData.mValue[8].experience);
 			Assert.Equal(0, Served.Long(Served.Find(host.Server.State.List("user_footballers"), "id", 8), "experience"));
 		}
@@ -100,8 +100,8 @@ public class CoachingTests
 	public void TheCoachingExpHasThePositionBonus(long footballerId, int[] coaches, int money, int exp)
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			CoachingScene coaching = OpenCoaching(host);
 			Choose(coaching, footballerId, coaches);
 

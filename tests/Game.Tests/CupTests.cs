@@ -17,8 +17,8 @@ public class CupTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
-			MessageGetPossibilityCup possibility = CupCareerSession.Send(host, callback => new MessageGetPossibilityCup(callback, null));
+			host.LogIn(GameHost.SeenEveryGuide);
+			MessageGetPossibilityCup possibility = host.Send(callback => new MessageGetPossibilityCup(callback, null));
 			Assert.Equal(SceneChanger.SceneName.CUP, MenuCommon.SetCupDataFromApi(possibility));
 			CupData cup = GameStateManager.mCurrentCupData;
 			Assert.Equal(new List<int> { 1 }, cup.possibilityCupInfo.cup_schedule_ids);
@@ -29,7 +29,7 @@ public class CupTests
 			// The cup screen's choice of the entered cup.
 			cup.cup_type = CupType.CUP;
 			cup.scheduleValue = 1;
-			MessageGetCupInfo info = CupCareerSession.Send(host, callback => new MessageGetCupInfo(callback, (int)CupType.CUP, 1, null));
+			MessageGetCupInfo info = host.Send(callback => new MessageGetCupInfo(callback, (int)CupType.CUP, 1, null));
 			cup.mResult = info.mCurrentCupResult;
 			Assert.Equal("Spring Cup", cup.GetName());
 			Assert.Equal("Last 16 Stage", cup.GetLeagueName());
@@ -39,7 +39,7 @@ public class CupTests
 			Assert.False(cup.mResult.IsMatchMax());
 			Assert.False(cup.mResult.IsLost());
 
-			MessageGetCupMatchOpponent opponent = CupCareerSession.Send(host, callback => new MessageGetCupMatchOpponent(callback, (int)CupType.CUP, 1, entry.target_phase_id));
+			MessageGetCupMatchOpponent opponent = host.Send(callback => new MessageGetCupMatchOpponent(callback, (int)CupType.CUP, 1, entry.target_phase_id));
 			Assert.True(opponent.IsSuccess);
 			cup.mOtherResult = opponent.mOtherResult;
 			Assert.Equal("River Rovers", opponent.mOpponent.other_user.club_name);
@@ -58,7 +58,7 @@ public class CupTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			CupData cup = GameStateManager.mCurrentCupData;
 			cup.cup_type = CupType.REGULATION;
 			cup.scheduleValue = 1;
@@ -66,7 +66,7 @@ public class CupTests
 			int deckType = GameConstantDataManager.Get("DECK_TYPE_REGULATION_CUP").intValue;
 			object savedDeck = ((IDictionary)host.Server.State.List("user_teams")[0])["user_footballer_id5"];
 
-			MessageSaveUserTeam save = CupCareerSession.Send(host, callback => new MessageSaveUserTeam(callback, deckType, deck.deck_num, deck, (int)cup.cup_type, cup.scheduleValue));
+			MessageSaveUserTeam save = host.Send(callback => new MessageSaveUserTeam(callback, deckType, deck.deck_num, deck, (int)cup.cup_type, cup.scheduleValue));
 			Assert.Equal(StatusCode.CUP_REGULATION_VIOLATION, save.Status);
 			// The rarity 3 footballers of the deck: two starters and two on the bench.
 			Assert.Equal(new long[] { 5, 11, 2, 17 }, save.mRegulationCheck.Select(check => check.user_footballer_id).ToArray());
@@ -80,9 +80,9 @@ public class CupTests
 			{
 				expected += "\nRarity 2 or lower " + GameStateManager.mOwnedFootballerData.mValue[id].commonData.name;
 			}
-			Assert.Equal(expected, CupCareerSession.DialogMessage());
+			Assert.Equal(expected, GameHost.DialogMessage());
 
-			CupCareerSession.PressOk();
+			host.Press(host.Dialog<BaseDialog>(), BaseDialog.Result.Ok);
 			Assert.True(host.RunUntil(() => saved != null, 5));
 			Assert.False(saved.Value);
 			Assert.Equal(savedDeck, ((IDictionary)host.Server.State.List("user_teams")[0])["user_footballer_id5"]);
@@ -96,7 +96,7 @@ public class CupTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			RentalPlayerSetting.Messanger messanger = new RentalPlayerSetting.Messanger();
 			messanger.SaveUserCupHelperSetting(1, 4, 5, 0, 0, 0);
 			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
@@ -116,12 +116,12 @@ public class CupTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			RentalPlayerSetting.Messanger messanger = new RentalPlayerSetting.Messanger();
 			messanger.GetUserGuildCupHelperSetting();
 			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
 			Assert.Equal(StatusCode.GUILD_NOT_BELONG, messanger.mStatusCode);
-			Assert.Equal(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER5"), CupCareerSession.DialogMessage());
+			Assert.Equal(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER5"), GameHost.DialogMessage());
 			Assert.Null(messanger.mGuild);
 		}
 	}

@@ -3,16 +3,11 @@ using UnityEngine;
 using Xunit;
 
 // Medal trade (MedalTradeDialog, ExchangeDialog) and exchange tickets (ExchangeTicketsDialog).
-public class ExchangeTests : IDisposable
+public class ExchangeTests
 {
 	const int COACH = 301;
 	const int SKILL_BALL = 501;
 	const int TICKET = 901;			// exchange ticket, 3 held
-
-	public void Dispose()
-	{
-		DataBase.DataDefine.IsUseLocal = false;
-	}
 
 	// The medal trade list (its scene root is missing, so the screen is made as the scene would hold it).
 	static void OpenMedalTrade(GameHost host)
@@ -31,13 +26,13 @@ public class ExchangeTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			OpenMedalTrade(host);
-			ExchangeDialog exchange = LoggedIn.Dialog<ExchangeDialog>(host);
+			ExchangeDialog exchange = host.Dialog<ExchangeDialog>();
 			exchange.OnButtonClickRight();
 			Assert.Equal(10, exchange.GetTotal());
 			exchange.OnButtonClickChange();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_MEDAL_D_EXCHANGECOMPLETE")).OnButtonClickOk();
+			host.WaitDialog(TextDataManager.Change("MSG_MEDAL_D_EXCHANGECOMPLETE")).OnButtonClickOk();
 			Assert.Equal(0, GameStateManager.mUserData.mValue.medal);
 			Assert.Equal(5L, LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", COACH), "cnt"));
 		}
@@ -50,9 +45,9 @@ public class ExchangeTests : IDisposable
 		using (GameHost host = new GameHost())
 		{
 			host.Server.State.User["medal"] = 4L;
-			LoggedIn.Start(host);
+			host.LogIn();
 			OpenMedalTrade(host);
-			ExchangeDialog exchange = LoggedIn.Dialog<ExchangeDialog>(host);
+			ExchangeDialog exchange = host.Dialog<ExchangeDialog>();
 			Assert.True(exchange.eLockButtonChange.mLocked);
 		}
 	}
@@ -63,18 +58,18 @@ public class ExchangeTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			// The exchange list as its scene holds it; the list's button prefab holds an ExchangeButtonItem.
 			ExchangeTicketsDialog list = (ExchangeTicketsDialog)EngineHost.CreateRoot("ExchangeTickets", typeof(ExchangeTicketsDialog));
 			list.eItemPrefab.AddComponent<ExchangeButtonItem>();
 			list.Init();
 			ExchangeButtonItem found = null;
 			Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ExchangeButtonItem>(), b => b.mIsUse)) != null, 10));
-			LoggedIn.ReadSecretary(host);
+			host.ReadSecretary();
 			found.OnButtonClick();
-			LoggedIn.Dialog<ExchangeTicketsExchangeDialog>(host).OnButtonClickChange();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_TICKET_D_CONFIRMATION")).OnButtonClickYes();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_TICKET_D_COMPLETION02")).OnButtonClickOk();
+			host.Dialog<ExchangeTicketsExchangeDialog>().OnButtonClickChange();
+			host.WaitDialog(TextDataManager.Change("MSG_TICKET_D_CONFIRMATION")).OnButtonClickYes();
+			host.WaitDialog(TextDataManager.Change("MSG_TICKET_D_COMPLETION02")).OnButtonClickOk();
 			Assert.Equal(1, GameStateManager.mItemStack.mValue[TICKET].cnt);
 			Assert.Equal(2, GameStateManager.mItemStack.mValue[SKILL_BALL].cnt);
 		}
@@ -92,7 +87,7 @@ public class ExchangeTests : IDisposable
 		using (GameHost host = new GameHost())
 		{
 			host.Server.State.User["medal"] = medals;
-			LoggedIn.Start(host);
+			host.LogIn();
 			bool? fetched = null;
 			ItemManager.GetInstance().GetItemStacks(ItemCategoryId.COACH, ok => fetched = ok);
 			Assert.True(host.RunUntil(() => fetched == true, 10));

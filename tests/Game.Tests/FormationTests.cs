@@ -31,8 +31,8 @@ public class FormationTests
 	public void SwappingAStarterWithASubstituteSavesTheDeck()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
 			StartButton buttons = CreateStartButtons();
 			Team team = TeamManager.mInstance.mPlayerTeam;
@@ -43,10 +43,10 @@ public class FormationTests
 			team.ChangePlayer(starter, substitute, true);
 			TeamManager.mInstance.mEditTeam.m_IsEditing = true;
 			buttons.OnClickSaveBtn();
-			Assert.True(club.Press("MSG_FORMATION_D_DECKCHECK_01", dialog => dialog.OnButtonClickYes()));
-			club.Settle();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01")), BaseDialog.Result.Yes);
+			host.Settle();
 
-			Assert.NotNull(LoggedInClub.Dialog("MSG_FORMATION_D_DECKCHECK_05"));
+			Assert.NotNull(GameHost.FindDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05")));
 			Assert.Equal(substituteId, GameStateManager.GetTeamData(1).fieldPlayers[3]);
 			Assert.Contains(starterId, GameStateManager.GetTeamData(1).subPlayers);
 			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);
@@ -61,8 +61,8 @@ public class FormationTests
 	public void CreatingADeckSavesACopyOfTheMainDeck()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			StartButton buttons = CreateStartButtons();
 			bool? saved = null;
 			buttons.CreateTeam(2, result => saved = result);
@@ -87,8 +87,8 @@ public class FormationTests
 	public void ADeckMissingAStarterIsNotSaved()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			StartButton buttons = CreateStartButtons();
 			EditTeamData edit = TeamManager.mInstance.mEditTeam;
 			edit.ChangeCurrentDeck(EditTeamData.SelectType.MAIN);
@@ -100,9 +100,9 @@ public class FormationTests
 			int cupFlag;
 			Assert.False(buttons.CheckRegulationBeforeSaveTeam(out entryChange, out cupFlag));
 			buttons.OnClickSaveBtn();
-			club.Settle();
+			host.Settle();
 
-			Assert.Null(LoggedInClub.Dialog("MSG_FORMATION_D_DECKCHECK_01"));
+			Assert.Null(GameHost.FindDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01")));
 			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);
 			Assert.Equal(removed, Served.Long(served, "user_footballer_id4"));
 			Assert.Equal(removed, GameStateManager.GetTeamData(1).fieldPlayers[3]);
@@ -121,15 +121,15 @@ public class FormationTests
 	public void ADeckNeedsAFullLineUpPresent(string deck, bool valid)
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host, state =>
 		{
-			IDictionary starter = Served.Find(state.List("user_footballers"), "id", 5);
-			IDictionary reserve = Served.Find(state.List("user_footballers"), "id", 8);
-			if (deck == "a starter on a trade") { starter["other_trade"] = 1L; }
-			if (deck == "a starter abroad") { starter["other_abroad"] = 1L; }
-			if (deck == "a reserve on a trade") { reserve["other_trade"] = 1L; }
-		}))
-		{
+			host.LogIn(state =>
+			{
+				IDictionary starter = Served.Find(state.List("user_footballers"), "id", 5);
+				IDictionary reserve = Served.Find(state.List("user_footballers"), "id", 8);
+				if (deck == "a starter on a trade") { starter["other_trade"] = 1L; }
+				if (deck == "a starter abroad") { starter["other_abroad"] = 1L; }
+				if (deck == "a reserve on a trade") { reserve["other_trade"] = 1L; }
+			});
 			EditTeamData edit = TeamManager.mInstance.mEditTeam;
 			edit.ChangeCurrentDeck(EditTeamData.SelectType.MAIN);
 			if (deck == "no keeper") { edit.m_CurrentTeamData.goalKeeper = 0; }

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // Items: use, sell, gift, skill ball, exp tickets (ItemManager, ItemBaseScene and their dialogs).
-public class ItemTests : IDisposable
+public class ItemTests
 {
 	const int TRAINING_DRINK = 801;		// FOR_TRAINING, 2 held; the user has 10 of 11 training points
 	const int MATCH_DRINK = 802;		// FOR_MATCH, none held
@@ -12,11 +12,6 @@ public class ItemTests : IDisposable
 	const int EXP_TICKET = 401;			// footballer exp boost for an hour, 5 held
 	const int SKILL_BALL = 501;			// teaches skill 1 (any position), 1 held
 	const int FOOTBALLER = 3;			// no learned skill yet
-
-	public void Dispose()
-	{
-		DataBase.DataDefine.IsUseLocal = false;
-	}
 
 	static long Held(GameHost host, int itemId)
 	{
@@ -31,11 +26,11 @@ public class ItemTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			bool? used = null;
 			ItemManager.GetInstance().ItemUse(TRAINING_DRINK, ok => used = ok);
-			LoggedIn.Message(host, TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY")).OnButtonClickYes();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
+			host.WaitDialog(TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY")).OnButtonClickYes();
+			host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => used != null, 10));
 			Assert.True(used);
 			Assert.Equal(1, Held(host, TRAINING_DRINK));
@@ -49,10 +44,10 @@ public class ItemTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			bool? used = null;
 			ItemManager.GetInstance().ItemUse(MATCH_DRINK, ok => used = ok);
-			LoggedIn.Message(host, TextDataManager.Change("MSG_TEAMTRAINING_D_NOITEM")).OnButtonClickNo();
+			host.WaitDialog(TextDataManager.Change("MSG_TEAMTRAINING_D_NOITEM")).OnButtonClickNo();
 			Assert.True(host.RunUntil(() => used != null, 10));
 			Assert.False(used);
 			Assert.Equal(10L, LocalServer.PlayerState.Long(host.Server.State.User, "match_point"));
@@ -66,18 +61,18 @@ public class ItemTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			ItemBaseScene list = OpenItemList(host);
 			list.eToggle[1].isOn = true;
 			list.OnButtonClickToggleSell();
 			Button(host, TRAINING_DRINK).OnButtonClick();
-			ItemDialog sell = LoggedIn.Dialog<ItemDialog>(host);
+			ItemDialog sell = host.Dialog<ItemDialog>();
 			sell.OnButtonClickRight();
 			sell.OnButtonClickRight();
 			Assert.Equal(2, sell.GetInputValue());
 			sell.OnButtonClickSell();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_ITEMSSALE")).OnButtonClickYes();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_SELLCOMPLETION")).OnButtonClickOk();
+			host.WaitDialog(TextDataManager.Change("MSG_ITEM_D_ITEMSSALE")).OnButtonClickYes();
+			host.WaitDialog(TextDataManager.Change("MSG_ITEM_D_SELLCOMPLETION")).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(TRAINING_DRINK), 10));
 			Assert.Equal(0, Held(host, TRAINING_DRINK));
 			Assert.Equal(10000 + 2 * 10, GameStateManager.mUserData.mValue.game_point);
@@ -91,14 +86,14 @@ public class ItemTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			DialogManager.mInstance.CallPresentListDialog(new OtherUser { user_id = 2, club_name = "Friend FC" }, (dialog, result) => { });
 			Button(host, COACH).OnButtonClick();
-			ItemDialog gift = LoggedIn.Dialog<ItemDialog>(host);
+			ItemDialog gift = host.Dialog<ItemDialog>();
 			gift.OnButtonClickRight();
 			gift.OnButtonClickPresent();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_GIFT_D_GIFTCHECK")).OnButtonClickYes();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_GIFT_D_GIFTCOMPLETION")).OnButtonClickOk();
+			host.WaitDialog(TextDataManager.Change("MSG_GIFT_D_GIFTCHECK")).OnButtonClickYes();
+			host.WaitDialog(TextDataManager.Change("MSG_GIFT_D_GIFTCOMPLETION")).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[COACH].cnt == 1, 10));
 			Assert.Equal(1, Held(host, COACH));
 		}
@@ -110,11 +105,11 @@ public class ItemTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			OpenItemList(host);
 			Button(host, EXP_TICKET).OnButtonClick();
-			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickUse();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
+			host.Dialog<ItemDialog>().OnButtonClickUse();
+			host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[EXP_TICKET].cnt == 4, 10));
 			Assert.Equal(EXP_TICKET, GameStateManager.mUserData.mValue.footballer_exp_item_id);
 			Assert.True(GameStateManager.IsBeforeTimeUtc(GameStateManager.mUserData.mValue.footballer_exp_up_time));
@@ -128,20 +123,20 @@ public class ItemTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			OpenItemList(host);
 			Button(host, SKILL_BALL).OnButtonClick();
-			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickUse();
-			SkillBallDialog footballers = LoggedIn.Dialog<SkillBallDialog>(host);
-			LoggedIn.AnimationEnds(host, footballers);
+			host.Dialog<ItemDialog>().OnButtonClickUse();
+			SkillBallDialog footballers = host.Dialog<SkillBallDialog>();
+			host.AnimationEnds(footballers);
 			footballers.OnButtonClickFootballer(FOOTBALLER);
-			LoggedIn.AnimationEnds(host, footballers);
-			SkillBallDialog slots = LoggedIn.Dialog<SkillBallDialog>(host, d => d != footballers);
-			LoggedIn.AnimationEnds(host, slots);
+			host.AnimationEnds(footballers);
+			SkillBallDialog slots = host.Dialog<SkillBallDialog>(d => d != footballers);
+			host.AnimationEnds(slots);
 			slots.OnButtonClickSkill(0);
-			LoggedIn.AnimationEnds(host, slots);
-			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_USECHEAK2")).OnButtonClickYes();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_ITEM_D_SKILLSET")).OnButtonClickOk();
+			host.AnimationEnds(slots);
+			host.WaitDialog(TextDataManager.Change("MSG_ITEM_D_USECHEAK2")).OnButtonClickYes();
+			host.WaitDialog(TextDataManager.Change("MSG_ITEM_D_SKILLSET")).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(SKILL_BALL), 10));
 			OwnedFootballerData taught = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
 			Assert.Equal(1, taught.skill_slot_number);
@@ -179,7 +174,7 @@ public class ItemTests : IDisposable
 		GameObject go = DialogManager.mInstance.CallItemListDialog(ItemCategoryId.NONE, (dialog, result) => { });
 		ItemBaseScene list = go.GetComponent<ItemBaseScene>();
 		Assert.True(host.RunUntil(() => list.mItems != null, 10));
-		LoggedIn.ReadSecretary(host);
+		host.ReadSecretary();
 		return list;
 	}
 

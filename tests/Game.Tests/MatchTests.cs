@@ -33,8 +33,7 @@ public class MatchTests
 	static TheGame UserClub(GameHost host, int field = SEED_ABILITY)
 	{
 		SetAbilities(host.Server.State, field, null);
-		UserSession.LogIn(host);
-		UserSession.InstallBundles();
+		host.LogIn();
 		TeamManager manager = TeamManager.GetInstance();
 		Assert.True(host.RunUntil(() => manager.IsTeamManagerSettingFinish, 20));
 
@@ -57,8 +56,9 @@ public class MatchTests
 		foreach (DictionaryEntry field_ in state.User) { other[(string)field_.Key] = field_.Value; }
 		other["user_id"] = 2L;
 		other["club_name"] = "Away FC";
-		state["other_user"] = other;
-		state["user_team"] = state.List("user_teams")[0];
+		state["next_match_user"] = other;
+		state["career_opponent_team"] = state.List("user_teams")[0];
+		state["career_opponent_footballers"] = state.List("user_footballers");
 
 		MessageGetCareerMatchOpponent reply = new MessageGetCareerMatchOpponent(null, 1);
 		reply.Send();
@@ -176,13 +176,14 @@ public class MatchTests
 		using (GameHost host = new GameHost())
 		{
 			TheGame game = UserClub(host);
+			FinishPattern[] before = (FinishPattern[])game.Chances.Clone();
 			bool called = false;
 			game.StartingGame((result, message) => called = true);
 			host.RunUntil(() => called, 1);
 
 			Assert.False(game.isStarting);
 			Assert.False(called);
-			Assert.All(game.Chances, chance => Assert.Null(chance));
+			Assert.Equal(before, game.Chances);
 		}
 	}
 

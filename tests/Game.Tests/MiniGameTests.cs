@@ -21,8 +21,7 @@ public class MiniGameTests
 	/// <summary>The lifting scene for one of the user's footballers, as the individual training opens it.</summary>
 	static LiftingScene EnterLifting(GameHost host)
 	{
-		UserSession.LogIn(host);
-		UserSession.InstallBundles();
+		host.LogIn();
 		GameStateManager.mIndividualTrainingPlayerId = FOOTBALLER_ID;
 		GameStateManager.mDailyTrainingGameId = 0;
 		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LIFTING, true);
@@ -162,7 +161,7 @@ public class MiniGameTests
 	/// </summary>
 	static MiniGameManager StartDailyGame(GameHost host, System.Action reset)
 	{
-		UserSession.LogIn(host);
+		host.LogIn();
 		MessageGetDailyTraining daily = new MessageGetDailyTraining(null, null);
 		daily.Send();
 		Assert.True(host.RunUntil(() => daily.IsFinished) && daily.IsSuccess);

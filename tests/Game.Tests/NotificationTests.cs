@@ -21,8 +21,9 @@ public class NotificationTests
 	}
 
 	// Notifications: when the app goes to the background, the game books the player's reminders
-	// (training and match points not yet full, three comebacks) with the device, each one moved
-	// into the hours the player receives notifications in (set here to 8:00 to 22:00).
+	// (training and match points not yet full, three comebacks, and the entry close of the seed's two
+	// open cups) with the device, each one moved into the hours the player receives notifications in
+	// (set here to 8:00 to 22:00).
 	[Fact]
 	public void GoingToTheBackgroundBooksTheRemindersInsideTheReceiveHours()
 	{
@@ -39,7 +40,7 @@ public class NotificationTests
 
 			GameStateManager.Instance.OnApplicationPause(true);
 
-			Assert.Equal(new[] { 100, 101, 102, 103, 104 }, booked.ConvertAll(b => (int)b[0]));
+			Assert.Equal(new[] { 100, 101, 102, 103, 104, 122, 123 }, booked.ConvertAll(b => (int)b[0]));
 			Assert.StartsWith("Your training points are full.", (string)booked[0][2]);
 			foreach (object[] booking in booked)
 			{

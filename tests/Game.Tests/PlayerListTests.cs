@@ -25,8 +25,8 @@ public class PlayerListTests
 	public void AssigningBonusPointsRaisesTheAbilities()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
 			int finish = before.ability_finish, speed = before.ability_speed, points = before.ability_bonus_point;
 			Player player;
@@ -36,7 +36,7 @@ public class PlayerListTests
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SPEED].OnClickPlusButton();
 
 			window.OnClickDecideButton();
-			Assert.True(club.Press("MSG_PLAYERLIST_D_STATUS_01", dialog => dialog.OnButtonClickYes()));
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_PLAYERLIST_D_STATUS_01")), BaseDialog.Result.Yes);
 			Assert.True(host.RunUntil(() => window == null));
 
 			OwnedFootballerData after = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
@@ -56,8 +56,8 @@ public class PlayerListTests
 	public void BonusPointsBeyondThoseHeldAreNotAssigned()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
 			int finish = before.ability_finish, points = before.ability_bonus_point;
 			Player player;
@@ -68,7 +68,7 @@ public class PlayerListTests
 			}
 
 			window.OnClickDecideButton();
-			Assert.True(club.Press("MSG_PLAYERLIST_D_STATUS_01", dialog => dialog.OnButtonClickYes()));
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_PLAYERLIST_D_STATUS_01")), BaseDialog.Result.Yes);
 			Assert.True(host.RunUntil(() => window == null));
 
 			IDictionary served = Served.Find(host.Server.State.List("user_footballers"), "id", FOOTBALLER);
@@ -84,8 +84,8 @@ public class PlayerListTests
 	public void TheBonusPointWindowSendsOnlyNewlyAssignedPoints()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			Player player;
 			AllocateWindow window = OpenAllocateWindow(FOOTBALLER, out player);
 			AllocateParam finish = window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT];

@@ -31,8 +31,8 @@ public class PlayerSellTests
 	public void SellingAReserveFootballerPaysTheListedPrice()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			// Footballer 8: a rarity 3 defender at level 1, not in the deck.
 			long points = Served.Long(host.Server.State.User, "game_point");
 			SellListManager sell = SellList(8);
@@ -57,8 +57,8 @@ public class PlayerSellTests
 	public void TheSellListTotalsPricesWithTheLevelBonus()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host, state => Served.Find(state.List("user_footballers"), "id", 14)["level"] = 3L))
 		{
+			host.LogIn(state => Served.Find(state.List("user_footballers"), "id", 14)["level"] = 3L);
 			SellListManager sell = SellList(8);
 			PlayerPanelBase panel = new GameObject("PlayerPanel").AddComponent<PlayerPanelBase>();
 			panel.mPlayer = new GameObject("Player").AddComponent<FieldPlayer>();
@@ -82,8 +82,8 @@ public class PlayerSellTests
 	public void AFootballerInADeckCannotBePutUpForSale()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			// Footballer 3 starts in the main deck; 8 is a reserve.
 			PlayerSellPanel starter = SellPanel(3);
 			PlayerSellPanel reserve = SellPanel(8);

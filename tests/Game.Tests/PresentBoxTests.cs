@@ -5,14 +5,9 @@ using UnityEngine;
 using Xunit;
 
 // Present box (UserBoxScene, PresentPanel). Seed box: 1 = two coaches, 2 = footballer 19, 3 = ten coins.
-public class PresentBoxTests : IDisposable
+public class PresentBoxTests
 {
 	const int COACH = 301;
-
-	public void Dispose()
-	{
-		DataBase.DataDefine.IsUseLocal = false;
-	}
 
 	// The present box scene with its gifts listed; the panel of the gift with that box id.
 	static PresentPanel Open(GameHost host, int boxId)
@@ -34,9 +29,9 @@ public class PresentBoxTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			Open(host, 1).OnButtonClickReceive();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_USERBOX_D_WINDOW9")).OnButtonClickOk();
+			host.WaitDialog(TextDataManager.Change("MSG_USERBOX_D_WINDOW9")).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PresentPanel>().Count(p => p.gameObject.activeInHierarchy) == 2, 10));
 			Assert.Equal(5L, Held(host, COACH));
 			Assert.Null(LocalServer.PlayerState.Find(host.Server.State.List("user_boxes"), "id", 1));
@@ -50,9 +45,9 @@ public class PresentBoxTests : IDisposable
 		using (GameHost host = new GameHost())
 		{
 			host.Server.State.User["free_money"] = 999995L;
-			LoggedIn.Start(host);
+			host.LogIn();
 			Open(host, 3).OnButtonClickReceive();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_ERROR_79")).OnButtonClickOk();
+			host.WaitDialog(TextDataManager.Change("MSG_ERROR_79")).OnButtonClickOk();
 			EngineHost.RunFrames(5);
 			Assert.NotNull(LocalServer.PlayerState.Find(host.Server.State.List("user_boxes"), "id", 3));
 			Assert.Equal(999995, GameStateManager.mUserData.mValue.free_money);

@@ -23,8 +23,8 @@ public class ScoutTests
 	public void PlayingAScoutDrawsAFootballerIntoTheClub()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			Scout.Messanger scout = new Scout.Messanger();
 			long points = Served.Long(host.Server.State.User, "game_point");
 
@@ -46,8 +46,8 @@ public class ScoutTests
 	public void AScoutTheClubCannotAffordShowsTheShortageDialog()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			host.Server.State.User["game_point"] = 50L;
 			int owned = GameStateManager.mOwnedFootballerData.mValue.Count;
 			Scout.Messanger scout = new Scout.Messanger();
@@ -55,7 +55,7 @@ public class ScoutTests
 			Assert.False(Play(host, scout, CLUB_SCOUT, 1));
 
 			Assert.Equal(StatusCode.NOT_ENOUGH_GAME_POINT, scout.mStatusCode);
-			Assert.NotNull(LoggedInClub.Dialog("MSG_SHOP_D_GAMEPOINTSHORT"));
+			Assert.NotNull(GameHost.FindDialog(TextDataManager.Change("MSG_SHOP_D_GAMEPOINTSHORT")));
 			Assert.Equal(owned, GameStateManager.mOwnedFootballerData.mValue.Count);
 			Assert.Equal(owned, host.Server.State.List("user_footballers").Count);
 		}
@@ -65,18 +65,18 @@ public class ScoutTests
 	// rarity, the lower position id and the higher level first (pc_footballers rows: 1 rarity 2, 2
 	// rarity 3, 3 and 6 rarity 1 defenders, 9 rarity 1 midfielder).
 	[Theory]
-	[InlineData(2, 2, 1, 2, 1, 1, -1)]
-	[InlineData(2, 3, 1, 2, 2, 1, 1)]
-	[InlineData(2, 6, 1, 2, 9, 1, 1)]
-	[InlineData(2, 3, 1, 2, 3, 2, 1)]
-	[InlineData(1, 301, 1, 2, 3, 1, 1)]
-	[InlineData(2, 3, 1, 1, 301, 1, -1)]
-	[InlineData(1, 301, 1, 1, 401, 1, 0)]
+	[InlineData(1, 2, 1, 1, 1, 1, -1)]
+	[InlineData(1, 3, 1, 1, 2, 1, 1)]
+	[InlineData(1, 6, 1, 1, 9, 1, 1)]
+	[InlineData(1, 3, 1, 1, 3, 2, 1)]
+	[InlineData(2, 301, 1, 1, 3, 1, 1)]
+	[InlineData(1, 3, 1, 2, 301, 1, -1)]
+	[InlineData(2, 301, 1, 2, 401, 1, 0)]
 	public void ScoutResultsListFootballersFirstByRarityPositionAndLevel(int aType, int aValue, int aCnt, int bType, int bValue, int bCnt, int expected)
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub.Open(host))
 		{
+			host.UseTables();
 			GachaResult a = new GachaResult { target_type = aType, target_value = aValue, cnt = aCnt };
 			GachaResult b = new GachaResult { target_type = bType, target_value = bValue, cnt = bCnt };
 

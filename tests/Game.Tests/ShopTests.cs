@@ -4,15 +4,10 @@ using UnityEngine;
 using Xunit;
 
 // Item shop and paid coins (ItemShopDialog, InAppPurchaseManager). Store billing never answers paid.
-public class ShopTests : IDisposable
+public class ShopTests
 {
 	const int COACH_SET = 1;		// shop item: one coach (301) for 500 game points
 	const int COACH = 301;
-
-	public void Dispose()
-	{
-		DataBase.DataDefine.IsUseLocal = false;
-	}
 
 	// Buy: the item tab lists the shop's items; a coach bought for game points joins the stacks.
 	[Fact]
@@ -20,12 +15,12 @@ public class ShopTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			ItemManager.GetInstance().ItemShop(ItemShopDialog.DrawType.ITEM, 0, ok => { });
 			ShopButton(host, COACH_SET).OnButtonClick();
-			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickPurchase();
-			LoggedIn.Dialog<ItemBuyDialog>(host).OnButtonClickYes();
-			LoggedIn.Dialog<ItemBuyDialog>(host).OnButtonClickOk();
+			host.Dialog<ItemDialog>().OnButtonClickPurchase();
+			host.Dialog<ItemBuyDialog>().OnButtonClickYes();
+			host.Dialog<ItemBuyDialog>().OnButtonClickOk();
 			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[COACH].cnt == 4, 10));
 			Assert.Equal(10000 - 500, GameStateManager.mUserData.mValue.game_point);
 		}
@@ -38,12 +33,12 @@ public class ShopTests : IDisposable
 		using (GameHost host = new GameHost())
 		{
 			host.Server.State.User["game_point"] = 100L;
-			LoggedIn.Start(host);
+			host.LogIn();
 			ItemManager.GetInstance().ItemShop(ItemShopDialog.DrawType.ITEM, 0, ok => { });
 			ShopButton(host, COACH_SET).OnButtonClick();
-			LoggedIn.Dialog<ItemDialog>(host).OnButtonClickPurchase();
-			LoggedIn.Dialog<ItemBuyDialog>(host).OnButtonClickYes();
-			LoggedIn.Message(host, TextDataManager.Change("MSG_SHOP_D_GAMEPOINTSHORT")).OnButtonClickNo();
+			host.Dialog<ItemDialog>().OnButtonClickPurchase();
+			host.Dialog<ItemBuyDialog>().OnButtonClickYes();
+			host.WaitDialog(TextDataManager.Change("MSG_SHOP_D_GAMEPOINTSHORT")).OnButtonClickNo();
 			EngineHost.RunFrames(5);
 			Assert.Equal(3, GameStateManager.mItemStack.mValue[COACH].cnt);
 			Assert.Equal(100L, LocalServer.PlayerState.Long(host.Server.State.User, "game_point"));
@@ -58,7 +53,7 @@ public class ShopTests : IDisposable
 	{
 		using (GameHost host = new GameHost())
 		{
-			LoggedIn.Start(host);
+			host.LogIn();
 			Network.MessagePurchaseMoneyGoogleplay purchase = new Network.MessagePurchaseMoneyGoogleplay(
 				message => true, "{\"orderId\":\"test\"}", "signature");
 			purchase.Send();

@@ -10,7 +10,7 @@ public class StockyardTests
 	// The club house drop target of the formation's reserve list, set up as its panel's prefab holds
 	// it (a UI object; the reserve list beside it with its scroll view), and shown: it asks how
 	// full the club house is (MessageGetUserFootballerStocks).
-	static ClubHousePanel ShowClubHouse(GameHost host, LoggedInClub club)
+	static ClubHousePanel ShowClubHouse(GameHost host)
 	{
 		// The formation screen has its team set up and edits the main deck.
 		Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
@@ -24,7 +24,7 @@ public class StockyardTests
 		clubHouse.eReserveManager.eScroll.gameObject.AddComponent<RectTransform>();
 		clubHouse.Init();
 		go.SetActive(true);
-		club.Settle();
+		host.Settle();
 		return clubHouse;
 	}
 
@@ -51,9 +51,9 @@ public class StockyardTests
 	public void AReserveDroppedOnTheClubHouseIsSentThere()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
-			ClubHousePanel clubHouse = ShowClubHouse(host, club);
+			host.LogIn();
+			ClubHousePanel clubHouse = ShowClubHouse(host);
 			Assert.True(clubHouse.mActionEnable);
 			bool? cancelled = null;
 			clubHouse.SetAfterAction(reset => cancelled = reset);
@@ -76,14 +76,14 @@ public class StockyardTests
 	public void AFullClubHouseTakesNoMoreFootballers()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
+			host.LogIn();
 			List<object> stocks = host.Server.State.List("user_footballer_stocks");
 			for (int i = 0; i < GameConstantDataManager.Get("MAX_FOOTBALLER_STOCK").intValue; i++)
 			{
 				stocks.Add(new Dictionary<string, object> { { "id", 5000L + i }, { "footballer_type", 1L }, { "footballer_id", 1L }, { "level", 1L } });
 			}
-			ClubHousePanel clubHouse = ShowClubHouse(host, club);
+			ClubHousePanel clubHouse = ShowClubHouse(host);
 			bool? cancelled = null;
 			clubHouse.SetAfterAction(reset => cancelled = reset);
 			DragPanel drag;
@@ -91,7 +91,7 @@ public class StockyardTests
 
 			Assert.False(clubHouse.mActionEnable);
 			clubHouse.IconAction(panel, drag);
-			club.Settle();
+			host.Settle();
 
 			Assert.True(cancelled);
 			Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8));
@@ -105,16 +105,16 @@ public class StockyardTests
 	public void AStarterIsNotSentToTheClubHouse()
 	{
 		using (GameHost host = new GameHost())
-		using (LoggedInClub club = LoggedInClub.LogIn(host))
 		{
-			ClubHousePanel clubHouse = ShowClubHouse(host, club);
+			host.LogIn();
+			ClubHousePanel clubHouse = ShowClubHouse(host);
 			bool? cancelled = null;
 			clubHouse.SetAfterAction(reset => cancelled = reset);
 			DragPanel drag;
 			PlayerPanel panel = ReservePanel(3, out drag);
 
 			clubHouse.IconAction(panel, drag);
-			club.Settle();
+			host.Settle();
 
 			Assert.True(cancelled);
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<BaseDialog>(), dialog => dialog.GetMessage() == "This footballer is in a deck: Main    ");

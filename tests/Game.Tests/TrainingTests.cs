@@ -23,7 +23,7 @@ public class TrainingTests
 	/// <summary>The entire training's screen for a user who has seen its guide.</summary>
 	static EntireTrainingScene EntireTraining(GameHost host)
 	{
-		UserSession.LogIn(host);
+		host.LogIn();
 		SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_ENTIRE_TRAINING_DESCRIPTION");
 		return OpenTraining<EntireTrainingScene>(host, MenuCommon.SUBMENU_TRAINING_PANELS.ENTIRE_TRAINING, SceneChanger.SceneName.ENTIRE_TRAINING);
 	}
@@ -76,7 +76,7 @@ public class TrainingTests
 	static StudyAbroadScene StudyAbroad(GameHost host)
 	{
 		host.Server.State.AddItem(ABROAD_PASS, 3, (long)ItemCategoryId.ITEM);
-		UserSession.LogIn(host);
+		host.LogIn();
 		SaveDataManager.Data.m_TutorialEventData.SetFirstFlag("studying_abroad_guide_end");
 		return OpenTraining<StudyAbroadScene>(host, MenuCommon.SUBMENU_TRAINING_PANELS.ABROAD, SceneChanger.SceneName.STUDY_ABROAD);
 	}

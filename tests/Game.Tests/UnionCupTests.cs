@@ -18,7 +18,7 @@ public class UnionCupTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			host.Server.State.User["guild_id"] = HARBOUR_UNION;
 			UnionCupDataManager union = UnionCupDataManager.GetInstance();
 			union.GoToUnionCupSceneFromMenu();
@@ -43,11 +43,11 @@ public class UnionCupTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CupCareerSession.SignIn(host);
+			host.LogIn(GameHost.SeenEveryGuide);
 			UnionCupDataManager union = UnionCupDataManager.GetInstance();
 			union.GoToUnionCupSceneFromMenu();
-			Assert.True(host.RunUntil(() => CupCareerSession.DialogMessage() != null, 10));
-			Assert.Equal(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPBEFORE1"), CupCareerSession.DialogMessage());
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
+			Assert.Equal(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPBEFORE1"), GameHost.DialogMessage());
 			Assert.Equal(StatusCode.GUILD_NOT_BELONG, union.mMessanger.mStatusCode);
 			Assert.True(union.mMessanger.mNotBelong);
 			Assert.Null(union.mMessanger.mGuild);

@@ -110,14 +110,15 @@ public class UnionTests
 		using (GameHost host = new GameHost())
 		{
 			LogInAsMember(host);
+			int unions = host.Server.State.List("guilds").Count;
 			UnionMessenger.Instance.GuildSignUp("Second Union", 1, 2, 1, "", "room");
 
 			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
 			Assert.Equal(StatusCode.GUILD_ALREADY_BELONGS, UnionMessenger.Instance.mStatusCode);
 			Assert.False(UnionMessenger.Instance.mNotBelong);
 			host.Frames(3);
-			Assert.Empty(SignedIn.Messages());
-			Assert.Single(host.Server.State.List("guilds"));
+			Assert.Null(GameHost.DialogMessage());
+			Assert.Equal(unions, host.Server.State.List("guilds").Count);
 		}
 	}
 
