@@ -24,7 +24,7 @@ public static class PrefabTable
 		Script<AssetBundleLoader>("Common/AssetBundleLoader/AssetBundleLoader"),
 		Script<AsyncAssetBundleDownload>("Common/AssetBundleLoader/AsyncAssetBundleDownload"),
 		Script<GameStateManager>("Common/Game/GameStateManager"),
-		Script<DialogManager>("Common/GUI/DialogManager"),
+		new Entry("Common/GUI/DialogManager", DialogManagerPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
@@ -49,6 +49,23 @@ public static class PrefabTable
 		for (int i = 0; i < SE_CHANNELS; i++)
 		{
 			sound.eSeAudio[i] = EngineHost.CreatePlaceholder("SE" + i, prefab.transform).AddComponent<AudioSource>();
+		}
+	}
+
+	// The dialog manager: the path of each dialog's prefab (the prefabs stay blank placeholders; the
+	// path names the dialog objects, e.g. "DialogSelectWindow(Clone)").
+	const string DIALOG_FOLDER = "Common/GUI/";
+	const string DIALOG_FIELD = "e_Prefab";
+
+	static void DialogManagerPrefab(GameObject prefab)
+	{
+		DialogManager manager = prefab.AddComponent<DialogManager>();
+		foreach (System.Reflection.FieldInfo field in typeof(DialogManager).GetFields())
+		{
+			if (field.FieldType == typeof(string) && field.Name.StartsWith(DIALOG_FIELD, StringComparison.Ordinal))
+			{
+				field.SetValue(manager, DIALOG_FOLDER + field.Name.Substring(DIALOG_FIELD.Length));
+			}
 		}
 	}
 

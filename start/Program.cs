@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | show [OBJECT] | help | quit";
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | show [OBJECT] | help | quit";
 
 	public static int Main(string[] args)
 	{
@@ -96,6 +96,20 @@ public static class Program
 			else if (words.Length > 2)
 			{
 				target.SendMessage(words[2]);
+			}
+			EngineHost.RunFrame();
+			break;
+		case "type":
+			// Typing into an input field: its text (what its end-edit wiring then reads).
+			GameObject field = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			InputField input = field != null ? field.GetComponent<InputField>() : null;
+			if (input == null)
+			{
+				Console.WriteLine("no input field " + (words.Length > 1 ? words[1] : ""));
+			}
+			else
+			{
+				input.text = line.Substring(line.IndexOf(words[1], StringComparison.Ordinal) + words[1].Length).Trim();
 			}
 			EngineHost.RunFrame();
 			break;

@@ -78,7 +78,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_02B, typeof(OpeningDemo02BScene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_03, typeof(OpeningDemo03Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_04, typeof(OpeningDemo04Scene)),
-		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene), OpeningDemo05SceneFile),
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
 		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
@@ -98,11 +98,29 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
 	};
 
-	// The title scene: the account-link dialog waits inactive until the device-change button opens it.
+	// The title scene: the account-link dialog waits inactive until the device-change button opens it;
+	// the language window holds the language buttons' script.
 	static void TitleSceneFile(MonoBehaviour root)
 	{
 		TitleScene title = (TitleScene)root;
 		title.e_SNSDeviceSelect.gameObject.SetActive(false);
+		title.e_Language.AddComponent<LanguageWindow>();
+	}
+
+	// The contract scene: the sign-up form (its written oath) with a mask over each step, the default
+	// names its name fields offer, and the form's confirm window, which waits inactive.
+	const string CLUB_NAME_DEFAULT = "New Club";
+	const string CHAT_NAME_DEFAULT = "Manager";
+
+	static void OpeningDemo05SceneFile(MonoBehaviour root)
+	{
+		OpeningDemo06Scene form = EngineHost.CreatePlaceholder("OpeningDemo06", root.transform).AddComponent<OpeningDemo06Scene>();
+		for (int i = 0; i < form.eMaskObj.Length; i++)
+		{
+			form.eMaskObj[i] = EngineHost.CreatePlaceholder("eMaskObj[" + i + "]", form.transform);
+		}
+		form.eClubNameDefault = CLUB_NAME_DEFAULT;
+		form.eChatNameDefault = CHAT_NAME_DEFAULT;
 	}
 
 	// The formation scene: its menu (found by name), the formation editor.

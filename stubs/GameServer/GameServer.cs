@@ -34,6 +34,12 @@ namespace LocalServer
 		/// <summary>Folder of the master data packs in the URL space of this server.</summary>
 		public const string PACK_FOLDER = "master/";
 
+		/// <summary>
+		/// Folder of the asset bundles in the URL space of this server (the asset root's
+		/// "resources/ast/", as AssetBundleLoader.GetURL builds it).
+		/// </summary>
+		public const string ASSET_FOLDER = "resources/ast/";
+
 		private readonly HttpListener m_listener;
 		private readonly RSA m_rsa;
 		private readonly Api m_api;
@@ -165,6 +171,20 @@ namespace LocalServer
 				}
 				context.Response.ContentType = "application/zip";
 				Write(context.Response, pack);
+				return;
+			}
+
+			// An asset bundle (downloaded with WWW, a plain GET).
+			if (path.StartsWith(ASSET_FOLDER, StringComparison.Ordinal))
+			{
+				byte[] bundle = m_master.GetAssetBundle(path.Substring(ASSET_FOLDER.Length));
+				if (bundle == null)
+				{
+					context.Response.StatusCode = 404;
+					return;
+				}
+				context.Response.ContentType = "application/octet-stream";
+				Write(context.Response, bundle);
 				return;
 			}
 

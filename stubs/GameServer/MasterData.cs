@@ -24,6 +24,22 @@ namespace LocalServer
 		/// <summary>Smallest plain file the client reads as holding data.</summary>
 		private const int MIN_FILE_SIZE = 256;
 
+		/// <summary>
+		/// The tables a new user's region and nationality choice reads before any pack is
+		/// downloaded. The title asks for their versions and, when one differs from the copy it
+		/// holds, sets them up from files in its storage folder that nothing has downloaded at that
+		/// step; it expects the copies the app ships (and restores after clearing its tables) to
+		/// be current. The host ships this server's own files, so they are: they carry the version
+		/// the client gives a bundled table (SHIPPED_VERSION), and a pack leaves them as they are.
+		/// </summary>
+		private static readonly string[] SHIPPED_TABLES = { "regions", "nationalities" };
+
+		/// <summary>The first bytes of an asset bundle file.</summary>
+		private const string BUNDLE_SIGNATURE = "UnityFS";
+
+		/// <summary>The version of a table set up from the app's bundle (ManagerBase.LOCAL_MASTER_VERASION).</summary>
+		private const int SHIPPED_VERSION = 0;
+
 		private readonly List<Dictionary<string, object>> m_versions = new List<Dictionary<string, object>>();
 		private readonly Dictionary<string, List<Dictionary<string, string>>> m_rows = new Dictionary<string, List<Dictionary<string, string>>>();
 		private readonly string m_packName;
@@ -52,7 +68,7 @@ namespace LocalServer
 				string csv = File.Exists(path) ? File.ReadAllText(path) : Header(RowType(managerType));
 				csv = Pad(csv);
 				m_rows[table] = Rows(csv);
-				int version = Version(csv);
+				int version = Array.IndexOf(SHIPPED_TABLES, table) >= 0 ? SHIPPED_VERSION : Version(csv);
 				packHash = Hash(packHash, table + version);
 
 				files[table + "_o0_r0_all"] = csv;
@@ -146,6 +162,35 @@ namespace LocalServer
 			{
 				File.WriteAllBytes(Path.Combine(folder, file.Key), file.Value);
 			}
+		}
+
+		/// <summary>
+		/// The asset bundle at path ("&lt;platform&gt;/&lt;language folder&gt;/&lt;resolution&gt;/
+		/// &lt;file_name&gt;_&lt;appli_version&gt;.unity3d", the name AssetBundleData gives its
+		/// download) when the assetbundles table has that row, or null. Its content is blank: the
+		/// bundle file's signature only, which the client checks before it keeps a download (the
+		/// engine stand-in answers each asset asked of a bundle with a blank placeholder).
+		/// </summary>
+		public byte[] GetAssetBundle(string path)
+		{
+			string name = Path.GetFileName(path);
+			if (!name.EndsWith(AssetBundleLoader.EXTENSION_URL, StringComparison.Ordinal))
+			{
+				return null;
+			}
+			name = name.Substring(0, name.Length - AssetBundleLoader.EXTENSION_URL.Length);
+			List<Dictionary<string, string>> rows;
+			if (m_rows.TryGetValue("assetbundles", out rows))
+			{
+				foreach (Dictionary<string, string> row in rows)
+				{
+					if (row["file_name"] + "_" + row["appli_version"] == name)
+					{
+						return Encoding.ASCII.GetBytes(BUNDLE_SIGNATURE);
+					}
+				}
+			}
+			return null;
 		}
 
 		/// <summary>The pack of that file name, or null.</summary>

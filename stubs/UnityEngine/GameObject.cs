@@ -86,6 +86,8 @@ namespace UnityEngine
 			component.m_gameObject = this;
 			m_components.Add(component);
 			if (m_placeholder) { Placeholders.Fill(component, m_placeholderDepth); }
+			// Missing art: the renderer of a model holds the model's (blank) mesh.
+			if (m_placeholder && component is SkinnedMeshRenderer skin) { skin.sharedMesh = new Mesh(); }
 			EngineHost.ComponentAdded(component);
 			return component;
 		}
