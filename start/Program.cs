@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | show [OBJECT] | help | quit";
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | show [OBJECT] | restart | help | quit";
 
 	public static int Main(string[] args)
 	{
@@ -24,6 +24,11 @@ public static class Program
 			string line;
 			while ((line = Console.ReadLine()) != null && !EngineHost.QuitRequested)
 			{
+				if (line.Trim() == "restart")
+				{
+					Restart(server);
+					continue;
+				}
 				if (!Command(line.Trim()))
 				{
 					break;
@@ -32,6 +37,20 @@ public static class Program
 			EngineHost.Quit();
 		}
 		return 0;
+	}
+
+	/// <summary>
+	/// The app is closed and started again on the same device: the engine quits and forgets its
+	/// objects, the save folder and the server (with the player it knows) stay, and AppRootScene
+	/// wakes again.
+	/// </summary>
+	public static AppRootScene Restart(GameServer server)
+	{
+		EngineHost.Quit();
+		EngineHost.Reset();
+		AppRootScene root = Boot(server);
+		Console.WriteLine("[scene] loaded " + (int)SceneChanger.SceneName.APP_ROOT + " " + SceneChanger.SceneName.APP_ROOT);
+		return root;
 	}
 
 	/// <summary>Points the game at the server, registers the scenes and wakes AppRootScene.</summary>
