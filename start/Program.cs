@@ -24,6 +24,12 @@ public static class Program
 			string line;
 			while ((line = Console.ReadLine()) != null && !EngineHost.QuitRequested)
 			{
+				// A '#' starts a comment (command files).
+				int comment = line.IndexOf('#');
+				if (comment >= 0)
+				{
+					line = line.Substring(0, comment);
+				}
 				if (line.Trim() == "restart")
 				{
 					Restart(server);
@@ -84,7 +90,8 @@ public static class Program
 		NetworkManager.Instance.SetProtocolInfo(server.BaseUrl, server.BaseUrl, server.BaseUrl, server.BaseUrl, "", "");
 	}
 
-	static bool Command(string line)
+	/// <summary>One of the user's commands (run, send, click, type, show); false for quit.</summary>
+	public static bool Command(string line)
 	{
 		string[] words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)

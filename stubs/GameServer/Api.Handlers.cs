@@ -60,6 +60,11 @@ namespace LocalServer
 				return StatusCode.OWNER_NOT_FOUND;
 			}
 			State["session_id"] = Guid.NewGuid().ToString("N");
+			// The day's login bonuses come with its first login, then they are received.
+			reply["login_bonuses"] = State["login_bonuses"];
+			reply["login_specials"] = State["login_specials"];
+			State["login_bonuses"] = null;
+			State["login_specials"] = null;
 			return StatusCode.SUCCESS;
 		}
 
@@ -127,6 +132,46 @@ namespace LocalServer
 		private StatusCode SaveUserNickname(IDictionary request, Dictionary<string, object> reply)
 		{
 			State.User["nickname_id"] = PlayerState.Long(request, "id");
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The password that moves the account to another device (change_user_terminal).</summary>
+		private StatusCode SaveUserPassword(IDictionary request, Dictionary<string, object> reply)
+		{
+			State["password"] = request["password"];
+			reply["terminal_changed_at"] = State["terminal_changed_at"];
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Moves the account to the requesting device when the invitation id names the player and
+		/// the password is the one it saved: the reply lists the account (DivisionUser fields) and
+		/// its division.
+		/// </summary>
+		private StatusCode ChangeUserTerminal(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (!State.Registered || PlayerState.Long(request, "invitation_id") != PlayerState.Long(State.User, "invitation_id"))
+			{
+				return StatusCode.OWNER_NOT_FOUND;
+			}
+			if (State["password"] == null || !State["password"].Equals(request["password"]))
+			{
+				return StatusCode.TERMINAL_CHANGE_USER_PASSWORD_IS_NOT_CORRECT;
+			}
+			State["uuid"] = request["uuid"];
+			State["terminal_changed_at"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			Dictionary<string, object> account = new Dictionary<string, object>();
+			foreach (System.Reflection.FieldInfo field in typeof(DivisionUser).GetFields())
+			{
+				if (State.User.Contains(field.Name))
+				{
+					account[field.Name] = State.User[field.Name];
+				}
+			}
+			reply["terminal_changed_at"] = State["terminal_changed_at"];
+			reply["password_banned_at"] = null;
+			reply["user_list"] = new List<object> { account };
+			reply["division_list"] = new List<object> { State.User["division_id"] };
 			return StatusCode.SUCCESS;
 		}
 

@@ -191,9 +191,9 @@ namespace LocalServer
 			On(ApiType.GetUserGuildCupHelperSetting, "helpers,guild,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5");
 
 			// Device change and SNS.
-			On(ApiType.ChangeUserTerminal, "terminal_changed_at,password_banned_at,user_list,division_list");
+			On(ApiType.ChangeUserTerminal, "terminal_changed_at,password_banned_at,user_list,division_list", ChangeUserTerminal);
 			On(ApiType.SocialChangeUserTerminal, "terminal_changed_at,password_banned_at,user_list,division_list");
-			On(ApiType.SaveUserPassword, "terminal_changed_at");
+			On(ApiType.SaveUserPassword, "terminal_changed_at", SaveUserPassword);
 			On(ApiType.SocialUserInfo, "user_list");
 			On(ApiType.SocialUserLoginCheck, "user_social_logins,sns_type,is_alive");
 			On(ApiType.GetSocialFriendships, "total_count,is_sns_friend_count,sns_friends,sns_friend_award");
