@@ -135,7 +135,9 @@ public static class Program
 			}
 			else
 			{
-				input.text = line.Substring(line.IndexOf(words[1], StringComparison.Ordinal) + words[1].Length).Trim();
+				// The text is the rest of the line after one space (it may hold spaces of its own).
+				int start = line.IndexOf(words[1], StringComparison.Ordinal) + words[1].Length + 1;
+				input.text = start < line.Length ? line.Substring(start) : "";
 			}
 			EngineHost.RunFrame();
 			break;

@@ -20,7 +20,7 @@ public class LoginTests
 			Assert.Equal(2, SaveDataManager.Data.region_id);
 
 			TitleSteps.Send("e_AgreementWindow", "OnButtonClickAgree");
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.OPENING_DEMO_00)));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.OPENING_DEMO_00));
 			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_SAVE_USE_AGREEMENT"), (long)host.Server.State.User["tutorial_status"]);
 		}
 	}

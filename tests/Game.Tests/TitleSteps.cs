@@ -35,6 +35,12 @@ static class TitleSteps
 		host.RunUntil(() => ++frame > count);
 	}
 
+	/// <summary>Runs until the scene is the current one and its change has ended (fades included).</summary>
+	public static bool WaitForScene(GameHost host, SceneChanger.SceneName scene)
+	{
+		return host.RunUntil(() => SceneChanger.Instance.GetNowScene() == scene && !SceneChanger.Instance.IsSceneChanging);
+	}
+
 	/// <summary>The text on an active object, or null.</summary>
 	public static string TextOf(string target)
 	{
@@ -80,7 +86,7 @@ static class TitleSteps
 		Start();
 		Assert.True(host.RunUntil(() => GameObject.Find("e_AgreementWindow") != null));
 		Send("e_AgreementWindow", "OnButtonClickAgree");
-		Assert.True(host.RunUntil(() => SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.OPENING_DEMO_00)));
+		Assert.True(WaitForScene(host, SceneChanger.SceneName.OPENING_DEMO_00));
 	}
 
 	/// <summary>

@@ -1,0 +1,77 @@
+using UnityEngine;
+using Xunit;
+
+public class OpeningTests
+{
+	// The opening skipped to the contract scene; its form: city, hometown, club name (confirm window).
+	static void FillTheForm(GameHost host, string clubName)
+	{
+		TitleSteps.NewPlayerToOpening(host);
+		// The clip's event that arms the skip, then the skip.
+		TitleSteps.Send("e_AnimatorTimelineEditorEvent", "SetChangeSceneIfInput", "OpeningDemo05");
+		TitleSteps.Send("OPENING_DEMO_00", "OnClickSkip");
+		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.OPENING_DEMO_05));
+		foreach (string step in new[] { "OnButtonClickCity", "OnButtonClickHometown" })
+		{
+			TitleSteps.Send("OpeningDemo06", step);
+			TitleSteps.Frames(host);
+			TitleSteps.Send("DialogSelectWindow(Clone)", "OnButtonClickOk");
+			Assert.True(host.RunUntil(() => GameObject.Find("DialogSelectWindow(Clone)") == null));
+		}
+		TitleSteps.Type("eInputClubNameText", clubName);
+		TitleSteps.Send("OpeningDemo06", "OnInputTextClubNameEnd");
+		TitleSteps.Send("OpeningDemo06", "OnButtonClickOk");
+	}
+
+	// Sign-up: the form's club name reaches the server, which moves the player to the sign-up step;
+	// leaving the opening, the title takes the player to TOP with that club.
+	[Fact]
+	public void SignUpNamesTheClubAndTheNewPlayerReachesTop()
+	{
+		using (GameHost host = new GameHost())
+		{
+			FillTheForm(host, "Riverside FC");
+			Assert.Equal("Club: Riverside FC", TitleSteps.TextOf("eDialogClubNameText"));
+			TitleSteps.Send("OpeningDemo06", "OnButtonYes");
+			Assert.True(host.RunUntil(() => "Riverside FC".Equals(host.Server.State.User["club_name"])));
+			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_SIGN_UP"), (long)host.Server.State.User["tutorial_status"]);
+			Assert.Equal(2L, (long)host.Server.State.User["hometown_id"]);
+
+			TitleSteps.Frames(host);
+			TitleSteps.Send("OPENING_DEMO_05", "OnClickSkip");
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") == "Riverside FC"));
+			Assert.True(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.TOP));
+		}
+	}
+
+	// A blank club name (spaces only): the form refuses it before anything is sent.
+	[Fact]
+	public void ABlankClubNameIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			FillTheForm(host, "   ");
+			Assert.True(host.RunUntil(() => TitleSteps.DialogMessage("DialogBase") != null));
+			Assert.Equal("This name cannot be used.", TitleSteps.DialogMessage("DialogBase"));
+			Assert.Null(GameObject.Find("eDialogObj"));
+			Assert.Equal("", host.Server.State.User["club_name"]);
+		}
+	}
+
+	// The club name's length: LENGTH_CLUB_NAME (16) full-width characters, a half-width one
+	// counting half; line breaks are removed.
+	[Theory]
+	[InlineData("Riverside FC", "Riverside FC")]
+	[InlineData("ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789", "ABCDEFGHIJKLMNOPQRSTUVWXYZ012345")]
+	[InlineData("ＦＣ東京ＦＣ東京ＦＣ東京ＦＣ東京ＦＣ", "ＦＣ東京ＦＣ東京ＦＣ東京ＦＣ東京")]
+	[InlineData("River\nside", "Riverside")]
+	public void ClubNamesAreCutToTheirLength(string typed, string kept)
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Boot();
+			Assert.True(host.RunUntil(() => GameConstantDataManager.IsSetup()));
+			Assert.Equal(kept, GameCommonManager.ConvertClubNameString(typed));
+		}
+	}
+}
