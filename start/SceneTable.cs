@@ -2,6 +2,7 @@
 // root class that registers it with SetSceneObject. Scenes with no such class are left out (README).
 // A scene's SceneFile sets what its scene file holds that blank placeholders do not (run before Awake).
 using System;
+using System.Reflection;
 using UnityEngine;
 
 public static class SceneTable
@@ -80,7 +81,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_04, typeof(OpeningDemo04Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene), OpeningDemo05SceneFile),
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
-		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene)),
+		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene), LoginBonusSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene)),
@@ -121,6 +122,32 @@ public static class SceneTable
 		}
 		form.eClubNameDefault = CLUB_NAME_DEFAULT;
 		form.eChatNameDefault = CHAT_NAME_DEFAULT;
+	}
+
+	// The login bonus scene: its bonus window's parts (the bonus panels and the assistant's window) with
+	// what they hold, and the window's link back to the scene.
+	static void LoginBonusSceneFile(MonoBehaviour root)
+	{
+		WireParts(((LoginBonusScene)root).eLoginBonusWindow, root);
+	}
+
+	// A part of a scene (a script on one of its objects) whose own parts are scripts: each of those is a
+	// filled object of the scene (the blanks of a blank go no deeper), a link to the scene's root is the root.
+	static void WireParts(MonoBehaviour part, MonoBehaviour root)
+	{
+		foreach (FieldInfo field in part.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (!typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) || field.FieldType.Assembly != part.GetType().Assembly)
+			{
+				continue;
+			}
+			MonoBehaviour blank = (MonoBehaviour)field.GetValue(part);
+			if (blank != null)
+			{
+				UnityEngine.Object.DestroyImmediate(blank.gameObject);
+			}
+			field.SetValue(part, field.FieldType.IsInstanceOfType(root) ? root : EngineHost.CreatePlaceholder(field.Name, root.transform).AddComponent(field.FieldType));
+		}
 	}
 
 	// The formation scene: its menu (found by name), the formation editor.

@@ -814,6 +814,7 @@ public partial class GameStateManager : MonoBehaviour
 		if (login_bonus_all != null && login_bonus_all.IsTodayFirstPlay()) {
 			SaveDataManager.Data.m_LoginCupNotice = false;
 			SaveDataManager.Save();
+			IsUnreceivedLoginBonus = true;
 		}
 		// ローカル通知サービスを初期化する
 		LocalNotificationInitialize(user_data);

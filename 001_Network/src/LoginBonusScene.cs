@@ -80,6 +80,13 @@ public class LoginBonusScene : SceneBaseInMenuCommon
 		makeSteps();
 		m_stepIndex = 0;
 		m_isEnd = false;
+	}
+
+	// The bonus window hides its screens when it is enabled, so the first bonus is shown once the
+	// scene is active.
+	protected override void afterInit()
+	{
+		base.afterInit();
 		showStep();
 	}
 
@@ -146,13 +153,14 @@ public class LoginBonusScene : SceneBaseInMenuCommon
 		m_steps.Add(step);
 	}
 
-	// 次のボーナスを表示する（なければトップへ）
+	// 次のボーナスを表示する（なければ受け取り済みにしてトップへ）
 	private void showStep()
 	{
 		if (m_stepIndex >= m_steps.Count)
 		{
 			m_isEnd = true;
 			mLoginBonusAll = null;
+			GameStateManager.IsUnreceivedLoginBonus = false;
 			SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TOP, true);
 			return;
 		}

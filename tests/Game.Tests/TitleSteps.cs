@@ -36,9 +36,9 @@ static class TitleSteps
 	}
 
 	/// <summary>Runs until the scene is the current one and its change has ended (fades included).</summary>
-	public static bool WaitForScene(GameHost host, SceneChanger.SceneName scene)
+	public static bool WaitForScene(GameHost host, SceneChanger.SceneName scene, int seconds = 60)
 	{
-		return host.RunUntil(() => SceneChanger.Instance.GetNowScene() == scene && !SceneChanger.Instance.IsSceneChanging);
+		return host.RunUntil(() => SceneChanger.Instance.GetNowScene() == scene && !SceneChanger.Instance.IsSceneChanging, seconds);
 	}
 
 	/// <summary>The text on an active object, or null.</summary>

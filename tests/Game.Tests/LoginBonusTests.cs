@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class LoginBonusTests
+{
+	// The day's bonus the server holds for the player: day 1 of five, two coaches (items.csv 301).
+	static Dictionary<string, object> DayOneBonus()
+	{
+		return new Dictionary<string, object> {
+			{ "get_login_bonus_day", 1L },
+			{ "login_bonus_five_days", new List<object> {
+				new Dictionary<string, object> {
+					{ "login_day", 1L },
+					{ "login_bonus_items", new List<object> {
+						new Dictionary<string, object> { { "target_type", 1L }, { "target_value", 301L }, { "cnt", 2L } },
+					} },
+				},
+			} },
+		};
+	}
+
+	// The first login of the day brings the bonus: the login bonus scene shows it, and a tap on
+	// the assistant's window goes on to TOP.
+	[Fact]
+	public void TheDaysFirstLoginShowsTheBonusThenTop()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State["login_bonuses"] = DayOneBonus();
+			TitleSteps.ExistingPlayerLogsIn(host);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LOGIN_BONUS));
+			Assert.Null(host.Server.State["login_bonuses"]);
+			Assert.Equal("Here is today's login bonus.", TitleSteps.TextOf("eSecretaryWindow/eSecretaryText"));
+			// The assistant's pages (the bonus, then its items): a tap on the window for each.
+			int frame = 0;
+			Assert.True(host.RunUntil(() =>
+			{
+				if (++frame % 30 == 0 && GameObject.Find("eSecretaryWindow") != null)
+				{
+					TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
+				}
+				return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP;
+			}));
+		}
+	}
+
+	// A later login the same day: the bonus was received, the login goes straight to TOP.
+	[Fact]
+	public void ALaterLoginTheSameDayHasNoBonus()
+	{
+		using (GameHost host = new GameHost())
+		{
+			TitleSteps.ExistingPlayerLogsIn(host);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			Assert.False(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.LOGIN_BONUS));
+		}
+	}
+}
