@@ -90,10 +90,10 @@ static class TitleSteps
 	}
 
 	/// <summary>
-	/// The player as another device left it: signed up and through the tutorial, English, in the
-	/// United Kingdom, with a transfer password saved.
+	/// The player as another device left it: signed up and through the tutorial (or at the step
+	/// named), English, in the United Kingdom, with a transfer password saved.
 	/// </summary>
-	public static void PlayerOnOldDevice(GameServer server)
+	public static void PlayerOnOldDevice(GameServer server, string tutorialStep = "TUTORIAL_STATUS_COMPLETE")
 	{
 		server.State.Registered = true;
 		server.State["password"] = PASSWORD;
@@ -103,7 +103,7 @@ static class TitleSteps
 		server.State.User["region_id"] = 2L;
 		server.State.User["nationality_id"] = 2L;
 		server.State.User["hometown_id"] = 2L;
-		server.State.User["tutorial_status"] = TutorialId("TUTORIAL_STATUS_COMPLETE");
+		server.State.User["tutorial_status"] = TutorialId(tutorialStep);
 	}
 
 	/// <summary>
@@ -123,9 +123,9 @@ static class TitleSteps
 	}
 
 	/// <summary>The existing player moved to this device and logged in: the first scene after login.</summary>
-	public static void ExistingPlayerLogsIn(GameHost host)
+	public static void ExistingPlayerLogsIn(GameHost host, string tutorialStep = "TUTORIAL_STATUS_COMPLETE")
 	{
-		PlayerOnOldDevice(host.Server);
+		PlayerOnOldDevice(host.Server, tutorialStep);
 		TransferTo(host, host.Server.State.User["invitation_id"].ToString(), PASSWORD);
 		Send("DialogBase(Clone)", "OnButtonClickOk");
 		Assert.True(host.RunUntil(() => GameObject.Find("e_LoginDeviceChangeView") == null));

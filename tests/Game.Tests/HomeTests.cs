@@ -1,0 +1,84 @@
+using UnityEngine;
+using Xunit;
+
+public class HomeTests
+{
+	// The existing player logged in on this device and waiting at TOP, its menus ready.
+	static void ToTop(GameHost host, string tutorialStep = "TUTORIAL_STATUS_COMPLETE")
+	{
+		TitleSteps.ExistingPlayerLogsIn(host, tutorialStep);
+		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+		Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") != null));
+	}
+
+	// Point regeneration: a match point short of the club level's 11, due back in 2 seconds; the
+	// header shows it come back.
+	[Fact]
+	public void MatchPointsComeBackOverTime()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["match_point"] = 9L;
+			host.Server.State.User["seconds_to_recover_match_point"] = 2L + 300L;
+			ToTop(host);
+			Assert.Equal("Match points 9/11", TitleSteps.TextOf("MenuCommon(Clone)/e_GameText"));
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_GameText") == "Match points 10/11", 10));
+			// Full is full: the training points, at their maximum, stay there.
+			Assert.Equal("Training points 10/11", TitleSteps.TextOf("MenuCommon(Clone)/e_TrainingText"));
+		}
+	}
+
+	// Badges: TOP asks the server for them; the present box shows how many presents wait, at
+	// most 999.
+	[Theory]
+	[InlineData(2L, "2")]
+	[InlineData(1200L, "999")]
+	public void ThePresentBadgeCountsThePresents(long presents, string shown)
+	{
+		using (GameHost host = new GameHost())
+		{
+			((System.Collections.IDictionary)host.Server.State["badges"])["user_box_cnt"] = presents;
+			ToTop(host);
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("Box_Text") == shown, 10));
+		}
+	}
+
+	// A locked menu: the cup, before the career's excellence area is cleared, only says why; no
+	// request goes out and TOP stays.
+	[Fact]
+	public void ALockedCupOnlySaysWhy()
+	{
+		using (GameHost host = new GameHost())
+		{
+			// The career's senior area is cleared, its excellence area not yet.
+			ToTop(host, "TUTORIAL_STATUS_SENIOR_AREA_END");
+			TitleSteps.Frames(host);
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.GAME);
+			// The game menu's opening animation ends (its clip's event).
+			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.GAME + "]/animCtrl", "OnAnimationFinish");
+			// The first tap brings the cup's panel to the middle, the next one opens it.
+			int frame = 0;
+			Assert.True(host.RunUntil(() =>
+			{
+				if (++frame % 30 == 0)
+				{
+					TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickGame", (int)MenuCommon.SUBMENU_GAME_PANELS.CUP);
+				}
+				return TitleSteps.DialogMessage("DialogBase") != null;
+			}, 10));
+			Assert.Equal("Go further in your career to open this.", TitleSteps.DialogMessage("DialogBase"));
+			Assert.Equal(SceneChanger.SceneName.TOP, SceneChanger.Instance.GetNowScene());
+		}
+	}
+
+	// The attract demo: TOP left alone starts it (its start time is 0 in the scene).
+	[Fact]
+	public void TopLeftAloneStartsTheAttractDemo()
+	{
+		using (GameHost host = new GameHost())
+		{
+			ToTop(host);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.ADVERTISE_2D), 20));
+		}
+	}
+}
