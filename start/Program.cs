@@ -35,7 +35,8 @@ public static class Program
 					Restart(server);
 					continue;
 				}
-				if (!Command(line.Trim()))
+				// (Trailing spaces stay: they may be typed text.)
+				if (!Command(line.TrimStart()))
 				{
 					break;
 				}

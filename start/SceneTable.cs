@@ -108,8 +108,8 @@ public static class SceneTable
 		title.e_Language.AddComponent<LanguageWindow>();
 	}
 
-	// The contract scene: the sign-up form (its written oath) with a mask over each step, the default
-	// names its name fields offer, and the form's confirm window, which waits inactive.
+	// The contract scene: the sign-up form (its written oath) with a mask over each step and the default
+	// names its name fields offer.
 	const string CLUB_NAME_DEFAULT = "New Club";
 	const string CHAT_NAME_DEFAULT = "Manager";
 
