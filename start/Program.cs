@@ -24,11 +24,11 @@ public static class Program
 			string line;
 			while ((line = Console.ReadLine()) != null && !EngineHost.QuitRequested)
 			{
-				// A '#' starts a comment (command files).
+				// A '#' starts a comment (command files), with the spaces before it.
 				int comment = line.IndexOf('#');
 				if (comment >= 0)
 				{
-					line = line.Substring(0, comment);
+					line = line.Substring(0, comment).TrimEnd();
 				}
 				if (line.Trim() == "restart")
 				{
