@@ -59,18 +59,27 @@ public static class PrefabTable
 	}
 
 	// The dialog manager: its dialog canvases (found by these names), each drawn by its camera, and the
-	// prefabs of the dialogs that need their content (the others are blank).
+	// path of each dialog's prefab (the path names the dialog objects, e.g. "DialogSelectWindow(Clone)");
+	// the prefabs of the dialogs that need their content are built here, the others are blank.
 	static readonly string[] DIALOG_CANVASES = { "CanvasDialog", "CanvasError", "CanvasBackDialog", "CanvasSecretary", "CanvasSkillDialog" };
-	const string ACHIEVEMENT_LIST = "Common/GUI/DialogAchievementList";
+	const string DIALOG_FOLDER = "Common/GUI/";
+	const string DIALOG_FIELD = "e_Prefab";
+	const string ACHIEVEMENT_LIST = DIALOG_FOLDER + "DialogAchievementList";
 
 	static void DialogManagerPrefab(GameObject prefab)
 	{
 		DialogManager manager = prefab.AddComponent<DialogManager>();
-		manager.e_PrefabDialogAchievementList = ACHIEVEMENT_LIST;
 		foreach (string name in DIALOG_CANVASES)
 		{
 			GameObject canvas = EngineHost.CreatePlaceholder(name, prefab.transform);
 			canvas.AddComponent<Canvas>().worldCamera = EngineHost.CreatePlaceholder("Camera", canvas.transform).AddComponent<Camera>();
+		}
+		foreach (System.Reflection.FieldInfo field in typeof(DialogManager).GetFields())
+		{
+			if (field.FieldType == typeof(string) && field.Name.StartsWith(DIALOG_FIELD, StringComparison.Ordinal))
+			{
+				field.SetValue(manager, DIALOG_FOLDER + field.Name.Substring(DIALOG_FIELD.Length));
+			}
 		}
 	}
 

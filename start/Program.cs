@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | show [OBJECT] | help | quit";
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | show [OBJECT] | restart | help | quit";
 
 	public static int Main(string[] args)
 	{
@@ -24,7 +24,19 @@ public static class Program
 			string line;
 			while ((line = Console.ReadLine()) != null && !EngineHost.QuitRequested)
 			{
-				if (!Command(line.Trim()))
+				// A '#' starts a comment (command files), with the spaces before it.
+				int comment = line.IndexOf('#');
+				if (comment >= 0)
+				{
+					line = line.Substring(0, comment).TrimEnd();
+				}
+				if (line.Trim() == "restart")
+				{
+					Restart(server);
+					continue;
+				}
+				// (Trailing spaces stay: they may be typed text.)
+				if (!Command(line.TrimStart()))
 				{
 					break;
 				}
@@ -32,6 +44,20 @@ public static class Program
 			EngineHost.Quit();
 		}
 		return 0;
+	}
+
+	/// <summary>
+	/// The app is closed and started again on the same device: the engine quits and forgets its
+	/// objects, the save folder and the server (with the player it knows) stay, and AppRootScene
+	/// wakes again.
+	/// </summary>
+	public static AppRootScene Restart(GameServer server)
+	{
+		EngineHost.Quit();
+		EngineHost.Reset();
+		AppRootScene root = Boot(server);
+		Console.WriteLine("[scene] loaded " + (int)SceneChanger.SceneName.APP_ROOT + " " + SceneChanger.SceneName.APP_ROOT);
+		return root;
 	}
 
 	/// <summary>Points the game at the server, registers the scenes and wakes AppRootScene.</summary>
@@ -65,7 +91,8 @@ public static class Program
 		NetworkManager.Instance.SetProtocolInfo(server.BaseUrl, server.BaseUrl, server.BaseUrl, server.BaseUrl, "", "");
 	}
 
-	static bool Command(string line)
+	/// <summary>One of the user's commands (run, send, click, type, show); false for quit.</summary>
+	public static bool Command(string line)
 	{
 		string[] words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
@@ -96,6 +123,22 @@ public static class Program
 			else if (words.Length > 2)
 			{
 				target.SendMessage(words[2]);
+			}
+			EngineHost.RunFrame();
+			break;
+		case "type":
+			// Typing into an input field: its text (what its end-edit wiring then reads).
+			GameObject field = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			InputField input = field != null ? field.GetComponent<InputField>() : null;
+			if (input == null)
+			{
+				Console.WriteLine("no input field " + (words.Length > 1 ? words[1] : ""));
+			}
+			else
+			{
+				// The text is the rest of the line after one space (it may hold spaces of its own).
+				int start = line.IndexOf(words[1], StringComparison.Ordinal) + words[1].Length + 1;
+				input.text = start < line.Length ? line.Substring(start) : "";
 			}
 			EngineHost.RunFrame();
 			break;

@@ -2,6 +2,7 @@
 // root class that registers it with SetSceneObject. Scenes with no such class are left out (README).
 // A scene's SceneFile sets what its scene file holds that blank placeholders do not (run before Awake).
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -79,9 +80,9 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_02B, typeof(OpeningDemo02BScene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_03, typeof(OpeningDemo03Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_04, typeof(OpeningDemo04Scene)),
-		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene)),
+		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene), OpeningDemo05SceneFile),
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
-		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene)),
+		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene), LoginBonusSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene)),
@@ -99,11 +100,50 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
 	};
 
-	// The title scene: the account-link dialog waits inactive until the device-change button opens it.
+	// The title scene: the account-link dialog waits inactive until the device-change button opens it;
+	// the language window holds the language buttons' script.
 	static void TitleSceneFile(MonoBehaviour root)
 	{
 		TitleScene title = (TitleScene)root;
 		title.e_SNSDeviceSelect.gameObject.SetActive(false);
+		title.e_Language.AddComponent<LanguageWindow>();
+	}
+
+	// The contract scene: the sign-up form (its written oath) with a mask over each step and the default
+	// names its name fields offer.
+	const string CLUB_NAME_DEFAULT = "New Club";
+	const string CHAT_NAME_DEFAULT = "Manager";
+
+	static void OpeningDemo05SceneFile(MonoBehaviour root)
+	{
+		OpeningDemo06Scene form = EngineHost.CreatePlaceholder("OpeningDemo06", root.transform).AddComponent<OpeningDemo06Scene>();
+		for (int i = 0; i < form.eMaskObj.Length; i++)
+		{
+			form.eMaskObj[i] = EngineHost.CreatePlaceholder("eMaskObj[" + i + "]", form.transform);
+		}
+		form.eClubNameDefault = CLUB_NAME_DEFAULT;
+		form.eChatNameDefault = CHAT_NAME_DEFAULT;
+	}
+
+	// The login bonus scene: its bonus window's parts (the bonus panels and the assistant's window) with
+	// what they hold.
+	static void LoginBonusSceneFile(MonoBehaviour root)
+	{
+		WireParts(((LoginBonusScene)root).eLoginBonusWindow, root);
+	}
+
+	// A part of a scene (a script on one of its objects) whose own parts are scripts: each of those is
+	// filled as an object of the scene (a link to the scene's root is the root already).
+	static void WireParts(MonoBehaviour part, MonoBehaviour root)
+	{
+		foreach (FieldInfo field in part.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && field.FieldType.Assembly == part.GetType().Assembly
+				&& field.GetValue(part) is MonoBehaviour inner && inner != root)
+			{
+				EngineHost.WireParts(inner);
+			}
+		}
 	}
 
 	// The trade scene: the templates of the trade's condition rows hold their script and its parts.

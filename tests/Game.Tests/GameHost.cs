@@ -22,13 +22,19 @@ public sealed class GameHost : IDisposable
 		EngineHost.Reset();
 		EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		// The game's own state that a new process starts without (the engine's objects went with
-		// its reset): the sound not yet loaded, no user, tables from the server, no button locked.
+		// its reset): the sound not yet loaded, no user, tables from the server, no button locked, the chat
+		// closed.
 		Sound.mIsSoundLoad = false;
 		GameStateManager.mUserData = new GameStateParam<UserData>();
 		DataBase.DataDefine.IsUseLocal = false;
-		// (The button lock is internal to the game's assembly.)
-		typeof(GameStateManager).Assembly.GetType("ButtonExclusiveControl").GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		SetStatic(typeof(GameStateManager).Assembly.GetType("ButtonExclusiveControl"), "m_Instance", null);
+		SetStatic(typeof(ChatWindow), "m_isChatOpen", false);
 		Server = GameServer.Start();
+	}
+
+	static void SetStatic(Type type, string field, object value)
+	{
+		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 	}
 
 	/// <summary>The start's own boot: the host's part, then AppRootScene wakes.</summary>
