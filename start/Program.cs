@@ -3,6 +3,7 @@
 // table, creates AppRootScene, and then runs frames while it reads the user's commands.
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using LocalServer;
 using UnityEngine;
@@ -54,10 +55,31 @@ public static class Program
 	public static AppRootScene Restart(GameServer server)
 	{
 		EngineHost.Quit();
-		EngineHost.Reset();
+		NewProcess();
 		AppRootScene root = Boot(server);
 		Console.WriteLine("[scene] loaded " + (int)SceneChanger.SceneName.APP_ROOT + " " + SceneChanger.SceneName.APP_ROOT);
 		return root;
+	}
+
+	/// <summary>
+	/// What a new process of the app starts without: the engine's objects, and the game's own static
+	/// state that outlives them here (the sound loaded, the user, tables read locally, a button lock,
+	/// an open chat).
+	/// </summary>
+	public static void NewProcess()
+	{
+		EngineHost.Reset();
+		Sound.mIsSoundLoad = false;
+		GameStateManager.mUserData = new GameStateParam<UserData>();
+		DataBase.DataDefine.IsUseLocal = false;
+		// (The button lock is internal to the game's assembly.)
+		SetStatic(typeof(GameStateManager).Assembly.GetType("ButtonExclusiveControl"), "m_Instance", null);
+		SetStatic(typeof(ChatWindow), "m_isChatOpen", false);
+	}
+
+	static void SetStatic(Type type, string field, object value)
+	{
+		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 	}
 
 	/// <summary>Points the game at the server, registers the scenes and wakes AppRootScene.</summary>

@@ -1,6 +1,6 @@
 // Stand-in of the engine (UnityEngine): the Android bridge. There is no device and no Java here: every
-// call answers nothing (null, 0, false or the type's default) and throws nothing; the host is told of
-// each call on an object (EngineHost.AndroidCall).
+// call answers nothing (a blank Java object where the answer is one, else null, 0, false or the type's
+// default) and throws nothing; the host is told of each call on an object (EngineHost.AndroidCall).
 using System;
 
 namespace UnityEngine
@@ -12,14 +12,20 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { m_className = className; }
 
 		public void Call(string methodName, params object[] args) { EngineHost.RaiseAndroidCall(m_className, methodName, args); }
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { EngineHost.RaiseAndroidCall(m_className, methodName, args); return default(ReturnType); }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args) { EngineHost.RaiseAndroidCall(m_className, methodName, args); return Blank<ReturnType>(methodName); }
 		public void CallStatic(string methodName, params object[] args) { }
-		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
-		public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
-		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return Blank<ReturnType>(methodName); }
+		public FieldType Get<FieldType>(string fieldName) { return Blank<FieldType>(fieldName); }
+		public FieldType GetStatic<FieldType>(string fieldName) { return Blank<FieldType>(fieldName); }
 		public IntPtr GetRawClass() { return IntPtr.Zero; }
 		public IntPtr GetRawObject() { return IntPtr.Zero; }
 		public void Dispose() { }
+
+		// A Java object that answers nothing, where the answer is one (named after the member it came from).
+		static T Blank<T>(string member)
+		{
+			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(member) : default(T);
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -5,7 +5,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using LocalServer;
 using Network;
 using UnityEngine;
@@ -19,22 +18,9 @@ public sealed class GameHost : IDisposable
 
 	public GameHost()
 	{
-		EngineHost.Reset();
+		Program.NewProcess();
 		EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		// The game's own state that a new process starts without (the engine's objects went with
-		// its reset): the sound not yet loaded, no user, tables from the server, no button locked, the chat
-		// closed.
-		Sound.mIsSoundLoad = false;
-		GameStateManager.mUserData = new GameStateParam<UserData>();
-		DataBase.DataDefine.IsUseLocal = false;
-		SetStatic(typeof(GameStateManager).Assembly.GetType("ButtonExclusiveControl"), "m_Instance", null);
-		SetStatic(typeof(ChatWindow), "m_isChatOpen", false);
 		Server = GameServer.Start();
-	}
-
-	static void SetStatic(Type type, string field, object value)
-	{
-		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 	}
 
 	/// <summary>The start's own boot: the host's part, then AppRootScene wakes.</summary>

@@ -73,20 +73,16 @@ namespace Miladex.Bfb.InAppPurchase
 		private static IapManager s_instance;
 
 		/// <summary>
-		/// The store's manager, made on first use. Google Play is the only store of this build; its
-		/// manager reads the Java activity, so like the other Java bridges it exists on Android
-		/// only (elsewhere there is no store and this is null).
+		/// The store's manager, made on first use. Google Play is the only store of this build.
 		/// </summary>
 		public static IapManager Instance
 		{
 			get
 			{
-#if UNITY_ANDROID
 				if (s_instance == null)
 				{
 					s_instance = new AndroidGooglePlayIapManager();
 				}
-#endif
 				return s_instance;
 			}
 		}
