@@ -8,6 +8,7 @@ public class ShopTests
 {
 	const int COACH_SET = 1;		// shop item: one coach (301) for 500 game points
 	const int COACH = 301;
+	const int COIN_PACK = 0;		// a coin pack's button holds no shop item
 
 	// Buy: the item tab lists the shop's items; a coach bought for game points joins the stacks.
 	[Fact]
@@ -45,22 +46,19 @@ public class ShopTests
 		}
 	}
 
-	// Paid coins: a store receipt handed on as InAppPurchaseManager.OnPurchased does is refused by the
-	// server (no store here checks receipts), so no coins arrive. The store itself is absent on this
-	// build (IapManager.Instance is null off Android), so the request is sent as that handler sends it.
+	// Paid coins: the coin tab settles the store's leftovers (RECOVERY) and lists the coin packs; a
+	// pack bought where the store cannot take payments ends in the shop's purchase error, and no
+	// coins arrive.
 	[Fact]
 	public void PaidCoinPurchaseIsNotCredited()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			Network.MessagePurchaseMoneyGoogleplay purchase = new Network.MessagePurchaseMoneyGoogleplay(
-				message => true, "{\"orderId\":\"test\"}", "signature");
-			purchase.Send();
-			Assert.True(host.RunUntil(() => purchase.IsFinished, 10));
-			Assert.False(purchase.IsSuccess);
-			Assert.Equal(Network.StatusCode.INVALID_TRANSACTION_PARAM, purchase.Status);
-			Assert.Null(purchase.mIapShopItemAdditions);
+			ItemManager.GetInstance().ItemShop(ItemShopDialog.DrawType.BELLEVO_POINT, 0, ok => { });
+			ShopButton(host, COIN_PACK).OnButtonClick();
+			host.Dialog<ItemDialog>().OnButtonClickPurchase();
+			host.WaitDialog(string.Format(TextDataManager.Change("MSG_ERROR_89"), (int)InAppPurchaseManager.ERROR_TYPE.E_UNKNOWN));
 			Assert.Equal(0L, GameStateManager.mUserData.mValue.toll_money);
 			Assert.Equal(0L, LocalServer.PlayerState.Long(host.Server.State.User, "toll_money"));
 		}
