@@ -23,7 +23,7 @@ public static class SceneTable
 	{
 		new Entry(SceneChanger.SceneName.TITLE, typeof(TitleScene), TitleSceneFile),
 		new Entry(SceneChanger.SceneName.TOP, typeof(TopScene)),
-		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene)),
+		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene), CupSceneFile),
 		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene)),
 		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene), CoachingSceneFile),
 		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene), StudyAbroadSceneFile),
@@ -285,5 +285,30 @@ public static class SceneTable
 		{
 			EngineHost.CreatePlaceholder(canvas, root.transform);
 		}
+	}
+
+	// The cup scene: the campaign telops of its top and the four phase panels of its phase screen
+	// (e_cupObjAll[9]), found by name, with their parts; the menu screen's panel (e_cupObjAll[10])
+	// with its parts and its 21 texts (the code indexes them); the stats window is the stats screen's
+	// object (e_cupObjAll[16]), hidden until a match's stats show; the phase guide's tap cursor waits
+	// hidden until the guide shows it.
+	static void CupSceneFile(MonoBehaviour root)
+	{
+		CupScene cup = (CupScene)root;
+		cup.e_tutorialPhaseTapCorsor.SetActive(false);
+		cup.e_statsWindowManager.gameObject.SetActive(false);
+		cup.e_cupObjAll[16].baseObj = cup.e_statsWindowManager.gameObject;
+		Transform top = cup.e_cupObjAll[0].baseObj.transform;
+		foreach (string telop in new[] { "Campaign", "CampaignStretch" })
+		{
+			EngineHost.WireParts(top.Find(telop).gameObject.AddComponent<CampaignTelopScroll>());
+		}
+		for (int i = 1; i <= 4; i++)
+		{
+			EngineHost.WireParts(EngineHost.CreatePlaceholder("CupPhasePanel" + i, cup.e_cupObjAll[9].scrollObjChild.transform).AddComponent<CupTopPanel>());
+		}
+		CupMenuPanel menu = cup.e_cupObjAll[10].scrollObjChild.AddComponent<CupMenuPanel>();
+		menu.e_TextObjAll = new GameObject[21];
+		EngineHost.WireParts(menu);
 	}
 }

@@ -599,7 +599,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 				DialogManager.mInstance.CallAppliDialogBase( TextDataManager.Change("MSG_CUPMENU_D_01"), BaseDialog.ButtonType.YesNoClose, 
 					delegate( Dialog d, int i ) 
 					{ 
-						if( i == 0 )
+						if( i == 1 )
 						{																					
 							SetStateAndObj( STATE.WAIT_RESPONSE );
 	
@@ -626,7 +626,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 					DialogManager.mInstance.CallAppliDialogBase( TextDataManager.Change("MSG_CUPMENU_D_08"), BaseDialog.ButtonType.YesNoClose, 
 						delegate( Dialog d, int i ) 
 						{ 
-							if( i == 0 )
+							if( i == 1 )
 							{																					
 								SetStateAndObj( STATE.WAIT_RESPONSE );
 								
@@ -674,7 +674,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 						DialogManager.mInstance.CallAppliDialogBase( str_tournament, BaseDialog.ButtonType.YesNoClose, 
 							delegate( Dialog d, int i ) 
 							{ 
-								if( i == 0 )
+								if( i == 1 )
 								{																					
 									SetStateAndObj( STATE.WAIT_RESPONSE );
 									

@@ -4,46 +4,51 @@ using System.Collections.Generic;
 using System.Linq;
 using Network;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Cups (normal, regulation, challenge, beginner, tutorial) and cup helpers (GAME › CUP).</summary>
 public class CupTests
 {
-	// The cup in progress: GAME › CUP's cup list (MenuCommon hands it to the cup data), the cup
-	// screen's request for the chosen cup's result, which the cup data reads with the cup's phase
-	// table, and its request for the next opponent of the phase.
+	// The cup in progress: GAME › CUP's cup list (MenuCommon hands it to the cup data) opens the
+	// cup screen; its cup panel asks for the chosen cup's result (the entry is still open, so it
+	// asks first whether to enter again), the current phase's panel opens the cup's menu with the
+	// phase standing, and its next-match button fetches the phase's next opponent.
 	[Fact]
 	public void TheCupInProgressShowsItsPhaseStandingAndFetchesTheNextOpponent()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
-			MessageGetPossibilityCup possibility = host.Send(callback => new MessageGetPossibilityCup(callback, null));
-			Assert.Equal(SceneChanger.SceneName.CUP, MenuCommon.SetCupDataFromApi(possibility));
+			Assert.Equal(SceneChanger.SceneName.CUP, MenuCommon.SetCupDataFromApi(host.Send(callback => new MessageGetPossibilityCup(callback, null))));
+			host.Enter(SceneChanger.SceneName.CUP);
+			CupScene scene = UnityEngine.Object.FindObjectOfType<CupScene>();
+			GameObject cupPanel = GameObject.Find("CupTopPanel1");
+			Assert.Equal("Spring Cup", cupPanel.GetComponent<CupTopPanel>().e_Text_Title.GetComponent<Text>().text);
+
+			cupPanel.GetComponent<Button>().onClick.Invoke();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_CUPMENU_D_08")), BaseDialog.Result.Yes);
+			host.Settle();
+			// The cup list slides out (its clip's last event), the phases slide in.
+			scene.e_cupObjAll[0].animCtrl.OnAnimationFinish();
+			Text phaseTitle = GameObject.Find("CupPhasePanel2").GetComponent<CupTopPanel>().e_Text_Title.GetComponent<Text>();
+			Assert.True(host.RunUntil(() => phaseTitle.text == "Last 16 Stage", 10));
+
+			scene.ClickPhaseButton(1);
+			CupMenuPanel menu = scene.e_cupObjAll[10].scrollObjChild.GetComponent<CupMenuPanel>();
+			Assert.True(host.RunUntil(() => menu.e_TextObjAll[3].GetComponent<Text>().text == "1W 1D 0L", 10));
+			Assert.Equal("GD +1 / 4 pts", menu.e_TextObjAll[4].GetComponent<Text>().text);
 			CupData cup = GameStateManager.mCurrentCupData;
-			Assert.Equal(new List<int> { 1 }, cup.possibilityCupInfo.cup_schedule_ids);
-			Assert.Equal(new List<int> { 1 }, cup.possibilityCupInfo.regulation_cup_schedule_ids);
-			CurrentCup entry = cup.possibilityCupInfo.GetEntryCup((int)CupType.CUP, 1);
-			Assert.Equal(2, entry.target_phase_id);
-
-			// The cup screen's choice of the entered cup.
-			cup.cup_type = CupType.CUP;
-			cup.scheduleValue = 1;
-			MessageGetCupInfo info = host.Send(callback => new MessageGetCupInfo(callback, (int)CupType.CUP, 1, null));
-			cup.mResult = info.mCurrentCupResult;
-			Assert.Equal("Spring Cup", cup.GetName());
-			Assert.Equal("Last 16 Stage", cup.GetLeagueName());
-			Assert.Equal(new[] { 4, 1, 3, 1, 1, 0 }, new[] { cup.GetPoint(), cup.GetGoalDifference(), cup.GetRanking(), cup.GetWin(), cup.GetDraw(), cup.GetLose() });
-			Assert.Equal(2, cup.GetStepCount());
+			Assert.Equal(3, cup.GetRanking());
 			Assert.Equal(2, cup.GetMatchPointCost());
-			Assert.False(cup.mResult.IsMatchMax());
-			Assert.False(cup.mResult.IsLost());
+			// Two of the phase's three games are played: the next match is open.
+			Assert.False(scene.e_LockBtnMenuNext.mLocked);
 
-			MessageGetCupMatchOpponent opponent = host.Send(callback => new MessageGetCupMatchOpponent(callback, (int)CupType.CUP, 1, entry.target_phase_id));
-			Assert.True(opponent.IsSuccess);
-			cup.mOtherResult = opponent.mOtherResult;
-			Assert.Equal("River Rovers", opponent.mOpponent.other_user.club_name);
-			Assert.False(string.IsNullOrEmpty(opponent.mTransactionKey));
+			// Its next-match button (MENU_BTN.NEXT).
+			scene.ClickMenuButton(0);
+			host.Settle();
+			Assert.Equal("River Rovers", MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
+			Assert.False(string.IsNullOrEmpty(cup.transactionKey));
 			// Two wins at three points each.
 			Assert.Equal(6, cup.GetOpponentPoint());
 			Assert.Equal(1, cup.GetOpponentRanking());
