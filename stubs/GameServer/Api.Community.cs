@@ -257,6 +257,123 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>The unions a player in none can ask to join: those the server knows, at most "cnt".</summary>
+		private StatusCode GetGuildCandidates(IDictionary request, Dictionary<string, object> reply)
+		{
+			List<object> candidates = new List<object>();
+			foreach (object guild in State.List("guilds"))
+			{
+				if (PlayerState.Long((IDictionary)guild, "guild_id") != PlayerState.Long(State.User, "guild_id")
+					&& (request["cnt"] == null || candidates.Count < PlayerState.Long(request, "cnt")))
+				{
+					candidates.Add(guild);
+				}
+			}
+			reply["guild_join_candidates"] = candidates;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The player, in no union, posts the wish to be scouted ("guild_scout_user": the player with
+		/// the wished conditions and message). A player in a union is GUILD_ALREADY_BELONGS.
+		/// </summary>
+		private StatusCode GuildScoutConditionSetting(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") != 0)
+			{
+				return StatusCode.GUILD_ALREADY_BELONGS;
+			}
+			State["guild_scout_user"] = new Dictionary<string, object> {
+				{ "other_user", State.User },
+				{ "hope_stance", request["guild_stance_id"] },
+				{ "hope_nationality_id", request["nationality_id"] },
+				{ "hope_language_id", request["language_id"] },
+				{ "message", request["message"] },
+				{ "set_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+			};
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Takes one entry of the union box ("item_id") as a present box entry is taken (Give) and
+		/// records it in the union box's history ("guild_box_histories", type 1: received). An entry
+		/// that is gone is ALREADY_RECEIVED.
+		/// </summary>
+		private StatusCode ReceiveGuildBoxItem(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") == 0)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			List<object> boxes = State.List("guild_box_items");
+			IDictionary box = PlayerState.Find(boxes, "id", PlayerState.Long(request, "item_id"));
+			if (box == null)
+			{
+				return StatusCode.ALREADY_RECEIVED;
+			}
+			boxes.Remove(box);
+			Give(PlayerState.Long(box, "target_type"), PlayerState.Long(box, "target_value"), PlayerState.Long(box, "cnt"));
+			State.List("guild_box_histories").Add(new Dictionary<string, object> {
+				{ "type", 1L },
+				{ "user_id", State.User["user_id"] },
+				{ "club_name", State.User["club_name"] },
+				{ "target_type", box["target_type"] },
+				{ "target_value", box["target_value"] },
+				{ "cnt", box["cnt"] },
+				{ "created_at", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+			});
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The paging of the union box's history of a type (0: all): "guild_box_history_count_per_page"
+		/// entries a page, the page asked.
+		/// </summary>
+		private StatusCode GetGuildBoxHistories(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") == 0)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			long type = PlayerState.Long(request, "type");
+			long count = 0;
+			foreach (object entry in State.List("guild_box_histories"))
+			{
+				if (type == 0 || PlayerState.Long((IDictionary)entry, "type") == type)
+				{
+					count++;
+				}
+			}
+			long perPage = StateLong("guild_box_history_count_per_page");
+			reply["now_page"] = Math.Max(1, PlayerState.Long(request, "page"));
+			reply["max_page"] = Math.Max(1, (count + perPage - 1) / perPage);
+			reply["count_per_page"] = perPage;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The leader or a sub leader of the player's union removes a member from it. A user not in
+		/// the union is GUILD_INCONSISTENT; a player who leads none is REQUIREMENTS.
+		/// </summary>
+		private StatusCode ForcedWithdrawGuilds(IDictionary request, Dictionary<string, object> reply)
+		{
+			long guildId = PlayerState.Long(State.User, "guild_id");
+			IDictionary member = FindOtherUser(PlayerState.Long(request, "user_id"));
+			if (guildId == 0 || member == null || PlayerState.Long(member, "guild_id") != guildId)
+			{
+				return StatusCode.GUILD_INCONSISTENT;
+			}
+			IDictionary guild = FindGuild(guildId);
+			long userId = PlayerState.Long(State.User, "user_id");
+			if (PlayerState.Long(guild, "master_user_id") != userId && PlayerState.Long(guild, "sub_master1_user_id") != userId && PlayerState.Long(guild, "sub_master2_user_id") != userId)
+			{
+				return StatusCode.REQUIREMENTS;
+			}
+			member["guild_id"] = 0L;
+			member["guild_name"] = "";
+			return StatusCode.SUCCESS;
+		}
+
 		//------------------------------------------------------------------------------
 		// Notices
 		//------------------------------------------------------------------------------

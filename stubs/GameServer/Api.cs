@@ -167,13 +167,13 @@ namespace LocalServer
 			On(ApiType.GetGuild, "guild,guild_inviting_count,current_guild_cup_result,current_guild_cup_schedule_id,guild_notice,total_count", GetGuild);
 			On(ApiType.GuildSignUp, "", GuildSignUp);
 			On(ApiType.GetGuildUsers, "guild_members,guild_inviting,guild_invited", GetGuildUsers);
-			On(ApiType.GetGuildCandidates, "guild_join_candidates");
+			On(ApiType.GetGuildCandidates, "guild_join_candidates", GetGuildCandidates);
 			On(ApiType.GetGuildUserProposals, "guild_statuses,guild_scout_user");
 			On(ApiType.ProposeGuildJoins, "guild_statuses", ProposeGuildJoins);
 			On(ApiType.WithdrawGuildJoinProposals, "guild_statuses");
 			On(ApiType.AcceptGuildJoinProposals, "guild_inviting");
 			On(ApiType.DeclineGuildJoinProposals, "guild_inviting");
-			On(ApiType.GuildScoutConditionSetting, "guild_scout_user");
+			On(ApiType.GuildScoutConditionSetting, "guild_scout_user", GuildScoutConditionSetting);
 			On(ApiType.GetGuildScoutCandidates, "guild_scout_candidates");
 			On(ApiType.ProposeGuildScouts, "guild_invited");
 			On(ApiType.WithdrawGuildScoutProposals, "guild_invited");
@@ -181,8 +181,8 @@ namespace LocalServer
 			On(ApiType.GetGuildItemStacks, "items=guild_item_stacks");
 			On(ApiType.SendGuildBoxes, "user_footballers,user_teams");
 			On(ApiType.GetGuildBoxItems, "items=guild_box_items,total_count", GetGuildBoxItems);
-			On(ApiType.ReceiveGuildBoxItem, "user_footballers,user_teams");
-			On(ApiType.GetGuildBoxHistories, "now_page,max_page,count_per_page");
+			On(ApiType.ReceiveGuildBoxItem, "user_footballers,user_teams", ReceiveGuildBoxItem);
+			On(ApiType.GetGuildBoxHistories, "now_page,max_page,count_per_page", GetGuildBoxHistories);
 			On(ApiType.GetGuildAchievements, "guild_get_achievements,guild_achievement_statuses");
 			On(ApiType.GetGuildNotices, "guild_notice,total_count");
 			On(ApiType.GetGuildCupInfo, "guild,current_user_guild_cup_result,finished_guild_cup_result,current_guild_cup_result,current_guild_cup_schedule_id", GuildCupInfo);
@@ -193,6 +193,7 @@ namespace LocalServer
 			On(ApiType.GetGuildCupResults, "guild_cup_result");
 			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result");
 			On(ApiType.GetUserGuildCupHelperSetting, "helpers=guild_helpers,guild,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5", GuildHelperSetting);
+			On(ApiType.ForcedWithdrawGuilds, "", ForcedWithdrawGuilds);
 
 			// Device change and SNS.
 			On(ApiType.ChangeUserTerminal, "terminal_changed_at,password_banned_at,user_list,division_list", ChangeUserTerminal);

@@ -28,7 +28,8 @@ public class UnionTests
 	}
 
 	// Union lobby: a member enters the union scene; it fetches the player's union and the lobby
-	// shows its name and its number of members.
+	// shows its name and its number of members. Its trophy button opens the trophy room with the
+	// union's achievements.
 	[Fact]
 	public void LobbyShowsThePlayersUnion()
 	{
@@ -41,6 +42,12 @@ public class UnionTests
 			Assert.Equal("Harbour Union", scene.e_UnionLobby.e_CampaignTitleUnionName.text);
 			Assert.Equal("2", scene.e_UnionLobby.e_MemberNowText.text);
 			Assert.Equal(UNION_ID, UnionMessenger.Instance.mGuild.guild_id);
+
+			scene.e_UnionLobby.ClickButtonTorphy();
+			Assert.Equal(UnionScene.State.TROPHY_ROOM, scene.GetNowState());
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal(new[] { 1, 2 }, UnionMessenger.Instance.mGuildGetAchievements.ConvertAll(a => a.guild_achievement_id));
+			Assert.Equal(3, UnionMessenger.Instance.mGuildAchievementStatuses[0].value);
 		}
 	}
 
@@ -67,8 +74,10 @@ public class UnionTests
 		}
 	}
 
-	// Joining a union: a player in none enters the union scene at its free top, then asks to join
-	// the seed's union; the server holds the request and the reply lists it.
+	// Joining a union: a player in none enters the union scene at its free top, searches the unions
+	// and asks to join the seed's union; the server holds the request and the reply lists it. Then
+	// the free top's offer button opens the form that posts the wish to be scouted; once posted, the
+	// screen goes on to the list of offers.
 	[Fact]
 	public void PlayerWithoutAUnionAsksToJoinOne()
 	{
@@ -78,16 +87,33 @@ public class UnionTests
 			EnterUnion(host, UnionScene.State.FREE_TOP);
 			Assert.True(UnionMessenger.Instance.mNotBelong);
 
+			UnionMessenger.Instance.GetGuildCandidates(null, 0, null, UnionMessenger.UnionSearchMode.FREE_SEARCH, null);
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal(new[] { 7, UNION_ID }, UnionMessenger.Instance.mGuildJoinCandidates.ConvertAll(g => g.guild_id));
+
 			UnionMessenger.Instance.ProposeGuildJoins(UNION_ID, "Hello");
 
 			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
 			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
 			Assert.Equal("Harbour Union", UnionMessenger.Instance.mGuildStatuses[0].guild.guild_name);
 			Assert.Single(host.Server.State.List("guild_statuses"));
+
+			UnionScene scene = Object.FindObjectOfType<UnionScene>();
+			host.ReadSecretary();
+			scene.e_UnionFreeTop.OnClickOffer();
+			Assert.Equal(UnionScene.State.FREE_OFFER, scene.GetNowState());
+			scene.e_UnionFreeOfferSet.OnClickSet();
+			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_GUILDSCOUT2)), BaseDialog.Result.Ok);
+			Assert.Equal(UnionScene.State.FREE_OFFER_LIST, scene.GetNowState());
+			GuildScoutUser posted = UnionMessenger.Instance.mGuildScoutUser;
+			Assert.Equal(host.Server.State.User["user_id"], (long)posted.other_user.user_id);
+			Assert.Equal(((IDictionary)host.Server.State["guild_scout_user"])["message"], posted.message);
 		}
 	}
 
-	// Union box: a member asks for the union's box and gets its items and their number.
+	// Union box: a member asks for the union's box and gets its items and their number, takes the
+	// footballer sent to it into the club and reads the box's history, one entry a page: the
+	// earlier send and this receipt.
 	[Fact]
 	public void UnionBoxListsTheItemsSentToTheUnion()
 	{
@@ -99,17 +125,37 @@ public class UnionTests
 			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
 			Assert.Equal(1, UnionMessenger.Instance.mBoxItemTotalCount);
 			Assert.Equal("Harbour FC", UnionMessenger.Instance.mItems[0].send_club_name);
+
+			UnionMessenger.Instance.ReceiveGuildBoxItem(UnionMessenger.Instance.mItems[0].id);
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
+			Assert.Contains(UnionMessenger.Instance.mOwnedFootballers.Values, f => f.footballer_id == 301);
+			Assert.Equal(host.Server.State.List("user_teams").Count, UnionMessenger.Instance.mUserTeams.Count);
+			Assert.Empty(host.Server.State.List("guild_box_items"));
+
+			UnionMessenger.Instance.GetGuildBoxHistories(2, UnionMessenger.GUILD_BOX_HISTORY_TYPE.NONE);
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal(new[] { 2, 2, 1 }, new[] { UnionMessenger.Instance.mNowPage, UnionMessenger.Instance.mMaxPage, UnionMessenger.Instance.mCountPerPage });
 		}
 	}
 
-	// Founding a union while in one: the server answers GUILD_ALREADY_BELONGS, which the messenger
-	// takes as its own answer (no error dialog); no union is founded.
+	// Founding a union: a player in none founds one and leads it. Founding another while in one:
+	// the server answers GUILD_ALREADY_BELONGS, which the messenger takes as its own answer (no
+	// error dialog); no union is founded.
 	[Fact]
 	public void FoundingAUnionWhileInOneIsRefused()
 	{
 		using (GameHost host = new GameHost())
 		{
-			LogInAsMember(host);
+			host.LogIn();
+			UnionMessenger.Instance.GuildSignUp("First Union", 1, 2, 1, "", "room");
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
+			UnionMessenger.Instance.GetGuild();
+			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			Assert.Equal("First Union", UnionMessenger.Instance.mGuild.guild_name);
+			Assert.Equal(host.Server.State.User["user_id"], (long)UnionMessenger.Instance.mGuild.master_user_id);
+
 			int unions = host.Server.State.List("guilds").Count;
 			UnionMessenger.Instance.GuildSignUp("Second Union", 1, 2, 1, "", "room");
 
@@ -119,6 +165,38 @@ public class UnionTests
 			host.Frames(3);
 			Assert.Null(GameHost.DialogMessage());
 			Assert.Equal(unions, host.Server.State.List("guilds").Count);
+		}
+	}
+
+	// A leader removes a member: on the member screen the staff button opens the staff menu; its
+	// dismissal turns the rows into dismissal rows, and a row's button, confirmed, removes that
+	// member from the union; the list is read again without it.
+	[Fact]
+	public void LeaderDismissesAMember()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LogInAsMember(host);
+			((IDictionary)host.Server.State.List("guilds")[1])["master_user_id"] = host.Server.State.User["user_id"];
+			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
+			host.ReadSecretary();
+			scene.e_UnionLobby.ClickButtonMember();
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
+			host.Frames(3);
+
+			scene.e_UnionMember.ClickButtonResource();
+			UnionHumanResourceWindow menu = host.Dialog<UnionHumanResourceWindow>();
+			menu.OnButtonClickMemberDischage();
+			Assert.True(host.RunUntil(() => menu == null));
+			host.Frames(2);
+			UnionMemberPanel row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "Harbour FC");
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.DISCHAGE);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER12"), "Harbour FC")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER13"), "Harbour FC")), BaseDialog.Result.Ok);
+
+			Assert.True(host.RunUntil(() => scene.e_UnionMember.e_GridLayout.transform.childCount == 1));
+			Assert.Equal(new[] { "Home FC" }, UnionMessenger.Instance.mGuildMembers.ConvertAll(m => m.other_user.club_name));
+			Assert.Equal(0L, ((IDictionary)host.Server.State.List("other_users")[1])["guild_id"]);
 		}
 	}
 
