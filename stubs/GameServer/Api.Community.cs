@@ -352,6 +352,60 @@ namespace LocalServer
 		}
 
 		/// <summary>
+		/// Users in no union whom the player's union can scout, by the search type
+		/// (GUILD_SCOUT_SEARCH_TYPE_*: club level, hometown, invitation id) and its value.
+		/// </summary>
+		private StatusCode GetGuildScoutCandidates(IDictionary request, Dictionary<string, object> reply)
+		{
+			long type = PlayerState.Long(request, "type");
+			string field = type == m_master.Constant("GUILD_SCOUT_SEARCH_TYPE_CLUB_LEVEL") ? "level"
+				: type == m_master.Constant("GUILD_SCOUT_SEARCH_TYPE_HOMETOWN") ? "hometown_id" : "invitation_id";
+			List<object> candidates = new List<object>();
+			foreach (object entry in State.List("other_users"))
+			{
+				IDictionary user = (IDictionary)entry;
+				if (PlayerState.Long(user, "guild_id") == 0 && PlayerState.Long(user, field) == PlayerState.Long(request, "value"))
+				{
+					candidates.Add(new Dictionary<string, object> { { "other_user", user }, { "message", null }, { "set_time", null } });
+				}
+			}
+			reply["guild_scout_candidates"] = candidates;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The leader or a sub leader invites a user in no union: the invitation joins
+		/// "guild_invited". A user in a union is GUILD_ALREADY_BELONGS, one invited already
+		/// GUILD_ALREADY_INVITED; a player who leads none is REQUIREMENTS.
+		/// </summary>
+		private StatusCode ProposeGuildScouts(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary user = FindOtherUser(PlayerState.Long(request, "user_id"));
+			if (user == null)
+			{
+				return StatusCode.USER_NOT_FOUND;
+			}
+			if (!IsGuildLeader())
+			{
+				return StatusCode.REQUIREMENTS;
+			}
+			if (PlayerState.Long(user, "guild_id") != 0)
+			{
+				return StatusCode.GUILD_ALREADY_BELONGS;
+			}
+			if (FindFriend("guild_invited", PlayerState.Long(user, "user_id")) != null)
+			{
+				return StatusCode.GUILD_ALREADY_INVITED;
+			}
+			State.List("guild_invited").Add(new Dictionary<string, object> {
+				{ "other_user", user },
+				{ "comment", request["comment"] },
+				{ "propose_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+			});
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
 		/// The leader or a sub leader of the player's union removes a member from it. A user not in
 		/// the union is GUILD_INCONSISTENT; a player who leads none is REQUIREMENTS.
 		/// </summary>
@@ -363,9 +417,7 @@ namespace LocalServer
 			{
 				return StatusCode.GUILD_INCONSISTENT;
 			}
-			IDictionary guild = FindGuild(guildId);
-			long userId = PlayerState.Long(State.User, "user_id");
-			if (PlayerState.Long(guild, "master_user_id") != userId && PlayerState.Long(guild, "sub_master1_user_id") != userId && PlayerState.Long(guild, "sub_master2_user_id") != userId)
+			if (!IsGuildLeader())
 			{
 				return StatusCode.REQUIREMENTS;
 			}
@@ -432,6 +484,14 @@ namespace LocalServer
 				{ "other_user", user },
 				{ "propose_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
 			};
+		}
+
+		/// <summary>Whether the player leads a union, or is one of its sub leaders.</summary>
+		private bool IsGuildLeader()
+		{
+			IDictionary guild = FindGuild(PlayerState.Long(State.User, "guild_id"));
+			long userId = PlayerState.Long(State.User, "user_id");
+			return guild != null && (PlayerState.Long(guild, "master_user_id") == userId || PlayerState.Long(guild, "sub_master1_user_id") == userId || PlayerState.Long(guild, "sub_master2_user_id") == userId);
 		}
 
 		private IDictionary FindGuild(long guildId)

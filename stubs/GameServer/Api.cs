@@ -174,8 +174,8 @@ namespace LocalServer
 			On(ApiType.AcceptGuildJoinProposals, "guild_inviting");
 			On(ApiType.DeclineGuildJoinProposals, "guild_inviting");
 			On(ApiType.GuildScoutConditionSetting, "guild_scout_user", GuildScoutConditionSetting);
-			On(ApiType.GetGuildScoutCandidates, "guild_scout_candidates");
-			On(ApiType.ProposeGuildScouts, "guild_invited");
+			On(ApiType.GetGuildScoutCandidates, "guild_scout_candidates", GetGuildScoutCandidates);
+			On(ApiType.ProposeGuildScouts, "guild_invited", ProposeGuildScouts);
 			On(ApiType.WithdrawGuildScoutProposals, "guild_invited");
 			On(ApiType.DeclineGuildScoutProposals, "guild_statuses");
 			On(ApiType.GetGuildItemStacks, "items=guild_item_stacks");

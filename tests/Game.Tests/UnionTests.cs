@@ -168,11 +168,13 @@ public class UnionTests
 		}
 	}
 
-	// A leader removes a member: on the member screen the staff button opens the staff menu; its
-	// dismissal turns the rows into dismissal rows, and a row's button, confirmed, removes that
-	// member from the union; the list is read again without it.
+	// A leader removes a member and invites a player: on the member screen the staff button opens
+	// the staff menu; its dismissal turns the rows into dismissal rows, and a row's button,
+	// confirmed, removes that member from the union; the list is read again without it. The
+	// candidates' tab searches players in no union by invitation id; a found player's invitation,
+	// with its message and confirmed, goes to the server and the union's invitations list it.
 	[Fact]
-	public void LeaderDismissesAMember()
+	public void LeaderDismissesAMemberAndInvitesAPlayer()
 	{
 		using (GameHost host = new GameHost())
 		{
@@ -197,6 +199,23 @@ public class UnionTests
 			Assert.True(host.RunUntil(() => scene.e_UnionMember.e_GridLayout.transform.childCount == 1));
 			Assert.Equal(new[] { "Home FC" }, UnionMessenger.Instance.mGuildMembers.ConvertAll(m => m.other_user.club_name));
 			Assert.Equal(0L, ((IDictionary)host.Server.State.List("other_users")[1])["guild_id"]);
+
+			host.Frames(2);
+			scene.e_UnionMember.ClickToggleButton((int)UnionMember.ToggleType.TO_OFFER);
+			SearchDialog search = host.Dialog<SearchDialog>();
+			search.e_InputField.text = "100000004";
+			search.OnButtonClickDecide();
+			Assert.True(host.RunUntil(() => (row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "North FC")) != null));
+			host.Frames(2);
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.OFFER);
+			UnionInvitationWindow invitation = host.Dialog<UnionInvitationWindow>();
+			invitation.e_InputField.text = "Join us";
+			invitation.OnButtonClickOk();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO10"), "North FC")), BaseDialog.Result.Yes);
+			host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO13"), "North FC"));
+			GuildMember invited = Assert.Single(UnionMessenger.Instance.mGuildInvited);
+			Assert.Equal(4, invited.other_user.user_id);
+			Assert.Equal("Join us", invited.comment);
 		}
 	}
 
