@@ -83,8 +83,8 @@ namespace UnionClient
 				case UnionMember.DispType.SUB_LEADER_CHANGE:	setActionButton(ButtonType.APPOINT_SUB_LEADER);	setActionButton(ButtonType.DISMISS_SUB_LEADER);	break;
 				case UnionMember.DispType.DISCHAGE:				setActionButton(ButtonType.DISCHAGE);			break;
 				case UnionMember.DispType.TO_JOIN:				setActionButton(ButtonType.APPROVAL);			setActionButton(ButtonType.DENIAL);				break;
-				case UnionMember.DispType.OFFER:				setActionButton(ButtonType.OFFER);				break;
-				case UnionMember.DispType.TO_OFFER:				setActionButton(ButtonType.CANCEL);				break;
+				case UnionMember.DispType.OFFER:				setActionButton(ButtonType.CANCEL);				break;
+				case UnionMember.DispType.TO_OFFER:				setActionButton(ButtonType.OFFER);				break;
 			}
 		}
 
