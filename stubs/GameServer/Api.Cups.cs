@@ -312,6 +312,18 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>Gives up the league being played: the user is no longer in a league.</summary>
+		private StatusCode RetireLeague(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(request, "league_id") != StateLong("current_league_id"))
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			State["current_league_id"] = null;
+			State["user_career_league_result"] = null;
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>Gives up the open raid; the reply reports the areas the user goes back to.</summary>
 		private StatusCode RetireRaid(IDictionary request, Dictionary<string, object> reply)
 		{

@@ -206,6 +206,7 @@ namespace LocalServer
 			On(ApiType.GetMasterdataResult, "message");
 			On(ApiType.MasterdataRecovery, "jump_url");
 			On(ApiType.StartCupMatch, "regulation_violation_footballers");
+			On(ApiType.RetireLeague, "", RetireLeague);
 		}
 
 		private void On(ApiType api, string keys, Handler handler = null)

@@ -117,6 +117,57 @@ public class CareerTests
 		}
 	}
 
+	// Giving up the league being played: the league situation screen's give-up button asks
+	// first; the server takes the player out of the league, and the league counts as left (the
+	// career screen it then opens has no root class here).
+	[Fact]
+	public void GivingUpTheLeagueLeavesItOnTheServer()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			OpenLeagueSituation(host);
+			Assert.False(CareerDataManager.Instance.mIsLeagueClear);
+			SceneChanger.Instance.GetScene(SceneChanger.SceneName.LEAGUE_SITUATION).SendMessage("OnButtonClickGiveUp");
+			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_GAME_D_RETIRE"), CareerDataManager.Instance.GetLeagueName())), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => CareerDataManager.Instance.mIsLeagueClear, 10));
+			Assert.Null(host.Server.State["current_league_id"]);
+			Assert.Null(host.Server.State["user_career_league_result"]);
+		}
+	}
+
+	// Giving up the raid: the raid screen's give-up button asks first; the server closes the
+	// raid, the reply's areas go to the career data, and the screen says the raid is given up.
+	// A won raid match before it is saved as the result window saves it, under the opponent's
+	// transaction key; its reply reports the areas the player goes back to.
+	[Fact]
+	public void ARaidMatchIsSavedAndGivingUpTheRaidClosesIt()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			OpenRaid(host);
+			CareerDataManager career = CareerDataManager.Instance;
+			SceneChanger.Instance.GetScene(SceneChanger.SceneName.CAREER_RAID).SendMessage("OnButtonClickGetReady");
+			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
+
+			MessageFinishedRaidMatch finished = host.Send(callback => new MessageFinishedRaidMatch(callback, career.mTransactionKey, career.GetLeagueRaidId()));
+			Assert.True(finished.IsSuccess);
+			Assert.Equal(1L, ((IDictionary)host.Server.State["challenge_raid"])["win"]);
+			Assert.Equal(1, finished.mDraftRematchExpireTime);
+			Assert.Equal(new[] { 1 }, finished.mBestResultRarity.ConvertAll(area => area.career_area_id).ToArray());
+
+			// Back on the raid screen, the raid is given up.
+			EnterRaid(host);
+			host.Server.State["current_normal_area_id"] = 2L;
+			SceneChanger.Instance.GetScene(SceneChanger.SceneName.CAREER_RAID).SendMessage("OnButtonClickGiveUp");
+			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_RAID_D_RETIRE"), CareerRaidsDataManager.Get(1).club_name)), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() == TextDataManager.Change("MSG_MATCH_BEFORE_D_RETIRE_02"), 10));
+			Assert.Null(host.Server.State["challenge_raid"]);
+			Assert.Equal(2, career.mCareerStatusResponse.mCurrentNormalAreaId);
+		}
+	}
+
 	// Official and friendly matches: each official match is followed by friendly_game_num
 	// friendly ones (here 2); the official match number counts the cycles; the previous match was
 	// official one match after each official one (the first match of a league has none before it).
@@ -205,6 +256,23 @@ public class CareerTests
 		Assert.Equal(SceneChanger.SceneName.CAREER, MenuCommon.SetCareerDataFromApi(stats));
 		CareerDataManager.Instance.GotoCareerScene();
 		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.LEAGUE_SITUATION && !SceneChanger.Instance.IsSceneChanging, 10));
+	}
+
+	/// <summary>An open raid (career_raids 1) on the server, and the raid screen that the career status leads to.</summary>
+	static void OpenRaid(GameHost host)
+	{
+		host.Server.State["challenge_raid"] = new Dictionary<string, object> {
+			{ "career_raid_id", 1L }, { "raid_level", 1L }, { "match_point_cost", 1L },
+			{ "raid_stay_time", DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") }, { "raid_drops", "000" }, { "win", 0L },
+		};
+		EnterRaid(host);
+	}
+
+	static void EnterRaid(GameHost host)
+	{
+		MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
+		SceneChanger.Instance.SceneChange(MenuCommon.SetCareerDataFromApi(stats));
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER_RAID && !SceneChanger.Instance.IsSceneChanging, 10));
 	}
 
 	/// <summary>A selected league of 2 friendly matches, 4 official ones, home and away.</summary>
