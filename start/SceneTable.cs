@@ -231,6 +231,9 @@ public static class SceneTable
 		member.gameObject.SetActive(false);
 		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
 		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
+		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", null);
+		ranking.gameObject.SetActive(false);
+		((UnionCup.GuildCupTopMenuScene)root).eRankingPrefab = ranking.gameObject;
 	}
 
 	// A part of a prefab whose script's editor-wired fields are blank placeholders, then put under
@@ -290,14 +293,17 @@ public static class SceneTable
 	// The cup scene: the campaign telops of its top and the four phase panels of its phase screen
 	// (e_cupObjAll[9]), found by name, with their parts; the menu screen's panel (e_cupObjAll[10])
 	// with its parts and its 21 texts (the code indexes them); the stats window is the stats screen's
-	// object (e_cupObjAll[16]), hidden until a match's stats show; the phase guide's tap cursor waits
-	// hidden until the guide shows it.
+	// object (e_cupObjAll[16]), hidden until a match's stats show, as the current ranking (13) and the
+	// match list (8) are their screens' objects; the phase guide's tap cursor waits hidden until the
+	// guide shows it.
 	static void CupSceneFile(MonoBehaviour root)
 	{
 		CupScene cup = (CupScene)root;
 		cup.e_tutorialPhaseTapCorsor.SetActive(false);
 		cup.e_statsWindowManager.gameObject.SetActive(false);
 		cup.e_cupObjAll[16].baseObj = cup.e_statsWindowManager.gameObject;
+		cup.e_cupObjAll[13].baseObj = cup.e_nowRanking.gameObject;
+		cup.e_cupObjAll[8].baseObj = cup.e_matchList.gameObject;
 		Transform top = cup.e_cupObjAll[0].baseObj.transform;
 		foreach (string telop in new[] { "Campaign", "CampaignStretch" })
 		{

@@ -1,6 +1,7 @@
 /// <summary>
 /// カップ戦の順位表での他クラブの成績
 /// </summary>
+[JsonSerializable]
 public class OtherResult
 {
 	public const int WIN_POINT = 3;		//勝ちの勝ち点
@@ -11,6 +12,11 @@ public class OtherResult
 	public int draw_count;
 	public int lose_count;
 	public int score_diff;	//得失点差
+
+	// For the reply reader (a ranking row's other_result).
+	private OtherResult()
+	{
+	}
 
 	public OtherResult(int ranking, int win_count, int draw_count, int lose_count, int score_diff)
 	{

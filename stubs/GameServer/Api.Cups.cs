@@ -126,6 +126,39 @@ namespace LocalServer
 		}
 
 		/// <summary>The entry of "cup_results" for a cup, or null.</summary>
+		/// <summary>
+		/// The table of a cup the user is in ("cup_rankings", one page) with the user's result;
+		/// the page and the own-rank view as asked.
+		/// </summary>
+		private StatusCode CupRankUsers(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary result = CupResult(PlayerState.Long(request, "cup_type"), PlayerState.Long(request, "target_schedule_value"));
+			if (result == null)
+			{
+				return StatusCode.CUP_USER_NOT_JOINED;
+			}
+			reply["cup_result"] = result;
+			reply["ranking_total_page"] = 1L;
+			reply["page"] = PlayerState.Long(request, "page");
+			reply["is_own_rank"] = PlayerState.Long(request, "is_own_rank");
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The stats of the user's matches ("cup_stats") in the cup of the request; none is CUP_NOT_STATS.</summary>
+		private StatusCode UserCupStats(IDictionary request, Dictionary<string, object> reply)
+		{
+			long cupType = PlayerState.Long(request, "cup_type");
+			long schedule = PlayerState.Long(request, "target_schedule_value");
+			List<object> stats = State.List("cup_stats").FindAll(entry => PlayerState.Long((IDictionary)entry, "cup_type") == cupType
+				&& PlayerState.Long((IDictionary)entry, "target_schedule_value") == schedule);
+			if (stats.Count == 0)
+			{
+				return StatusCode.CUP_NOT_STATS;
+			}
+			reply["cup_stats"] = stats;
+			return StatusCode.SUCCESS;
+		}
+
 		private IDictionary CupResult(long cupType, long schedule)
 		{
 			foreach (object entry in State.List("cup_results"))

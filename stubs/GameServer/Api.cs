@@ -113,9 +113,9 @@ namespace LocalServer
 			On(ApiType.CancelCupEntry, "user_teams");
 			On(ApiType.GetCupInfo, "current_cup_result,master_recovery_result", CupInfo);
 			On(ApiType.GetCupMatchOpponent, "opponent,transaction_key,other_result", CupMatchOpponent);
-			On(ApiType.GetCupRankUsers, "cup_result,cup_rankings,is_own_rank,ranking_total_page,page");
+			On(ApiType.GetCupRankUsers, "cup_result,cup_rankings,is_own_rank,ranking_total_page,page", CupRankUsers);
 			On(ApiType.GetUserCupResults, "cup_results");
-			On(ApiType.GetUserCupStats, "cup_stats");
+			On(ApiType.GetUserCupStats, "cup_stats", UserCupStats);
 			On(ApiType.GetCupHelpers, "helpers");
 			On(ApiType.SaveUserCupHelperSetting, "", SaveCupHelperSetting);
 			On(ApiType.GetUserCupHelperSetting, "helpers,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5");
@@ -186,9 +186,9 @@ namespace LocalServer
 			On(ApiType.GetGuildAchievements, "guild_get_achievements,guild_achievement_statuses");
 			On(ApiType.GetGuildNotices, "guild_notice,total_count");
 			On(ApiType.GetGuildCupInfo, "guild,current_user_guild_cup_result,finished_guild_cup_result,current_guild_cup_result,current_guild_cup_schedule_id", GuildCupInfo);
-			On(ApiType.GetGuildCupMatchOpponent, "opponent,transaction_key,opponent_guild_ranking,opponent_week_max_point", Transaction);
-			On(ApiType.ChangeGuildCupMatchOpponent, "opponent,opponent_guild_ranking,opponent_week_max_point");
-			On(ApiType.GetGuildCupHelpers, "helpers,field_guild_uniform_items,keeper_guild_uniform_items,opponent_field_guild_uniform_items,opponent_keeper_guild_uniform_items");
+			On(ApiType.GetGuildCupMatchOpponent, "opponent=guild_cup_opponent,transaction_key,opponent_guild_ranking,opponent_week_max_point", Transaction);
+			On(ApiType.ChangeGuildCupMatchOpponent, "opponent=guild_cup_opponent,opponent_guild_ranking,opponent_week_max_point");
+			On(ApiType.GetGuildCupHelpers, "helpers=guild_helpers,field_guild_uniform_items,keeper_guild_uniform_items,opponent_field_guild_uniform_items,opponent_keeper_guild_uniform_items");
 			On(ApiType.GetGuildCupRanks, "guild_rankings");
 			On(ApiType.GetGuildCupResults, "guild_cup_result");
 			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result");

@@ -13,7 +13,8 @@ public class CupTests
 	// The cup in progress: GAME › CUP's cup list (MenuCommon hands it to the cup data) opens the
 	// cup screen; its cup panel asks for the chosen cup's result (the entry is still open, so it
 	// asks first whether to enter again), the current phase's panel opens the cup's menu with the
-	// phase standing, and its next-match button fetches the phase's next opponent.
+	// phase standing, its ranking button the phase's table with the list of the player's matches,
+	// and its next-match button fetches the phase's next opponent.
 	[Fact]
 	public void TheCupInProgressShowsItsPhaseStandingAndFetchesTheNextOpponent()
 	{
@@ -43,6 +44,19 @@ public class CupTests
 			Assert.Equal(2, cup.GetMatchPointCost());
 			// Two of the phase's three games are played: the next match is open.
 			Assert.False(scene.e_LockBtnMenuNext.mLocked);
+
+			// Its ranking button (MENU_BTN.RANKING) opens the phase's table; the table's
+			// match list button lists the player's matches in the cup.
+			scene.ClickMenuButton(3);
+			Assert.True(host.RunUntil(() => scene.e_nowRanking.gameObject.activeSelf, 10));
+			scene.e_nowRanking.ClickMatchListButton();
+			Assert.True(host.RunUntil(() => scene.e_matchList.gameObject.activeSelf, 10));
+			Assert.Equal(new[] { "Old Friends", "New Friends" }, scene.e_nowRanking.GetCupStats().Select(stats => stats.other_user.club_name).ToArray());
+			Assert.Equal(2, scene.e_matchList.eContent.childCount);
+			scene.ClickBackButton();
+			Assert.True(host.RunUntil(() => !scene.e_matchList.gameObject.activeSelf, 10));
+			scene.ClickBackButton();
+			Assert.True(host.RunUntil(() => !scene.e_nowRanking.gameObject.activeSelf, 10));
 
 			// Its next-match button (MENU_BTN.NEXT).
 			scene.ClickMenuButton(0);
@@ -95,7 +109,8 @@ public class CupTests
 	}
 
 	// Cup helpers: the friends' footballers chosen for cups are saved and read back by the
-	// rental player setting, which lists the candidates most recently active first.
+	// rental player setting, which lists the candidates most recently active first; in a union it
+	// reads the union helpers with the union.
 	[Fact]
 	public void TheChosenCupHelpersAreKeptAndTheCandidatesComeMostRecentFirst()
 	{
@@ -112,6 +127,13 @@ public class CupTests
 			Assert.Equal(new[] { 1, 4, 5, 0, 0, 0 }, new[] { messanger.mFriendManualMode, messanger.mFriendHelperUserId1, messanger.mFriendHelperUserId2,
 				messanger.mFriendHelperUserId3, messanger.mFriendHelperUserId4, messanger.mFriendHelperUserId5 });
 			Assert.Equal(new[] { 5, 4 }, messanger.mFriendHelpers.Select(helper => helper.other_user.user_id).ToArray());
+
+			// In a union, the union helpers come with the union.
+			host.Server.State.User["guild_id"] = 7L;
+			messanger.GetUserGuildCupHelperSetting();
+			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
+			Assert.Equal("Harbour Union", messanger.mGuild.guild_name);
+			Assert.Equal(new[] { "Union Chief" }, messanger.mGuildHelpers.Select(helper => helper.other_user.club_name).ToArray());
 		}
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Network;
 using UnionCup;
 using UnityEngine;
@@ -33,6 +34,29 @@ public class UnionCupTests
 			Assert.Equal(2, messanger.GetMatchCount());
 			Assert.Equal(200, messanger.GetCurrentGetPoint());
 			Assert.Equal(1, messanger.mMineGuildCupMember.in_guild_ranking);
+
+			// The ranking button: the cup's union standings take the place of the menu.
+			GuildCupTopMenuScene top = UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>();
+			top.ClickRanking();
+			Assert.True(host.RunUntil(() => !top.eUnionMainObj.activeSelf, 10));
+			Assert.Equal(new[] { "Bay Union", "Harbour Union" }, messanger.mGuildRankings.Select(ranking => ranking.guild.guild_name).ToArray());
+
+			// "Get ready", then the next game: the day's opponent is fetched for the match.
+			top.ClickGetReady();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			UnityEngine.Object.FindObjectOfType<UnionCupUserMenu>().ClickNextGame();
+			Assert.True(host.RunUntil(() => messanger.mOpponent != null && !messanger.IsConnect(), 10));
+			host.Settle();
+			Assert.Equal("Bay Rangers", UnionCupDataManager.mOpponent.other_user.club_name);
+			Assert.Equal(1, UnionCupDataManager.mOpponentGuildRanking);
+			Assert.Equal(150, UnionCupDataManager.mOpponentWeekMaxPoint);
+			Assert.Equal(3, UnionCupDataManager.mMatchCount);
+			Assert.Equal(messanger.mTransactionKey, UnionCupDataManager.mTransactionKey);
+
+			// The union helpers of the match (as the match screen asks for them).
+			messanger.GetGuildCupHelpers();
+			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
+			Assert.Equal(new[] { "Union Chief" }, messanger.mHelpers.Select(helper => helper.other_user.club_name).ToArray());
 		}
 	}
 
