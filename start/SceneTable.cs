@@ -291,7 +291,7 @@ public static class SceneTable
 	}
 
 	// The cup scene: the campaign telops of its top and the four phase panels of its phase screen
-	// (e_cupObjAll[9]), found by name, with their parts; the menu screen's panel (e_cupObjAll[10])
+	// (e_cupObjAll[9]) and the two panels of its records screen (e_cupObjAll[3]), found by name, with their parts; the menu screen's panel (e_cupObjAll[10])
 	// with its parts and its 21 texts (the code indexes them); the stats window is the stats screen's
 	// object (e_cupObjAll[16]), hidden until a match's stats show, as the current ranking (13) and the
 	// match list (8) are their screens' objects; the phase guide's tap cursor waits hidden until the
@@ -312,6 +312,10 @@ public static class SceneTable
 		for (int i = 1; i <= 4; i++)
 		{
 			EngineHost.WireParts(EngineHost.CreatePlaceholder("CupPhasePanel" + i, cup.e_cupObjAll[9].scrollObjChild.transform).AddComponent<CupTopPanel>());
+		}
+		for (int i = 1; i <= 2; i++)
+		{
+			EngineHost.WireParts(EngineHost.CreatePlaceholder("OldRankTopPanel" + i, cup.e_cupObjAll[3].scrollObjChild.transform).AddComponent<CupTopPanel>());
 		}
 		CupMenuPanel menu = cup.e_cupObjAll[10].scrollObjChild.AddComponent<CupMenuPanel>();
 		menu.e_TextObjAll = new GameObject[21];

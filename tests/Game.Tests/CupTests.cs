@@ -69,6 +69,34 @@ public class CupTests
 		}
 	}
 
+	// Past results: the cup list's last panel asks for the player's cup results; the records
+	// screen opens, and its cup panel lists the normal cups among them.
+	[Fact]
+	public void ThePastResultsPanelListsThePlayersCupResults()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			MenuCommon.SetCupDataFromApi(host.Send(callback => new MessageGetPossibilityCup(callback, null)));
+			host.Enter(SceneChanger.SceneName.CUP);
+			CupScene scene = UnityEngine.Object.FindObjectOfType<CupScene>();
+			int last = 1;
+			while (GameObject.Find("CupTopPanel" + (last + 1)) != null)
+			{
+				last++;
+			}
+			// The first tap centres the panel, the second takes it.
+			scene.ClickCupSelectButton(last - 1);
+			host.Settle();
+			scene.ClickCupSelectButton(last - 1);
+			Assert.True(host.RunUntil(() => scene.e_cupObjAll[3].baseObj.activeSelf, 10));
+
+			scene.ClickOldRankTopButton(0);
+			Assert.True(host.RunUntil(() => scene.e_cupObjAll[4].baseObj.activeSelf, 10));
+			Assert.Null(GameHost.DialogMessage());
+		}
+	}
+
 	// A deck that breaks the regulation cup's regulation (rarity 2 or lower): the server refuses
 	// the save with the footballers that break it, and the formation's start button tells the
 	// user which ones, under the regulation's name.
