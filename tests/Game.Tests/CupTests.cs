@@ -30,10 +30,13 @@ public class CupTests
 			cupPanel.GetComponent<Button>().onClick.Invoke();
 			host.Press(host.WaitDialog(TextDataManager.Change("MSG_CUPMENU_D_08")), BaseDialog.Result.Yes);
 			host.Settle();
-			// The cup list slides out (its clip's last event), the phases slide in.
-			scene.e_cupObjAll[0].animCtrl.OnAnimationFinish();
+			// The cup list slides out (its clip's last event, once the screen plays it), the phases slide in.
 			Text phaseTitle = GameObject.Find("CupPhasePanel2").GetComponent<CupTopPanel>().e_Text_Title.GetComponent<Text>();
-			Assert.True(host.RunUntil(() => phaseTitle.text == "Last 16 Stage", 10));
+			Assert.True(host.RunUntil(() =>
+			{
+				scene.e_cupObjAll[0].animCtrl.OnAnimationFinish();
+				return phaseTitle.text == "Last 16 Stage";
+			}, 10));
 
 			scene.ClickPhaseButton(1);
 			CupMenuPanel menu = scene.e_cupObjAll[10].scrollObjChild.GetComponent<CupMenuPanel>();
