@@ -565,6 +565,15 @@ namespace LocalServer
 				}
 				boxes.Remove(box);
 				results.Add(Give(PlayerState.Long(box, "target_type"), PlayerState.Long(box, "target_value"), PlayerState.Long(box, "cnt")));
+				State.List("user_box_histories").Insert(0, new Dictionary<string, object> {
+					{ "id", box["id"] },
+					{ "type", (long)UserBoxScene.HistoriesType.RECEIPT },
+					{ "present_reason_id", box["present_reason_id"] },
+					{ "target_type", box["target_type"] },
+					{ "target_value", box["target_value"] },
+					{ "cnt", box["cnt"] },
+					{ "received_at", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+				});
 				joined |= PlayerState.Long(box, "target_type") != m_master.Constant("TARGET_TYPE_ITEM");
 			}
 			if (!joined)
@@ -826,6 +835,21 @@ namespace LocalServer
 				gachas.Add(played);
 			}
 			played["play_total"] = PlayerState.Long(played, "play_total") + 1;
+
+			foreach (object result in results)
+			{
+				IDictionary got = (IDictionary)result;
+				State.List("gacha_histories").Insert(0, new Dictionary<string, object> {
+					{ "gacha_schedule_id", scheduleId },
+					{ "step", played["step"] },
+					{ "target_type", got["target_type"] },
+					{ "target_value", got["target_value"] },
+					{ "cnt", got["cnt"] },
+					{ "cost_type", PlayerState.Long(pool, "cost_type") },
+					{ "cost_value", PlayerState.Long(pool, "cost_value") },
+					{ "created", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+				});
+			}
 
 			reply["gacha_results"] = results;
 			reply["transaction_key"] = Guid.NewGuid().ToString("N");
@@ -1194,6 +1218,61 @@ namespace LocalServer
 				}
 			}
 			return footballer;
+		}
+
+		/// <summary>Rows of a present box history page (user_box_histories, newest first).</summary>
+		private const int USER_BOX_HISTORY_PAGE = 20;
+
+		/// <summary>
+		/// One page ("page", from 1) of a history list, newest first, count rows a page: the rows,
+		/// now_page, max_page (0 when there is none) and count_per_page.
+		/// </summary>
+		private static void HistoryPage(List<object> rows, IDictionary request, int count, string key, Dictionary<string, object> reply)
+		{
+			long maxPage = (rows.Count + count - 1) / count;
+			long page = Math.Max(1, Math.Min(PlayerState.Long(request, "page"), maxPage));
+			reply[key] = rows.GetRange((int)((page - 1) * count), (int)Math.Min(count, rows.Count - (page - 1) * count));
+			reply["now_page"] = maxPage == 0 ? 0L : page;
+			reply["max_page"] = maxPage;
+			reply["count_per_page"] = (long)count;
+		}
+
+		/// <summary>The scout history (gacha_histories, which PlayGacha records), GACHA_HISTORY_NUMBER a page.</summary>
+		private StatusCode GetGachaHistories(IDictionary request, Dictionary<string, object> reply)
+		{
+			HistoryPage(State.List("gacha_histories"), request, (int)m_master.Constant("GACHA_HISTORY_NUMBER"), "gacha_histories", reply);
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The present box history of the request's type (receipts, which ReceiveUserBoxItem
+		/// records, or dispatches), with the box's counts as GetUserBoxItems gives them.
+		/// </summary>
+		private StatusCode GetUserBoxHistories(IDictionary request, Dictionary<string, object> reply)
+		{
+			List<object> rows = State.List("user_box_histories").FindAll(row => PlayerState.Long((IDictionary)row, "type") == PlayerState.Long(request, "type"));
+			HistoryPage(rows, request, USER_BOX_HISTORY_PAGE, "user_box_histories", reply);
+			return GetUserBoxItems(request, reply);
+		}
+
+		/// <summary>
+		/// Refills the box scout of the request's gacha_schedule_id: the user's remaining count of
+		/// each rarity goes back to its gacha_schedules amount.
+		/// </summary>
+		private StatusCode ResetBoxGacha(IDictionary request, Dictionary<string, object> reply)
+		{
+			long scheduleId = PlayerState.Long(request, "gacha_schedule_id");
+			Dictionary<string, string> schedule = m_master.Row("gacha_schedules", "id", scheduleId.ToString(CultureInfo.InvariantCulture));
+			IDictionary played = PlayerState.Find(State.List("user_gachas"), "gacha_schedule_id", scheduleId);
+			if (schedule == null || played == null)
+			{
+				return StatusCode.GACHA_MASTER_NOT_MATCH;
+			}
+			foreach (string rarity in new[] { "rare1", "rare2", "rare3", "rare4", "rare5", "rare6", "rare7", "rare7s" })
+			{
+				played[rarity + "_num"] = Number(schedule, rarity + "_amount");
+			}
+			return StatusCode.SUCCESS;
 		}
 	}
 }

@@ -79,7 +79,7 @@ namespace LocalServer
 			On(ApiType.GetUserBoxItems, "items=user_boxes,user_boxes,total_count,footballer_count", GetUserBoxItems);
 			On(ApiType.ReceiveUserBoxItem, "receive_item_results,user_footballers,user_teams,absorb_result", ReceiveUserBoxItem);
 			On(ApiType.SellUserBoxItem, "game_point", SellUserBoxItem);
-			On(ApiType.GetUserBoxHistories, "user_box_histories,now_page,max_page,count_per_page,total_count,footballer_count");
+			On(ApiType.GetUserBoxHistories, "user_box_histories,now_page,max_page,count_per_page,total_count,footballer_count", GetUserBoxHistories);
 			On(ApiType.GetUserShops, "user_shops,user_item_stacks", GetUserShops);
 			On(ApiType.PurchaseShopItem, "user_shops,user_item_stacks", PurchaseShopItem);
 			On(ApiType.GetShopHistories, "shop_histories,now_page,max_page,count_per_page");
@@ -91,8 +91,8 @@ namespace LocalServer
 			On(ApiType.GetPlayGachas, "user_gachas,user_tickets,retry_gacha_status");
 			On(ApiType.PlayGacha, "gacha_results,user_gachas,user_tickets,user_teams,user_footballers,transaction_key,retry_end_time,retry_num", PlayGacha);
 			On(ApiType.CancelRetryGacha, "gacha_results,user_gachas,user_tickets,user_teams,user_footballers");
-			On(ApiType.ResetBoxGacha, "user_gachas");
-			On(ApiType.GetGachaHistories, "gacha_histories,now_page,max_page,count_per_page");
+			On(ApiType.ResetBoxGacha, "user_gachas", ResetBoxGacha);
+			On(ApiType.GetGachaHistories, "gacha_histories,now_page,max_page,count_per_page", GetGachaHistories);
 			On(ApiType.GetUserExchanges, "user_exchanges,user_item_stacks");
 			On(ApiType.ExchangeMedalItem, "", ExchangeMedalItem);
 			On(ApiType.GetUserExchangeTickets, "user_exchange_tickets,user_item_stacks", GetUserExchangeTickets);

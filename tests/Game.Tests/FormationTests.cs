@@ -82,6 +82,25 @@ public class FormationTests
 		}
 	}
 
+	// The formation screen reads the team afresh as it opens (MessageGetUserTeam): a formation the
+	// club gained and a deck renamed since the login show in the client's formations and decks.
+	[Fact]
+	public void TheFormationScreenReadsTheTeamAfresh()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			host.Server.State.List("user_formations").Add(new Dictionary<string, object> { { "formation_id", 2L } });
+			Served.Find(host.Server.State.List("user_teams"), "deck_num", 1)["deck_name"] = "Renamed";
+
+			SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FORMATION, true);
+			Assert.True(host.RunUntil(() => GameStateManager.GetTeamData(1).deck_name == "Renamed"));
+
+			Assert.Equal(new List<int> { 1, 2 }, GameStateManager.mFomationData.mValue);
+			Assert.Equal(host.Server.State.List("user_footballers").Count, GameStateManager.mOwnedFootballerData.mValue.Count);
+		}
+	}
+
 	// A deck missing a starter: the save button's regulation check refuses it and nothing is sent.
 	[Fact]
 	public void ADeckMissingAStarterIsNotSaved()

@@ -55,7 +55,8 @@ public class MiniGameTests
 
 	// Individual training: every tap at the best moment scores GREAT and keeps the combo; the
 	// points of all taps are the run's score, which the save sends, and the result shows the
-	// footballer the save returns.
+	// footballer the save returns. Training again from the result starts the next run
+	// (MessageStartIndividualTraining) with a fresh score.
 	[Fact]
 	public void ALiftingRunScoresEachTapAndSavesTheTraining()
 	{
@@ -73,6 +74,10 @@ public class MiniGameTests
 			Assert.Equal(manager.eHeader.Score, result.m_Score);
 			Assert.Equal(FOOTBALLER_ID, result.m_UserFootballer.id);
 			Assert.Same(result.m_UserFootballer, GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID]);
+
+			manager.eIndividualResult.OnClickContinue();
+			Assert.True(host.RunUntil(() => manager.IsCommonStart()));
+			Assert.Equal(0, manager.eHeader.Score);
 		}
 	}
 

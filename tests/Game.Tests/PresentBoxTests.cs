@@ -23,7 +23,8 @@ public class PresentBoxTests
 		return LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", itemId), "cnt");
 	}
 
-	// Receive: the two coaches of gift 1 join the stacks and the gift leaves the box.
+	// Receive: the two coaches of gift 1 join the stacks and the gift leaves the box. The receipt
+	// history (MessageGetUserBoxHistories) then lists gift 1 alone and counts the two gifts left.
 	[Fact]
 	public void ReceivingAGiftTakesItOutOfTheBox()
 	{
@@ -35,6 +36,13 @@ public class PresentBoxTests
 			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PresentPanel>().Count(p => p.gameObject.activeInHierarchy) == 2, 10));
 			Assert.Equal(5L, Held(host, COACH));
 			Assert.Null(LocalServer.PlayerState.Find(host.Server.State.List("user_boxes"), "id", 1));
+
+			UserBoxScene scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>();
+			scene.eToggle[(int)UserBoxScene.Type.RECEIPT].isOn = true;
+			scene.OnButtonClickReceipt();
+			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PresentPanel>().Count(p => p.gameObject.activeInHierarchy) == 1, 10));
+			Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<PresentPanel>().Single(p => p.gameObject.activeInHierarchy).GetId());
+			Assert.Equal(TextDataManager.Change("MSG_USERBOX_T_TOTALPRESENTNUM_01").Replace("{NUM}", "2"), scene.eTextAllNumber.text);
 		}
 	}
 

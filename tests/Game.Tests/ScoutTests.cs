@@ -18,7 +18,7 @@ public class ScoutTests
 
 	// Scout: the scout screen's messenger plays one draw of the club scout (MessagePlayGacha); the
 	// drawn footballer joins the club on the server and in the client's footballers, and the scout's
-	// cost in game points is paid.
+	// cost in game points is paid. The history (MessageGetGachaHistories) then lists the draw.
 	[Fact]
 	public void PlayingAScoutDrawsAFootballerIntoTheClub()
 	{
@@ -37,6 +37,34 @@ public class ScoutTests
 			Assert.Equal(result.target_value, drawn.footballer_id);
 			Assert.NotNull(Served.Find(host.Server.State.List("user_footballers"), "id", drawn.id));
 			Assert.Equal(points - 100, Served.Long(host.Server.State.User, "game_point"));
+
+			Assert.True(scout.GachaFootballerHistories(1));
+			Assert.True(host.RunUntil(() => !scout.IsConnect()) && scout.mSuccess);
+			GachaHistory history = Assert.Single(scout.mGachaHistories);
+			Assert.Equal(CLUB_SCOUT, history.gacha_schedule_id);
+			Assert.Equal(drawn.footballer_id, history.target_value);
+			Assert.Equal(100, history.cost_value);
+			Assert.Equal(1, scout.mMaxPage);
+			Assert.Equal(GameConstantDataManager.Get("GACHA_HISTORY_NUMBER").intValue, scout.mMaxPageCnt);
+		}
+	}
+
+	// A box scout's reset (MessageResetBoxGacha): the emptied box is refilled to its schedule's
+	// amount of each rarity on the server, and the messenger reads the reply as a success.
+	[Fact]
+	public void ResettingABoxScoutRefillsIt()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			host.Server.State.List("user_gachas").Add(new System.Collections.Generic.Dictionary<string, object> { { "gacha_schedule_id", (long)CLUB_SCOUT }, { "step", 1L }, { "play_total", 100L } });
+			Scout.Messanger scout = new Scout.Messanger();
+
+			Assert.True(scout.ResetBoxGacha(CLUB_SCOUT));
+			Assert.True(host.RunUntil(() => !scout.IsConnect()) && scout.mSuccess);
+
+			IDictionary box = Served.Find(host.Server.State.List("user_gachas"), "gacha_schedule_id", CLUB_SCOUT);
+			Assert.Equal(new[] { 30L, 40L, 30L }, new[] { Served.Long(box, "rare1_num"), Served.Long(box, "rare2_num"), Served.Long(box, "rare3_num") });
 		}
 	}
 
