@@ -901,6 +901,21 @@ namespace LocalServer
 		}
 
 		/// <summary>
+		/// A training's start: a transaction key, and the hash of the master versions the request
+		/// names ("data_name:version;" each) that the save is sent against.
+		/// </summary>
+		private StatusCode StartTraining(IDictionary request, Dictionary<string, object> reply)
+		{
+			System.Text.StringBuilder hash = new System.Text.StringBuilder();
+			foreach (object version in PlayerState.ListOf(request, "master_versions") ?? new List<object>())
+			{
+				hash.Append(((IDictionary)version)["data_name"]).Append(':').Append(PlayerState.Long((IDictionary)version, "version")).Append(';');
+			}
+			reply["master_versions_hash"] = hash.ToString();
+			return Transaction(request, reply);
+		}
+
+		/// <summary>
 		/// A daily game of the day's type ("daily_training_game_type"); another type is refused as
 		/// an invalid request (the client reads it as the day's schedule having changed).
 		/// </summary>
@@ -910,7 +925,7 @@ namespace LocalServer
 			{
 				return StatusCode.INVALID_REQUEST_BODY;
 			}
-			return Transaction(request, reply);
+			return StartTraining(request, reply);
 		}
 
 		/// <summary>
@@ -955,7 +970,7 @@ namespace LocalServer
 			{
 				return StatusCode.NOT_ENOUGH_TRAINING_POINT;
 			}
-			return Transaction(request, reply);
+			return StartTraining(request, reply);
 		}
 
 		/// <summary>

@@ -56,7 +56,7 @@ public class MiniGameTests
 	// Individual training: every tap at the best moment scores GREAT and keeps the combo; the
 	// points of all taps are the run's score, which the save sends, and the result shows the
 	// footballer the save returns. Training again from the result starts the next run
-	// (MessageStartIndividualTraining) with a fresh score.
+	// (MessageStartIndividualTraining) with a fresh score, against the master hash of the reply.
 	[Fact]
 	public void ALiftingRunScoresEachTapAndSavesTheTraining()
 	{
@@ -78,6 +78,7 @@ public class MiniGameTests
 			manager.eIndividualResult.OnClickContinue();
 			Assert.True(host.RunUntil(() => manager.IsCommonStart()));
 			Assert.Equal(0, manager.eHeader.Score);
+			Assert.Equal(string.Concat(SceneDefine.GetMessageStartIndividualTrainingMasterVersions().Select(v => v.data_name + ":" + v.version + ";")), GameManager.Instance().GetDailyTrainingMasterVersionString());
 		}
 	}
 
