@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Network;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Served = LocalServer.PlayerState;
 
@@ -45,8 +46,32 @@ public class StockyardTests
 		return panel;
 	}
 
+	// The club house screen's reserve drop target (its prefab's parts are placeholders) on the club
+	// house list, and a stored footballer's panel with the drag that carries it.
+	static ReservePanel ReserveDropTarget(Player stored, out StockPanel panel, out DragStockPanel drag)
+	{
+		GameObject go = EngineHost.CreatePlaceholder("ReservePanel", null);
+		go.SetActive(false);
+		go.AddComponent<RectTransform>();
+		go.AddComponent<Image>();
+		ReservePanel reserve = go.AddComponent<ReservePanel>();
+		Stockyard stockyard = new GameObject("Stockyard").AddComponent<Stockyard>();
+		stockyard.e_ReservePanel = reserve;
+		stockyard.eReleaseParts = EngineHost.CreatePlaceholder("ReleaseParts", null);
+		stockyard.eChangeFormationBtn = EngineHost.CreatePlaceholder("ChangeFormationBtn", null).AddComponent<Button>();
+		reserve.eStockyard = stockyard;
+		stockyard.Init(false);
+		GameObject dragObject = new GameObject("DragStockPanel", typeof(RectTransform));
+		panel = dragObject.AddComponent<StockPanel>();
+		panel.SetPlayerOnly(stored, PlayerPanelBase.Category.ScrollList);
+		drag = dragObject.AddComponent<DragStockPanel>();
+		return reserve;
+	}
+
 	// Club house: a reserve dropped on the club house is sent there (MessageSendUserFootballerStocks);
 	// he leaves the club's footballers on the server and in the client and waits among the stocks.
+	// Dropped on the club house screen's reserve target, he comes back
+	// (MessageReceiveUserFootballerStocks) and the club is read again (MessageGetUserTeam).
 	[Fact]
 	public void AReserveDroppedOnTheClubHouseIsSentThere()
 	{
@@ -67,6 +92,18 @@ public class StockyardTests
 			Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8));
 			Assert.Null(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
 			Assert.NotNull(Served.Find(host.Server.State.List("user_footballer_stocks"), "id", 8));
+
+			StockPanel stock;
+			DragStockPanel stockDrag;
+			ReservePanel reserve = ReserveDropTarget(panel.mPlayer, out stock, out stockDrag);
+			bool? kept = null;
+			reserve.SetAfterAction(reset => kept = reset);
+			reserve.IconAction(stock, stockDrag);
+			Assert.True(host.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8)));
+
+			Assert.False(kept);
+			Assert.Null(Served.Find(host.Server.State.List("user_footballer_stocks"), "id", 8));
+			Assert.NotNull(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
 		}
 	}
 
