@@ -64,9 +64,9 @@ public class HomeTests
 				{
 					TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickGame", (int)MenuCommon.SUBMENU_GAME_PANELS.CUP);
 				}
-				return TitleSteps.DialogMessage("DialogBase") != null;
+				return GameHost.DialogMessage() != null;
 			}, 10));
-			Assert.Equal("Go further in your career to open this.", TitleSteps.DialogMessage("DialogBase"));
+			Assert.Equal("Go further in your career to open this.", GameHost.DialogMessage());
 			Assert.Equal(SceneChanger.SceneName.TOP, SceneChanger.Instance.GetNowScene());
 		}
 	}

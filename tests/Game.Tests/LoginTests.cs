@@ -64,7 +64,7 @@ public class LoginTests
 		{
 			TitleSteps.PlayerOnOldDevice(host.Server);
 			TitleSteps.TransferTo(host, "999", TitleSteps.PASSWORD);
-			Assert.Equal("The ID or the password is not right. (" + (int)Network.StatusCode.OWNER_NOT_FOUND + ")", TitleSteps.DialogMessage("DialogBase"));
+			Assert.Equal("The ID or the password is not right. (" + (int)Network.StatusCode.OWNER_NOT_FOUND + ")", GameHost.DialogMessage());
 			Assert.Null(host.Server.State["uuid"]);
 		}
 	}

@@ -60,8 +60,8 @@ public class MasterDataTests
 			BootToTitle(host);
 			MessageGetMasterPacks packs = GetPacks(host);
 			GameTotalDataManager.mInstance.SetupAll(packs.mVersionsList, false, new List<string> { host.Server.BaseUrl + LocalServer.GameServer.PACK_FOLDER + "master_0.zip" });
-			Assert.True(host.RunUntil(() => TitleSteps.DialogMessage("DialogBase") != null));
-			Assert.Equal("The game data could not be downloaded. (22000)", TitleSteps.DialogMessage("DialogBase"));
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null));
+			Assert.Equal("The game data could not be downloaded. (22000)", GameHost.DialogMessage());
 			Assert.False(GameTotalDataManager.mInstance.IsSetupSuccess());
 			Assert.False(PcFootballerDataManager.Instance.FileExists());
 		}

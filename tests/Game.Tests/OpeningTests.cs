@@ -51,8 +51,8 @@ public class OpeningTests
 		using (GameHost host = new GameHost())
 		{
 			FillTheForm(host, "   ");
-			Assert.True(host.RunUntil(() => TitleSteps.DialogMessage("DialogBase") != null));
-			Assert.Equal("This name cannot be used.", TitleSteps.DialogMessage("DialogBase"));
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null));
+			Assert.Equal("This name cannot be used.", GameHost.DialogMessage());
 			Assert.Null(GameObject.Find("eDialogObj"));
 			Assert.Equal("", host.Server.State.User["club_name"]);
 		}

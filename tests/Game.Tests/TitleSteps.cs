@@ -48,12 +48,6 @@ static class TitleSteps
 		return go == null ? null : go.GetComponent<Text>().text;
 	}
 
-	/// <summary>The message of the open dialog of that prefab ("DialogBase"), or null.</summary>
-	public static string DialogMessage(string dialog)
-	{
-		return TextOf(dialog + "(Clone)/eMessageText");
-	}
-
 	/// <summary>First boot on a new device: the title waits at the language window; English is picked.</summary>
 	public static void FirstBoot(GameHost host)
 	{
@@ -118,7 +112,7 @@ static class TitleSteps
 		Type("eInputFieldPass", password);
 		Send("e_LoginDeviceChangeView", "OnInputEndCheck");
 		Send("e_LoginDeviceChangeView", "OnButtonClickOK");
-		Assert.True(host.RunUntil(() => DialogMessage("DialogBase") != null));
+		Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null));
 		Frames(host);
 	}
 
