@@ -64,7 +64,7 @@ public static class Program
 	/// <summary>
 	/// What a new process of the app starts without: the engine's objects, and the game's own static
 	/// state that outlives them here (the sound loaded, the user, tables read locally, a button lock,
-	/// an open chat, the store's purchase manager, the cup and match chosen).
+	/// an open chat, the store's purchase manager, a store a test opened, the cup and match chosen).
 	/// </summary>
 	public static void NewProcess()
 	{
@@ -76,6 +76,7 @@ public static class Program
 		SetStatic(typeof(GameStateManager).Assembly.GetType("ButtonExclusiveControl"), "m_Instance", null);
 		SetStatic(typeof(ChatWindow), "m_isChatOpen", false);
 		SetStatic(typeof(Miladex.Bfb.InAppPurchase.IapManager), "s_instance", null);
+		SetStatic(typeof(Prime31.GoogleIAB), "s_products", null);
 		GameStateManager.mCurrentCupData = new CupData();
 		SetStatic(typeof(MatchSceneData), "m_Instance", null);
 	}

@@ -776,16 +776,70 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>A payload for a store purchase. The purchase itself is refused (RefusePurchase).</summary>
+		/// <summary>The payloads CreatePayload issued and no purchase has used yet, with the iap shop item each was issued for.</summary>
+		private readonly Dictionary<string, long> m_payloads = new Dictionary<string, long>();
+
+		/// <summary>A payload for a store purchase of "iap_shop_item_id" (the store hands it back in the purchase).</summary>
 		private StatusCode CreatePayload(IDictionary request, Dictionary<string, object> reply)
 		{
-			reply["payload"] = Guid.NewGuid().ToString("N");
+			string payload = Guid.NewGuid().ToString("N");
+			m_payloads[payload] = PlayerState.Long(request, "iap_shop_item_id");
+			reply["payload"] = payload;
 			return StatusCode.SUCCESS;
 		}
 
 		/// <summary>
-		/// There is no store here to verify a receipt with, so no purchase of paid coins is ever
-		/// accepted.
+		/// A Google Play purchase ("signed_purchase_json", the store's purchase record): accepted only
+		/// with a payload CreatePayload issued for the pack of its productId and not used before. Gives
+		/// the pack's quantity as paid coins and its additions on sale now (iap_shop_item_additions;
+		/// the free-coin item as free coins); the reply lists the additions, its user the new coins.
+		/// </summary>
+		private StatusCode PurchaseMoneyGoogleplay(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary purchase = MiniJSON.Json.Deserialize(request["signed_purchase_json"] as string ?? "") as IDictionary;
+			string payload = purchase == null ? null : purchase["developerPayload"] as string;
+			long iapShopItemId;
+			if (payload == null || !m_payloads.TryGetValue(payload, out iapShopItemId))
+			{
+				return StatusCode.INVALID_TRANSACTION_PARAM;
+			}
+			Dictionary<string, string> pack = m_master.Row("iap_shop_items", "id", iapShopItemId.ToString(CultureInfo.InvariantCulture));
+			if (pack == null || pack["product_type"] != purchase["productId"] as string)
+			{
+				return StatusCode.INVALID_TRANSACTION_PARAM;
+			}
+			m_payloads.Remove(payload);
+			State.AddUser("toll_money", Number(pack, "quantity"));
+			List<object> additions = new List<object>();
+			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			foreach (Dictionary<string, string> row in m_master.TableRows("iap_shop_item_additions"))
+			{
+				if (Number(row, "iap_shop_item_id") == iapShopItemId && string.CompareOrdinal(row["start_at"], now) <= 0 && string.CompareOrdinal(now, row["end_at"]) < 0)
+				{
+					foreach (object item in MiniJSON.Json.Deserialize(row["shop_addition_items"]) as List<object> ?? new List<object>())
+					{
+						IDictionary award = (IDictionary)item;
+						long targetType = PlayerState.Long(award, "target_type");
+						long targetValue = PlayerState.Long(award, "target_value");
+						if (targetType == m_master.Constant("TARGET_TYPE_ITEM") && targetValue == m_master.Constant("FREE_MONEY_ITEM_ID"))
+						{
+							State.AddUser("free_money", PlayerState.Long(award, "cnt"));
+						}
+						else
+						{
+							Give(targetType, targetValue, PlayerState.Long(award, "cnt"));
+						}
+						additions.Add(award);
+					}
+				}
+			}
+			reply["iap_shop_item_additions"] = additions;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The other store paths (App Store, purchase status): no purchase of paid coins is accepted
+		/// through them.
 		/// </summary>
 		private StatusCode RefusePurchase(IDictionary request, Dictionary<string, object> reply)
 		{

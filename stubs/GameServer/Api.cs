@@ -85,7 +85,7 @@ namespace LocalServer
 			On(ApiType.GetShopHistories, "shop_histories,now_page,max_page,count_per_page");
 			On(ApiType.CreatePayload, "payload", CreatePayload);
 			On(ApiType.PurchaseMoneyAppstore, "", RefusePurchase);
-			On(ApiType.PurchaseMoneyGoogleplay, "iap_shop_item_additions", RefusePurchase);
+			On(ApiType.PurchaseMoneyGoogleplay, "iap_shop_item_additions", PurchaseMoneyGoogleplay);
 			On(ApiType.CompletePurchase, "", RefusePurchase);
 			On(ApiType.GetPurchaseStatusAndroid, "", RefusePurchase);
 			On(ApiType.GetPlayGachas, "user_gachas,user_tickets,retry_gacha_status");

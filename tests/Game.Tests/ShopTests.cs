@@ -64,6 +64,30 @@ public class ShopTests
 		}
 	}
 
+	// Paid coins where the test opened the store: the coin tab lists the pack at the store's price;
+	// bought, the server takes the purchase with the payload it issued and gives the pack's coins and
+	// its addition (free coins), which the shop's result reports; the store's purchase is consumed.
+	[Fact]
+	public void PaidCoinPurchaseIsCredited()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Prime31.GoogleIAB.openStore(new System.Collections.Generic.Dictionary<string, int> { { "coin_100", 120 } });
+			host.LogIn();
+			ItemManager.GetInstance().ItemShop(ItemShopDialog.DrawType.BELLEVO_POINT, 0, ok => { });
+			ButtonItem pack = ShopButton(host, COIN_PACK);
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_SHOP_T_PRICE"), "¥120"), pack.eTextItemNumberBellevo.text);
+			pack.OnButtonClick();
+			host.Dialog<ItemDialog>().OnButtonClickPurchase();
+			BfbCoinBuyDialog result = host.Dialog<BfbCoinBuyDialog>();
+			Assert.Equal(TextDataManager.Change("MSG_SHOP_T_PURCHASE6_BFBCOIN").Replace("{0}", "10"), result.e_FreeNumText.text);
+			Assert.Equal(100L, GameStateManager.mUserData.mValue.toll_money);
+			Assert.Equal(100 + 10, GameStateManager.mUserData.mValue.free_money);
+			Assert.Equal(100L, LocalServer.PlayerState.Long(host.Server.State.User, "toll_money"));
+			Assert.Empty(((Miladex.Bfb.InAppPurchase.AndroidGooglePlayIapManager)Miladex.Bfb.InAppPurchase.IapManager.Instance).UnconsumedPurchases);
+		}
+	}
+
 	// The shop's button of a shop item, once the list has built it and laid it out.
 	static ButtonItem ShopButton(GameHost host, int shopItemId)
 	{

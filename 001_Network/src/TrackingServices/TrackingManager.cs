@@ -212,7 +212,7 @@ namespace TrackingServices
             }
 
             var param = new Dictionary<string, object>{
-                { "price", price },
+                { "BILLING_PLICE", price },
                 { "type", type }
             };
             trackEvents(trackEvent, param);

@@ -49,6 +49,14 @@ namespace Prime31
 			}
 		}
 
+		internal static void RaiseBillingSupported()
+		{
+			if (billingSupportedEvent != null)
+			{
+				billingSupportedEvent();
+			}
+		}
+
 		internal static void RaiseBillingNotSupported(string error)
 		{
 			if (billingNotSupportedEvent != null)
@@ -65,11 +73,27 @@ namespace Prime31
 			}
 		}
 
+		internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
+		{
+			if (purchaseSucceededEvent != null)
+			{
+				purchaseSucceededEvent(purchase);
+			}
+		}
+
 		internal static void RaisePurchaseFailed(string error, int response)
 		{
 			if (purchaseFailedEvent != null)
 			{
 				purchaseFailedEvent(error, response);
+			}
+		}
+
+		internal static void RaiseConsumePurchaseSucceeded(GooglePurchase purchase)
+		{
+			if (consumePurchaseSucceededEvent != null)
+			{
+				consumePurchaseSucceededEvent(purchase);
 			}
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in of Prime31's GooglePurchase (Google IAB plugin): a purchase record; the billing stand-in never makes one.
+// Stand-in of Prime31's GooglePurchase (Google IAB plugin): a purchase record; the billing stand-in makes one only in a store a test opened.
 namespace Prime31
 {
 	public class GooglePurchase

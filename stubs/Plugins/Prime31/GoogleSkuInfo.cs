@@ -1,4 +1,4 @@
-// Stand-in of Prime31's GoogleSkuInfo (Google IAB plugin): a product's details; the billing stand-in lists none.
+// Stand-in of Prime31's GoogleSkuInfo (Google IAB plugin): a product's details; the billing stand-in lists them only in a store a test opened.
 namespace Prime31
 {
 	public class GoogleSkuInfo
