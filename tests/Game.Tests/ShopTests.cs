@@ -1,9 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Item shop and paid coins (ItemShopDialog, InAppPurchaseManager). Store billing never answers paid.
+// Item shop and paid coins (ItemShopDialog, InAppPurchaseManager). Store billing answers paid only where the test opened the store.
 public class ShopTests
 {
 	const int COACH_SET = 1;		// shop item: one coach (301) for 500 game points
@@ -72,7 +73,7 @@ public class ShopTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			Prime31.GoogleIAB.openStore(new System.Collections.Generic.Dictionary<string, int> { { "coin_100", 120 } });
+			Prime31.GoogleIAB.openStore(new Dictionary<string, int> { { "coin_100", 120 } });
 			host.LogIn();
 			ItemManager.GetInstance().ItemShop(ItemShopDialog.DrawType.BELLEVO_POINT, 0, ok => { });
 			ButtonItem pack = ShopButton(host, COIN_PACK);
