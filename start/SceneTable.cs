@@ -50,7 +50,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.ADVERTISE05, typeof(AdvertiseScene05)),
 		new Entry(SceneChanger.SceneName.ADVERTISE06, typeof(AdvertiseScene06)),
 		new Entry(SceneChanger.SceneName.ADVERTISE07, typeof(AdvertiseScene07)),
-		new Entry(SceneChanger.SceneName.MATCH, typeof(MatchScene)),
+		new Entry(SceneChanger.SceneName.MATCH, typeof(MatchScene), MatchSceneFile),
 		new Entry(SceneChanger.SceneName.CTOC_COUNTER, typeof(CtoC_CounterScene)),
 		new Entry(SceneChanger.SceneName.CTOC_DRIBBLE, typeof(CtoC_DribbleScene)),
 		new Entry(SceneChanger.SceneName.LTOC_CROSS, typeof(LtoC_CrossScene)),
@@ -320,5 +320,14 @@ public static class SceneTable
 		CupMenuPanel menu = cup.e_cupObjAll[10].scrollObjChild.AddComponent<CupMenuPanel>();
 		menu.e_TextObjAll = new GameObject[21];
 		EngineHost.WireParts(menu);
+	}
+
+	// The match scene: the result window is a part of the result screen (eResult), which waits hidden
+	// until a played match's result shows.
+	static void MatchSceneFile(MonoBehaviour root)
+	{
+		MatchScene match = (MatchScene)root;
+		match.eResult.SetActive(false);
+		match.e_ResultWindowManager.transform.SetParent(match.eResult.transform, false);
 	}
 }

@@ -14,7 +14,8 @@ public class CupTests
 	// cup screen; its cup panel asks for the chosen cup's result (the entry is still open, so it
 	// asks first whether to enter again), the current phase's panel opens the cup's menu with the
 	// phase standing, its ranking button the phase's table with the list of the player's matches,
-	// and its next-match button fetches the phase's next opponent.
+	// and its next-match button fetches the phase's next opponent; the match screen's kick-off
+	// fetches the cup's helpers for the match.
 	[Fact]
 	public void TheCupInProgressShowsItsPhaseStandingAndFetchesTheNextOpponent()
 	{
@@ -69,6 +70,16 @@ public class CupTests
 			// Two wins at three points each.
 			Assert.Equal(6, cup.GetOpponentPoint());
 			Assert.Equal(1, cup.GetOpponentRanking());
+
+			// The match screen opens; its kick-off asks for the cup's helpers, keeps them for the
+			// match and goes on to the formation.
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade(), 20), "no match scene");
+			UnityEngine.Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION, 20), "no formation scene");
+			Assert.Equal(host.Server.State.List("helpers").Count, cup.cup_helpers.Count);
+			Assert.Equal(new[] { 4, 5 }, cup.cup_helpers.Select(helper => helper.other_user.user_id).ToArray());
+			Assert.Equal(5, cup.cup_helpers[1].footballer_id);
+			Assert.Same(cup.cup_helpers, UnityEngine.Object.FindObjectOfType<TheGame>().cup_helpers);
 		}
 	}
 
