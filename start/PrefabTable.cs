@@ -36,6 +36,8 @@ public static class PrefabTable
 		new Entry("Common/Player/Window/AllocateWindow", AllocateWindowPrefab),
 		new Entry("Scene/Minigame/MiniGameManager", MiniGameManagerPrefab),
 		Script<EntireTraining>("Scene/EntireTraining/EntireTrainingManager"),
+		new Entry("Scene/Formation/CanvasFrontWindow/CanvasFrontWindow", CanvasFrontWindowPrefab),
+		Script<FormationMenu.RegulationWindow>("Common/MenuCommon/RegulationWindow"),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -81,6 +83,14 @@ public static class PrefabTable
 				field.SetValue(manager, DIALOG_FOLDER + field.Name.Substring(DIALOG_FIELD.Length));
 			}
 		}
+	}
+
+	// The formation panels' front window: its canvas and the member change window (found by the path
+	// "Window/Compare_window").
+	static void CanvasFrontWindowPrefab(GameObject prefab)
+	{
+		prefab.AddComponent<Canvas>();
+		EngineHost.CreatePlaceholder("Compare_window", EngineHost.CreatePlaceholder("Window", prefab.transform).transform).AddComponent<MemberChangeWindow>();
 	}
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4).

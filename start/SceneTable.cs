@@ -189,10 +189,31 @@ public static class SceneTable
 		}
 	}
 
-	// The formation scene: its menu (found by name), the formation editor.
+	// The formation scene: its root "Formation" (the menus find their canvas by "Formation/FormationMenu"),
+	// its menu (found by name), the formation editor with its tactical list, and the front camera the
+	// panels' window is drawn by.
 	static void FormationSceneFile(MonoBehaviour root)
 	{
-		EngineHost.CreatePlaceholder("FormationMenu", root.transform).AddComponent<FormationMenu.FormationEditMenu>();
+		root.gameObject.name = "Formation";
+		GameObject menu = EngineHost.CreatePlaceholder("FormationMenu", root.transform);
+		menu.AddComponent<FormationMenu.FormationEditMenu>().eTacticalList = TacticalList(menu.transform);
+		EngineHost.CreatePlaceholder("Front Camera", EngineHost.CreatePlaceholder("Camera", root.transform).transform).AddComponent<Camera>();
+	}
+
+	// The formation menu's tactical list with its buttons, the start button's game start button at index 3.
+	// The match and the regulation window are not in the scene (the code sets and loads them).
+	static FormationMenu.TacticalManager TacticalList(Transform menu)
+	{
+		GameObject go = EngineHost.CreatePlaceholder("TacticalList", menu);
+		go.SetActive(false);
+		FormationMenu.TacticalManager tactical = go.AddComponent<FormationMenu.TacticalManager>();
+		EngineHost.WireParts(tactical);
+		EngineHost.WireParts(tactical.eStartBtn);
+		tactical.eStartBtn.eButtons[3].gameObject.AddComponent<GameStartButton>();
+		UnityEngine.Object.DestroyImmediate(tactical.m_game.gameObject);
+		UnityEngine.Object.DestroyImmediate(tactical.eRegWindow.gameObject);
+		go.SetActive(true);
+		return tactical;
 	}
 
 	// The league situation scene: its row of prize icons (the code sizes the array; the scene file

@@ -217,6 +217,15 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>The user's leagues of the requested area, as the area's stats list them.</summary>
+		private StatusCode CareerLeagues(IDictionary request, Dictionary<string, object> reply)
+		{
+			Dictionary<string, object> stats = new Dictionary<string, object>();
+			AreaStats(request, stats);
+			reply["career_leagues"] = stats["user_career_leagues"];
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>The record, table and next opponent of the league the user plays.</summary>
 		private StatusCode LeagueStats(IDictionary request, Dictionary<string, object> reply)
 		{

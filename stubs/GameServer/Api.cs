@@ -124,7 +124,7 @@ namespace LocalServer
 			On(ApiType.GetLeagueStats, "user_career_league_result,league_rankings,rankings=league_rankings,next_match_user", LeagueStats);
 			On(ApiType.SaveEntryLeague, "user_career_league_result,league_rankings,next_match_user,badges");
 			On(ApiType.RetireRaid, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas", RetireRaid);
-			On(ApiType.GetCareerLeagues, "career_leagues");
+			On(ApiType.GetCareerLeagues, "career_leagues", CareerLeagues);
 			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", CareerMatchOpponent);
 			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key,next_match_away_user_id", CareerRaidMatchOpponent);
 			On(ApiType.SaveDummyCareerMatch, "rewards_list,matchup,career,careerstatus,raid,present,tips_rewards");

@@ -101,6 +101,30 @@ public class FormationTests
 		}
 	}
 
+	// The formation screen's regulation list: the regulation button reads the career status
+	// (MessageGetCareerStats) and the leagues of each open area (MessageGetCareerLeagues), and the list
+	// shows the rule of the career league (area 1) after the running regulation cup's (the cup scan
+	// starts at the second row of its table).
+	[Fact]
+	public void TheRegulationListShowsTheCareerLeaguesRuleWithTheRunningCups()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			host.Enter(SceneChanger.SceneName.FORMATION);
+			TacticalManager tactical = UnityEngine.Object.FindObjectOfType<FormationEditMenu>().eTacticalList;
+			// The screen has set its tactical list up for the deck edit (its edit button shows).
+			Assert.True(host.RunUntil(() => tactical.eStartBtn.eButtons[(int)FormationMenu.Type.Edit].gameObject.activeSelf));
+			host.Settle();
+
+			tactical.gameObject.SendMessage("OnClickRegulationBtn");
+			Assert.True(host.RunUntil(() => tactical.eRegWindow != null && tactical.eRegWindow.eMessage.text != null));
+
+			string text = tactical.eRegWindow.eMessage.text;
+			Assert.EndsWith("Rarity 2 or lower" + "Five footballers of one club at most", text);
+		}
+	}
+
 	// A deck missing a starter: the save button's regulation check refuses it and nothing is sent.
 	[Fact]
 	public void ADeckMissingAStarterIsNotSaved()

@@ -602,7 +602,7 @@ namespace FormationMenu
 			
 			// デッキ編成からチェック
 			checkCupSchedule();
-			CreateRegulationDialog( m_regList );
+			new Network.MessageGetCareerStats(CallbackMessage, null).Send();
 		}
 
 		// 大会を全てチェック
