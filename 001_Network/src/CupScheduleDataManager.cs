@@ -11,18 +11,23 @@ public class CupScheduleDataManager : DataBase.ManagerBase<CupScheduleDataManage
 {
 	public CupScheduleDataManager() : base("cup_schedules", 1, false, true, true) { }
 
-	// 地域グループが合う大会だけを配列で返す
+	// 地域グループが合う大会だけを、IDを添字にした配列で返す (ID 0 と合わない大会は null)
 	public static CupScheduleData[] AllDataToArrayCheckRegion()
 	{
-		List<CupScheduleData> list = new List<CupScheduleData>();
+		int max = 0;
+		foreach (var data in AllData)
+		{
+			max = Math.Max(max, data.id);
+		}
+		CupScheduleData[] array = new CupScheduleData[max + 1];
 		foreach (var data in AllData)
 		{
 			if (data.IsOkRegionGroup())
 			{
-				list.Add(data);
+				array[data.id] = data;
 			}
 		}
-		return list.ToArray();
+		return array;
 	}
 
 	/// <summary>

@@ -7,19 +7,25 @@ public class RegulationCupScheduleDataManager : DataBase.ManagerBase<RegulationC
 	public RegulationCupScheduleDataManager() : base("regulation_cup_schedules", 1, false, true, true) { }
 
 	/// <summary>
-	/// Every region-allowed row, whatever its time window (as CampaignSchedulesDataManager).
+	/// Every region-allowed row, whatever its time window, at the index of its id (id 0 and the rows
+	/// of other regions are null).
 	/// </summary>
 	public static RegulationCupScheduleData[] AllDataToArray()
 	{
-		List<RegulationCupScheduleData> list = new List<RegulationCupScheduleData>();
+		int max = 0;
+		foreach (var data in AllData)
+		{
+			max = Math.Max(max, data.id);
+		}
+		RegulationCupScheduleData[] array = new RegulationCupScheduleData[max + 1];
 		foreach (var data in AllData)
 		{
 			if (data.IsOkRegionGroup())
 			{
-				list.Add(data);
+				array[data.id] = data;
 			}
 		}
-		return list.ToArray();
+		return array;
 	}
 
 	/// <summary>

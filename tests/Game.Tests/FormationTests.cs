@@ -103,10 +103,10 @@ public class FormationTests
 
 	// The formation screen's regulation list: the regulation button reads the career status
 	// (MessageGetCareerStats) and the leagues of each open area (MessageGetCareerLeagues), and the list
-	// shows the rule of the career league (area 1), alone: the cup scan starts at the second row of
-	// each schedule table, and the seed's running cups are the first rows.
+	// shows the rule of the career league (area 1) after the running cups' (the regulation cup's; the
+	// normal cup has none).
 	[Fact]
-	public void TheRegulationListShowsTheCareerLeaguesRule()
+	public void TheRegulationListShowsTheCareerLeaguesRuleWithTheRunningCups()
 	{
 		using (GameHost host = new GameHost())
 		{
@@ -121,7 +121,7 @@ public class FormationTests
 			Assert.True(host.RunUntil(() => tactical.eRegWindow != null && tactical.eRegWindow.eMessage.text != null));
 
 			string text = tactical.eRegWindow.eMessage.text;
-			Assert.Equal("\nFive footballers of one club at most", text);
+			Assert.Equal("\n" + TextDataManager.Change("MSG_FORMATION_D_REGULATION_26") + "Rarity 2 or lower" + "Five footballers of one club at most", text);
 		}
 	}
 
