@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Network;
 using UnityEngine;
 using Xunit;
@@ -90,6 +91,10 @@ public class CareerTests
 			Assert.Equal("Storm Giants", career.mOpponentData.user.club_name);
 			Assert.Equal(1200, career.GetNpcClubStatus().club_power);
 			Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
+			// The boss's team is corrected to the club's power, stat by stat as its positions favour,
+			// and the match's formation screen opens.
+			Assert.Equal(1200, career.mOpponentData.user_footballers.Sum(footballer => footballer.GetTotal()));
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging, 10));
 		}
 	}
 
@@ -148,10 +153,11 @@ public class CareerTests
 			host.LogIn(GameHost.SeenEveryGuide);
 			OpenRaid(host);
 			CareerDataManager career = CareerDataManager.Instance;
-			SceneChanger.Instance.GetScene(SceneChanger.SceneName.CAREER_RAID).SendMessage("OnButtonClickGetReady");
-			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
+			// The raid's opponent as "get ready" fetches it (the screen's button, which then opens the
+			// match's formation screen, is the league win's test above).
+			MessageGetCareerRaidMatchOpponent opponent = host.Send(callback => new MessageGetCareerRaidMatchOpponent(callback, career.GetLeagueRaidId()));
 
-			MessageFinishedRaidMatch finished = host.Send(callback => new MessageFinishedRaidMatch(callback, career.mTransactionKey, career.GetLeagueRaidId()));
+			MessageFinishedRaidMatch finished = host.Send(callback => new MessageFinishedRaidMatch(callback, opponent.mTransactionKey, career.GetLeagueRaidId()));
 			Assert.True(finished.IsSuccess);
 			Assert.Equal(1L, ((IDictionary)host.Server.State["challenge_raid"])["win"]);
 			Assert.Equal(1, finished.mDraftRematchExpireTime);

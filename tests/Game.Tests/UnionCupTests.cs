@@ -57,6 +57,10 @@ public class UnionCupTests
 			messanger.GetGuildCupHelpers();
 			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
 			Assert.Equal(new[] { "Union Chief" }, messanger.mHelpers.Select(helper => helper.other_user.club_name).ToArray());
+
+			// The match screen's win bonus: the opponent (level 3) is two levels above the player (level 1).
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging, 10));
+			Assert.Equal("Level bonus +20", UnityEngine.Object.FindObjectOfType<MatchScene>().m_MatchObject.m_LvBonus.e_Text.text);
 		}
 	}
 

@@ -23,7 +23,21 @@ public static class KonnectChatInterface
 	public static void ClearUnreadCountForRoom(string room) { s_receiver.ClearUnreadCountForRoom.SetConnectFailed(); }
 	public static void SendText(string room, string text, bool isSystem, bool isSilent) { s_receiver.SendText.SetConnectFailed(); }
 	public static void Invite(string room, string user) { s_receiver.Invite.SetConnectFailed(); }
-	public static void GetRoomsInfoAll(string rooms) { s_receiver.GetRoomsInfoAll.SetConnectFailed(); }
+
+	/// <summary>
+	/// The rooms' last update times ('/' separated, in the order asked) are written to ChatData.
+	/// No messages arrive, so no room was ever updated: each room's time is 0.
+	/// </summary>
+	public static void GetRoomsInfoAll(string rooms)
+	{
+		string[] times = rooms.Split('/');
+		for (int i = 0; i < times.Length; i++)
+		{
+			times[i] = "0";
+		}
+		ChatData.Instance.m_RoomsInfoAll = string.Join("/", times);
+		s_receiver.GetRoomsInfoAll.SetConnectFailed();
+	}
 
 	/// <summary>No messages arrive, so nothing is unread.</summary>
 	public static int GetUnreadCount(string room) { return 0; }
