@@ -33,7 +33,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
-		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene)),
+		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
@@ -146,10 +146,12 @@ public static class SceneTable
 		}
 	}
 
-	// The trade scene: the templates of the trade's condition rows hold their script and its parts.
+	// The trade scene: the templates of the trade's condition rows hold their script and its parts; the
+	// parts of the trade screen's campaign telop.
 	static void TradeSceneFile(MonoBehaviour root)
 	{
 		CanvasTrade trade = ((TradeScene)root).e_CanvasTrade;
+		EngineHost.WireParts(trade.e_CampaignTelop);
 		foreach (GameObject template in new[] { trade.e_ObjMyTradeConditionPanel, trade.e_ObjOtherTradeConditionPanel })
 		{
 			TradeConditionPanel panel = template.AddComponent<TradeConditionPanel>();
@@ -158,6 +160,15 @@ public static class SceneTable
 			panel.e_ObjItemImage = EngineHost.CreatePlaceholder("e_ObjItemImage", template.transform);
 			panel.e_ObjCancelButton = EngineHost.CreatePlaceholder("e_ObjCancelButton", template.transform);
 		}
+	}
+
+	// The invite scene: the parts of the campaign telops of the disciple search and of the teacher and
+	// disciple screen.
+	static void InviteSceneFile(MonoBehaviour root)
+	{
+		InviteScene invite = (InviteScene)root;
+		EngineHost.WireParts(invite.e_DiscipleWanted.e_CampaignTelopScroll);
+		EngineHost.WireParts(invite.e_TeacherAndStudent.e_CampaignTelopScroll);
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
@@ -247,7 +258,7 @@ public static class SceneTable
 		situation.eUnionCupSituationInfo = PrefabPart<UnionCup.UnionCupSituationInfo>("eUnionCupSituationInfo", situation.transform);
 		situation.eUnionCupSituationScore = PrefabPart<UnionCup.UnionCupSituationScore>("eUnionCupSituationScore", situation.transform);
 		situation.eUnionCupSituationRanking = PrefabPart<UnionCup.UnionCupSituationRanking>("eUnionCupSituationRanking", situation.transform);
-		situation.eUnionCupSituationRanking.eGridView = PrefabPart<ScrollGridViewControl>("eGridView", situation.eUnionCupSituationRanking.transform);
+		EngineHost.WireParts(situation.eUnionCupSituationRanking.eGridView);
 		UnionCup.UnionCupMemberPanel member = PrefabPart<UnionCup.UnionCupMemberPanel>("eUnionCupMemberPanelPrefab", null);
 		member.gameObject.SetActive(false);
 		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;

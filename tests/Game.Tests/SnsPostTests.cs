@@ -62,6 +62,7 @@ public class SnsPostTests
 			host.Enter(SceneChanger.SceneName.INVITE);
 			InviteScene scene = Object.FindObjectOfType<InviteScene>();
 			Assert.True(scene.e_DiscipleWanted.gameObject.activeSelf);
+			Assert.Equal("Disciples: 0", scene.e_DiscipleWanted.e_CurrentDiscipleNum.text);
 
 			scene.e_DiscipleWanted.OnButtonClickTwitter();
 

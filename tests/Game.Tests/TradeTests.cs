@@ -33,6 +33,7 @@ public class TradeTests
 		using (GameHost host = new GameHost())
 		{
 			CanvasTrade trade = OpenTradeWithTheFriend(host);
+			Assert.Equal("Choose what to offer and press Yes.", trade.e_CampaignTelop.e_TelopText.text);
 			trade.AddSendPlayer(new TradePlayerInfo(GameStateManager.mOwnedFootballerData.mValue[FREE_FOOTBALLER]));
 
 			trade.OnClickYesButton();
