@@ -86,11 +86,16 @@ public static class PrefabTable
 	}
 
 	// The formation panels' front window: its canvas and the member change window (found by the path
-	// "Window/Compare_window").
+	// "Window/Compare_window") with its two player windows, the next player's comparing with the old one's.
 	static void CanvasFrontWindowPrefab(GameObject prefab)
 	{
 		prefab.AddComponent<Canvas>();
-		EngineHost.CreatePlaceholder("Compare_window", EngineHost.CreatePlaceholder("Window", prefab.transform).transform).AddComponent<MemberChangeWindow>();
+		MemberChangeWindow window = EngineHost.CreatePlaceholder("Compare_window", EngineHost.CreatePlaceholder("Window", prefab.transform).transform).AddComponent<MemberChangeWindow>();
+		EngineHost.WireParts(window);
+		EngineHost.WireParts(window.eOldPlayerWindow.AddComponent<ChangeMemberParam>());
+		ChangeTargetMemberParam next = window.eNextPlayerWindow.AddComponent<ChangeTargetMemberParam>();
+		next.eNextPlayer = window.eOldPlayerWindow;
+		EngineHost.WireParts(next);
 	}
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4).

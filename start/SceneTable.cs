@@ -201,30 +201,56 @@ public static class SceneTable
 	}
 
 	// The formation scene: its root "Formation" (the menus find their canvas by "Formation/FormationMenu"),
-	// its menu (found by name), the formation editor with its tactical list, and the front camera the
-	// panels' window is drawn by.
+	// its menu (found by name), the formation editor with its tactical list, its field (ten field
+	// players' panels and the keeper's), its bench (five panels), its deck switch's five markers and
+	// its front board, the panels' effect manager with its position frames, and the front camera the
+	// panels' window is drawn by. The editor's parts are its own (no second, blank copy left in the
+	// scene); the deck switch saves through the tactical list's start button.
 	static void FormationSceneFile(MonoBehaviour root)
 	{
 		root.gameObject.name = "Formation";
 		GameObject menu = EngineHost.CreatePlaceholder("FormationMenu", root.transform);
-		menu.AddComponent<FormationMenu.FormationEditMenu>().eTacticalList = TacticalList(menu.transform);
+		FormationMenu.FormationEditMenu edit = menu.AddComponent<FormationMenu.FormationEditMenu>();
+		TacticalList(edit.eTacticalList);
+		FieldPlayerManager field = edit.eFieldList.AddComponent<FieldPlayerManager>();
+		EngineHost.WireParts(field);
+		PlayerPanels(field.ePlayer);
+		PlayerPanels(new[] { field.eGoalKeeper });
+		BenchManager bench = edit.eBenchList.AddComponent<BenchManager>();
+		EngineHost.WireParts(bench);
+		PlayerPanels(bench.ePlayer);
+		edit.eDeckSwitchBtn.eStart = edit.eTacticalList.eStartBtn;
+		EngineHost.WireParts(edit.eDeckSwitchBtn);
+		EngineHost.WireParts(edit.m_frontboard);
+		EngineHost.WireParts(EngineHost.CreatePlaceholder("PanelEffectManage", menu.transform).AddComponent<PanelEffectManage>());
 		EngineHost.CreatePlaceholder("Front Camera", EngineHost.CreatePlaceholder("Camera", root.transform).transform).AddComponent<Camera>();
 	}
 
-	// The formation menu's tactical list with its buttons, the start button's game start button at index 3.
-	// The match and the regulation window are not in the scene (the code sets and loads them).
-	static FormationMenu.TacticalManager TacticalList(Transform menu)
+	// The formation menu's tactical list with its buttons, the start button's game start button at index 3,
+	// and the formation button's label. The match and the regulation window are not in the scene (the code
+	// sets and loads them).
+	static void TacticalList(FormationMenu.TacticalManager tactical)
 	{
-		GameObject go = EngineHost.CreatePlaceholder("TacticalList", menu);
-		go.SetActive(false);
-		FormationMenu.TacticalManager tactical = go.AddComponent<FormationMenu.TacticalManager>();
 		EngineHost.WireParts(tactical);
 		EngineHost.WireParts(tactical.eStartBtn);
+		tactical.e_FormationBtn.eFormationText = EngineHost.CreatePlaceholder("eFormationText", tactical.e_FormationBtn.transform).AddComponent<Text>();
 		tactical.eStartBtn.eButtons[3].gameObject.AddComponent<GameStartButton>();
 		UnityEngine.Object.DestroyImmediate(tactical.m_game.gameObject);
 		UnityEngine.Object.DestroyImmediate(tactical.eRegWindow.gameObject);
-		go.SetActive(true);
-		return tactical;
+	}
+
+	// The player panels of the field or the bench, each with its parts and its footer's and headers' parts.
+	static void PlayerPanels(GameObject[] panels)
+	{
+		foreach (GameObject go in panels)
+		{
+			PlayerPanel panel = go.AddComponent<PlayerPanel>();
+			EngineHost.WireParts(panel);
+			EngineHost.WireParts(panel.eFooter.AddComponent<FormationPanel.Footer>());
+			EngineHost.WireParts(panel.eHeaderParam.AddComponent<FormationPanel.HeaderParam>());
+			EngineHost.WireParts(panel.eHeaderType.AddComponent<FormationPanel.HeaderType>());
+			EngineHost.WireParts(panel.eHeaderStamina.AddComponent<FormationPanel.HeaderStamina>());
+		}
 	}
 
 	// The league situation scene: its row of prize icons (the code sizes the array; the scene file

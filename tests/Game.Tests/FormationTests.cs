@@ -83,7 +83,8 @@ public class FormationTests
 	}
 
 	// The formation screen reads the team afresh as it opens (MessageGetUserTeam): a formation the
-	// club gained and a deck renamed since the login show in the client's formations and decks.
+	// club gained and a deck renamed since the login show in the client's formations and decks; its
+	// field and bench panels show the deck, and leaving it puts the bench away.
 	[Fact]
 	public void TheFormationScreenReadsTheTeamAfresh()
 	{
@@ -98,6 +99,21 @@ public class FormationTests
 
 			Assert.Equal(new List<int> { 1, 2 }, GameStateManager.mFomationData.mValue);
 			Assert.Equal(host.Server.State.List("user_footballers").Count, GameStateManager.mOwnedFootballerData.mValue.Count);
+
+			// The field's panels and the bench's show the deck's footballers; the formation button
+			// names the team's formation.
+			FormationEditMenu edit = UnityEngine.Object.FindObjectOfType<FormationEditMenu>();
+			PlayerPanel field = edit.eFieldList.GetComponent<FieldPlayerManager>().ePlayer[9].GetComponent<PlayerPanel>();
+			PlayerPanel bench = edit.eBenchList.GetComponent<BenchManager>().ePlayer[0].GetComponent<PlayerPanel>();
+			Assert.True(host.RunUntil(() => field.mPlayer != null && bench.mPlayer != null));
+			Assert.Equal(GameStateManager.GetTeamData(1).fieldPlayers[9], field.mPlayer.mNumberInTheClub);
+			Assert.Equal(GameStateManager.GetTeamData(1).subPlayers[0], bench.mPlayer.mNumberInTheClub);
+			string formation = Formation.mNames[TeamManager.mInstance.mPlayerTeam.mSelectedFormationID];
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_FORMATION_B_NOW_FORMATION"), new object[] { formation }), edit.eTacticalList.e_FormationBtn.eFormationText.text);
+
+			// Leaving the screen resets its panels and puts the bench away.
+			host.Enter(SceneChanger.SceneName.TOP);
+			Assert.False(edit.eBenchList.GetComponent<BenchManager>().eBenchObject.activeSelf);
 		}
 	}
 
