@@ -655,17 +655,26 @@ namespace LocalServer
 		private List<object> UserShops()
 		{
 			List<object> shops = new List<object>();
+			foreach (Dictionary<string, string> row in OpenRows("shop_items"))
+			{
+				long id = Number(row, "id");
+				IDictionary bought = PlayerState.Find(State.List("user_shops"), "shop_item_id", id);
+				shops.Add(new Dictionary<string, object> { { "shop_item_id", id }, { "buy_count", PlayerState.Long(bought, "buy_count") } });
+			}
+			return shops;
+		}
+
+		/// <summary>The rows of a master table open now: start_at has come and end_at not yet.</summary>
+		private IEnumerable<Dictionary<string, string>> OpenRows(string table)
+		{
 			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-			foreach (Dictionary<string, string> row in m_master.TableRows("shop_items"))
+			foreach (Dictionary<string, string> row in m_master.TableRows(table))
 			{
 				if (string.CompareOrdinal(row["start_at"], now) <= 0 && string.CompareOrdinal(now, row["end_at"]) < 0)
 				{
-					long id = Number(row, "id");
-					IDictionary bought = PlayerState.Find(State.List("user_shops"), "shop_item_id", id);
-					shops.Add(new Dictionary<string, object> { { "shop_item_id", id }, { "buy_count", PlayerState.Long(bought, "buy_count") } });
+					yield return row;
 				}
 			}
-			return shops;
 		}
 
 		/// <summary>
@@ -712,16 +721,12 @@ namespace LocalServer
 		{
 			List<object> tickets = new List<object>();
 			IDictionary counts = State["exchange_ticket_counts"] as IDictionary;
-			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-			foreach (Dictionary<string, string> row in m_master.TableRows("exchange_tickets"))
+			foreach (Dictionary<string, string> row in OpenRows("exchange_tickets"))
 			{
-				if (string.CompareOrdinal(row["start_at"], now) <= 0 && string.CompareOrdinal(now, row["end_at"]) < 0)
-				{
-					tickets.Add(new Dictionary<string, object> {
-						{ "exchange_ticket_id", Number(row, "id") },
-						{ "now_exchange_count", PlayerState.Long(counts, row["id"]) },
-					});
-				}
+				tickets.Add(new Dictionary<string, object> {
+					{ "exchange_ticket_id", Number(row, "id") },
+					{ "now_exchange_count", PlayerState.Long(counts, row["id"]) },
+				});
 			}
 			return tickets;
 		}
@@ -811,10 +816,9 @@ namespace LocalServer
 			m_payloads.Remove(payload);
 			State.AddUser("toll_money", Number(pack, "quantity"));
 			List<object> additions = new List<object>();
-			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-			foreach (Dictionary<string, string> row in m_master.TableRows("iap_shop_item_additions"))
+			foreach (Dictionary<string, string> row in OpenRows("iap_shop_item_additions"))
 			{
-				if (Number(row, "iap_shop_item_id") == iapShopItemId && string.CompareOrdinal(row["start_at"], now) <= 0 && string.CompareOrdinal(now, row["end_at"]) < 0)
+				if (Number(row, "iap_shop_item_id") == iapShopItemId)
 				{
 					foreach (object item in MiniJSON.Json.Deserialize(row["shop_addition_items"]) as List<object> ?? new List<object>())
 					{
