@@ -200,22 +200,22 @@ public static class BellevoFlurryManager
 				{
 					case 1:
 						// isOpen false logs the Tutorial variant and true logs the Ongoing one;
-						// for example, type 1 step 2 closed logs BFBCup_CP_Tutorial.
-						LogEvent((!isOpen)?BellevoFlurryEvents.BFBCup_GrP_Tutorial:BellevoFlurryEvents.BFBCup_GrP_Ongoing);
+						// for example, type 1 step 2 closed logs ContinentalPhase_Pre_registrationperiod.
+						LogEvent((!isOpen)?BellevoFlurryEvents.GroupPhase_Pre_registrationperiod:BellevoFlurryEvents.GroupPhase_Ongoing);
 						break;
 					case 2:
-						LogEvent((!isOpen)?BellevoFlurryEvents.BFBCup_CP_Tutorial:BellevoFlurryEvents.BFBCup_CP_Ongoing);
+						LogEvent((!isOpen)?BellevoFlurryEvents.ContinentalPhase_Pre_registrationperiod:BellevoFlurryEvents.ContinentalPhase_Ongoing);
 						break;
 					case 3:
-						LogEvent((!isOpen)?BellevoFlurryEvents.BFBCup_GlP_Tutorial:BellevoFlurryEvents.BFBCup_GlP_Ongoing);
+						LogEvent((!isOpen)?BellevoFlurryEvents.GlobalPhase_Pre_registrationperiod:BellevoFlurryEvents.GlobalPhase_Ongoing);
 						break;
 				}
 				break;
 			case 2://UnionCup
-				LogEvent((!isOpen)?BellevoFlurryEvents.UnionCup_Tutorial:BellevoFlurryEvents.UnionCup_Ongoing);
+				LogEvent((!isOpen)?BellevoFlurryEvents.SpecialRulesCup_Pre_registrationperiod:BellevoFlurryEvents.SpecialRulesCup_Ongoing);
 				break;
 			case 3://FriendlyMatch
-				LogEvent((!isOpen)?BellevoFlurryEvents.FriendlyMatch_Tutorial:BellevoFlurryEvents.FriendlyMatch_Ongoing);
+				LogEvent((!isOpen)?BellevoFlurryEvents.ChallengeCup_info:BellevoFlurryEvents.ChallengeCup_Ongoing);
 				break;
 			case 4://チュートリアル
 				// The tutorial cup logs only while open and has no Tutorial variant.
@@ -225,7 +225,7 @@ public static class BellevoFlurryManager
 				}
 				break;
 			case 5://BecomeMercenaryCupmatch
-				LogEvent((!isOpen)?BellevoFlurryEvents.BecomeMercenaryCup_Tutorial:BellevoFlurryEvents.BecomeMercenaryCup_Ongoing);
+				LogEvent((!isOpen)?BellevoFlurryEvents.BeginnersCup_Pre_registrationperiod:BellevoFlurryEvents.BeginnersCup_Ongoing);
 				break;
 		}
 

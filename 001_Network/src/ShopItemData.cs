@@ -11,7 +11,7 @@ public class ShopItemData : DataBase.DataBasis
 	public readonly int	id = 0;		//id
 	public readonly string	name = default(string);		//name
 	public readonly string	description = default(string);		//description
-	public readonly int	category_type = 0;		//category_type
+	public readonly ShopItemCategoryId	category_type = default(ShopItemCategoryId);		//category_type
 	public readonly int	seq = 0;		//seq
 	public readonly int	cost_type = 0;		//cost_type
 	public readonly int	cost_value = 0;		//cost_value
