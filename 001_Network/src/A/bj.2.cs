@@ -71,12 +71,12 @@ namespace A
 		}
 
 		/// <summary>
-		/// Whether the first boot takes the master data from the packs (every environment serves
-		/// them).
+		/// Whether the master data is downloaded from the server's packs: not when the tables come
+		/// from the bundled resources (DataDefine.IsUseLocal).
 		/// </summary>
 		public static bool bwo()
 		{
-			return true;
+			return !DataBase.DataDefine.IsUseLocal;
 		}
 
 		/// <summary>

@@ -2,17 +2,17 @@ namespace A
 {
 	/// <summary>
 	/// State of a game session between its start (css) and its teardown (cta): GameStateManager
-	/// and FormationEditMenu tear down only when csz reports a session (no caller opens one in the
-	/// code, so csz stays false until css/cta callers change).
+	/// and FormationEditMenu tear a started session down (csz) when the game info is freed or the
+	/// game ends.
 	/// </summary>
 	public static class bv
 	{
 		private static bool s_active;
 
-		/// <summary>Starts a clean session state (game start, or after the game info is freed).</summary>
+		/// <summary>Starts a session (game start, or again after the game info is freed).</summary>
 		public static void css()
 		{
-			s_active = false;
+			s_active = true;
 		}
 
 		/// <summary>Whether a session needs tearing down.</summary>
