@@ -15,7 +15,6 @@ public class DialogReview : Dialog
 	// テキスト．
 	public	Text	e_TitleText		=	null;
 	public	Text	e_MessageText	=	null;
-	public	Text	e_ReviewText	=	null;	// レビューボタン．
 	public	Text	e_CloseText		=	null;	// 閉じるボタン．
 
 	// 結果の通知先．
@@ -45,10 +44,6 @@ public class DialogReview : Dialog
 		if( e_MessageText != null)
 		{
 			e_MessageText.text	=	TextDataManager.Change("MSG_REVIEW_PROMPT_02");
-		}
-		if( e_ReviewText != null)
-		{
-			e_ReviewText.text	=	TextDataManager.Change("MSG_REVIEW_PROMPT_03");
 		}
 		if( e_CloseText != null)
 		{
@@ -84,22 +79,6 @@ public class DialogReview : Dialog
 	{
 		m_result	=	result;
 		state = STATUS.Out;
-	}
-
-	/** レビューボタン：ストアを開き，回答済みにする．*/
-	public void OnButtonClickReview()
-	{
-		if (state != STATUS.Normal)
-		{
-			return;
-		}
-		Sound.PlayDecideSE();
-
-		GameCommonManager.OpenUpdateURL();
-		SaveDataManager.Data.m_AlreadyReviewed = true;
-		SaveDataManager.Save();
-
-		SetResult( BaseDialog.Result.Yes);
 	}
 
 	/** 閉じるボタン */

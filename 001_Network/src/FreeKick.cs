@@ -115,15 +115,6 @@ public static class FreeKick
 			m_level = level;
 		}
 
-		public int GetFootballerId()
-		{
-			if (m_footballerIds == null || m_footballerIds.Length == 0)
-			{
-				return -1;
-			}
-			return m_footballerIds[Mathf.Clamp(m_level, 0, m_footballerIds.Length - 1)];
-		}
-
 		/// <summary>
 		/// ボールの向かう先へ横に動く
 		/// </summary>

@@ -114,21 +114,6 @@ public class GuildCupSchedulesData : DataBase.DataBasis
 		return null;
 	}
 
-	public string GetDayEndAt(DAY day)
-	{
-		switch (day)
-		{
-		case DAY._1: return day_1_end_at;
-		case DAY._2: return day_2_end_at;
-		case DAY._3: return day_3_end_at;
-		case DAY._4: return day_4_end_at;
-		case DAY._5: return day_5_end_at;
-		case DAY._6: return day_6_end_at;
-		case DAY._7: return day_7_end_at;
-		}
-		return null;
-	}
-
 	/// <summary>
 	/// Start of a cup day (1 to 7) as the table gives it; DateTime.MinValue for another day.
 	/// </summary>

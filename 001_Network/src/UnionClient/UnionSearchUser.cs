@@ -10,10 +10,6 @@ namespace UnionClient
 	/// </summary>
 	public static class UnionSearchUser
 	{
-		// 検索条件ダイアログの選択肢の番号
-		public static readonly int PARAM_NO_TYPE = 0;
-		public static readonly int PARAM_NO_HOMETOWN = 3;
-
 		/// <summary>
 		/// 選択肢から選ぶ検索種別か（入力でなく）：地元
 		/// </summary>
