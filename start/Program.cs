@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | show [OBJECT] | restart | help | quit";
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | drag OBJECT OBJECT | show [OBJECT] | restart | help | quit";
 
 	public static int Main(string[] args)
 	{
@@ -117,7 +117,7 @@ public static class Program
 		NetworkManager.Instance.SetProtocolInfo(server.BaseUrl, server.BaseUrl, server.BaseUrl, server.BaseUrl, "", "");
 	}
 
-	/// <summary>One of the user's commands (run, send, click, type, show); false for quit.</summary>
+	/// <summary>One of the user's commands (run, send, click, type, drag, show); false for quit.</summary>
 	public static bool Command(string line)
 	{
 		string[] words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
@@ -165,6 +165,20 @@ public static class Program
 				// The text is the rest of the line after one space (it may hold spaces of its own).
 				int start = line.IndexOf(words[1], StringComparison.Ordinal) + words[1].Length + 1;
 				input.text = start < line.Length ? line.Substring(start) : "";
+			}
+			EngineHost.RunFrame();
+			break;
+		case "drag":
+			// A finger's drag from the first object onto the second (the engine's pointer events).
+			GameObject from = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			GameObject to = words.Length > 2 ? GameObject.Find(words[2]) : null;
+			if (from == null || to == null)
+			{
+				Console.WriteLine("no active object " + (from == null ? (words.Length > 1 ? words[1] : "") : words[2]));
+			}
+			else
+			{
+				EngineHost.Drag(from, to);
 			}
 			EngineHost.RunFrame();
 			break;

@@ -219,6 +219,7 @@ public static class SceneTable
 		BenchManager bench = edit.eBenchList.AddComponent<BenchManager>();
 		EngineHost.WireParts(bench);
 		PlayerPanels(bench.ePlayer);
+		DragObj(edit);
 		edit.eDeckSwitchBtn.eStart = edit.eTacticalList.eStartBtn;
 		EngineHost.WireParts(edit.eDeckSwitchBtn);
 		EngineHost.WireParts(edit.m_frontboard);
@@ -239,13 +240,33 @@ public static class SceneTable
 		UnityEngine.Object.DestroyImmediate(tactical.eRegWindow.gameObject);
 	}
 
-	// The player panels of the field or the bench, each with its parts and its footer's and headers' parts.
+	// The editor's drag proxy: its panel (the dragged player's picture), the editor and the club house
+	// panel it drops into. The tutorial's proxy is the tutorial scene's, and the code loads the member
+	// change window: neither is in this scene.
+	static void DragObj(FormationMenu.FormationEditMenu edit)
+	{
+		DragPanel drag = edit.eDragObj;
+		GameObject panel = EngineHost.CreatePlaceholder("ePanel", drag.transform);
+		PlayerPanels(new[] { panel });
+		drag.ePanel = panel.GetComponent<PlayerPanel>();
+		drag.eEditMenu = edit;
+		drag.eStockYardPanel = edit.e_ClubHousePanel;
+		EngineHost.WireParts(drag);
+		UnityEngine.Object.DestroyImmediate(drag.mTutorialPanel.gameObject);
+		UnityEngine.Object.DestroyImmediate(drag.eChangeWindow.gameObject);
+	}
+
+	// The player panels of the field or the bench, each with its parts and its footer's and headers' parts,
+	// and the hand's events (DragAndDrop hands them to the editor's drag proxy).
 	static void PlayerPanels(GameObject[] panels)
 	{
 		foreach (GameObject go in panels)
 		{
 			PlayerPanel panel = go.AddComponent<PlayerPanel>();
+			go.AddComponent<DragAndDrop>();
 			EngineHost.WireParts(panel);
+			// A panel of the scene is no copy of another.
+			UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
 			EngineHost.WireParts(panel.eFooter.AddComponent<FormationPanel.Footer>());
 			EngineHost.WireParts(panel.eHeaderParam.AddComponent<FormationPanel.HeaderParam>());
 			EngineHost.WireParts(panel.eHeaderType.AddComponent<FormationPanel.HeaderType>());

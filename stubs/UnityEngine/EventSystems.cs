@@ -1,8 +1,100 @@
 // Stand-in of the engine (UnityEngine.EventSystems): pointer events and their handlers. No pointer here:
-// the handlers run when something calls them (the host, or the game forwarding drags to parents).
+// the handlers run when something calls them (the host's drag, or the game forwarding drags to parents).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+
+namespace UnityEngine
+{
+	using UnityEngine.EventSystems;
+
+	public static partial class EngineHost
+	{
+		// One finger's drag from one object onto another, as the engine's EventSystem delivers it: the
+		// press on from (enter, down), a first move still over it that starts the drag (begin, drag),
+		// the move onto to (exit, enter, drag), the release there (up, drop, end, exit). The finger goes
+		// in a straight line between the objects' positions; every handler gets the same event data.
+		public static void Drag(GameObject from, GameObject to)
+		{
+			Vector2 start = from.transform.position;
+			Vector2 end = to.transform.position;
+			PointerEventData ped = new PointerEventData { position = start };
+			Hover(ped, from);
+			GameObject press = ExecuteHierarchy<IPointerDownHandler>(from, h => h.OnPointerDown(ped));
+			GameObject drag = ExecuteHierarchy<IDragHandler>(from, null);
+			MoveTo(ped, (start + end) / 2f);
+			Execute<IBeginDragHandler>(drag, h => h.OnBeginDrag(ped));
+			if (press != drag)
+			{
+				Execute<IPointerUpHandler>(press, h => h.OnPointerUp(ped));
+				press = null;
+			}
+			Execute<IDragHandler>(drag, h => h.OnDrag(ped));
+			MoveTo(ped, end);
+			Hover(ped, to);
+			Execute<IDragHandler>(drag, h => h.OnDrag(ped));
+			Execute<IPointerUpHandler>(press, h => h.OnPointerUp(ped));
+			ExecuteHierarchy<IDropHandler>(to, h => h.OnDrop(ped));
+			Execute<IEndDragHandler>(drag, h => h.OnEndDrag(ped));
+			Hover(ped, null);
+		}
+
+		static void MoveTo(PointerEventData ped, Vector2 position)
+		{
+			ped.delta = position - ped.position;
+			ped.position = position;
+		}
+
+		// The pointer leaves the objects it was over that are not under target (from the one it was on
+		// upwards), then enters those under target that it was not over.
+		static void Hover(PointerEventData ped, GameObject target)
+		{
+			List<GameObject> before = Chain(ped.pointerEnter);
+			List<GameObject> after = Chain(target);
+			foreach (GameObject go in before)
+			{
+				if (!after.Contains(go)) { Execute<IPointerExitHandler>(go, h => h.OnPointerExit(ped)); }
+			}
+			ped.pointerEnter = target;
+			foreach (GameObject go in after)
+			{
+				if (!before.Contains(go)) { Execute<IPointerEnterHandler>(go, h => h.OnPointerEnter(ped)); }
+			}
+		}
+
+		static List<GameObject> Chain(GameObject go)
+		{
+			List<GameObject> chain = new List<GameObject>();
+			for (Transform t = go != null ? go.transform : null; t != null; t = t.parent) { chain.Add(t.gameObject); }
+			return chain;
+		}
+
+		// The handlers of T on the object (active and enabled ones); false when it has none.
+		static bool Execute<T>(GameObject go, Action<T> call)
+		{
+			if (go == null) { return false; }
+			bool found = false;
+			foreach (T handler in go.GetComponents<T>())
+			{
+				if (handler is Behaviour b && (!b.enabled || !b.gameObject.activeInHierarchy)) { continue; }
+				found = true;
+				try { call?.Invoke(handler); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
+			return found;
+		}
+
+		// The first object from go upwards that handles T gets the event; it is returned.
+		static GameObject ExecuteHierarchy<T>(GameObject go, Action<T> call)
+		{
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				if (Execute(t.gameObject, call)) { return t.gameObject; }
+			}
+			return null;
+		}
+	}
+}
 
 namespace UnityEngine.EventSystems
 {
@@ -15,6 +107,7 @@ namespace UnityEngine.EventSystems
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+	public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
 	public class UIBehaviour : MonoBehaviour
 	{

@@ -8,7 +8,7 @@ using System.Reflection;
 namespace UnityEngine
 {
 	// The host's side of the engine stand-in: frames, the scene table, quitting and the paths.
-	public static class EngineHost
+	public static partial class EngineHost
 	{
 		internal const int DontDestroyScene = -1;
 		internal static readonly object s_lock = new object();

@@ -1,0 +1,31 @@
+// The user's hand as the start's commands give it (Program.Command): dragging a player, pressing a
+// list's row, typing a line.
+using FormationMenu;
+using UnityEngine;
+using Xunit;
+
+public class InputTests
+{
+	// Team edit by hand: a starter dragged onto a substitute's bench panel swaps their places in the
+	// deck being edited.
+	[Fact]
+	public void DraggingAStarterOntoTheBenchSwapsThem()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			host.Enter(SceneChanger.SceneName.FORMATION);
+			FormationEditMenu edit = UnityEngine.Object.FindObjectOfType<FormationEditMenu>();
+			PlayerPanel field = edit.eFieldList.GetComponent<FieldPlayerManager>().ePlayer[3].GetComponent<PlayerPanel>();
+			PlayerPanel bench = edit.eBenchList.GetComponent<BenchManager>().ePlayer[1].GetComponent<PlayerPanel>();
+			Assert.True(host.RunUntil(() => field.mPlayer != null && bench.mPlayer != null));
+			host.Settle();
+			long starter = field.mPlayer.mNumberInTheClub, substitute = bench.mPlayer.mNumberInTheClub;
+
+			Assert.True(Program.Command("drag eFieldList/ePlayer[3] eBenchList/ePlayer[1]"));
+
+			Assert.Equal(substitute, TeamManager.mInstance.mNowShowing.mFieldPlayers[3].GetComponent<Player>().mNumberInTheClub);
+			Assert.Equal(starter, TeamManager.mInstance.mNowShowing.mSubPlayers[1].GetComponent<Player>().mNumberInTheClub);
+		}
+	}
+}
