@@ -2,6 +2,7 @@
 // engine's part and no more: it starts the server stand-in and points the game at it, registers the scene
 // table, creates AppRootScene, and then runs frames while it reads the user's commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -11,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | drag OBJECT OBJECT | show [OBJECT] | restart | help | quit";
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | drag OBJECT OBJECT | show [OBJECT] | restart | help | quit (OBJECT@N: the Nth of that name, as show lists them)";
 
 	public static int Main(string[] args)
 	{
@@ -132,7 +133,7 @@ public static class Program
 			break;
 		case "send":
 		case "click":
-			GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			GameObject target = words.Length > 1 ? Find(words[1]) : null;
 			if (target == null)
 			{
 				Console.WriteLine("no active object " + (words.Length > 1 ? words[1] : ""));
@@ -154,7 +155,7 @@ public static class Program
 			break;
 		case "type":
 			// Typing into an input field: its text (what its end-edit wiring then reads).
-			GameObject field = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			GameObject field = words.Length > 1 ? Find(words[1]) : null;
 			InputField input = field != null ? field.GetComponent<InputField>() : null;
 			if (input == null)
 			{
@@ -170,8 +171,8 @@ public static class Program
 			break;
 		case "drag":
 			// A finger's drag from the first object onto the second (the engine's pointer events).
-			GameObject from = words.Length > 1 ? GameObject.Find(words[1]) : null;
-			GameObject to = words.Length > 2 ? GameObject.Find(words[2]) : null;
+			GameObject from = words.Length > 1 ? Find(words[1]) : null;
+			GameObject to = words.Length > 2 ? Find(words[2]) : null;
 			if (from == null || to == null)
 			{
 				Console.WriteLine("no active object " + (from == null ? (words.Length > 1 ? words[1] : "") : words[2]));
@@ -183,7 +184,7 @@ public static class Program
 			EngineHost.RunFrame();
 			break;
 		case "show":
-			GameObject shown = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			GameObject shown = words.Length > 1 ? Find(words[1]) : null;
 			if (words.Length > 1 && shown == null)
 			{
 				Console.WriteLine("no active object " + words[1]);
@@ -198,6 +199,56 @@ public static class Program
 		default:
 			Console.WriteLine(HELP);
 			break;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// The active object a command names: NAME (or a path A/B), the first one as GameObject.Find
+	/// finds it; NAME@N, the Nth of them in the order the screen (show) lists them.
+	/// </summary>
+	public static GameObject Find(string name)
+	{
+		int at = name.LastIndexOf('@');
+		if (at < 0 || !int.TryParse(name.Substring(at + 1), out int n))
+		{
+			return GameObject.Find(name);
+		}
+		string[] path = name.Substring(0, at).Trim('/').Split('/');
+		List<GameObject> found = new List<GameObject>();
+		foreach (GameObject go in EngineHost.RootGameObjects())
+		{
+			if (go.activeInHierarchy)
+			{
+				Collect(go.transform, path, found);
+			}
+		}
+		return n >= 1 && n <= found.Count ? found[n - 1] : null;
+	}
+
+	static void Collect(Transform t, string[] path, List<GameObject> found)
+	{
+		if (Matches(t, path))
+		{
+			found.Add(t.gameObject);
+		}
+		foreach (Transform child in t)
+		{
+			if (child.gameObject.activeSelf)
+			{
+				Collect(child, path, found);
+			}
+		}
+	}
+
+	static bool Matches(Transform t, string[] path)
+	{
+		for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+		{
+			if (t == null || t.name != path[i])
+			{
+				return false;
+			}
 		}
 		return true;
 	}

@@ -28,4 +28,26 @@ public class InputTests
 			Assert.Equal(starter, TeamManager.mInstance.mNowShowing.mSubPlayers[1].GetComponent<Player>().mNumberInTheClub);
 		}
 	}
+
+	// A list's second row: the shop's item tab, opened from the header's coin at TOP, lists the shop's
+	// items; the second row pressed shows the second item (shop_items 2).
+	[Fact]
+	public void TheSecondRowOfTheShopShowsTheSecondItem()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Enter(SceneChanger.SceneName.TOP);
+			Assert.True(Program.Command("send MenuCommon(Clone) OnButtonClickBfbCoin"));
+			Assert.True(host.RunUntil(() => GameObject.Find("DialogShopList(Clone)/eToggle[1]") != null));
+			Program.Command("send DialogShopList(Clone)/eToggle[1] set_isOn true");
+			Program.Command("send DialogShopList(Clone) OnButtonClickToggleItem");
+			Assert.True(host.RunUntil(() => Program.Find("Content/eItemPrefab(Clone)@2") != null));
+			TitleSteps.Frames(host);
+
+			Assert.True(Program.Command("send Content/eItemPrefab(Clone)@2 OnButtonClick"));
+
+			Assert.Equal(2, host.Dialog<ItemDialog>().eButtonItem.GetShopItemId());
+		}
+	}
 }
