@@ -30,7 +30,7 @@ public static class PrefabTable
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
-		Script<ChatWindow>("Common/MenuCommon/Chat"),
+		new Entry("Common/MenuCommon/Chat", ChatPrefab),
 		new Entry("Common/Sound/SoundManager", SoundManager),
 		Script<SNSPostTrigger>(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH),
 		new Entry("Common/Player/Window/AllocateWindow", AllocateWindowPrefab),
@@ -96,6 +96,13 @@ public static class PrefabTable
 		ChangeTargetMemberParam next = window.eNextPlayerWindow.AddComponent<ChangeTargetMemberParam>();
 		next.eNextPlayer = window.eOldPlayerWindow;
 		EngineHost.WireParts(next);
+	}
+
+	// The chat window: its input field shows what is typed in the text the window reads the line from.
+	static void ChatPrefab(GameObject prefab)
+	{
+		ChatWindow chat = prefab.AddComponent<ChatWindow>();
+		chat.e_InputField.e_InputField.textComponent = chat.e_InputField.e_Text;
 	}
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4).

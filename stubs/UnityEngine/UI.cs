@@ -159,7 +159,17 @@ namespace UnityEngine.UI
 
 		string m_Text = "";
 
-		public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+		// What is typed; its text component (wired in the prefab) shows it.
+		public string text
+		{
+			get { return m_Text; }
+			set
+			{
+				m_Text = value ?? "";
+				if (textComponent != null) { textComponent.text = m_Text; }
+			}
+		}
+		public Text textComponent { get; set; }
 		public TouchScreenKeyboardType keyboardType { get; set; }
 		public OnValidateInput onValidateInput { get; set; }
 

@@ -50,4 +50,27 @@ public class InputTests
 			Assert.Equal(2, host.Dialog<ItemDialog>().eButtonItem.GetShopItemId());
 		}
 	}
+
+	// Chat: a line typed into the chat's input field is the line the chat sends to the friend's room
+	// (the chat service stand-in fails it: the chat's send error, not its empty-line warning).
+	[Fact]
+	public void ATypedChatLineIsSent()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Enter(SceneChanger.SceneName.FRIEND);
+			Assert.True(Program.Command("send MenuCommon(Clone) OnButtonClickChat"));
+			Assert.True(host.RunUntil(() => ChatWindow.IsChatOpen() && ChatWindow.Instance.e_FriendField.GetFriend(0) != null));
+			TitleSteps.Frames(host, 2);
+			Program.Command("send /Chat OnSelectChatFriend 0");
+			TitleSteps.Frames(host, 5);
+
+			Program.Command("type /Chat/e_InputField/e_InputField Hello rival");
+			Program.Command("send /Chat OnSendText");
+
+			Assert.Equal("Hello rival", ChatData.Instance.m_SendText);
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_CHAT_D_FAILED"), "CE000005"));
+		}
+	}
 }
