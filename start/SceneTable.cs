@@ -51,26 +51,43 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.ADVERTISE06, typeof(AdvertiseScene06)),
 		new Entry(SceneChanger.SceneName.ADVERTISE07, typeof(AdvertiseScene07)),
 		new Entry(SceneChanger.SceneName.MATCH, typeof(MatchScene), MatchSceneFile),
-		new Entry(SceneChanger.SceneName.CTOC_COUNTER, typeof(CtoC_CounterScene)),
-		new Entry(SceneChanger.SceneName.CTOC_DRIBBLE, typeof(CtoC_DribbleScene)),
-		new Entry(SceneChanger.SceneName.LTOC_CROSS, typeof(LtoC_CrossScene)),
-		new Entry(SceneChanger.SceneName.LTOC_EARLYCROSS, typeof(LtoC_EarlyCrossScene)),
-		new Entry(SceneChanger.SceneName.LTOL_SHORTPASS, typeof(LtoL_ShortPassScene)),
-		new Entry(SceneChanger.SceneName.CTOL_POSTPLAY, typeof(CtoL_PostPlayScene)),
-		new Entry(SceneChanger.SceneName.LTOL_SIDEBACKATTACK, typeof(LtoL_SideBackAttackScene)),
-		new Entry(SceneChanger.SceneName.LTOR_FARSIDE_VOLLEY, typeof(LtoR_FarSideVolleyScene)),
-		new Entry(SceneChanger.SceneName.LTOC_GROUNDER_CROSS, typeof(LtoC_GrounderCrossScene)),
-		new Entry(SceneChanger.SceneName.LTOC_VOLLEY, typeof(LtoC_VolleyScene)),
-		new Entry(SceneChanger.SceneName.LTOL_ONETWOTHREE, typeof(LtoL_OneTwoThreeScene)),
-		new Entry(SceneChanger.SceneName.CTOL_TWOTOP_COUNTER, typeof(CtoL_TwoTopCounterScene)),
-		new Entry(SceneChanger.SceneName.LTOC_TIKITAKA, typeof(LtoC_TikiTakaScene)),
-		new Entry(SceneChanger.SceneName.LTOC_DECOY, typeof(LtoC_DecoyScene)),
-		new Entry(SceneChanger.SceneName.L_FREEKICK, typeof(L_FreeKickScene)),
-		new Entry(SceneChanger.SceneName.SHORTRANGE_FREEKICK, typeof(ShortRange_FreeKickScene)),
-		new Entry(SceneChanger.SceneName.PENALTYKICK, typeof(PenaltyKickScene)),
-		new Entry(SceneChanger.SceneName.L_INDIRECT_FREEKICK, typeof(L_IndirectFreeKickScene)),
-		new Entry(SceneChanger.SceneName.FOUL, typeof(FoulScene)),
-		new Entry(SceneChanger.SceneName.FOULNEARPENALTYAREA, typeof(FoulNearPenaltyAreaScene)),
+		new Entry(SceneChanger.SceneName.CTOC_COUNTER, typeof(CtoC_CounterScene), CutSceneFile("CS_CtoC_Counter")),
+		new Entry(SceneChanger.SceneName.CTOC_THROUGH, typeof(CtoC_ThroughScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.CTOC_DRIBBLE, typeof(CtoC_DribbleScene), CutSceneFile("CS_CtoC_Dribble")),
+		new Entry(SceneChanger.SceneName.CTOC_MIDDLE, typeof(CtoC_MiddleScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.CTOC_POSTPLAY, typeof(CtoC_PostPlayScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOC_CROSS, typeof(LtoC_CrossScene), CutSceneFile("CS_LtoC_Cross")),
+		new Entry(SceneChanger.SceneName.LTOC_CROSS_BACKPASS, typeof(LtoC_CrossBackPassScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOC_EARLYCROSS, typeof(LtoC_EarlyCrossScene), CutSceneFile("CS_LtoC_EarlyCross")),
+		new Entry(SceneChanger.SceneName.LTOL_SHORTPASS, typeof(LtoL_ShortPassScene), CutSceneFile("LtoL_ShortPass")),
+		new Entry(SceneChanger.SceneName.CTOL_ONETWO, typeof(CtoL_OneTwoScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.CTOL_POSTPLAY, typeof(CtoL_PostPlayScene), CutSceneFile("CtoL_PostPlay")),
+		new Entry(SceneChanger.SceneName.LTOC_CUTINDRIBBLE, typeof(LtoC_CutInDribbleScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOC_CUTINSHOT, typeof(LtoC_CutInShotScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOL_SIDEBACKATTACK, typeof(LtoL_SideBackAttackScene), CutSceneFile("CS_LtoL_SideBackAttack")),
+		new Entry(SceneChanger.SceneName.R_CORNERKICK, typeof(R_CornerKickScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.R_SHORTCORNER, typeof(R_ShortCornerScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOR_FARSIDE_VOLLEY, typeof(LtoR_FarSideVolleyScene), CutSceneFile("CS_LtoR_FarSideVolley")),
+		new Entry(SceneChanger.SceneName.LTOC_GROUNDER_CROSS, typeof(LtoC_GrounderCrossScene), CutSceneFile("CS_LtoC_GrounderCross")),
+		new Entry(SceneChanger.SceneName.LTOC_VOLLEY, typeof(LtoC_VolleyScene), CutSceneFile("CS_LtoC_Volley")),
+		new Entry(SceneChanger.SceneName.LTOL_ONETWOTHREE, typeof(LtoL_OneTwoThreeScene), CutSceneFile("CS_LtoL_OneTwoThree")),
+		new Entry(SceneChanger.SceneName.CTOL_TWOTOP_COUNTER, typeof(CtoL_TwoTopCounterScene), CutSceneFile("CS_CtoL_TwoTopCounter")),
+		new Entry(SceneChanger.SceneName.LTOC_TIKITAKA, typeof(LtoC_TikiTakaScene), CutSceneFile("CS_LtoC_TikiTaka")),
+		new Entry(SceneChanger.SceneName.LTOC_DECOY, typeof(LtoC_DecoyScene), CutSceneFile("CS_LtoC_Decoy")),
+		new Entry(SceneChanger.SceneName.L_FREEKICK, typeof(L_FreeKickScene), CutSceneFile("L_FreeKick")),
+		new Entry(SceneChanger.SceneName.SHORTRANGE_FREEKICK, typeof(ShortRange_FreeKickScene), CutSceneFile("ShortRange_FreeKick")),
+		new Entry(SceneChanger.SceneName.PENALTYKICK, typeof(PenaltyKickScene), CutSceneFile("CS_PenaltyKick")),
+		new Entry(SceneChanger.SceneName.L_INDIRECT_FREEKICK, typeof(L_IndirectFreeKickScene), CutSceneFile("CS_L_IndirectFreeKick")),
+		new Entry(SceneChanger.SceneName.FOUL, typeof(FoulScene), CutSceneFile("Foul")),
+		new Entry(SceneChanger.SceneName.FOULNEARPENALTYAREA, typeof(FoulNearPenaltyAreaScene), CutSceneFile("FoulNearPenaltyArea")),
+		new Entry(SceneChanger.SceneName.RESULT_DRAW, typeof(Result_DrawScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.RESULT_LOSE, typeof(Result_LoseScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.RESULT_WIN, typeof(Result_WinScene), ResultWinSceneFile),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_COLLECTBALL, typeof(Performance_CollectBallScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_HEAD_SLIDING, typeof(Performance_HeadSlidingScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_KNEE_SLIDING, typeof(Performance_KneeSlidingScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_OVERLAP, typeof(Performance_OverlapScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_VICTORY_POSE, typeof(Performance_VictoryPoseScene), CutSceneFile("CutScene")),
 		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene)),
 		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene)),
 		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer)),
@@ -226,13 +243,14 @@ public static class SceneTable
 		EngineHost.CreatePlaceholder("Front Camera", EngineHost.CreatePlaceholder("Camera", root.transform).transform).AddComponent<Camera>();
 	}
 
-	// The formation menu's tactical list with its buttons, the start button's game start button at index 3,
-	// and the formation button's label. The match and the regulation window are not in the scene (the code
+	// The formation menu's tactical list with its buttons, the opponent's panel with its texts, the start
+	// button's game start button at index 3, and the formation button's label. The match and the regulation window are not in the scene (the code
 	// sets and loads them).
 	static void TacticalList(FormationMenu.TacticalManager tactical)
 	{
 		EngineHost.WireParts(tactical);
 		EngineHost.WireParts(tactical.eStartBtn);
+		EngineHost.WireParts(tactical.eEnemyPanel);
 		tactical.e_FormationBtn.eFormationText = EngineHost.CreatePlaceholder("eFormationText", tactical.e_FormationBtn.transform).AddComponent<Text>();
 		tactical.eStartBtn.eButtons[3].gameObject.AddComponent<GameStartButton>();
 		UnityEngine.Object.DestroyImmediate(tactical.m_game.gameObject);
@@ -378,6 +396,31 @@ public static class SceneTable
 		CupMenuPanel menu = cup.e_cupObjAll[10].scrollObjChild.AddComponent<CupMenuPanel>();
 		menu.e_TextObjAll = new GameObject[21];
 		EngineHost.WireParts(menu);
+	}
+
+	// A match's cut scene: its CutScene (the pattern's own script where the code has one, named as the
+	// code names it) on the object "CutScene", which the clips' events drive (GoToNextScene at a clip's
+	// end, SkipAllScenes from the skip button). The match, the chance and its teams and players are not
+	// in the scene: the cut scene finds and reads them when it plays.
+	static Action<MonoBehaviour> CutSceneFile(string script)
+	{
+		return root => CutSceneObject(root, typeof(CutScene).Assembly.GetType(script));
+	}
+
+	static void CutSceneObject(MonoBehaviour root, Type script)
+	{
+		CutScene cut = (CutScene)EngineHost.CreatePlaceholder("CutScene", root.transform).AddComponent(script);
+		foreach (Component part in new Component[] { cut.gameMaster, cut.theResult, cut.team, cut.playerTeam, cut.opposingTeam, cut.player })
+		{
+			UnityEngine.Object.DestroyImmediate(part.gameObject);
+		}
+	}
+
+	// The win's result scene: its cut scene and the win's screen with its GUI camera.
+	static void ResultWinSceneFile(MonoBehaviour root)
+	{
+		CutSceneObject(root, typeof(CutScene));
+		EngineHost.CreatePlaceholder("Result_Win", root.transform).AddComponent<Result_Win>();
 	}
 
 	// The match scene: the result window is a part of the result screen (eResult), which waits hidden
