@@ -1225,7 +1225,7 @@ public class TheGame : MonoBehaviour
                     }
                 }
                 break;
-            case Common.ApiType.SaveCareerMatch:
+            case Common.ApiType.SaveDummyCareerMatch:
                 {
                     WEB05_API_CampaignEndGradeup save = message as WEB05_API_CampaignEndGradeup;
 
@@ -1239,7 +1239,7 @@ public class TheGame : MonoBehaviour
                     }
                 }
                 break;
-            case Common.ApiType.SaveCareerRaidMatch:
+            case Common.ApiType.SaveDummyRaidMatch:
                 {
                     WEB05_API_CampaignEndInfinity save = message as WEB05_API_CampaignEndInfinity;
 

@@ -128,13 +128,25 @@ namespace FriendList
 			}).Send();
 		}
 
-		/// <summary>フレンドマッチ：相手を決めて編成画面へ</summary>
+		/// <summary>
+		/// フレンドマッチ：相手のクラブを取って試合画面へ (the match screen's kick-off builds the
+		/// opponent's team from it and opens the formation, as for the other matches)
+		/// </summary>
 		public void CompetitionFriendship(OtherUser user)
 		{
-			GameStateManager.mGameMode = GameStateManager.GameMode.FriendlyMatch;
-			GameStateManager.mIsFriendlyMatchType = GameStateManager.FriendlyMatchType.Friend;
-			MatchSceneData.GetInstance().m_OpponentOtherUser = user;
-			SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FORMATION, true);
+			new MessageGetFriendMatchOpponents((Core.NetworkMessage message) => {
+				MessageGetFriendMatchOpponents msg = (MessageGetFriendMatchOpponents)message;
+				if (msg.IsSuccess)
+				{
+					Opponent opponent = msg.mOpponent;
+					GameStateManager.mGameMode = GameStateManager.GameMode.FriendlyMatch;
+					GameStateManager.mIsFriendlyMatchType = GameStateManager.FriendlyMatchType.Friend;
+					MatchSceneData.GetInstance().m_FriendlyMatchOpponentData = new OpponentData(opponent.other_user.GetConvertUserData(), opponent.user_team, opponent.user_footballers);
+					MatchSceneData.GetInstance().m_OpponentOtherUser = opponent.other_user;
+					SceneChanger.Instance.SceneChange(SceneChanger.SceneName.MATCH, true);
+				}
+				return msg.IsSuccess;
+			}, user.user_id).Send();
 		}
 
 		/// <summary>SNSフレンドの表示・非表示（つながりの有効・無効）</summary>
