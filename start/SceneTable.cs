@@ -39,6 +39,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
 		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING, typeof(EntireTrainingScene), EntireTrainingSceneFile),
+		new Entry(SceneChanger.SceneName.CAREER, typeof(CareerScene), CareerSceneFile),
 		new Entry(SceneChanger.SceneName.LEAGUE_SITUATION, typeof(LeagueSituationScene), LeagueSituationSceneFile),
 		new Entry(SceneChanger.SceneName.CAREER_RAID, typeof(CareerRaidScene), CareerRaidSceneFile),
 		new Entry(SceneChanger.SceneName.LEAGUE_RESULT, typeof(LeagueResultScene)),
@@ -269,6 +270,17 @@ public static class SceneTable
 			EngineHost.WireParts(panel.eHeaderType.AddComponent<FormationPanel.HeaderType>());
 			EngineHost.WireParts(panel.eHeaderStamina.AddComponent<FormationPanel.HeaderStamina>());
 		}
+	}
+
+	// The career scene: its area select with its parts and its campaign telop's; the area panel prefab
+	// holds its panel's script and parts.
+	static void CareerSceneFile(MonoBehaviour root)
+	{
+		CareerAreaSelect select = ((CareerScene)root).eCareerAreaSelect;
+		EngineHost.WireParts(select);
+		EngineHost.WireParts(select.eCampaignTelopScroll);
+		select.eAreaObjectPrefab.SetActive(false);
+		EngineHost.WireParts(select.eAreaObjectPrefab.AddComponent<AreaObject>());
 	}
 
 	// The league situation scene: its row of prize icons (the code sizes the array; the scene file
