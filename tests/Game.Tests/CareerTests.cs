@@ -123,8 +123,7 @@ public class CareerTests
 	}
 
 	// Giving up the league being played: the league situation screen's give-up button asks
-	// first; the server takes the player out of the league, and the league counts as left (the
-	// career screen it then opens has no root class here).
+	// first; the server takes the player out of the league, and the league counts as left.
 	[Fact]
 	public void GivingUpTheLeagueLeavesItOnTheServer()
 	{
@@ -171,6 +170,24 @@ public class CareerTests
 			Assert.True(host.RunUntil(() => GameHost.DialogMessage() == TextDataManager.Change("MSG_MATCH_BEFORE_D_RETIRE_02"), 10));
 			Assert.Null(host.Server.State["challenge_raid"]);
 			Assert.Equal(2, career.mCareerStatusResponse.mCurrentNormalAreaId);
+		}
+	}
+
+	// GAME › CAREER outside a raid: the menu's career panel opens the career screen, whose area
+	// select lists its categories (normal and event areas) as panels.
+	[Fact]
+	public void TheMenusCareerPanelOpensTheAreaSelectWithItsCategories()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Enter(SceneChanger.SceneName.TOP);
+			MenuCommon.Instance.OnButtonClickFooterMenu(0);
+			host.Frames(30);
+			MenuCommon.Instance.OnButtonClickGame(0);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER && !SceneChanger.Instance.IsSceneChanging, 20), "no career scene");
+			CareerAreaSelect select = UnityEngine.Object.FindObjectOfType<CareerScene>().eCareerAreaSelect;
+			Assert.True(host.RunUntil(() => select.eScrollRect.content.childCount == 2, 10));
 		}
 	}
 

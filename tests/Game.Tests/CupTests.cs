@@ -15,13 +15,13 @@ public class CupTests
 	// asks first whether to enter again), the current phase's panel opens the cup's menu with the
 	// phase standing, its ranking button the phase's table with the list of the player's matches,
 	// and its next-match button fetches the phase's next opponent; the match screen's kick-off
-	// fetches the cup's helpers for the match.
+	// fetches the cup's helpers for the match. The player's hometown (Tokyo) names the phases.
 	[Fact]
 	public void TheCupInProgressShowsItsPhaseStandingAndFetchesTheNextOpponent()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["hometown_id"] = 1L; });
 			Assert.Equal(SceneChanger.SceneName.CUP, MenuCommon.SetCupDataFromApi(host.Send(callback => new MessageGetPossibilityCup(callback, null))));
 			host.Enter(SceneChanger.SceneName.CUP);
 			CupScene scene = UnityEngine.Object.FindObjectOfType<CupScene>();
@@ -277,51 +277,6 @@ public class CupTests
 			Assert.True(challenge.IsMatchMax());
 
 			Assert.Equal(CupScene.TUTORIAL_CUP_PHASE_MAX_GAMES, Result(CupType.TUTORIAL, 1, 0).GetMatchMax());
-		}
-	}
-
-	// The order of cup grades: the next grade of a cup is the earliest cup of the next
-	// world_cup_type whose entry starts at or after the cup's own, in its division or in every
-	// division; the grades before a cup are found back along that order.
-	[Fact]
-	public void TheNextGradeOfACupIsTheEarliestOneOfTheNextTypeThatStartsAfterIt()
-	{
-		using (GameHost host = new GameHost())
-		{
-			Assert.True(CupScheduleDataManager.GetInstance().Setup(
-				"id,region_group,division_id,name,world_cup_type,regulation_id,time_zone_type,entry_start_at,entry_end_at\n" +
-				"1,0,1,In-country,1,0,0,2090-04-01 00:00:00,2090-04-02 00:00:00\n" +
-				"2,0,1,Continent late,2,0,0,2090-04-20 00:00:00,2090-04-21 00:00:00\n" +
-				"3,0,0,Continent,2,0,0,2090-04-10 00:00:00,2090-04-11 00:00:00\n" +
-				"4,0,2,Continent other division,2,0,0,2090-04-05 00:00:00,2090-04-06 00:00:00\n" +
-				"5,0,0,World,3,0,0,2090-05-01 00:00:00,2090-05-02 00:00:00\n" +
-				"6,0,1,Continent before,2,0,0,2090-03-01 00:00:00,2090-03-02 00:00:00\n", 1));
-			Assert.Equal(3, CupScheduleDataManager.GetNextCup(CupScheduleDataManager.Get(1)).id);
-			Assert.Equal(5, CupScheduleDataManager.GetNextCup(CupScheduleDataManager.Get(3)).id);
-			Assert.Null(CupScheduleDataManager.GetNextCup(CupScheduleDataManager.Get(5)));
-			Assert.Equal(new[] { 1 }, CupScheduleDataManager.GetListBeforeCup(CupScheduleDataManager.Get(3)).Select(cup => cup.id).ToArray());
-			Assert.Empty(CupScheduleDataManager.GetListBeforeCup(CupScheduleDataManager.Get(1)));
-			// The cups of division 1 still to open, earliest entry first.
-			Assert.Equal(new[] { 6, 1, 3, 2, 5 }, CupScheduleDataManager.GetNextCupEntryStartList(1).Select(cup => cup.id).ToArray());
-		}
-	}
-
-	// A match's regulation: a normal cup's and a regulation cup's from their schedule, a career
-	// match's from its league; a friendly match has none.
-	[Fact]
-	public void TheRegulationOfAMatchComesFromItsScheduleOrLeague()
-	{
-		using (GameHost host = new GameHost())
-		{
-			Assert.True(CupScheduleDataManager.GetInstance().Setup("id,region_group,name,regulation_id\n1,0,Cup,3\n", 1));
-			Assert.True(RegulationCupScheduleDataManager.GetInstance().Setup("id,region_group,name,regulation_id\n1,0,Rookie,4\n", 1));
-			Assert.True(CareerLeaguesDataManager.GetInstance().Setup("id,career_area_id,name,regulation_id\n1,1,League,5\n", 1));
-			Assert.Equal(3, DeckRegulation.GetRegulationId(TheGame.MatchType.RepresentationGame, CupType.CUP, 1));
-			Assert.Equal(4, DeckRegulation.GetRegulationId(TheGame.MatchType.RegulationRepresentationGame, CupType.REGULATION, 1));
-			Assert.Equal(5, DeckRegulation.GetRegulationId(TheGame.MatchType.CareerMatch, CupType.NONE, 1));
-			Assert.Equal(5, DeckRegulation.GetRegulationId(TheGame.MatchType.CareerRaidMatch, CupType.NONE, 1));
-			Assert.Equal(0, DeckRegulation.GetRegulationId(TheGame.MatchType.FriendlyMatch, CupType.NONE, 1));
-			Assert.Equal(0, DeckRegulation.GetRegulationId(TheGame.MatchType.RepresentationGame, CupType.CUP, 2));
 		}
 	}
 

@@ -11,6 +11,7 @@ using LocalServer;
 using Network;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class MatchTests
 {
@@ -75,6 +76,36 @@ public class MatchTests
 		Assert.True(host.RunUntil(() => TeamManager.FindOpposingTeam.mTeamSetUp, 20));
 		game.playerTeam = TeamManager.FindPlayerTeam;
 		game.opposingTeam = TeamManager.FindOpposingTeam;
+	}
+
+	// The friendly match (GAME › FRIENDLY_MATCH): the friend row's match button brings the friend's
+	// club to the match screen; its kick-off builds the opposing team and opens the formation, whose
+	// start button works out the first half, sends its start (a transaction key comes back) and
+	// loads the first chance's cut scene.
+	[Fact]
+	public void AFriendlyMatchStartsFromTheFriendRowThroughTheFormationsStartButton()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Enter(SceneChanger.SceneName.FRIENDLY_MATCH);
+			FriendlyMatchScene friends = Object.FindObjectOfType<FriendlyMatchScene>();
+			Assert.True(host.RunUntil(() => friends.e_CanvasFriend.e_Content.childCount == 1));
+			friends.e_CanvasFriend.e_Content.GetChild(0).GetComponent<FriendList.FriendImageWindow>().OnClickYes();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()), "no match scene");
+			Assert.Equal("Rival FC", MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.club_name);
+
+			Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging && TeamManager.FindOpposingTeam != null && TeamManager.FindOpposingTeam.mTeamSetUp), "no formation");
+			Assert.Equal("Rival FC", TeamManager.FindOpposingTeam.mTeamName);
+			FormationMenu.TacticalManager tactical = Object.FindObjectOfType<FormationMenu.TacticalManager>();
+			Assert.True(host.RunUntil(() => tactical.m_game != null, 10));
+			tactical.eStartBtn.OnClickGameStartBtn();
+
+			TheGame game = Object.FindObjectOfType<TheGame>();
+			Assert.True(host.RunUntil(() => !string.IsNullOrEmpty(game.transaction_key), 20), "no start");
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.IsLoaded(CutScene.GetSceneName(MatchData.FirstHalfChances[0].FinishPatternID)), 20), "no cut scene");
+		}
 	}
 
 	/// <summary>The field (and keeper) abilities of every footballer of the server's club.</summary>
