@@ -276,7 +276,9 @@ public static class SceneTable
 
 	// The union cup menu: the prefab of its situation panel, with the three panels in it, the
 	// ranking's grid and its member panel prefab (a prefab's panels are wired in the prefab, deeper than the
-	// blank placeholders go). Prefabs stay inactive; the menu activates its copy.
+	// blank placeholders go). Prefabs stay inactive; the menu activates its copy. The ranking's prefab is
+	// an asset, active as the engine holds it, under an inactive holder: its copy shows as it is made;
+	// its row's texts are the rank, the union and its points.
 	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
 	{
 		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
@@ -289,8 +291,13 @@ public static class SceneTable
 		member.gameObject.SetActive(false);
 		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
 		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
-		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", null);
-		ranking.gameObject.SetActive(false);
+		GameObject assets = EngineHost.CreatePlaceholder("assets", null);
+		assets.SetActive(false);
+		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", assets.transform);
+		foreach (string text in new[] { "eRankText", "eUnionNameText", "ePointText" })
+		{
+			EngineHost.CreatePlaceholder(text, ranking.ePanelPrefab.transform).AddComponent<Text>();
+		}
 		((UnionCup.GuildCupTopMenuScene)root).eRankingPrefab = ranking.gameObject;
 	}
 

@@ -35,11 +35,12 @@ public class UnionCupTests
 			Assert.Equal(200, messanger.GetCurrentGetPoint());
 			Assert.Equal(1, messanger.mMineGuildCupMember.in_guild_ranking);
 
-			// The ranking button: the cup's union standings take the place of the menu.
+			// The ranking button: the cup's union standings, a row a union, take the place of the menu.
 			GuildCupTopMenuScene top = UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>();
 			top.ClickRanking();
 			Assert.True(host.RunUntil(() => !top.eUnionMainObj.activeSelf, 10));
-			Assert.Equal(new[] { "Bay Union", "Harbour Union" }, messanger.mGuildRankings.Select(ranking => ranking.guild.guild_name).ToArray());
+			UnionCupRanking standings = UnityEngine.Object.FindObjectOfType<UnionCupRanking>();
+			Assert.Equal(new[] { "Bay Union", "Harbour Union" }, standings.eContent.GetComponentsInChildren<UnityEngine.UI.Text>().Where(text => text.text.EndsWith("Union")).Select(text => text.text).ToArray());
 
 			// "Get ready", then the next game: the day's opponent is fetched for the match.
 			top.ClickGetReady();

@@ -52,15 +52,13 @@ public class UnionTests
 	}
 
 	// Union members: from the lobby, the member screen asks for the members and counts them
-	// against the union's limit (a leader who played lately: one long away turns the list into
+	// against the union's limit, also when the leader has long been away (the list then offers
 	// the leader's dismissal).
 	[Fact]
 	public void MemberScreenListsTheMembers()
 	{
 		using (GameHost host = new GameHost())
 		{
-			IDictionary leader = (IDictionary)host.Server.State.List("other_users")[1];
-			leader["played_at"] = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
 			LogInAsMember(host);
 			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
 			host.Frames(2);

@@ -2090,7 +2090,7 @@ namespace UnionClient
 
 				// Only the member views set the member count. The other lists leave m_listNum as
 				// it was, so the header keeps showing the guild size.
-				if (disp_type == DispType.MEMBER || disp_type == DispType.OTHER_MEMBER)
+				if (disp_type == DispType.MEMBER || disp_type == DispType.OTHER_MEMBER || disp_type == DispType.DISMISS_LEADER)
 				{
 					m_listNum = size;
 				}
