@@ -226,6 +226,163 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// The player withdraws a request to join a union, or declines a union's invitation: its
+		/// entry leaves "guild_statuses". An unknown union is GUILD_NOT_FOUND; one with no entry is
+		/// GUILD_INCONSISTENT.
+		/// </summary>
+		private StatusCode RemoveGuildStatus(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (FindGuild(PlayerState.Long(request, "guild_id")) == null)
+			{
+				return StatusCode.GUILD_NOT_FOUND;
+			}
+			List<object> statuses = State.List("guild_statuses");
+			foreach (object entry in statuses)
+			{
+				if (PlayerState.Long((IDictionary)((IDictionary)entry)["guild"], "guild_id") == PlayerState.Long(request, "guild_id"))
+				{
+					statuses.Remove(entry);
+					return StatusCode.SUCCESS;
+				}
+			}
+			return StatusCode.GUILD_INCONSISTENT;
+		}
+
+		/// <summary>
+		/// The leader or a sub leader lets a user who asked to join ("guild_inviting") into the
+		/// union. A user not asking is GUILD_INCONSISTENT, one in a union GUILD_ALREADY_BELONGS, a
+		/// full union GUILD_LIMIT_JOIN; a player who leads none is REQUIREMENTS.
+		/// </summary>
+		private StatusCode AcceptGuildJoinProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary entry = FindFriend("guild_inviting", PlayerState.Long(request, "user_id"));
+			IDictionary user = FindOtherUser(PlayerState.Long(request, "user_id"));
+			if (entry == null || user == null)
+			{
+				return StatusCode.GUILD_INCONSISTENT;
+			}
+			if (!IsGuildLeader())
+			{
+				return StatusCode.REQUIREMENTS;
+			}
+			if (PlayerState.Long(user, "guild_id") != 0)
+			{
+				return StatusCode.GUILD_ALREADY_BELONGS;
+			}
+			if (GuildMembers(PlayerState.Long(State.User, "guild_id")).Count >= m_master.Constant("MAX_GUILD_USER"))
+			{
+				return StatusCode.GUILD_LIMIT_JOIN;
+			}
+			State.List("guild_inviting").Remove(entry);
+			user["guild_id"] = State.User["guild_id"];
+			user["guild_name"] = State.User["guild_name"];
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The leader or a sub leader turns down a user's request to join ("guild_inviting"). A
+		/// user not asking is GUILD_INCONSISTENT; a player who leads none is REQUIREMENTS.
+		/// </summary>
+		private StatusCode DeclineGuildJoinProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			return RemoveGuildProposal("guild_inviting", request);
+		}
+
+		/// <summary>
+		/// The leader or a sub leader takes back an invitation ("guild_invited"). A user not invited
+		/// is GUILD_INCONSISTENT; a player who leads none is REQUIREMENTS.
+		/// </summary>
+		private StatusCode WithdrawGuildScoutProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			return RemoveGuildProposal("guild_invited", request);
+		}
+
+		private StatusCode RemoveGuildProposal(string list, IDictionary request)
+		{
+			IDictionary entry = FindFriend(list, PlayerState.Long(request, "user_id"));
+			if (entry == null)
+			{
+				return StatusCode.GUILD_INCONSISTENT;
+			}
+			if (!IsGuildLeader())
+			{
+				return StatusCode.REQUIREMENTS;
+			}
+			State.List(list).Remove(entry);
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The player puts an item (send_type TARGET_TYPE_ITEM, send_id its id, cnt) or a footballer
+		/// of the club, not in a deck (TARGET_TYPE_PC_FOOTBALLER, send_id its user footballer id),
+		/// into the union box ("guild_box_items"), and the box's history records it (type 2: sent).
+		/// An item the union box does not take is INVALID_REQUEST_PARAMETER.
+		/// </summary>
+		private StatusCode SendGuildBoxes(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") == 0)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			long type = PlayerState.Long(request, "send_type");
+			long id = PlayerState.Long(request, "send_id");
+			long cnt = request.Contains("cnt") ? PlayerState.Long(request, "cnt") : 1;
+			long value = id;
+			if (type == m_master.Constant("TARGET_TYPE_ITEM"))
+			{
+				if (cnt < 1 || Cell("items", id, "can_send_guild_box") != 1)
+				{
+					return StatusCode.INVALID_REQUEST_PARAMETER;
+				}
+				if (!State.AddItem(id, -cnt, 0))
+				{
+					return StatusCode.NOT_ENOUGH_ITEM_COUNT;
+				}
+			}
+			else if (type == m_master.Constant("TARGET_TYPE_PC_FOOTBALLER"))
+			{
+				IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", id);
+				if (footballer == null)
+				{
+					return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+				}
+				if (InDeck(id))
+				{
+					return StatusCode.CANNOT_SEND_STOCK_ON_DECK;
+				}
+				State.List("user_footballers").Remove(footballer);
+				value = PlayerState.Long(footballer, "footballer_id");
+				cnt = 1;
+			}
+			else
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			State.List("guild_box_items").Add(new Dictionary<string, object> {
+				{ "id", State.NextId() },
+				{ "present_reason_id", 0L },
+				{ "send_user_id", State.User["user_id"] },
+				{ "send_club_name", State.User["club_name"] },
+				{ "target_type", type },
+				{ "target_value", value },
+				{ "cnt", cnt },
+				{ "stored_at", now },
+				{ "name", null },
+			});
+			State.List("guild_box_histories").Add(new Dictionary<string, object> {
+				{ "type", 2L },
+				{ "user_id", State.User["user_id"] },
+				{ "club_name", State.User["club_name"] },
+				{ "target_type", type },
+				{ "target_value", value },
+				{ "cnt", cnt },
+				{ "created_at", now },
+			});
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>The members of the request's union or the player's own (other users and the player).</summary>
 		private StatusCode GetGuildUsers(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -240,8 +397,9 @@ namespace LocalServer
 				members.Add(new Dictionary<string, object> { { "other_user", user }, { "comment", null }, { "propose_time", null } });
 			}
 			reply["guild_members"] = members;
-			reply["guild_inviting"] = new List<object>();
-			reply["guild_invited"] = new List<object>();
+			bool own = guildId == PlayerState.Long(State.User, "guild_id");
+			reply["guild_inviting"] = own ? State.List("guild_inviting") : new List<object>();
+			reply["guild_invited"] = own ? State.List("guild_invited") : new List<object>();
 			return StatusCode.SUCCESS;
 		}
 

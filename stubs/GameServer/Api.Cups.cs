@@ -460,6 +460,61 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// Another opponent for the union cup's match, for GUILD_CUP_CHANGE_COST union points: the
+		/// first of "guild_cup_opponents" takes the current one's place, which goes to the end of
+		/// that list. Too few points is NOT_ENOUGH_GUILD_POINT.
+		/// </summary>
+		private StatusCode ChangeGuildCupMatchOpponent(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary cup;
+			if (UserGuild(out cup) == null)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			List<object> others = State.List("guild_cup_opponents");
+			if (cup == null || others.Count == 0)
+			{
+				return StatusCode.GUILD_CUP_NOT_JOIN;
+			}
+			if (!State.AddUser("guild_point", -m_master.Constant("GUILD_CUP_CHANGE_COST")))
+			{
+				return StatusCode.NOT_ENOUGH_GUILD_POINT;
+			}
+			others.Add(State["guild_cup_opponent"]);
+			State["guild_cup_opponent"] = others[0];
+			others.RemoveAt(0);
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Uses a union whistle (an item of category HEAL_ITEM_CATEGORY_UNION_REMATCH_WHISTLE): the
+		/// matches of the day "now_play_day" start again (its points are cleared). Without a whistle
+		/// NOT_ENOUGH_REVENGE_TICKET.
+		/// </summary>
+		private StatusCode UseRematchGuildCup(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary cup;
+			if (UserGuild(out cup) == null)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			if (cup == null || !(cup["current_user_guild_cup_result"] is IDictionary))
+			{
+				return StatusCode.GUILD_CUP_NOT_JOIN;
+			}
+			IDictionary whistle = PlayerState.Find(State.List("user_item_stacks"), "category", m_master.Constant("HEAL_ITEM_CATEGORY_UNION_REMATCH_WHISTLE"));
+			if (whistle == null || !State.AddItem(PlayerState.Long(whistle, "item_id"), -1, 0))
+			{
+				return StatusCode.NOT_ENOUGH_REVENGE_TICKET;
+			}
+			IDictionary result = (IDictionary)cup["current_user_guild_cup_result"];
+			result["day_" + PlayerState.Long(request, "now_play_day").ToString(CultureInfo.InvariantCulture) + "_get_points"] = null;
+			reply["current_user_guild_cup_result"] = result;
+			reply["current_guild_cup_result"] = cup["current_guild_cup_result"];
+			return StatusCode.SUCCESS;
+		}
+
 		private IDictionary UserGuild(out IDictionary cup)
 		{
 			long guildId = PlayerState.Long(State.User, "guild_id");

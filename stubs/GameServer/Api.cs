@@ -170,16 +170,16 @@ namespace LocalServer
 			On(ApiType.GetGuildCandidates, "guild_join_candidates", GetGuildCandidates);
 			On(ApiType.GetGuildUserProposals, "guild_statuses,guild_scout_user");
 			On(ApiType.ProposeGuildJoins, "guild_statuses", ProposeGuildJoins);
-			On(ApiType.WithdrawGuildJoinProposals, "guild_statuses");
-			On(ApiType.AcceptGuildJoinProposals, "guild_inviting");
-			On(ApiType.DeclineGuildJoinProposals, "guild_inviting");
+			On(ApiType.WithdrawGuildJoinProposals, "guild_statuses", RemoveGuildStatus);
+			On(ApiType.AcceptGuildJoinProposals, "guild_inviting", AcceptGuildJoinProposals);
+			On(ApiType.DeclineGuildJoinProposals, "guild_inviting", DeclineGuildJoinProposals);
 			On(ApiType.GuildScoutConditionSetting, "guild_scout_user", GuildScoutConditionSetting);
 			On(ApiType.GetGuildScoutCandidates, "guild_scout_candidates", GetGuildScoutCandidates);
 			On(ApiType.ProposeGuildScouts, "guild_invited", ProposeGuildScouts);
-			On(ApiType.WithdrawGuildScoutProposals, "guild_invited");
-			On(ApiType.DeclineGuildScoutProposals, "guild_statuses");
+			On(ApiType.WithdrawGuildScoutProposals, "guild_invited", WithdrawGuildScoutProposals);
+			On(ApiType.DeclineGuildScoutProposals, "guild_statuses", RemoveGuildStatus);
 			On(ApiType.GetGuildItemStacks, "items=guild_item_stacks");
-			On(ApiType.SendGuildBoxes, "user_footballers,user_teams");
+			On(ApiType.SendGuildBoxes, "user_footballers,user_teams", SendGuildBoxes);
 			On(ApiType.GetGuildBoxItems, "items=guild_box_items,total_count", GetGuildBoxItems);
 			On(ApiType.ReceiveGuildBoxItem, "user_footballers,user_teams", ReceiveGuildBoxItem);
 			On(ApiType.GetGuildBoxHistories, "now_page,max_page,count_per_page", GetGuildBoxHistories);
@@ -187,11 +187,11 @@ namespace LocalServer
 			On(ApiType.GetGuildNotices, "guild_notice,total_count");
 			On(ApiType.GetGuildCupInfo, "guild,current_user_guild_cup_result,finished_guild_cup_result,current_guild_cup_result,current_guild_cup_schedule_id", GuildCupInfo);
 			On(ApiType.GetGuildCupMatchOpponent, "opponent=guild_cup_opponent,transaction_key,opponent_guild_ranking,opponent_week_max_point", Transaction);
-			On(ApiType.ChangeGuildCupMatchOpponent, "opponent=guild_cup_opponent,opponent_guild_ranking,opponent_week_max_point");
+			On(ApiType.ChangeGuildCupMatchOpponent, "opponent=guild_cup_opponent,opponent_guild_ranking,opponent_week_max_point", ChangeGuildCupMatchOpponent);
 			On(ApiType.GetGuildCupHelpers, "helpers=guild_helpers,field_guild_uniform_items,keeper_guild_uniform_items,opponent_field_guild_uniform_items,opponent_keeper_guild_uniform_items");
 			On(ApiType.GetGuildCupRanks, "guild_rankings");
 			On(ApiType.GetGuildCupResults, "guild_cup_result");
-			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result");
+			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result", UseRematchGuildCup);
 			On(ApiType.GetUserGuildCupHelperSetting, "helpers=guild_helpers,guild,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5", GuildHelperSetting);
 			On(ApiType.ForcedWithdrawGuilds, "", ForcedWithdrawGuilds);
 
