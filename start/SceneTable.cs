@@ -179,7 +179,7 @@ public static class SceneTable
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
 		UnionClient.UnionMember member = union.e_UnionMember;
 		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
-		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop })
+		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop, union.e_UnionFreeMake.e_CampaignTelop })
 		{
 			EngineHost.WireParts(part);
 		}

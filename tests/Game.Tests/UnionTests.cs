@@ -137,32 +137,35 @@ public class UnionTests
 		}
 	}
 
-	// Founding a union: a player in none founds one and leads it. Founding another while in one:
-	// the server answers GUILD_ALREADY_BELONGS, which the messenger takes as its own answer (no
-	// error dialog); no union is founded.
+	// Founding a union: a player in none opens the free top's make screen; its make button refuses
+	// an empty name (the server is not asked); with a name, confirmed, the union is founded, led by
+	// the player, and the scene opens its lobby.
 	[Fact]
-	public void FoundingAUnionWhileInOneIsRefused()
+	public void PlayerFoundsAUnionFromTheFreeTop()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			UnionMessenger.Instance.GuildSignUp("First Union", 1, 2, 1, "", "room");
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
-			UnionMessenger.Instance.GetGuild();
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal("First Union", UnionMessenger.Instance.mGuild.guild_name);
-			Assert.Equal(host.Server.State.User["user_id"], (long)UnionMessenger.Instance.mGuild.master_user_id);
-
+			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
+			host.ReadSecretary();
+			scene.e_UnionFreeTop.OnClickMake();
+			Assert.Equal(UnionScene.State.FREE_MAKE, scene.GetNowState());
 			int unions = host.Server.State.List("guilds").Count;
-			UnionMessenger.Instance.GuildSignUp("Second Union", 1, 2, 1, "", "room");
-
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(StatusCode.GUILD_ALREADY_BELONGS, UnionMessenger.Instance.mStatusCode);
-			Assert.False(UnionMessenger.Instance.mNotBelong);
-			host.Frames(3);
-			Assert.Null(GameHost.DialogMessage());
+			UnionFreeMake form = scene.e_UnionFreeMake;
+			form.OnClickMake();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_NGWORD_02")), BaseDialog.Result.Ok);
 			Assert.Equal(unions, host.Server.State.List("guilds").Count);
+
+			form.e_InputName.text = "First Union";
+			form.OnInputNameEndEdit();
+			form.OnClickMake();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD1"), "First Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD2"), "First Union")), BaseDialog.Result.Ok);
+			Assert.Equal(UnionScene.State.LOBBY, scene.GetNowState());
+			host.Frames(2);
+			Assert.Equal("First Union", scene.e_UnionLobby.e_CampaignTitleUnionName.text);
+			Assert.Equal(host.Server.State.User["user_id"], (long)UnionMessenger.Instance.mGuild.master_user_id);
+			Assert.Equal(unions + 1, host.Server.State.List("guilds").Count);
 		}
 	}
 

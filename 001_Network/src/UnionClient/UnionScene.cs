@@ -46,7 +46,7 @@ namespace UnionClient
 		public UnionFreeOfferList	e_UnionFreeOfferList;
 		public UnionMember			e_UnionMember;
 		public GameObject			e_UnionSearch;
-		public GameObject			e_UnionFreeMake;
+		public UnionFreeMake		e_UnionFreeMake;
 		public GameObject			e_UnionInfo;
 		public GameObject			e_UnionTrophyRoom;
 		public GameObject			e_UnionCupInfo;
@@ -172,6 +172,7 @@ namespace UnionClient
 		public void GoToFreeMake()
 		{
 			changeState(State.FREE_MAKE);
+			e_UnionFreeMake.Init(this);
 		}
 
 		public void GoToFreeOffer()
@@ -297,7 +298,7 @@ namespace UnionClient
 			e_UnionFreeOfferList.gameObject.SetActive(state == State.FREE_OFFER_LIST);
 			e_UnionMember.gameObject.SetActive(state == State.MEMBER);
 			e_UnionSearch.SetActive(state == State.SEARCH || state == State.FREE_SEARCH);
-			e_UnionFreeMake.SetActive(state == State.FREE_MAKE);
+			e_UnionFreeMake.gameObject.SetActive(state == State.FREE_MAKE);
 			e_UnionInfo.SetActive(state == State.INFO);
 			e_UnionTrophyRoom.SetActive(state == State.TROPHY_ROOM);
 			e_UnionCupInfo.SetActive(state == State.CUP_INFO);
