@@ -172,14 +172,16 @@ public static class SceneTable
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
-	// member panel prefab with the panel's parts, the parts of the screens' campaign telops and of the
-	// free top's panel scroll.
+	// member panel prefab with the panel's parts, the search screen's union panel prefab (inactive), the
+	// parts of the screens' campaign telops and of the free top's panel scroll.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
 		UnionClient.UnionMember member = union.e_UnionMember;
 		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
-		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop, union.e_UnionFreeMake.e_CampaignTelop })
+		EngineHost.WireParts(union.e_UnionSearch.e_SearchPanelPrefab.AddComponent<UnionClient.UnionSearchPanel>());
+		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
+		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop, union.e_UnionFreeMake.e_CampaignTelop, union.e_UnionSearch.e_CampaignTelop })
 		{
 			EngineHost.WireParts(part);
 		}

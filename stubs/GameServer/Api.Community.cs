@@ -415,7 +415,7 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>The unions a player in none can ask to join: those the server knows, at most "cnt".</summary>
+		/// <summary>The unions a player in none can ask to join: those the server knows, at most "cnt", with their members counted.</summary>
 		private StatusCode GetGuildCandidates(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> candidates = new List<object>();
@@ -424,6 +424,7 @@ namespace LocalServer
 				if (PlayerState.Long((IDictionary)guild, "guild_id") != PlayerState.Long(State.User, "guild_id")
 					&& (request["cnt"] == null || candidates.Count < PlayerState.Long(request, "cnt")))
 				{
+					((IDictionary)guild)["guild_member_count"] = (long)GuildMembers(PlayerState.Long((IDictionary)guild, "guild_id")).Count;
 					candidates.Add(guild);
 				}
 			}

@@ -72,31 +72,65 @@ public class UnionTests
 		}
 	}
 
-	// Joining a union: a player in none enters the union scene at its free top, searches the unions
-	// and asks to join the seed's union; the server holds the request and the reply lists it. Then
-	// the free top's offer button opens the form that posts the wish to be scouted; once posted, the
-	// screen goes on to the list of offers.
+	// Joining a union: a player in none opens the free top's search, which lists the unions; a
+	// union's panel, confirmed, asks to join it (the server holds the request) and then offers to
+	// withdraw it, which, confirmed, takes the request back. Asked twice (the union scene entered
+	// again knows no earlier request), the server refuses the second request: an error dialog.
 	[Fact]
 	public void PlayerWithoutAUnionAsksToJoinOne()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			EnterUnion(host, UnionScene.State.FREE_TOP);
-			Assert.True(UnionMessenger.Instance.mNotBelong);
-
-			UnionMessenger.Instance.GetGuildCandidates(null, 0, null, UnionMessenger.UnionSearchMode.FREE_SEARCH, null);
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
+			host.ReadSecretary();
+			scene.e_UnionFreeTop.OnClickSearch();
+			Assert.Equal(UnionScene.State.FREE_SEARCH, scene.GetNowState());
+			UnionSearchPanel[] panels = null;
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
 			Assert.Equal(new[] { 7, UNION_ID }, UnionMessenger.Instance.mGuildJoinCandidates.ConvertAll(g => g.guild_id));
 
-			UnionMessenger.Instance.ProposeGuildJoins(UNION_ID, "Hello");
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN2"), "Harbour Union")), BaseDialog.Result.Ok);
+			IDictionary request = (IDictionary)Assert.Single(host.Server.State.List("guild_statuses"));
+			Assert.Equal((long)UNION_ID, ((IDictionary)request["guild"])["guild_id"]);
+			panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>();
+			Assert.Equal(TextDataManager.Change("MSG_GUILD_B_REQUESTCANCEL"), panels[1].e_BtnText.text);
 
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
-			Assert.Equal("Harbour Union", UnionMessenger.Instance.mGuildStatuses[0].guild.guild_name);
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN3"), "Harbour Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN4"), "Harbour Union")), BaseDialog.Result.Ok);
+			Assert.Empty(host.Server.State.List("guild_statuses"));
+
+			panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>();
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN2"), "Harbour Union")), BaseDialog.Result.Ok);
+			scene.OnButtonClickReturn();
+			scene.OnButtonClickReturn();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP && !SceneChanger.Instance.IsSceneChanging));
+			scene = EnterUnion(host, UnionScene.State.FREE_TOP);
+			host.Frames(2);
+			scene.e_UnionFreeTop.OnClickSearch();
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
+			Assert.Equal(StatusCode.GUILD_ALREADY_REQUEST, UnionMessenger.Instance.mStatusCode);
 			Assert.Single(host.Server.State.List("guild_statuses"));
+		}
+	}
 
-			UnionScene scene = Object.FindObjectOfType<UnionScene>();
+	// The wish to be scouted: a player in none opens the free top's offer form; posted, the server
+	// holds the wish and the screen goes on to the list of offers.
+	[Fact]
+	public void PlayerWithoutAUnionPostsTheWishToBeScouted()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
 			host.ReadSecretary();
 			scene.e_UnionFreeTop.OnClickOffer();
 			Assert.Equal(UnionScene.State.FREE_OFFER, scene.GetNowState());

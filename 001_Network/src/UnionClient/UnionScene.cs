@@ -45,7 +45,7 @@ namespace UnionClient
 		public UnionFreeOfferSet	e_UnionFreeOfferSet;
 		public UnionFreeOfferList	e_UnionFreeOfferList;
 		public UnionMember			e_UnionMember;
-		public GameObject			e_UnionSearch;
+		public UnionSearch			e_UnionSearch;
 		public UnionFreeMake		e_UnionFreeMake;
 		public GameObject			e_UnionInfo;
 		public GameObject			e_UnionTrophyRoom;
@@ -167,6 +167,7 @@ namespace UnionClient
 		public void GoToFreeSearch()
 		{
 			changeState(State.FREE_SEARCH);
+			e_UnionSearch.Init(this, UnionMessenger.UnionSearchMode.FREE_SEARCH);
 		}
 
 		public void GoToFreeMake()
@@ -202,6 +203,7 @@ namespace UnionClient
 		public void GoToUnionSearch()
 		{
 			changeState(State.SEARCH);
+			e_UnionSearch.Init(this, UnionMessenger.UnionSearchMode.SCOUT);
 		}
 
 		public void GoToUnionInfo()
@@ -297,7 +299,7 @@ namespace UnionClient
 			e_UnionFreeOfferSet.gameObject.SetActive(state == State.FREE_OFFER);
 			e_UnionFreeOfferList.gameObject.SetActive(state == State.FREE_OFFER_LIST);
 			e_UnionMember.gameObject.SetActive(state == State.MEMBER);
-			e_UnionSearch.SetActive(state == State.SEARCH || state == State.FREE_SEARCH);
+			e_UnionSearch.gameObject.SetActive(state == State.SEARCH || state == State.FREE_SEARCH);
 			e_UnionFreeMake.gameObject.SetActive(state == State.FREE_MAKE);
 			e_UnionInfo.SetActive(state == State.INFO);
 			e_UnionTrophyRoom.SetActive(state == State.TROPHY_ROOM);
