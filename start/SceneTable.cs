@@ -172,7 +172,7 @@ public static class SceneTable
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
-	// member panel prefab with the panel's parts, the search screen's union panel prefab (inactive), the
+	// member panel prefab with the panel's parts, the search and box screens' panel prefabs (inactive), the
 	// parts of the screens' campaign telops and of the free top's panel scroll.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
@@ -181,6 +181,8 @@ public static class SceneTable
 		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
 		EngineHost.WireParts(union.e_UnionSearch.e_SearchPanelPrefab.AddComponent<UnionClient.UnionSearchPanel>());
 		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
+		EngineHost.WireParts(union.e_UnionBox.e_BoxPanelPrefab.AddComponent<UnionClient.UnionBoxPanel>());
+		union.e_UnionBox.e_BoxPanelPrefab.SetActive(false);
 		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop, union.e_UnionFreeMake.e_CampaignTelop, union.e_UnionSearch.e_CampaignTelop })
 		{
 			EngineHost.WireParts(part);

@@ -143,31 +143,44 @@ public class UnionTests
 		}
 	}
 
-	// Union box: a member asks for the union's box and gets its items and their number, takes the
-	// footballer sent to it into the club and reads the box's history, one entry a page: the
-	// earlier send and this receipt.
+	// Union box: from the lobby a member opens the union box, which lists what was put in; the
+	// footballer in it, taken out (confirmed), joins the club. The send button offers the player's
+	// items that the box takes; the first, confirmed, goes in and the box lists it. Taking out an
+	// entry another member took meanwhile is refused by the server: an error dialog.
 	[Fact]
-	public void UnionBoxListsTheItemsSentToTheUnion()
+	public void MemberTakesFromAndPutsIntoTheUnionBox()
 	{
 		using (GameHost host = new GameHost())
 		{
 			LogInAsMember(host);
-			UnionMessenger.Instance.GetGuildBoxItems(20, UnionMessenger.GUILD_BOX_FILTER_TYPE.ALL, 0);
+			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
+			host.ReadSecretary();
+			scene.ClickUnionBox();
+			UnionBoxPanel[] panels = null;
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionBox.e_ListParent.GetComponentsInChildren<UnionBoxPanel>()).Length == 1));
+			Assert.Equal("Harbour FC", panels[0].e_TextSendClubName.text);
 
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(1, UnionMessenger.Instance.mBoxItemTotalCount);
-			Assert.Equal("Harbour FC", UnionMessenger.Instance.mItems[0].send_club_name);
-
-			UnionMessenger.Instance.ReceiveGuildBoxItem(UnionMessenger.Instance.mItems[0].id);
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
-			Assert.Contains(UnionMessenger.Instance.mOwnedFootballers.Values, f => f.footballer_id == 301);
-			Assert.Equal(host.Server.State.List("user_teams").Count, UnionMessenger.Instance.mUserTeams.Count);
+			panels[0].OnClickReceive();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXRECEIVE1"), "Player Hunter")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXRECEIVE2"), "Player Hunter")), BaseDialog.Result.Ok);
+			Assert.Contains(GameStateManager.mOwnedFootballerData.mValue.Values, f => f.footballer_id == 19);
 			Assert.Empty(host.Server.State.List("guild_box_items"));
 
-			UnionMessenger.Instance.GetGuildBoxHistories(2, UnionMessenger.GUILD_BOX_HISTORY_TYPE.NONE);
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(new[] { 2, 2, 1 }, new[] { UnionMessenger.Instance.mNowPage, UnionMessenger.Instance.mMaxPage, UnionMessenger.Instance.mCountPerPage });
+			host.Settle();
+			scene.e_UnionBox.OnClickSend();
+			SelectWindowDialog items = host.Dialog<SelectWindowDialog>();
+			items.OnButtonClickOk();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXSEND1"), "Coach")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXSEND2"), "Coach")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionBox.e_ListParent.GetComponentsInChildren<UnionBoxPanel>()).Length == 1));
+			Assert.Equal(new[] { "Coach", "Home FC" }, new[] { panels[0].e_TextName.text, panels[0].e_TextSendClubName.text });
+			Assert.Equal(2L, ((IDictionary)host.Server.State.List("user_item_stacks")[0])["cnt"]);
+
+			host.Server.State.List("guild_box_items").Clear();
+			panels[0].OnClickReceive();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXRECEIVE1"), "Coach")), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
+			Assert.Equal(StatusCode.ALREADY_RECEIVED, UnionMessenger.Instance.mStatusCode);
 		}
 	}
 

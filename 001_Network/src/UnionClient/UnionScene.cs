@@ -26,6 +26,7 @@ namespace UnionClient
 			TROPHY_ROOM,		// トロフィールーム
 			CUP_INFO,			// ユニオンカップ情報
 			CUP_HISTORY,		// ユニオンカップ履歴
+			BOX,				// ユニオンボックス
 			FREE_RENTAL,		// レンタル画面を表示中
 			FREE_END,			// レンタル画面を閉じた
 		}
@@ -51,6 +52,7 @@ namespace UnionClient
 		public GameObject			e_UnionTrophyRoom;
 		public GameObject			e_UnionCupInfo;
 		public GameObject			e_UnionCupHistory;
+		public UnionBox				e_UnionBox;
 
 		private State					m_state = State.NONE;
 		private State					m_prevState = State.NONE;	// 戻る先
@@ -228,6 +230,15 @@ namespace UnionClient
 		}
 
 		/// <summary>
+		/// ユニオンボックス：ロビーのボタンから
+		/// </summary>
+		public void ClickUnionBox()
+		{
+			changeState(State.BOX);
+			e_UnionBox.Init(this);
+		}
+
+		/// <summary>
 		/// メンバーレンタル：ユニオンのヘルパー設定を開く
 		/// </summary>
 		public void ClickUnionPlayer()
@@ -305,6 +316,7 @@ namespace UnionClient
 			e_UnionTrophyRoom.SetActive(state == State.TROPHY_ROOM);
 			e_UnionCupInfo.SetActive(state == State.CUP_INFO);
 			e_UnionCupHistory.SetActive(state == State.CUP_HISTORY);
+			e_UnionBox.gameObject.SetActive(state == State.BOX);
 		}
 	}
 }
