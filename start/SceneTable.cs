@@ -172,8 +172,8 @@ public static class SceneTable
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
-	// member panel prefab with the panel's parts, the search and box screens' panel prefabs (inactive), the
-	// parts of the screens' campaign telops and of the free top's panel scroll.
+	// member panel prefab with the panel's parts, the search, box and offer list screens' panel prefabs
+	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
@@ -183,6 +183,8 @@ public static class SceneTable
 		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
 		EngineHost.WireParts(union.e_UnionBox.e_BoxPanelPrefab.AddComponent<UnionClient.UnionBoxPanel>());
 		union.e_UnionBox.e_BoxPanelPrefab.SetActive(false);
+		EngineHost.WireParts(union.e_UnionFreeOfferList.e_OfferPanelPrefab.AddComponent<UnionClient.UnionFreeOfferPanel>());
+		union.e_UnionFreeOfferList.e_OfferPanelPrefab.SetActive(false);
 		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop, union.e_UnionFreeMake.e_CampaignTelop, union.e_UnionSearch.e_CampaignTelop })
 		{
 			EngineHost.WireParts(part);

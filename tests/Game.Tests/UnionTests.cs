@@ -123,13 +123,15 @@ public class UnionTests
 	}
 
 	// The wish to be scouted: a player in none opens the free top's offer form; posted, the server
-	// holds the wish and the screen goes on to the list of offers.
+	// holds the wish and the screen goes on to the list of offers, which shows a union's offer; its
+	// decline, confirmed, drops the offer.
 	[Fact]
 	public void PlayerWithoutAUnionPostsTheWishToBeScouted()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
+			host.Server.State.List("guild_statuses").Add(new Dictionary<string, object> { { "guild", host.Server.State.List("guilds")[1] }, { "comment", "Join us" }, { "propose_time", "2024-01-05 10:00:00" } });
 			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
 			host.ReadSecretary();
 			scene.e_UnionFreeTop.OnClickOffer();
@@ -140,6 +142,14 @@ public class UnionTests
 			GuildScoutUser posted = UnionMessenger.Instance.mGuildScoutUser;
 			Assert.Equal(host.Server.State.User["user_id"], (long)posted.other_user.user_id);
 			Assert.Equal(((IDictionary)host.Server.State["guild_scout_user"])["message"], posted.message);
+
+			UnionFreeOfferPanel[] offers = null;
+			Assert.True(host.RunUntil(() => (offers = scene.e_UnionFreeOfferList.e_ListParent.GetComponentsInChildren<UnionFreeOfferPanel>()).Length == 1));
+			Assert.Equal("Harbour Union", offers[0].e_TextGuildName.text);
+			offers[0].OnClickCancel();
+			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_DFFERCANCEL)), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => scene.e_UnionFreeOfferList.e_ListParent.childCount == 0));
+			Assert.Empty(host.Server.State.List("guild_statuses"));
 		}
 	}
 
@@ -260,10 +270,64 @@ public class UnionTests
 			invitation.e_InputField.text = "Join us";
 			invitation.OnButtonClickOk();
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO10"), "North FC")), BaseDialog.Result.Yes);
-			host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO13"), "North FC"));
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO13"), "North FC")), BaseDialog.Result.Ok);
 			GuildMember invited = Assert.Single(UnionMessenger.Instance.mGuildInvited);
 			Assert.Equal(4, invited.other_user.user_id);
 			Assert.Equal("Join us", invited.comment);
+
+			// The invitations' tab lists it; its row's cancel, confirmed, takes the invitation back.
+			host.Frames(2);
+			scene.e_UnionMember.ClickToggleButton((int)UnionMember.ToggleType.OFFER);
+			Assert.True(host.RunUntil(() => (row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "North FC")) != null));
+			host.Frames(2);
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.CANCEL);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO8"), "North FC")), BaseDialog.Result.Yes);
+			host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO11"), "North FC"));
+			Assert.Empty(host.Server.State.List("guild_invited"));
+			Assert.Empty(UnionMessenger.Instance.mGuildInvited);
+		}
+	}
+
+	// A leader answers the requests to join: the requests' tab lists them; one row's approval,
+	// with its window's OK, lets that club into the union (the member list then counts it); the
+	// other's denial, confirmed, drops its request.
+	[Fact]
+	public void LeaderAcceptsOneRequestToJoinAndDeclinesAnother()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LogInAsMember(host);
+			((IDictionary)host.Server.State.List("guilds")[1])["master_user_id"] = host.Server.State.User["user_id"];
+			foreach (int user in new[] { 0, 2 })
+			{
+				host.Server.State.List("guild_inviting").Add(new Dictionary<string, object> { { "other_user", host.Server.State.List("other_users")[user] }, { "comment", "Let me in" }, { "propose_time", "2024-01-05 10:00:00" } });
+			}
+			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
+			host.ReadSecretary();
+			scene.e_UnionLobby.ClickButtonMember();
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
+			host.Frames(3);
+			scene.e_UnionMember.ClickToggleButton((int)UnionMember.ToggleType.TO_JOIN);
+			UnionMemberPanel row = null;
+			Assert.True(host.RunUntil(() => (row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "Rival FC")) != null));
+			host.Frames(2);
+
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.APPROVAL);
+			host.Dialog<UnionInvitationWindow>().OnButtonClickOk();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO14"), "Rival FC")), BaseDialog.Result.Ok);
+			Assert.Equal((long)UNION_ID, ((IDictionary)host.Server.State.List("other_users")[0])["guild_id"]);
+
+			Assert.True(host.RunUntil(() => (row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "North FC")) != null));
+			host.Frames(2);
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.DENIAL);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO15"), "North FC")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO16"), "North FC")), BaseDialog.Result.Ok);
+			Assert.Empty(host.Server.State.List("guild_inviting"));
+			Assert.Equal(0L, ((IDictionary)host.Server.State.List("other_users")[2])["guild_id"]);
+
+			host.Frames(2);
+			scene.e_UnionMember.ClickToggleButton((int)UnionMember.ToggleType.MEMBER);
+			Assert.True(host.RunUntil(() => scene.e_UnionMember.e_MemberNumText.text == "3/30"));
 		}
 	}
 
