@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Network;
@@ -13,13 +14,14 @@ public class UnionCupTests
 	const long HARBOUR_UNION = 7;
 
 	// The union cup of the player's union: GAME › UNION's way in (master check, union cup info)
-	// opens the union cup menu with the union, the day of the cup and the player's matches today.
+	// opens the union cup menu with the union, the day of the cup and the player's matches today;
+	// its ranking, "get ready", the next game's opponent and the match screen's start button.
 	[Fact]
 	public void TheUnionCupOfThePlayersUnionOpensOnItsCurrentDay()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_point"] = 50L; });
 			host.Server.State.User["guild_id"] = HARBOUR_UNION;
 			UnionCupDataManager union = UnionCupDataManager.GetInstance();
 			union.GoToUnionCupSceneFromMenu();
@@ -54,15 +56,94 @@ public class UnionCupTests
 			Assert.Equal(3, UnionCupDataManager.mMatchCount);
 			Assert.Equal(messanger.mTransactionKey, UnionCupDataManager.mTransactionKey);
 
-			// The union helpers of the match (as the match screen asks for them).
-			messanger.GetGuildCupHelpers();
-			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
-			Assert.Equal(new[] { "Union Chief" }, messanger.mHelpers.Select(helper => helper.other_user.club_name).ToArray());
-
 			// The match screen's win bonus: the opponent (level 3) is two levels above the player (level 1).
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging, 10));
-			Assert.Equal("Level bonus +20", UnityEngine.Object.FindObjectOfType<MatchScene>().m_MatchObject.m_LvBonus.e_Text.text);
+			MatchScene match = UnityEngine.Object.FindObjectOfType<MatchScene>();
+			Assert.Equal("Level bonus +20", match.m_MatchObject.m_LvBonus.e_Text.text);
+
+			// Its start button (the union points it costs are there): the union helpers of the match,
+			// each with the footballer lent, then the formation.
+			host.Settle();
+			match.GoToFormationScene();
+			Assert.True(host.RunUntil(() => GameStateManager.mCurrentCupData.cup_helpers != null, 10));
+			CupHelper helper = Assert.Single(GameStateManager.mCurrentCupData.cup_helpers);
+			Assert.Equal(new object[] { "Union Chief", 9008L }, new object[] { helper.other_user.club_name, helper.user_footballer.id });
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION, 10));
 		}
+	}
+
+	// Changing the union cup's opponent: GAME › UNION, "get ready", the next game opens the match
+	// screen against the day's opponent; its change button, confirmed, pays GUILD_CUP_CHANGE_COST
+	// union points (1 of the player's 1) and brings another opponent. With no points left the
+	// button is locked: it tells the player so, and nothing is asked of the server.
+	[Fact]
+	public void TheUnionCupsOpponentIsChangedForUnionPoints()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_id"] = HARBOUR_UNION; state.User["guild_point"] = 1L; });
+			MatchScene match = OpenTheMatchScreen(host);
+			Assert.Equal("Bay Rangers", match.m_CommonObject.m_Opponent.m_Name.e_Text.text);
+
+			match.OnButtonClickChangeOpponent();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPKICKOFFBEFORE3), 1, 0, "Union Point")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPKICKOFFBEFORE1), 1, 0, "Union Point")), BaseDialog.Result.Ok);
+			Assert.Equal("Cove United", match.m_CommonObject.m_Opponent.m_Name.e_Text.text);
+			Assert.Equal(0L, host.Server.State.User["guild_point"]);
+
+			match.OnButtonClickChangeOpponent();
+			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPUSERMAIN3)), BaseDialog.Result.Ok);
+			Assert.Equal("Cove United", match.m_CommonObject.m_Opponent.m_Name.e_Text.text);
+		}
+	}
+
+	// The union cup's rematch: with the day's five matches played, the user menu's reset asks for a
+	// union whistle; without one it offers the shop (declined here). With one, confirmed, the
+	// whistle is used and the day's matches start again: the menu opens again with none played.
+	[Fact]
+	public void AUnionWhistleStartsTheDaysMatchesAgain()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => {
+				GameHost.SeenEveryGuide(state);
+				state.User["guild_id"] = HARBOUR_UNION;
+				IDictionary result = (IDictionary)((IDictionary)((IDictionary)state["guild_cups"])["7"])["current_user_guild_cup_result"];
+				result["day_3_get_points"] = new Dictionary<string, object> { { "get_point_1st", 120L }, { "get_point_2nd", 80L }, { "get_point_3rd", 60L }, { "get_point_4th", 40L }, { "get_point_5th", 20L } };
+			});
+			UnionCupDataManager union = UnionCupDataManager.GetInstance();
+			union.GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().ClickGetReady();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			host.Settle();
+			Assert.Equal(5, union.mMessanger.GetMatchCount());
+
+			UnionCupUserMenu menu = UnityEngine.Object.FindObjectOfType<UnionCupUserMenu>();
+			menu.ClickReset();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK2"), "Union Whistle")), BaseDialog.Result.No);
+
+			host.Server.State.AddItem(33, 1, 17);
+			menu.ClickReset();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN1"), "Union Whistle", 5, 1)), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN2"), 1, 0, "Union Whistle")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade(), 10));
+			Assert.Equal(0, union.mMessanger.GetMatchCount());
+			Assert.Null(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", 33));
+		}
+	}
+
+	// GAME › UNION's way in, "get ready" and the next game: the match screen against the day's opponent.
+	static MatchScene OpenTheMatchScreen(GameHost host)
+	{
+		UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+		UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().ClickGetReady();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+		UnityEngine.Object.FindObjectOfType<UnionCupUserMenu>().ClickNextGame();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade(), 10));
+		host.Settle();
+		return UnityEngine.Object.FindObjectOfType<MatchScene>();
 	}
 
 	// The union cup while the player is in no union: the union cup is refused and the player is
