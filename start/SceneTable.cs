@@ -73,7 +73,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.FOULNEARPENALTYAREA, typeof(FoulNearPenaltyAreaScene)),
 		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene)),
 		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene)),
-		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer)),
+		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer), RentalPlayerSceneFile),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_00, typeof(OpeningDemo00Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_01, typeof(OpeningDemo01Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_02A, typeof(OpeningDemo02AScene)),
@@ -195,6 +195,26 @@ public static class SceneTable
 			member.e_ToggleBtn[i] = tab.AddComponent<UnityEngine.UI.Toggle>();
 			member.e_LabelToggle[i] = tab.AddComponent<LabelToggle>();
 		}
+	}
+
+	// The rental scene: its windows, one a RentalPlayer.WINDOW, inactive until one is opened; the union's
+	// helper window with its row prefab (inactive), whose texts are the club, its footballer and the mark
+	// of a chosen helper.
+	static void RentalPlayerSceneFile(MonoBehaviour root)
+	{
+		RentalPlayer rental = (RentalPlayer)root;
+		rental.eWindow = new GameObject[Enum.GetValues(typeof(RentalPlayer.WINDOW)).Length];
+		for (int i = 0; i < rental.eWindow.Length; i++)
+		{
+			rental.eWindow[i] = EngineHost.CreatePlaceholder("eWindow[" + i + "]", rental.transform);
+			rental.eWindow[i].SetActive(false);
+		}
+		RentalPlayerSetting.GuildHelperWindow guild = rental.eWindow[(int)RentalPlayer.WINDOW.GUILD].AddComponent<RentalPlayerSetting.GuildHelperWindow>();
+		foreach (string text in new[] { "eClubNameText", "eFootballerNameText", "eSelectText" })
+		{
+			EngineHost.CreatePlaceholder(text, guild.ePanelPrefab.transform).AddComponent<Text>();
+		}
+		guild.ePanelPrefab.SetActive(false);
 	}
 
 	// The coaching scene: its three canvases (found by name; their parts are placeholders).

@@ -515,6 +515,55 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// Keeps the union helpers setting of a user in a union: its manual mode and the helpers
+		/// chosen (guild_manual_mode, guild_cup_helper_user_id_1..5).
+		/// </summary>
+		private StatusCode SaveGuildHelperSetting(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary cup;
+			if (UserGuild(out cup) == null)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			foreach (DictionaryEntry entry in request)
+			{
+				string key = (string)entry.Key;
+				if (key == "manual_mode" || key.StartsWith("cup_helper_user_id_", StringComparison.Ordinal))
+				{
+					State["guild_" + key] = entry.Value;
+				}
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The union helpers of a union cup match: in manual mode the helpers the user chose, else
+		/// all of them.
+		/// </summary>
+		private StatusCode GuildCupHelpers(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (StateLong("guild_manual_mode") != 1)
+			{
+				return StatusCode.SUCCESS;
+			}
+			List<object> chosen = new List<object>();
+			foreach (object helper in State.List("guild_helpers"))
+			{
+				long userId = PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id");
+				for (int i = 1; i <= 5; i++)
+				{
+					if (userId != 0 && StateLong("guild_cup_helper_user_id_" + i.ToString(CultureInfo.InvariantCulture)) == userId)
+					{
+						chosen.Add(helper);
+						break;
+					}
+				}
+			}
+			reply["helpers"] = chosen;
+			return StatusCode.SUCCESS;
+		}
+
 		private IDictionary UserGuild(out IDictionary cup)
 		{
 			long guildId = PlayerState.Long(State.User, "guild_id");

@@ -188,11 +188,12 @@ namespace LocalServer
 			On(ApiType.GetGuildCupInfo, "guild,current_user_guild_cup_result,finished_guild_cup_result,current_guild_cup_result,current_guild_cup_schedule_id", GuildCupInfo);
 			On(ApiType.GetGuildCupMatchOpponent, "opponent=guild_cup_opponent,transaction_key,opponent_guild_ranking,opponent_week_max_point", Transaction);
 			On(ApiType.ChangeGuildCupMatchOpponent, "opponent=guild_cup_opponent,opponent_guild_ranking,opponent_week_max_point", ChangeGuildCupMatchOpponent);
-			On(ApiType.GetGuildCupHelpers, "helpers=guild_helpers,field_guild_uniform_items,keeper_guild_uniform_items,opponent_field_guild_uniform_items,opponent_keeper_guild_uniform_items");
+			On(ApiType.GetGuildCupHelpers, "helpers=guild_helpers,field_guild_uniform_items,keeper_guild_uniform_items,opponent_field_guild_uniform_items,opponent_keeper_guild_uniform_items", GuildCupHelpers);
 			On(ApiType.GetGuildCupRanks, "guild_rankings");
 			On(ApiType.GetGuildCupResults, "guild_cup_result");
 			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result", UseRematchGuildCup);
-			On(ApiType.GetUserGuildCupHelperSetting, "helpers=guild_helpers,guild,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5", GuildHelperSetting);
+			On(ApiType.GetUserGuildCupHelperSetting, "helpers=guild_helpers,guild,manual_mode=guild_manual_mode,cup_helper_user_id_1=guild_cup_helper_user_id_1,cup_helper_user_id_2=guild_cup_helper_user_id_2,cup_helper_user_id_3=guild_cup_helper_user_id_3,cup_helper_user_id_4=guild_cup_helper_user_id_4,cup_helper_user_id_5=guild_cup_helper_user_id_5", GuildHelperSetting);
+			On(ApiType.SaveUserGuildCupHelperSetting, "", SaveGuildHelperSetting);
 			On(ApiType.ForcedWithdrawGuilds, "", ForcedWithdrawGuilds);
 
 			// Device change and SNS.

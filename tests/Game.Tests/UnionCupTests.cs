@@ -133,6 +133,63 @@ public class UnionCupTests
 		}
 	}
 
+	// The union's helpers for the union cup: the user menu's helper (dispatch) button opens the rental
+	// scene's union helper window, which lists the union's helpers with their footballers; one
+	// chosen and saved, the server keeps it (manual mode) and the window, opened again, marks it.
+	// Once the player is out of the union, the window says the player must join one and closes.
+	[Fact]
+	public void AUnionHelperIsChosenForTheUnionCup()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_id"] = HARBOUR_UNION; });
+			UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().ClickGetReady();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			host.Settle();
+			UnionCupUserMenu menu = UnityEngine.Object.FindObjectOfType<UnionCupUserMenu>();
+
+			RentalPlayerSetting.GuildHelperWindow window = OpenTheUnionHelperWindow(host, menu);
+			Assert.Equal(new[] { "Union Chief", "Player Anchor", "" }, HelperRow(window));
+			window.OnClickHelper(0);
+			Assert.Equal(TextDataManager.Change("MSG_HELPER_T_GUILDHELPERSELECT"), HelperRow(window)[2]);
+			window.OnClickSave();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_HELPER_D_GUILDHELPERSAVE")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+			Assert.Equal(new object[] { 1L, 6L }, new object[] { host.Server.State["guild_manual_mode"], host.Server.State["guild_cup_helper_user_id_1"] });
+
+			host.Frames(5);
+			window = OpenTheUnionHelperWindow(host, menu);
+			Assert.Equal(TextDataManager.Change("MSG_HELPER_T_GUILDHELPERSELECT"), HelperRow(window)[2]);
+			RentalPlayer.GetScene().OnButtonClickClose();
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+
+			host.Frames(5);
+			host.Server.State.User["guild_id"] = 0L;
+			menu.ClickDispatcher();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER5")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+		}
+	}
+
+	// The user menu's helper (dispatch) button: the rental scene's union helper window, once it has
+	// listed the helpers.
+	static RentalPlayerSetting.GuildHelperWindow OpenTheUnionHelperWindow(GameHost host, UnionCupUserMenu menu)
+	{
+		menu.ClickDispatcher();
+		Assert.True(host.RunUntil(() => RentalPlayer.IsActive() && UnityEngine.Object.FindObjectOfType<RentalPlayerSetting.GuildHelperWindow>() != null, 10));
+		RentalPlayerSetting.GuildHelperWindow window = UnityEngine.Object.FindObjectOfType<RentalPlayerSetting.GuildHelperWindow>();
+		Assert.True(host.RunUntil(() => window.eContent.childCount == 0, 10));
+		Assert.True(host.RunUntil(() => window.eContent.childCount == 1, 10));
+		return window;
+	}
+
+	static string[] HelperRow(RentalPlayerSetting.GuildHelperWindow window)
+	{
+		return window.eContent.GetChild(window.eContent.childCount - 1).GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray();
+	}
+
 	// GAME › UNION's way in, "get ready" and the next game: the match screen against the day's opponent.
 	static MatchScene OpenTheMatchScreen(GameHost host)
 	{
