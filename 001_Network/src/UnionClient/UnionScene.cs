@@ -5,8 +5,8 @@ namespace UnionClient
 	/// <summary>
 	/// ユニオン（ギルド）シーン．
 	/// The scene shows one of its screens at a time: the lobby of the player's union, or, without a
-	/// union, the free top and its search, offer and make screens. The screens ask for the next one
-	/// through the GoTo methods. The union rental windows open the rental scene over this one; the
+	/// union, the free top and its search, offer and make screens; the lobby's box button opens the
+	/// union box. The screens ask for the next one through the GoTo methods. The union rental windows open the rental scene over this one; the
 	/// state is FREE_END once such a window has closed.
 	/// </summary>
 	public class UnionScene : SceneBaseInMenuCommon
