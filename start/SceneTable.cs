@@ -91,7 +91,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PERFORMANCE_VICTORY_POSE, typeof(Performance_VictoryPoseScene), CutSceneFile("CutScene")),
 		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene)),
 		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene)),
-		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer)),
+		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer), RentalPlayerSceneFile),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_00, typeof(OpeningDemo00Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_01, typeof(OpeningDemo01Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_02A, typeof(OpeningDemo02AScene)),
@@ -191,14 +191,20 @@ public static class SceneTable
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
-	// member panel prefab with the panel's parts, the parts of the screens' campaign telops and of the
-	// free top's panel scroll.
+	// member panel prefab with the panel's parts, the search, box and offer list screens' panel prefabs
+	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
 		UnionClient.UnionMember member = union.e_UnionMember;
 		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
-		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop })
+		EngineHost.WireParts(union.e_UnionSearch.e_SearchPanelPrefab.AddComponent<UnionClient.UnionSearchPanel>());
+		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
+		EngineHost.WireParts(union.e_UnionBox.e_BoxPanelPrefab.AddComponent<UnionClient.UnionBoxPanel>());
+		union.e_UnionBox.e_BoxPanelPrefab.SetActive(false);
+		EngineHost.WireParts(union.e_UnionFreeOfferList.e_OfferPanelPrefab.AddComponent<UnionClient.UnionFreeOfferPanel>());
+		union.e_UnionFreeOfferList.e_OfferPanelPrefab.SetActive(false);
+		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop, union.e_UnionFreeMake.e_CampaignTelop, union.e_UnionSearch.e_CampaignTelop })
 		{
 			EngineHost.WireParts(part);
 		}
@@ -208,6 +214,26 @@ public static class SceneTable
 			member.e_ToggleBtn[i] = tab.AddComponent<UnityEngine.UI.Toggle>();
 			member.e_LabelToggle[i] = tab.AddComponent<LabelToggle>();
 		}
+	}
+
+	// The rental scene: its windows, one a RentalPlayer.WINDOW, inactive until one is opened; the union's
+	// helper window with its row prefab (inactive), whose texts are the club, its footballer and the mark
+	// of a chosen helper.
+	static void RentalPlayerSceneFile(MonoBehaviour root)
+	{
+		RentalPlayer rental = (RentalPlayer)root;
+		rental.eWindow = new GameObject[Enum.GetValues(typeof(RentalPlayer.WINDOW)).Length];
+		for (int i = 0; i < rental.eWindow.Length; i++)
+		{
+			rental.eWindow[i] = EngineHost.CreatePlaceholder("eWindow[" + i + "]", rental.transform);
+			rental.eWindow[i].SetActive(false);
+		}
+		RentalPlayerSetting.GuildHelperWindow guild = rental.eWindow[(int)RentalPlayer.WINDOW.GUILD].AddComponent<RentalPlayerSetting.GuildHelperWindow>();
+		foreach (string text in new[] { "eClubNameText", "eFootballerNameText", "eSelectText" })
+		{
+			EngineHost.CreatePlaceholder(text, guild.ePanelPrefab.transform).AddComponent<Text>();
+		}
+		guild.ePanelPrefab.SetActive(false);
 	}
 
 	// The coaching scene: its three canvases (found by name; their parts are placeholders).
@@ -328,7 +354,9 @@ public static class SceneTable
 
 	// The union cup menu: the prefab of its situation panel, with the three panels in it, the
 	// ranking's grid and its member panel prefab (a prefab's panels are wired in the prefab, deeper than the
-	// blank placeholders go). Prefabs stay inactive; the menu activates its copy.
+	// blank placeholders go). Prefabs stay inactive; the menu activates its copy. The ranking's prefab is
+	// an asset, active as the engine holds it, under an inactive holder: its copy shows as it is made;
+	// its row's texts are the rank, the union and its points.
 	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
 	{
 		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
@@ -341,8 +369,13 @@ public static class SceneTable
 		member.gameObject.SetActive(false);
 		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
 		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
-		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", null);
-		ranking.gameObject.SetActive(false);
+		GameObject assets = EngineHost.CreatePlaceholder("assets", null);
+		assets.SetActive(false);
+		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", assets.transform);
+		foreach (string text in new[] { "eRankText", "eUnionNameText", "ePointText" })
+		{
+			EngineHost.CreatePlaceholder(text, ranking.ePanelPrefab.transform).AddComponent<Text>();
+		}
 		((UnionCup.GuildCupTopMenuScene)root).eRankingPrefab = ranking.gameObject;
 	}
 

@@ -5,8 +5,8 @@ namespace UnionClient
 	/// <summary>
 	/// ユニオン（ギルド）シーン．
 	/// The scene shows one of its screens at a time: the lobby of the player's union, or, without a
-	/// union, the free top and its search, offer and make screens. The screens ask for the next one
-	/// through the GoTo methods. The union rental windows open the rental scene over this one; the
+	/// union, the free top and its search, offer and make screens; the lobby's box button opens the
+	/// union box. The screens ask for the next one through the GoTo methods. The union rental windows open the rental scene over this one; the
 	/// state is FREE_END once such a window has closed.
 	/// </summary>
 	public class UnionScene : SceneBaseInMenuCommon
@@ -26,6 +26,7 @@ namespace UnionClient
 			TROPHY_ROOM,		// トロフィールーム
 			CUP_INFO,			// ユニオンカップ情報
 			CUP_HISTORY,		// ユニオンカップ履歴
+			BOX,				// ユニオンボックス
 			FREE_RENTAL,		// レンタル画面を表示中
 			FREE_END,			// レンタル画面を閉じた
 		}
@@ -45,12 +46,13 @@ namespace UnionClient
 		public UnionFreeOfferSet	e_UnionFreeOfferSet;
 		public UnionFreeOfferList	e_UnionFreeOfferList;
 		public UnionMember			e_UnionMember;
-		public GameObject			e_UnionSearch;
-		public GameObject			e_UnionFreeMake;
+		public UnionSearch			e_UnionSearch;
+		public UnionFreeMake		e_UnionFreeMake;
 		public GameObject			e_UnionInfo;
 		public GameObject			e_UnionTrophyRoom;
 		public GameObject			e_UnionCupInfo;
 		public GameObject			e_UnionCupHistory;
+		public UnionBox				e_UnionBox;
 
 		private State					m_state = State.NONE;
 		private State					m_prevState = State.NONE;	// 戻る先
@@ -167,11 +169,13 @@ namespace UnionClient
 		public void GoToFreeSearch()
 		{
 			changeState(State.FREE_SEARCH);
+			e_UnionSearch.Init(this, UnionMessenger.UnionSearchMode.FREE_SEARCH);
 		}
 
 		public void GoToFreeMake()
 		{
 			changeState(State.FREE_MAKE);
+			e_UnionFreeMake.Init(this);
 		}
 
 		public void GoToFreeOffer()
@@ -201,6 +205,7 @@ namespace UnionClient
 		public void GoToUnionSearch()
 		{
 			changeState(State.SEARCH);
+			e_UnionSearch.Init(this, UnionMessenger.UnionSearchMode.SCOUT);
 		}
 
 		public void GoToUnionInfo()
@@ -222,6 +227,15 @@ namespace UnionClient
 		public void GoToUnionCupHistory()
 		{
 			changeState(State.CUP_HISTORY);
+		}
+
+		/// <summary>
+		/// ユニオンボックス：ロビーのボタンから
+		/// </summary>
+		public void ClickUnionBox()
+		{
+			changeState(State.BOX);
+			e_UnionBox.Init(this);
 		}
 
 		/// <summary>
@@ -296,12 +310,13 @@ namespace UnionClient
 			e_UnionFreeOfferSet.gameObject.SetActive(state == State.FREE_OFFER);
 			e_UnionFreeOfferList.gameObject.SetActive(state == State.FREE_OFFER_LIST);
 			e_UnionMember.gameObject.SetActive(state == State.MEMBER);
-			e_UnionSearch.SetActive(state == State.SEARCH || state == State.FREE_SEARCH);
-			e_UnionFreeMake.SetActive(state == State.FREE_MAKE);
+			e_UnionSearch.gameObject.SetActive(state == State.SEARCH || state == State.FREE_SEARCH);
+			e_UnionFreeMake.gameObject.SetActive(state == State.FREE_MAKE);
 			e_UnionInfo.SetActive(state == State.INFO);
 			e_UnionTrophyRoom.SetActive(state == State.TROPHY_ROOM);
 			e_UnionCupInfo.SetActive(state == State.CUP_INFO);
 			e_UnionCupHistory.SetActive(state == State.CUP_HISTORY);
+			e_UnionBox.gameObject.SetActive(state == State.BOX);
 		}
 	}
 }
