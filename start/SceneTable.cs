@@ -235,6 +235,7 @@ public static class SceneTable
 	{
 		EngineHost.WireParts(tactical);
 		EngineHost.WireParts(tactical.eStartBtn);
+		EngineHost.WireParts(tactical.eEnemyPanel);
 		tactical.e_FormationBtn.eFormationText = EngineHost.CreatePlaceholder("eFormationText", tactical.e_FormationBtn.transform).AddComponent<Text>();
 		tactical.eStartBtn.eButtons[3].gameObject.AddComponent<GameStartButton>();
 		UnityEngine.Object.DestroyImmediate(tactical.m_game.gameObject);
