@@ -322,12 +322,21 @@ namespace UnityEngine
 				if (!m_assets.TryGetValue(key, out asset))
 				{
 					string leaf = System.IO.Path.GetFileNameWithoutExtension(name);
-					asset = prefab ? Resources.Prefab(leaf, null) : (type.IsAbstract ? null : Placeholders.Asset(type, leaf));
+					asset = prefab ? Model(Resources.Prefab(leaf, null)) : (type.IsAbstract ? null : Placeholders.Asset(type, leaf));
 					m_assets[key] = asset;
 				}
 			}
 			if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) { return go.GetComponent(type); }
 			return asset;
+		}
+
+		// A bundle's prefab is art: a blank model as a model file is imported, its root animated (an
+		// Animator) and its skinned mesh (a blank mesh with one material) on a child.
+		static GameObject Model(GameObject go)
+		{
+			go.AddComponent<Animator>();
+			Placeholders.NewObject("mesh", go.m_transform, go.m_placeholderDepth + 1).AddComponent<SkinnedMeshRenderer>();
+			return go;
 		}
 
 		public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest(LoadAsset(name)); }
