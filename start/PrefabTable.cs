@@ -33,7 +33,9 @@ public static class PrefabTable
 		Script<ChatWindow>("Common/MenuCommon/Chat"),
 		new Entry("Common/Sound/SoundManager", SoundManager),
 		Script<SNSPostTrigger>(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH),
-		new Entry("Common/Player/Window/AllocateWindow", AllocateWindowPrefab),
+		Script<AllocateWindow>("Common/Player/Window/AllocateWindow"),
+		new Entry("Common/Sort/SortManager", SortManagerPrefab),
+		new Entry("Common/Profile/ProfileWindow", ProfileWindowPrefab),
 		new Entry("Scene/Minigame/MiniGameManager", MiniGameManagerPrefab),
 		Script<EntireTraining>("Scene/EntireTraining/EntireTrainingManager"),
 		new Entry("Scene/Formation/CanvasFrontWindow/CanvasFrontWindow", CanvasFrontWindowPrefab),
@@ -127,19 +129,29 @@ public static class PrefabTable
 		}
 	}
 
-	// The bonus point window: one ability row for each outfield ability and each keeper ability (the
-	// code indexes both lists by ability).
-	static void AllocateWindowPrefab(GameObject prefab)
+	// The sort screen: its window's scroll of sort types (one column) and the template of a type's
+	// button, a toggle with its label (the window adds its script to each copy).
+	static void SortManagerPrefab(GameObject prefab)
 	{
-		AllocateWindow window = prefab.AddComponent<AllocateWindow>();
-		for (int i = 0; i < window.eFpParam.Length; i++)
-		{
-			window.eFpParam[i] = EngineHost.CreatePlaceholder("eFpParam[" + i + "]", prefab.transform).AddComponent<AllocateParam>();
-		}
-		for (int i = 0; i < window.eGkParam.Length; i++)
-		{
-			window.eGkParam[i] = EngineHost.CreatePlaceholder("eGkParam[" + i + "]", prefab.transform).AddComponent<AllocateParam>();
-		}
+		PlayerSort.SortWindow window = prefab.AddComponent<PlayerSort.SortManager>().eSortWindow;
+		EngineHost.WireParts(window.eScroll);
+		window.eScroll.eContentPanel.AddComponent<GridLayoutGroup>().constraintCount = 1;
+		window.eListPrefab.AddComponent<Toggle>();
+		EngineHost.CreatePlaceholder("Label", window.eListPrefab.transform).AddComponent<Text>();
+	}
+
+	// The player profile window: its header's level viewer with its exp gauge (and the gauge's fill),
+	// and its status viewer's bonus point badge, labels (field and keeper views) and ability rows.
+	static void ProfileWindowPrefab(GameObject prefab)
+	{
+		ProfileWindow window = prefab.AddComponent<ProfileWindow>();
+		EngineHost.WireParts(window.eHeader.eLv);
+		EngineHost.WireParts(window.eHeader.eLv.eGauge);
+		EngineHost.WireParts(window.eHeader.eLv.eGauge.eGauge);
+		EngineHost.WireParts(window.eStatus.eBadge);
+		EngineHost.WireParts(window.eStatus.eLabel);
+		EngineHost.WireParts(window.eStatus.eParamLabel);
+		EngineHost.WireParts(window.eStatus.eParamLabel.eParam);
 	}
 
 	static string[] Names(Type ids, int count)

@@ -30,7 +30,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene), FormationSceneFile),
 		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
-		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
+		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene), PlayerListSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
@@ -191,14 +191,43 @@ public static class SceneTable
 		}
 	}
 
-	// The coaching scene: its three canvases (found by name; their parts are placeholders).
+	// The coaching scene: its three canvases (found by name; their parts are placeholders), the player
+	// list's panel template with its parts (name, level, exp ...), the coach list's with its parts (icon,
+	// button, pick number and the check mark, shown once picked) and the coach list's exp window; the
+	// templates are hidden, the lists show their copies.
 	static void CoachingSceneFile(MonoBehaviour root)
 	{
+		CoachingScene coaching = (CoachingScene)root;
 		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW3", "CanvasCoachListNew2" })
 		{
 			EngineHost.CreatePlaceholder(canvas, root.transform);
 		}
+		coaching.e_PlayerList.ePlayerObjectPrefab.SetActive(false);
+		EngineHost.WireParts(coaching.e_PlayerList.ePlayerObjectPrefab.AddComponent<TrainingPlayerPanelInfo>());
+		coaching.e_CoachList.eCoachObjectPrefab.SetActive(false);
+		CoachingItemPanelInfo coach = coaching.e_CoachList.eCoachObjectPrefab.AddComponent<CoachingItemPanelInfo>();
+		EngineHost.WireParts(coach);
+		coach.eCheckmark.SetActive(false);
+		EngineHost.WireParts(coaching.e_CoachList.e_ExpWindow);
 	}
+
+	// The player list scene: its list's scroll (a grid of two columns) and the player panel template
+	// with its parts (the scroll shows its copies; a copy's link to an original panel is not the
+	// template's).
+	static void PlayerListSceneFile(MonoBehaviour root)
+	{
+		PlayerListPanelManager panels = ((PlayerListScene)root).ePlayerList.ePanelManager;
+		EngineHost.WireParts(panels);
+		EngineHost.WireParts(panels.eScroll);
+		panels.eScroll.eContentPanel.AddComponent<GridLayoutGroup>().constraintCount = PLAYER_LIST_COLUMNS;
+		PlayerListPanel panel = panels.ePlayerPanel.AddComponent<PlayerListPanel>();
+		EngineHost.WireParts(panel);
+		UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
+		EngineHost.WireParts(panel.eInfo);
+		EngineHost.WireParts(panel.eInfo.eBadge);
+	}
+
+	const int PLAYER_LIST_COLUMNS = 2;
 
 	// The formation scene: its root "Formation" (the menus find their canvas by "Formation/FormationMenu"),
 	// its menu (found by name), the formation editor with its tactical list, its field (ten field

@@ -5,7 +5,8 @@ using System;
 /// 選手詳細（プロフィール）ウィンドウ．
 /// Shows one Player in the header, picture and status parts. Closing hands the player to the
 /// caller's callback, which deletes the window. A window opened for a footballer id makes its own
-/// player object and removes it with the window.
+/// player object and removes it with the window. For the club's own players its allocate button
+/// opens the bonus point window (AllocateWindow).
 /// </summary>
 public class ProfileWindow : MonoBehaviour
 {
@@ -46,6 +47,7 @@ public class ProfileWindow : MonoBehaviour
 	public ProfileHeader			eHeader;
 	public ProfileImageViewer		eImage;
 	public ProfileStatusViewer		eStatus;
+	public GameObject				eAllocateButton;	// ボーナスポイント割り振りボタン（自チームの選手だけ）
 
 	private Player					m_player = null;
 	private GameObject				m_ownPlayerObject = null;	// このウィンドウが作った選手
@@ -167,6 +169,24 @@ public class ProfileWindow : MonoBehaviour
 		eHeader.SetPlayerParams(m_player, m_dispType);
 		eImage.SetPlayerParams(m_player, m_dispType);
 		eStatus.SetPlayerParams(m_player, m_dispType);
+		eAllocateButton.SetActive(m_dispType == DispType.Default);
+	}
+
+	/// <summary>
+	/// 割り振りボタン：ボーナスポイント割り振りウィンドウを開く．割り振った選手を表示し直す
+	/// </summary>
+	public void OnButtonClickAllocate()
+	{
+		Sound.PlayDecideSE();
+		AllocateWindow window = AllocateWindow.InstantiateAllocateWindow();
+		window.Init(m_player, delegate(Player _player)
+		{
+			if (_player != null)
+			{
+				m_player = _player;
+				setPlayerParams();
+			}
+		});
 	}
 
 	/// <summary>

@@ -1,5 +1,5 @@
 using System.Collections;
-using System.Collections.Generic;
+using System.Linq;
 using Network;
 using UnityEngine;
 using Xunit;
@@ -13,39 +13,63 @@ public class CoachingTests
 	const int COACH = 301;
 	const int FORWARD_COACH = 302;
 
-	// The coaching scene, loaded by the scene changer, at its player screen.
+	// The coaching scene, entered as its menu enters it, at its player screen.
 	static CoachingScene OpenCoaching(GameHost host)
 	{
-		Assert.True(SceneChanger.Instance.SceneChange(SceneChanger.SceneName.COACHING, true));
-		Assert.True(host.RunUntil(() => SceneChanger.Instance.IsActive(SceneChanger.SceneName.COACHING) && !SceneChanger.Instance.IsSceneChanging));
+		host.Enter(SceneChanger.SceneName.COACHING);
 		return SceneChanger.Instance.GetScene(SceneChanger.SceneName.COACHING).GetComponent<CoachingScene>();
 	}
 
-	// The footballer picked on the player list and the coaches picked on the coach list.
-	static Player Choose(CoachingScene coaching, long footballerId, params int[] coaches)
+	// The active panels of a list on the screen.
+	static T[] Panels<T>() where T : Component
 	{
-		Player player = new GameObject("Player").AddComponent<FieldPlayer>();
-		player.SetParameter(GameStateManager.mOwnedFootballerData.mValue[footballerId]);
-		coaching.clickButtonEvent(player);
-		coaching.SetSelectedCoach(new List<int>(coaches));
-		return player;
+		return UnityEngine.Object.FindObjectsOfType<T>().Where(panel => panel.gameObject.activeInHierarchy).ToArray();
 	}
 
-	// Coaching: two coaches used on a footballer on the coaching screen (MessageUseCoach) give him
-	// their exp, which takes him to level 3; the report of his level-up is shown, and once it is
-	// closed the client holds the coached footballer. The coaches and their cost are spent on the
-	// server.
+	// As the user picks them: the select button opens the player list, where the footballer's panel
+	// (his name on it) is tapped; the coach button opens the coach list, where a coach's panels are
+	// tapped one by one (each coach named takes the next of his panels), and its OK takes them back
+	// to the player screen (or answers with a dialog).
+	static void Choose(GameHost host, CoachingScene coaching, long footballerId, params int[] coaches)
+	{
+		coaching.e_DataScript.ClickSelectButton();
+		string name = GameStateManager.mOwnedFootballerData.mValue[footballerId].commonData.name;
+		TrainingPlayerPanelInfo player = null;
+		Assert.True(host.RunUntil(() => (player = Panels<TrainingPlayerPanelInfo>().FirstOrDefault(panel => panel.eNameText.text.Contains(name))) != null, 20), "no panel of " + name);
+		player.OnClickButton();
+		Assert.True(host.RunUntil(() => coaching.e_DataScript.e_PlayerNameText.text == name, 10));
+
+		coaching.ClickCoachSettingButton();
+		Assert.True(host.RunUntil(() => Panels<CoachingItemPanelInfo>().Length > 0, 20), "no coach listed");
+		foreach (int item in coaches)
+		{
+			Panels<CoachingItemPanelInfo>().First(panel => panel.eItemId == item && panel.eSelectedNum == 0).OnClickButton();
+			host.Frames(1);
+		}
+		coaching.e_CoachList.ClickOKButton();
+		Assert.True(host.RunUntil(() => Panels<CoachingItemPanelInfo>().Length == 0 || GameHost.DialogMessage() != null, 10));
+		host.Frames(2);
+	}
+
+	// Coaching: two coaches picked on the coaching screen for a footballer picked on its list; the
+	// screen shows the exp they give (each 100, one and a half times as he matches) and their cost.
+	// Started (MessageUseCoach), they take him to level 3: the report of his level-up is shown, and
+	// once it is closed the client holds the coached footballer. The coaches and their cost are spent
+	// on the server.
 	[Fact]
 	public void CoachingAFootballerGivesHimTheCoachesExp()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
+			host.LogIn(GameHost.SeenEveryGuide);
 			CoachingScene coaching = OpenCoaching(host);
 			long points = Served.Long(host.Server.State.User, "game_point");
 			// Footballer 8: a rarity 3 defender at level 1 (level 3 needs 200 exp).
-			Choose(coaching, 8, COACH, COACH);
+			Choose(host, coaching, 8, COACH, COACH);
 
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_GETEXP_NUM"), 300), coaching.e_ExpWindow.e_ExpText.text);
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_COACHING_T_USECLUBMONEY"), 200), coaching.e_ExpWindow.e_ClubMoneyText.text);
+			Assert.False(coaching.e_LockStartButton.mLocked);
 			coaching.ClickStartButton();
 			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectOfType<LevelUpDialog>() != null));
 			Assert.Equal(1, GameStateManager.mOwnedFootballerData.mValue[8].level);
@@ -67,51 +91,41 @@ public class CoachingTests
 		}
 	}
 
-	// A coach the club does not hold: the server refuses the coaching, the scene leaves the refusal
-	// to the network's error dialog and goes back to its player screen with the footballer as he
-	// was.
+	// Coaches the club cannot pay for: the coach list's OK answers with the shortage dialog and keeps
+	// the list open; nothing is sent, the coaches and game points stay on the server.
 	[Fact]
-	public void ACoachTheClubDoesNotHoldIsRefused()
+	public void CoachesTheClubCannotPayForAreRefused()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["game_point"] = 50L; });
 			CoachingScene coaching = OpenCoaching(host);
-			Choose(coaching, 8, FORWARD_COACH);
+			Choose(host, coaching, 8, COACH);
 
-			coaching.ClickStartButton();
-			host.Settle();
-
-			string error = StringUtility.Format(TextDataManager.Change(A.c.aaq(2019)), new object[] { 1 });
-			Assert.NotNull(GameHost.FindDialog(TextDataManager.Change(error)));
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_SHORTAGE_MONEY")), BaseDialog.Result.Ok);
+			Assert.NotEmpty(Panels<CoachingItemPanelInfo>());
 			Assert.Equal(0, GameStateManager.mOwnedFootballerData.mValue[8].experience);
-			Assert.Equal(0, Served.Long(Served.Find(host.Server.State.List("user_footballers"), "id", 8), "experience"));
+			Assert.Equal(50, Served.Long(host.Server.State.User, "game_point"));
+			Assert.Equal(3, Served.Long(Served.Find(host.Server.State.List("user_item_stacks"), "item_id", COACH), "cnt"));
 		}
 	}
 
-	// The cost and exp the coaching screen shows: each coach's cost, and his exp with the position
-	// bonus when he coaches every position or the footballer's (footballer 8 a defender, 15 a
-	// forward).
+	// The exp the coaching screen shows for the coaches picked: with the position bonus when a coach
+	// coaches every position or the footballer's (footballer 8 a defender, 17 a forward; the club
+	// holds two forward coaches here).
 	[Theory]
-	[InlineData(8, new[] { COACH }, 100, 150)]
-	[InlineData(8, new[] { FORWARD_COACH }, 200, 200)]
-	[InlineData(15, new[] { FORWARD_COACH }, 200, 300)]
-	[InlineData(15, new[] { COACH, FORWARD_COACH, COACH }, 400, 600)]
-	public void TheCoachingExpHasThePositionBonus(long footballerId, int[] coaches, int money, int exp)
+	[InlineData(8, new[] { FORWARD_COACH }, 200)]
+	[InlineData(17, new[] { FORWARD_COACH }, 300)]
+	[InlineData(17, new[] { COACH, FORWARD_COACH }, 450)]
+	public void TheCoachingExpHasThePositionBonus(long footballerId, int[] coaches, int exp)
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.AddItem(FORWARD_COACH, 2, 4); });
 			CoachingScene coaching = OpenCoaching(host);
-			Choose(coaching, footballerId, coaches);
+			Choose(host, coaching, footballerId, coaches);
 
-			long playerId = 0;
-			int shownMoney = 0, shownExp = 0;
-			coaching.GetCoachExpParam(ref playerId, ref shownMoney, ref shownExp);
-
-			Assert.Equal(footballerId, playerId);
-			Assert.Equal(money, shownMoney);
-			Assert.Equal(exp, shownExp);
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_GETEXP_NUM"), exp), coaching.e_ExpWindow.e_ExpText.text);
 		}
 	}
 }

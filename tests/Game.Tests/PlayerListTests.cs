@@ -1,6 +1,9 @@
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using Network;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using Served = LocalServer.PlayerState;
 
@@ -9,28 +12,96 @@ public class PlayerListTests
 	// The footballer whose bonus points are spent: a reserve defender of the club (owned id 8).
 	const long FOOTBALLER = 8;
 
-	static AllocateWindow OpenAllocateWindow(long footballerId, out Player player)
+	// The player list, entered as its menu enters it, once each of the club's players has his panel.
+	static PlayerList OpenList(GameHost host)
 	{
-		player = new GameObject("Player").AddComponent<FieldPlayer>();
-		player.SetParameter(GameStateManager.mOwnedFootballerData.mValue[footballerId]);
-		AllocateWindow window = AllocateWindow.InstantiateAllocateWindow();
-		window.Init(player, null);
+		host.Enter(SceneChanger.SceneName.PLAYER_LIST);
+		PlayerList list = SceneChanger.Instance.GetScene(SceneChanger.SceneName.PLAYER_LIST).GetComponent<PlayerListScene>().ePlayerList;
+		Assert.True(host.RunUntil(() => Names(list).Length == GameStateManager.mOwnedFootballerData.mValue.Count && !Names(list).Contains("")), "the list did not show the club");
+		return list;
+	}
+
+	// The list's panels, top to bottom.
+	static PlayerListPanel[] Panels(PlayerList list)
+	{
+		List<PlayerListPanel> panels = new List<PlayerListPanel>();
+		foreach (Transform row in list.ePanelManager.eScroll.eContentPanel.transform)
+		{
+			if (row.gameObject.activeSelf)
+			{
+				panels.Add(row.GetComponent<PlayerListPanel>());
+			}
+		}
+		return panels.ToArray();
+	}
+
+	// The names the list's panels show, top to bottom.
+	static string[] Names(PlayerList list)
+	{
+		return Panels(list).Select(panel => panel.eInfo.eNameText.text).ToArray();
+	}
+
+	// A tap on the footballer's panel (his name on it) opens his profile; its allocate button opens
+	// the bonus point window.
+	static AllocateWindow OpenAllocateWindow(GameHost host, PlayerList list, long footballerId, out ProfileWindow profile)
+	{
+		string name = GameStateManager.mOwnedFootballerData.mValue[footballerId].commonData.name;
+		Panels(list).First(panel => panel.eInfo.eNameText.text.Contains(name)).OnPointerClick(new PointerEventData());
+		ProfileWindow shown = null;
+		Assert.True(host.RunUntil(() => (shown = UnityEngine.Object.FindObjectOfType<ProfileWindow>()) != null && shown.gameObject.activeInHierarchy, 10), "no profile");
+		Assert.True(shown.eAllocateButton.activeSelf);
+		shown.OnButtonClickAllocate();
+		AllocateWindow window = null;
+		Assert.True(host.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<AllocateWindow>()) != null, 10), "no bonus point window");
+		host.Frames(2);
+		profile = shown;
 		return window;
 	}
 
-	// Bonus points: two points raised on finishing and one on speed in the bonus point window and
-	// confirmed are sent with MessageAssignBonusPoints; the server and the client's footballer both
-	// hold the new abilities and the points left.
+	// The sort window's decide button with the sort type and direction toggled on: the list is shown
+	// again in the new order (rarity, lowest first, puts the rarity 1 players on top; highest first
+	// the rarity 3 players).
+	[Theory]
+	[InlineData(PlayerSort.Define.SortRole.Up, 1)]
+	[InlineData(PlayerSort.Define.SortRole.Down, 3)]
+	public void TheSortWindowOrdersTheList(PlayerSort.Define.SortRole role, int topRarity)
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			PlayerList list = OpenList(host);
+			list.OnClickSortBtn();
+			PlayerSort.SortManager sort = null;
+			Assert.True(host.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null
+				&& sort.eSortWindow.eScroll.eContentPanel.transform.childCount == PlayerSort.Define.SortTypeAll, 10), "no sort window");
+
+			sort.eSortWindow.eScroll.GetItemObject((int)PlayerSort.Define.SortType.Rare).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+			sort.eSortWindow.eToggles[(int)role].isOn = true;
+			sort.OnClickDecide();
+			host.Frames(2);
+
+			Assert.Null(UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>());
+			int[] rarities = Panels(list).Select(panel => GameStateManager.mOwnedFootballerData.mValue[panel.mPlayer.mNumberInTheClub].commonData.rarity_id).ToArray();
+			Assert.Equal(GameStateManager.mOwnedFootballerData.mValue.Count, rarities.Length);
+			Assert.Equal(topRarity, rarities[0]);
+			Assert.Equal(role == PlayerSort.Define.SortRole.Up ? rarities.OrderBy(r => r) : rarities.OrderByDescending(r => r), rarities);
+		}
+	}
+
+	// Bonus points: from the player list, the footballer's profile opens the bonus point window;
+	// two points raised on finishing and one on speed and confirmed are sent with
+	// MessageAssignBonusPoints; the server and the client's footballer both hold the new abilities
+	// and the points left, and the profile shows the points left.
 	[Fact]
 	public void AssigningBonusPointsRaisesTheAbilities()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
+			host.LogIn(GameHost.SeenEveryGuide);
 			OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
 			int finish = before.ability_finish, speed = before.ability_speed, points = before.ability_bonus_point;
-			Player player;
-			AllocateWindow window = OpenAllocateWindow(FOOTBALLER, out player);
+			ProfileWindow profile;
+			AllocateWindow window = OpenAllocateWindow(host, OpenList(host), FOOTBALLER, out profile);
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].OnClickPlusButton();
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].OnClickPlusButton();
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SPEED].OnClickPlusButton();
@@ -43,7 +114,7 @@ public class PlayerListTests
 			Assert.Equal(finish + 2, after.ability_finish);
 			Assert.Equal(speed + 1, after.ability_speed);
 			Assert.Equal(points - 3, after.ability_bonus_point);
-			Assert.Equal(points - 3, player.mAllocatablePt);
+			Assert.Equal((points - 3).ToString(), profile.eStatus.eBadge.eText.text);
 			IDictionary served = Served.Find(host.Server.State.List("user_footballers"), "id", FOOTBALLER);
 			Assert.Equal(finish + 2, Served.Long(served, "ability_finish"));
 			Assert.Equal(points - 3, Served.Long(served, "ability_bonus_point"));
@@ -57,11 +128,11 @@ public class PlayerListTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
+			host.LogIn(GameHost.SeenEveryGuide);
 			OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
 			int finish = before.ability_finish, points = before.ability_bonus_point;
-			Player player;
-			AllocateWindow window = OpenAllocateWindow(FOOTBALLER, out player);
+			ProfileWindow profile;
+			AllocateWindow window = OpenAllocateWindow(host, OpenList(host), FOOTBALLER, out profile);
 			for (int i = 0; i < points + 2; i++)
 			{
 				window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].OnClickPlusButton();
@@ -85,9 +156,9 @@ public class PlayerListTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			Player player;
-			AllocateWindow window = OpenAllocateWindow(FOOTBALLER, out player);
+			host.LogIn(GameHost.SeenEveryGuide);
+			ProfileWindow profile;
+			AllocateWindow window = OpenAllocateWindow(host, OpenList(host), FOOTBALLER, out profile);
 			AllocateParam finish = window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT];
 			Assert.True(window.e_OkLockButton.mLocked);
 
