@@ -48,13 +48,14 @@ public static class PrefabTable
 	}
 
 	// The sound manager: one clip name for each BGM, jingle and SE id (the clips themselves are blank),
-	// and its SE channels.
+	// a slot for each jingle's clip (empty until the sound bundle fills them), and its SE channels.
 	static void SoundManager(GameObject prefab)
 	{
 		Sound sound = prefab.AddComponent<Sound>();
 		sound.eBgmNameList = Names(typeof(Sound.BGM), (int)Sound.BGM.NUM);
 		sound.eJingleNameList = Names(typeof(Sound.JINGLE), (int)Sound.JINGLE.NUM);
 		sound.eSeNameList = Names(typeof(Sound.SE), (int)Sound.SE.NUM);
+		sound.eJingleList = new AudioClip[(int)Sound.JINGLE.NUM];
 		sound.eSeAudio = new AudioSource[SE_CHANNELS];
 		for (int i = 0; i < SE_CHANNELS; i++)
 		{

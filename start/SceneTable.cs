@@ -31,7 +31,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene), PlayerListSceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
+		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene), ScoutSceneFile),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
@@ -84,14 +84,14 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
 		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene), LoginBonusSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene)),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene)),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_02, typeof(ScoutDirectorPartBScene)),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_03, typeof(ScoutDirectorPartBScene)),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_04, typeof(ScoutDirectorPartBScene)),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_02_01, typeof(ScoutDirectorPartBScene)),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_01_01, typeof(ScoutDirectorPartCScene)),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_02_01, typeof(ScoutDirectorPartCScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene), ScoutDirectorPartASceneFile),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_02, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_03, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_04, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_02_01, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_01_01, typeof(ScoutDirectorPartCScene), ScoutDirectorPartCSceneFile),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_02_01, typeof(ScoutDirectorPartCScene), ScoutDirectorPartCSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene)),
 		new Entry(SceneChanger.SceneName.ADVERTISE_2D, typeof(Advertise2DScene)),
 		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene), UnionSceneFile),
@@ -189,6 +189,100 @@ public static class SceneTable
 			member.e_ToggleBtn[i] = tab.AddComponent<UnityEngine.UI.Toggle>();
 			member.e_LabelToggle[i] = tab.AddComponent<LabelToggle>();
 		}
+	}
+
+	// The scout scene: its screens' templates (the code indexes them: top, detail, result, candidates,
+	// history), each hidden until the scene shows its copy; the top's campaign telop and templates of
+	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel. No script
+	// of the history screen is in the code: its template stays blank.
+	static void ScoutSceneFile(MonoBehaviour root)
+	{
+		ScoutScene scout = (ScoutScene)root;
+		Scout.ScoutTop top = ScoutScreen<Scout.ScoutTop>(scout, 0);
+		EngineHost.WireParts(top.eCampaign);
+		Scout.TopButton button = ScoutPanel<Scout.TopButton>(top.eScoutButton);
+		top.eScoutButton = button;
+		top.eHistoryButton = ScoutPanel<Scout.HistoryButton>(top.eHistoryButton);
+		button.eObjectCost = new GameObject[SCOUT_COSTS];
+		button.eImageCostIcon = new RawImage[SCOUT_COSTS];
+		button.eTextCostValue = new Text[SCOUT_COSTS];
+		Scout.ScoutDetail detail = ScoutScreen<Scout.ScoutDetail>(scout, 1);
+		detail.eCost = new Scout.ScoutDetail.Cost[SCOUT_COSTS];
+		for (int i = 0; i < SCOUT_COSTS; i++)
+		{
+			button.eObjectCost[i] = EngineHost.CreatePlaceholder("eObjectCost[" + i + "]", button.transform);
+			button.eImageCostIcon[i] = button.eObjectCost[i].AddComponent<RawImage>();
+			button.eTextCostValue[i] = EngineHost.CreatePlaceholder("eTextCostValue", button.eObjectCost[i].transform).AddComponent<Text>();
+			detail.eCost[i].image = EngineHost.CreatePlaceholder("eCost[" + i + "]", detail.transform).AddComponent<RawImage>();
+			detail.eCost[i].text = EngineHost.CreatePlaceholder("text", detail.eCost[i].image.transform).AddComponent<Text>();
+		}
+		ScoutScreen<Scout.ScoutResult>(scout, 2);
+		ScoutScreen<Scout.ScoutCandidate>(scout, 3);
+		scout.eScoutObject[4].gameObject.SetActive(false);
+	}
+
+	const int SCOUT_COSTS = 2;
+
+	// A screen template of the scout scene in place of its blank, with its parts.
+	static T ScoutScreen<T>(ScoutScene scout, int index) where T : Scout.ScoutBase
+	{
+		UnityEngine.Object.DestroyImmediate(scout.eScoutObject[index].gameObject);
+		T screen = EngineHost.CreatePlaceholder("eScoutObject[" + index + "]", scout.transform).AddComponent<T>();
+		screen.gameObject.SetActive(false);
+		scout.eScoutObject[index] = screen;
+		return screen;
+	}
+
+	// A panel template of the scout top in place of its blank, hidden, with its parts (the scene's link
+	// among them).
+	static T ScoutPanel<T>(Scout.PanelButton blank) where T : Scout.PanelButton
+	{
+		Transform top = blank.transform.parent;
+		string name = blank.name;
+		UnityEngine.Object.DestroyImmediate(blank.gameObject);
+		T panel = EngineHost.CreatePlaceholder(name, top).AddComponent<T>();
+		panel.gameObject.SetActive(false);
+		EngineHost.WireParts(panel);
+		return panel;
+	}
+
+	// The scout's first direction scene: the footballer it shows and the mob player shown for an item
+	// (the code takes the first of each; more would be copies of it).
+	static void ScoutDirectorPartASceneFile(MonoBehaviour root)
+	{
+		ScoutDirectorPartAScene part = (ScoutDirectorPartAScene)root;
+		part.eFootballer = new[] { ScoutModel<Scout.Footballer>("eFootballer[0]", root) };
+		part.eMobPlayer = new[] { ScoutModel<Scout.MobPlayer>("eMobPlayer[0]", root) };
+	}
+
+	// The scout's second direction scenes: the footballer, mob player, coach and trainer they show, one
+	// of each.
+	static void ScoutDirectorPartBSceneFile(MonoBehaviour root)
+	{
+		ScoutDirectorPartBScene part = (ScoutDirectorPartBScene)root;
+		part.eFootballer = new[] { ScoutModel<Scout.Footballer>("eFootballer[0]", root) };
+		part.eMobPlayer = new[] { ScoutModel<Scout.MobPlayer>("eMobPlayer[0]", root) };
+		part.eCoach = new[] { ScoutModel<Coach>("eCoach[0]", root) };
+		part.eTrainer = new[] { ScoutModel<Trainer>("eTrainer[0]", root) };
+	}
+
+	// The scout's last direction scene (several results): where its model's copy stands and what it
+	// plays, one slot for each kind of result (footballer, item, coach, trainer).
+	static void ScoutDirectorPartCSceneFile(MonoBehaviour root)
+	{
+		ScoutModel model = ((ScoutDirectorPartCScene)root).eModel;
+		model.eModelInfo = new ScoutModel.ModelInfo[SCOUT_RESULT_KINDS];
+		for (int i = 0; i < SCOUT_RESULT_KINDS; i++)
+		{
+			model.eModelInfo[i] = new ScoutModel.ModelInfo();
+		}
+	}
+
+	const int SCOUT_RESULT_KINDS = 4;
+
+	static T ScoutModel<T>(string name, MonoBehaviour root) where T : Component
+	{
+		return EngineHost.CreatePlaceholder(name, root.transform).AddComponent<T>();
 	}
 
 	// The coaching scene: its three canvases (found by name; their parts are placeholders), the player

@@ -854,7 +854,9 @@ namespace LocalServer
 		/// Draws from the seeded pool of the request's gacha_schedule_id ("gacha_pool" in the
 		/// state: cost_type, cost_value, draws, units of {target_type, target_value, cnt}): pays
 		/// the cost, draws "draws" units with the seeded random sequence, gives them, and counts the
-		/// play in user_gachas.
+		/// play in user_gachas. A schedule with retries (gacha_schedules.retry_num) keeps the draw
+		/// pending instead ("retry_gacha_status", under a transaction_key): the same key draws again
+		/// without paying, up to retry_num times, and CancelRetryGacha takes the draw.
 		/// </summary>
 		private StatusCode PlayGacha(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -865,7 +867,13 @@ namespace LocalServer
 			{
 				return StatusCode.GACHA_MASTER_NOT_MATCH;
 			}
-			StatusCode paid = Pay(PlayerState.Long(pool, "cost_type"), PlayerState.Long(pool, "cost_value"));
+			long retries = Number(m_master.Row("gacha_schedules", "id", scheduleId.ToString(CultureInfo.InvariantCulture)), "retry_num");
+			IDictionary pending = PendingRetry(request);
+			if (pending != null && PlayerState.Long(pending, "retry_num") >= retries)
+			{
+				return StatusCode.GACHA_UPPER_LIMIT_NUMBER_RETRY;
+			}
+			StatusCode paid = pending != null ? StatusCode.SUCCESS : Pay(PlayerState.Long(pool, "cost_type"), PlayerState.Long(pool, "cost_value"));
 			if (paid != StatusCode.SUCCESS)
 			{
 				return paid;
@@ -875,16 +883,81 @@ namespace LocalServer
 			for (long i = 0; i < Math.Max(1, PlayerState.Long(pool, "draws")); i++)
 			{
 				IDictionary unit = (IDictionary)units[State.Random(units.Count)];
-				IDictionary got = Give(PlayerState.Long(unit, "target_type"), PlayerState.Long(unit, "target_value"), PlayerState.Long(unit, "cnt"));
 				results.Add(new Dictionary<string, object> {
 					{ "gacha_result", m_master.Constant(PlayerState.Long(unit, "target_type") == m_master.Constant("TARGET_TYPE_ITEM") ? "ADD_ITEM_TO_STAKS" : "ADD_FOOTBALLER_TO_USER_FOOTBALLER") },
-					{ "target_type", got["target_type"] },
-					{ "target_value", got["target_value"] },
-					{ "cnt", got["cnt"] },
+					{ "target_type", PlayerState.Long(unit, "target_type") },
+					{ "target_value", PlayerState.Long(unit, "target_value") },
+					{ "cnt", PlayerState.Long(unit, "cnt") },
 					{ "user_box_id", null },
 				});
 			}
 
+			if (retries > 0)
+			{
+				if (pending == null)
+				{
+					pending = new Dictionary<string, object> {
+						{ "gacha_schedule_id", scheduleId },
+						{ "transaction_key", Guid.NewGuid().ToString("N") },
+						{ "retry_num", 0L },
+						{ "retry_end_time", DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+					};
+					State["retry_gacha_status"] = pending;
+				}
+				else
+				{
+					pending["retry_num"] = PlayerState.Long(pending, "retry_num") + 1;
+				}
+				pending["gacha_results"] = results;
+				reply["gacha_results"] = results;
+				reply["transaction_key"] = pending["transaction_key"];
+				reply["retry_end_time"] = pending["retry_end_time"];
+				reply["retry_num"] = pending["retry_num"];
+				return StatusCode.SUCCESS;
+			}
+			reply["gacha_results"] = GiveDrawn(scheduleId, results, pool);
+			reply["transaction_key"] = null;
+			reply["retry_end_time"] = null;
+			reply["retry_num"] = 0L;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The pending retry draw of the request's transaction_key and gacha_schedule_id, or null.</summary>
+		private IDictionary PendingRetry(IDictionary request)
+		{
+			IDictionary pending = State["retry_gacha_status"] as IDictionary;
+			if (pending == null || PlayerState.Long(pending, "gacha_schedule_id") != PlayerState.Long(request, "gacha_schedule_id")
+				|| !Equals(pending["transaction_key"], request["transaction_key"]))
+			{
+				return null;
+			}
+			return pending;
+		}
+
+		/// <summary>
+		/// Takes a pending retry draw (PlayGacha of a schedule with retries): its footballers and
+		/// items are given, the play is counted, and no retry is pending any more.
+		/// </summary>
+		private StatusCode CancelRetryGacha(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary pending = PendingRetry(request);
+			if (pending == null)
+			{
+				return StatusCode.GACHA_EXPIRED_RETRY;
+			}
+			long scheduleId = PlayerState.Long(request, "gacha_schedule_id");
+			IDictionary pool = ((IDictionary)State["gacha_pool"])[scheduleId.ToString(CultureInfo.InvariantCulture)] as IDictionary;
+			reply["gacha_results"] = GiveDrawn(scheduleId, PlayerState.ListOf(pending, "gacha_results"), pool);
+			State["retry_gacha_status"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Gives the drawn results of a scout (their gacha_result says where each went), counts
+		/// the play in user_gachas and records each result in the scout history.
+		/// </summary>
+		private List<object> GiveDrawn(long scheduleId, List<object> results, IDictionary pool)
+		{
 			List<object> gachas = State.List("user_gachas");
 			IDictionary played = PlayerState.Find(gachas, "gacha_schedule_id", scheduleId);
 			if (played == null)
@@ -897,6 +970,7 @@ namespace LocalServer
 			foreach (object result in results)
 			{
 				IDictionary got = (IDictionary)result;
+				Give(PlayerState.Long(got, "target_type"), PlayerState.Long(got, "target_value"), PlayerState.Long(got, "cnt"));
 				State.List("gacha_histories").Insert(0, new Dictionary<string, object> {
 					{ "gacha_schedule_id", scheduleId },
 					{ "step", played["step"] },
@@ -908,12 +982,7 @@ namespace LocalServer
 					{ "created", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
 				});
 			}
-
-			reply["gacha_results"] = results;
-			reply["transaction_key"] = Guid.NewGuid().ToString("N");
-			reply["retry_end_time"] = null;
-			reply["retry_num"] = 0L;
-			return StatusCode.SUCCESS;
+			return results;
 		}
 
 		/// <summary>

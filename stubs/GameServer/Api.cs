@@ -90,7 +90,7 @@ namespace LocalServer
 			On(ApiType.GetPurchaseStatusAndroid, "", RefusePurchase);
 			On(ApiType.GetPlayGachas, "user_gachas,user_tickets,retry_gacha_status");
 			On(ApiType.PlayGacha, "gacha_results,user_gachas,user_tickets,user_teams,user_footballers,transaction_key,retry_end_time,retry_num", PlayGacha);
-			On(ApiType.CancelRetryGacha, "gacha_results,user_gachas,user_tickets,user_teams,user_footballers");
+			On(ApiType.CancelRetryGacha, "gacha_results,user_gachas,user_tickets,user_teams,user_footballers", CancelRetryGacha);
 			On(ApiType.ResetBoxGacha, "user_gachas", ResetBoxGacha);
 			On(ApiType.GetGachaHistories, "gacha_histories,now_page,max_page,count_per_page", GetGachaHistories);
 			On(ApiType.GetUserExchanges, "user_exchanges,user_item_stacks");

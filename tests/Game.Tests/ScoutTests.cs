@@ -8,6 +8,111 @@ using Served = LocalServer.PlayerState;
 public class ScoutTests
 {
 	const int CLUB_SCOUT = 1;
+	const int PREMIUM_SCOUT = 4;
+
+	// The scout screen, entered from the menus once the club's team is set up, at its top with a
+	// panel for each scout.
+	static ScoutScene OpenScout(GameHost host)
+	{
+		Assert.True(host.RunUntil(() => TeamManager.mInstance.mPlayerTeam != null && TeamManager.mInstance.mPlayerTeam.mTeamSetUp, 20));
+		host.Enter(SceneChanger.SceneName.SCOUT);
+		ScoutScene scout = SceneChanger.Instance.GetScene(SceneChanger.SceneName.SCOUT).GetComponent<ScoutScene>();
+		Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<Scout.TopButton>().Any(panel => panel.gameObject.activeInHierarchy), 20), "no scout listed");
+		return scout;
+	}
+
+	// The scout's panel on the top, then the detail page's draw button, confirmed.
+	static void Draw(GameHost host, ScoutScene scout, int scheduleId)
+	{
+		Scout.TopButton panel = UnityEngine.Object.FindObjectsOfType<Scout.TopButton>().First(button => button.gameObject.activeInHierarchy
+			&& scout.GetMessanger().mUserGachas[button.m_Index].gacha_schedule_id == scheduleId);
+		panel.ClickScoutButton();
+		Assert.True(host.RunUntil(() => scout.GetScoutDetail() != null && scout.GetScoutDetail().gameObject.activeInHierarchy, 20), "no detail page");
+		host.Frames(2);
+		scout.GetScoutDetail().ClickScoutButton();
+		host.Press(host.WaitDialog(TextDataManager.Change("MSG_GACHA_D_CHECK18")), BaseDialog.Result.Yes);
+	}
+
+	// The direction scenes play (their skip button ends them) and the result screen shows with its
+	// step's message (the scouts here have none), which is closed.
+	static Scout.ScoutResult Result(GameHost host, ScoutScene scout)
+	{
+		ScoutDirectorController director = null;
+		Assert.True(host.RunUntil(() => (director = UnityEngine.Object.FindObjectOfType<ScoutDirectorController>()) != null && director.gameObject.activeInHierarchy, 20), "no direction");
+		host.Frames(40);
+		director.ClickSkipButton();
+		host.Press(host.WaitDialog(string.Empty), BaseDialog.Result.Ok);
+		Assert.True(host.RunUntil(() => scout.IsScoutResult(), 10), "no result");
+		return scout.GetScoutResult();
+	}
+
+	// Scout: the club scout drawn from the scout screen (its panel, the detail's draw button, the
+	// confirmation; MessagePlayGacha), its direction scenes and result: the drawn footballer joins the
+	// club on the server and in the client; the result's scout button draws again. A third draw, with
+	// 50 game points left for a scout of 100, is refused by the screen: its shortage message, nothing
+	// sent.
+	[Fact]
+	public void AScoutDrawnTwiceFromTheScreenIsRefusedForWantOfPoints()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["game_point"] = 250L; });
+			int owned = GameStateManager.mOwnedFootballerData.mValue.Count;
+			ScoutScene scout = OpenScout(host);
+
+			Draw(host, scout, CLUB_SCOUT);
+			Scout.ScoutResult result = Result(host, scout);
+			GachaResult drawn = Assert.Single(scout.GetMessanger().mGachaResults);
+			Assert.Equal(owned + 1, GameStateManager.mOwnedFootballerData.mValue.Count);
+			Assert.Equal(drawn.target_value, GameStateManager.mOwnedFootballerData.mValue.Values.Last().footballer_id);
+			Assert.Equal(150, Served.Long(host.Server.State.User, "game_point"));
+
+			result.ClickScoutButton();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_GACHA_D_CHECK18")), BaseDialog.Result.Yes);
+			result = Result(host, scout);
+			Assert.Equal(owned + 2, host.Server.State.List("user_footballers").Count);
+			Assert.Equal(owned + 2, GameStateManager.mOwnedFootballerData.mValue.Count);
+			Assert.Equal(50, GameStateManager.mUserData.mValue.game_point);
+
+			result.ClickScoutButton();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_SHORTAGE_MONEY")), BaseDialog.Result.Ok);
+			host.Settle();
+			Assert.Equal(owned + 2, host.Server.State.List("user_footballers").Count);
+			Assert.Equal(50, Served.Long(host.Server.State.User, "game_point"));
+		}
+	}
+
+	// A scout with retries (the premium scout): its draw stays pending on the server; the result's
+	// retry button draws again in the same transaction without paying, and its OK takes the draw
+	// (MessageCancelRetryGacha): only then does the footballer join the club.
+	[Fact]
+	public void APremiumScoutIsTakenOnlyWhenItsResultIsAccepted()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			int owned = GameStateManager.mOwnedFootballerData.mValue.Count;
+			long points = Served.Long(host.Server.State.User, "game_point");
+			ScoutScene scout = OpenScout(host);
+
+			Draw(host, scout, PREMIUM_SCOUT);
+			Scout.ScoutResult result = Result(host, scout);
+			Assert.NotNull(host.Server.State["retry_gacha_status"]);
+			Assert.Equal(owned, host.Server.State.List("user_footballers").Count);
+
+			result.ClickRetryButton();
+			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_GACHA_D_CHECK10"), new object[] { 3 })), BaseDialog.Result.Yes);
+			result = Result(host, scout);
+			Assert.Equal(1, scout.GetMessanger().mRetryNum);
+			GachaResult drawn = Assert.Single(scout.GetMessanger().mGachaResults);
+
+			result.ClickOkButton();
+			Assert.True(host.RunUntil(() => host.Server.State["retry_gacha_status"] == null && GameStateManager.mOwnedFootballerData.mValue.Count == owned + 1, 20), "the draw was not taken");
+			Assert.Equal(drawn.target_value, GameStateManager.mOwnedFootballerData.mValue.Values.Last().footballer_id);
+			Assert.Equal(owned + 1, host.Server.State.List("user_footballers").Count);
+			Assert.Equal(points - 100, Served.Long(host.Server.State.User, "game_point"));
+		}
+	}
 
 	static bool Play(GameHost host, Scout.Messanger scout, int scheduleId, int step)
 	{
