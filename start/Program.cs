@@ -140,8 +140,7 @@ public static class Program
 			}
 			else if (words[0] == "click")
 			{
-				Button[] buttons = target.GetComponents<Button>();
-				if (buttons.Length > 0) { buttons[0].onClick.Invoke(); } else { Console.WriteLine("no button on " + words[1]); }
+				EngineHost.Tap(target);
 			}
 			else if (words.Length > 3)
 			{

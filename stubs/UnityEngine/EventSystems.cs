@@ -39,6 +39,18 @@ namespace UnityEngine
 			Hover(ped, null);
 		}
 
+		// One finger's tap on an object: the press and release on it (enter, down, up), then the click
+		// to the first object from it upwards that handles one (a Button among them), and exit.
+		public static void Tap(GameObject target)
+		{
+			PointerEventData ped = new PointerEventData { position = target.transform.position };
+			Hover(ped, target);
+			ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(ped));
+			ExecuteHierarchy<IPointerUpHandler>(target, h => h.OnPointerUp(ped));
+			ExecuteHierarchy<IPointerClickHandler>(target, h => h.OnPointerClick(ped));
+			Hover(ped, null);
+		}
+
 		static void MoveTo(PointerEventData ped, Vector2 position)
 		{
 			ped.delta = position - ped.position;

@@ -46,7 +46,7 @@ public class PlayerListTests
 	static AllocateWindow OpenAllocateWindow(GameHost host, PlayerList list, long footballerId, out ProfileWindow profile)
 	{
 		string name = GameStateManager.mOwnedFootballerData.mValue[footballerId].commonData.name;
-		Panels(list).First(panel => panel.eInfo.eNameText.text.Contains(name)).OnPointerClick(new PointerEventData());
+		EngineHost.Tap(Panels(list).First(panel => panel.eInfo.eNameText.text.Contains(name)).gameObject);
 		ProfileWindow shown = null;
 		Assert.True(host.RunUntil(() => (shown = UnityEngine.Object.FindObjectOfType<ProfileWindow>()) != null && shown.gameObject.activeInHierarchy, 10), "no profile");
 		Assert.True(shown.eAllocateButton.activeSelf);
