@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Network;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using Served = LocalServer.PlayerState;
 
