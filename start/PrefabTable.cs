@@ -30,6 +30,7 @@ public static class PrefabTable
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
+		new Entry("Common/ClubInformation/ClubInformation", ClubInformationPrefab),
 		Script<ChatWindow>("Common/MenuCommon/Chat"),
 		new Entry("Common/Sound/SoundManager", SoundManager),
 		Script<SNSPostTrigger>(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH),
@@ -109,6 +110,16 @@ public static class PrefabTable
 		{
 			menu.e_HeaderButton[i] = EngineHost.CreatePlaceholder("e_HeaderButton[" + i + "]", prefab.transform);
 		}
+	}
+
+	// Club information: its emblem window waits hidden with the template of its panels (an inactive object
+	// with the panel's script and its parts).
+	static void ClubInformationPrefab(GameObject prefab)
+	{
+		ClubInfoClient.ClubInfoDesignSelectWindow window = prefab.AddComponent<ClubInformation>().e_DesignSelectWindow;
+		window.gameObject.SetActive(false);
+		window.eItemObject.SetActive(false);
+		EngineHost.WireParts(window.eItemObject.AddComponent<ClubInfoClient.ClubInfoDesignSelectPanel>());
 	}
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code

@@ -35,6 +35,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
+		new Entry(SceneChanger.SceneName.OTHERS, typeof(OthersScene), OthersSceneFile),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
@@ -169,6 +170,15 @@ public static class SceneTable
 		InviteScene invite = (InviteScene)root;
 		EngineHost.WireParts(invite.e_DiscipleWanted.e_CampaignTelopScroll);
 		EngineHost.WireParts(invite.e_TeacherAndStudent.e_CampaignTelopScroll);
+	}
+
+	// The settings scene: its toggles (BGM, SE, notifications), each wired to its callback.
+	static void OthersSceneFile(MonoBehaviour root)
+	{
+		OthersScene others = (OthersScene)root;
+		others.eBgmToggle.onValueChanged.AddListener(others.OnValueChangedBgm);
+		others.eSeToggle.onValueChanged.AddListener(others.OnValueChangedSe);
+		others.eNotificationToggle.onValueChanged.AddListener(others.OnValueChangedNotification);
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// クラブ情報ウィンドウ．
 /// One window at a time, made by CreateInstance and removed by Close; it shows the player's own
-/// club (SetMyClubInfo) or another user's (SetOtherClubInfo) in its basic info panel.
+/// club (SetMyClubInfo) or another user's (SetOtherClubInfo) in its basic info panel. The own
+/// club's emblem button opens the design window on the emblems the user holds.
 /// </summary>
 public class ClubInformation : MonoBehaviour
 {
@@ -13,6 +14,9 @@ public class ClubInformation : MonoBehaviour
 
 	// 基本情報パネル
 	public ClubBasicInfoPanel		e_BasicInfoPanel;
+
+	// エンブレム選択ウィンドウ
+	public ClubInfoClient.ClubInfoDesignSelectWindow	e_DesignSelectWindow;
 
 	// 表示中のクラブ
 	private OtherUser				m_user;
@@ -127,6 +131,28 @@ public class ClubInformation : MonoBehaviour
 		// Only the own club can change its emblem and helper.
 		panel.SetEnableEmblemButton(m_isMyClub);
 		panel.SetEnablePlayerButton(m_isMyClub, !m_isMyClub);
+	}
+
+	/// <summary>
+	/// エンブレムボタン：所持しているエンブレムを取得して選択ウィンドウを開く
+	/// </summary>
+	public void OnButtonClickEmblem()
+	{
+		Sound.PlayDecideSE();
+		new Network.MessageGetUserItemStacks(callbackMessageEmblem, (int)ItemCategoryId.EMBLEM).Send();
+	}
+
+	private bool callbackMessageEmblem(Core.NetworkMessage message)
+	{
+		Network.MessageGetUserItemStacks accessor = (Network.MessageGetUserItemStacks)message;
+		if (!accessor.IsSuccess)
+		{
+			return false;
+		}
+		// The window saves the choice itself (OK sends SaveUser) and closes once it is saved.
+		e_DesignSelectWindow.SetActive(true);
+		e_DesignSelectWindow.Init(ClubInfoClient.ClubInfoDesignSelectWindow.Mode.EMBLEM, accessor.mItems);
+		return true;
 	}
 
 	/// <summary>

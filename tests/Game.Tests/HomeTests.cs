@@ -4,7 +4,7 @@ using Xunit;
 public class HomeTests
 {
 	// The existing player logged in on this device and waiting at TOP, its menus ready.
-	static void ToTop(GameHost host, string tutorialStep = "TUTORIAL_STATUS_COMPLETE")
+	internal static void ToTop(GameHost host, string tutorialStep = "TUTORIAL_STATUS_COMPLETE")
 	{
 		TitleSteps.ExistingPlayerLogsIn(host, tutorialStep);
 		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using ClubInfoClient;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -59,29 +60,47 @@ public class NewsTests
 		}
 	}
 
-	// Settings: the options the settings screen keeps (sound, notifications and their hours) are
-	// written with the save data and read back from it.
+	// The settings screen from the others menu's settings button.
+	static OthersScene OpenSettings(GameHost host)
+	{
+		host.Enter(SceneChanger.SceneName.FRIEND);
+		MenuCommon.Instance.OnButtonClickOthers((int)MenuCommon.SUBMENU_OTHERS_PANELS.OPTION);
+		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.OTHERS), "no settings screen");
+		return Object.FindObjectOfType<OthersScene>();
+	}
+
+	// The app closed and started again on the same device (the start's restart), and the title's
+	// start button: the player logs in again and is at the top.
+	static void Restart(GameHost host)
+	{
+		Program.Restart(host.Server);
+		TitleSteps.WaitForTitle(host);
+		TitleSteps.Start(false);
+		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP), "no top after the restart");
+	}
+
+	// Settings: the settings screen shows the saved settings; BGM turned off and the notifications
+	// started an hour later are kept when the app starts again.
 	[Fact]
-	public void SettingsAreSavedAndReadBack()
+	public void SettingsChangedOnTheSettingsScreenAreKeptAfterARestart()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			SaveDataManager.Data.m_EnableBgm = false;
-			SaveDataManager.Data.m_SeEnable = false;
-			SaveDataManager.Data.m_LocalNotificationFlag = LocalNotificationManager.FLAG_OFF;
-			SaveDataManager.Data.m_LocalNotificationStartHour = 10;
-			SaveDataManager.Data.m_LocalNotificationEndHour = 20;
-			SaveDataManager.Save();
+			HomeTests.ToTop(host);
+			OthersScene others = OpenSettings(host);
+			Assert.True(others.eBgmToggle.isOn);
+			Assert.Equal("00:00", others.eNotificationStartText.text);
 
-			SaveDataManager.Data = null;
-			Assert.True(SaveDataManager.Load());
+			others.eBgmToggle.OnPointerClick(null);
+			others.gameObject.SendMessage("OnButtonClickNotificationStart", 1);
+			Assert.False(Sound.mEnableBgm);
 
-			Assert.False(SaveDataManager.Data.m_EnableBgm);
-			Assert.False(SaveDataManager.Data.m_SeEnable);
-			Assert.Equal(LocalNotificationManager.FLAG_OFF, SaveDataManager.Data.m_LocalNotificationFlag);
-			Assert.Equal(10, SaveDataManager.Data.m_LocalNotificationStartHour);
-			Assert.Equal(20, SaveDataManager.Data.m_LocalNotificationEndHour);
+			Restart(host);
+			others = OpenSettings(host);
+			Assert.False(others.eBgmToggle.isOn);
+			Assert.True(others.eSeToggle.isOn);
+			Assert.True(others.eNotificationToggle.isOn);
+			Assert.Equal("01:00", others.eNotificationStartText.text);
 		}
 	}
 
@@ -102,19 +121,46 @@ public class NewsTests
 		}
 	}
 
-	// Club information: the header's emblem opens the player's club information with its name.
+	// The emblem window of the player's club information (the header's emblem, then its emblem
+	// button), once the emblems held are listed.
+	static ClubInfoDesignSelectWindow OpenEmblems(GameHost host)
+	{
+		host.Enter(SceneChanger.SceneName.FRIEND);
+		MenuCommon.Instance.OnButtonClickEmblem();
+		Assert.True(host.RunUntil(() => ClubInformation.IsInstance && ClubInformation.Instance.gameObject.activeSelf));
+		ClubInformation.Instance.gameObject.SendMessage("OnButtonClickEmblem");
+		ClubInfoDesignSelectWindow window = ClubInformation.Instance.e_DesignSelectWindow;
+		Assert.True(host.RunUntil(() => window.gameObject.activeSelf && window.eLayout.transform.childCount == 2));
+		return window;
+	}
+
+	static ClubInfoDesignSelectPanel Emblem(ClubInfoDesignSelectWindow window, int index)
+	{
+		return window.eLayout.transform.GetChild(index).GetComponent<ClubInfoDesignSelectPanel>();
+	}
+
+	// Club information: the player's club (its name) lists the emblems held, the one worn marked; the
+	// one chosen is saved with OK and is the one worn when the app starts again.
 	[Fact]
-	public void EmblemOpensThePlayersClubInformation()
+	public void EmblemChosenInClubInformationIsSavedAndWornAfterARestart()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			host.Enter(SceneChanger.SceneName.FRIEND);
+			HomeTests.ToTop(host);
+			ClubInfoDesignSelectWindow window = OpenEmblems(host);
+			Assert.Equal("Harbour United", ClubInformation.Instance.e_BasicInfoPanel.e_TextClubNameValue.text);
+			Assert.Equal("Lion Emblem", Emblem(window, 0).eText.text);
+			Assert.True(Emblem(window, 1).eTelop.gameObject.activeSelf);
 
-			MenuCommon.Instance.OnButtonClickEmblem();
+			Emblem(window, 0).gameObject.SendMessage("OnClick_Panel");
+			window.gameObject.SendMessage("ClickOK");
 
-			Assert.True(host.RunUntil(() => ClubInformation.IsInstance && ClubInformation.Instance.gameObject.activeSelf));
-			Assert.Equal("Home FC", ClubInformation.Instance.e_BasicInfoPanel.e_TextClubNameValue.text);
+			Assert.True(host.RunUntil(() => !window.gameObject.activeSelf));
+			Assert.Equal(202L, host.Server.State.User["emblem_item_id"]);
+			Restart(host);
+			window = OpenEmblems(host);
+			Assert.True(Emblem(window, 0).eTelop.gameObject.activeSelf);
+			Assert.False(Emblem(window, 1).eTelop.gameObject.activeSelf);
 		}
 	}
 
