@@ -31,7 +31,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
-		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
+		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene), ScoutSceneFile),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
@@ -84,7 +84,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene), OpeningDemo05SceneFile),
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
 		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene), LoginBonusSceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController), ScoutDirectorControllerSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_02, typeof(ScoutDirectorPartBScene)),
@@ -145,6 +145,25 @@ public static class SceneTable
 				EngineHost.WireParts(inner);
 			}
 		}
+	}
+
+	// The scout scene: its result screen (eScoutObject[2], the template of the result) holds the post button.
+	static void ScoutSceneFile(MonoBehaviour root)
+	{
+		PostTrigger(((ScoutScene)root).eScoutObject[2].transform);
+	}
+
+	// The scout direction: the post button over the drawn footballer.
+	static void ScoutDirectorControllerSceneFile(MonoBehaviour root)
+	{
+		PostTrigger(root.transform);
+	}
+
+	// A screen's post button: the post trigger's prefab under the screen's anchor.
+	static void PostTrigger(Transform screen)
+	{
+		EngineHost.CreatePlaceholder("SNSPostTriggerAnchor", screen).AddComponent<SNSPostTriggerAnchor>();
+		SNSPostTriggerAnchor.AttachPostTrigger(screen.gameObject);
 	}
 
 	// The trade scene: the templates of the trade's condition rows hold their script and its parts; the
