@@ -80,7 +80,7 @@ public class NewsTests
 	}
 
 	// Settings: the settings screen shows the saved settings; BGM turned off and the notifications
-	// started an hour later are kept when the app starts again.
+	// started an hour later are kept when the app starts again, and BGM turns on again.
 	[Fact]
 	public void SettingsChangedOnTheSettingsScreenAreKeptAfterARestart()
 	{
@@ -101,6 +101,9 @@ public class NewsTests
 			Assert.True(others.eSeToggle.isOn);
 			Assert.True(others.eNotificationToggle.isOn);
 			Assert.Equal("01:00", others.eNotificationStartText.text);
+
+			others.eBgmToggle.OnPointerClick(null);
+			Assert.True(Sound.mEnableBgm);
 		}
 	}
 
