@@ -64,13 +64,15 @@ public static class Program
 
 	/// <summary>
 	/// What a new process of the app starts without: the engine's objects, and the game's own static
-	/// state that outlives them here (the sound loaded, the user, tables read locally, a button lock,
+	/// state that outlives them here (the sound loaded and its switches, the user, tables read locally, a button lock,
 	/// an open chat, the store's purchase manager, a store a test opened, the cup and match chosen).
 	/// </summary>
 	public static void NewProcess()
 	{
 		EngineHost.Reset();
 		Sound.mIsSoundLoad = false;
+		SetStatic(typeof(Sound), "m_enableBgm", true);
+		SetStatic(typeof(Sound), "m_enableSe", true);
 		GameStateManager.mUserData = new GameStateParam<UserData>();
 		DataBase.DataDefine.IsUseLocal = false;
 		// (The button lock is internal to the game's assembly.)

@@ -35,6 +35,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
+		new Entry(SceneChanger.SceneName.OTHERS, typeof(OthersScene), OthersSceneFile),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
@@ -102,7 +103,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_CONTROLLER, typeof(ChampionshipController)),
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
 		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene), LoginBonusSceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController), ScoutDirectorControllerSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene), ScoutDirectorPartASceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_02, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
@@ -165,6 +166,19 @@ public static class SceneTable
 		}
 	}
 
+	// The scout direction: the post button over the drawn footballer.
+	static void ScoutDirectorControllerSceneFile(MonoBehaviour root)
+	{
+		PostTrigger(root.transform);
+	}
+
+	// A screen's post button: the post trigger's prefab under the screen's anchor.
+	static void PostTrigger(Transform screen)
+	{
+		EngineHost.CreatePlaceholder("SNSPostTriggerAnchor", screen).AddComponent<SNSPostTriggerAnchor>();
+		SNSPostTriggerAnchor.AttachPostTrigger(screen.gameObject);
+	}
+
 	// The trade scene: the templates of the trade's condition rows hold their script and its parts; the
 	// parts of the trade screen's campaign telop.
 	static void TradeSceneFile(MonoBehaviour root)
@@ -188,6 +202,15 @@ public static class SceneTable
 		InviteScene invite = (InviteScene)root;
 		EngineHost.WireParts(invite.e_DiscipleWanted.e_CampaignTelopScroll);
 		EngineHost.WireParts(invite.e_TeacherAndStudent.e_CampaignTelopScroll);
+	}
+
+	// The settings scene: its toggles (BGM, SE, notifications), each wired to its callback.
+	static void OthersSceneFile(MonoBehaviour root)
+	{
+		OthersScene others = (OthersScene)root;
+		others.eBgmToggle.onValueChanged.AddListener(others.OnValueChangedBgm);
+		others.eSeToggle.onValueChanged.AddListener(others.OnValueChangedSe);
+		others.eNotificationToggle.onValueChanged.AddListener(others.OnValueChangedNotification);
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
@@ -238,8 +261,8 @@ public static class SceneTable
 
 	// The scout scene: its screens' templates (the code indexes them: top, detail, result, candidates,
 	// history), each hidden until the scene shows its copy; the top's campaign telop and templates of
-	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel. No script
-	// of the history screen is in the code: its template stays blank.
+	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel; the
+	// result's post button. No script of the history screen is in the code: its template stays blank.
 	static void ScoutSceneFile(MonoBehaviour root)
 	{
 		ScoutScene scout = (ScoutScene)root;
@@ -261,7 +284,7 @@ public static class SceneTable
 			detail.eCost[i].image = EngineHost.CreatePlaceholder("eCost[" + i + "]", detail.transform).AddComponent<RawImage>();
 			detail.eCost[i].text = EngineHost.CreatePlaceholder("text", detail.eCost[i].image.transform).AddComponent<Text>();
 		}
-		ScoutScreen<Scout.ScoutResult>(scout, 2);
+		PostTrigger(ScoutScreen<Scout.ScoutResult>(scout, 2).transform);
 		ScoutScreen<Scout.ScoutCandidate>(scout, 3);
 		scout.eScoutObject[4].gameObject.SetActive(false);
 	}
