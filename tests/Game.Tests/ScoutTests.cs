@@ -7,12 +7,12 @@ using Served = LocalServer.PlayerState;
 
 public class ScoutTests
 {
-	const int CLUB_SCOUT = 1;
+	internal const int CLUB_SCOUT = 1;
 	const int PREMIUM_SCOUT = 4;
 
 	// The scout screen, entered from the menus once the club's team is set up, at its top with a
 	// panel for each scout.
-	static ScoutScene OpenScout(GameHost host)
+	internal static ScoutScene OpenScout(GameHost host)
 	{
 		Assert.True(host.RunUntil(() => TeamManager.mInstance.mPlayerTeam != null && TeamManager.mInstance.mPlayerTeam.mTeamSetUp, 20));
 		host.Enter(SceneChanger.SceneName.SCOUT);
@@ -22,7 +22,7 @@ public class ScoutTests
 	}
 
 	// The scout's panel on the top, then the detail page's draw button, confirmed.
-	static void Draw(GameHost host, ScoutScene scout, int scheduleId)
+	internal static void Draw(GameHost host, ScoutScene scout, int scheduleId)
 	{
 		Scout.TopButton panel = UnityEngine.Object.FindObjectsOfType<Scout.TopButton>().First(button => button.gameObject.activeInHierarchy
 			&& scout.GetMessanger().mUserGachas[button.m_Index].gacha_schedule_id == scheduleId);
@@ -35,7 +35,7 @@ public class ScoutTests
 
 	// The direction scenes play (their skip button ends them) and the result screen shows with its
 	// step's message (the scouts here have none), which is closed.
-	static Scout.ScoutResult Result(GameHost host, ScoutScene scout)
+	internal static Scout.ScoutResult Result(GameHost host, ScoutScene scout)
 	{
 		ScoutDirectorController director = null;
 		Assert.True(host.RunUntil(() => (director = UnityEngine.Object.FindObjectOfType<ScoutDirectorController>()) != null && director.gameObject.activeInHierarchy, 20), "no direction");

@@ -4,23 +4,26 @@ using Object = UnityEngine.Object;
 
 public class SnsPostTests
 {
-	// A screen's post button: the trigger its anchor attaches (as the scout and cup screens do).
-	static SNSPostTrigger AttachTrigger()
+	// The post button of a scout's result: a footballer drawn from the scout screen, its direction
+	// skipped; the result screen shows its post button.
+	static SNSPostTrigger ScoutResultPostButton(GameHost host)
 	{
-		GameObject screen = new GameObject("Screen");
-		new GameObject("Anchor").AddComponent<SNSPostTriggerAnchor>().transform.SetParent(screen.transform, false);
-		return SNSPostTriggerAnchor.AttachPostTrigger(screen);
+		host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["game_point"] = 250L; });
+		ScoutScene scout = ScoutTests.OpenScout(host);
+		ScoutTests.Draw(host, scout, ScoutTests.CLUB_SCOUT);
+		SNSPostTrigger trigger = ScoutTests.Result(host, scout).GetComponentInChildren<SNSPostTrigger>(true);
+		Assert.True(host.RunUntil(() => trigger.IsActive, 10), "the result shows no post button");
+		return trigger;
 	}
 
-	// Posting a screenshot to Facebook: nobody is signed in (the Facebook stand-in refuses every
+	// Posting a scout's result to Facebook: nobody is signed in (the Facebook stand-in refuses every
 	// sign-in), so the post dialog ends in its sign-in error and the post button is free again.
 	[Fact]
 	public void FacebookPostWithoutSignInEndsInTheSignInError()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			SNSPostTrigger trigger = AttachTrigger();
+			SNSPostTrigger trigger = ScoutResultPostButton(host);
 
 			trigger.OnPostCaptureClicked();
 
@@ -31,15 +34,20 @@ public class SnsPostTests
 		}
 	}
 
-	// The post button while the screen hides it: a tap starts nothing.
+	// The post button while the screen hides it (the scout's direction hides its own until the drawn
+	// footballer is shown): a tap starts nothing.
 	[Fact]
 	public void HiddenPostButtonStartsNothing()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			SNSPostTrigger trigger = AttachTrigger();
-			trigger.IsActive = false;
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["game_point"] = 250L; });
+			ScoutScene scout = ScoutTests.OpenScout(host);
+			ScoutTests.Draw(host, scout, ScoutTests.CLUB_SCOUT);
+			ScoutDirectorController director = null;
+			Assert.True(host.RunUntil(() => (director = Object.FindObjectOfType<ScoutDirectorController>()) != null && director.gameObject.activeInHierarchy, 20), "no direction");
+			SNSPostTrigger trigger = director.GetComponentInChildren<SNSPostTrigger>(true);
+			Assert.False(trigger.IsActive);
 
 			trigger.OnPostCaptureClicked();
 			host.Frames(10);
