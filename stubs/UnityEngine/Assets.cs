@@ -148,7 +148,8 @@ namespace UnityEngine
 		readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
 
-		internal Material() { }
+		// A blank material (art): it has a blank shader, as every material has one.
+		internal Material() { shader = new Shader(); }
 
 		public Material(Shader shader) { this.shader = shader; }
 
