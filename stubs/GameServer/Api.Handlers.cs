@@ -446,7 +446,18 @@ namespace LocalServer
 			}
 			State.AddUser("game_point", -cost);
 
+			AddExperience(footballer, exp);
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Adds experience to a footballer; his level follows it (the footballer_levels rows of his
+		/// rarity).
+		/// </summary>
+		private void AddExperience(IDictionary footballer, long exp)
+		{
 			long experience = PlayerState.Long(footballer, "experience") + exp;
+			string pcId = PlayerState.Long(footballer, "footballer_id").ToString(CultureInfo.InvariantCulture);
 			string rarity = Number(m_master.Row("pc_footballers", "id", pcId), "rarity_id").ToString(CultureInfo.InvariantCulture);
 			long level = PlayerState.Long(footballer, "level");
 			Dictionary<string, string> next;
@@ -458,7 +469,6 @@ namespace LocalServer
 			footballer["experience"] = experience;
 			footballer["level"] = level;
 			footballer["level_experience"] = experience - Number(m_master.Row("footballer_levels", "rarity_id", rarity, "level", level.ToString(CultureInfo.InvariantCulture)), "experience");
-			return StatusCode.SUCCESS;
 		}
 
 		/// <summary>
@@ -1032,8 +1042,11 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// An entire training pays the training points of its entire_trainings row. The stand-in
-		/// draws no slot: the result is a miss (0) that picks no footballer and gives nothing.
+		/// An entire training pays the training points of its entire_trainings row and draws the
+		/// slot: a miss (0) or a position (1 FW, 2 MF, 3 DF, 4 GK). Every footballer who is not
+		/// abroad gains the row's all_footballer_exp_min, those of the drawn position twice that;
+		/// the club gains the row's club_exp in supporters. The reply returns the footballers after
+		/// it; the client picks the one it shows for a position (slot_user_footballer_id 0).
 		/// </summary>
 		private StatusCode SaveEntireTraining(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -1046,11 +1059,42 @@ namespace LocalServer
 			{
 				return StatusCode.NOT_ENOUGH_TRAINING_POINT;
 			}
-			reply["slot_result"] = 0L;
+			long slot = State.Random(5);
+			long exp = Number(training, "all_footballer_exp_min");
+			foreach (object entry in State.List("user_footballers"))
+			{
+				IDictionary footballer = (IDictionary)entry;
+				if (PlayerState.Long(footballer, "other_abroad") == 0)
+				{
+					long position = Number(m_master.Row("pc_footballers", "id", PlayerState.Long(footballer, "footballer_id").ToString(CultureInfo.InvariantCulture)), "position_id");
+					AddExperience(footballer, position == slot ? exp * 2 : exp);
+				}
+			}
+			AddClubExp(Number(training, "club_exp"));
+			reply["slot_result"] = slot;
 			reply["slot_user_footballer_id"] = 0L;
 			reply["get_items"] = new List<object>();
 			reply["result_drop_items"] = null;
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The club's experience is its supporters: the level rises while the supporters of the
+		/// level reach the club_levels row's supporter_cnt (and a next level exists).
+		/// </summary>
+		private void AddClubExp(long exp)
+		{
+			State.AddUser("supporter_cnt", exp);
+			State.AddUser("level_supporter_cnt", exp);
+			long level = PlayerState.Long(State.User, "level");
+			long need;
+			while ((need = Cell("club_levels", level, "supporter_cnt")) > 0 && PlayerState.Long(State.User, "level_supporter_cnt") >= need
+				&& m_master.Row("club_levels", "id", (level + 1).ToString(CultureInfo.InvariantCulture)) != null)
+			{
+				State.AddUser("level_supporter_cnt", -need);
+				level++;
+			}
+			State.User["level"] = level;
 		}
 
 		/// <summary>
@@ -1109,7 +1153,8 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// Brings back the footballer of an abroad slot with the experience of his training.
+		/// Brings back the footballer of an abroad slot with the experience of his training, once
+		/// his stay has ended (abroad_end_time); before, the request is refused as invalid.
 		/// </summary>
 		private StatusCode GetAbroadFootballer(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -1118,6 +1163,10 @@ namespace LocalServer
 			if (abroad == null)
 			{
 				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			if (DateTime.Parse((string)abroad["abroad_end_time"], CultureInfo.InvariantCulture) > DateTime.Now)
+			{
+				return StatusCode.INVALID_REQUEST_BODY;
 			}
 			abroads.Remove(abroad);
 			IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long(abroad, "user_footballer_id"));

@@ -28,23 +28,48 @@ public class TrainingTests
 		return OpenTraining<EntireTrainingScene>(host, MenuCommon.SUBMENU_TRAINING_PANELS.ENTIRE_TRAINING, SceneChanger.SceneName.ENTIRE_TRAINING);
 	}
 
-	// Entire training: the start button sends the first cost's training, the server takes its
-	// training points, and the training plays on with the user of the reply.
+	// Entire training: the start button sends the first cost's training. The server takes its
+	// training points, draws the slot (the seeded draw: FW) and gives every footballer the row's
+	// experience, the forwards twice that. The training's scenes play in turn, each ended by its
+	// animation's event: the start, the forwards' bonus, the result, and the screen is back with the
+	// experience the result shows.
 	[Fact]
-	public void AnEntireTrainingPaysItsTrainingPoints()
+	public void AnEntireTrainingPlaysItsScenesToItsResultWithTheExperience()
 	{
 		using (GameHost host = new GameHost())
 		{
 			EntireTrainingScene scene = EntireTraining(host);
-			int cost = global::EntireTraining.GetInstance().GetCostNum(0);
+			global::EntireTraining training = global::EntireTraining.GetInstance();
+			int cost = training.GetCostNum(0);
+			long forward = Experience(host, FORWARD_ID), keeper = Experience(host, KEEPER_ID);
 
 			scene.OnButtonClick(1);
-			Assert.True(host.RunUntil(() => global::EntireTraining.GetInstance().mState == global::EntireTraining.State.ApiOk));
+			foreach (SceneChanger.SceneName next in new[] { SceneChanger.SceneName.ENTIRE_TRAINING_START, SceneChanger.SceneName.BONUS_SHOOT, SceneChanger.SceneName.RESULT_COMMON, SceneChanger.SceneName.ENTIRE_TRAINING })
+			{
+				Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == next && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()), "no scene " + next);
+				if (next != SceneChanger.SceneName.ENTIRE_TRAINING)
+				{
+					training.NextScene();
+				}
+			}
 
-			Assert.Equal(5, cost);
 			Assert.Equal(10L - cost, host.Server.State.User["training_point"]);
-			Assert.Equal(10 - cost, global::EntireTraining.GetInstance().mNewUserData.training_point);
+			Assert.Equal(global::EntireTraining.ResultPattern.FW, training.resultPattern);
+			Assert.Equal(forward + 20, Experience(host, FORWARD_ID));
+			Assert.Equal(keeper + 10, Experience(host, KEEPER_ID));
+			Assert.Equal(20, training.mUpExp);
+			Assert.Equal(10, training.mOtherExp);
+			Assert.Equal(10L, host.Server.State.User["supporter_cnt"]);
 		}
+	}
+
+	// A forward and the keeper of the seed's footballers.
+	const int FORWARD_ID = 15;
+	const int KEEPER_ID = 1;
+
+	static long Experience(GameHost host, long footballer)
+	{
+		return LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_footballers"), "id", footballer), "experience");
 	}
 
 	// An entire training that costs more training points than the user has is not sent: the
@@ -104,7 +129,8 @@ public class TrainingTests
 	}
 
 	// Study abroad: a footballer sent abroad pays the course's passes and is away until the stay
-	// ends; brought back from his slot, he has the course's experience and the result is shown.
+	// ends; brought back from his slot once it has ended, he has the course's experience and the
+	// result is shown.
 	[Fact]
 	public void AFootballerStudiesAbroadAndComesBackWithTheCoursesExperience()
 	{
@@ -119,6 +145,7 @@ public class TrainingTests
 			Assert.Single(SaveDataManager.Data.m_AbroadEndList);
 
 			long experience = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].experience;
+			StayEnds(host);
 			scene.e_AbroadPlayerListObj.transform.GetChild(0).GetComponent<StudyAbroadPlayerData>().ClickResultButton();
 			Assert.True(host.RunUntil(() => Object.FindObjectOfType<TrainingResultCommonWindow>() != null));
 
@@ -126,6 +153,35 @@ public class TrainingTests
 			OwnedFootballerData back = (OwnedFootballerData)typeof(StudyAbroadScene).GetField("m_Result_OwnedFootballerData", PRIVATE).GetValue(scene);
 			Assert.Equal(experience + 300, back.experience);
 			Assert.False(back.IsAbroad());
+		}
+	}
+
+	/// <summary>The time of the stays passes: each ended a minute ago.</summary>
+	static void StayEnds(GameHost host)
+	{
+		foreach (System.Collections.IDictionary abroad in host.Server.State.List("user_abroads"))
+		{
+			abroad["abroad_end_time"] = System.DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+		}
+	}
+
+	// A footballer whose stay has not ended is not brought back: the server refuses and he stays
+	// abroad.
+	[Fact]
+	public void AFootballerIsNotBroughtBackBeforeHisStayEnds()
+	{
+		using (GameHost host = new GameHost())
+		{
+			StudyAbroadScene scene = StudyAbroad(host);
+			Assert.True(host.RunUntil(() => scene.e_AbroadPlayerListObj.transform.childCount == 3));
+			SendAbroad(host, scene, FOOTBALLER_ID, 0);
+
+			scene.e_AbroadPlayerListObj.transform.GetChild(0).GetComponent<StudyAbroadPlayerData>().ClickResultButton();
+			Assert.True(host.RunUntil(() => Object.FindObjectOfType<BaseDialog>() != null));
+
+			Assert.Null(Object.FindObjectOfType<TrainingResultCommonWindow>());
+			Assert.Single(host.Server.State.List("user_abroads"));
+			Assert.True(GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].IsAbroad());
 		}
 	}
 
