@@ -1,20 +1,32 @@
 using UnityEngine;
 using PlayerAvatar;
+using Network;
 
 /// <summary>
 /// 選手強化（個人練習）シーン．
-/// The scene keeps the player chosen for training; the lifting game borrows that player's avatar
-/// (GetAvater) and asks whether the special cost applies (IsSpecialCost).
+/// The player list offers the footballers who can train; the one chosen is kept (the lifting game
+/// borrows his avatar, GetAvater, and asks whether the special cost applies, IsSpecialCost). The
+/// start sends MessageStartIndividualTraining for the lifting game and, once the server has started
+/// it, keeps its game id, transaction key and master hash for the save, and changes to LIFTING.
 /// </summary>
 public class IndividualTrainingScene : SceneBaseInMenuCommon
 {
 	// 経験値ウィンドウ
 	public IndividualExpWindow	eExpWindow;
 
+	// 選手リスト
+	public TrainingPlayerPanelList	e_PlayerList;
+
 	private static IndividualTrainingScene	s_scene;
 
 	// 選択中の選手
 	private Player				m_player = null;
+
+	// 選手リストを表示したか
+	private bool				m_isListDisp = false;
+
+	// 開始の通信中
+	private bool				m_isStartSend = false;
 
 	/// <summary>
 	/// The chosen player's avatar, or null while the scene is not loaded or no player is chosen.
@@ -56,6 +68,9 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
 		base.init();
 		MenuCommon.Instance.ChangeMenuType(MenuCommon.MENU_TYPE.OTHER);
 		m_player = null;
+		m_isListDisp = false;
+		m_isStartSend = false;
+		e_PlayerList.SetSelectPlayerCallback(SetPlayer);
 		if (eExpWindow != null)
 		{
 			eExpWindow.ResetParam();
@@ -65,6 +80,13 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
 	void Update()
 	{
 		BackButtonManager.Instance.BackButtonProc(gameObject);
+
+		// The list is built once the team has been set up.
+		if (!m_isListDisp && TeamManager.mInstance.mPlayerTeam.mTeamSetUp)
+		{
+			e_PlayerList.DispInit();
+			m_isListDisp = true;
+		}
 	}
 
 	/// <summary>
@@ -74,5 +96,55 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
 	{
 		m_player = player;
 		GameStateManager.mIndividualTrainingPlayerId = (int)player.mNumberInTheClub;
+	}
+
+	/// <summary>
+	/// スタートボタン：選んだ選手の個人練習（リフティング）を開始する
+	/// </summary>
+	public void OnButtonClickStart()
+	{
+		if (m_player == null || m_isStartSend)
+		{
+			return;
+		}
+		Sound.PlayDecideSE();
+		m_isStartSend = true;
+
+		GameStateManager.mIndividualTrainingSpecialCostFlag = IsSpecialCost();
+		new MessageStartIndividualTraining(
+			CallbackMessageStartIndividualTraining,
+			(int)MiniGame.MenuType.INDIVIDUAL_TRAINING,
+			GameStateManager.mIndividualTrainingPlayerId,
+			GameStateManager.mIndividualTrainingCoefficeient,
+			GameStateManager.mIndividualTrainingClubExpItemId,
+			GameStateManager.mIndividualTrainingFootballerExpItemId,
+			GameStateManager.mIndividualTrainingGuildPointItemId,
+			SceneDefine.GetMessageStartIndividualTrainingMasterVersions(),
+			MiniGame.MiniGameManager.GetCampaignScheduleIds()
+			).Send();
+	}
+
+	// 開始コールバック
+	bool CallbackMessageStartIndividualTraining(Core.NetworkMessage message)
+	{
+		MessageStartIndividualTraining mes = (MessageStartIndividualTraining)message;
+		m_isStartSend = false;
+		if (mes.IsSuccess)
+		{
+			// The mini game saves against these; a daily game id of 0 keeps it on the individual flow.
+			GameStateManager.mIndividualTrainingGameId = (int)MiniGame.MenuType.INDIVIDUAL_TRAINING;
+			GameStateManager.mIndividualTrainingTransactionKey = mes.transaction_key;
+			GameStateManager.mDailyTrainingGameId = 0;
+			MiniGame.GameManager.Instance().ApplyIndividualTrainingMasterHash(mes.master_versions_hash);
+
+			SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LIFTING, true);
+			return true;
+		}
+		if (mes.Status == StatusCode.NOT_ENOUGH_TRAINING_POINT)
+		{
+			DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_SHORTAGE02"), BaseDialog.ButtonType.Ok, null, true);
+			return true;
+		}
+		return false;
 	}
 }

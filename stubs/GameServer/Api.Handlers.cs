@@ -1020,8 +1020,8 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// An individual training of the user's footballer: not one who is abroad, and only while
-		/// the user has training points.
+		/// An individual training of the user's footballer: not one who is abroad; it pays one
+		/// training point (INDIVIDUAL_TRAINING_COST).
 		/// </summary>
 		private StatusCode StartIndividualTraining(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -1034,11 +1034,42 @@ namespace LocalServer
 			{
 				return StatusCode.CANNOT_TRAINING_ON_ABROAD;
 			}
-			if (PlayerState.Long(State.User, "training_point") <= 0)
+			if (!State.AddUser("training_point", -INDIVIDUAL_TRAINING_COST))
 			{
 				return StatusCode.NOT_ENOUGH_TRAINING_POINT;
 			}
 			return StartTraining(request, reply);
+		}
+
+		private const long INDIVIDUAL_TRAINING_COST = 1;
+
+		/// <summary>
+		/// The save of an individual training: the footballer gains the game's points (the sum of
+		/// its results' earn_point) as experience, at rates of 1; the reply returns him after it
+		/// with the start's cost.
+		/// </summary>
+		private StatusCode SaveIndividualTraining(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary footballer = Footballer(request);
+			if (footballer == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			long points = 0;
+			foreach (object result in PlayerState.ListOf(request, "individual_training_results") ?? new List<object>())
+			{
+				points += PlayerState.Long((IDictionary)result, "earn_point");
+			}
+			AddExperience(footballer, points);
+			reply["user_footballer"] = footballer;
+			reply["cost"] = INDIVIDUAL_TRAINING_COST;
+			reply["training_num"] = 1L;
+			reply["level_rate"] = 1L;
+			reply["grade_rate"] = 1L;
+			reply["campaign_rate"] = 1L;
+			reply["add_footballer_exp"] = points;
+			reply["add_club_exp"] = 0L;
+			return StatusCode.SUCCESS;
 		}
 
 		/// <summary>
@@ -1188,13 +1219,6 @@ namespace LocalServer
 					State[key] = entry.Value;
 				}
 			}
-			return StatusCode.SUCCESS;
-		}
-
-		/// <summary>The footballer the request names by user_footballer_id, if any.</summary>
-		private StatusCode NamedFootballer(IDictionary request, Dictionary<string, object> reply)
-		{
-			reply["user_footballer"] = Footballer(request);
 			return StatusCode.SUCCESS;
 		}
 

@@ -139,7 +139,7 @@ namespace LocalServer
 			On(ApiType.SaveCareerRaidMatch, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,new_footballers,opponent_point,result_drop_items,user_teams", SaveCareerRaidMatch);
 			On(ApiType.SaveFriendMatch, "continue_award_item,user_footballers");
 			On(ApiType.SaveGuildCupMatch, "get_awards,get_total_point_awards,result_get_point,user_guild_cup_result,guild_cup_result,user_footballers");
-			On(ApiType.SaveIndividualTrainingLifting, "user_footballer,pre_level,level,next,continue_award_item,pre_bp_level,bp_level,max_level,additional_value,add_club_exp,add_footballer_exp,campaign_rate,cost,grade_rate,guild_point_list,level_rate,training_num", NamedFootballer);
+			On(ApiType.SaveIndividualTrainingLifting, "user_footballer,pre_level,level,next,continue_award_item,pre_bp_level,bp_level,max_level,additional_value,add_club_exp,add_footballer_exp,campaign_rate,cost,grade_rate,guild_point_list,level_rate,training_num", SaveIndividualTraining);
 			On(ApiType.GetPreparationCareerEvent, "regulation_check");
 			On(ApiType.GetPreparationGuildCup, "regulation_check");
 

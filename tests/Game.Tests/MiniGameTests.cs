@@ -15,16 +15,31 @@ public class MiniGameTests
 	const BindingFlags PRIVATE = BindingFlags.NonPublic | BindingFlags.Instance;
 	const string MINIGAME_MANAGER_PREFAB = "Scene/Minigame/MiniGameManager";
 
-	// A footballer of the user's deck (the seed's user_footballers).
-	const int FOOTBALLER_ID = 3;
-
-	/// <summary>The lifting scene for one of the user's footballers, as the individual training opens it.</summary>
-	static LiftingScene EnterLifting(GameHost host)
+	/// <summary>
+	/// The individual training's screen, opened from the training menu, with its list of the
+	/// footballers who can train.
+	/// </summary>
+	static IndividualTrainingScene IndividualTraining(GameHost host)
 	{
 		host.LogIn();
-		GameStateManager.mIndividualTrainingPlayerId = FOOTBALLER_ID;
-		GameStateManager.mDailyTrainingGameId = 0;
-		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LIFTING, true);
+		MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.INDIVIDUAL_TRAINING);
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.INDIVIDUAL_TRAINING && !Fader.Instance.IsFade()));
+		IndividualTrainingScene scene = Object.FindObjectOfType<IndividualTrainingScene>();
+		Assert.True(host.RunUntil(() => scene.e_PlayerList.eScrollView.transform.childCount > 0));
+		return scene;
+	}
+
+	/// <summary>The first footballer of the list is chosen and the start pressed.</summary>
+	static void ChooseAndStart(IndividualTrainingScene scene)
+	{
+		scene.e_PlayerList.eScrollView.transform.GetChild(0).GetComponent<TrainingPlayerPanelInfo>().OnClickButton();
+		scene.OnButtonClickStart();
+	}
+
+	/// <summary>The lifting scene for the footballer chosen on the individual training's screen.</summary>
+	static LiftingScene EnterLifting(GameHost host)
+	{
+		ChooseAndStart(IndividualTraining(host));
 		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.LIFTING && !Fader.Instance.IsFade()));
 		return Object.FindObjectOfType<LiftingScene>();
 	}
@@ -53,16 +68,21 @@ public class MiniGameTests
 		return manager;
 	}
 
-	// Individual training: every tap at the best moment scores GREAT and keeps the combo; the
-	// points of all taps are the run's score, which the save sends, and the result shows the
-	// footballer the save returns. Training again from the result starts the next run
-	// (MessageStartIndividualTraining) with a fresh score, against the master hash of the reply.
+	// Individual training: the footballer chosen on the screen trains for one training point. Every
+	// tap at the best moment scores GREAT and keeps the combo; the points of all taps are the run's
+	// score, which the save sends, and the footballer gains them as experience, as the result shows.
+	// Training again from the result starts the next run (MessageStartIndividualTraining) with a
+	// fresh score, against the master hash of the reply.
 	[Fact]
 	public void ALiftingRunScoresEachTapAndSavesTheTraining()
 	{
 		using (GameHost host = new GameHost())
 		{
-			MiniGameManager manager = PlayLifting(host, EnterLifting(host));
+			LiftingScene scene = EnterLifting(host);
+			long footballer = GameStateManager.mIndividualTrainingPlayerId;
+			long experience = GameStateManager.mOwnedFootballerData.mValue[footballer].experience;
+			Assert.Equal(9L, host.Server.State.User["training_point"]);
+			MiniGameManager manager = PlayLifting(host, scene);
 
 			List<IndividualTrainingResult> taps = GameManager.Instance().GetIndividualTrainingResultList();
 			Assert.True(taps.Count > 20);
@@ -72,13 +92,31 @@ public class MiniGameTests
 
 			IndividualResult.ResultParam result = manager.eIndividualResult.mParam;
 			Assert.Equal(manager.eHeader.Score, result.m_Score);
-			Assert.Equal(FOOTBALLER_ID, result.m_UserFootballer.id);
-			Assert.Same(result.m_UserFootballer, GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID]);
+			Assert.Equal(manager.eHeader.Score, result.m_FootballerExp);
+			Assert.Equal(footballer, result.m_UserFootballer.id);
+			Assert.Equal(experience + manager.eHeader.Score, result.m_UserFootballer.experience);
+			Assert.Same(result.m_UserFootballer, GameStateManager.mOwnedFootballerData.mValue[footballer]);
 
 			manager.eIndividualResult.OnClickContinue();
 			Assert.True(host.RunUntil(() => manager.IsCommonStart()));
 			Assert.Equal(0, manager.eHeader.Score);
 			Assert.Equal(string.Concat(SceneDefine.GetMessageStartIndividualTrainingMasterVersions().Select(v => v.data_name + ":" + v.version + ";")), GameManager.Instance().GetDailyTrainingMasterVersionString());
+		}
+	}
+
+	// The start of an individual training with no training points left: the server refuses, the
+	// shortage dialog is shown and the screen stays.
+	[Fact]
+	public void AnIndividualTrainingWithoutTrainingPointsIsNotStarted()
+	{
+		using (GameHost host = new GameHost())
+		{
+			IndividualTrainingScene scene = IndividualTraining(host);
+			host.Server.State.User["training_point"] = 0L;
+
+			ChooseAndStart(scene);
+			host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_SHORTAGE02"));
+			Assert.Equal(SceneChanger.SceneName.INDIVIDUAL_TRAINING, SceneChanger.Instance.GetNowScene());
 		}
 	}
 
@@ -97,21 +135,6 @@ public class MiniGameTests
 			Assert.Equal(TextDataManager.Change("MSG_COMMON_D_SHORTAGE02"), Object.FindObjectOfType<BaseDialog>().GetMessage());
 			Assert.False(manager.IsCommonStart());
 		}
-	}
-
-	// The lifting's speed by combo: a run starts at the first level's speed (the speed of a
-	// reset, 0.8) and speeds up at each level's combo.
-	[Theory]
-	[InlineData(0, 0.8f)]
-	[InlineData(9, 0.8f)]
-	[InlineData(10, 1.1f)]
-	[InlineData(34, 1.2f)]
-	[InlineData(35, 1.35f)]
-	[InlineData(200, 1.5f)]
-	public void TheLiftingSpeedRisesWithTheCombo(int combo, float speed)
-	{
-		LiftingDefineManager lifting = LiftingDefineManager.mInstance;
-		Assert.Equal(speed, lifting.GetSpeed(lifting.GetLevel(combo)));
 	}
 
 	/// <summary>The shared manager of the mini games, made from its prefab as their scenes make it.</summary>

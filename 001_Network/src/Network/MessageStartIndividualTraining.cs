@@ -5,7 +5,7 @@ namespace Network
 {
 	/// <summary>
 	/// Starts an individual training game for one footballer, with the items applied. The reply gives
-	/// the hash of the master versions the result is saved against.
+	/// the hash of the master versions the result is saved against, and the transaction key the save names.
 	/// </summary>
 	public class MessageStartIndividualTraining : Core.NetworkMessage
 	{
@@ -19,6 +19,7 @@ namespace Network
 		private List<int>	m_campaignScheduleIds;
 
 		public string	master_versions_hash;
+		public string	transaction_key;
 
 		public MessageStartIndividualTraining(MessageCallback callback, int individualTrainingGameId, int userFootballerId, int coefficient, int clubExpItemId, int footballerExpItemId, int guildPointItemId, List<MasterVersion> masterVersions, List<int> campaignScheduleIds)
 			: base(Common.ApiType.StartIndividualTraining, callback)
@@ -58,6 +59,10 @@ namespace Network
 				return false;
 			}
 			if (!GetPacketParam(data, "master_versions_hash", out master_versions_hash))
+			{
+				return false;
+			}
+			if (!GetPacketParam(data, "transaction_key", out transaction_key))
 			{
 				return false;
 			}
