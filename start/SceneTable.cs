@@ -25,6 +25,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.TOP, typeof(TopScene)),
 		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene), CupSceneFile),
 		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene)),
+		new Entry(SceneChanger.SceneName.DAILY_TRAINING, typeof(DailyTrainingScene)),
 		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene), CoachingSceneFile),
 		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene), StudyAbroadSceneFile),
 		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene), FormationSceneFile),
@@ -35,7 +36,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
-		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
+		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene), FreeKickSceneFile),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
 		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
 		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING, typeof(EntireTrainingScene), EntireTrainingSceneFile),
@@ -311,6 +312,22 @@ public static class SceneTable
 			part.transform.SetParent(parent, false);
 		}
 		return part;
+	}
+
+	// The free kick scene (the daily flick game): its mini game manager (found by its name), the game's
+	// ball with its effect and rigid body, and its camera, which follows the ball.
+	static void FreeKickSceneFile(MonoBehaviour root)
+	{
+		GameObject manager = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Scene/Minigame/MiniGameManager"));
+		manager.name = "MiniGameManager";
+		manager.transform.SetParent(root.transform, false);
+		GameObject game = EngineHost.CreatePlaceholder("Game", root.transform);
+		GameObject ball = EngineHost.CreatePlaceholder("Ball", game.transform);
+		ball.AddComponent<Rigidbody>();
+		EngineHost.CreatePlaceholder("Effect Emitter BallEffect", ball.transform);
+		GameObject camera = EngineHost.CreatePlaceholder("FreeKickMainCamera", game.transform);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<FreeKick.FollowCamera>().eTarget = ball.transform;
 	}
 
 	// The lifting scene: the trick gauge's three stages (grow, fill, burst), each an object with its

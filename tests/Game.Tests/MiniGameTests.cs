@@ -185,21 +185,18 @@ public class MiniGameTests
 	}
 
 	/// <summary>
-	/// The day's game as the training menu opens it (the day's game type from the server), with
-	/// the shared manager that the game's scene makes and resets; its start cut-in ends.
+	/// The day's game (the seed's: the free kick), started from the daily training's screen as the
+	/// training menu opens it: its scene's shared manager, once its start cut-in has ended.
 	/// </summary>
-	static MiniGameManager StartDailyGame(GameHost host, System.Action reset)
+	static MiniGameManager StartDailyGame(GameHost host)
 	{
 		host.LogIn();
-		MessageGetDailyTraining daily = new MessageGetDailyTraining(null, null);
-		daily.Send();
-		Assert.True(host.RunUntil(() => daily.IsFinished) && daily.IsSuccess);
-		MenuCommon.SetDailyTrainingDataFromApi(daily);
+		MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.DAILY);
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.DAILY_TRAINING && !Fader.Instance.IsFade()));
+		Object.FindObjectOfType<DailyTrainingScene>().OnButtonClickStart();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FREE_KICK && !Fader.Instance.IsFade()));
 
-		MiniGameManager manager = NewManager();
-		manager.SetResetCallback(() => reset());
-		manager.SetMenuType(MenuType.MINIGAME, true);
-		manager.Reset();
+		MiniGameManager manager = Object.FindObjectOfType<FreeKickScene>().GetComponentInChildren<MiniGameManager>();
 		manager.eStart.SendMessage("OnAnimationFinish");
 		Assert.True(host.RunUntil(() => !manager.IsCommonStart()));
 		return manager;
@@ -214,16 +211,15 @@ public class MiniGameTests
 	}
 
 	// Daily training: the shots of the day's game earn their points, the save adds them to the
-	// day's total on the server and the result shows the server's totals; another game starts
-	// from the result.
+	// day's total on the server and the result shows the server's totals; the end goes back to
+	// the daily training's screen, which shows the new total.
 	[Fact]
 	public void ADailyGameAddsItsPointsToTheDaysTotal()
 	{
 		using (GameHost host = new GameHost())
 		{
-			int resets = 0;
 			host.Server.State["daily_total_point"] = 100L;
-			MiniGameManager manager = StartDailyGame(host, () => resets++);
+			MiniGameManager manager = StartDailyGame(host);
 
 			// Three shots at the target (FreeKickScene.goto_result): 30 points each with the combo's bonus.
 			int game = 0;
@@ -244,9 +240,9 @@ public class MiniGameTests
 			Assert.Equal("205", manager.eResult.eTotalPoint.text);
 			Assert.NotNull(manager.eResult.mStatus);
 
-			manager.eResult.OnClickContinue();
-			Assert.True(host.RunUntil(() => resets == 1));
-			Assert.True(manager.IsCommonStart());
+			manager.eResult.OnClickEnd();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.DAILY_TRAINING && !Fader.Instance.IsFade()));
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_DAILY_T_TOTAL_POINT"), 205), Object.FindObjectOfType<DailyTrainingScene>().e_TotalPointText.text);
 		}
 	}
 
@@ -257,15 +253,14 @@ public class MiniGameTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			int resets = 0;
-			MiniGameManager manager = StartDailyGame(host, () => resets++);
+			MiniGameManager manager = StartDailyGame(host);
 			FinishDailyGame(host, manager);
 			host.Server.State["daily_training_game_type"] = 2L;
 
 			manager.eResult.OnClickContinue();
 			Assert.True(host.RunUntil(() => Object.FindObjectOfType<BaseDialog>() != null));
 			Assert.Equal(TextDataManager.Change("MSG_DAILY_D_SCHEDULEUPDATE"), Object.FindObjectOfType<BaseDialog>().GetMessage());
-			Assert.Equal(0, resets);
+			Assert.False(manager.IsCommonStart());
 		}
 	}
 

@@ -34,15 +34,15 @@ namespace MiniGame
 		/// ゲームの種類ごとの初期化
 		/// </summary>
 		/// <param name="total">これまでの合計ポイント</param>
-		/// <param name="is_lifting">リフティングか (ライフ制)</param>
+		/// <param name="is_lifting">リフティングか</param>
 		/// <param name="gauge_time">リフティングの制限時間 (0なら e_TimeLimit)</param>
 		/// <param name="show_time">時間を表示するか</param>
-		/// <param name="use_timer">時間切れで終わるか</param>
-		public void Init(int total, bool is_lifting, float gauge_time, bool show_time, bool use_timer)
+		/// <param name="use_life">ライフ制か (フリーキックは1球ごとにライフを減らす)</param>
+		public void Init(int total, bool is_lifting, float gauge_time, bool show_time, bool use_life)
 		{
 			m_total = total;
-			m_useLife = is_lifting;
-			m_timeLimit = (use_timer || gauge_time <= 0f) ? e_TimeLimit : gauge_time;
+			m_useLife = use_life;
+			m_timeLimit = (gauge_time <= 0f) ? e_TimeLimit : gauge_time;
 			if (eTimeRoot != null)
 			{
 				eTimeRoot.SetActive(show_time);

@@ -5,7 +5,7 @@ namespace Network
 {
 	/// <summary>
 	/// Starts a daily training game. The reply gives the hash of the master versions the result is
-	/// saved against.
+	/// saved against, and the transaction key the save names.
 	/// </summary>
 	public class MessageStartDailyTraining : Core.NetworkMessage
 	{
@@ -14,6 +14,7 @@ namespace Network
 		private List<int>	m_campaignScheduleIds;
 
 		public string	master_versions_hash;
+		public string	transaction_key;
 
 		public MessageStartDailyTraining(MessageCallback callback, int dailyTrainingGameType, List<MasterVersion> masterVersions, List<int> campaignScheduleIds)
 			: base(Common.ApiType.StartDailyTraining, callback)
@@ -43,6 +44,10 @@ namespace Network
 				return false;
 			}
 			if (!GetPacketParam(data, "master_versions_hash", out master_versions_hash))
+			{
+				return false;
+			}
+			if (!GetPacketParam(data, "transaction_key", out transaction_key))
 			{
 				return false;
 			}
