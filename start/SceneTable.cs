@@ -47,6 +47,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.BONUS_SLIDING, typeof(BonusSlidingScene)),
 		new Entry(SceneChanger.SceneName.BONUS_SHOTSAVED, typeof(BonusShotsavedScene)),
 		new Entry(SceneChanger.SceneName.RESULT_COMMON, typeof(Result_CommonScene)),
+		new Entry(SceneChanger.SceneName.CAREER, typeof(CareerScene), CareerSceneFile),
 		new Entry(SceneChanger.SceneName.LEAGUE_SITUATION, typeof(LeagueSituationScene), LeagueSituationSceneFile),
 		new Entry(SceneChanger.SceneName.CAREER_RAID, typeof(CareerRaidScene), CareerRaidSceneFile),
 		new Entry(SceneChanger.SceneName.LEAGUE_RESULT, typeof(LeagueResultScene)),
@@ -59,29 +60,46 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.ADVERTISE06, typeof(AdvertiseScene06)),
 		new Entry(SceneChanger.SceneName.ADVERTISE07, typeof(AdvertiseScene07)),
 		new Entry(SceneChanger.SceneName.MATCH, typeof(MatchScene), MatchSceneFile),
-		new Entry(SceneChanger.SceneName.CTOC_COUNTER, typeof(CtoC_CounterScene)),
-		new Entry(SceneChanger.SceneName.CTOC_DRIBBLE, typeof(CtoC_DribbleScene)),
-		new Entry(SceneChanger.SceneName.LTOC_CROSS, typeof(LtoC_CrossScene)),
-		new Entry(SceneChanger.SceneName.LTOC_EARLYCROSS, typeof(LtoC_EarlyCrossScene)),
-		new Entry(SceneChanger.SceneName.LTOL_SHORTPASS, typeof(LtoL_ShortPassScene)),
-		new Entry(SceneChanger.SceneName.CTOL_POSTPLAY, typeof(CtoL_PostPlayScene)),
-		new Entry(SceneChanger.SceneName.LTOL_SIDEBACKATTACK, typeof(LtoL_SideBackAttackScene)),
-		new Entry(SceneChanger.SceneName.LTOR_FARSIDE_VOLLEY, typeof(LtoR_FarSideVolleyScene)),
-		new Entry(SceneChanger.SceneName.LTOC_GROUNDER_CROSS, typeof(LtoC_GrounderCrossScene)),
-		new Entry(SceneChanger.SceneName.LTOC_VOLLEY, typeof(LtoC_VolleyScene)),
-		new Entry(SceneChanger.SceneName.LTOL_ONETWOTHREE, typeof(LtoL_OneTwoThreeScene)),
-		new Entry(SceneChanger.SceneName.CTOL_TWOTOP_COUNTER, typeof(CtoL_TwoTopCounterScene)),
-		new Entry(SceneChanger.SceneName.LTOC_TIKITAKA, typeof(LtoC_TikiTakaScene)),
-		new Entry(SceneChanger.SceneName.LTOC_DECOY, typeof(LtoC_DecoyScene)),
-		new Entry(SceneChanger.SceneName.L_FREEKICK, typeof(L_FreeKickScene)),
-		new Entry(SceneChanger.SceneName.SHORTRANGE_FREEKICK, typeof(ShortRange_FreeKickScene)),
-		new Entry(SceneChanger.SceneName.PENALTYKICK, typeof(PenaltyKickScene)),
-		new Entry(SceneChanger.SceneName.L_INDIRECT_FREEKICK, typeof(L_IndirectFreeKickScene)),
-		new Entry(SceneChanger.SceneName.FOUL, typeof(FoulScene)),
-		new Entry(SceneChanger.SceneName.FOULNEARPENALTYAREA, typeof(FoulNearPenaltyAreaScene)),
+		new Entry(SceneChanger.SceneName.CTOC_COUNTER, typeof(CtoC_CounterScene), CutSceneFile("CS_CtoC_Counter")),
+		new Entry(SceneChanger.SceneName.CTOC_THROUGH, typeof(CtoC_ThroughScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.CTOC_DRIBBLE, typeof(CtoC_DribbleScene), CutSceneFile("CS_CtoC_Dribble")),
+		new Entry(SceneChanger.SceneName.CTOC_MIDDLE, typeof(CtoC_MiddleScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.CTOC_POSTPLAY, typeof(CtoC_PostPlayScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOC_CROSS, typeof(LtoC_CrossScene), CutSceneFile("CS_LtoC_Cross")),
+		new Entry(SceneChanger.SceneName.LTOC_CROSS_BACKPASS, typeof(LtoC_CrossBackPassScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOC_EARLYCROSS, typeof(LtoC_EarlyCrossScene), CutSceneFile("CS_LtoC_EarlyCross")),
+		new Entry(SceneChanger.SceneName.LTOL_SHORTPASS, typeof(LtoL_ShortPassScene), CutSceneFile("LtoL_ShortPass")),
+		new Entry(SceneChanger.SceneName.CTOL_ONETWO, typeof(CtoL_OneTwoScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.CTOL_POSTPLAY, typeof(CtoL_PostPlayScene), CutSceneFile("CtoL_PostPlay")),
+		new Entry(SceneChanger.SceneName.LTOC_CUTINDRIBBLE, typeof(LtoC_CutInDribbleScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOC_CUTINSHOT, typeof(LtoC_CutInShotScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOL_SIDEBACKATTACK, typeof(LtoL_SideBackAttackScene), CutSceneFile("CS_LtoL_SideBackAttack")),
+		new Entry(SceneChanger.SceneName.R_CORNERKICK, typeof(R_CornerKickScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.R_SHORTCORNER, typeof(R_ShortCornerScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.LTOR_FARSIDE_VOLLEY, typeof(LtoR_FarSideVolleyScene), CutSceneFile("CS_LtoR_FarSideVolley")),
+		new Entry(SceneChanger.SceneName.LTOC_GROUNDER_CROSS, typeof(LtoC_GrounderCrossScene), CutSceneFile("CS_LtoC_GrounderCross")),
+		new Entry(SceneChanger.SceneName.LTOC_VOLLEY, typeof(LtoC_VolleyScene), CutSceneFile("CS_LtoC_Volley")),
+		new Entry(SceneChanger.SceneName.LTOL_ONETWOTHREE, typeof(LtoL_OneTwoThreeScene), CutSceneFile("CS_LtoL_OneTwoThree")),
+		new Entry(SceneChanger.SceneName.CTOL_TWOTOP_COUNTER, typeof(CtoL_TwoTopCounterScene), CutSceneFile("CS_CtoL_TwoTopCounter")),
+		new Entry(SceneChanger.SceneName.LTOC_TIKITAKA, typeof(LtoC_TikiTakaScene), CutSceneFile("CS_LtoC_TikiTaka")),
+		new Entry(SceneChanger.SceneName.LTOC_DECOY, typeof(LtoC_DecoyScene), CutSceneFile("CS_LtoC_Decoy")),
+		new Entry(SceneChanger.SceneName.L_FREEKICK, typeof(L_FreeKickScene), CutSceneFile("L_FreeKick")),
+		new Entry(SceneChanger.SceneName.SHORTRANGE_FREEKICK, typeof(ShortRange_FreeKickScene), CutSceneFile("ShortRange_FreeKick")),
+		new Entry(SceneChanger.SceneName.PENALTYKICK, typeof(PenaltyKickScene), CutSceneFile("CS_PenaltyKick")),
+		new Entry(SceneChanger.SceneName.L_INDIRECT_FREEKICK, typeof(L_IndirectFreeKickScene), CutSceneFile("CS_L_IndirectFreeKick")),
+		new Entry(SceneChanger.SceneName.FOUL, typeof(FoulScene), CutSceneFile("Foul")),
+		new Entry(SceneChanger.SceneName.FOULNEARPENALTYAREA, typeof(FoulNearPenaltyAreaScene), CutSceneFile("FoulNearPenaltyArea")),
+		new Entry(SceneChanger.SceneName.RESULT_DRAW, typeof(Result_DrawScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.RESULT_LOSE, typeof(Result_LoseScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.RESULT_WIN, typeof(Result_WinScene), ResultWinSceneFile),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_COLLECTBALL, typeof(Performance_CollectBallScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_HEAD_SLIDING, typeof(Performance_HeadSlidingScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_KNEE_SLIDING, typeof(Performance_KneeSlidingScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_OVERLAP, typeof(Performance_OverlapScene), CutSceneFile("CutScene")),
+		new Entry(SceneChanger.SceneName.PERFORMANCE_VICTORY_POSE, typeof(Performance_VictoryPoseScene), CutSceneFile("CutScene")),
 		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene)),
 		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene)),
-		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer)),
+		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer), RentalPlayerSceneFile),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_00, typeof(OpeningDemo00Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_01, typeof(OpeningDemo01Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_02A, typeof(OpeningDemo02AScene)),
@@ -89,6 +107,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_03, typeof(OpeningDemo03Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_04, typeof(OpeningDemo04Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene), OpeningDemo05SceneFile),
+		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_CONTROLLER, typeof(ChampionshipController)),
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
 		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene), LoginBonusSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
@@ -180,14 +199,20 @@ public static class SceneTable
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
-	// member panel prefab with the panel's parts, the parts of the screens' campaign telops and of the
-	// free top's panel scroll.
+	// member panel prefab with the panel's parts, the search, box and offer list screens' panel prefabs
+	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
 		UnionClient.UnionMember member = union.e_UnionMember;
 		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
-		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop })
+		EngineHost.WireParts(union.e_UnionSearch.e_SearchPanelPrefab.AddComponent<UnionClient.UnionSearchPanel>());
+		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
+		EngineHost.WireParts(union.e_UnionBox.e_BoxPanelPrefab.AddComponent<UnionClient.UnionBoxPanel>());
+		union.e_UnionBox.e_BoxPanelPrefab.SetActive(false);
+		EngineHost.WireParts(union.e_UnionFreeOfferList.e_OfferPanelPrefab.AddComponent<UnionClient.UnionFreeOfferPanel>());
+		union.e_UnionFreeOfferList.e_OfferPanelPrefab.SetActive(false);
+		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop, union.e_UnionFreeMake.e_CampaignTelop, union.e_UnionSearch.e_CampaignTelop })
 		{
 			EngineHost.WireParts(part);
 		}
@@ -197,6 +222,26 @@ public static class SceneTable
 			member.e_ToggleBtn[i] = tab.AddComponent<UnityEngine.UI.Toggle>();
 			member.e_LabelToggle[i] = tab.AddComponent<LabelToggle>();
 		}
+	}
+
+	// The rental scene: its windows, one a RentalPlayer.WINDOW, inactive until one is opened; the union's
+	// helper window with its row prefab (inactive), whose texts are the club, its footballer and the mark
+	// of a chosen helper.
+	static void RentalPlayerSceneFile(MonoBehaviour root)
+	{
+		RentalPlayer rental = (RentalPlayer)root;
+		rental.eWindow = new GameObject[Enum.GetValues(typeof(RentalPlayer.WINDOW)).Length];
+		for (int i = 0; i < rental.eWindow.Length; i++)
+		{
+			rental.eWindow[i] = EngineHost.CreatePlaceholder("eWindow[" + i + "]", rental.transform);
+			rental.eWindow[i].SetActive(false);
+		}
+		RentalPlayerSetting.GuildHelperWindow guild = rental.eWindow[(int)RentalPlayer.WINDOW.GUILD].AddComponent<RentalPlayerSetting.GuildHelperWindow>();
+		foreach (string text in new[] { "eClubNameText", "eFootballerNameText", "eSelectText" })
+		{
+			EngineHost.CreatePlaceholder(text, guild.ePanelPrefab.transform).AddComponent<Text>();
+		}
+		guild.ePanelPrefab.SetActive(false);
 	}
 
 	// The coaching scene: its three canvases (found by name; their parts are placeholders).
@@ -227,6 +272,7 @@ public static class SceneTable
 		BenchManager bench = edit.eBenchList.AddComponent<BenchManager>();
 		EngineHost.WireParts(bench);
 		PlayerPanels(bench.ePlayer);
+		DragObj(edit);
 		edit.eDeckSwitchBtn.eStart = edit.eTacticalList.eStartBtn;
 		EngineHost.WireParts(edit.eDeckSwitchBtn);
 		EngineHost.WireParts(edit.m_frontboard);
@@ -234,31 +280,63 @@ public static class SceneTable
 		EngineHost.CreatePlaceholder("Front Camera", EngineHost.CreatePlaceholder("Camera", root.transform).transform).AddComponent<Camera>();
 	}
 
-	// The formation menu's tactical list with its buttons, the start button's game start button at index 3,
-	// and the formation button's label. The match and the regulation window are not in the scene (the code
+	// The formation menu's tactical list with its buttons, the opponent's panel with its texts, the start
+	// button's game start button at index 3, and the formation button's label. The match and the regulation window are not in the scene (the code
 	// sets and loads them).
 	static void TacticalList(FormationMenu.TacticalManager tactical)
 	{
 		EngineHost.WireParts(tactical);
 		EngineHost.WireParts(tactical.eStartBtn);
+		EngineHost.WireParts(tactical.eEnemyPanel);
 		tactical.e_FormationBtn.eFormationText = EngineHost.CreatePlaceholder("eFormationText", tactical.e_FormationBtn.transform).AddComponent<Text>();
 		tactical.eStartBtn.eButtons[3].gameObject.AddComponent<GameStartButton>();
 		UnityEngine.Object.DestroyImmediate(tactical.m_game.gameObject);
 		UnityEngine.Object.DestroyImmediate(tactical.eRegWindow.gameObject);
 	}
 
-	// The player panels of the field or the bench, each with its parts and its footer's and headers' parts.
+	// The editor's drag proxy: its panel (the dragged player's picture), the editor and the club house
+	// panel it drops into. The tutorial's proxy is the tutorial scene's, and the code loads the member
+	// change window: neither is in this scene.
+	static void DragObj(FormationMenu.FormationEditMenu edit)
+	{
+		DragPanel drag = edit.eDragObj;
+		GameObject panel = EngineHost.CreatePlaceholder("ePanel", drag.transform);
+		PlayerPanels(new[] { panel });
+		drag.ePanel = panel.GetComponent<PlayerPanel>();
+		drag.eEditMenu = edit;
+		drag.eStockYardPanel = edit.e_ClubHousePanel;
+		EngineHost.WireParts(drag);
+		UnityEngine.Object.DestroyImmediate(drag.mTutorialPanel.gameObject);
+		UnityEngine.Object.DestroyImmediate(drag.eChangeWindow.gameObject);
+	}
+
+	// The player panels of the field or the bench, each with its parts and its footer's and headers' parts,
+	// and the hand's events (DragAndDrop hands them to the editor's drag proxy).
 	static void PlayerPanels(GameObject[] panels)
 	{
 		foreach (GameObject go in panels)
 		{
 			PlayerPanel panel = go.AddComponent<PlayerPanel>();
+			go.AddComponent<DragAndDrop>();
 			EngineHost.WireParts(panel);
+			// A panel of the scene is no copy of another.
+			UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
 			EngineHost.WireParts(panel.eFooter.AddComponent<FormationPanel.Footer>());
 			EngineHost.WireParts(panel.eHeaderParam.AddComponent<FormationPanel.HeaderParam>());
 			EngineHost.WireParts(panel.eHeaderType.AddComponent<FormationPanel.HeaderType>());
 			EngineHost.WireParts(panel.eHeaderStamina.AddComponent<FormationPanel.HeaderStamina>());
 		}
+	}
+
+	// The career scene: its area select with its parts and its campaign telop's; the area panel prefab
+	// holds its panel's script and parts.
+	static void CareerSceneFile(MonoBehaviour root)
+	{
+		CareerAreaSelect select = ((CareerScene)root).eCareerAreaSelect;
+		EngineHost.WireParts(select);
+		EngineHost.WireParts(select.eCampaignTelopScroll);
+		select.eAreaObjectPrefab.SetActive(false);
+		EngineHost.WireParts(select.eAreaObjectPrefab.AddComponent<AreaObject>());
 	}
 
 	// The league situation scene: its row of prize icons (the code sizes the array; the scene file
@@ -284,7 +362,9 @@ public static class SceneTable
 
 	// The union cup menu: the prefab of its situation panel, with the three panels in it, the
 	// ranking's grid and its member panel prefab (a prefab's panels are wired in the prefab, deeper than the
-	// blank placeholders go). Prefabs stay inactive; the menu activates its copy.
+	// blank placeholders go). Prefabs stay inactive; the menu activates its copy. The ranking's prefab is
+	// an asset, active as the engine holds it, under an inactive holder: its copy shows as it is made;
+	// its row's texts are the rank, the union and its points.
 	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
 	{
 		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
@@ -297,8 +377,13 @@ public static class SceneTable
 		member.gameObject.SetActive(false);
 		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
 		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
-		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", null);
-		ranking.gameObject.SetActive(false);
+		GameObject assets = EngineHost.CreatePlaceholder("assets", null);
+		assets.SetActive(false);
+		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", assets.transform);
+		foreach (string text in new[] { "eRankText", "eUnionNameText", "ePointText" })
+		{
+			EngineHost.CreatePlaceholder(text, ranking.ePanelPrefab.transform).AddComponent<Text>();
+		}
 		((UnionCup.GuildCupTopMenuScene)root).eRankingPrefab = ranking.gameObject;
 	}
 
@@ -402,6 +487,31 @@ public static class SceneTable
 		CupMenuPanel menu = cup.e_cupObjAll[10].scrollObjChild.AddComponent<CupMenuPanel>();
 		menu.e_TextObjAll = new GameObject[21];
 		EngineHost.WireParts(menu);
+	}
+
+	// A match's cut scene: its CutScene (the pattern's own script where the code has one, named as the
+	// code names it) on the object "CutScene", which the clips' events drive (GoToNextScene at a clip's
+	// end, SkipAllScenes from the skip button). The match, the chance and its teams and players are not
+	// in the scene: the cut scene finds and reads them when it plays.
+	static Action<MonoBehaviour> CutSceneFile(string script)
+	{
+		return root => CutSceneObject(root, typeof(CutScene).Assembly.GetType(script));
+	}
+
+	static void CutSceneObject(MonoBehaviour root, Type script)
+	{
+		CutScene cut = (CutScene)EngineHost.CreatePlaceholder("CutScene", root.transform).AddComponent(script);
+		foreach (Component part in new Component[] { cut.gameMaster, cut.theResult, cut.team, cut.playerTeam, cut.opposingTeam, cut.player })
+		{
+			UnityEngine.Object.DestroyImmediate(part.gameObject);
+		}
+	}
+
+	// The win's result scene: its cut scene and the win's screen with its GUI camera.
+	static void ResultWinSceneFile(MonoBehaviour root)
+	{
+		CutSceneObject(root, typeof(CutScene));
+		EngineHost.CreatePlaceholder("Result_Win", root.transform).AddComponent<Result_Win>();
 	}
 
 	// The match scene: the result window is a part of the result screen (eResult), which waits hidden

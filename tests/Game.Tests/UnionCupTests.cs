@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Network;
@@ -13,13 +14,14 @@ public class UnionCupTests
 	const long HARBOUR_UNION = 7;
 
 	// The union cup of the player's union: GAME › UNION's way in (master check, union cup info)
-	// opens the union cup menu with the union, the day of the cup and the player's matches today.
+	// opens the union cup menu with the union, the day of the cup and the player's matches today;
+	// its ranking, "get ready", the next game's opponent and the match screen's start button.
 	[Fact]
 	public void TheUnionCupOfThePlayersUnionOpensOnItsCurrentDay()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_point"] = 50L; });
 			host.Server.State.User["guild_id"] = HARBOUR_UNION;
 			UnionCupDataManager union = UnionCupDataManager.GetInstance();
 			union.GoToUnionCupSceneFromMenu();
@@ -35,11 +37,12 @@ public class UnionCupTests
 			Assert.Equal(200, messanger.GetCurrentGetPoint());
 			Assert.Equal(1, messanger.mMineGuildCupMember.in_guild_ranking);
 
-			// The ranking button: the cup's union standings take the place of the menu.
+			// The ranking button: the cup's union standings, a row a union, take the place of the menu.
 			GuildCupTopMenuScene top = UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>();
 			top.ClickRanking();
 			Assert.True(host.RunUntil(() => !top.eUnionMainObj.activeSelf, 10));
-			Assert.Equal(new[] { "Bay Union", "Harbour Union" }, messanger.mGuildRankings.Select(ranking => ranking.guild.guild_name).ToArray());
+			UnionCupRanking standings = UnityEngine.Object.FindObjectOfType<UnionCupRanking>();
+			Assert.Equal(new[] { "Bay Union", "Harbour Union" }, standings.eContent.GetComponentsInChildren<UnityEngine.UI.Text>().Where(text => text.text.EndsWith("Union")).Select(text => text.text).ToArray());
 
 			// "Get ready", then the next game: the day's opponent is fetched for the match.
 			top.ClickGetReady();
@@ -53,15 +56,151 @@ public class UnionCupTests
 			Assert.Equal(3, UnionCupDataManager.mMatchCount);
 			Assert.Equal(messanger.mTransactionKey, UnionCupDataManager.mTransactionKey);
 
-			// The union helpers of the match (as the match screen asks for them).
-			messanger.GetGuildCupHelpers();
-			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
-			Assert.Equal(new[] { "Union Chief" }, messanger.mHelpers.Select(helper => helper.other_user.club_name).ToArray());
-
 			// The match screen's win bonus: the opponent (level 3) is two levels above the player (level 1).
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging, 10));
-			Assert.Equal("Level bonus +20", UnityEngine.Object.FindObjectOfType<MatchScene>().m_MatchObject.m_LvBonus.e_Text.text);
+			MatchScene match = UnityEngine.Object.FindObjectOfType<MatchScene>();
+			Assert.Equal("Level bonus +20", match.m_MatchObject.m_LvBonus.e_Text.text);
+
+			// Its start button (the union points it costs are there): the union helpers of the match,
+			// each with the footballer lent, then the formation.
+			host.Settle();
+			match.GoToFormationScene();
+			Assert.True(host.RunUntil(() => GameStateManager.mCurrentCupData.cup_helpers != null, 10));
+			CupHelper helper = Assert.Single(GameStateManager.mCurrentCupData.cup_helpers);
+			Assert.Equal(new object[] { "Union Chief", 9008L }, new object[] { helper.other_user.club_name, helper.user_footballer.id });
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION, 10));
 		}
+	}
+
+	// Changing the union cup's opponent: GAME › UNION, "get ready", the next game opens the match
+	// screen against the day's opponent; its change button, confirmed, pays GUILD_CUP_CHANGE_COST
+	// union points (1 of the player's 1) and brings another opponent. With no points left the
+	// button is locked: it tells the player so, and nothing is asked of the server.
+	[Fact]
+	public void TheUnionCupsOpponentIsChangedForUnionPoints()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_id"] = HARBOUR_UNION; state.User["guild_point"] = 1L; });
+			MatchScene match = OpenTheMatchScreen(host);
+			Assert.Equal("Bay Rangers", match.m_CommonObject.m_Opponent.m_Name.e_Text.text);
+
+			match.OnButtonClickChangeOpponent();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPKICKOFFBEFORE3), 1, 0, "Union Point")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPKICKOFFBEFORE1), 1, 0, "Union Point")), BaseDialog.Result.Ok);
+			Assert.Equal("Cove United", match.m_CommonObject.m_Opponent.m_Name.e_Text.text);
+			Assert.Equal(0L, host.Server.State.User["guild_point"]);
+
+			match.OnButtonClickChangeOpponent();
+			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPUSERMAIN3)), BaseDialog.Result.Ok);
+			Assert.Equal("Cove United", match.m_CommonObject.m_Opponent.m_Name.e_Text.text);
+		}
+	}
+
+	// The union cup's rematch: with the day's five matches played, the user menu's reset asks for a
+	// union whistle; without one it offers the shop (declined here). With one, confirmed, the
+	// whistle is used and the day's matches start again: the menu opens again with none played.
+	[Fact]
+	public void AUnionWhistleStartsTheDaysMatchesAgain()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => {
+				GameHost.SeenEveryGuide(state);
+				state.User["guild_id"] = HARBOUR_UNION;
+				IDictionary result = (IDictionary)((IDictionary)((IDictionary)state["guild_cups"])["7"])["current_user_guild_cup_result"];
+				result["day_3_get_points"] = new Dictionary<string, object> { { "get_point_1st", 120L }, { "get_point_2nd", 80L }, { "get_point_3rd", 60L }, { "get_point_4th", 40L }, { "get_point_5th", 20L } };
+			});
+			UnionCupDataManager union = UnionCupDataManager.GetInstance();
+			union.GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().ClickGetReady();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			host.Settle();
+			Assert.Equal(5, union.mMessanger.GetMatchCount());
+
+			UnionCupUserMenu menu = UnityEngine.Object.FindObjectOfType<UnionCupUserMenu>();
+			menu.ClickReset();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK2"), "Union Whistle")), BaseDialog.Result.No);
+
+			host.Server.State.AddItem(33, 1, 17);
+			menu.ClickReset();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN1"), "Union Whistle", 5, 1)), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN2"), 1, 0, "Union Whistle")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade(), 10));
+			Assert.Equal(0, union.mMessanger.GetMatchCount());
+			Assert.Null(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", 33));
+		}
+	}
+
+	// The union's helpers for the union cup: the user menu's helper (dispatch) button opens the rental
+	// scene's union helper window, which lists the union's helpers with their footballers; one
+	// chosen and saved, the server keeps it (manual mode) and the window, opened again, marks it.
+	// Once the player is out of the union, the window says the player must join one and closes.
+	[Fact]
+	public void AUnionHelperIsChosenForTheUnionCup()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_id"] = HARBOUR_UNION; });
+			UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().ClickGetReady();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			host.Settle();
+			UnionCupUserMenu menu = UnityEngine.Object.FindObjectOfType<UnionCupUserMenu>();
+
+			RentalPlayerSetting.GuildHelperWindow window = OpenTheUnionHelperWindow(host, menu);
+			Assert.Equal(new[] { "Union Chief", "Player Anchor", "" }, HelperRow(window));
+			window.OnClickHelper(0);
+			Assert.Equal(TextDataManager.Change("MSG_HELPER_T_GUILDHELPERSELECT"), HelperRow(window)[2]);
+			window.OnClickSave();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_HELPER_D_GUILDHELPERSAVE")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+			Assert.Equal(new object[] { 1L, 6L }, new object[] { host.Server.State["guild_manual_mode"], host.Server.State["guild_cup_helper_user_id_1"] });
+
+			host.Frames(5);
+			window = OpenTheUnionHelperWindow(host, menu);
+			Assert.Equal(TextDataManager.Change("MSG_HELPER_T_GUILDHELPERSELECT"), HelperRow(window)[2]);
+			RentalPlayer.GetScene().OnButtonClickClose();
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+
+			host.Frames(5);
+			host.Server.State.User["guild_id"] = 0L;
+			menu.ClickDispatcher();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER5")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+		}
+	}
+
+	// The user menu's helper (dispatch) button: the rental scene's union helper window, once it has
+	// listed the helpers.
+	static RentalPlayerSetting.GuildHelperWindow OpenTheUnionHelperWindow(GameHost host, UnionCupUserMenu menu)
+	{
+		menu.ClickDispatcher();
+		Assert.True(host.RunUntil(() => RentalPlayer.IsActive() && UnityEngine.Object.FindObjectOfType<RentalPlayerSetting.GuildHelperWindow>() != null, 10));
+		RentalPlayerSetting.GuildHelperWindow window = UnityEngine.Object.FindObjectOfType<RentalPlayerSetting.GuildHelperWindow>();
+		Assert.True(host.RunUntil(() => window.eContent.childCount == 0, 10));
+		Assert.True(host.RunUntil(() => window.eContent.childCount == 1, 10));
+		return window;
+	}
+
+	static string[] HelperRow(RentalPlayerSetting.GuildHelperWindow window)
+	{
+		return window.eContent.GetChild(window.eContent.childCount - 1).GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray();
+	}
+
+	// GAME › UNION's way in, "get ready" and the next game: the match screen against the day's opponent.
+	static MatchScene OpenTheMatchScreen(GameHost host)
+	{
+		UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+		UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().ClickGetReady();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_USER_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+		UnityEngine.Object.FindObjectOfType<UnionCupUserMenu>().ClickNextGame();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade(), 10));
+		host.Settle();
+		return UnityEngine.Object.FindObjectOfType<MatchScene>();
 	}
 
 	// The union cup while the player is in no union: the union cup is refused and the player is

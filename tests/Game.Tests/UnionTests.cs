@@ -52,15 +52,13 @@ public class UnionTests
 	}
 
 	// Union members: from the lobby, the member screen asks for the members and counts them
-	// against the union's limit (a leader who played lately: one long away turns the list into
+	// against the union's limit, also when the leader has long been away (the list then offers
 	// the leader's dismissal).
 	[Fact]
 	public void MemberScreenListsTheMembers()
 	{
 		using (GameHost host = new GameHost())
 		{
-			IDictionary leader = (IDictionary)host.Server.State.List("other_users")[1];
-			leader["played_at"] = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
 			LogInAsMember(host);
 			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
 			host.Frames(2);
@@ -74,31 +72,67 @@ public class UnionTests
 		}
 	}
 
-	// Joining a union: a player in none enters the union scene at its free top, searches the unions
-	// and asks to join the seed's union; the server holds the request and the reply lists it. Then
-	// the free top's offer button opens the form that posts the wish to be scouted; once posted, the
-	// screen goes on to the list of offers.
+	// Joining a union: a player in none opens the free top's search, which lists the unions; a
+	// union's panel, confirmed, asks to join it (the server holds the request) and then offers to
+	// withdraw it, which, confirmed, takes the request back. Asked twice (the union scene entered
+	// again knows no earlier request), the server refuses the second request: an error dialog.
 	[Fact]
 	public void PlayerWithoutAUnionAsksToJoinOne()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			EnterUnion(host, UnionScene.State.FREE_TOP);
-			Assert.True(UnionMessenger.Instance.mNotBelong);
-
-			UnionMessenger.Instance.GetGuildCandidates(null, 0, null, UnionMessenger.UnionSearchMode.FREE_SEARCH, null);
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
+			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
+			host.ReadSecretary();
+			scene.e_UnionFreeTop.OnClickSearch();
+			Assert.Equal(UnionScene.State.FREE_SEARCH, scene.GetNowState());
+			UnionSearchPanel[] panels = null;
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
 			Assert.Equal(new[] { 7, UNION_ID }, UnionMessenger.Instance.mGuildJoinCandidates.ConvertAll(g => g.guild_id));
 
-			UnionMessenger.Instance.ProposeGuildJoins(UNION_ID, "Hello");
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN2"), "Harbour Union")), BaseDialog.Result.Ok);
+			IDictionary request = (IDictionary)Assert.Single(host.Server.State.List("guild_statuses"));
+			Assert.Equal((long)UNION_ID, ((IDictionary)request["guild"])["guild_id"]);
+			panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>();
+			Assert.Equal(TextDataManager.Change("MSG_GUILD_B_REQUESTCANCEL"), panels[1].e_BtnText.text);
 
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
-			Assert.Equal("Harbour Union", UnionMessenger.Instance.mGuildStatuses[0].guild.guild_name);
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN3"), "Harbour Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN4"), "Harbour Union")), BaseDialog.Result.Ok);
+			Assert.Empty(host.Server.State.List("guild_statuses"));
+
+			panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>();
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN2"), "Harbour Union")), BaseDialog.Result.Ok);
+			scene.OnButtonClickReturn();
+			scene.OnButtonClickReturn();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP && !SceneChanger.Instance.IsSceneChanging));
+			scene = EnterUnion(host, UnionScene.State.FREE_TOP);
+			host.Frames(2);
+			scene.e_UnionFreeTop.OnClickSearch();
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
+			Assert.Equal(StatusCode.GUILD_ALREADY_REQUEST, UnionMessenger.Instance.mStatusCode);
 			Assert.Single(host.Server.State.List("guild_statuses"));
+		}
+	}
 
-			UnionScene scene = Object.FindObjectOfType<UnionScene>();
+	// The wish to be scouted: a player in none opens the free top's offer form; posted, the server
+	// holds the wish and the screen goes on to the list of offers, which shows a union's offer; its
+	// decline, confirmed, drops the offer.
+	[Fact]
+	public void PlayerWithoutAUnionPostsTheWishToBeScouted()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			host.Server.State.List("guild_statuses").Add(new Dictionary<string, object> { { "guild", host.Server.State.List("guilds")[1] }, { "comment", "Join us" }, { "propose_time", "2024-01-05 10:00:00" } });
+			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
 			host.ReadSecretary();
 			scene.e_UnionFreeTop.OnClickOffer();
 			Assert.Equal(UnionScene.State.FREE_OFFER, scene.GetNowState());
@@ -108,63 +142,87 @@ public class UnionTests
 			GuildScoutUser posted = UnionMessenger.Instance.mGuildScoutUser;
 			Assert.Equal(host.Server.State.User["user_id"], (long)posted.other_user.user_id);
 			Assert.Equal(((IDictionary)host.Server.State["guild_scout_user"])["message"], posted.message);
+
+			UnionFreeOfferPanel[] offers = null;
+			Assert.True(host.RunUntil(() => (offers = scene.e_UnionFreeOfferList.e_ListParent.GetComponentsInChildren<UnionFreeOfferPanel>()).Length == 1));
+			Assert.Equal("Harbour Union", offers[0].e_TextGuildName.text);
+			offers[0].OnClickCancel();
+			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_DFFERCANCEL)), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => scene.e_UnionFreeOfferList.e_ListParent.childCount == 0));
+			Assert.Empty(host.Server.State.List("guild_statuses"));
 		}
 	}
 
-	// Union box: a member asks for the union's box and gets its items and their number, takes the
-	// footballer sent to it into the club and reads the box's history, one entry a page: the
-	// earlier send and this receipt.
+	// Union box: from the lobby a member opens the union box, which lists what was put in; the
+	// footballer in it, taken out (confirmed), joins the club. The send button offers the player's
+	// items that the box takes; the first, confirmed, goes in and the box lists it. Taking out an
+	// entry another member took meanwhile is refused by the server: an error dialog.
 	[Fact]
-	public void UnionBoxListsTheItemsSentToTheUnion()
+	public void MemberTakesFromAndPutsIntoTheUnionBox()
 	{
 		using (GameHost host = new GameHost())
 		{
 			LogInAsMember(host);
-			UnionMessenger.Instance.GetGuildBoxItems(20, UnionMessenger.GUILD_BOX_FILTER_TYPE.ALL, 0);
+			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
+			host.ReadSecretary();
+			scene.ClickUnionBox();
+			UnionBoxPanel[] panels = null;
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionBox.e_ListParent.GetComponentsInChildren<UnionBoxPanel>()).Length == 1));
+			Assert.Equal("Harbour FC", panels[0].e_TextSendClubName.text);
 
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(1, UnionMessenger.Instance.mBoxItemTotalCount);
-			Assert.Equal("Harbour FC", UnionMessenger.Instance.mItems[0].send_club_name);
-
-			UnionMessenger.Instance.ReceiveGuildBoxItem(UnionMessenger.Instance.mItems[0].id);
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
-			Assert.Contains(UnionMessenger.Instance.mOwnedFootballers.Values, f => f.footballer_id == 301);
-			Assert.Equal(host.Server.State.List("user_teams").Count, UnionMessenger.Instance.mUserTeams.Count);
+			panels[0].OnClickReceive();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXRECEIVE1"), "Player Hunter")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXRECEIVE2"), "Player Hunter")), BaseDialog.Result.Ok);
+			Assert.Contains(GameStateManager.mOwnedFootballerData.mValue.Values, f => f.footballer_id == 19);
 			Assert.Empty(host.Server.State.List("guild_box_items"));
 
-			UnionMessenger.Instance.GetGuildBoxHistories(2, UnionMessenger.GUILD_BOX_HISTORY_TYPE.NONE);
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(new[] { 2, 2, 1 }, new[] { UnionMessenger.Instance.mNowPage, UnionMessenger.Instance.mMaxPage, UnionMessenger.Instance.mCountPerPage });
+			host.Settle();
+			scene.e_UnionBox.OnClickSend();
+			SelectWindowDialog items = host.Dialog<SelectWindowDialog>();
+			items.OnButtonClickOk();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXSEND1"), "Coach")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXSEND2"), "Coach")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionBox.e_ListParent.GetComponentsInChildren<UnionBoxPanel>()).Length == 1));
+			Assert.Equal(new[] { "Coach", "Home FC" }, new[] { panels[0].e_TextName.text, panels[0].e_TextSendClubName.text });
+			Assert.Equal(2L, ((IDictionary)host.Server.State.List("user_item_stacks")[0])["cnt"]);
+
+			host.Server.State.List("guild_box_items").Clear();
+			panels[0].OnClickReceive();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXRECEIVE1"), "Coach")), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
+			Assert.Equal(StatusCode.ALREADY_RECEIVED, UnionMessenger.Instance.mStatusCode);
 		}
 	}
 
-	// Founding a union: a player in none founds one and leads it. Founding another while in one:
-	// the server answers GUILD_ALREADY_BELONGS, which the messenger takes as its own answer (no
-	// error dialog); no union is founded.
+	// Founding a union: a player in none opens the free top's make screen; its make button refuses
+	// an empty name (the server is not asked); with a name, confirmed, the union is founded, led by
+	// the player, and the scene opens its lobby.
 	[Fact]
-	public void FoundingAUnionWhileInOneIsRefused()
+	public void PlayerFoundsAUnionFromTheFreeTop()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			UnionMessenger.Instance.GuildSignUp("First Union", 1, 2, 1, "", "room");
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(StatusCode.SUCCESS, UnionMessenger.Instance.mStatusCode);
-			UnionMessenger.Instance.GetGuild();
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal("First Union", UnionMessenger.Instance.mGuild.guild_name);
-			Assert.Equal(host.Server.State.User["user_id"], (long)UnionMessenger.Instance.mGuild.master_user_id);
-
+			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
+			host.ReadSecretary();
+			scene.e_UnionFreeTop.OnClickMake();
+			Assert.Equal(UnionScene.State.FREE_MAKE, scene.GetNowState());
 			int unions = host.Server.State.List("guilds").Count;
-			UnionMessenger.Instance.GuildSignUp("Second Union", 1, 2, 1, "", "room");
-
-			Assert.True(host.RunUntil(() => !UnionMessenger.Instance.IsConnect()));
-			Assert.Equal(StatusCode.GUILD_ALREADY_BELONGS, UnionMessenger.Instance.mStatusCode);
-			Assert.False(UnionMessenger.Instance.mNotBelong);
-			host.Frames(3);
-			Assert.Null(GameHost.DialogMessage());
+			UnionFreeMake form = scene.e_UnionFreeMake;
+			form.OnClickMake();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_NGWORD_02")), BaseDialog.Result.Ok);
 			Assert.Equal(unions, host.Server.State.List("guilds").Count);
+
+			form.e_InputName.text = "First Union";
+			form.OnInputNameEndEdit();
+			form.OnClickMake();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD1"), "First Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD2"), "First Union")), BaseDialog.Result.Ok);
+			Assert.Equal(UnionScene.State.LOBBY, scene.GetNowState());
+			host.Frames(2);
+			Assert.Equal("First Union", scene.e_UnionLobby.e_CampaignTitleUnionName.text);
+			Assert.Equal(host.Server.State.User["user_id"], (long)UnionMessenger.Instance.mGuild.master_user_id);
+			Assert.Equal(unions + 1, host.Server.State.List("guilds").Count);
 		}
 	}
 
@@ -212,10 +270,64 @@ public class UnionTests
 			invitation.e_InputField.text = "Join us";
 			invitation.OnButtonClickOk();
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO10"), "North FC")), BaseDialog.Result.Yes);
-			host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO13"), "North FC"));
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO13"), "North FC")), BaseDialog.Result.Ok);
 			GuildMember invited = Assert.Single(UnionMessenger.Instance.mGuildInvited);
 			Assert.Equal(4, invited.other_user.user_id);
 			Assert.Equal("Join us", invited.comment);
+
+			// The invitations' tab lists it; its row's cancel, confirmed, takes the invitation back.
+			host.Frames(2);
+			scene.e_UnionMember.ClickToggleButton((int)UnionMember.ToggleType.OFFER);
+			Assert.True(host.RunUntil(() => (row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "North FC")) != null));
+			host.Frames(2);
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.CANCEL);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO8"), "North FC")), BaseDialog.Result.Yes);
+			host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO11"), "North FC"));
+			Assert.Empty(host.Server.State.List("guild_invited"));
+			Assert.Empty(UnionMessenger.Instance.mGuildInvited);
+		}
+	}
+
+	// A leader answers the requests to join: the requests' tab lists them; one row's approval,
+	// with its window's OK, lets that club into the union (the member list then counts it); the
+	// other's denial, confirmed, drops its request.
+	[Fact]
+	public void LeaderAcceptsOneRequestToJoinAndDeclinesAnother()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LogInAsMember(host);
+			((IDictionary)host.Server.State.List("guilds")[1])["master_user_id"] = host.Server.State.User["user_id"];
+			foreach (int user in new[] { 0, 2 })
+			{
+				host.Server.State.List("guild_inviting").Add(new Dictionary<string, object> { { "other_user", host.Server.State.List("other_users")[user] }, { "comment", "Let me in" }, { "propose_time", "2024-01-05 10:00:00" } });
+			}
+			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
+			host.ReadSecretary();
+			scene.e_UnionLobby.ClickButtonMember();
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
+			host.Frames(3);
+			scene.e_UnionMember.ClickToggleButton((int)UnionMember.ToggleType.TO_JOIN);
+			UnionMemberPanel row = null;
+			Assert.True(host.RunUntil(() => (row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "Rival FC")) != null));
+			host.Frames(2);
+
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.APPROVAL);
+			host.Dialog<UnionInvitationWindow>().OnButtonClickOk();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO14"), "Rival FC")), BaseDialog.Result.Ok);
+			Assert.Equal((long)UNION_ID, ((IDictionary)host.Server.State.List("other_users")[0])["guild_id"]);
+
+			Assert.True(host.RunUntil(() => (row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "North FC")) != null));
+			host.Frames(2);
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.DENIAL);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO15"), "North FC")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO16"), "North FC")), BaseDialog.Result.Ok);
+			Assert.Empty(host.Server.State.List("guild_inviting"));
+			Assert.Equal(0L, ((IDictionary)host.Server.State.List("other_users")[2])["guild_id"]);
+
+			host.Frames(2);
+			scene.e_UnionMember.ClickToggleButton((int)UnionMember.ToggleType.MEMBER);
+			Assert.True(host.RunUntil(() => scene.e_UnionMember.e_MemberNumText.text == "3/30"));
 		}
 	}
 
