@@ -27,6 +27,7 @@ public static class PrefabTable
 		Script<GameStateManager>("Common/Game/GameStateManager"),
 		new Entry("Common/GUI/DialogManager", DialogManagerPrefab),
 		new Entry(ACHIEVEMENT_LIST, AchievementListPrefab),
+		new Entry(DIALOG_FOLDER + "DialogSelectWindow", SelectWindowPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
@@ -86,6 +87,18 @@ public static class PrefabTable
 			{
 				field.SetValue(manager, DIALOG_FOLDER + field.Name.Substring(DIALOG_FIELD.Length));
 			}
+		}
+	}
+
+	// The select window: the template of its rows, a toggle with its name and its count (the code fills
+	// the first and second text of a row).
+	static void SelectWindowPrefab(GameObject prefab)
+	{
+		GameObject row = prefab.AddComponent<SelectWindowDialog>().e_TogglePrefab;
+		row.AddComponent<Toggle>();
+		foreach (string text in new[] { "Name", "Text" })
+		{
+			EngineHost.CreatePlaceholder(text, row.transform).AddComponent<Text>();
 		}
 	}
 

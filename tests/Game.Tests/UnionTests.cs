@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Network;
 using UnionClient;
 using UnityEngine;
@@ -179,12 +180,13 @@ public class UnionTests
 			host.Settle();
 			scene.e_UnionBox.OnClickSend();
 			SelectWindowDialog items = host.Dialog<SelectWindowDialog>();
+			EngineHost.Tap(items.e_Content.GetComponentsInChildren<UnityEngine.UI.Text>().First(text => text.text == "Coach").GetComponentInParent<UnityEngine.UI.Toggle>().gameObject);
 			items.OnButtonClickOk();
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXSEND1"), "Coach")), BaseDialog.Result.Yes);
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBOXSEND2"), "Coach")), BaseDialog.Result.Ok);
 			Assert.True(host.RunUntil(() => (panels = scene.e_UnionBox.e_ListParent.GetComponentsInChildren<UnionBoxPanel>()).Length == 1));
 			Assert.Equal(new[] { "Coach", "Home FC" }, new[] { panels[0].e_TextName.text, panels[0].e_TextSendClubName.text });
-			Assert.Equal(2L, ((IDictionary)host.Server.State.List("user_item_stacks")[0])["cnt"]);
+			Assert.Equal(2L, LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", 301)["cnt"]);
 
 			host.Server.State.List("guild_box_items").Clear();
 			panels[0].OnClickReceive();
