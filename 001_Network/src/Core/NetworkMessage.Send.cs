@@ -281,6 +281,11 @@ namespace Core
 				if (user != null && GameStateManager.mUserData.mValue != null)
 				{
 					GameStateManager.mUserData.UpdateData(user);
+					// The header draws the user's level, money and coins again.
+					if (MenuCommon.IsInstance)
+					{
+						MenuCommon.Instance.m_isUpdateParam = true;
+					}
 				}
 			}
 			List<Versions> versions;
