@@ -72,7 +72,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.FOUL, typeof(FoulScene)),
 		new Entry(SceneChanger.SceneName.FOULNEARPENALTYAREA, typeof(FoulNearPenaltyAreaScene)),
 		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene)),
-		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene)),
+		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene), ItemSceneFile),
 		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_00, typeof(OpeningDemo00Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_01, typeof(OpeningDemo01Scene)),
@@ -97,7 +97,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene), UnionSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_TOP_MENU, typeof(UnionCup.GuildCupTopMenuScene), GuildCupTopMenuSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_USER_MENU, typeof(UnionCup.UnionCupUserMenu)),
-		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
+		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene), ExchangeTicketsSceneFile),
 	};
 
 	// The title scene: the account-link dialog waits inactive until the device-change button opens it;
@@ -169,6 +169,25 @@ public static class SceneTable
 		InviteScene invite = (InviteScene)root;
 		EngineHost.WireParts(invite.e_DiscipleWanted.e_CampaignTelopScroll);
 		EngineHost.WireParts(invite.e_TeacherAndStudent.e_CampaignTelopScroll);
+	}
+
+	// The item scene: the parts of its item list's campaign telop, and the list's button prefab with its
+	// script and the script's parts.
+	static void ItemSceneFile(MonoBehaviour root)
+	{
+		ItemBaseScene list = ((ItemScene)root).eItemBaseScene;
+		EngineHost.WireParts(list.eCampaignTelopScroll);
+		EngineHost.WireParts(list.eItemPrefab.AddComponent<ButtonItem>());
+	}
+
+	// The ticket exchange scene: the parts of its exchange list's campaign telop, and the prefabs of the
+	// list's button and of the held tickets' row, each with its script and the script's parts.
+	static void ExchangeTicketsSceneFile(MonoBehaviour root)
+	{
+		ExchangeTicketsDialog list = ((ExchangeTicketsScene)root).eExchangeTicketsDialog;
+		EngineHost.WireParts(list.eCampaignTelopScroll);
+		EngineHost.WireParts(list.eItemPrefab.AddComponent<ExchangeButtonItem>());
+		EngineHost.WireParts(list.e_TicketItemPrefab.AddComponent<PossessionExchangeTicketsItem>());
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its

@@ -59,10 +59,7 @@ public class ExchangeTests
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			// The exchange list as its scene holds it; the list's button prefab holds an ExchangeButtonItem.
-			ExchangeTicketsDialog list = (ExchangeTicketsDialog)EngineHost.CreateRoot("ExchangeTickets", typeof(ExchangeTicketsDialog));
-			list.eItemPrefab.AddComponent<ExchangeButtonItem>();
-			list.Init();
+			host.Enter(SceneChanger.SceneName.EXCHANGE_TICKETS);
 			ExchangeButtonItem found = null;
 			Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ExchangeButtonItem>(), b => b.mIsUse)) != null, 10));
 			host.ReadSecretary();

@@ -55,7 +55,7 @@ public class ItemTests
 	}
 
 	// Sell: on the item list's sell tab the held drinks are offered; the quantity stops at what is
-	// held, and the sale adds their sell price to the club's money.
+	// held, and the sale adds their sell price to the club's money, which the header shows.
 	[Fact]
 	public void SellingItemsPaysTheirSellPrice()
 	{
@@ -76,6 +76,8 @@ public class ItemTests
 			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(TRAINING_DRINK), 10));
 			Assert.Equal(0, Held(host, TRAINING_DRINK));
 			Assert.Equal(10000 + 2 * 10, GameStateManager.mUserData.mValue.game_point);
+			string money = string.Format(TextDataManager.Change("MSG_HEADER_T_009"), 10000 + 2 * 10);
+			Assert.True(host.RunUntil(() => MenuCommon.Instance.e_MoneyText.text == money, 10), MenuCommon.Instance.e_MoneyText.text);
 		}
 	}
 
@@ -168,11 +170,11 @@ public class ItemTests
 		}
 	}
 
-	// The item list as a dialog; its first opening shows the secretary's hint, which the player reads.
+	// The item list of TEAM › ITEM; its first opening shows the secretary's hint, which the player reads.
 	static ItemBaseScene OpenItemList(GameHost host)
 	{
-		GameObject go = DialogManager.mInstance.CallItemListDialog(ItemCategoryId.NONE, (dialog, result) => { });
-		ItemBaseScene list = go.GetComponent<ItemBaseScene>();
+		host.Enter(SceneChanger.SceneName.ITEM);
+		ItemBaseScene list = UnityEngine.Object.FindObjectOfType<ItemScene>().eItemBaseScene;
 		Assert.True(host.RunUntil(() => list.mItems != null, 10));
 		host.ReadSecretary();
 		return list;
