@@ -32,6 +32,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
+		new Entry(SceneChanger.SceneName.ITEM_SHOP, typeof(ItemShopScene), ItemShopSceneFile),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
@@ -178,6 +179,21 @@ public static class SceneTable
 		ItemBaseScene list = ((ItemScene)root).eItemBaseScene;
 		EngineHost.WireParts(list.eCampaignTelopScroll);
 		EngineHost.WireParts(list.eItemPrefab.AddComponent<ButtonItem>());
+	}
+
+	// The shop scene: the parts of its shop's campaign telop, its list's button prefab with its script
+	// and the script's parts, and its tabs (each toggle with its labelled toggle and the label).
+	static void ItemShopSceneFile(MonoBehaviour root)
+	{
+		ItemShopDialog shop = ((ItemShopScene)root).eItemShopDialog;
+		EngineHost.WireParts(shop.eCampaignTelopScroll);
+		EngineHost.WireParts(shop.eItemPrefab.AddComponent<ButtonItem>());
+		for (int i = 0; i < shop.eToggle.Length; i++)
+		{
+			UnityEngine.Object.DestroyImmediate(shop.eLabelToggle[i].gameObject);
+			shop.eLabelToggle[i] = shop.eToggle[i].gameObject.AddComponent<LabelToggle>();
+			EngineHost.WireParts(shop.eLabelToggle[i]);
+		}
 	}
 
 	// The ticket exchange scene: the parts of its exchange list's campaign telop, and the prefabs of the
