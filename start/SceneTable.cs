@@ -33,6 +33,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
 		new Entry(SceneChanger.SceneName.ITEM_SHOP, typeof(ItemShopScene), ItemShopSceneFile),
+		new Entry(SceneChanger.SceneName.MEDAL_TRADE, typeof(MedalTradeScene), MedalTradeSceneFile),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
@@ -194,6 +195,15 @@ public static class SceneTable
 			shop.eLabelToggle[i] = shop.eToggle[i].gameObject.AddComponent<LabelToggle>();
 			EngineHost.WireParts(shop.eLabelToggle[i]);
 		}
+	}
+
+	// The medal trade scene: the parts of its list's campaign telop, and the list's button prefab with
+	// its script and the script's parts.
+	static void MedalTradeSceneFile(MonoBehaviour root)
+	{
+		MedalTradeDialog trade = ((MedalTradeScene)root).eMedalTradeDialog;
+		EngineHost.WireParts(trade.eCampaignTelopScroll);
+		EngineHost.WireParts(trade.eItemPrefab.AddComponent<ButtonItem>());
 	}
 
 	// The ticket exchange scene: the parts of its exchange list's campaign telop, and the prefabs of the

@@ -1,12 +1,14 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// メダル交換（ショップ形式）．
-/// Lists the medal exchanges open now (ExchangeMedalData, in table order) as shop buttons; a tap
-/// opens the exchange dialog and a confirmed exchange is sent to the server, after which the list
-/// is built again.
+/// Lists the medal exchanges open now (ExchangeMedalData, in table order) as shop buttons, with
+/// the user's exchange counts and item stacks read from the server; a tap opens the exchange
+/// dialog and a confirmed exchange is sent to the server, after which the list is read and built
+/// again.
 /// </summary>
 public class MedalTradeDialog : ShopBase
 {
@@ -18,12 +20,14 @@ public class MedalTradeDialog : ShopBase
 		Init,		// 一覧作成
 		SizeSet,
 		Normal,
-		Network,	// 交換の送信中
+		Network,	// 通信中（交換回数の取得、交換の送信）
 	}
 
 	public Text	eTextEmpty;
 
 	private State	m_state = State.None;
+	//! 交換ごとの交換回数
+	private List<UserExchanges>	m_userExchanges = new List<UserExchanges>();
 
 	public override void Init()
 	{
@@ -39,7 +43,8 @@ public class MedalTradeDialog : ShopBase
 		eCampaignTelopScroll.AddType(CAMPAIGN_TBL);
 		m_scrollInit = true;
 		setGridLayoutGroup(true);
-		m_state = State.Init;
+		new Network.MessageGetUserExchanges(callbackUserExchanges).Send();
+		m_state = State.Network;
 	}
 
 	private void Update()
@@ -81,7 +86,7 @@ public class MedalTradeDialog : ShopBase
 		{
 			return;
 		}
-		DialogManager.mInstance.CallExchangeMedalDialog(ExchangeDialog.ButtonType.ChangeClose, data, 0, (Dialog dialog, int result) =>
+		DialogManager.mInstance.CallExchangeMedalDialog(ExchangeDialog.ButtonType.ChangeClose, data, getExchangeCount(data.id), (Dialog dialog, int result) =>
 		{
 			if (result != (int)ExchangeDialog.Result.Change)
 			{
@@ -108,8 +113,30 @@ public class MedalTradeDialog : ShopBase
 		{
 			DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_MEDAL_D_EXCHANGECOMPLETE"), BaseDialog.ButtonType.Ok, null);
 		}
-		m_state = State.Init;
+		new Network.MessageGetUserExchanges(callbackUserExchanges).Send();
 		return true;
+	}
+
+	// 交換回数と所持アイテム：一覧を作り直す
+	private bool callbackUserExchanges(Core.NetworkMessage message)
+	{
+		if (!message.IsSuccess)
+		{
+			return false;
+		}
+		Network.MessageGetUserExchanges reply = (Network.MessageGetUserExchanges)message;
+		m_userExchanges = reply.mUserExchanges;
+		GameStateManager.mItemStack.UpdateData(reply.mUserItemStacks.ToDictionary(stack => stack.item_id, stack => stack));
+		m_state = State.Init;
+		setGridLayoutGroup(true);
+		return true;
+	}
+
+	// 交換した回数（なければ0）
+	private int getExchangeCount(int exchange_medal_id)
+	{
+		UserExchanges exchange = m_userExchanges.Find(user_exchange => user_exchange.exchange_medal_id == exchange_medal_id);
+		return exchange == null ? 0 : exchange.now_exchange_count;
 	}
 
 	// 交換の一覧を作る
@@ -135,6 +162,7 @@ public class MedalTradeDialog : ShopBase
 			ButtonItem item = AddObjectItem();
 			item.SetMedalScene(this);
 			item.SetParamMedal(data);
+			item.SetParamMedalExchangeCount(getExchangeCount(data.id));
 		}
 		if (eTextEmpty != null)
 		{

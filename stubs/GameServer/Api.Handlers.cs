@@ -678,14 +678,46 @@ namespace LocalServer
 		}
 
 		/// <summary>
+		/// The medal exchanges open now with the user's exchange counts: UserExchanges entries
+		/// (exchange_medal_id, now_exchange_count); the counts are kept in the state's
+		/// "exchange_medal_counts" ({id: count}).
+		/// </summary>
+		private StatusCode GetUserExchanges(IDictionary request, Dictionary<string, object> reply)
+		{
+			List<object> exchanges = new List<object>();
+			IDictionary counts = State["exchange_medal_counts"] as IDictionary;
+			foreach (Dictionary<string, string> row in OpenRows("exchange_medals"))
+			{
+				exchanges.Add(new Dictionary<string, object> {
+					{ "exchange_medal_id", Number(row, "id") },
+					{ "now_exchange_count", PlayerState.Long(counts, row["id"]) },
+				});
+			}
+			reply["user_exchanges"] = exchanges;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
 		/// Exchanges medals for "cnt" times the exchange_item of an exchange_medals row, at
-		/// exchange_num medals each; the reply's user reports the medals left.
+		/// exchange_num medals each, within the row's limit_number (0: no limit) of exchanges; the
+		/// reply's user reports the medals left.
 		/// </summary>
 		private StatusCode ExchangeMedalItem(IDictionary request, Dictionary<string, object> reply)
 		{
-			Dictionary<string, string> exchange = m_master.Row("exchange_medals", "id", PlayerState.Long(request, "id").ToString(CultureInfo.InvariantCulture));
+			string id = PlayerState.Long(request, "id").ToString(CultureInfo.InvariantCulture);
+			Dictionary<string, string> exchange = m_master.Row("exchange_medals", "id", id);
 			long cnt = Math.Max(1, PlayerState.Long(request, "cnt"));
+			IDictionary counts = State["exchange_medal_counts"] as IDictionary;
+			if (counts == null)
+			{
+				counts = new Dictionary<string, object>();
+				State["exchange_medal_counts"] = counts;
+			}
 			if (exchange == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			if (Number(exchange, "limit_number") > 0 && PlayerState.Long(counts, id) + cnt > Number(exchange, "limit_number"))
 			{
 				return StatusCode.INVALID_REQUEST_PARAMETER;
 			}
@@ -693,6 +725,7 @@ namespace LocalServer
 			{
 				return StatusCode.NOT_ENOUGH_MEDAL;
 			}
+			counts[id] = PlayerState.Long(counts, id) + cnt;
 			List<object> items = MiniJSON.Json.Deserialize(exchange["exchange_item"]) as List<object> ?? new List<object>();
 			for (long i = 0; i < cnt; i++)
 			{

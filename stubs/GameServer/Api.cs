@@ -93,7 +93,7 @@ namespace LocalServer
 			On(ApiType.CancelRetryGacha, "gacha_results,user_gachas,user_tickets,user_teams,user_footballers");
 			On(ApiType.ResetBoxGacha, "user_gachas", ResetBoxGacha);
 			On(ApiType.GetGachaHistories, "gacha_histories,now_page,max_page,count_per_page", GetGachaHistories);
-			On(ApiType.GetUserExchanges, "user_exchanges,user_item_stacks");
+			On(ApiType.GetUserExchanges, "user_exchanges,user_item_stacks", GetUserExchanges);
 			On(ApiType.ExchangeMedalItem, "", ExchangeMedalItem);
 			On(ApiType.GetUserExchangeTickets, "user_exchange_tickets,user_item_stacks", GetUserExchangeTickets);
 			On(ApiType.ExchangeTicketItem, "user_exchange_tickets,exchange_results,user_footballers,user_teams,user_item_stacks", ExchangeTicketItem);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -9,15 +10,15 @@ public class ExchangeTests
 	const int SKILL_BALL = 501;
 	const int TICKET = 901;			// exchange ticket, 3 held
 
-	// The medal trade list (its scene root is missing, so the screen is made as the scene would hold it).
-	static void OpenMedalTrade(GameHost host)
+	// The medal trade of SCOUT › Medal: its list of the open exchanges, in table order; the
+	// exchange at the index is tapped.
+	static void OpenMedalTrade(GameHost host, int index)
 	{
-		MedalTradeDialog trade = (MedalTradeDialog)EngineHost.CreateRoot("MedalTrade", typeof(MedalTradeDialog));
-		trade.Init();
-		ButtonItem found = null;
-		Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ButtonItem>(), b => b.mIsUse)) != null, 10));
+		host.Enter(SceneChanger.SceneName.MEDAL_TRADE);
+		Transform list = UnityEngine.Object.FindObjectOfType<MedalTradeScene>().eMedalTradeDialog.eScrollRect.content;
+		Assert.True(host.RunUntil(() => list.childCount > index && list.GetChild(index).GetComponent<ButtonItem>().mIsUse, 10));
 		EngineHost.RunFrames(3);
-		found.OnButtonClick();
+		list.GetChild(index).GetComponent<ButtonItem>().OnButtonClick();
 	}
 
 	// Medal trade: two coaches for five medals each.
@@ -27,7 +28,7 @@ public class ExchangeTests
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			OpenMedalTrade(host);
+			OpenMedalTrade(host, 0);
 			ExchangeDialog exchange = host.Dialog<ExchangeDialog>();
 			exchange.OnButtonClickRight();
 			Assert.Equal(10, exchange.GetTotal());
@@ -46,13 +47,13 @@ public class ExchangeTests
 		{
 			host.Server.State.User["medal"] = 4L;
 			host.LogIn();
-			OpenMedalTrade(host);
+			OpenMedalTrade(host, 0);
 			ExchangeDialog exchange = host.Dialog<ExchangeDialog>();
 			Assert.True(exchange.eLockButtonChange.mLocked);
 		}
 	}
 
-	// Exchange tickets: the exchange screen lists the open exchanges; two tickets buy a skill ball.
+	// Exchange tickets: SCOUT › Ticket exchange lists the open exchanges; two tickets buy a skill ball.
 	[Fact]
 	public void ExchangingTicketsGivesTheItem()
 	{
@@ -72,29 +73,27 @@ public class ExchangeTests
 		}
 	}
 
-	// The exchange quantity: at most what the medals pay for, what fits in the item's stack (999, 3
-	// coaches held), what is left of the exchange's limit, and at least 1; the total is the
-	// quantity times the medals each.
+	// The exchange quantity typed into the exchange window: at most what the medals pay for, what
+	// fits in the item's stack (999, 3 coaches held), what is left of the exchange's limit (the
+	// list reads the stacks and the exchanges done), and at least 1; the total is the quantity
+	// times the medals each.
 	[Theory]
-	[InlineData(10, 1, 0, 2)]           // 5 medals each: the balance pays for 2
-	[InlineData(100000, 1, 0, 996)]     // the coaches' stack has room for 996
-	[InlineData(100000, 2, 1, 2)]       // exp tickets: 3 at most, 1 done
-	public void ExchangeQuantityIsCappedByMedalsStackAndLimit(long medals, int exchangeId, int done, int most)
+	[InlineData(10, 0, 0, 2)]           // coaches, 5 medals each: the balance pays for 2
+	[InlineData(100000, 0, 0, 996)]     // the coaches' stack has room for 996
+	[InlineData(100000, 1, 1, 2)]       // exp tickets: 3 at most, 1 done
+	public void ExchangeQuantityIsCappedByMedalsStackAndLimit(long medals, int index, long done, int most)
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.Server.State.User["medal"] = medals;
+			host.Server.State["exchange_medal_counts"] = new Dictionary<string, object> { { (index + 1).ToString(), done } };
 			host.LogIn();
-			bool? fetched = null;
-			ItemManager.GetInstance().GetItemStacks(ItemCategoryId.COACH, ok => fetched = ok);
-			Assert.True(host.RunUntil(() => fetched == true, 10));
-			ExchangeMedalData data = ExchangeMedalDataManager.Get(exchangeId);
-			GameObject go = DialogManager.mInstance.CallExchangeMedalDialog(ExchangeDialog.ButtonType.ChangeClose, data, done, (dialog, result) => { });
-			ExchangeDialog exchange = go.GetComponent<ExchangeDialog>();
+			OpenMedalTrade(host, index);
+			ExchangeDialog exchange = host.Dialog<ExchangeDialog>();
 			exchange.eInputField.GetComponent<UnityEngine.UI.InputField>().text = "5000";
 			exchange.InputLimitText();
 			Assert.Equal(most, exchange.GetInputValue());
-			Assert.Equal(most * data.exchange_num, exchange.GetTotal());
+			Assert.Equal(most * ExchangeMedalDataManager.Get(index + 1).exchange_num, exchange.GetTotal());
 		}
 	}
 }
