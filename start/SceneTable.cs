@@ -33,6 +33,8 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene), PlayerListSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene), ScoutSceneFile),
+		new Entry(SceneChanger.SceneName.ITEM_SHOP, typeof(ItemShopScene), ItemShopSceneFile),
+		new Entry(SceneChanger.SceneName.MEDAL_TRADE, typeof(MedalTradeScene), MedalTradeSceneFile),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
@@ -99,7 +101,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PERFORMANCE_OVERLAP, typeof(Performance_OverlapScene), CutSceneFile("CutScene")),
 		new Entry(SceneChanger.SceneName.PERFORMANCE_VICTORY_POSE, typeof(Performance_VictoryPoseScene), CutSceneFile("CutScene")),
 		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene)),
-		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene)),
+		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene), ItemSceneFile),
 		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer), RentalPlayerSceneFile),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_00, typeof(OpeningDemo00Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_01, typeof(OpeningDemo01Scene)),
@@ -125,7 +127,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene), UnionSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_TOP_MENU, typeof(UnionCup.GuildCupTopMenuScene), GuildCupTopMenuSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_USER_MENU, typeof(UnionCup.UnionCupUserMenu)),
-		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
+		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene), ExchangeTicketsSceneFile),
 	};
 
 	// The title scene: the account-link dialog waits inactive until the device-change button opens it;
@@ -219,6 +221,49 @@ public static class SceneTable
 		others.eBgmToggle.onValueChanged.AddListener(others.OnValueChangedBgm);
 		others.eSeToggle.onValueChanged.AddListener(others.OnValueChangedSe);
 		others.eNotificationToggle.onValueChanged.AddListener(others.OnValueChangedNotification);
+	}
+
+	// The item scene: the parts of its item list's campaign telop, and the list's button prefab with its
+	// script and the script's parts.
+	static void ItemSceneFile(MonoBehaviour root)
+	{
+		ItemBaseScene list = ((ItemScene)root).eItemBaseScene;
+		EngineHost.WireParts(list.eCampaignTelopScroll);
+		EngineHost.WireParts(list.eItemPrefab.AddComponent<ButtonItem>());
+	}
+
+	// The shop scene: the parts of its shop's campaign telop, its list's button prefab with its script
+	// and the script's parts, and its tabs (each toggle with its labelled toggle and the label).
+	static void ItemShopSceneFile(MonoBehaviour root)
+	{
+		ItemShopDialog shop = ((ItemShopScene)root).eItemShopDialog;
+		EngineHost.WireParts(shop.eCampaignTelopScroll);
+		EngineHost.WireParts(shop.eItemPrefab.AddComponent<ButtonItem>());
+		for (int i = 0; i < shop.eToggle.Length; i++)
+		{
+			UnityEngine.Object.DestroyImmediate(shop.eLabelToggle[i].gameObject);
+			shop.eLabelToggle[i] = shop.eToggle[i].gameObject.AddComponent<LabelToggle>();
+			EngineHost.WireParts(shop.eLabelToggle[i]);
+		}
+	}
+
+	// The medal trade scene: the parts of its list's campaign telop, and the list's button prefab with
+	// its script and the script's parts.
+	static void MedalTradeSceneFile(MonoBehaviour root)
+	{
+		MedalTradeDialog trade = ((MedalTradeScene)root).eMedalTradeDialog;
+		EngineHost.WireParts(trade.eCampaignTelopScroll);
+		EngineHost.WireParts(trade.eItemPrefab.AddComponent<ButtonItem>());
+	}
+
+	// The ticket exchange scene: the parts of its exchange list's campaign telop, and the prefabs of the
+	// list's button and of the held tickets' row, each with its script and the script's parts.
+	static void ExchangeTicketsSceneFile(MonoBehaviour root)
+	{
+		ExchangeTicketsDialog list = ((ExchangeTicketsScene)root).eExchangeTicketsDialog;
+		EngineHost.WireParts(list.eCampaignTelopScroll);
+		EngineHost.WireParts(list.eItemPrefab.AddComponent<ExchangeButtonItem>());
+		EngineHost.WireParts(list.e_TicketItemPrefab.AddComponent<PossessionExchangeTicketsItem>());
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
