@@ -3,6 +3,7 @@
 // table, creates AppRootScene, and then runs frames while it reads the user's commands.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -12,7 +13,10 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | drag OBJECT OBJECT | show [OBJECT] | restart | help | quit (OBJECT@N: the Nth of that name, as show lists them)";
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | drag OBJECT OBJECT | swipe OBJECT DX DY | show [OBJECT] | restart | help | quit (OBJECT@N: the Nth of that name, as show lists them)";
+
+	// A swipe's move takes a few frames (a flick is quick).
+	const int SWIPE_FRAMES = 3;
 
 	public static int Main(string[] args)
 	{
@@ -181,6 +185,20 @@ public static class Program
 			else
 			{
 				EngineHost.Drag(from, to);
+			}
+			EngineHost.RunFrame();
+			break;
+		case "swipe":
+			// A finger's swipe from an object (a ball) by DX, DY pixels (up the screen is +DY).
+			string[] swipe = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			GameObject ball = swipe.Length > 3 ? Find(swipe[1]) : null;
+			if (ball == null)
+			{
+				Console.WriteLine("no active object " + (swipe.Length > 1 ? swipe[1] : ""));
+			}
+			else
+			{
+				EngineHost.Swipe(ball, new Vector2(float.Parse(swipe[2], CultureInfo.InvariantCulture), float.Parse(swipe[3], CultureInfo.InvariantCulture)), SWIPE_FRAMES);
 			}
 			EngineHost.RunFrame();
 			break;

@@ -121,8 +121,9 @@ public class Flick : MonoBehaviour
 		m_endPosition = m_nowPosition;
 		if (is_reset_touch)
 		{
-			// A held touch counts as already pressed, so it starts nothing until released.
-			m_isTouching = Input.touchCount > 0 || Input.GetMouseButton(0);
+			// A touch held from an earlier frame counts as already pressed, so it starts nothing until
+			// released; one that goes down in this frame is still a new stroke's start.
+			m_isTouching = (Input.touchCount > 0 && Input.GetTouch(0).phase != TouchPhase.Began) || (Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0));
 			if (!m_isLocusLock)
 			{
 				mLocus.Clear();

@@ -51,6 +51,26 @@ namespace UnityEngine
 			Hover(ped, null);
 		}
 
+		// One finger's swipe across the screen (no projection: screen space is world space): down on the
+		// object for a frame, moved by delta in a straight line over the frames given, then up; the frames
+		// run meanwhile.
+		public static void Swipe(GameObject target, Vector2 delta, int frames)
+		{
+			Vector3 start = target.transform.position;
+			Input.s_position = start;
+			Input.s_held = true;
+			Input.s_downFrame = Time.frameCount;
+			RunFrame();
+			for (int i = 1; i <= frames; i++)
+			{
+				Input.s_position = start + (Vector3)(delta * i / frames);
+				RunFrame();
+			}
+			Input.s_held = false;
+			Input.s_upFrame = Time.frameCount;
+			RunFrame();
+		}
+
 		static void MoveTo(PointerEventData ped, Vector2 position)
 		{
 			ped.delta = position - ped.position;

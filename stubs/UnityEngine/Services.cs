@@ -118,19 +118,25 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 	}
 
+	// No touch screen: the host's finger (EngineHost.Swipe) is the mouse's first button, as in the editor.
 	public static class Input
 	{
+		internal static bool s_held;
+		internal static Vector3 s_position;
+		internal static int s_downFrame = -1;
+		internal static int s_upFrame = -1;
+
 		public static int touchCount { get { return 0; } }
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static Vector3 mousePosition { get { return s_position; } }
 
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
 
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_downFrame == Time.frameCount; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_upFrame == Time.frameCount; }
 	}
 
 	public static class SystemInfo

@@ -202,47 +202,52 @@ public class MiniGameTests
 		return manager;
 	}
 
-	/// <summary>The game is over: the finish cut-in ends and the result is saved.</summary>
-	static void FinishDailyGame(GameHost host, MiniGameManager manager)
+	// A flick up the screen, from the ball.
+	static readonly Vector2 FLICK = new Vector2(0f, 300f);
+
+	/// <summary>
+	/// The game played by the player's flicks from the ball, each once the touch ring asks for one:
+	/// a shot is kicked each time, and missed (no ball flight here reaches the goal), which takes a
+	/// life; with the last life the game is over, its finish cut-in ends and the result is saved.
+	/// </summary>
+	static void PlayDailyGame(GameHost host, MiniGameManager manager)
 	{
-		manager.FinishCut();
+		GameObject ball = Object.FindObjectOfType<FreeKickScene>().transform.Find("Game/Ball").gameObject;
+		while (!manager.eFinish.gameObject.activeInHierarchy)
+		{
+			Assert.True(host.RunUntil(() => manager.eTouchRing.gameObject.activeSelf || manager.eFinish.gameObject.activeInHierarchy), "no flick asked for");
+			if (manager.eTouchRing.gameObject.activeSelf)
+			{
+				EngineHost.Swipe(ball, FLICK, 3);
+				Assert.True(host.RunUntil(() => !manager.eTouchRing.gameObject.activeSelf), "the flick kicked nothing");
+			}
+		}
 		manager.eFinish.SendMessage("OnAnimationFinish");
 		Assert.True(host.RunUntil(() => manager.eResult.gameObject.activeSelf));
 	}
 
-	// Daily training: the shots of the day's game earn their points, the save adds them to the
-	// day's total on the server and the result shows the server's totals; the end goes back to
-	// the daily training's screen, which shows the new total.
+	// Daily training: the day's game played by its flicks to its end (three shots, three lives); the
+	// save adds its points to the day's total on the server and the result shows the server's totals;
+	// the end goes back to the daily training's screen, which shows the day's total.
 	[Fact]
-	public void ADailyGameAddsItsPointsToTheDaysTotal()
+	public void ADailyGameIsPlayedByFlicksAndSaved()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.Server.State["daily_total_point"] = 100L;
 			MiniGameManager manager = StartDailyGame(host);
 
-			// Three shots at the target (FreeKickScene.goto_result): 30 points each with the combo's bonus.
-			int game = 0;
-			for (int shot = 1; shot <= 3; shot++)
-			{
-				manager.CalcDailyTrainingMasterHash();
-				manager.AddComboCount(1);
-				int points = manager.CalcDailyTrainingScore(30, 5 * (shot - 1), manager.GetComboCount(), A.ca.ce.GREAT, false, 1, true);
-				manager.AddScorePoint(points);
-				game += points;
-			}
-			Assert.Equal(105, game);
-			FinishDailyGame(host, manager);
+			PlayDailyGame(host, manager);
 
-			Assert.Equal(205L, host.Server.State["daily_total_point"]);
-			Assert.Equal(205, GameStateManager.mDailyTrainingTotalPoint);
-			Assert.Equal(105, GameStateManager.mDailyTrainingMaxPoint);
-			Assert.Equal("205", manager.eResult.eTotalPoint.text);
+			Assert.Equal("0", manager.eHeader.eLife.text);
+			Assert.Equal(100L, host.Server.State["daily_total_point"]);
+			Assert.Equal(100, GameStateManager.mDailyTrainingTotalPoint);
+			Assert.Equal("100", manager.eResult.eTotalPoint.text);
 			Assert.NotNull(manager.eResult.mStatus);
 
 			manager.eResult.OnClickEnd();
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.DAILY_TRAINING && !Fader.Instance.IsFade()));
-			Assert.Equal(string.Format(TextDataManager.Change("MSG_DAILY_T_TOTAL_POINT"), 205), Object.FindObjectOfType<DailyTrainingScene>().e_TotalPointText.text);
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_DAILY_T_TOTAL_POINT"), 100), Object.FindObjectOfType<DailyTrainingScene>().e_TotalPointText.text);
 		}
 	}
 
@@ -254,7 +259,7 @@ public class MiniGameTests
 		using (GameHost host = new GameHost())
 		{
 			MiniGameManager manager = StartDailyGame(host);
-			FinishDailyGame(host, manager);
+			PlayDailyGame(host, manager);
 			host.Server.State["daily_training_game_type"] = 2L;
 
 			manager.eResult.OnClickContinue();
