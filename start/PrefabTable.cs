@@ -37,6 +37,8 @@ public static class PrefabTable
 		new Entry("Scene/Minigame/MiniGameManager", MiniGameManagerPrefab),
 		Script<EntireTraining>("Scene/EntireTraining/EntireTrainingManager"),
 		new Entry("Scene/Formation/CanvasFrontWindow/CanvasFrontWindow", CanvasFrontWindowPrefab),
+		new Entry("Scene/Formation/CanvasFront/CanvasFront", CanvasFrontPrefab),
+		new Entry("Scene/Formation/Reserve/ReserveList", ReserveListPrefab),
 		Script<FormationMenu.RegulationWindow>("Common/MenuCommon/RegulationWindow"),
 	};
 
@@ -86,16 +88,82 @@ public static class PrefabTable
 	}
 
 	// The formation panels' front window: its canvas and the member change window (found by the path
-	// "Window/Compare_window") with its two player windows, the next player's comparing with the old one's.
+	// "Window/Compare_window") with its two player windows, the next player's comparing with the old one's,
+	// each with its labels' field and keeper sets and its parameters' labels.
 	static void CanvasFrontWindowPrefab(GameObject prefab)
 	{
 		prefab.AddComponent<Canvas>();
 		MemberChangeWindow window = EngineHost.CreatePlaceholder("Compare_window", EngineHost.CreatePlaceholder("Window", prefab.transform).transform).AddComponent<MemberChangeWindow>();
 		EngineHost.WireParts(window);
-		EngineHost.WireParts(window.eOldPlayerWindow.AddComponent<ChangeMemberParam>());
+		ChangeMemberParam old = window.eOldPlayerWindow.AddComponent<ChangeMemberParam>();
+		EngineHost.WireParts(old);
 		ChangeTargetMemberParam next = window.eNextPlayerWindow.AddComponent<ChangeTargetMemberParam>();
 		next.eNextPlayer = window.eOldPlayerWindow;
 		EngineHost.WireParts(next);
+		foreach (ChangeMemberParam param in new[] { old, next })
+		{
+			EngineHost.WireParts(param.eLabel);
+			EngineHost.WireParts(param.eParamLabel);
+			EngineHost.WireParts(param.eParamLabel.eParam);
+		}
+	}
+
+	// The formation list's front canvas (found by these names): its touch filter, which the list hooks to
+	// close itself, and the formation window with its menu buttons, its explanation with its animation,
+	// and its scroll list, whose content panel groups the items' toggles. The list's item is an asset
+	// (under an inactive holder): a toggle with its label, its mark and their images (blank art). The
+	// window finds the scene's formation editor itself.
+	static void CanvasFrontPrefab(GameObject prefab)
+	{
+		prefab.AddComponent<Canvas>();
+		EngineHost.CreatePlaceholder("TouchFilter", prefab.transform).AddComponent<UnityEngine.EventSystems.EventTrigger>();
+		GameObject window = EngineHost.CreatePlaceholder("FormationWindow", prefab.transform);
+		GameObject menu = EngineHost.CreatePlaceholder("MenuWindowGroup", window.transform);
+		EngineHost.CreatePlaceholder("Menu_Btn", menu.transform).AddComponent<Button>();
+		EngineHost.CreatePlaceholder("StartingMember_Btn", menu.transform).AddComponent<Button>();
+		FormationMenu.FormartionList list = window.AddComponent<FormationMenu.FormartionList>();
+		UnityEngine.Object.DestroyImmediate(list.eEditMenu.gameObject);
+		EngineHost.WireParts(list.eExplainWindow);
+		ScrollGridViewControl scroll = list.eScrollViewControl;
+		EngineHost.WireParts(scroll);
+		UnityEngine.Object.DestroyImmediate(list.eToggleGroup.gameObject);
+		list.eToggleGroup = scroll.eContentPanel.AddComponent<ToggleGroup>();
+		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
+		assets.SetActive(false);
+		GameObject item = scroll.eContentsPrefab;
+		item.name = "FormationItem";
+		item.transform.SetParent(assets.transform, false);
+		item.AddComponent<Image>().sprite = BlankSprite();
+		EngineHost.CreatePlaceholder("Mark", item.transform).AddComponent<Image>().sprite = BlankSprite();
+		EngineHost.CreatePlaceholder("Formation_Text", item.transform).AddComponent<Text>();
+		item.AddComponent<Toggle>();
+		item.AddComponent<LabelToggle>();
+		item.AddComponent<FormationMenu.FormartionListItem>();
+	}
+
+	// The formation's reserve list: its list with its scroll view, whose panel prefab (an asset, under an
+	// inactive holder) is a player panel as the formation's, and its group's buttons (found by these
+	// names).
+	static void ReserveListPrefab(GameObject prefab)
+	{
+		ReserveManager reserve = prefab.AddComponent<ReserveManager>();
+		GameObject group = EngineHost.CreatePlaceholder("Reserve_Group", prefab.transform);
+		EngineHost.CreatePlaceholder("Menu_Btn", group.transform).AddComponent<LockButton>();
+		EngineHost.CreatePlaceholder("Sort_Btn", group.transform);
+		EngineHost.CreatePlaceholder("Reserve_Btn", group.transform);
+		foreach (Transform button in group.transform)
+		{
+			button.gameObject.AddComponent<Button>();
+		}
+		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
+		assets.SetActive(false);
+		reserve.ePlayerPanel.transform.SetParent(assets.transform, false);
+		SceneTable.PlayerPanels(new[] { reserve.ePlayerPanel });
+	}
+
+	static Sprite BlankSprite()
+	{
+		return Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero);
 	}
 
 	// The chat window: its input field shows what is typed in the text the window reads the line from.

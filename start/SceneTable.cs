@@ -28,8 +28,8 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene), CoachingSceneFile),
 		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene), StudyAbroadSceneFile),
 		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene), FormationSceneFile),
-		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene)),
-		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
+		new Entry(SceneChanger.SceneName.STOCKYARD, typeof(StockyardScene), StockyardSceneFile),
+		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene), PlayerSellListSceneFile),
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
 		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
@@ -248,9 +248,10 @@ public static class SceneTable
 	// The formation scene: its root "Formation" (the menus find their canvas by "Formation/FormationMenu"),
 	// its menu (found by name), the formation editor with its tactical list, its field (ten field
 	// players' panels and the keeper's), its bench (five panels), its deck switch's five markers and
-	// its front board, the panels' effect manager with its position frames, and the front camera the
-	// panels' window is drawn by. The editor's parts are its own (no second, blank copy left in the
-	// scene); the deck switch saves through the tactical list's start button.
+	// its front board, the panels' effect manager with its position frames, the front camera the
+	// panels' window is drawn by and the main camera its change line is placed by. The editor's parts
+	// are its own (no second, blank copy left in the scene); the deck switch saves through the tactical
+	// list's start button.
 	static void FormationSceneFile(MonoBehaviour root)
 	{
 		root.gameObject.name = "Formation";
@@ -264,12 +265,34 @@ public static class SceneTable
 		BenchManager bench = edit.eBenchList.AddComponent<BenchManager>();
 		EngineHost.WireParts(bench);
 		PlayerPanels(bench.ePlayer);
+		ClubHouse(edit);
 		DragObj(edit);
 		edit.eDeckSwitchBtn.eStart = edit.eTacticalList.eStartBtn;
 		EngineHost.WireParts(edit.eDeckSwitchBtn);
 		EngineHost.WireParts(edit.m_frontboard);
 		EngineHost.WireParts(EngineHost.CreatePlaceholder("PanelEffectManage", menu.transform).AddComponent<PanelEffectManage>());
-		EngineHost.CreatePlaceholder("Front Camera", EngineHost.CreatePlaceholder("Camera", root.transform).transform).AddComponent<Camera>();
+		GameObject cameras = EngineHost.CreatePlaceholder("Camera", root.transform);
+		EngineHost.CreatePlaceholder("Front Camera", cameras.transform).AddComponent<Camera>();
+		EngineHost.CreatePlaceholder("Main Camera", cameras.transform).AddComponent<Camera>();
+	}
+
+	// The formation menu's canvas, which holds the reserve list that the code loads (not in the scene),
+	// and the club house panel, a drop target with its lock image that finds the reserve list by its
+	// path, hidden until the club house mode shows it. It is no player panel (the drag asks it for one
+	// as the pointer leaves it): none is added to it.
+	static void ClubHouse(FormationMenu.FormationEditMenu edit)
+	{
+		EngineHost.CreatePlaceholder("Canvas", edit.transform);
+		UnityEngine.Object.DestroyImmediate(edit.eReserveList);
+		UnityEngine.Object.DestroyImmediate(edit.e_ClubHousePanel.gameObject);
+		GameObject panel = new GameObject("e_ClubHousePanel", typeof(RectTransform));
+		panel.transform.SetParent(edit.transform, false);
+		panel.AddComponent<LockImage>();
+		ClubHousePanel clubHouse = panel.AddComponent<ClubHousePanel>();
+		DropTarget(clubHouse);
+		UnityEngine.Object.DestroyImmediate(clubHouse.eReserveManager.gameObject);
+		edit.e_ClubHousePanel = clubHouse;
+		panel.SetActive(false);
 	}
 
 	// The formation menu's tactical list with its buttons, the opponent's panel with its texts, the start
@@ -304,7 +327,7 @@ public static class SceneTable
 
 	// The player panels of the field or the bench, each with its parts and its footer's and headers' parts,
 	// and the hand's events (DragAndDrop hands them to the editor's drag proxy).
-	static void PlayerPanels(GameObject[] panels)
+	internal static void PlayerPanels(GameObject[] panels)
 	{
 		foreach (GameObject go in panels)
 		{
@@ -318,6 +341,129 @@ public static class SceneTable
 			EngineHost.WireParts(panel.eHeaderType.AddComponent<FormationPanel.HeaderType>());
 			EngineHost.WireParts(panel.eHeaderStamina.AddComponent<FormationPanel.HeaderStamina>());
 		}
+	}
+
+	// The player sell scene: its sell list and its footballer list, whose scroll view lists copies of
+	// the sell panel prefab; the drag proxy carries a dragged footballer's panel onto the sell box. The
+	// prefabs are assets, under an inactive holder.
+	static void PlayerSellListSceneFile(MonoBehaviour root)
+	{
+		PlayerSellListScene scene = (PlayerSellListScene)root;
+		Transform assets = Assets(root);
+		PlayerSellList list = scene.ePlayerList;
+		SellList(list.eSellManager, null, Network.MessageSellItem.ItemType.DECK_MEMBER, assets);
+		PlayerSellListPanelManager panels = list.ePanelManager;
+		panels.eSellManager = list.eSellManager;
+		EngineHost.WireParts(panels);
+		EngineHost.WireParts(panels.eScroll);
+		SellPanel(panels.ePlayerPanel, assets);
+		UnityEngine.Object.DestroyImmediate(scene.eDragObj.gameObject);
+		scene.eDragObj = SellDrag(root, list.eSellManager);
+	}
+
+	// The stockyard (club house) scene: its page manager with its list, whose scroll view lists copies
+	// of the stock panel prefab (or, when it sells, of the sell panel prefab); the reserve panel the
+	// stocks are dragged onto (a drop target with the hand's events); its sell list; a drag proxy
+	// for each mode, the club house's carrying a stock's panel onto the reserve panel.
+	static void StockyardSceneFile(MonoBehaviour root)
+	{
+		StockyardScene scene = (StockyardScene)root;
+		Transform assets = Assets(root);
+		Stockyard stockyard = scene.eStockyard;
+		SellList(stockyard.eSellManager, stockyard, default(Network.MessageSellItem.ItemType), assets);
+		EngineHost.WireParts(stockyard.ePageManager);
+		StockyardPanelManager panels = stockyard.ePageManager.ePanelManager;
+		panels.eSellManager = stockyard.eSellManager;
+		EngineHost.WireParts(panels);
+		EngineHost.WireParts(panels.eScroll);
+		SellPanel(panels.eSellPlayerPanel, assets);
+		panels.ePlayerPanel.transform.SetParent(assets, false);
+		StockPanelParts(panels.ePlayerPanel.AddComponent<StockPanel>());
+		panels.ePlayerPanel.AddComponent<DragAndDrop>();
+		ReservePanel reserve = stockyard.e_ReservePanel;
+		DropTarget(reserve);
+		UnityEngine.Object.DestroyImmediate(scene.eDragObj.gameObject);
+		UnityEngine.Object.DestroyImmediate(scene.eDragSellObj.gameObject);
+		GameObject drag = EngineHost.CreatePlaceholder("eDragObj", root.transform);
+		StockPanel dragged = drag.AddComponent<StockPanel>();
+		StockPanelParts(dragged);
+		DragStockPanel stockDrag = drag.AddComponent<DragStockPanel>();
+		UnityEngine.Object.DestroyImmediate(stockDrag.ePanel.gameObject);
+		stockDrag.ePanel = dragged;
+		UnityEngine.Object.DestroyImmediate(stockDrag.eReservePanel.gameObject);
+		stockDrag.eReservePanel = reserve;
+		scene.eDragObj = stockDrag;
+		scene.eDragSellObj = SellDrag(root, stockyard.eSellManager);
+	}
+
+	static void StockPanelParts(StockPanel panel)
+	{
+		EngineHost.WireParts(panel);
+		UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
+		EngineHost.WireParts(panel.eInfo);
+	}
+
+	// A drop target of the drags (an icon panel, no copy of another) with the hand's events, which
+	// report a drag's pointer over it.
+	static void DropTarget(IconPanel icon)
+	{
+		EngineHost.WireParts(icon);
+		UnityEngine.Object.DestroyImmediate(icon.mCopyBase.gameObject);
+		icon.ePanelCategory = PlayerPanelBase.Category.Icon;
+		icon.gameObject.AddComponent<DragAndDrop>();
+	}
+
+	static Transform Assets(MonoBehaviour root)
+	{
+		GameObject assets = EngineHost.CreatePlaceholder("assets", root.transform);
+		assets.SetActive(false);
+		return assets.transform;
+	}
+
+	// A sell list: its sell button (locked while nothing is chosen), its sell box (a drop target with
+	// the hand's events) and its check window (hidden until the sell button opens it), which lists the
+	// footballers to sell with copies of its panel prefab; the stockyard whose stocks it sells, if any.
+	static void SellList(SellListManager sell, Stockyard stockyard, Network.MessageSellItem.ItemType type, Transform assets)
+	{
+		EngineHost.WireParts(sell);
+		if (stockyard == null)
+		{
+			UnityEngine.Object.DestroyImmediate(sell.eStockyard.gameObject);
+		}
+		sell.eSellBtn.gameObject.AddComponent<LockButton>();
+		DropTarget(sell.eIconPanel);
+		SellCheckWindow check = sell.eCheckWindow;
+		EngineHost.WireParts(check);
+		check.eItemType = type;
+		EngineHost.WireParts(check.ePanelManager);
+		EngineHost.WireParts(check.ePanelManager.eScroll);
+		check.ePanelManager.ePlayerPanel.transform.SetParent(assets, false);
+	}
+
+	// A sell panel prefab (an asset): the panel with its information part and the hand's events.
+	static void SellPanel(GameObject prefab, Transform assets)
+	{
+		prefab.transform.SetParent(assets, false);
+		SellPanelParts(prefab.AddComponent<PlayerSellPanel>());
+		prefab.AddComponent<DragAndDrop>();
+	}
+
+	static void SellPanelParts(PlayerSellPanel panel)
+	{
+		EngineHost.WireParts(panel);
+		// A panel of the list is no copy of another.
+		UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
+		EngineHost.WireParts(panel.eInfo);
+	}
+
+	// The sell screens' drag proxy: its panel (the dragged footballer's) and the sell box it drops into.
+	static DragSellListPanel SellDrag(MonoBehaviour root, SellListManager sell)
+	{
+		DragSellListPanel drag = EngineHost.CreatePlaceholder("eDragSellObj", root.transform).AddComponent<DragSellListPanel>();
+		SellPanelParts(drag.ePanel);
+		UnityEngine.Object.DestroyImmediate(drag.eSellPanel.gameObject);
+		drag.eSellPanel = sell.eIconPanel;
+		return drag;
 	}
 
 	// The career scene: its area select with its parts and its campaign telop's; the area panel prefab

@@ -438,7 +438,7 @@ public class Stockyard : MonoBehaviour
 
 	private IEnumerator makePlayerList(List<OwnedFootballerData> _list)
 	{
-		UserData ud = SaveDataManager.Data.m_UserData;
+		UserData ud = GameStateManager.mUserData.mValue;
 		foreach(OwnedFootballerData own in _list)
 		{
 			// Each player is built by the team manager as a stand-alone player, one frame each.

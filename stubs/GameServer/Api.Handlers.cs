@@ -235,9 +235,69 @@ namespace LocalServer
 
 		private StatusCode GetStocks(IDictionary request, Dictionary<string, object> reply)
 		{
-			reply["total_count"] = (long)State.List("user_footballer_stocks").Count;
-			reply["filter_count"] = reply["total_count"];
+			StockPage(request, reply);
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The request's page (limit footballers from offset, in the order they were stored) of the
+		/// club house's footballers that pass its filters: one of the positions asked for that a
+		/// field player suits (pc_footballers position_bonus_N above 0) or a keeper when "keeper" is
+		/// asked; a rarity (filter_type 1: filter_value 2N-1 is "N stars or more", 2N "N or less")
+		/// or a nationality (filter_type 3). total_count counts the club house, filter_count those
+		/// that pass.
+		/// </summary>
+		private void StockPage(IDictionary request, Dictionary<string, object> reply)
+		{
+			List<object> stocks = State.List("user_footballer_stocks");
+			List<object> passed = stocks.FindAll(stock => StockPasses((IDictionary)stock, request));
+			int offset = (int)Math.Min(PlayerState.Long(request, "offset"), passed.Count);
+			int limit = passed.Count - offset;
+			if (request.Contains("limit"))
+			{
+				limit = (int)Math.Min(PlayerState.Long(request, "limit"), limit);
+			}
+			reply["user_footballer_stocks"] = passed.GetRange(offset, limit);
+			reply["total_count"] = (long)stocks.Count;
+			reply["filter_count"] = (long)passed.Count;
+		}
+
+		/// <summary>The request's position filters, in the order of the position bonus columns.</summary>
+		private static readonly string[] POSITION_FILTERS =
+		{
+			"center_back", "left_side_back", "right_side_back", "defensive_half", "center_half", "left_mid_fielder",
+			"right_mid_fielder", "left_side_half", "right_side_half", "left_side_attacker", "right_side_attacker", "offensive_half",
+			"shadow_striker", "forward", "left_wing", "right_wing", "center_forward", "striker",
+		};
+
+		private bool StockPasses(IDictionary stock, IDictionary request)
+		{
+			long pc = PlayerState.Long(stock, "footballer_id");
+			bool keeper = Cell("pc_footballers", pc, "position_id") == (long)Player.category.GK;
+			bool filtered = request.Contains("keeper");
+			bool suited = keeper && filtered;
+			for (int i = 0; i < POSITION_FILTERS.Length; i++)
+			{
+				if (request.Contains(POSITION_FILTERS[i]))
+				{
+					filtered = true;
+					suited |= !keeper && Cell("pc_footballers", pc, "position_bonus_" + (i + 1)) > 0;
+				}
+			}
+			if (filtered && !suited)
+			{
+				return false;
+			}
+			long value = PlayerState.Long(request, "filter_value");
+			switch (PlayerState.Long(request, "filter_type"))
+			{
+			case 1:
+				long rarity = Cell("pc_footballers", pc, "rarity_id"), stars = (value + 1) / 2;
+				return value % 2 == 1 ? rarity >= stars : rarity <= stars;
+			case 3:
+				return Cell("pc_footballers", pc, "nationality_id") == value;
+			}
+			return true;
 		}
 
 		/// <summary>Moves a footballer who is in no deck to the club house (the stocks).</summary>
@@ -257,7 +317,7 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>Takes a footballer back from the club house.</summary>
+		/// <summary>Takes a footballer back from the club house; the reply holds the club house's page as it is then.</summary>
 		private StatusCode ReceiveStock(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> stocks = State.List("user_footballer_stocks");
@@ -268,7 +328,7 @@ namespace LocalServer
 			}
 			stocks.Remove(footballer);
 			State.List("user_footballers").Add(footballer);
-			reply["total_count"] = (long)stocks.Count;
+			StockPage(request, reply);
 			return StatusCode.SUCCESS;
 		}
 

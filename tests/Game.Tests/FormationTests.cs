@@ -8,70 +8,62 @@ using Xunit;
 
 public class FormationTests
 {
-	// The formation screen's action buttons as the formation menu's prefab holds them: one button a
-	// StartButton.Type, the game start button (index 3) carrying its GameStartButton; no edit menu.
-	static StartButton CreateStartButtons()
+	// The formation screen as the team menu opens it, once its field and bench panels show the deck.
+	static FormationEditMenu OpenFormation(GameHost host)
 	{
-		GameObject go = new GameObject("StartButton");
-		go.SetActive(false);
-		StartButton buttons = go.AddComponent<StartButton>();
-		for (int i = 0; i < buttons.eButtons.Length; i++)
-		{
-			buttons.eButtons[i] = EngineHost.CreatePlaceholder("Button" + i, go.transform).AddComponent<Button>();
-		}
-		buttons.eButtons[3].gameObject.AddComponent<GameStartButton>();
-		go.SetActive(true);
-		return buttons;
+		host.Enter(SceneChanger.SceneName.FORMATION);
+		FormationEditMenu edit = UnityEngine.Object.FindObjectOfType<FormationEditMenu>();
+		PlayerPanel field = edit.eFieldList.GetComponent<FieldPlayerManager>().ePlayer[1].GetComponent<PlayerPanel>();
+		PlayerPanel bench = edit.eBenchList.GetComponent<BenchManager>().ePlayer[1].GetComponent<PlayerPanel>();
+		Assert.True(host.RunUntil(() => field.mPlayer != null && bench.mPlayer != null));
+		host.Settle();
+		return edit;
 	}
 
-	// Team edit: a starter and a substitute swap places on the formation screen and the deck is
-	// saved (MessageSaveUserTeam, after the confirmation); the server and the client hold the new
-	// line-up.
+	// Team edit: a starter dragged onto a substitute's bench panel swaps their places, and the save
+	// button saves the deck (MessageSaveUserTeam, after the confirmation); the server and the client
+	// hold the new line-up.
 	[Fact]
-	public void SwappingAStarterWithASubstituteSavesTheDeck()
+	public void AStarterSwappedWithASubstituteIsSavedInTheDeck()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
-			StartButton buttons = CreateStartButtons();
-			Team team = TeamManager.mInstance.mPlayerTeam;
-			Player starter = team.mFieldPlayers[3].GetComponent<Player>();
-			Player substitute = team.mSubPlayers[0].GetComponent<Player>();
-			long starterId = starter.mNumberInTheClub, substituteId = substitute.mNumberInTheClub;
+			FormationEditMenu edit = OpenFormation(host);
+			long starterId = GameStateManager.GetTeamData(1).fieldPlayers[3];
+			long substituteId = GameStateManager.GetTeamData(1).subPlayers[1];
 
-			team.ChangePlayer(starter, substitute, true);
-			TeamManager.mInstance.mEditTeam.m_IsEditing = true;
-			buttons.OnClickSaveBtn();
+			Assert.True(Program.Command("drag eFieldList/ePlayer[3] eBenchList/ePlayer[1]"));
+			Assert.True(Program.Command("send eStartBtn OnClickSaveBtn"));
 			host.Press(host.WaitDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01")), BaseDialog.Result.Yes);
 			host.Settle();
 
 			Assert.NotNull(GameHost.FindDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05")));
 			Assert.Equal(substituteId, GameStateManager.GetTeamData(1).fieldPlayers[3]);
-			Assert.Contains(starterId, GameStateManager.GetTeamData(1).subPlayers);
+			Assert.Equal(starterId, GameStateManager.GetTeamData(1).subPlayers[1]);
 			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);
 			Assert.Equal(substituteId, Served.Long(served, "user_footballer_id4"));
-			Assert.Equal(starterId, Served.Long(served, "user_footballer_id_bench1"));
+			Assert.Equal(starterId, Served.Long(served, "user_footballer_id_bench2"));
 		}
 	}
 
-	// Team edit: a new deck is made as a copy of the main deck and saved with MessageSaveUserTeam; the
-	// server and the client both hold it, under its default name and with no deck role.
+	// Team edit: the deck switch's right arrow, on a deck that does not exist, offers to make it; yes
+	// saves it as a copy of the main deck (MessageSaveUserTeam): the server and the client both hold
+	// it, under its default name and with no deck role.
 	[Fact]
 	public void CreatingADeckSavesACopyOfTheMainDeck()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			StartButton buttons = CreateStartButtons();
-			bool? saved = null;
-			buttons.CreateTeam(2, result => saved = result);
-			Assert.True(host.RunUntil(() => saved != null));
+			OpenFormation(host);
+			Assert.True(Program.Command("send eDeckSwitchBtn OnClickDeckRight"));
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_COPY")), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => GameStateManager.GetTeamData(2) != null));
+			host.Settle();
 
-			Assert.True(saved.Value);
 			TeamData main = GameStateManager.GetTeamData(1);
 			TeamData copy = GameStateManager.GetTeamData(2);
-			Assert.NotNull(copy);
 			Assert.Equal(main.fieldPlayers, copy.fieldPlayers);
 			Assert.Equal(main.goalKeeper, copy.goalKeeper);
 			Assert.Equal("Team 2", copy.deck_name);
@@ -79,6 +71,36 @@ public class FormationTests
 			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 2);
 			Assert.NotNull(served);
 			Assert.Equal(main.goalKeeper, Served.Long(served, "user_footballer_id_keeper"));
+		}
+	}
+
+	// The formation button opens the list of the club's formations (the formation screen's front
+	// canvas); the second one chosen sets the team's formation and the button's label, and the save
+	// keeps it in the deck.
+	[Fact]
+	public void AFormationChosenFromTheListIsSavedInTheDeck()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => state.List("user_formations").Add(new Dictionary<string, object> { { "formation_id", 2L } }));
+			FormationEditMenu edit = OpenFormation(host);
+
+			Assert.True(Program.Command("send eTacticalList OnClickFormation"));
+			Assert.True(host.RunUntil(() => GameObject.Find("FormationItem(Clone)") != null));
+			host.Frames(2);
+			Assert.NotNull(Program.Find("FormationItem(Clone)@2"));
+			Assert.Null(Program.Find("FormationItem(Clone)@3"));
+			Assert.True(Program.Command("send FormationItem(Clone)@2 OnClick true"));
+			Assert.True(Program.Command("send FormationWindow OnClickClose"));
+			host.Frames(2);
+
+			Assert.Null(GameObject.Find("FormationWindow"));
+			Assert.Equal(1, TeamManager.mInstance.mPlayerTeam.mSelectedFormationID);
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_FORMATION_B_NOW_FORMATION"), new object[] { Formation.mNames[1] }), edit.eTacticalList.e_FormationBtn.eFormationText.text);
+			Assert.True(Program.Command("send eStartBtn OnClickSaveBtn"));
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01")), BaseDialog.Result.Yes);
+			host.Settle();
+			Assert.Equal(2, Served.Long(Served.Find(host.Server.State.List("user_teams"), "deck_num", 1), "formation_id"));
 		}
 	}
 
@@ -141,30 +163,27 @@ public class FormationTests
 		}
 	}
 
-	// A deck missing a starter: the save button's regulation check refuses it and nothing is sent.
+	// A line-up one starter short, as he is studying abroad (footballer 5 starts in the main deck):
+	// after a change by hand the save button's regulation check refuses the deck, with no
+	// confirmation, and nothing is sent.
 	[Fact]
-	public void ADeckMissingAStarterIsNotSaved()
+	public void ALineUpWithAStarterAbroadIsNotSaved()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			StartButton buttons = CreateStartButtons();
-			EditTeamData edit = TeamManager.mInstance.mEditTeam;
-			edit.ChangeCurrentDeck(EditTeamData.SelectType.MAIN);
-			long removed = edit.m_CurrentTeamData.fieldPlayers[3];
-			edit.m_CurrentTeamData.fieldPlayers[3] = 0;
-			edit.m_IsEditing = true;
+			host.LogIn(state => Served.Find(state.List("user_footballers"), "id", 5)["other_abroad"] = 1L);
+			OpenFormation(host);
+			long substituteId = GameStateManager.GetTeamData(1).subPlayers[1];
 
-			bool entryChange;
-			int cupFlag;
-			Assert.False(buttons.CheckRegulationBeforeSaveTeam(out entryChange, out cupFlag));
-			buttons.OnClickSaveBtn();
+			Assert.True(Program.Command("drag eFieldList/ePlayer[1] eBenchList/ePlayer[1]"));
+			Assert.True(TeamManager.mInstance.mEditTeam.m_IsEditing);
+			Assert.True(Program.Command("send eStartBtn OnClickSaveBtn"));
 			host.Settle();
 
-			Assert.Null(GameHost.FindDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01")));
+			Assert.Null(GameHost.DialogMessage());
 			IDictionary served = Served.Find(host.Server.State.List("user_teams"), "deck_num", 1);
-			Assert.Equal(removed, Served.Long(served, "user_footballer_id4"));
-			Assert.Equal(removed, GameStateManager.GetTeamData(1).fieldPlayers[3]);
+			Assert.Equal(substituteId, Served.Long(served, "user_footballer_id_bench2"));
+			Assert.Equal(substituteId, GameStateManager.GetTeamData(1).subPlayers[1]);
 		}
 	}
 

@@ -1,109 +1,125 @@
 using System.Collections;
-using Network;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Served = LocalServer.PlayerState;
 
 public class PlayerSellTests
 {
-	// The sell list of the player sell screen (its check window, icon panel and sell button are
-	// placeholders, the check window sells club members and its list of them has its panel and
-	// scroll view; on this screen it has no stockyard) with one footballer put on it, as dropping his panel does.
-	static SellListManager SellList(long footballerId)
+	// The player sell screen as the team menu opens it, once its list shows every footballer of the
+	// club.
+	static PlayerSellList OpenSellList(GameHost host)
 	{
-		SellListManager sell = EngineHost.CreatePlaceholder("SellListManager", null).AddComponent<SellListManager>();
-		sell.eStockyard = null;
-		sell.eCheckWindow.eItemType = MessageSellItem.ItemType.DECK_MEMBER;
-		sell.eCheckWindow.ePanelManager = EngineHost.CreatePlaceholder("ePanelManager", null).AddComponent<PlayerPanelManager>();
-		sell.eCheckWindow.ePanelManager.eScroll = EngineHost.CreatePlaceholder("eScroll", null).AddComponent<ScrollPlayerGridViewControl>();
-		sell.eCheckWindow.ePanelManager.ePlayerPanel.AddComponent<PlayerPanelBase>();
-		PlayerPanelBase panel = new GameObject("PlayerPanel").AddComponent<PlayerPanelBase>();
-		panel.mPlayer = new GameObject("Player").AddComponent<FieldPlayer>();
-		panel.mPlayer.SetParameter(GameStateManager.mOwnedFootballerData.mValue[footballerId]);
-		sell.AddPanelInfo(panel);
-		return sell;
+		Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
+		host.Enter(SceneChanger.SceneName.PLAYER_SELL_LIST);
+		PlayerSellList list = UnityEngine.Object.FindObjectOfType<PlayerSellList>();
+		Assert.True(host.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue.Keys.All(id => Panel(id) != null)));
+		host.Settle();
+		return list;
 	}
 
-	// Player sell: a reserve footballer on the sell list is sold through the check window
-	// (MessageSellItem); he leaves the club on the server and in the client, and the club gets the
-	// price the list showed.
-	[Fact]
-	public void SellingAReserveFootballerPaysTheListedPrice()
+	// The panel of the list that shows the footballer (owned id), or null.
+	static PlayerSellPanel Panel(long footballerId)
 	{
-		using (GameHost host = new GameHost())
+		foreach (PlayerSellPanel panel in UnityEngine.Object.FindObjectsOfType<PlayerSellPanel>())
 		{
-			host.LogIn();
-			// Footballer 8: a rarity 3 defender at level 1, not in the deck.
-			long points = Served.Long(host.Server.State.User, "game_point");
-			SellListManager sell = SellList(8);
-			Assert.Equal(300 + 10, sell.AfterMoney);
-
-			bool? sold = null;
-			sell.OnClickSellBtn(result => sold = result);
-			sell.eCheckWindow.OnClickSellBtn();
-			Assert.True(host.RunUntil(() => sold != null));
-
-			Assert.True(sold.Value);
-			Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8));
-			Assert.Null(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
-			Assert.Equal(points + 310, Served.Long(host.Server.State.User, "game_point"));
+			if (panel.gameObject.activeInHierarchy && panel.ePanelCategory != PlayerPanelBase.Category.Drag
+				&& panel.mPlayer != null && panel.mPlayer.mNumberInTheClub == footballerId)
+			{
+				return panel;
+			}
 		}
+		return null;
 	}
 
-	// The sale's totals on the sell list: each footballer's sell price with the sell bonus of his
-	// rarity and level, and his medals; taking one off the list takes his share off (footballers 8
-	// and 14: rarity 3, 300 and 3 medals; 14 at level 3, bonus 30).
+	// The user's drag of the footballer's panel onto the sell box.
+	static void DragToSellBox(PlayerSellList list, long footballerId)
+	{
+		EngineHost.Drag(Panel(footballerId).gameObject, list.eSellManager.eIconPanel.gameObject);
+		EngineHost.RunFrame();
+	}
+
+	// Player sell: the two reserves dragged onto the sell box are on the sell list with their prices,
+	// each with the sell bonus of his rarity and level, and their medals (footballers 8 and 14: rarity
+	// 3, 300 and 3 medals; 14 at level 3, bonus 30); one taken off and put back, the sell button and
+	// the check window's sell (MessageSellItem) sell both: they leave the club on the server and in
+	// the list, and the club's money goes up by the total.
 	[Fact]
-	public void TheSellListTotalsPricesWithTheLevelBonus()
+	public void TwoReservesDraggedToTheSellBoxAreSold()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn(state => Served.Find(state.List("user_footballers"), "id", 14)["level"] = 3L);
-			SellListManager sell = SellList(8);
-			PlayerPanelBase panel = new GameObject("PlayerPanel").AddComponent<PlayerPanelBase>();
-			panel.mPlayer = new GameObject("Player").AddComponent<FieldPlayer>();
-			panel.mPlayer.SetParameter(GameStateManager.mOwnedFootballerData.mValue[14]);
-			sell.AddPanelInfo(panel);
+			long money = GameStateManager.mUserData.mValue.game_point;
+			PlayerSellList list = OpenSellList(host);
+			SellListManager sell = list.eSellManager;
 
+			DragToSellBox(list, 8);
+			DragToSellBox(list, 14);
 			Assert.Equal(310 + 330, sell.AfterMoney);
 			Assert.Equal(6, sell.AfterMedal);
+			Panel(14).gameObject.SendMessage("OnClickCancelBtn");
+			Assert.Equal(310, sell.AfterMoney);
+			DragToSellBox(list, 14);
 
-			PlayerPanelBase first = new GameObject("PlayerPanel").AddComponent<PlayerPanelBase>();
-			first.mPlayer = sell.mSellPlayers[0];
-			sell.DeletePanelInfo(first);
-			Assert.Equal(330, sell.AfterMoney);
-			Assert.Equal(3, sell.AfterMedal);
+			list.gameObject.SendMessage("OnClickSellBtn");
+			Assert.True(sell.eCheckWindow.gameObject.activeSelf);
+			sell.eCheckWindow.gameObject.SendMessage("OnClickSellBtn");
+			Assert.True(host.RunUntil(() => !GameStateManager.mOwnedFootballerData.mValue.ContainsKey(14)));
+			host.Settle();
+
+			Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8));
+			Assert.Null(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
+			Assert.Null(Served.Find(host.Server.State.List("user_footballers"), "id", 14));
+			Assert.Equal(money + 640, Served.Long(host.Server.State.User, "game_point"));
+			Assert.Equal(money + 640, GameStateManager.mUserData.mValue.game_point);
+			Assert.True(host.RunUntil(() => Panel(8) == null && Panel(14) == null && Panel(2) != null));
+			Assert.Equal(0, sell.PlayerCount);
 		}
 	}
 
-	// Selling a footballer who is in a deck: his panel on the sell screen's list is marked unsellable
-	// with the deck notice, so it cannot be dragged to the sell box.
+	// A footballer in a deck: his panel is marked unsellable with the deck notice, and dragging it
+	// to the sell box puts nothing on the sell list (footballer 3 starts in the main deck).
 	[Fact]
-	public void AFootballerInADeckCannotBePutUpForSale()
+	public void AFootballerInADeckIsNotPutUpForSale()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			// Footballer 3 starts in the main deck; 8 is a reserve.
-			PlayerSellPanel starter = SellPanel(3);
-			PlayerSellPanel reserve = SellPanel(8);
+			PlayerSellList list = OpenSellList(host);
+			PlayerSellPanel starter = Panel(3);
 
 			Assert.False(starter.CanSell);
-			Assert.True(starter.eInfo.eNgText.gameObject.activeSelf);
+			Assert.True(starter.eInfo.eNgText.gameObject.activeInHierarchy);
 			Assert.Equal(TextDataManager.Change("MSG_PLAYERLIST_D_INFO_01"), starter.eInfo.eNgText.text);
-			Assert.True(reserve.CanSell);
+			DragToSellBox(list, 3);
+			Assert.Equal(0, list.eSellManager.PlayerCount);
+			Assert.Equal(0, list.eSellManager.AfterMoney);
 		}
 	}
 
-	// A panel of the sell screen's footballer list (not the stockyard's), with its information part.
-	static PlayerSellPanel SellPanel(long footballerId)
+	// The sell button with nothing chosen opens the check window with its notice and nothing to
+	// sell; its cancel closes it and nothing is sold.
+	[Fact]
+	public void TheSellButtonWithNothingChosenSellsNothing()
 	{
-		PlayerSellPanel panel = EngineHost.CreatePlaceholder("PlayerSellPanel", null).AddComponent<PlayerSellPanel>();
-		panel.eInfo = EngineHost.CreatePlaceholder("eInfo", null).AddComponent<PlayerSellPanelInfo>();
-		panel.SetAddInfo(null, false);
-		Player player = new GameObject("Player").AddComponent<FieldPlayer>();
-		player.SetParameter(GameStateManager.mOwnedFootballerData.mValue[footballerId]);
-		panel.SetPlayer(player);
-		return panel;
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			int owned = host.Server.State.List("user_footballers").Count;
+			PlayerSellList list = OpenSellList(host);
+			SellCheckWindow check = list.eSellManager.eCheckWindow;
+
+			list.gameObject.SendMessage("OnClickSellBtn");
+			host.Frames(2);
+
+			Assert.True(check.gameObject.activeSelf);
+			Assert.Equal(TextDataManager.Change("MSG_PLAYERRELEASE_D_RELEASE_01"), check.eInfomationText.text);
+			Assert.Equal(0, check.PlayerCount);
+			check.gameObject.SendMessage("OnClickCancelBtn");
+			host.Settle();
+			Assert.False(check.gameObject.activeSelf);
+			Assert.Equal(owned, host.Server.State.List("user_footballers").Count);
+		}
 	}
 }

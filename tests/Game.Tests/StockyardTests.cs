@@ -1,162 +1,192 @@
 using System.Collections;
 using System.Collections.Generic;
-using Network;
+using System.Linq;
+using FormationMenu;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Served = LocalServer.PlayerState;
 
 public class StockyardTests
 {
-	// The club house drop target of the formation's reserve list, set up as its panel's prefab holds
-	// it (a UI object; the reserve list beside it with its scroll view), and shown: it asks how
-	// full the club house is (MessageGetUserFootballerStocks).
-	static ClubHousePanel ShowClubHouse(GameHost host)
+	// The formation screen's club house mode, as its sub-menu's "send to the club house" button opens
+	// it: the reserve list shows the reserves, and the club house panel has asked how full the club
+	// house is (MessageGetUserFootballerStocks).
+	static ClubHousePanel OpenClubHouseMode(GameHost host)
 	{
-		// The formation screen has its team set up and edits the main deck.
 		Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
-		TeamManager.mInstance.mEditTeam.ChangeCurrentDeck(EditTeamData.SelectType.MAIN);
-		GameObject go = EngineHost.CreatePlaceholder("ClubHousePanel", null);
-		go.AddComponent<RectTransform>();
-		go.SetActive(false);
-		ClubHousePanel clubHouse = go.AddComponent<ClubHousePanel>();
-		clubHouse.eReserveManager = EngineHost.CreatePlaceholder("ReserveList", null).AddComponent<ReserveManager>();
-		clubHouse.eReserveManager.eScroll = EngineHost.CreatePlaceholder("eScroll", null).AddComponent<ScrollPlayerGridViewControl>();
-		clubHouse.eReserveManager.eScroll.gameObject.AddComponent<RectTransform>();
-		clubHouse.Init();
-		go.SetActive(true);
+		host.Enter(SceneChanger.SceneName.FORMATION);
+		FormationEditMenu edit = UnityEngine.Object.FindObjectOfType<FormationEditMenu>();
+		Assert.True(host.RunUntil(() => DragAndDrop.mPanel == edit.eDragObj));
 		host.Settle();
-		return clubHouse;
+		Assert.True(Program.Command("send FormationMenu OnClickSendClubHouseBtn"));
+		Assert.True(host.RunUntil(() => Panel<PlayerPanel>(8) != null));
+		host.Settle();
+		return edit.e_ClubHousePanel;
 	}
 
-	// A reserve's panel on the formation's reserve list (its prefab's parts are placeholders), and
-	// the drag that carries it, on the formation's canvas.
-	static PlayerPanel ReservePanel(long footballerId, out DragPanel drag)
+	// The club house screen as the team menu opens it, once its list has shown the page.
+	static Stockyard OpenStockyard(GameHost host, int stocks)
 	{
-		Transform canvas = new GameObject("Canvas", typeof(RectTransform)).transform;
-		GameObject go = EngineHost.CreatePlaceholder("PlayerPanel", canvas);
-		go.AddComponent<RectTransform>();
-		PlayerPanel panel = go.AddComponent<PlayerPanel>();
-		Player player = new GameObject("Player").AddComponent<FieldPlayer>();
-		player.SetParameter(GameStateManager.mOwnedFootballerData.mValue[footballerId]);
-		panel.SetPlayer(player, PlayerPanelBase.Category.Reserve);
-		GameObject dragObject = new GameObject("DragPanel", typeof(RectTransform));
-		dragObject.transform.SetParent(canvas, false);
-		drag = dragObject.AddComponent<DragPanel>();
-		return panel;
+		host.Enter(SceneChanger.SceneName.STOCKYARD);
+		Stockyard stockyard = UnityEngine.Object.FindObjectOfType<Stockyard>();
+		Assert.True(host.RunUntil(() => Panels<StockPanel>().Count() == stocks));
+		host.Settle();
+		return stockyard;
 	}
 
-	// The club house screen's reserve drop target (its prefab's parts are placeholders) on the club
-	// house list, and a stored footballer's panel with the drag that carries it.
-	static ReservePanel ReserveDropTarget(Player stored, out StockPanel panel, out DragStockPanel drag)
+	// The shown panels of a kind (not a drag proxy's).
+	static IEnumerable<T> Panels<T>() where T : PlayerPanelBase
 	{
-		GameObject go = EngineHost.CreatePlaceholder("ReservePanel", null);
-		go.SetActive(false);
-		go.AddComponent<RectTransform>();
-		go.AddComponent<Image>();
-		ReservePanel reserve = go.AddComponent<ReservePanel>();
-		Stockyard stockyard = new GameObject("Stockyard").AddComponent<Stockyard>();
-		stockyard.e_ReservePanel = reserve;
-		stockyard.eReleaseParts = EngineHost.CreatePlaceholder("ReleaseParts", null);
-		stockyard.eChangeFormationBtn = EngineHost.CreatePlaceholder("ChangeFormationBtn", null).AddComponent<Button>();
-		reserve.eStockyard = stockyard;
-		stockyard.Init(false);
-		GameObject dragObject = new GameObject("DragStockPanel", typeof(RectTransform));
-		panel = dragObject.AddComponent<StockPanel>();
-		panel.SetPlayerOnly(stored, PlayerPanelBase.Category.ScrollList);
-		drag = dragObject.AddComponent<DragStockPanel>();
-		return reserve;
+		return UnityEngine.Object.FindObjectsOfType<T>().Where(panel => panel.gameObject.activeInHierarchy
+			&& panel.ePanelCategory != PlayerPanelBase.Category.Drag && panel.GetComponent<DragAndDrop>() != null && panel.mPlayer != null);
 	}
 
-	// Club house: a reserve dropped on the club house is sent there (MessageSendUserFootballerStocks);
-	// he leaves the club's footballers on the server and in the client and waits among the stocks.
-	// Dropped on the club house screen's reserve target, he comes back
-	// (MessageReceiveUserFootballerStocks) and the club is read again (MessageGetUserTeam).
+	// The shown panel of the footballer (owned id), or null.
+	static T Panel<T>(long footballerId) where T : PlayerPanelBase
+	{
+		return Panels<T>().FirstOrDefault(panel => panel.mPlayer.mNumberInTheClub == footballerId);
+	}
+
+	// The user's drag of a panel onto a drop target.
+	static void Drag(Component panel, Component target)
+	{
+		EngineHost.Drag(panel.gameObject, target.gameObject);
+		EngineHost.RunFrame();
+	}
+
+	// Club house: a reserve dragged onto the formation's club house panel is sent there
+	// (MessageSendUserFootballerStocks): he leaves the reserve list and the club's footballers on the
+	// server and in the client. On the club house screen his panel, dragged onto the reserve panel,
+	// brings him back (MessageReceiveUserFootballerStocks) and the club is read again
+	// (MessageGetUserTeam).
 	[Fact]
-	public void AReserveDroppedOnTheClubHouseIsSentThere()
+	public void AReserveSentToTheClubHouseIsBroughtBack()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			ClubHousePanel clubHouse = ShowClubHouse(host);
+			host.LogIn(GameHost.SeenEveryGuide);
+			ClubHousePanel clubHouse = OpenClubHouseMode(host);
 			Assert.True(clubHouse.mActionEnable);
-			bool? cancelled = null;
-			clubHouse.SetAfterAction(reset => cancelled = reset);
-			DragPanel drag;
-			PlayerPanel panel = ReservePanel(8, out drag);
-
-			clubHouse.IconAction(panel, drag);
-			Assert.True(host.RunUntil(() => cancelled != null));
-
-			Assert.False(cancelled.Value);
-			Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8));
+			Drag(Panel<PlayerPanel>(8), clubHouse);
+			Assert.True(host.RunUntil(() => !GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8)));
+			host.Settle();
+			Assert.Null(Panel<PlayerPanel>(8));
 			Assert.Null(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
 			Assert.NotNull(Served.Find(host.Server.State.List("user_footballer_stocks"), "id", 8));
 
-			StockPanel stock;
-			DragStockPanel stockDrag;
-			ReservePanel reserve = ReserveDropTarget(panel.mPlayer, out stock, out stockDrag);
-			bool? kept = null;
-			reserve.SetAfterAction(reset => kept = reset);
-			reserve.IconAction(stock, stockDrag);
+			Stockyard stockyard = OpenStockyard(host, 1);
+			Drag(Panel<StockPanel>(8), stockyard.e_ReservePanel);
 			Assert.True(host.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8)));
+			host.Settle();
 
-			Assert.False(kept);
-			Assert.Null(Served.Find(host.Server.State.List("user_footballer_stocks"), "id", 8));
+			Assert.Empty(Panels<StockPanel>());
+			Assert.Empty(host.Server.State.List("user_footballer_stocks"));
 			Assert.NotNull(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
 		}
 	}
 
-	// A full club house: with MAX_FOOTBALLER_STOCK footballers stored it takes no more, so a drop
-	// is handed back at once and nothing is sent.
+	// A full club house: with MAX_FOOTBALLER_STOCK footballers stored it takes no more, so a reserve
+	// dragged onto it stays in the club and nothing is sent.
 	[Fact]
 	public void AFullClubHouseTakesNoMoreFootballers()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			List<object> stocks = host.Server.State.List("user_footballer_stocks");
-			for (int i = 0; i < GameConstantDataManager.Get("MAX_FOOTBALLER_STOCK").intValue; i++)
+			host.LogIn(state =>
 			{
-				stocks.Add(new Dictionary<string, object> { { "id", 5000L + i }, { "footballer_type", 1L }, { "footballer_id", 1L }, { "level", 1L } });
-			}
-			ClubHousePanel clubHouse = ShowClubHouse(host);
-			bool? cancelled = null;
-			clubHouse.SetAfterAction(reset => cancelled = reset);
-			DragPanel drag;
-			PlayerPanel panel = ReservePanel(8, out drag);
+				GameHost.SeenEveryGuide(state);
+				for (int i = 0; i < 100; i++)
+				{
+					state.List("user_footballer_stocks").Add(new Dictionary<string, object> { { "id", 5000L + i }, { "footballer_type", 1L }, { "footballer_id", 1L }, { "level", 1L } });
+				}
+			});
+			Assert.Equal(100, GameConstantDataManager.Get("MAX_FOOTBALLER_STOCK").intValue);
+			ClubHousePanel clubHouse = OpenClubHouseMode(host);
 
 			Assert.False(clubHouse.mActionEnable);
-			clubHouse.IconAction(panel, drag);
+			Drag(Panel<PlayerPanel>(8), clubHouse);
 			host.Settle();
 
-			Assert.True(cancelled);
+			Assert.NotNull(Panel<PlayerPanel>(8));
 			Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8));
 			Assert.NotNull(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
 		}
 	}
 
-	// A starter dropped on the club house is refused with the deck notice that names his deck, and
-	// stays in the club (footballer 3 starts in the main deck).
+	// A reserve of the edited deck who plays in another deck (footballer 8 in the second deck's
+	// line-up): dropped on the club house he is refused with the deck notice that names that deck, and
+	// stays in the club.
 	[Fact]
-	public void AStarterIsNotSentToTheClubHouse()
+	public void AFootballerOfAnotherDeckIsNotSentToTheClubHouse()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			ClubHousePanel clubHouse = ShowClubHouse(host);
-			bool? cancelled = null;
-			clubHouse.SetAfterAction(reset => cancelled = reset);
-			DragPanel drag;
-			PlayerPanel panel = ReservePanel(3, out drag);
+			host.LogIn(state =>
+			{
+				GameHost.SeenEveryGuide(state);
+				Dictionary<string, object> deck = new Dictionary<string, object>((IDictionary<string, object>)Served.Find(state.List("user_teams"), "deck_num", 1));
+				deck["deck_num"] = 2L;
+				deck["deck_name"] = "Cup";
+				deck["main_deck_flag"] = 0L;
+				deck["user_footballer_id_bench1"] = 8L;
+				state.List("user_teams").Add(deck);
+			});
+			ClubHousePanel clubHouse = OpenClubHouseMode(host);
 
-			clubHouse.IconAction(panel, drag);
+			Drag(Panel<PlayerPanel>(8), clubHouse);
 			host.Settle();
 
-			Assert.True(cancelled);
-			Assert.Contains(UnityEngine.Object.FindObjectsOfType<BaseDialog>(), dialog => dialog.GetMessage() == "This footballer is in a deck: Main    ");
-			Assert.NotNull(Served.Find(host.Server.State.List("user_footballers"), "id", 3));
+			Assert.Equal("This footballer is in a deck: Cup    ", GameHost.DialogMessage());
+			Assert.NotNull(Panel<PlayerPanel>(8));
+			Assert.NotNull(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
 			Assert.Empty(host.Server.State.List("user_footballer_stocks"));
+		}
+	}
+
+	// The club house shows its stocks a page at a time (FOOTBALLER_STOCK_LIST_NUMBER, 20): of 23 stored
+	// the first page shows 20 and the next page the other 3; with the player list's saved filter on
+	// keepers, only the 2 keepers stored (pc footballer 1) are listed, on one page.
+	[Fact]
+	public void TheClubHouseListsItsStocksAPageAtATime()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state =>
+			{
+				GameHost.SeenEveryGuide(state);
+				for (int i = 0; i < 23; i++)
+				{
+					state.List("user_footballer_stocks").Add(new Dictionary<string, object> { { "id", 5000L + i }, { "footballer_type", 1L }, { "footballer_id", i < 2 ? 1L : 3L }, { "level", 1L } });
+				}
+			});
+			Stockyard stockyard = OpenStockyard(host, 20);
+			Assert.Equal(1, stockyard.ePageManager.MaxPage);
+			Assert.Contains(Panels<StockPanel>(), panel => panel.mPlayer.mNumberInTheClub == 5019);
+
+			stockyard.ePageManager.gameObject.SendMessage("OnClickNextPage");
+			Assert.True(host.RunUntil(() => Panels<StockPanel>().Count() == 3 && Panel<StockPanel>(5022) != null));
+
+			SaveDataManager.Data.m_PlayerSortSettingPlayerList.mDefault = false;
+			SaveDataManager.Data.m_PlayerSortSettingPlayerList.mKeeper = true;
+			host.Enter(SceneChanger.SceneName.TOP);
+			stockyard = OpenStockyard(host, 2);
+			Assert.Equal(0, stockyard.ePageManager.MaxPage);
+			Assert.NotNull(Panel<StockPanel>(5001));
+		}
+	}
+
+	// The club house screen's player-list tab leaves it for the player sell screen.
+	[Fact]
+	public void ThePlayerListTabOpensThePlayerSellScreen()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			Stockyard stockyard = OpenStockyard(host, 0);
+
+			stockyard.gameObject.SendMessage("OnValueChangePlayerList", true);
+
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.PLAYER_SELL_LIST && !SceneChanger.Instance.IsSceneChanging));
 		}
 	}
 }
