@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FormationMenu;
 using Served = LocalServer.PlayerState;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class FormationTests
