@@ -363,8 +363,9 @@ public static class SceneTable
 
 	// The stockyard (club house) scene: its page manager with its list, whose scroll view lists copies
 	// of the stock panel prefab (or, when it sells, of the sell panel prefab); the reserve panel the
-	// stocks are dragged onto (a drop target with the hand's events); its sell list; a drag proxy
-	// for each mode, the club house's carrying a stock's panel onto the reserve panel.
+	// stocks are dragged onto; its sell list, whose check window sells stocks (not club members); a
+	// drag proxy for each mode, the club house's a stock panel itself that carries a stock onto the
+	// reserve panel.
 	static void StockyardSceneFile(MonoBehaviour root)
 	{
 		StockyardScene scene = (StockyardScene)root;
@@ -413,6 +414,7 @@ public static class SceneTable
 		icon.gameObject.AddComponent<DragAndDrop>();
 	}
 
+	// The holder of a scene's prefabs: assets, inactive, so that only their copies show.
 	static Transform Assets(MonoBehaviour root)
 	{
 		GameObject assets = EngineHost.CreatePlaceholder("assets", root.transform);
