@@ -16,8 +16,8 @@ namespace LocalServer
 	/// ("reply=state" names another state key); a key the state lacks is null, which every
 	/// message reads as "none". Every reply also carries "status_code", "server_time", the "user"
 	/// block once the user exists, and "master_versions" for the tables a request names in its own
-	/// "master_versions" (the master check of GetCheckData). A path that is not in the table
-	/// answers a plain success with those common keys.
+	/// "master_versions" (the master check of GetCheckData). A path that is not in the table is
+	/// not found (Call answers null), as a server answers a path it does not know.
 	/// </summary>
 	internal sealed partial class Api
 	{
@@ -218,21 +218,24 @@ namespace LocalServer
 			};
 		}
 
-		/// <summary>The reply to one request of path (an ApiType [Url]).</summary>
+		/// <summary>The reply to one request of path (an ApiType [Url]); null for a path not in the table.</summary>
 		public Dictionary<string, object> Call(string path, IDictionary request)
 		{
 			Dictionary<string, object> reply = new Dictionary<string, object>();
 			StatusCode status = StatusCode.SUCCESS;
 			Route route;
-			m_routes.TryGetValue(path, out route);
+			if (!m_routes.TryGetValue(path, out route))
+			{
+				return null;
+			}
 
 			lock (State)
 			{
-				if (route != null && route.handler != null)
+				if (route.handler != null)
 				{
 					status = route.handler(request, reply);
 				}
-				if (status == StatusCode.SUCCESS && route != null)
+				if (status == StatusCode.SUCCESS)
 				{
 					foreach (string spec in route.keys)
 					{

@@ -223,7 +223,13 @@ namespace LocalServer
 				request = MiniJSON.Json.Deserialize(json) as IDictionary ?? request;
 			}
 
-			string reply = MiniJSON.Json.Serialize(m_api.Call(Uri.UnescapeDataString(path), request));
+			Dictionary<string, object> answer = m_api.Call(Uri.UnescapeDataString(path), request);
+			if (answer == null)
+			{
+				context.Response.StatusCode = 404;
+				return;
+			}
+			string reply = MiniJSON.Json.Serialize(answer);
 			byte[] bytes = Encoding.UTF8.GetBytes(reply);
 			context.Response.ContentType = "application/json; charset=utf-8";
 
