@@ -1645,6 +1645,11 @@ public class GameTotalDataManager : MonoBehaviour
 			//行動完了
 			m_setupState = SETUP_STATE.SUCCESS;
 
+			// The unpacked tables have been set up and their files deleted: no setup waits on them,
+			// so a later update takes the packs again (the non-pack path reads those files).
+			SaveDataManager.Data.first_packboot_saved = false;
+			SaveDataManager.Save ();
+
 			m_isSetuping = false;
 			progress.SetLoadingCircle( false, true );
 			progress.SetProgressActive(false);

@@ -12,7 +12,8 @@ using UnityEngine;
 /// save data is written for: public fields and [SerializeField] private fields are stored,
 /// properties, readonly and [NonSerialized] fields are not, and only values of serializable types
 /// (primitives, strings, enums, arrays and lists of them, [Serializable] classes and structs of the
-/// game) are written; a DateTime or a Dictionary is left out. Enums are written as numbers.
+/// game) are written; a DateTime or a Dictionary is left out. Enums are written as numbers, and a
+/// null string as an empty one (as the engine writes it).
 /// </summary>
 public static class JsonUtility
 {
@@ -86,7 +87,7 @@ public static class JsonUtility
 				}
 				FieldInfo target = field;
 				JsonPropertyInfo property = info.CreateJsonPropertyInfo(field.FieldType, field.Name);
-				property.Get = (obj) => target.GetValue(obj);
+				property.Get = (obj) => target.GetValue(obj) ?? (target.FieldType == typeof(string) ? string.Empty : null);
 				property.Set = (obj, value) => target.SetValue(obj, value);
 				info.Properties.Add(property);
 			}

@@ -41,15 +41,38 @@ namespace LocalServer
 				}
 			}
 			reply["master_versions"] = m_master.Versions(asked);
+			reply["web_view_urls"] = WebViewUrls();
 			return StatusCode.SUCCESS;
 		}
 
 		/// <summary>The versions of all tables and the one pack holding them.</summary>
 		private StatusCode GetMasterPacks(IDictionary request, Dictionary<string, object> reply)
 		{
+			m_master.PackServed = true;
 			reply["master_versions"] = m_master.Versions(null);
 			reply["packs"] = new List<object> { m_master.PackUrl };
+			reply["web_view_urls"] = WebViewUrls();
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The rows of the web_view_urls table, which these replies carry: the client keeps them
+		/// as that table (the pack's copy of it is not read), numbers as numbers.
+		/// </summary>
+		private List<object> WebViewUrls()
+		{
+			List<object> rows = new List<object>();
+			foreach (Dictionary<string, string> row in m_master.TableRows("web_view_urls"))
+			{
+				Dictionary<string, object> url = new Dictionary<string, object>();
+				foreach (KeyValuePair<string, string> cell in row)
+				{
+					long number;
+					url[cell.Key] = long.TryParse(cell.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out number) ? (object)number : cell.Value;
+				}
+				rows.Add(url);
+			}
+			return rows;
 		}
 
 		/// <summary>Until the client has created its user, login answers that there is none.</summary>
@@ -60,12 +83,53 @@ namespace LocalServer
 				return StatusCode.OWNER_NOT_FOUND;
 			}
 			State["session_id"] = Guid.NewGuid().ToString("N");
-			// The day's login bonuses come with its first login, then they are received.
+			// The day's login bonuses come with its first login, then they are received: the
+			// items of the bonus's day and of each special's day are given.
 			reply["login_bonuses"] = State["login_bonuses"];
 			reply["login_specials"] = State["login_specials"];
+			IDictionary bonuses = State["login_bonuses"] as IDictionary;
+			foreach (object day in PlayerState.ListOf(bonuses, "login_bonus_five_days") ?? new List<object>())
+			{
+				if (PlayerState.Long((IDictionary)day, "login_day") == PlayerState.Long(bonuses, "get_login_bonus_day"))
+				{
+					Award(PlayerState.ListOf((IDictionary)day, "login_bonus_items"));
+				}
+			}
+			foreach (object special in State["login_specials"] as List<object> ?? new List<object>())
+			{
+				Award(PlayerState.ListOf((IDictionary)special, "login_special_items"));
+			}
 			State["login_bonuses"] = null;
 			State["login_specials"] = null;
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Gives each {target_type, target_value, cnt} of a list: the items that stand for the
+		/// user's money, coins and medals add to those, any other item or footballer is given.
+		/// </summary>
+		private void Award(List<object> items)
+		{
+			string[] funds = { "GAME_POINT_ITEM_ID", "game_point", "FREE_MONEY_ITEM_ID", "free_money", "TOLL_MONEY_ITEM_ID", "toll_money", "MEDAL_ITEM_ID", "medal", "GUILD_POINT_ITEM_ID", "guild_point" };
+			foreach (object entry in items ?? new List<object>())
+			{
+				IDictionary item = (IDictionary)entry;
+				long targetType = PlayerState.Long(item, "target_type");
+				long targetValue = PlayerState.Long(item, "target_value");
+				int fund = 0;
+				while (fund < funds.Length && !(targetType == m_master.Constant("TARGET_TYPE_ITEM") && targetValue == m_master.Constant(funds[fund])))
+				{
+					fund += 2;
+				}
+				if (fund < funds.Length)
+				{
+					State.AddUser(funds[fund + 1], PlayerState.Long(item, "cnt"));
+				}
+				else
+				{
+					Give(targetType, targetValue, PlayerState.Long(item, "cnt"));
+				}
+			}
 		}
 
 		/// <summary>

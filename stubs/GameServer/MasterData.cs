@@ -29,10 +29,20 @@ namespace LocalServer
 		/// downloaded. The title asks for their versions and, when one differs from the copy it
 		/// holds, sets them up from files in its storage folder that nothing has downloaded at that
 		/// step; it expects the copies the app ships (and restores after clearing its tables) to
-		/// be current. The host ships this server's own files, so they are: they carry the version
-		/// the client gives a bundled table (SHIPPED_VERSION), and a pack leaves them as they are.
+		/// be current. The host ships this server's own files, so they are: until a pack is handed
+		/// out they carry the version the client gives a bundled table (SHIPPED_VERSION). From the
+		/// pack on they carry their own, so the device sets up and keeps the pack's copies as it
+		/// does the other tables' (a table it holds no file of makes every later boot download
+		/// the pack again).
 		/// </summary>
 		private static readonly string[] SHIPPED_TABLES = { "regions", "nationalities" };
+
+		/// <summary>
+		/// The table whose rows the version and pack replies carry ("web_view_urls"): the client
+		/// keeps them in its save data and no version of the table (SaveData.AfterSetup drops it),
+		/// so the table has none (0), which its check of versions then finds unchanged.
+		/// </summary>
+		private const string REPLY_TABLE = "web_view_urls";
 
 		/// <summary>The first bytes of an asset bundle file.</summary>
 		private const string BUNDLE_SIGNATURE = "UnityFS";
@@ -48,6 +58,9 @@ namespace LocalServer
 
 		/// <summary>URL of the one pack (the zip's name is the last part of it).</summary>
 		public string PackUrl { get; private set; }
+
+		/// <summary>Set once the pack has been handed out: the shipped tables report their own version.</summary>
+		public bool PackServed { get; set; }
 
 		public MasterData(string folder, string packRootUrl)
 		{
@@ -68,7 +81,7 @@ namespace LocalServer
 				string csv = File.Exists(path) ? File.ReadAllText(path) : Header(RowType(managerType));
 				csv = Pad(csv);
 				m_rows[table] = Rows(csv);
-				int version = Array.IndexOf(SHIPPED_TABLES, table) >= 0 ? SHIPPED_VERSION : Version(csv);
+				int version = table == REPLY_TABLE ? 0 : Version(csv);
 				packHash = Hash(packHash, table + version);
 
 				files[table + "_o0_r0_all"] = csv;
@@ -117,7 +130,7 @@ namespace LocalServer
 					list.Add(new Dictionary<string, object> {
 						{ "data_name", version["data_name"] },
 						{ "file_url", PackUrl },
-						{ "version", version["version"] },
+						{ "version", !PackServed && Array.IndexOf(SHIPPED_TABLES, version["data_name"]) >= 0 ? SHIPPED_VERSION : version["version"] },
 					});
 				}
 			}

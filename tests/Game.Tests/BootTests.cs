@@ -16,4 +16,37 @@ public class BootTests
 			Assert.Null(GameObject.Find("AppRoot"));
 		}
 	}
+
+	// News on the title: the news button asks for the master versions and opens the news page from
+	// the web view addresses they bring; closed, the title goes on to its start button.
+	[Fact]
+	public void TheTitlesNewsOpensThePageAndTheTitleGoesOn()
+	{
+		using (GameHost host = new GameHost())
+		{
+			TitleSteps.FirstBoot(host);
+			TitleSteps.Send("TITLE", "OnButtonClickNews");
+			WebViewDialog news = host.Dialog<WebViewDialog>();
+			Assert.Equal("News", news.e_TitleText.text);
+			TitleSteps.Send("DialogWebWindow(Clone)", "OnButtonClickClose");
+			Assert.True(host.RunUntil(() => news == null));
+
+			TitleSteps.Start();
+			Assert.True(host.RunUntil(() => GameObject.Find("e_AgreementWindow") != null));
+		}
+	}
+
+	// A request whose path the server does not know: the server answers that it has no such page,
+	// and the client takes the request as failed (a network error).
+	[Fact]
+	public void ARequestTheServerDoesNotKnowFails()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			Network.MessageSaveUserActiveDivision sent = host.Send(callback => new Network.MessageSaveUserActiveDivision(callback, NetworkManager.Instance.mOriginalDeviceID, 1));
+			Assert.False(sent.IsSuccess);
+			Assert.Equal(Network.StatusCode.CLIENT_NETWORK_ERROR_RECEIVE_END_WE, sent.Status);
+		}
+	}
 }

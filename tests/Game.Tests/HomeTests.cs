@@ -71,6 +71,40 @@ public class HomeTests
 		}
 	}
 
+	// TOP's event button opens the schedule page from the web view addresses; its upper button
+	// switches to the events page.
+	[Fact]
+	public void TheEventButtonOpensTheSchedulePage()
+	{
+		using (GameHost host = new GameHost())
+		{
+			ToTop(host);
+			TitleSteps.Send("TOP", "OnButtonClickEvent");
+			Assert.Equal("Schedule", host.Dialog<WebViewDialog>().e_TitleText.text);
+			TitleSteps.Send("DialogWebWindow(Clone)", "OnButtonClickUp");
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("DialogWebWindow(Clone)/e_TitleText") == "Events"));
+		}
+	}
+
+	// Back to the title (what TOP's back key asks, GameStateManager.GotoTitle on yes): the game
+	// ends, the return-to-title scene hands over to the title, and its start button logs in to TOP
+	// again.
+	[Fact]
+	public void BackToTheTitleAndInAgain()
+	{
+		using (GameHost host = new GameHost())
+		{
+			ToTop(host);
+			TitleSteps.Send("TOP", "confirmBackToTitle");
+			host.Press(host.WaitDialog("Back to the title?"), BaseDialog.Result.Yes);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TITLE));
+			Assert.False(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.TOP));
+
+			TitleSteps.Start(false);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+		}
+	}
+
 	// The attract demo: TOP left alone starts it (its start time is 0 in the scene).
 	[Fact]
 	public void TopLeftAloneStartsTheAttractDemo()

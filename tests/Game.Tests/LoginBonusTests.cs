@@ -4,7 +4,8 @@ using Xunit;
 
 public class LoginBonusTests
 {
-	// The day's bonus the server holds for the player: day 1 of five, two coaches (items.csv 301).
+	// The day's bonus the server holds for the player: day 1 of five, two coaches (items.csv 301) and
+	// five coins (the coin item, FREE_MONEY_ITEM_ID).
 	static Dictionary<string, object> DayOneBonus()
 	{
 		return new Dictionary<string, object> {
@@ -14,6 +15,7 @@ public class LoginBonusTests
 					{ "login_day", 1L },
 					{ "login_bonus_items", new List<object> {
 						new Dictionary<string, object> { { "target_type", 2L }, { "target_value", 301L }, { "cnt", 2L } },
+						new Dictionary<string, object> { { "target_type", 2L }, { "target_value", 9002L }, { "cnt", 5L } },
 					} },
 				},
 			} },
@@ -21,7 +23,7 @@ public class LoginBonusTests
 	}
 
 	// The first login of the day brings the bonus: the login bonus scene shows it, and a tap on
-	// the assistant's window goes on to TOP.
+	// the assistant's window goes on to TOP, whose header shows the coins it gave.
 	[Fact]
 	public void TheDaysFirstLoginShowsTheBonusThenTop()
 	{
@@ -42,6 +44,8 @@ public class LoginBonusTests
 				}
 				return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP;
 			}));
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_PointText") == "Coins 105"));
+			Assert.Equal(3L + 2L, LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", 301L), "cnt"));
 		}
 	}
 

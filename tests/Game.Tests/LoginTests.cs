@@ -25,7 +25,8 @@ public class LoginTests
 		}
 	}
 
-	// Declining the terms: nothing is saved on the server and the title waits again.
+	// Declining the terms: nothing is saved on the server and the title waits again; its next start
+	// logs the new user in and asks for the terms again, whose agreement is then saved.
 	[Fact]
 	public void DecliningTheTermsKeepsTheNewPlayerAtTheTitle()
 	{
@@ -39,6 +40,13 @@ public class LoginTests
 			host.RunUntil(() => ++frames > 100);
 			Assert.False(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.OPENING_DEMO_00));
 			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_CREATE_DUMMY_USER"), (long)host.Server.State.User["tutorial_status"]);
+			Assert.Equal(0L, host.Server.State["use_agreement"]);
+
+			TitleSteps.Start();
+			Assert.True(host.RunUntil(() => GameObject.Find("e_AgreementWindow") != null));
+			TitleSteps.Send("e_AgreementWindow", "OnButtonClickAgree");
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.OPENING_DEMO_00));
+			Assert.Equal(1L, host.Server.State["use_agreement"]);
 		}
 	}
 

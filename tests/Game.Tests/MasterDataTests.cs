@@ -50,6 +50,24 @@ public class MasterDataTests
 		}
 	}
 
+	// A later boot with the versions unchanged: the tables the first boot downloaded are read back
+	// from the device and the login sets none up, so no pack is downloaded.
+	[Fact]
+	public void ALaterBootWithUnchangedVersionsDownloadsNothing()
+	{
+		using (GameHost host = new GameHost())
+		{
+			TitleSteps.ExistingPlayerLogsIn(host);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			Assert.True(GameTotalDataManager.mInstance.IsSetupSuccess());
+			Program.Restart(host.Server);
+			TitleSteps.WaitForTitle(host);
+			TitleSteps.Start(false);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			Assert.False(GameTotalDataManager.mInstance.IsSetupSuccess());
+		}
+	}
+
 	// A pack the server does not have: the download fails and the title says so (22000), the
 	// tables are not set up.
 	[Fact]

@@ -85,11 +85,12 @@ static class TitleSteps
 
 	/// <summary>
 	/// The player as another device left it: signed up and through the tutorial (or at the step
-	/// named), English, in the United Kingdom, with a transfer password saved.
+	/// named), the terms agreed, English, in the United Kingdom, with a transfer password saved.
 	/// </summary>
 	public static void PlayerOnOldDevice(GameServer server, string tutorialStep = "TUTORIAL_STATUS_COMPLETE")
 	{
 		server.State.Registered = true;
+		server.State["use_agreement"] = 1L;
 		server.State["password"] = PASSWORD;
 		server.State.User["club_name"] = "Harbour United";
 		server.State.User["short_club_name"] = "Harbour";

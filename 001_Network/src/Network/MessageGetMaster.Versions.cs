@@ -24,6 +24,8 @@ namespace Network
 
 		/// <summary>
 		/// マスターデータとして返る WebView 用URLリスト ("web_view_urls"). null なら null.
+		/// A list that came is the table: its text is kept in the save data (SaveData.m_WebViewUrls),
+		/// where WebViewUrlDataManager.LocalSetup reads it, and the table is set up from it and saved.
 		/// </summary>
 		protected bool GetMasterDataVersionsInfo( IDictionary data )
 		{
@@ -33,6 +35,17 @@ namespace Network
 				return	false;
 			}
 			m_WebViewUrlsList	= urls;
+			if ( null != urls )
+			{
+				System.Text.StringBuilder	csv	= new System.Text.StringBuilder( WebViewUrlData.getCsvDataComment() );
+				foreach ( WebViewUrlData url in urls )
+				{
+					csv.Append( "\n" ).Append( url.getCsvData() );
+				}
+				SaveDataManager.Data.m_WebViewUrls	= csv.ToString();
+				WebViewUrlDataManager.GetInstance().LocalSetup();
+				WebViewUrlDataManager.GetInstance().Save();
+			}
 			return	true;
 		}
 
