@@ -140,7 +140,10 @@ public static class Program
 			else if (words[0] == "click")
 			{
 				Button[] buttons = target.GetComponents<Button>();
-				if (buttons.Length > 0) { buttons[0].onClick.Invoke(); } else { Console.WriteLine("no button on " + words[1]); }
+				Toggle toggle = target.GetComponent<Toggle>();
+				if (buttons.Length > 0) { buttons[0].onClick.Invoke(); }
+				else if (toggle != null) { toggle.OnPointerClick(null); }
+				else { Console.WriteLine("no button on " + words[1]); }
 			}
 			else if (words.Length > 3)
 			{
