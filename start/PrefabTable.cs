@@ -38,6 +38,8 @@ public static class PrefabTable
 		Script<EntireTraining>("Scene/EntireTraining/EntireTrainingManager"),
 		new Entry("Scene/Formation/CanvasFrontWindow/CanvasFrontWindow", CanvasFrontWindowPrefab),
 		Script<FormationMenu.RegulationWindow>("Common/MenuCommon/RegulationWindow"),
+		new Entry("Common/SnsConnect/SnsDeviceSelect", SnsDeviceSelectPrefab),
+		new Entry("Common/SnsConnect/SelectNode", SelectNodePrefab),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -161,5 +163,31 @@ public static class PrefabTable
 		{
 			buttons.eButtons[i] = EngineHost.CreatePlaceholder("eButtons[" + i + "]", buttons.transform).AddComponent<Button>();
 		}
+	}
+
+	// The account-link dialog (SNSSelect finds its parts by these names): its texts, the list its rows
+	// go in with their toggle group, and its close and OK buttons.
+	static void SnsDeviceSelectPrefab(GameObject prefab)
+	{
+		prefab.AddComponent<RectTransform>();
+		foreach (string text in new[] { "SnsTitleText", "SnsHelpText", "SnsScrollText" })
+		{
+			EngineHost.CreatePlaceholder(text, prefab.transform).AddComponent<Text>();
+		}
+		GameObject list = EngineHost.CreatePlaceholder("SelectGroup", prefab.transform);
+		list.AddComponent<ToggleGroup>();
+		EngineHost.CreatePlaceholder("Select_Content", list.transform).AddComponent<RectTransform>();
+		EngineHost.CreatePlaceholder("SnsCloseBtn", prefab.transform).AddComponent<Button>();
+		EngineHost.CreatePlaceholder("SnsOKButton", prefab.transform).AddComponent<Button>();
+	}
+
+	// A row of the account-link dialog: its label and its toggle with the choice's icon.
+	static void SelectNodePrefab(GameObject prefab)
+	{
+		prefab.AddComponent<RectTransform>();
+		GameObject toggle = EngineHost.CreatePlaceholder("ToggleSelect", prefab.transform);
+		toggle.AddComponent<Toggle>();
+		EngineHost.CreatePlaceholder("Label", toggle.transform).AddComponent<Text>();
+		EngineHost.CreatePlaceholder("SelectIcon", toggle.transform).AddComponent<Image>();
 	}
 }

@@ -101,12 +101,10 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene)),
 	};
 
-	// The title scene: the account-link dialog waits inactive until the device-change button opens it;
-	// the language window holds the language buttons' script.
+	// The title scene: the language window holds the language buttons' script.
 	static void TitleSceneFile(MonoBehaviour root)
 	{
 		TitleScene title = (TitleScene)root;
-		title.e_SNSDeviceSelect.gameObject.SetActive(false);
 		title.e_Language.AddComponent<LanguageWindow>();
 	}
 

@@ -45,6 +45,19 @@ public class PassSetting : MonoBehaviour
 		BackButtonManager.Instance.AddList(gameObject);
 	}
 
+	/// <summary>
+	/// On the title there is no club on this device to set a password for: the password choice
+	/// moves a club here, and the title's transfer view takes its ID and password.
+	/// </summary>
+	void Start()
+	{
+		if (SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TITLE && GameStateManager.Instance.mTitleScene != null)
+		{
+			GameStateManager.Instance.mTitleScene.GetComponent<TitleScene>().devicePasswordChange();
+			Destroy(gameObject);
+		}
+	}
+
 	void OnDisable()
 	{
 		BackButtonManager.Instance.DeleteList(gameObject);

@@ -92,7 +92,7 @@ public class TitleScene : SceneBase
 	public GameObject e_DivisionObj;
 
 	[Space(10)]
-	public SNSSelect e_SNSDeviceSelect;
+	public SNSDeviceSelect e_SNSDeviceSelect;
 	/// <summary>
 	/// シーンの状態
 	/// </summary>

@@ -76,4 +76,18 @@ public class LoginTests
 			Assert.Null(host.Server.State["uuid"]);
 		}
 	}
+
+	// Device transfer with the player's id and a wrong password: the server refuses it and the
+	// window says so (this branch shows the text as it is); the club stays on the old device.
+	[Fact]
+	public void TransferWithAWrongPasswordIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			TitleSteps.PlayerOnOldDevice(host.Server);
+			TitleSteps.TransferTo(host, host.Server.State.User["invitation_id"].ToString(), "Wrong1");
+			Assert.Equal("The ID or the password is not right. ({0})", GameHost.DialogMessage());
+			Assert.Null(host.Server.State["uuid"]);
+		}
+	}
 }

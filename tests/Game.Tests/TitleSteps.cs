@@ -21,6 +21,13 @@ static class TitleSteps
 		Assert.True(Program.Command("send " + target + " " + method + (arg != null ? " " + arg : "")));
 	}
 
+	/// <summary>A tap on the button (or toggle) on target: the start's click, then one frame.</summary>
+	public static void Click(string target)
+	{
+		Assert.NotNull(GameObject.Find(target));
+		Assert.True(Program.Command("click " + target));
+	}
+
 	/// <summary>The user types into the input field on target.</summary>
 	public static void Type(string target, string text)
 	{
@@ -102,13 +109,17 @@ static class TitleSteps
 	}
 
 	/// <summary>
-	/// First boot on this device, then the device transfer of the title (the account-link window's
-	/// password choice): the old device's invitation id and password.
+	/// First boot on this device, then the device transfer of the title: its device-change button,
+	/// the account-link window's password choice, then the old device's invitation id and password.
 	/// </summary>
 	public static void TransferTo(GameHost host, string invitationId, string password)
 	{
 		FirstBoot(host);
-		Send("TITLE", "devicePasswordChange");
+		Send("TITLE", "OnButtonClickDeviceChange");
+		Assert.True(host.RunUntil(() => GameObject.Find("SnsDeviceSelect(Clone)0/ToggleSelect") != null));
+		Click("SnsDeviceSelect(Clone)0/ToggleSelect");
+		Click("SnsOKButton");
+		Assert.True(host.RunUntil(() => GameObject.Find("e_LoginDeviceChangeView") != null));
 		Type("eInputFieldId", invitationId);
 		Type("eInputFieldPass", password);
 		Send("e_LoginDeviceChangeView", "OnInputEndCheck");
