@@ -27,20 +27,24 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>The versions of the tables named in "data_names", or of all tables.</summary>
+		/// <summary>
+		/// The master check of the tables named in "data_names": those whose version differs from
+		/// the one the device holds (null when none does); without names, the versions of all tables.
+		/// </summary>
 		private StatusCode GetMasterVersions(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> names = PlayerState.ListOf(request, "data_names");
-			List<string> asked = null;
+			reply["master_versions"] = m_master.Versions(null);
 			if (names != null)
 			{
-				asked = new List<string>();
+				Dictionary<string, long> held = new Dictionary<string, long>();
 				foreach (object name in names)
 				{
-					asked.Add(Convert.ToString(name, CultureInfo.InvariantCulture));
+					string table = Convert.ToString(name, CultureInfo.InvariantCulture);
+					held[table] = m_master.Held(table);
 				}
+				reply["master_versions"] = m_master.Changed(held);
 			}
-			reply["master_versions"] = m_master.Versions(asked);
 			reply["web_view_urls"] = WebViewUrls();
 			return StatusCode.SUCCESS;
 		}

@@ -15,8 +15,9 @@ namespace LocalServer
 	/// A reply key is filled by the handler or else taken from the state key of the same name
 	/// ("reply=state" names another state key); a key the state lacks is null, which every
 	/// message reads as "none". Every reply also carries "status_code", "server_time", the "user"
-	/// block once the user exists, and "master_versions" for the tables a request names in its own
-	/// "master_versions" (the master check of GetCheckData). A path that is not in the table is
+	/// block once the user exists, and "master_versions" for a request that names tables with the
+	/// versions it holds in its own "master_versions" (the master check of GetCheckData): the
+	/// tables whose version differs, null when none does. A path that is not in the table is
 	/// not found (Call answers null), as a server answers a path it does not know.
 	/// </summary>
 	internal sealed partial class Api
@@ -257,16 +258,16 @@ namespace LocalServer
 				List<object> asked = PlayerState.ListOf(request, "master_versions");
 				if (asked != null && !reply.ContainsKey("master_versions"))
 				{
-					List<string> names = new List<string>();
+					Dictionary<string, long> held = new Dictionary<string, long>();
 					foreach (object entry in asked)
 					{
 						IDictionary version = entry as IDictionary;
 						if (version != null && version["data_name"] is string)
 						{
-							names.Add((string)version["data_name"]);
+							held[(string)version["data_name"]] = PlayerState.Long(version, "version");
 						}
 					}
-					reply["master_versions"] = m_master.Versions(names);
+					reply["master_versions"] = m_master.Changed(held);
 				}
 			}
 			return reply;

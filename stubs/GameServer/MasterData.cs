@@ -137,6 +137,41 @@ namespace LocalServer
 			return list;
 		}
 
+		/// <summary>
+		/// The version entries of the tables in held (table → the version the device holds) whose
+		/// version differs from it, or null when none does: what a master check lists to update.
+		/// </summary>
+		public List<object> Changed(IDictionary<string, long> held)
+		{
+			List<object> changed = new List<object>();
+			foreach (object entry in Versions(held.Keys))
+			{
+				Dictionary<string, object> version = (Dictionary<string, object>)entry;
+				if (Convert.ToInt64(version["version"], CultureInfo.InvariantCulture) != held[(string)version["data_name"]])
+				{
+					changed.Add(version);
+				}
+			}
+			return changed.Count > 0 ? changed : null;
+		}
+
+		/// <summary>
+		/// The version of a table that the device holds, as this server knows it: the app's bundled
+		/// copy (SHIPPED_VERSION, the client's version of a bundled table) until the pack is handed
+		/// out, the pack's since.
+		/// </summary>
+		public long Held(string table)
+		{
+			foreach (Dictionary<string, object> version in m_versions)
+			{
+				if (PackServed && (string)version["data_name"] == table)
+				{
+					return Convert.ToInt64(version["version"], CultureInfo.InvariantCulture);
+				}
+			}
+			return SHIPPED_VERSION;
+		}
+
 		/// <summary>The row of table whose column equals value, or null.</summary>
 		public Dictionary<string, string> Row(string table, string column, string value)
 		{
