@@ -11,6 +11,19 @@ public class HomeTests
 		Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") != null));
 	}
 
+	// The player taps the assistant's guide until it has closed (each tap shows the whole page,
+	// then turns it, then closes the guide).
+	public static void TapUntilClosed(GameHost host)
+	{
+		int frame = 0;
+		Assert.True(host.RunUntil(() =>
+		{
+			if (GameObject.Find("DialogSecretary(Clone)") == null) { return true; }
+			if (++frame % 10 == 0) { TitleSteps.Send("DialogSecretary(Clone)", "Close"); }
+			return false;
+		}, 20));
+	}
+
 	// Point regeneration: a match point short of the club level's 11, due back in 2 seconds; the
 	// header shows it come back.
 	[Fact]
@@ -102,6 +115,33 @@ public class HomeTests
 
 			TitleSteps.Start(false);
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+		}
+	}
+
+	// A screen's first-visit guide: the present box's opens with its text the first time only, and
+	// a later login does not bring it back.
+	[Fact]
+	public void AScreensGuideOpensOnce()
+	{
+		using (GameHost host = new GameHost())
+		{
+			ToTop(host);
+			TitleSteps.Send("TOP", "OnButtonClickBox");
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.USER_BOX));
+			SecretaryManager guide = host.Dialog<SecretaryManager>(s => s.mIsDialog);
+			Assert.True(host.RunUntil(() => guide.eText.text == "This is your present box. Tap a present to receive it."));
+			TapUntilClosed(host);
+
+			Program.Restart(host.Server);
+			TitleSteps.WaitForTitle(host);
+			TitleSteps.Start(false);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") != null));
+			TitleSteps.Frames(host, 30);
+			TitleSteps.Send("TOP", "OnButtonClickBox");
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.USER_BOX));
+			TitleSteps.Frames(host, 30);
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<SecretaryManager>(), s => s.mIsDialog);
 		}
 	}
 

@@ -44,6 +44,33 @@ public class OpeningTests
 		}
 	}
 
+	// The tutorial from TOP: after the sign-up TOP's guide tells the new player to scout; once it
+	// is read, the footer's scout leads to the scout screen, whose own guide opens once.
+	[Fact]
+	public void TheNewPlayersTutorialLeadsFromTopToTheScout()
+	{
+		using (GameHost host = new GameHost())
+		{
+			FillTheForm(host, "Riverside FC");
+			TitleSteps.Send("OpeningDemo06", "OnButtonYes");
+			TitleSteps.Frames(host);
+			TitleSteps.Send("OPENING_DEMO_05", "OnClickSkip");
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") == "Riverside FC"));
+			SecretaryManager guide = host.Dialog<SecretaryManager>(s => s.mIsDialog);
+			Assert.True(host.RunUntil(() => guide.eText.text == "Welcome, manager. I am your assistant."));
+			HomeTests.TapUntilClosed(host);
+
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.SCOUT);
+			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.SCOUT + "]/animCtrl", "OnAnimationFinish");
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickScout", (int)MenuCommon.SUBMENU_SCOUT_PANELS.GACHA);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.SCOUT));
+			guide = host.Dialog<SecretaryManager>(s => s.mIsDialog);
+			Assert.True(host.RunUntil(() => guide.eText.text == "This is the scout. Tap a scout to see who it brings."));
+			TitleSteps.Frames(host, 30);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<SecretaryManager>(), s => s.mIsDialog);
+		}
+	}
+
 	// A blank club name (spaces only): the form refuses it before anything is sent.
 	[Fact]
 	public void ABlankClubNameIsRefused()

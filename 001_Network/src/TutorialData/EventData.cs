@@ -63,14 +63,19 @@ namespace TutorialData
 			return (m_FirstFlag & (1L << index)) != 0;
 		}
 
+		/// <summary>
+		/// Records that the guide was shown, and keeps it in the device's save data at once (the
+		/// server has it with the next save of the progress), so the guide opens only once.
+		/// </summary>
 		public void SetFirstFlag(string label)
 		{
 			int index = Array.IndexOf(Define.FirstFlagLabel, label);
-			if (index < 0)
+			if (index < 0 || (m_FirstFlag & (1L << index)) != 0)
 			{
 				return;
 			}
 			m_FirstFlag |= (1L << index);
+			SaveDataManager.Save();
 		}
 
 		//***** サーバーとの送受信 *****//
@@ -83,9 +88,14 @@ namespace TutorialData
 			m_EventId = tutorial_status;
 		}
 
+		/// <summary>
+		/// Adds the guides the server has recorded (game_status) to those shown on this device: a
+		/// guide shown here reaches the server only with the next save of the progress, so the
+		/// server's flags never take back one shown here.
+		/// </summary>
 		public void ReceiveFirstFlagData(long game_status)
 		{
-			m_FirstFlag = game_status;
+			m_FirstFlag |= game_status;
 		}
 
 		/// <summary>
