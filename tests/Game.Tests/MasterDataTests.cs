@@ -68,6 +68,32 @@ public class MasterDataTests
 		}
 	}
 
+	// The title's re-download: the tables kept on the device are cleared, so the next start
+	// downloads and sets them up again.
+	[Fact]
+	public void TheTitlesReDownloadTakesThePackAgain()
+	{
+		using (GameHost host = new GameHost())
+		{
+			TitleSteps.ExistingPlayerLogsIn(host);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			Program.Restart(host.Server);
+			TitleSteps.WaitForTitle(host);
+			TitleSteps.Send("TITLE", "OnButtonClickReDownLoad");
+			host.Press(host.WaitDialog("Download the game data again?"), BaseDialog.Result.Yes);
+			host.WaitDialog("Choose the picture quality.");
+			TitleSteps.Send("DialogBase(Clone)", "OnButtonClickLeft");
+			host.Press(host.WaitDialog("The game data will be downloaded at the next start."), BaseDialog.Result.Ok);
+			Assert.False(PcFootballerDataManager.Instance.FileExists());
+
+			TitleSteps.WaitForTitle(host);
+			TitleSteps.Start(false);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			Assert.True(GameTotalDataManager.mInstance.IsSetupSuccess());
+			Assert.True(PcFootballerDataManager.Instance.FileExists());
+		}
+	}
+
 	// A pack the server does not have: the download fails and the title says so (22000), the
 	// tables are not set up.
 	[Fact]

@@ -38,13 +38,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Folder where the master data packs are downloaded and unpacked, with a trailing
-		/// separator. It is kept apart from the save file because the pack setup reads and deletes
-		/// every file in it. The folder is made if it is missing, as the pack setup lists it.
+		/// Folder where the master data packs are downloaded and unpacked and the tables are saved,
+		/// with a trailing separator: the save folder, whose files the title's re-download clears
+		/// (TitleScene.dlDataClear), so the tables are downloaded again. The folder is made if it is
+		/// missing, as the pack setup lists it.
 		/// </summary>
 		public static string aov()
 		{
-			string folder = Path.Combine(Application.persistentDataPath, "master");
+			string folder = Application.persistentDataPath;
 			Directory.CreateDirectory(folder);
 			return folder + Path.DirectorySeparatorChar;
 		}
