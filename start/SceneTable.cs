@@ -124,18 +124,17 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_02_01, typeof(ScoutDirectorPartCScene), ScoutDirectorPartCSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene)),
 		new Entry(SceneChanger.SceneName.ADVERTISE_2D, typeof(Advertise2DScene)),
+		new Entry(SceneChanger.SceneName.RETURN_TO_TITLE, typeof(ReturnToTitleScene)),
 		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene), UnionSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_TOP_MENU, typeof(UnionCup.GuildCupTopMenuScene), GuildCupTopMenuSceneFile),
 		new Entry(SceneChanger.SceneName.UNION_CUP_USER_MENU, typeof(UnionCup.UnionCupUserMenu)),
 		new Entry(SceneChanger.SceneName.EXCHANGE_TICKETS, typeof(ExchangeTicketsScene), ExchangeTicketsSceneFile),
 	};
 
-	// The title scene: the account-link dialog waits inactive until the device-change button opens it;
-	// the language window holds the language buttons' script.
+	// The title scene: the language window holds the language buttons' script.
 	static void TitleSceneFile(MonoBehaviour root)
 	{
 		TitleScene title = (TitleScene)root;
-		title.e_SNSDeviceSelect.gameObject.SetActive(false);
 		title.e_Language.AddComponent<LanguageWindow>();
 	}
 

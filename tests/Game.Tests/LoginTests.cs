@@ -25,7 +25,8 @@ public class LoginTests
 		}
 	}
 
-	// Declining the terms: nothing is saved on the server and the title waits again.
+	// Declining the terms: nothing is saved on the server and the title waits again; its next start
+	// logs the new user in and asks for the terms again, whose agreement is then saved.
 	[Fact]
 	public void DecliningTheTermsKeepsTheNewPlayerAtTheTitle()
 	{
@@ -39,6 +40,13 @@ public class LoginTests
 			host.RunUntil(() => ++frames > 100);
 			Assert.False(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.OPENING_DEMO_00));
 			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_CREATE_DUMMY_USER"), (long)host.Server.State.User["tutorial_status"]);
+			Assert.Equal(0L, host.Server.State["use_agreement"]);
+
+			TitleSteps.Start();
+			Assert.True(host.RunUntil(() => GameObject.Find("e_AgreementWindow") != null));
+			TitleSteps.Send("e_AgreementWindow", "OnButtonClickAgree");
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.OPENING_DEMO_00));
+			Assert.Equal(1L, host.Server.State["use_agreement"]);
 		}
 	}
 
@@ -65,6 +73,20 @@ public class LoginTests
 			TitleSteps.PlayerOnOldDevice(host.Server);
 			TitleSteps.TransferTo(host, "999", TitleSteps.PASSWORD);
 			Assert.Equal("The ID or the password is not right. (" + (int)Network.StatusCode.OWNER_NOT_FOUND + ")", GameHost.DialogMessage());
+			Assert.Null(host.Server.State["uuid"]);
+		}
+	}
+
+	// Device transfer with the player's id and a wrong password: the server refuses it and the
+	// window says so (this branch shows the text as it is); the club stays on the old device.
+	[Fact]
+	public void TransferWithAWrongPasswordIsRefused()
+	{
+		using (GameHost host = new GameHost())
+		{
+			TitleSteps.PlayerOnOldDevice(host.Server);
+			TitleSteps.TransferTo(host, host.Server.State.User["invitation_id"].ToString(), "Wrong1");
+			Assert.Equal("The ID or the password is not right. ({0})", GameHost.DialogMessage());
 			Assert.Null(host.Server.State["uuid"]);
 		}
 	}
