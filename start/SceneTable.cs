@@ -476,7 +476,10 @@ public static class SceneTable
 
 	static void CutSceneObject(MonoBehaviour root, Type script)
 	{
-		CutScene cut = (CutScene)EngineHost.CreatePlaceholder("CutScene", root.transform).AddComponent(script);
+		GameObject holder = new GameObject("CutScene");
+		holder.transform.SetParent(root.transform, false);
+		CutScene cut = (CutScene)holder.AddComponent(script);
+		EngineHost.WireParts(cut);
 		foreach (Component part in new Component[] { cut.gameMaster, cut.theResult, cut.team, cut.playerTeam, cut.opposingTeam, cut.player })
 		{
 			UnityEngine.Object.DestroyImmediate(part.gameObject);

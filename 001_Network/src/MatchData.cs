@@ -291,18 +291,24 @@ public static class MatchData
 	}
 
 	/// <summary>
-	/// チュートリアルの試合か
+	/// 試合がチュートリアルシーンの中か: the match is shown in its scenes (the cut scenes 45 - 81, which
+	/// CutScene.sceneChange calls tutorial scenes), so its end leaves them for the match screen or, before
+	/// the sign-up, for the opening's demo.
 	/// </summary>
 	public static bool IsTutorial()
 	{
-		return GameStateManager.mGameMode == GameStateManager.GameMode.Opening;
+		return !CutScene.mChangeOutOfGame;
 	}
 
 	/// <summary>
-	/// チュートリアルの試合を終える (試合のモードを戻す)
+	/// チュートリアルの試合を終える: the opening's match gives the game back (mode Top); a mode's match
+	/// keeps its mode for the result screen.
 	/// </summary>
 	public static void FinishTutorial()
 	{
-		GameStateManager.mGameMode = GameStateManager.GameMode.Top;
+		if (GameStateManager.mGameMode == GameStateManager.GameMode.Opening)
+		{
+			GameStateManager.mGameMode = GameStateManager.GameMode.Top;
+		}
 	}
 }
