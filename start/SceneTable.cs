@@ -100,7 +100,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_04, typeof(OpeningDemo04Scene)),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_05, typeof(OpeningDemo05Scene), OpeningDemo05SceneFile),
 		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_CONTROLLER, typeof(ChampionshipController)),
-		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene)),
+		new Entry(SceneChanger.SceneName.CHAMPIONSHIP_00, typeof(Championship_00_Scene), Championship00SceneFile),
 		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene), LoginBonusSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene)),
@@ -217,8 +217,8 @@ public static class SceneTable
 	}
 
 	// The rental scene: its windows, one a RentalPlayer.WINDOW, inactive until one is opened; the union's
-	// helper window with its row prefab (inactive), whose texts are the club, its footballer and the mark
-	// of a chosen helper.
+	// and the friends' helper windows, each with its row prefab (inactive), whose texts are the club, its
+	// footballer and the mark of a chosen helper.
 	static void RentalPlayerSceneFile(MonoBehaviour root)
 	{
 		RentalPlayer rental = (RentalPlayer)root;
@@ -229,11 +229,18 @@ public static class SceneTable
 			rental.eWindow[i].SetActive(false);
 		}
 		RentalPlayerSetting.GuildHelperWindow guild = rental.eWindow[(int)RentalPlayer.WINDOW.GUILD].AddComponent<RentalPlayerSetting.GuildHelperWindow>();
+		HelperRow(guild.ePanelPrefab);
+		RentalPlayerSetting.FriendHelperWindow friend = rental.eWindow[(int)RentalPlayer.WINDOW.FRIEND].AddComponent<RentalPlayerSetting.FriendHelperWindow>();
+		HelperRow(friend.ePanelPrefab);
+	}
+
+	static void HelperRow(GameObject prefab)
+	{
 		foreach (string text in new[] { "eClubNameText", "eFootballerNameText", "eSelectText" })
 		{
-			EngineHost.CreatePlaceholder(text, guild.ePanelPrefab.transform).AddComponent<Text>();
+			EngineHost.CreatePlaceholder(text, prefab.transform).AddComponent<Text>();
 		}
-		guild.ePanelPrefab.SetActive(false);
+		prefab.SetActive(false);
 	}
 
 	// The coaching scene: its three canvases (found by name; their parts are placeholders).
@@ -438,11 +445,12 @@ public static class SceneTable
 	// with its parts and its 21 texts (the code indexes them); the stats window is the stats screen's
 	// object (e_cupObjAll[16]), hidden until a match's stats show, as the current ranking (13) and the
 	// match list (8) are their screens' objects; the phase guide's tap cursor waits hidden until the
-	// guide shows it.
+	// guide shows it, the white flash over a cup's last rank until that rank shows.
 	static void CupSceneFile(MonoBehaviour root)
 	{
 		CupScene cup = (CupScene)root;
 		cup.e_tutorialPhaseTapCorsor.SetActive(false);
+		EngineHost.CreatePlaceholder("WhiteFlash", cup.transform).SetActive(false);
 		cup.e_statsWindowManager.gameObject.SetActive(false);
 		cup.e_cupObjAll[16].baseObj = cup.e_statsWindowManager.gameObject;
 		cup.e_cupObjAll[13].baseObj = cup.e_nowRanking.gameObject;
@@ -493,12 +501,30 @@ public static class SceneTable
 		EngineHost.CreatePlaceholder("Result_Win", root.transform).AddComponent<Result_Win>();
 	}
 
+	// The ceremony scene: its players on the podium, one a position of the ceremony's line-up (the
+	// controller's ePositions: the keeper and ten field players), and a medal for each.
+	static void Championship00SceneFile(MonoBehaviour root)
+	{
+		Championship_00_Scene ceremony = (Championship_00_Scene)root;
+		ceremony.ePlayers = new AdvertisePlayerSetting[11];
+		ceremony.eMedal = new GameObject[ceremony.ePlayers.Length];
+		for (int i = 0; i < ceremony.ePlayers.Length; i++)
+		{
+			ceremony.ePlayers[i] = EngineHost.CreatePlaceholder("ePlayers[" + i + "]", root.transform).AddComponent<AdvertisePlayerSetting>();
+			ceremony.eMedal[i] = EngineHost.CreatePlaceholder("eMedal[" + i + "]", root.transform);
+		}
+	}
+
 	// The match scene: the result window is a part of the result screen (eResult), which waits hidden
-	// until a played match's result shows.
+	// until a played match's result shows; its union score window's parts, its counters with their texts.
 	static void MatchSceneFile(MonoBehaviour root)
 	{
 		MatchScene match = (MatchScene)root;
 		match.eResult.SetActive(false);
 		match.e_ResultWindowManager.transform.SetParent(match.eResult.transform, false);
+		UnionScoreResultWindow union = match.e_ResultWindowManager.e_UnionScoreWindow;
+		EngineHost.WireParts(union);
+		EngineHost.WireParts(union.e_ScoreEffect);
+		EngineHost.WireParts(union.e_TotalScoreEffect);
 	}
 }

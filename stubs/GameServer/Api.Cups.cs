@@ -144,6 +144,32 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// The friends' helpers of a cup match: in manual mode the helpers the user chose
+		/// (cup_helper_user_id_1..5), else all of them.
+		/// </summary>
+		private StatusCode CupHelpers(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (StateLong("manual_mode") == 1)
+			{
+				reply["helpers"] = State.List("helpers").FindAll(helper => Chosen(PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id"), "cup_helper_user_id_"));
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>True when the user is one of the five chosen under the prefix (..._1 to ..._5).</summary>
+		private bool Chosen(long userId, string prefix)
+		{
+			for (int i = 1; i <= 5; i++)
+			{
+				if (userId != 0 && StateLong(prefix + i.ToString(CultureInfo.InvariantCulture)) == userId)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
 		/// <summary>The stats of the user's matches ("cup_stats") in the cup of the request; none is CUP_NOT_STATS.</summary>
 		private StatusCode UserCupStats(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -339,15 +365,26 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>A match against the open raid: its win count goes up.</summary>
+		/// <summary>
+		/// A match against the open raid, finished under its transaction key: a win (the scores its
+		/// provisional save kept) counts in the raid's wins; a match never saved is TRANSACTION_NOT_FOUND.
+		/// </summary>
 		private StatusCode SaveCareerRaidMatch(IDictionary request, Dictionary<string, object> reply)
 		{
 			if (OpenRaid(PlayerState.Long(request, "career_raid_id")) == null)
 			{
 				return StatusCode.CAREER_RAID_EXPIRED;
 			}
+			IDictionary match = MatchRecord(request["transaction_key"] as string);
+			if (match == null)
+			{
+				return StatusCode.TRANSACTION_NOT_FOUND;
+			}
 			IDictionary raid = (IDictionary)State["challenge_raid"];
-			raid["win"] = PlayerState.Long(raid, "win") + 1;
+			if (PlayerState.Long(match, "goals") > PlayerState.Long(match, "conti"))
+			{
+				raid["win"] = PlayerState.Long(raid, "win") + 1;
+			}
 			reply["result_drop_items"] = null;
 			reply["opponent_point"] = 0L;
 			reply["new_footballers"] = null;
@@ -547,20 +584,7 @@ namespace LocalServer
 			{
 				return StatusCode.SUCCESS;
 			}
-			List<object> chosen = new List<object>();
-			foreach (object helper in State.List("guild_helpers"))
-			{
-				long userId = PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id");
-				for (int i = 1; i <= 5; i++)
-				{
-					if (userId != 0 && StateLong("guild_cup_helper_user_id_" + i.ToString(CultureInfo.InvariantCulture)) == userId)
-					{
-						chosen.Add(helper);
-						break;
-					}
-				}
-			}
-			reply["helpers"] = chosen;
+			reply["helpers"] = State.List("guild_helpers").FindAll(helper => Chosen(PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id"), "guild_cup_helper_user_id_"));
 			return StatusCode.SUCCESS;
 		}
 

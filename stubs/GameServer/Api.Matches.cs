@@ -1,5 +1,7 @@
 // Stand-in of the game's server: the requests of a match, from its opponent to its start (after
-// the first half is worked out) and its save (after the second). It is not the real server.
+// the first half is worked out) and its save (after the second), each match under the transaction key
+// its opponent or start gave it ("match_records": the key's submitted scores). It is not the real
+// server.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -82,6 +84,173 @@ namespace LocalServer
 			result[number + "goal_diff"] = PlayerState.Long(result, number + "goal_diff") + scored - conceded;
 			reply["cup_result"] = result;
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A cup match's start ("ct_id": the cup type, "guest_c_squad_id": its schedule, "e_squad_id":
+		/// the phase, as the client names them): the phase's match_point_cost is taken from the user's
+		/// match points; too few is NOT_ENOUGH_MATCH_POINT.
+		/// </summary>
+		private StatusCode StartCupMatch(IDictionary request, Dictionary<string, object> reply)
+		{
+			long cupType = PlayerState.Long(request, "ct_id");
+			IDictionary result = CupResult(cupType, PlayerState.Long(request, "guest_c_squad_id"));
+			long phase = PlayerState.Long(request, "e_squad_id");
+			if (result == null || phase != PlayerState.Long(result, "target_phase_id"))
+			{
+				return StatusCode.CUP_USER_NOT_JOINED;
+			}
+			long cost = Number(m_master.Row(PhaseTable(cupType), "id", phase.ToString(CultureInfo.InvariantCulture)), "match_point_cost");
+			return State.AddUser("match_point", -cost) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_MATCH_POINT;
+		}
+
+		/// <summary>A friendly match's start: its transaction key, open until the match is saved.</summary>
+		private StatusCode StartFriendMatch(IDictionary request, Dictionary<string, object> reply)
+		{
+			string key = Guid.NewGuid().ToString("N");
+			MatchRecords()[key] = null;
+			reply["transaction_key"] = key;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A friendly match worked out to its end ("result_team_name": its transaction key, "skill_id"
+		/// and "right_side": the user's and the friend's scores, as the client names them): the scores
+		/// are kept under the key; a key never given is TRANSACTION_NOT_FOUND, one already saved
+		/// TRANSACTION_ALREADY_COMMITTED.
+		/// </summary>
+		private StatusCode SaveFriendMatch(IDictionary request, Dictionary<string, object> reply)
+		{
+			string key = request["result_team_name"] as string;
+			IDictionary records = MatchRecords();
+			if (key == null || !records.Contains(key))
+			{
+				return StatusCode.TRANSACTION_NOT_FOUND;
+			}
+			if (records[key] != null)
+			{
+				return StatusCode.TRANSACTION_ALREADY_COMMITTED;
+			}
+			Record(key, PlayerState.Long(request, "skill_id"), PlayerState.Long(request, "right_side"));
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The provisional save of a league or raid match worked out to its end ("id": the transaction
+		/// key of its opponent, "goals" and "conti": the user's and the opponent's scores): the scores
+		/// are kept under the key until the result screen's save finishes the match.
+		/// </summary>
+		private StatusCode SaveDummyMatch(IDictionary request, Dictionary<string, object> reply)
+		{
+			string key = request["id"] as string;
+			if (key == null)
+			{
+				return StatusCode.TRANSACTION_NOT_FOUND;
+			}
+			Record(key, PlayerState.Long(request, "goals"), PlayerState.Long(request, "conti"));
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A union cup match worked out to its end ("left_side": the cup's day, "skill_id" and
+		/// "right_side": the user's and the opponent's scores, as the client names them): the day's next
+		/// match earns UNION_WIN_POINT, with the bonus of a stronger opponent's level
+		/// (GUILD_CUP_MATCH_LEVEL_DIFF_*), for a win, UNION_DRAW_POINT for a draw and none for a loss;
+		/// the day's best, the week's total and best, and the union's total go up. The reply carries
+		/// the user's and the union's results.
+		/// </summary>
+		private StatusCode SaveGuildCupMatch(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary cup;
+			if (UserGuild(out cup) == null)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			IDictionary result = cup == null ? null : cup["current_user_guild_cup_result"] as IDictionary;
+			if (result == null)
+			{
+				return StatusCode.GUILD_CUP_NOT_JOIN;
+			}
+
+			long scored = PlayerState.Long(request, "skill_id");
+			long conceded = PlayerState.Long(request, "right_side");
+			IDictionary opponent = State["guild_cup_opponent"] as IDictionary;
+			long gap = opponent == null ? 0 : PlayerState.Long((IDictionary)opponent["other_user"], "level") - PlayerState.Long(State.User, "level");
+			long point = scored > conceded ? UNION_WIN_POINT + LevelBonus(gap) : scored == conceded ? UNION_DRAW_POINT : 0;
+
+			string day = "day_" + PlayerState.Long(request, "left_side").ToString(CultureInfo.InvariantCulture);
+			IDictionary points = result[day + "_get_points"] as IDictionary;
+			if (points == null)
+			{
+				points = new Dictionary<string, object>();
+				result[day + "_get_points"] = points;
+			}
+			foreach (string ordinal in new[] { "1st", "2nd", "3rd", "4th", "5th", "6th", "7th", "8th", "9th", "10th" })
+			{
+				if (points["get_point_" + ordinal] == null)
+				{
+					points["get_point_" + ordinal] = point;
+					break;
+				}
+			}
+			result[day + "_max_point"] = Math.Max(PlayerState.Long(result, day + "_max_point"), point);
+			result["week_max_point"] = Math.Max(PlayerState.Long(result, "week_max_point"), point);
+			result["week_total_point"] = PlayerState.Long(result, "week_total_point") + point;
+			IDictionary union = cup["current_guild_cup_result"] as IDictionary;
+			if (union != null)
+			{
+				union["total_guild_get_point"] = PlayerState.Long(union, "total_guild_get_point") + point;
+			}
+			reply["user_guild_cup_result"] = result;
+			reply["guild_cup_result"] = union;
+			reply["result_get_point"] = new Dictionary<string, object>();
+			reply["get_awards"] = null;
+			reply["get_total_point_awards"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		// A union cup match's points for a win and for a draw.
+		private const long UNION_WIN_POINT = 100;
+		private const long UNION_DRAW_POINT = 50;
+
+		/// <summary>
+		/// The win bonus of an opponent's level above the user's: the gap (at most
+		/// GUILD_CUP_MATCH_LEVEL_DIFF_MAX) in GUILD_CUP_MATCH_LEVEL_DIFF_UNIT units, rounded up, picks
+		/// GUILD_CUP_MATCH_LEVEL_DIFF_WIN_0..5.
+		/// </summary>
+		private long LevelBonus(long gap)
+		{
+			long unit = m_master.Constant("GUILD_CUP_MATCH_LEVEL_DIFF_UNIT");
+			if (unit <= 0)
+			{
+				return 0;
+			}
+			gap = Math.Min(Math.Max(gap, 0), m_master.Constant("GUILD_CUP_MATCH_LEVEL_DIFF_MAX"));
+			long index = Math.Min((gap + unit - 1) / unit, 5);
+			return m_master.Constant("GUILD_CUP_MATCH_LEVEL_DIFF_WIN_" + index.ToString(CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>The matches by transaction key ("match_records"): each one's scores once saved.</summary>
+		private IDictionary MatchRecords()
+		{
+			IDictionary records = State["match_records"] as IDictionary;
+			if (records == null)
+			{
+				records = new Dictionary<string, object>();
+				State["match_records"] = records;
+			}
+			return records;
+		}
+
+		private void Record(string key, long scored, long conceded)
+		{
+			MatchRecords()[key] = new Dictionary<string, object> { { "goals", scored }, { "conti", conceded } };
+		}
+
+		/// <summary>The saved scores of the match of a transaction key, or null.</summary>
+		private IDictionary MatchRecord(string key)
+		{
+			return key == null ? null : MatchRecords()[key] as IDictionary;
 		}
 	}
 }

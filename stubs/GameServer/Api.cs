@@ -116,7 +116,7 @@ namespace LocalServer
 			On(ApiType.GetCupRankUsers, "cup_result,cup_rankings,is_own_rank,ranking_total_page,page", CupRankUsers);
 			On(ApiType.GetUserCupResults, "cup_results");
 			On(ApiType.GetUserCupStats, "cup_stats", UserCupStats);
-			On(ApiType.GetCupHelpers, "helpers");
+			On(ApiType.GetCupHelpers, "helpers", CupHelpers);
 			On(ApiType.SaveUserCupHelperSetting, "", SaveCupHelperSetting);
 			On(ApiType.GetUserCupHelperSetting, "helpers,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5");
 			On(ApiType.GetCareerStats, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,challenge_raid");
@@ -127,20 +127,20 @@ namespace LocalServer
 			On(ApiType.GetCareerLeagues, "career_leagues", CareerLeagues);
 			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", CareerMatchOpponent);
 			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key,next_match_away_user_id", CareerRaidMatchOpponent);
-			On(ApiType.SaveDummyCareerMatch, "rewards_list,matchup,career,careerstatus,raid,present,tips_rewards,card_detects,user_footballers");
-			On(ApiType.SaveDummyRaidMatch, "rewards_list,next_match_away_user_id,next_match_home_user_id,next_match_place,event_clear_rewards_id,card_detects,user_footballers");
+			On(ApiType.SaveDummyCareerMatch, "rewards_list,matchup,career,careerstatus,raid,present,tips_rewards,card_detects,user_footballers", SaveDummyMatch);
+			On(ApiType.SaveDummyRaidMatch, "rewards_list,next_match_away_user_id,next_match_home_user_id,next_match_place,event_clear_rewards_id,card_detects,user_footballers", SaveDummyMatch);
 			On(ApiType.GetUserCareerRaidResults, "user_raid_league_result,raid_league_overall_ranking,target_users");
 			// The three results of this reply are read under hidden key names.
 			On(ApiType.StartCareerRaidMatch, EncodedStrings.Get(12000) + "," + EncodedStrings.Get(12049) + "," + EncodedStrings.Get(12100), StartCareerRaidMatch);
 			On(ApiType.StartCareerMatch, "", StartCareerMatch);
-			On(ApiType.StartFriendMatch, "transaction_key", Transaction);
+			On(ApiType.StartFriendMatch, "transaction_key", StartFriendMatch);
 			On(ApiType.UseRematchCareerMatch, "transaction_key", Transaction);
 			On(ApiType.UseRematchRaidMatch, "transaction_key", Transaction);
 			On(ApiType.SaveCareerMatch, "user_career_league_result,league_rankings,next_match_user,new_footballers,result_drop_items,result_area_awards,result_league_awards,appear_raid,user_teams", SaveCareerMatch);
 			On(ApiType.SaveCareerRaidMatch, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,new_footballers,opponent_point,result_drop_items,user_teams", SaveCareerRaidMatch);
 			On(ApiType.SaveCupMatch, "cup_result,user_footballers,reward_detects,bonus,regulation_detect_list", SaveCupMatch);
-			On(ApiType.SaveFriendMatch, "continue_award_item,user_footballers");
-			On(ApiType.SaveGuildCupMatch, "get_awards,get_total_point_awards,result_get_point,user_guild_cup_result,guild_cup_result,user_footballers");
+			On(ApiType.SaveFriendMatch, "continue_award_item,user_footballers", SaveFriendMatch);
+			On(ApiType.SaveGuildCupMatch, "get_awards,get_total_point_awards,result_get_point,user_guild_cup_result,guild_cup_result,user_footballers", SaveGuildCupMatch);
 			On(ApiType.SaveIndividualTrainingLifting, "user_footballer,pre_level,level,next,continue_award_item,pre_bp_level,bp_level,max_level,additional_value,add_club_exp,add_footballer_exp,campaign_rate,cost,grade_rate,guild_point_list,level_rate,training_num", NamedFootballer);
 			On(ApiType.GetPreparationCareerEvent, "regulation_check");
 			On(ApiType.GetPreparationGuildCup, "regulation_check");
@@ -209,7 +209,7 @@ namespace LocalServer
 			On(ApiType.GetJumpUrl, "jump_url");
 			On(ApiType.GetMasterdataResult, "message");
 			On(ApiType.MasterdataRecovery, "jump_url");
-			On(ApiType.StartCupMatch, "regulation_violation_footballers");
+			On(ApiType.StartCupMatch, "regulation_violation_footballers", StartCupMatch);
 			On(ApiType.GetFriendMatchOpponents, "opponent", FriendMatchOpponents);
 			On(ApiType.RetireLeague, "", RetireLeague);
 		}

@@ -58,43 +58,35 @@ public class CareerTests
 		}
 	}
 
-	// Raid: an official league win in a league where a raid boss can appear brings the raid out
-	// (the result window's save); the career status then leads to the raid screen, whose "get
-	// ready" fetches the raid boss club as the opponent.
+	// A league match from the league situation screen: "get ready" fetches the next opponent, the
+	// match screen's kick-off opens the formation and the match is played to its result. The result
+	// window's next button saves it: the third match is official, so the win counts in the league's
+	// table, which opens next; in this league the win brings out the raid, so the table's next button
+	// opens the league result screen with the raid's boss.
 	[Fact]
-	public void AnOfficialLeagueWinBringsOutTheRaidWhoseBossBecomesTheOpponent()
+	public void AnOfficialLeagueWinCountsInTheTableAndBringsOutTheRaid()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
+			OpenLeagueSituation(host);
 			CareerDataManager career = CareerDataManager.Instance;
-			MenuCommon.SetCareerDataFromApi(host.Send(callback => new MessageGetCareerStats(callback, null)));
-			Assert.False(career.IsLeagueRaid());
+			Assert.True(Program.Command("send LEAGUE_SITUATION OnButtonClickGetReady"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen");
+			MatchTests.KickOff(host);
+			MatchTests.PlayTheMatch(host);
+			Assert.True(MatchData.PlayerScore > MatchData.OpponentScore);
 
-			// ResultWindowManager's save of a league match (2-1) and what it hands to the career data.
-			MessageFinishedCareerMatch finished = host.Send(callback => new MessageFinishedCareerMatch(callback, "match-1", 1, 0, 2, 1));
-			Assert.True(finished.IsSuccess);
-			career.SetSaveCareerMatchResponse(finished.mDraftStatus, finished.mDraftScoreCount, finished.mDraftPosCount,
-				finished.mMatchRank, finished.mDraftConnect, finished.fResultCareerMissions);
-			Assert.Equal(7, career.GetMyPoint());
-			Assert.Equal(1, career.GetMyRanking());
+			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_RANKING, 20), "no league table");
+			// 4 points and a win before; 7 points put the player above Harbour Town (6).
+			Assert.Equal(new[] { 7, 2, 1 }, new[] { career.GetMyPoint(), career.GetMyWin(), career.GetMyRanking() });
+			Assert.Equal(7L, ((IDictionary)host.Server.State["user_career_league_result"])["point"]);
 			Assert.True(career.IsLeagueRaid());
 
-			MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
-			SceneChanger.SceneName next = MenuCommon.SetCareerDataFromApi(stats);
-			Assert.Equal(SceneChanger.SceneName.CAREER_RAID, next);
-			SceneChanger.Instance.SceneChange(next);
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == next && !SceneChanger.Instance.IsSceneChanging, 10));
-
-			SceneChanger.Instance.GetScene(next).SendMessage("OnButtonClickGetReady");
-			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
-			Assert.Equal("Storm Giants", career.mOpponentData.user.club_name);
-			Assert.Equal(1200, career.GetNpcClubStatus().club_power);
-			Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
-			// The boss's team is corrected to the club's power, stat by stat as its positions favour,
-			// and the match's formation screen opens.
-			Assert.Equal(1200, career.mOpponentData.user_footballers.Sum(footballer => footballer.GetTotal()));
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging, 10));
+			Assert.True(Program.Command("send LEAGUE_RANKING OnButtonClickOk"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_RESULT, 20), "no league result screen");
+			Assert.True(UnityEngine.Object.FindObjectOfType<LeagueResultScene>().eCareerRaid.activeSelf);
 		}
 	}
 
@@ -140,30 +132,35 @@ public class CareerTests
 		}
 	}
 
-	// Giving up the raid: the raid screen's give-up button asks first; the server closes the
-	// raid, the reply's areas go to the career data, and the screen says the raid is given up.
-	// A won raid match before it is saved as the result window saves it, under the opponent's
-	// transaction key; its reply reports the areas the player goes back to.
+	// A raid match: the raid screen's "get ready" fetches the raid boss club (its team corrected to
+	// the club's power), the formation opens and the match is played to its result. The result
+	// window's next button finishes it under the boss's transaction key: the win (the scores the
+	// provisional save kept) counts in the raid, as the raid screen shows it again. Giving the raid up
+	// there asks first; the server closes the raid and the screen says it is given up.
 	[Fact]
-	public void ARaidMatchIsSavedAndGivingUpTheRaidClosesIt()
+	public void ARaidWinCountsInTheRaidAndGivingUpTheRaidClosesIt()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
 			OpenRaid(host);
 			CareerDataManager career = CareerDataManager.Instance;
-			// The raid's opponent as "get ready" fetches it (the screen's button, which then opens the
-			// match's formation screen, is the league win's test above).
-			MessageGetCareerRaidMatchOpponent opponent = host.Send(callback => new MessageGetCareerRaidMatchOpponent(callback, career.GetLeagueRaidId()));
+			Assert.True(Program.Command("send CAREER_RAID OnButtonClickGetReady"));
+			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
+			Assert.Equal("Storm Giants", career.mOpponentData.user.club_name);
+			Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
+			Assert.Equal(1200, career.mOpponentData.user_footballers.Sum(footballer => footballer.GetTotal()));
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging
+				&& !DialogManager.mInstance.IsNetworkAccess, 10));
+			MatchTests.PlayTheMatch(host);
+			Assert.True(MatchData.PlayerScore > MatchData.OpponentScore);
 
-			MessageFinishedRaidMatch finished = host.Send(callback => new MessageFinishedRaidMatch(callback, opponent.mTransactionKey, career.GetLeagueRaidId()));
-			Assert.True(finished.IsSuccess);
+			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() != SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging, 20));
 			Assert.Equal(1L, ((IDictionary)host.Server.State["challenge_raid"])["win"]);
-			Assert.Equal(1, finished.mDraftRematchExpireTime);
-			Assert.Equal(new[] { 1 }, finished.mBestResultRarity.ConvertAll(area => area.career_area_id).ToArray());
-
-			// Back on the raid screen, the raid is given up.
 			EnterRaid(host);
+			Assert.Equal(1, career.mCareerStatusResponse.mChallengeRaid.win);
+
 			host.Server.State["current_normal_area_id"] = 2L;
 			SceneChanger.Instance.GetScene(SceneChanger.SceneName.CAREER_RAID).SendMessage("OnButtonClickGiveUp");
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_RAID_D_RETIRE"), CareerRaidsDataManager.Get(1).club_name)), BaseDialog.Result.Yes);

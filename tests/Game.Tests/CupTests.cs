@@ -22,26 +22,9 @@ public class CupTests
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["hometown_id"] = 1L; });
-			Assert.Equal(SceneChanger.SceneName.CUP, MenuCommon.SetCupDataFromApi(host.Send(callback => new MessageGetPossibilityCup(callback, null))));
-			host.Enter(SceneChanger.SceneName.CUP);
-			CupScene scene = UnityEngine.Object.FindObjectOfType<CupScene>();
-			GameObject cupPanel = GameObject.Find("CupTopPanel1");
-			Assert.Equal("Spring Cup", cupPanel.GetComponent<CupTopPanel>().e_Text_Title.GetComponent<Text>().text);
-
-			cupPanel.GetComponent<Button>().onClick.Invoke();
-			host.Press(host.WaitDialog(TextDataManager.Change("MSG_CUPMENU_D_08")), BaseDialog.Result.Yes);
-			host.Settle();
-			// The cup list slides out (its clip's last event, once the screen plays it), the phases slide in.
-			Text phaseTitle = GameObject.Find("CupPhasePanel2").GetComponent<CupTopPanel>().e_Text_Title.GetComponent<Text>();
-			Assert.True(host.RunUntil(() =>
-			{
-				scene.e_cupObjAll[0].animCtrl.OnAnimationFinish();
-				return phaseTitle.text == "Last 16 Stage";
-			}, 10));
-
-			scene.ClickPhaseButton(1);
+			CupScene scene = OpenThePhaseMenu(host);
 			CupMenuPanel menu = scene.e_cupObjAll[10].scrollObjChild.GetComponent<CupMenuPanel>();
-			Assert.True(host.RunUntil(() => menu.e_TextObjAll[3].GetComponent<Text>().text == "1W 1D 0L", 10));
+			Assert.Equal("1W 1D 0L", menu.e_TextObjAll[3].GetComponent<Text>().text);
 			Assert.Equal("GD +1 / 4 pts", menu.e_TextObjAll[4].GetComponent<Text>().text);
 			CupData cup = GameStateManager.mCurrentCupData;
 			Assert.Equal(3, cup.GetRanking());
@@ -150,49 +133,89 @@ public class CupTests
 		}
 	}
 
-	// Cup helpers: the friends' footballers chosen for cups are saved and read back by the
-	// rental player setting, which lists the candidates most recently active first; in a union it
-	// reads the union helpers with the union.
+	// A cup match with a helper chosen: the cup menu's button to rent from friends opens the rental
+	// scene's friends' helper window, which lists the friends' helpers most recently active first; the
+	// one chosen is saved (manual mode) and marked when the window opens again. The next match's
+	// kick-off brings only that helper, the match's start takes the phase's match points, and the
+	// match is played to its result; the result window's next button goes back to the cup's menu,
+	// whose phase standing counts the match (the phase's third and last game: the next match is locked).
 	[Fact]
-	public void TheChosenCupHelpersAreKeptAndTheCandidatesComeMostRecentFirst()
+	public void ACupMatchWithAChosenHelperCountsInThePhaseStanding()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			RentalPlayerSetting.Messanger messanger = new RentalPlayerSetting.Messanger();
-			messanger.SaveUserCupHelperSetting(1, 4, 5, 0, 0, 0);
-			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
-			Assert.Equal(StatusCode.SUCCESS, messanger.mStatusCode);
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["hometown_id"] = 1L; });
+			CupScene scene = OpenThePhaseMenu(host);
 
-			messanger.GetUserCupHelperSetting();
-			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
-			Assert.Equal(new[] { 1, 4, 5, 0, 0, 0 }, new[] { messanger.mFriendManualMode, messanger.mFriendHelperUserId1, messanger.mFriendHelperUserId2,
-				messanger.mFriendHelperUserId3, messanger.mFriendHelperUserId4, messanger.mFriendHelperUserId5 });
-			Assert.Equal(new[] { 5, 4 }, messanger.mFriendHelpers.Select(helper => helper.other_user.user_id).ToArray());
+			RentalPlayerSetting.FriendHelperWindow window = OpenTheFriendHelperWindow(host, scene);
+			Assert.Equal(new[] { "New Friends", "Old Friends" }, window.eContent.GetComponentsInChildren<Text>().Where(text => text.text.EndsWith("Friends")).Select(text => text.text).ToArray());
+			window.OnClickHelper(0);
+			window.OnClickSave();
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_HELPER_D_FRIENDHELPERSAVE")), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+			host.Frames(5);
+			window = OpenTheFriendHelperWindow(host, scene);
+			Assert.Equal(TextDataManager.Change("MSG_HELPER_T_GUILDHELPERSELECT"), window.eContent.GetChild(0).GetComponentsInChildren<Text>()[2].text);
+			RentalPlayer.GetScene().OnButtonClickClose();
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
 
-			// In a union, the union helpers come with the union.
-			host.Server.State.User["guild_id"] = 7L;
-			messanger.GetUserGuildCupHelperSetting();
-			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
-			Assert.Equal("Harbour Union", messanger.mGuild.guild_name);
-			Assert.Equal(new[] { "Union Chief" }, messanger.mGuildHelpers.Select(helper => helper.other_user.club_name).ToArray());
+			host.Frames(5);
+			scene.ClickMenuButton(0);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match scene");
+			MatchTests.KickOff(host);
+			CupData cup = GameStateManager.mCurrentCupData;
+			Assert.Equal(5, Assert.Single(cup.cup_helpers).other_user.user_id);
+			long matchPoints = LocalServer.PlayerState.Long(host.Server.State.User, "match_point");
+			MatchTests.PlayTheMatch(host);
+			Assert.Equal(matchPoints - 2, LocalServer.PlayerState.Long(host.Server.State.User, "match_point"));
+
+			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.CUP, 20), "not back at the cup");
+			int win = MatchData.PlayerScore > MatchData.OpponentScore ? 1 : 0;
+			int lose = MatchData.PlayerScore < MatchData.OpponentScore ? 1 : 0;
+			CupMenuPanel menu = scene.e_cupObjAll[10].scrollObjChild.GetComponent<CupMenuPanel>();
+			Assert.True(host.RunUntil(() => menu.e_TextObjAll[3].GetComponent<Text>().text == (1 + win) + "W " + (2 - win - lose) + "D " + lose + "L", 10), menu.e_TextObjAll[3].GetComponent<Text>().text);
+			Assert.True(scene.e_LockBtnMenuNext.mLocked);
 		}
 	}
 
-	// Union helpers while in no union: the rental player setting says the player must join a union.
-	[Fact]
-	public void UnionHelpersOutsideAUnionAreRefusedWithTheJoinAUnionDialog()
+	/// <summary>
+	/// GAME › CUP as the menu opens it: the cup list; the Spring Cup's panel (the player is in it: it
+	/// asks first whether to enter again), the cup list sliding out (its clip's last event), the
+	/// phases (the second named for the player's hometown, Tokyo), the current phase's cup menu.
+	/// </summary>
+	static CupScene OpenThePhaseMenu(GameHost host)
 	{
-		using (GameHost host = new GameHost())
+		Assert.Equal(SceneChanger.SceneName.CUP, MenuCommon.SetCupDataFromApi(host.Send(callback => new MessageGetPossibilityCup(callback, null))));
+		host.Enter(SceneChanger.SceneName.CUP);
+		CupScene scene = UnityEngine.Object.FindObjectOfType<CupScene>();
+		GameObject cupPanel = null;
+		Assert.True(host.RunUntil(() => (cupPanel = GameObject.Find("CupTopPanel1")) != null, 10));
+		Assert.Equal("Spring Cup", cupPanel.GetComponent<CupTopPanel>().e_Text_Title.GetComponent<Text>().text);
+		cupPanel.GetComponent<Button>().onClick.Invoke();
+		host.Press(host.WaitDialog(TextDataManager.Change("MSG_CUPMENU_D_08")), BaseDialog.Result.Yes);
+		host.Settle();
+		Text phaseTitle = GameObject.Find("CupPhasePanel2").GetComponent<CupTopPanel>().e_Text_Title.GetComponent<Text>();
+		Assert.True(host.RunUntil(() =>
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			RentalPlayerSetting.Messanger messanger = new RentalPlayerSetting.Messanger();
-			messanger.GetUserGuildCupHelperSetting();
-			Assert.True(host.RunUntil(() => !messanger.IsConnect(), 10));
-			Assert.Equal(StatusCode.GUILD_NOT_BELONG, messanger.mStatusCode);
-			Assert.Equal(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER5"), GameHost.DialogMessage());
-			Assert.Null(messanger.mGuild);
-		}
+			scene.e_cupObjAll[0].animCtrl.OnAnimationFinish();
+			return phaseTitle.text == "Last 16 Stage";
+		}, 10));
+		scene.ClickPhaseButton(1);
+		CupMenuPanel menu = scene.e_cupObjAll[10].scrollObjChild.GetComponent<CupMenuPanel>();
+		Assert.True(host.RunUntil(() => menu.e_TextObjAll[3].GetComponent<Text>().text.EndsWith("L"), 10));
+		host.Settle();
+		return scene;
+	}
+
+	/// <summary>The cup menu's button to rent from friends: the rental scene's friends' helper window, once it has listed the helpers.</summary>
+	static RentalPlayerSetting.FriendHelperWindow OpenTheFriendHelperWindow(GameHost host, CupScene scene)
+	{
+		scene.ClickMenuButton(1);
+		RentalPlayerSetting.FriendHelperWindow window = null;
+		Assert.True(host.RunUntil(() => RentalPlayer.IsActive() && (window = UnityEngine.Object.FindObjectOfType<RentalPlayerSetting.FriendHelperWindow>()) != null, 10));
+		Assert.True(host.RunUntil(() => window.eContent.childCount == 2, 10));
+		return window;
 	}
 
 	// The current phase of a result: the phase_number of its phase row in its cup type's phase

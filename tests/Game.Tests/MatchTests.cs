@@ -80,10 +80,10 @@ public class MatchTests
 
 	// The friendly match (GAME › FRIENDLY_MATCH): the friend row's match button brings the friend's
 	// club to the match screen; its kick-off builds the opposing team and opens the formation, whose
-	// start button works out the first half, sends its start (a transaction key comes back) and
-	// loads the first chance's cut scene.
+	// start button plays the match to the match screen's result; its next button saves nothing more
+	// and goes back to the friends. The server keeps the match's scores under the key its start gave.
 	[Fact]
-	public void AFriendlyMatchStartsFromTheFriendRowThroughTheFormationsStartButton()
+	public void AFriendlyMatchIsPlayedFromTheFriendRowToItsResult()
 	{
 		using (GameHost host = new GameHost())
 		{
@@ -94,18 +94,68 @@ public class MatchTests
 			friends.e_CanvasFriend.e_Content.GetChild(0).GetComponent<FriendList.FriendImageWindow>().OnClickYes();
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()), "no match scene");
 			Assert.Equal("Rival FC", MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.club_name);
-
-			Object.FindObjectOfType<MatchScene>().GoToFormationScene();
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging && TeamManager.FindOpposingTeam != null && TeamManager.FindOpposingTeam.mTeamSetUp), "no formation");
+			KickOff(host);
 			Assert.Equal("Rival FC", TeamManager.FindOpposingTeam.mTeamName);
-			FormationMenu.TacticalManager tactical = Object.FindObjectOfType<FormationMenu.TacticalManager>();
-			Assert.True(host.RunUntil(() => tactical.m_game != null, 10));
-			tactical.eStartBtn.OnClickGameStartBtn();
 
 			TheGame game = Object.FindObjectOfType<TheGame>();
-			Assert.True(host.RunUntil(() => !string.IsNullOrEmpty(game.transaction_key), 20), "no start");
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.IsLoaded(CutScene.GetSceneName(MatchData.FirstHalfChances[0].FinishPatternID)), 20), "no cut scene");
+			PlayTheMatch(host);
+			IDictionary saved = (IDictionary)((IDictionary)host.Server.State["match_records"])[game.transaction_key];
+			Assert.Equal(new long[] { MatchData.PlayerScore, MatchData.OpponentScore }, new long[] { (long)saved["goals"], (long)saved["conti"] });
+
+			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.FRIENDLY_MATCH, 20), "not back at the friends");
+			Assert.Null(Object.FindObjectOfType<TheGame>());
 		}
+	}
+
+	/// <summary>The match screen's kick-off, as the user taps it: the formation opens against the opponent's team.</summary>
+	internal static void KickOff(GameHost host)
+	{
+		host.Settle();
+		Assert.True(Program.Command("send MATCH GoToFormationScene"));
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging
+			&& TeamManager.FindOpposingTeam != null && TeamManager.FindOpposingTeam.mTeamSetUp && !DialogManager.mInstance.IsNetworkAccess), "no formation");
+	}
+
+	/// <summary>
+	/// A match from the formation's start button to the match screen's result, as the user plays it
+	/// (README): the first half's chances, each cut scene gone on from once it plays (its clip's last
+	/// event), the half-time formation's start button, the second half skipped from its first chance
+	/// (the skip button), then the result scene's event. Each pattern's scene plays as it comes (the
+	/// random seed fixes which).
+	/// </summary>
+	internal static void PlayTheMatch(GameHost host)
+	{
+		TheGame game = Object.FindObjectOfType<TheGame>();
+		UnityEngine.Random.InitState(7);
+		TitleSteps.Frames(host, 30);
+		Assert.True(Program.Command("send eStartBtn OnClickGameStartBtn"));
+		for (int chance = 0; chance < TheGame.ChanceTimes; chance++)
+		{
+			Assert.True(host.RunUntil(() => Plays(game, false, chance)), "the first half's chance " + chance + " did not play");
+			Assert.True(Program.Command("send CutScene GoToNextScene"));
+		}
+		FormationMenu.TacticalManager tactical = null;
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging
+			&& (tactical = Object.FindObjectOfType<FormationMenu.TacticalManager>()) != null && tactical.m_game == game), "no half time");
+		Assert.True(game.is2ndHalf);
+		TitleSteps.Frames(host, 30);
+		Assert.True(Program.Command("send eStartBtn OnClickGameStartBtn"));
+		Assert.True(host.RunUntil(() => Plays(game, true, 0)), "the second half did not play");
+		Assert.True(Program.Command("send CutScene SkipAllScenes"));
+		SceneChanger.SceneName result = MatchData.MatchResult == MatchData.ResultType.WIN ? SceneChanger.SceneName.RESULT_WIN
+			: MatchData.MatchResult == MatchData.ResultType.LOSE ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW;
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == result && !SceneChanger.Instance.IsSceneChanging && GameObject.Find("CutScene") != null), "no result scene");
+		Assert.True(Program.Command("send CutScene GoToNextScene"));
+		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen after the match");
+		Assert.True(host.RunUntil(() => !Fader.Instance.IsFade() && Object.FindObjectOfType<ResultWindowManager>().gameObject.activeInHierarchy, 10), "no result window");
+	}
+
+	/// <summary>The half's chance plays: its cut scene is the scene shown, with its CutScene.</summary>
+	static bool Plays(TheGame game, bool second, int chance)
+	{
+		return game.is2ndHalf == second && game.CutSceneIndex == chance && SceneChanger.Instance.GetNowScene() == CutScene.mScene
+			&& !SceneChanger.Instance.IsSceneChanging && GameObject.Find("CutScene") != null;
 	}
 
 	/// <summary>The field (and keeper) abilities of every footballer of the server's club.</summary>

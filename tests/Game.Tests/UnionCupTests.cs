@@ -72,6 +72,33 @@ public class UnionCupTests
 		}
 	}
 
+	// A union cup match: GAME › UNION, "get ready" and the next game open the match screen; its
+	// start button opens the formation and the match is played to its result. The result window's
+	// next button shows the union score window from the day's points before the match (the server
+	// counts the match: a win over the stronger Bay Rangers earns 100 and the level bonus of 20); its
+	// next button goes back to the user menu, where the match counts in the day's three.
+	[Fact]
+	public void AUnionCupMatchIsPlayedAndItsPointsCountForTheDay()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_id"] = HARBOUR_UNION; state.User["guild_point"] = 50L; });
+			OpenTheMatchScreen(host);
+			MatchTests.KickOff(host);
+			MatchTests.PlayTheMatch(host);
+			Assert.True(MatchData.PlayerScore > MatchData.OpponentScore);
+
+			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
+			UnionScoreResultWindow score = null;
+			Assert.True(host.RunUntil(() => (score = UnityEngine.Object.FindObjectOfType<UnionScoreResultWindow>()) != null && score.IsAnimEnd(), 10), "no union score window");
+			Assert.Equal("200", score.e_ScoreEffect.e_Target.text);
+			Assert.True(Program.Command("send e_ResultWindowManager PushNextOnUnionScoreResultWindow"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.UNION_CUP_USER_MENU, 20), "not back at the user menu");
+			Messanger messanger = UnionCupDataManager.GetInstance().mMessanger;
+			Assert.Equal(new[] { 3, 320 }, new[] { messanger.GetMatchCount(), messanger.GetCurrentGetPoint() });
+		}
+	}
+
 	// Changing the union cup's opponent: GAME › UNION, "get ready", the next game opens the match
 	// screen against the day's opponent; its change button, confirmed, pays GUILD_CUP_CHANGE_COST
 	// union points (1 of the player's 1) and brings another opponent. With no points left the
