@@ -125,6 +125,30 @@ namespace LocalServer
 			return SaveUserTeam(request, reply);
 		}
 
+		/// <summary>
+		/// Cancels the entry in the cup of the request's cup_type and target_schedule_value: the cup
+		/// leaves the user's current cups and results, and no deck is that cup type's deck any more
+		/// (cup_deck_flag, regulation_cup_deck_flag); the reply carries the user's teams.
+		/// </summary>
+		private StatusCode CancelCupEntry(IDictionary request, Dictionary<string, object> reply)
+		{
+			long cupType = PlayerState.Long(request, "cup_type");
+			long schedule = PlayerState.Long(request, "target_schedule_value");
+			IDictionary result = CupResult(cupType, schedule);
+			if (result == null)
+			{
+				return StatusCode.CUP_USER_NOT_JOINED;
+			}
+			State.List("cup_results").Remove(result);
+			State.List("current_cups").RemoveAll(cup => PlayerState.Long((IDictionary)cup, "cup_type") == cupType && PlayerState.Long((IDictionary)cup, "target_schedule_value") == schedule);
+			string flag = cupType == (long)CupType.REGULATION ? "regulation_cup_deck_flag" : "cup_deck_flag";
+			foreach (object team in State.List("user_teams"))
+			{
+				((IDictionary)team)[flag] = 0L;
+			}
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>The entry of "cup_results" for a cup, or null.</summary>
 		/// <summary>
 		/// The table of a cup the user is in ("cup_rankings", one page) with the user's result;
@@ -388,6 +412,43 @@ namespace LocalServer
 			reply["result_drop_items"] = null;
 			reply["opponent_point"] = 0L;
 			reply["new_footballers"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A league entered from the career's area select becomes the league the user plays: a
+		/// record with no match played yet, the league among the user's leagues, and its table
+		/// starting again from nothing (each club's row at no points, in its order).
+		/// </summary>
+		private StatusCode SaveEntryLeague(IDictionary request, Dictionary<string, object> reply)
+		{
+			long league = PlayerState.Long(request, "league_id");
+			if (m_master.Row("career_leagues", "id", league.ToString(CultureInfo.InvariantCulture)) == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			State["current_league_id"] = league;
+			Dictionary<string, object> result = new Dictionary<string, object> { { "career_league_id", league }, { "play_now_league", 0L }, { "consecutive_victory", 0L } };
+			List<object> rankings = State.List("league_rankings");
+			for (int i = 0; i < rankings.Count; i++)
+			{
+				foreach (IDictionary record in new IDictionary[] { (IDictionary)rankings[i], i == 0 ? result : null })
+				{
+					if (record != null)
+					{
+						foreach (string key in new[] { "point", "goal_diff", "win", "lose", "draw" })
+						{
+							record[key] = 0L;
+						}
+						record["ranking"] = (long)(i + 1);
+					}
+				}
+			}
+			State["user_career_league_result"] = result;
+			if (PlayerState.Find(State.List("user_career_leagues"), "career_league_id", league) == null)
+			{
+				State.List("user_career_leagues").Add(new Dictionary<string, object> { { "career_league_id", league }, { "league_evaluations", "000" }, { "league_drops", "00" } });
+			}
 			return StatusCode.SUCCESS;
 		}
 

@@ -110,7 +110,7 @@ namespace LocalServer
 
 			// Cups, career, matches.
 			On(ApiType.GetPossibilityCup, "current_cups,cup_schedule_ids,regulation_cup_schedule_ids,challenge_cup_schedule_id,beginner_cup_schedule_id,finished_cup_results,get_campaign_items,cup_all_play_campaign_award_world_cup_groups");
-			On(ApiType.CancelCupEntry, "user_teams");
+			On(ApiType.CancelCupEntry, "user_teams", CancelCupEntry);
 			On(ApiType.GetCupInfo, "current_cup_result,master_recovery_result", CupInfo);
 			On(ApiType.GetCupMatchOpponent, "opponent,transaction_key,other_result", CupMatchOpponent);
 			On(ApiType.GetCupRankUsers, "cup_result,cup_rankings,is_own_rank,ranking_total_page,page", CupRankUsers);
@@ -122,7 +122,7 @@ namespace LocalServer
 			On(ApiType.GetCareerStats, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,challenge_raid");
 			On(ApiType.GetAreaStats, "user_career_leagues,leagues,current_league_id", AreaStats);
 			On(ApiType.GetLeagueStats, "user_career_league_result,league_rankings,rankings=league_rankings,next_match_user", LeagueStats);
-			On(ApiType.SaveEntryLeague, "user_career_league_result,league_rankings,next_match_user,badges");
+			On(ApiType.SaveEntryLeague, "user_career_league_result,league_rankings,next_match_user,badges", SaveEntryLeague);
 			On(ApiType.RetireRaid, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas", RetireRaid);
 			On(ApiType.GetCareerLeagues, "career_leagues", CareerLeagues);
 			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", CareerMatchOpponent);

@@ -170,6 +170,25 @@ public class CareerTests
 		}
 	}
 
+	// Entering a league (the area select's league entry): the league becomes the one played, its
+	// record starts with no match played and its table from nothing, the player's row first; the
+	// career's way back to the league played then opens its situation screen.
+	[Fact]
+	public void AnEnteredLeagueStartsItsRecordAndTableAfresh()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state["current_league_id"] = null; state["user_career_league_result"] = null; });
+			MessageSaveEntryLeague entry = host.Send(callback => new MessageSaveEntryLeague(callback, 1));
+			Assert.True(entry.IsSuccess);
+			Assert.Equal(new int?[] { 1, 0, 0, 1 }, new int?[] { entry.mUserCareerLeagueResult.career_league_id, entry.mUserCareerLeagueResult.play_now_league, entry.mUserCareerLeagueResult.point, entry.mUserCareerLeagueResult.ranking });
+			Assert.Equal(new[] { "0:1", "0:2" }, entry.mLeagueRankings.Select(row => row.point + ":" + row.ranking).ToArray());
+
+			OpenLeagueSituation(host);
+			Assert.Equal(new[] { 1, 0, 1 }, new[] { CareerDataManager.Instance.GetLeagueId(), CareerDataManager.Instance.GetMyPoint(), CareerDataManager.Instance.GetMyRanking() });
+		}
+	}
+
 	// GAME › CAREER outside a raid: the menu's career panel opens the career screen, whose area
 	// select lists its categories (normal and event areas) as panels.
 	[Fact]

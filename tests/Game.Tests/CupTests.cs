@@ -133,6 +133,26 @@ public class CupTests
 		}
 	}
 
+	// Cancelling the cup entry (sent by the formation's entry deck menu): the cup leaves the player's
+	// current cups that the cup list reads, and no deck is the cup's deck any more; a second cancel
+	// finds the player in no such cup.
+	[Fact]
+	public void ACancelledCupEntryLeavesTheCupsAndTheCupDeck()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); ((IDictionary)state.List("user_teams")[0])["cup_deck_flag"] = 1L; });
+			MessageCancelCupEntry cancel = host.Send(callback => new MessageCancelCupEntry(callback, (int)CupType.CUP, 1));
+			Assert.True(cancel.IsSuccess);
+			Assert.Equal(0, cancel.mUserTeams[0].cup_deck_flag);
+			MessageGetPossibilityCup cups = host.Send(callback => new MessageGetPossibilityCup(callback, null));
+			Assert.Null(cups.mCurrentCups.Find(cup => cup.cup_type == (int)CupType.CUP && cup.target_schedule_value == 1));
+
+			MessageCancelCupEntry again = host.Send(callback => new MessageCancelCupEntry(callback, (int)CupType.CUP, 1));
+			Assert.Equal(StatusCode.CUP_USER_NOT_JOINED, again.Status);
+		}
+	}
+
 	// A cup match with a helper chosen: the cup menu's button to rent from friends opens the rental
 	// scene's friends' helper window, which lists the friends' helpers most recently active first; the
 	// one chosen is saved (manual mode) and marked when the window opens again. The next match's
