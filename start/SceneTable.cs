@@ -474,7 +474,8 @@ public static class SceneTable
 	}
 
 	// A match's cut scene: its CutScene (the pattern's own script where the code has one, named as the
-	// code names it) on the object "CutScene", which the clips' events drive (GoToNextScene at a clip's
+	// code names it) on the object "CutScene" (an object of the scene, not a blank placeholder: the cut
+	// scene asks it for other patterns' scripts that it does not hold), which the clips' events drive (GoToNextScene at a clip's
 	// end, SkipAllScenes from the skip button). The match, the chance and its teams and players are not
 	// in the scene: the cut scene finds and reads them when it plays.
 	static Action<MonoBehaviour> CutSceneFile(string script)
