@@ -125,6 +125,30 @@ namespace LocalServer
 			return SaveUserTeam(request, reply);
 		}
 
+		/// <summary>
+		/// Cancels the entry in the cup of the request's cup_type and target_schedule_value: the cup
+		/// leaves the user's current cups and results, and no deck is that cup type's deck any more
+		/// (cup_deck_flag, regulation_cup_deck_flag); the reply carries the user's teams.
+		/// </summary>
+		private StatusCode CancelCupEntry(IDictionary request, Dictionary<string, object> reply)
+		{
+			long cupType = PlayerState.Long(request, "cup_type");
+			long schedule = PlayerState.Long(request, "target_schedule_value");
+			IDictionary result = CupResult(cupType, schedule);
+			if (result == null)
+			{
+				return StatusCode.CUP_USER_NOT_JOINED;
+			}
+			State.List("cup_results").Remove(result);
+			State.List("current_cups").RemoveAll(cup => PlayerState.Long((IDictionary)cup, "cup_type") == cupType && PlayerState.Long((IDictionary)cup, "target_schedule_value") == schedule);
+			string flag = cupType == (long)CupType.REGULATION ? "regulation_cup_deck_flag" : "cup_deck_flag";
+			foreach (object team in State.List("user_teams"))
+			{
+				((IDictionary)team)[flag] = 0L;
+			}
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>The entry of "cup_results" for a cup, or null.</summary>
 		/// <summary>
 		/// The table of a cup the user is in ("cup_rankings", one page) with the user's result;
@@ -142,6 +166,32 @@ namespace LocalServer
 			reply["page"] = PlayerState.Long(request, "page");
 			reply["is_own_rank"] = PlayerState.Long(request, "is_own_rank");
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The friends' helpers of a cup match: in manual mode the helpers the user chose
+		/// (cup_helper_user_id_1..5), else all of them.
+		/// </summary>
+		private StatusCode CupHelpers(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (StateLong("manual_mode") == 1)
+			{
+				reply["helpers"] = State.List("helpers").FindAll(helper => Chosen(PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id"), "cup_helper_user_id_"));
+			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>True when the user is one of the five chosen under the prefix (..._1 to ..._5).</summary>
+		private bool Chosen(long userId, string prefix)
+		{
+			for (int i = 1; i <= 5; i++)
+			{
+				if (userId != 0 && StateLong(prefix + i.ToString(CultureInfo.InvariantCulture)) == userId)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>The stats of the user's matches ("cup_stats") in the cup of the request; none is CUP_NOT_STATS.</summary>
@@ -339,18 +389,66 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>A match against the open raid: its win count goes up.</summary>
+		/// <summary>
+		/// A match against the open raid, finished under its transaction key: a win (the scores its
+		/// provisional save kept) counts in the raid's wins; a match never saved is TRANSACTION_NOT_FOUND.
+		/// </summary>
 		private StatusCode SaveCareerRaidMatch(IDictionary request, Dictionary<string, object> reply)
 		{
 			if (OpenRaid(PlayerState.Long(request, "career_raid_id")) == null)
 			{
 				return StatusCode.CAREER_RAID_EXPIRED;
 			}
+			IDictionary match = MatchRecord(request["transaction_key"] as string);
+			if (match == null)
+			{
+				return StatusCode.TRANSACTION_NOT_FOUND;
+			}
 			IDictionary raid = (IDictionary)State["challenge_raid"];
-			raid["win"] = PlayerState.Long(raid, "win") + 1;
+			if (PlayerState.Long(match, "goals") > PlayerState.Long(match, "conti"))
+			{
+				raid["win"] = PlayerState.Long(raid, "win") + 1;
+			}
 			reply["result_drop_items"] = null;
 			reply["opponent_point"] = 0L;
 			reply["new_footballers"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A league entered from the career's area select becomes the league the user plays: a
+		/// record with no match played yet, the league among the user's leagues, and its table
+		/// starting again from nothing (each club's row at no points, in its order).
+		/// </summary>
+		private StatusCode SaveEntryLeague(IDictionary request, Dictionary<string, object> reply)
+		{
+			long league = PlayerState.Long(request, "league_id");
+			if (m_master.Row("career_leagues", "id", league.ToString(CultureInfo.InvariantCulture)) == null)
+			{
+				return StatusCode.INVALID_REQUEST_PARAMETER;
+			}
+			State["current_league_id"] = league;
+			Dictionary<string, object> result = new Dictionary<string, object> { { "career_league_id", league }, { "play_now_league", 0L }, { "consecutive_victory", 0L } };
+			List<object> rankings = State.List("league_rankings");
+			for (int i = 0; i < rankings.Count; i++)
+			{
+				foreach (IDictionary record in new IDictionary[] { (IDictionary)rankings[i], i == 0 ? result : null })
+				{
+					if (record != null)
+					{
+						foreach (string key in new[] { "point", "goal_diff", "win", "lose", "draw" })
+						{
+							record[key] = 0L;
+						}
+						record["ranking"] = (long)(i + 1);
+					}
+				}
+			}
+			State["user_career_league_result"] = result;
+			if (PlayerState.Find(State.List("user_career_leagues"), "career_league_id", league) == null)
+			{
+				State.List("user_career_leagues").Add(new Dictionary<string, object> { { "career_league_id", league }, { "league_evaluations", "000" }, { "league_drops", "00" } });
+			}
 			return StatusCode.SUCCESS;
 		}
 
@@ -547,20 +645,7 @@ namespace LocalServer
 			{
 				return StatusCode.SUCCESS;
 			}
-			List<object> chosen = new List<object>();
-			foreach (object helper in State.List("guild_helpers"))
-			{
-				long userId = PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id");
-				for (int i = 1; i <= 5; i++)
-				{
-					if (userId != 0 && StateLong("guild_cup_helper_user_id_" + i.ToString(CultureInfo.InvariantCulture)) == userId)
-					{
-						chosen.Add(helper);
-						break;
-					}
-				}
-			}
-			reply["helpers"] = chosen;
+			reply["helpers"] = State.List("guild_helpers").FindAll(helper => Chosen(PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id"), "guild_cup_helper_user_id_"));
 			return StatusCode.SUCCESS;
 		}
 
