@@ -24,7 +24,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.TITLE, typeof(TitleScene), TitleSceneFile),
 		new Entry(SceneChanger.SceneName.TOP, typeof(TopScene)),
 		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene), CupSceneFile),
-		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene)),
+		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene), FriendlyMatchSceneFile),
 		new Entry(SceneChanger.SceneName.COACHING, typeof(CoachingScene), CoachingSceneFile),
 		new Entry(SceneChanger.SceneName.STUDY_ABROAD, typeof(StudyAbroadScene), StudyAbroadSceneFile),
 		new Entry(SceneChanger.SceneName.FORMATION, typeof(FormationScene), FormationSceneFile),
@@ -32,7 +32,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PLAYER_SELL_LIST, typeof(PlayerSellListScene)),
 		new Entry(SceneChanger.SceneName.PLAYER_LIST, typeof(PlayerListScene)),
 		new Entry(SceneChanger.SceneName.SCOUT, typeof(ScoutScene)),
-		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene)),
+		new Entry(SceneChanger.SceneName.FRIEND, typeof(FriendScene), FriendSceneFile),
 		new Entry(SceneChanger.SceneName.INVITE, typeof(InviteScene), InviteSceneFile),
 		new Entry(SceneChanger.SceneName.TRADE, typeof(TradeScene), TradeSceneFile),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene)),
@@ -165,11 +165,37 @@ public static class SceneTable
 		}
 	}
 
-	// The trade scene: the templates of the trade's condition rows hold their script and its parts; the
-	// parts of the trade screen's campaign telop.
+	// The friend list of the friend, friendly match and trade scenes: its row template (inactive, as a
+	// template is) holds the row's script and its parts.
+	static void FriendRows(FriendList.CanvasFriend canvas)
+	{
+		EngineHost.WireParts(canvas.e_FriendPanelPrefab.AddComponent<FriendList.FriendImageWindow>());
+		canvas.e_FriendPanelPrefab.SetActive(false);
+	}
+
+	static void FriendSceneFile(MonoBehaviour root)
+	{
+		FriendRows(((FriendScene)root).e_CanvasFriend);
+	}
+
+	static void FriendlyMatchSceneFile(MonoBehaviour root)
+	{
+		FriendRows(((FriendlyMatchScene)root).e_CanvasFriend);
+	}
+
+	// The trade scene: its partner list (FriendRows); the templates of the trade's condition rows hold
+	// their script and its parts; the player select window's template (inactive) holds its script, and
+	// its row template (inactive) a footballer's row with its parts; the parts of the trade screen's
+	// campaign telop.
 	static void TradeSceneFile(MonoBehaviour root)
 	{
+		FriendRows(((TradeScene)root).e_CanvasFriend);
 		CanvasTrade trade = ((TradeScene)root).e_CanvasTrade;
+		CanvasTradePlayerSelect select = trade.e_PrefabPlayerSelect.AddComponent<CanvasTradePlayerSelect>();
+		EngineHost.WireParts(select);
+		EngineHost.WireParts(select.e_PanelPrefab.AddComponent<TradePlayerPanel>());
+		select.e_PanelPrefab.SetActive(false);
+		trade.e_PrefabPlayerSelect.SetActive(false);
 		EngineHost.WireParts(trade.e_CampaignTelop);
 		foreach (GameObject template in new[] { trade.e_ObjMyTradeConditionPanel, trade.e_ObjOtherTradeConditionPanel })
 		{
@@ -181,11 +207,19 @@ public static class SceneTable
 		}
 	}
 
-	// The invite scene: the parts of the campaign telops of the disciple search and of the teacher and
-	// disciple screen.
+	// The invite scene: the teacher search's row template (inactive) holds a club's row with its parts
+	// (those of a disciple's row, its dismiss and cheer buttons and cheer wait, hidden); the parts of
+	// the campaign telops of the disciple search and of the teacher and disciple screen.
 	static void InviteSceneFile(MonoBehaviour root)
 	{
 		InviteScene invite = (InviteScene)root;
+		InvitePanel teacher = invite.e_TeacherSearch.e_PanelPrefab.AddComponent<InvitePanel>();
+		EngineHost.WireParts(teacher);
+		foreach (GameObject disciples in new[] { teacher.e_DiscipleCancelButton, teacher.e_CheerButton, teacher.e_LimitTimeObject })
+		{
+			disciples.SetActive(false);
+		}
+		invite.e_TeacherSearch.e_PanelPrefab.SetActive(false);
 		EngineHost.WireParts(invite.e_DiscipleWanted.e_CampaignTelopScroll);
 		EngineHost.WireParts(invite.e_TeacherAndStudent.e_CampaignTelopScroll);
 	}

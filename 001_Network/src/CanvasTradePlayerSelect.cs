@@ -4,12 +4,14 @@ using System.Collections.Generic;
 
 /// <summary>
 /// トレードに出す選手の選択ウィンドウ．
-/// Lists the player's footballers that are not in the trade yet; choosing one adds it to the trade
-/// and closes the window. The trade screen waits until the window is inactive.
+/// One row (TradePlayerPanel) for each of the player's footballers: a footballer that can be traded
+/// has the row's trade button, which adds him to the trade and closes the window; one that cannot
+/// (in a deck, abroad, on trade, chosen already, …) has the info button that tells why. The trade
+/// screen waits until the window is inactive.
 /// </summary>
 public class CanvasTradePlayerSelect : MonoBehaviour
 {
-	public GameObject	e_PanelPrefab;		// Button と Text（選手名、レベル）
+	public GameObject	e_PanelPrefab;		// TradePlayerPanel
 	public Transform	e_Content;
 	public Text			e_TextEmpty;
 
@@ -24,31 +26,22 @@ public class CanvasTradePlayerSelect : MonoBehaviour
 
 		foreach (GameObject panel in m_panelList)
 		{
+			panel.GetComponent<TradePlayerPanel>().Clear(false);
 			Destroy(panel);
 		}
 		m_panelList.Clear();
 
 		List<OwnedFootballerData> selected = m_canvasTrade.GetSendUserPlayerList();
+		List<UserBoxTradeFootballer> selected_boxes = m_canvasTrade.GetSendBoxPlayerList();
 		foreach (OwnedFootballerData footballer in GameStateManager.mOwnedFootballerData.mValue.Values)
 		{
-			if (selected.Contains(footballer) || TeamManager.IsTrading(footballer.id))
-			{
-				continue;
-			}
-			OwnedFootballerData data = footballer;
 			GameObject obj = Instantiate(e_PanelPrefab) as GameObject;
 			obj.transform.SetParent(e_Content, false);
 			obj.SetActive(true);
-			Text[] texts = obj.GetComponentsInChildren<Text>(true);
-			if (texts.Length > 0 && data.pcData != null)
-			{
-				texts[0].text = data.pcData.name;
-			}
-			Button button = obj.GetComponent<Button>();
-			if (button != null)
-			{
-				button.onClick.AddListener(() => { OnClickPlayer(data); });
-			}
+			TradePlayerPanel panel = obj.GetComponent<TradePlayerPanel>();
+			panel.SetPlayer(footballer, selected, selected_boxes, ProfileWindow.Type.TRADE, OnClickPlayer);
+			panel.eButtonYes.onClick.AddListener(panel.OnClickYes);
+			panel.eButtonInfo.onClick.AddListener(panel.OnClickInfo);
 			m_panelList.Add(obj);
 		}
 		if (e_TextEmpty != null)
@@ -63,11 +56,10 @@ public class CanvasTradePlayerSelect : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 選手を選んだ
+	/// 選手を選んだ（行のトレードボタン）
 	/// </summary>
-	public void OnClickPlayer(OwnedFootballerData footballer)
+	public void OnClickPlayer(OwnedFootballerData footballer, UserBox box)
 	{
-		Sound.PlayDecideSE();
 		m_canvasTrade.AddSendPlayer(new TradePlayerInfo(footballer));
 		close();
 	}

@@ -8,7 +8,8 @@ using System.Collections.Generic;
 public class ChatData
 {
 	/// <summary>
-	/// One chat room's log and its count of messages not yet seen.
+	/// One chat room's log (its messages as the chat service gave them, oldest first) and its count of
+/// messages not yet seen.
 	/// </summary>
 	public class Room
 	{
@@ -19,6 +20,17 @@ public class ChatData
 		public void ClearLog()
 		{
 			m_log.Clear();
+		}
+
+		// チャットサービスから届いたメッセージ
+		public void AddLog(string message)
+		{
+			m_log.Add(message);
+		}
+
+		public List<string> GetLog()
+		{
+			return m_log;
 		}
 
 		public int GetNewArrival()
@@ -77,7 +89,7 @@ public class ChatData
 		return GetRoom(m_GroupRoomId);
 	}
 
-	private Room GetRoom(string roomId)
+	public Room GetRoom(string roomId)
 	{
 		string key = roomId ?? string.Empty;
 		Room room;

@@ -4,8 +4,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// チャットのログ表示．
-/// One row per chat line under the scroll content; new lines scroll the view to the bottom. The
-/// row prefab is loaded while the window is open (InitializeResource / FinalizeResource).
+/// One row per message of the open room's log (ChatData), under the scroll content, its text in the
+/// row's Text; new messages scroll the view to the bottom. The row prefab is loaded while the window
+/// is open (InitializeResource / FinalizeResource).
 /// </summary>
 public class ChatWindowLogField : MonoBehaviour
 {
@@ -28,11 +29,11 @@ public class ChatWindowLogField : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 表示を初期化する（ログを消して先頭から）
+	/// 表示を初期化する（ログを表示し直して先頭から）
 	/// </summary>
 	public void Initialize()
 	{
-		Reset();
+		showLog();
 		e_ScrollRect.verticalNormalizedPosition = 1.0f;
 	}
 
@@ -53,6 +54,20 @@ public class ChatWindowLogField : MonoBehaviour
 	/// </summary>
 	public void UpdateNewMessage()
 	{
+		showLog();
 		e_ScrollRect.verticalNormalizedPosition = 0.0f;
+	}
+
+	// 表示中のルームのログを一行ずつ並べる
+	private void showLog()
+	{
+		Reset();
+		foreach (string message in ChatData.Instance.GetCurrentRoom().GetLog())
+		{
+			GameObject row = Instantiate(m_logPrefab);
+			row.transform.SetParent(e_ScrollRect.content, false);
+			row.GetComponent<Text>().text = message;
+			m_logList.Add(row);
+		}
 	}
 }

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// クラブ情報ウィンドウ．
 /// One window at a time, made by CreateInstance and removed by Close; it shows the player's own
-/// club (SetMyClubInfo) or another user's (SetOtherClubInfo) in its basic info panel.
+/// club (SetMyClubInfo) or another user's (SetOtherClubInfo) in its basic info panel; a friend's
+/// club has the button that releases the friendship.
 /// </summary>
 public class ClubInformation : MonoBehaviour
 {
@@ -127,6 +128,17 @@ public class ClubInformation : MonoBehaviour
 		// Only the own club can change its emblem and helper.
 		panel.SetEnableEmblemButton(m_isMyClub);
 		panel.SetEnablePlayerButton(m_isMyClub, !m_isMyClub);
+		// A friend's club can be released from the friends.
+		panel.SetVisibleFriendReleaseButton(!m_isMyClub && FriendList.OtherUserUtil.IsFriendship(user));
+	}
+
+	/// <summary>
+	/// フレンド解除ボタン（確認と結果のダイアログは FriendshipApplicationProcess）
+	/// </summary>
+	public void OnButtonClickFriendRelease()
+	{
+		Sound.PlayDecideSE();
+		FriendshipApplicationProcess.StartCancel(m_user);
 	}
 
 	/// <summary>

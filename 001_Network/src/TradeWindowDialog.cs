@@ -59,7 +59,8 @@ public class TradeWindowDialog : ItemBaseScene
 			ItemDialog.ButtonType.SelectClose,
 			rest,
 			( Dialog dialog, int res ) => {
-				if( res == (int)ItemDialog.Result.Select )
+				// The select button is the present button relabelled: it answers Present.
+				if( res == (int)ItemDialog.Result.Present )
 				{
 					ItemDialog itemDialog = dialog as ItemDialog;
 					m_itemId = data.item_id;

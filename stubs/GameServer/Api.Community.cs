@@ -61,6 +61,71 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>A request the player received is turned down: it leaves "invited".</summary>
+		private StatusCode DeclineFriendshipProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			return RemoveFriend("invited", PlayerState.Long(request, "user_id"));
+		}
+
+		/// <summary>A request the player sent is taken back: it leaves "inviting".</summary>
+		private StatusCode WithdrawFriendshipProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			return RemoveFriend("inviting", PlayerState.Long(request, "user_id"));
+		}
+
+		/// <summary>A friendship ends: the friend leaves "friends".</summary>
+		private StatusCode CancelFriendships(IDictionary request, Dictionary<string, object> reply)
+		{
+			return RemoveFriend("friends", PlayerState.Long(request, "user_id"));
+		}
+
+		/// <summary>
+		/// The users the player may ask to be friends: those the server knows that are in none of the
+		/// player's friend lists and match the search ("type" a FriendList.SearchSetting.Type, "value"):
+		/// the invitation id searched for; no search (NONE) finds them all.
+		/// </summary>
+		private StatusCode GetFriendCandidates(IDictionary request, Dictionary<string, object> reply)
+		{
+			FriendList.SearchSetting.Type type = (FriendList.SearchSetting.Type)PlayerState.Long(request, "type");
+			string value = Convert.ToString(request["value"], CultureInfo.InvariantCulture) ?? "";
+			List<object> candidates = new List<object>();
+			foreach (object entry in State.List("other_users"))
+			{
+				IDictionary user = (IDictionary)entry;
+				long userId = PlayerState.Long(user, "user_id");
+				if (FindFriend("friends", userId) != null || FindFriend("inviting", userId) != null || FindFriend("invited", userId) != null)
+				{
+					continue;
+				}
+				if (type == FriendList.SearchSetting.Type.NONE
+					|| (type == FriendList.SearchSetting.Type.INVITATION_ID && PlayerState.Long(user, "invitation_id").ToString(CultureInfo.InvariantCulture) == value))
+				{
+					candidates.Add(NewFriend(user, 0)["other_user"]);
+				}
+			}
+			reply["friend_candidates"] = candidates;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Whom the player can chat with: the members of the player's union (none outside a union)
+		/// and the friends.
+		/// </summary>
+		private StatusCode GetChatMember(IDictionary request, Dictionary<string, object> reply)
+		{
+			List<object> members = new List<object>();
+			long guildId = PlayerState.Long(State.User, "guild_id");
+			if (guildId != 0)
+			{
+				foreach (IDictionary user in GuildMembers(guildId))
+				{
+					members.Add(new Dictionary<string, object> { { "other_user", user }, { "comment", null }, { "propose_time", null } });
+				}
+			}
+			reply["guild_members"] = members;
+			return StatusCode.SUCCESS;
+		}
+
 		//------------------------------------------------------------------------------
 		// Teacher and disciples
 		//------------------------------------------------------------------------------
@@ -87,6 +152,48 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// The clubs a player below LIMIT_DISCIPLE_LEVEL may ask to be the teacher: the known users at
+		/// that level or above, each with the number of its disciples (a full one too: a proposal to
+		/// it is MAX_STUDENTS).
+		/// </summary>
+		private StatusCode GetTeacherCandidates(IDictionary request, Dictionary<string, object> reply)
+		{
+			List<object> candidates = new List<object>();
+			foreach (object entry in State.List("other_users"))
+			{
+				IDictionary user = (IDictionary)entry;
+				if (PlayerState.Long(user, "level") >= m_master.Constant("LIMIT_DISCIPLE_LEVEL"))
+				{
+					candidates.Add(new Dictionary<string, object> { { "other_user", user }, { "student_count", user["student_count"] } });
+				}
+			}
+			reply["teacher_candidates"] = candidates;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The player, a teacher, dismisses a disciple: it leaves "student_users".</summary>
+		private StatusCode CancelDisciples(IDictionary request, Dictionary<string, object> reply)
+		{
+			return RemoveFriend("student_users", PlayerState.Long(request, "user_id"));
+		}
+
+		/// <summary>
+		/// The player, a teacher, cheers a disciple: its cheer_release_time, when the next cheer is
+		/// possible, is set "cheer_interval_hours" ahead. The stand-in gives no award for it.
+		/// </summary>
+		private StatusCode Cheering(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary student = FindFriend("student_users", PlayerState.Long(request, "user_id"));
+			if (student == null)
+			{
+				return StatusCode.INCONSISTENT;
+			}
+			student["cheer_release_time"] = DateTime.Now.AddHours(StateLong("cheer_interval_hours")).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			reply["award_results"] = new List<object>();
+			return StatusCode.SUCCESS;
+		}
+
 		//------------------------------------------------------------------------------
 		// Trade
 		//------------------------------------------------------------------------------
@@ -102,20 +209,10 @@ namespace LocalServer
 			{
 				return StatusCode.INCONSISTENT;
 			}
-			List<IDictionary> offered = new List<IDictionary>();
-			for (int i = 1; i <= 3; i++)
+			List<IDictionary> offered = Offered(request);
+			if (offered == null)
 			{
-				string key = "user_footballer_id" + i;
-				if (request[key] == null)
-				{
-					continue;
-				}
-				IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long(request, key));
-				if (footballer == null)
-				{
-					return StatusCode.USER_FOOTBALLER_NOT_FOUND;
-				}
-				offered.Add(footballer);
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
 			}
 			Dictionary<string, object> trade = new Dictionary<string, object> {
 				{ "id", State.NextId() },
@@ -132,6 +229,84 @@ namespace LocalServer
 			trade["from_user_trade_items"] = PlayerState.ListOf(request, "user_trade_item_list");
 			trade["from_user_box_trade_footballers"] = PlayerState.ListOf(request, "user_box_trade_footballer_list");
 			State["trade"] = trade;
+			((IDictionary)friend["other_user"])["trade_alive"] = 1L;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Answers the player's trade ("trade_id"). Offered a trade by a friend (advance
+		/// TRADE_ADVANCE_PROPOSE), the player puts in footballers and items of his own: they are the
+		/// trade's to_* side, marked as on trade, and the trade waits for the friend's decision. The
+		/// player's own offer that the friend has answered is settled: the offered footballers and
+		/// items go to the friend, the friend's footballers (to_pc_footballer_id*) and items join the
+		/// player's club, and the trade ends. Any other trade is INCONSISTENT.
+		/// </summary>
+		private StatusCode AcceptTrade(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary trade = PlayerTrade(request);
+			if (trade == null)
+			{
+				return StatusCode.INCONSISTENT;
+			}
+			bool proposer = PlayerState.Long(trade, "from_user_id") == PlayerState.Long(State.User, "user_id");
+			bool proposed = PlayerState.Long(trade, "advance") == m_master.Constant("TRADE_ADVANCE_PROPOSE");
+			if (!proposer && proposed)
+			{
+				List<IDictionary> offered = Offered(request);
+				if (offered == null)
+				{
+					return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+				}
+				for (int i = 0; i < offered.Count; i++)
+				{
+					offered[i]["other_trade"] = 1L;
+					trade["to_pc_footballer_id" + (i + 1)] = offered[i]["footballer_id"];
+				}
+				trade["user_footballers"] = new List<object>(offered);
+				trade["to_user_trade_items"] = PlayerState.ListOf(request, "user_trade_item_list");
+				trade["to_user_box_trade_footballers"] = PlayerState.ListOf(request, "user_box_trade_footballer_list");
+				trade["advance"] = PlayerState.Long(trade, "advance") + 1;
+				return StatusCode.SUCCESS;
+			}
+			if (!proposer || proposed)
+			{
+				return StatusCode.INCONSISTENT;
+			}
+			foreach (object footballer in PlayerState.ListOf(trade, "user_footballers") ?? new List<object>())
+			{
+				State.List("user_footballers").Remove(PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long((IDictionary)footballer, "id")));
+			}
+			for (int i = 1; i <= 3; i++)
+			{
+				if (PlayerState.Long(trade, "to_pc_footballer_id" + i) != 0)
+				{
+					Give(m_master.Constant("TARGET_TYPE_PC_FOOTBALLER"), PlayerState.Long(trade, "to_pc_footballer_id" + i), 1);
+				}
+			}
+			foreach (object item in PlayerState.ListOf(trade, "from_user_trade_items") ?? new List<object>())
+			{
+				State.AddItem(PlayerState.Long((IDictionary)item, "item_id"), -PlayerState.Long((IDictionary)item, "item_count"), 0);
+			}
+			foreach (object item in PlayerState.ListOf(trade, "to_user_trade_items") ?? new List<object>())
+			{
+				Give(m_master.Constant("TARGET_TYPE_ITEM"), PlayerState.Long((IDictionary)item, "item_id"), PlayerState.Long((IDictionary)item, "item_count"));
+			}
+			EndTrade(trade);
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Ends the player's trade ("trade_id") with no exchange: the player's footballers in it are
+		/// free again. An unknown trade is INCONSISTENT.
+		/// </summary>
+		private StatusCode CancelTrade(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary trade = PlayerTrade(request);
+			if (trade == null)
+			{
+				return StatusCode.INCONSISTENT;
+			}
+			EndTrade(trade);
 			return StatusCode.SUCCESS;
 		}
 
@@ -458,7 +633,69 @@ namespace LocalServer
 			return PlayerState.Find(State.List("other_users"), "user_id", userId);
 		}
 
-		/// <summary>The entry of a friend list (friends, inviting, invited) for a user, or null.</summary>
+		/// <summary>Takes a user's entry out of a list of the player's relations (as FindFriend finds it).</summary>
+		private StatusCode RemoveFriend(string list, long userId)
+		{
+			IDictionary entry = FindFriend(list, userId);
+			if (entry == null)
+			{
+				return StatusCode.INCONSISTENT;
+			}
+			State.List(list).Remove(entry);
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The player's footballers a trade request offers (user_footballer_id1..3); null when one is unknown.</summary>
+		private List<IDictionary> Offered(IDictionary request)
+		{
+			List<IDictionary> offered = new List<IDictionary>();
+			for (int i = 1; i <= 3; i++)
+			{
+				string key = "user_footballer_id" + i;
+				if (request[key] == null)
+				{
+					continue;
+				}
+				IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long(request, key));
+				if (footballer == null)
+				{
+					return null;
+				}
+				offered.Add(footballer);
+			}
+			return offered;
+		}
+
+		/// <summary>The player's trade when the request's trade_id names it, or null.</summary>
+		private IDictionary PlayerTrade(IDictionary request)
+		{
+			IDictionary trade = State["trade"] as IDictionary;
+			return trade != null && PlayerState.Long(trade, "id") == PlayerState.Long(request, "trade_id") ? trade : null;
+		}
+
+		/// <summary>The trade is over: the player's footballers in it and the friend are free to trade again.</summary>
+		private void EndTrade(IDictionary trade)
+		{
+			foreach (object footballer in PlayerState.ListOf(trade, "user_footballers") ?? new List<object>())
+			{
+				IDictionary own = PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long((IDictionary)footballer, "id"));
+				if (own != null)
+				{
+					own["other_trade"] = 0L;
+				}
+			}
+			IDictionary friend = FindFriend("friends", PlayerState.Long((IDictionary)trade["other_user"], "user_id"));
+			if (friend != null)
+			{
+				((IDictionary)friend["other_user"])["trade_alive"] = 0L;
+			}
+			State["trade"] = null;
+		}
+
+		/// <summary>
+		/// The entry of a list of the player's relations (friends, inviting, invited, student_users)
+		/// for a user, or null.
+		/// </summary>
 		private IDictionary FindFriend(string list, long userId)
 		{
 			foreach (object entry in State.List(list))

@@ -8,76 +8,137 @@ using Object = UnityEngine.Object;
 
 public class FriendTests
 {
-	// A user of the server's seed who is not a friend of the player (North FC); the seed's one
-	// friend is Rival FC, with a chat room.
-	const int OTHER_ID = 4;
+	// Users of the server's seed: Rival FC is the player's friend; North FC and Harbour FC are not.
+	const long NORTH_ID = 4, HARBOUR_ID = 3;
 
-	// Friends: the friend screen lists the friendships the server holds; a friend request from it
-	// reaches the server and the list shows the new request before the friends.
+	// The friend screen (COMMUNITY › FRIENDSHIP) and the club names of its rows, once it lists count.
+	static CanvasFriend OpenFriends(GameHost host, int count)
+	{
+		host.Enter(SceneChanger.SceneName.FRIEND);
+		CanvasFriend canvas = Object.FindObjectOfType<FriendScene>().e_CanvasFriend;
+		Assert.True(host.RunUntil(() => canvas.e_Content.childCount == count));
+		host.Frames(2);
+		return canvas;
+	}
+
+	static List<string> Rows(CanvasFriend canvas)
+	{
+		List<string> names = new List<string>();
+		foreach (Transform row in canvas.e_Content)
+		{
+			names.Add(row.GetComponent<FriendImageWindow>().e_TextClubName.text);
+		}
+		return names;
+	}
+
+	// A seed for LogIn: North FC and Harbour FC have asked the player to be friends.
+	static void TwoRequests(LocalServer.PlayerState state)
+	{
+		foreach (long id in new[] { NORTH_ID, HARBOUR_ID })
+		{
+			Dictionary<string, object> user = new Dictionary<string, object>((IDictionary<string, object>)LocalServer.PlayerState.Find(state.List("other_users"), "user_id", id));
+			user["friendship"] = 2L;
+			state.List("invited").Add(new Dictionary<string, object> { { "other_user", user }, { "propose_time", "2024-01-02 10:00:00" } });
+		}
+	}
+
+	// Presses a row's button (Yes or No) and answers the process's question and its result.
+	static void Answer(GameHost host, string row, string question, string result, string club)
+	{
+		Assert.True(Program.Command("send " + row));
+		host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change(question), club)), BaseDialog.Result.Yes);
+		host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change(result), club)), BaseDialog.Result.Ok);
+	}
+
+	// Friends: the search finds the user of the invitation id typed, whose row asks for friendship;
+	// the request then stands in the list (its row withdraws it), and withdrawn it leaves the list.
 	[Fact]
-	public void FriendScreenListsTheFriendsAndAFriendRequestJoinsTheList()
+	public void AUserFoundByInvitationIdIsAskedAndTheRequestWithdrawn()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			host.Enter(SceneChanger.SceneName.FRIEND);
-			CanvasFriend canvas = Object.FindObjectOfType<FriendScene>().e_CanvasFriend;
-			Assert.True(host.RunUntil(() => canvas.e_Content.childCount == 1));
+			CanvasFriend canvas = OpenFriends(host, 1);
 
-			canvas.ApplicationFriendship(new OtherUser { user_id = OTHER_ID, club_name = "North FC" });
+			TitleSteps.Type("e_InputSearch", "100000004");
+			TitleSteps.Send("e_CanvasFriend", "OnClickSearch");
+			Assert.True(host.RunUntil(() => Rows(canvas).Contains("North FC") && canvas.e_Content.childCount == 1));
+			Answer(host, "e_FriendPanelPrefab(Clone) OnClickYes", "MSG_COMMON_D_FRIENDREQUEST01", "MSG_COMMON_D_FRIENDREQUEST02", "North FC");
 
-			// The request's reply carries no list: the screen asks for the friendships again.
 			Assert.True(host.RunUntil(() => canvas.e_Content.childCount == 2));
-			IDictionary sent = (IDictionary)host.Server.State.List("inviting")[0];
-			Assert.Equal(OTHER_ID, (int)(long)((IDictionary)sent["other_user"])["user_id"]);
-		}
-	}
+			Assert.Equal(new[] { "North FC", "Rival FC" }, Rows(canvas));
+			Assert.Equal(NORTH_ID, ((IDictionary)((IDictionary)host.Server.State.List("inviting")[0])["other_user"])["user_id"]);
 
-	// A friend request to a user the server does not know: the server answers USER_NOT_FOUND, the
-	// friend screen's callback does not take it, and the network manager shows its error dialog.
-	[Fact]
-	public void FriendRequestToAnUnknownUserEndsInTheErrorDialog()
-	{
-		using (GameHost host = new GameHost())
-		{
-			host.LogIn();
-			host.Enter(SceneChanger.SceneName.FRIEND);
-			CanvasFriend canvas = Object.FindObjectOfType<FriendScene>().e_CanvasFriend;
+			Answer(host, "e_FriendPanelPrefab(Clone) OnClickNo", "MSG_FRIENDSHIP_D_FRIENDSHIPAPPLYCANCEL", "MSG_FRIENDSHIP_D_FRIENDSHIPAPPLYCANCELCOMPLETION", "North FC");
 			Assert.True(host.RunUntil(() => canvas.e_Content.childCount == 1));
-
-			canvas.ApplicationFriendship(new OtherUser { user_id = 99, club_name = "Nobody FC" });
-
-			host.WaitDialog(StringUtility.Format(TextDataManager.Change(A.c.aaq(2019)), 1));
 			Assert.Empty(host.Server.State.List("inviting"));
-			Assert.Equal(1, canvas.e_Content.childCount);
 		}
 	}
 
-	// Chat: the chat window lists the friends; the chat service stand-in answers every request
-	// with a failed connection, and a message sent to a friend ends in the chat's error dialog
-	// with the connection-failed code.
+	// Requests received: one accepted (the user joins the friends), one declined (it leaves the
+	// list); a friend released from the profile of the friend's row leaves the friends.
 	[Fact]
-	public void ChatWindowListsTheFriendsAndAFailedSendShowsTheChatError()
+	public void RequestsAreAcceptedAndDeclinedAndAFriendReleased()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
+			host.LogIn(TwoRequests);
+			CanvasFriend canvas = OpenFriends(host, 3);
+			Assert.Equal(new[] { "North FC", "Harbour FC", "Rival FC" }, Rows(canvas));
+
+			Answer(host, "e_FriendPanelPrefab(Clone) OnClickYes", "MSG_FRIENDSHIP_D_FRIENDSHIPAPPROVAL", "MSG_FRIENDSHIP_D_FRIENDSHIPSUCCESS", "North FC");
+			Assert.True(host.RunUntil(() => Rows(canvas)[0] == "Harbour FC"));
+			Assert.Equal(new[] { "Harbour FC", "Rival FC", "North FC" }, Rows(canvas));
+
+			Answer(host, "e_FriendPanelPrefab(Clone) OnClickNo", "MSG_FRIENDSHIP_D_FRIENDSHIPAPPLYREFUSE", "MSG_FRIENDSHIP_D_FRIENDSHIPAPPLYREFUSECOMPLETION", "Harbour FC");
+			Assert.True(host.RunUntil(() => canvas.e_Content.childCount == 2));
+
+			TitleSteps.Send("e_FriendPanelPrefab(Clone)", "OnClickProfile");
+			Assert.True(host.RunUntil(() => GameObject.Find("ClubInformation(Clone)") != null));
+			Answer(host, "ClubInformation(Clone) OnButtonClickFriendRelease", "MSG_FRIENDSHIP_D_FRIENDSHIPREMOVE", "MSG_FRIENDSHIP_D_FRIENDSHIPREMOVECOMPLETION", "Rival FC");
+			Assert.True(host.RunUntil(() => canvas.e_Content.childCount == 1));
+			Assert.Equal(new[] { "North FC" }, Rows(canvas));
+			Assert.Empty(host.Server.State.List("invited"));
+		}
+	}
+
+	// A request withdrawn by its sender while the player's list still shows it: the acceptance is
+	// INCONSISTENT and the process tells so; the list then no longer shows the request.
+	[Fact]
+	public void AcceptingAWithdrawnRequestIsToldAndTheListUpdated()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(TwoRequests);
+			CanvasFriend canvas = OpenFriends(host, 3);
+			host.Server.State.List("invited").RemoveAt(0);
+
+			Answer(host, "e_FriendPanelPrefab(Clone) OnClickYes", "MSG_FRIENDSHIP_D_FRIENDSHIPAPPROVAL", "MSG_COMMON_D_FRIENDREQUEST18", "North FC");
+
+			Assert.True(host.RunUntil(() => canvas.e_Content.childCount == 2));
+			Assert.Equal(new[] { "Harbour FC", "Rival FC" }, Rows(canvas));
+		}
+	}
+
+	// Chat: sending with nothing typed, the chat warns and nothing reaches the friend's room.
+	[Fact]
+	public void AnEmptyChatLineIsNotSent()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
 			host.Enter(SceneChanger.SceneName.FRIEND);
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickChat");
+			Assert.True(host.RunUntil(() => ChatWindow.IsChatOpen() && ChatWindow.Instance.e_FriendField.GetFriend(0) != null));
+			TitleSteps.Frames(host, 2);
+			TitleSteps.Send("/Chat", "OnSelectChatFriend", 0);
+			TitleSteps.Frames(host, 5);
+			int lines = ChatData.Instance.GetRoom("room-2").GetLog().Count;
 
-			ChatWindow.Open();
-			Assert.True(host.RunUntil(() => ChatWindow.IsChatOpen()));
-			ChatWindow chat = ChatWindow.Instance;
-			Assert.True(host.RunUntil(() => chat.e_FriendField.GetFriend(0) != null));
-			Assert.Equal("Rival FC", chat.e_FriendField.GetFriend(0).club_name);
-			Assert.Null(chat.e_FriendField.GetFriend(1));
+			TitleSteps.Send("/Chat", "OnSendText");
 
-			host.Frames(2);
-			chat.OnSelectChatFriend(0);
-			host.Frames(5);
-			chat.e_InputField.e_Text.text = "Hello";
-			chat.OnSendText();
-
-			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_CHAT_D_FAILED"), "CE000005"));
+			host.WaitDialog(TextDataManager.Change("MSG_CHAT_D_NGWORD_02"));
+			Assert.Equal(lines, ChatData.Instance.GetRoom("room-2").GetLog().Count);
 		}
 	}
 

@@ -51,8 +51,8 @@ public class InputTests
 		}
 	}
 
-	// Chat: a line typed into the chat's input field is the line the chat sends to the friend's room
-	// (the chat service stand-in fails it: the chat's send error, not its empty-line warning).
+	// Chat: a line typed into the chat's input field is the line the chat sends to the friend's room;
+	// the room's log, shown in the chat, ends with it.
 	[Fact]
 	public void ATypedChatLineIsSent()
 	{
@@ -70,7 +70,10 @@ public class InputTests
 			Program.Command("send /Chat OnSendText");
 
 			Assert.Equal("Hello rival", ChatData.Instance.m_SendText);
-			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_CHAT_D_FAILED"), "CE000005"));
+			Transform log = ChatWindow.Instance.e_LogField.e_ScrollRect.content;
+			Assert.True(host.RunUntil(() => log.childCount == ChatData.Instance.GetRoom("room-2").GetLog().Count && log.childCount > 0
+				&& log.GetChild(log.childCount - 1).GetComponent<UnityEngine.UI.Text>().text == "Hello rival", 10));
+			Assert.Null(GameHost.DialogMessage());
 		}
 	}
 }

@@ -1,39 +1,54 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 public class InviteTests
 {
-	// Users of the server's seed: North FC takes disciples, Harbour FC has as many as it may.
-	static readonly OtherUser NORTH = new OtherUser { user_id = 4, club_name = "North FC", level = 22, played_at = "2024-01-02 10:00:00" };
-	static readonly OtherUser HARBOUR = new OtherUser { user_id = 3, club_name = "Harbour FC", level = 25, played_at = "2024-01-02 10:00:00" };
-
-	// The teacher search of a new player (level 1), and a teacher candidate's panel on it.
-	static InvitePanel OpenTeacherSearch(GameHost host, OtherUser teacher, out InviteScene scene)
+	// COMMUNITY › TEACHERDISCIPLE from TOP's footer: the menu reads the relation, then the scene opens.
+	static InviteScene OpenInvite(GameHost host)
 	{
-		host.LogIn();
-		host.Enter(SceneChanger.SceneName.INVITE);
-		scene = Object.FindObjectOfType<InviteScene>();
-		Assert.True(scene.e_TeacherSearch.gameObject.activeSelf);
-		Assert.False(scene.e_TeacherAndStudent.gameObject.activeSelf);
-		InvitePanel panel = new GameObject("InvitePanel").AddComponent<InvitePanel>();
-		panel.SetParam(teacher, 0, null, InvitePanel.PanelType.TEACHER, scene.e_TeacherSearch);
-		return panel;
+		host.Enter(SceneChanger.SceneName.TOP);
+		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.COMMUNITY);
+		TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.COMMUNITY + "]/animCtrl", "OnAnimationFinish");
+		// The first tap brings the panel to the middle, the next one opens it.
+		int frame = 0;
+		Assert.True(host.RunUntil(() =>
+		{
+			if (++frame % 30 == 0 && SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP)
+			{
+				TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickCommunity", (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.TEACHERDISCIPLE);
+			}
+			return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.INVITE && !SceneChanger.Instance.IsSceneChanging;
+		}, 20), "no invite scene");
+		return Object.FindObjectOfType<InviteScene>();
 	}
 
-	// Teacher and disciple: a new player asks a teacher from the search; the server records the
-	// teacher, and after the confirmation the scene reloads the relation and shows the view of
+	// The teacher search of a new player (level 1): one row for each club that may teach the player
+	// (Rival FC, Harbour FC with as many disciples as it may take, North FC).
+	static InviteScene OpenTeacherSearch(GameHost host)
+	{
+		host.LogIn(GameHost.SeenEveryGuide);
+		InviteScene scene = OpenInvite(host);
+		Assert.True(scene.e_TeacherSearch.gameObject.activeSelf);
+		Assert.False(scene.e_TeacherAndStudent.gameObject.activeSelf);
+		Assert.True(host.RunUntil(() => scene.e_TeacherSearch.e_Content.childCount == 3));
+		host.Frames(2);
+		return scene;
+	}
+
+	// Teacher and disciple: a new player asks a teacher from the search's row; the server records
+	// the teacher, and after the confirmation the scene reloads the relation and shows the view of
 	// the player's teacher.
 	[Fact]
 	public void BecomingADiscipleSwitchesTheSceneToTheTeacherView()
 	{
 		using (GameHost host = new GameHost())
 		{
-			InviteScene scene;
-			InvitePanel panel = OpenTeacherSearch(host, NORTH, out scene);
+			InviteScene scene = OpenTeacherSearch(host);
 
-			panel.OnButtonClickDisciple();
+			Assert.True(Program.Command("send e_TeacherSearch/e_Content/e_PanelPrefab(Clone)@3 OnButtonClickDisciple"));
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_PUPILS_D_CHECK"), "North FC")), BaseDialog.Result.Yes);
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_FOLLOWSEARCH_D_FOLLOWING"), "North FC")), BaseDialog.Result.Ok);
 
@@ -51,15 +66,50 @@ public class InviteTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			InviteScene scene;
-			InvitePanel panel = OpenTeacherSearch(host, HARBOUR, out scene);
+			InviteScene scene = OpenTeacherSearch(host);
 
-			panel.OnButtonClickDisciple();
+			Assert.True(Program.Command("send e_TeacherSearch/e_Content/e_PanelPrefab(Clone)@2 OnButtonClickDisciple"));
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_PUPILS_D_CHECK"), "Harbour FC")), BaseDialog.Result.Yes);
 
 			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_FOLLOWSEARCH_D_OVER"), "Harbour FC"));
 			Assert.Null(host.Server.State["teacher_user"]);
 			Assert.True(scene.e_TeacherSearch.gameObject.activeSelf);
+		}
+	}
+
+	// The teacher's side (level 21, North FC a disciple): a cheer sets the wait before the next one,
+	// so the disciple's row hides its cheer button and shows the wait; the disciple dismissed
+	// leaves the list.
+	[Fact]
+	public void ACheeredDiscipleWaitsForTheNextCheerAndADismissedOneLeaves()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state =>
+			{
+				GameHost.SeenEveryGuide(state);
+				state.User["level"] = 21L;
+				state.List("student_users").Add(new Dictionary<string, object> { { "other_user", new Dictionary<string, object> { { "user_id", 4L }, { "club_name", "North FC" }, { "level", 5L }, { "played_at", "2024-01-02 10:00:00" } } }, { "cheer_release_time", null } });
+			});
+			DiscipleWanted disciples = OpenInvite(host).e_DiscipleWanted;
+			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 1));
+			InvitePanel row = disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>();
+			Assert.True(row.e_CheerButton.activeSelf);
+
+			TitleSteps.Send("e_DiscipleWanted/e_ScrollRect/Content/(Clone)", "OnButtonClickCheer");
+			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), "North FC")), BaseDialog.Result.Ok);
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_YELL_D_COMPLETE_GET")), BaseDialog.Result.Ok);
+
+			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 1 && !disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>().e_CheerButton.activeSelf));
+			row = disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>();
+			Assert.True(row.e_LimitTimeObject.activeSelf);
+
+			TitleSteps.Send("e_DiscipleWanted/e_ScrollRect/Content/(Clone)", "OnButtonClickDiscipleCancel");
+			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_FOLLOWERLIST_D_UNFOLLOWER"), "North FC")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_FOLLOWINFO_D_EXCOMMUNICATION")), BaseDialog.Result.Ok);
+
+			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 0));
+			Assert.Empty(host.Server.State.List("student_users"));
 		}
 	}
 

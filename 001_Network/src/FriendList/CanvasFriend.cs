@@ -8,8 +8,11 @@ namespace FriendList
 	/// <summary>
 	/// フレンド一覧のキャンバス．
 	/// The friend screen, the friendly-match opponent list and the trade partner list share it; the
-	/// mode decides the buttons of each row (FriendImageWindow). Row actions send the friendship
-	/// requests and refill the list from the reply, or open the profile, the trade or the match.
+	/// mode decides the buttons of each row (FriendImageWindow). The friend screen's search lists the
+	/// users found instead (friendship 0: a row's button asks for friendship). Friendship row actions
+	/// run through FriendshipApplicationProcess (its confirmation and result dialogs); once it is done
+	/// (the profile's friend release included) the list is asked for again. Other actions open the
+	/// profile, the trade or the match.
 	/// </summary>
 	public class CanvasFriend : MonoBehaviour
 	{
@@ -23,11 +26,14 @@ namespace FriendList
 		public GameObject	e_FriendPanelPrefab;		// FriendImageWindow
 		public Transform	e_Content;
 		public Text			e_TextEmpty;
+		public InputField	e_InputSearch;				// 検索する招待ID（空なら条件なし）
 
 		private Mode				m_mode = Mode.FRIENDS;
 		private TradeNotify			m_tradeNotify = null;
 		private CanvasTrade			m_canvasTrade = null;
 		private List<GameObject>	m_panelList = new List<GameObject>();
+		private SearchSetting		m_searchSetting = new SearchSetting();
+		private bool				m_isProcessBusy = false;	// フレンド申請の処理中
 
 		/// <summary>
 		/// Opens the list in a mode. The trade screen hands over its notice and friends itself
@@ -43,6 +49,18 @@ namespace FriendList
 			{
 				new MessageGetFriendships(callbackFriendships).Send();
 			}
+		}
+
+		void Update()
+		{
+			// The process waits for its chat room while it is polled; when it is done the list is
+			// asked for again.
+			bool busy = FriendshipApplicationProcess.IsBusy();
+			if (m_isProcessBusy && !busy && m_mode == Mode.FRIENDS)
+			{
+				new MessageGetFriendships(callbackFriendships).Send();
+			}
+			m_isProcessBusy = busy;
 		}
 
 		public void Uninit()
@@ -78,28 +96,39 @@ namespace FriendList
 
 		#region 行のアクション
 
+		/// <summary>
+		/// 検索ボタン：入力した招待IDのユーザー（空なら条件なしの候補）を一覧にする
+		/// </summary>
+		public void OnClickSearch()
+		{
+			Sound.PlayDecideSE();
+			m_searchSetting.m_Value = e_InputSearch.text.Trim();
+			m_searchSetting.m_Type = m_searchSetting.m_Value.Length > 0 ? SearchSetting.Type.INVITATION_ID : SearchSetting.Type.NONE;
+			new MessageGetFriendCandidates(callbackCandidates, m_searchSetting).Send();
+		}
+
 		/// <summary>フレンド申請</summary>
 		public void ApplicationFriendship(OtherUser user)
 		{
-			new MessageProposeFriendships(callbackFriendships, user.user_id).Send();
+			FriendshipApplicationProcess.StartPropose(user);
 		}
 
 		/// <summary>フレンド申請の承認</summary>
 		public void ApprovalFriendship(OtherUser user)
 		{
-			new MessageAcceptFriendshipProposals(callbackFriendships, user.friend_chat_room_no, user.user_id).Send();
+			FriendshipApplicationProcess.StartAccept(user);
 		}
 
 		/// <summary>フレンド申請の拒否</summary>
 		public void DenialFriendship(OtherUser user)
 		{
-			new MessageDeclineFriendshipProposals(callbackFriendships, user.user_id).Send();
+			FriendshipApplicationProcess.StartDecline(user);
 		}
 
 		/// <summary>フレンド申請の取り消し</summary>
 		public void CancelFriendship(OtherUser user)
 		{
-			new MessageWithdrawFriendshipProposals(callbackFriendships, user.user_id).Send();
+			FriendshipApplicationProcess.StartWithdraw(user);
 		}
 
 		/// <summary>プロフィール（クラブ情報）</summary>
@@ -172,38 +201,31 @@ namespace FriendList
 		// フレンド関係の返答から一覧を作る
 		private bool callbackFriendships(Core.NetworkMessage message)
 		{
-			if (!message.IsSuccess)
+			MessageGetFriendships get = (MessageGetFriendships)message;
+			if (!get.IsSuccess)
 			{
 				return false;
 			}
 			List<Friend> friends = new List<Friend>();
-			MessageGetFriendships get = message as MessageGetFriendships;
-			if (get != null)
-			{
-				addFriends(friends, get.mInvited, get.mInviting, get.mFriends);
-			}
-			MessageAcceptFriendshipProposals accept = message as MessageAcceptFriendshipProposals;
-			if (accept != null)
-			{
-				addFriends(friends, accept.mInvited, accept.mInviting, accept.mFriends);
-			}
-			MessageDeclineFriendshipProposals decline = message as MessageDeclineFriendshipProposals;
-			if (decline != null)
-			{
-				addFriends(friends, decline.mInvited, decline.mInviting, decline.mFriends);
-			}
-			MessageCancelFriendships cancel = message as MessageCancelFriendships;
-			if (cancel != null)
-			{
-				addFriends(friends, cancel.mInvited, cancel.mInviting, cancel.mFriends);
-			}
-			if (get == null && accept == null && decline == null && cancel == null)
-			{
-				// Replies without a list: ask for the friendships again.
-				new MessageGetFriendships(callbackFriendships).Send();
-				return true;
-			}
+			addFriends(friends, get.mInvited, get.mInviting, get.mFriends);
 			SetFriendList(friends);
+			return true;
+		}
+
+		// 検索で見つかったユーザーを一覧にする
+		private bool callbackCandidates(Core.NetworkMessage message)
+		{
+			MessageGetFriendCandidates candidates = (MessageGetFriendCandidates)message;
+			if (!candidates.IsSuccess)
+			{
+				return false;
+			}
+			List<Friend> found = new List<Friend>();
+			foreach (OtherUser user in candidates.mFriendCandidates)
+			{
+				found.Add(new Friend { other_user = user });
+			}
+			SetFriendList(found);
 			return true;
 		}
 

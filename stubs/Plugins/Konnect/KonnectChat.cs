@@ -1,8 +1,8 @@
-// Stand-in of the Konnect chat service wrapper: there is no chat service here (see KonnectChatInterface).
+// Stand-in of the Konnect chat service wrapper: the chat service kept in memory (see KonnectChatInterface).
 
 /// <summary>
 /// The chat client object: it exists once KonnectChatInterface.CreateInstance has made it (the title
-/// does), and its requests then end as failed connections.
+/// does), and its requests are then answered.
 /// </summary>
 public static class KonnectChat
 {

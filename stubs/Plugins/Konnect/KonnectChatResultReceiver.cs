@@ -1,4 +1,4 @@
-// Stand-in of the Konnect chat service wrapper: there is no chat service here (see KonnectChatInterface).
+// Stand-in of the Konnect chat service wrapper: the chat service kept in memory (see KonnectChatInterface).
 
 /// <summary>
 /// One result slot per kind of chat request.

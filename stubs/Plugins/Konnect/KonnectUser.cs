@@ -1,4 +1,4 @@
-// Stand-in of the Konnect chat service wrapper: there is no chat service here (see KonnectChatInterface).
+// Stand-in of the Konnect chat service wrapper: the chat service kept in memory (see KonnectChatInterface).
 
 /// <summary>
 /// Chat account names of the game's users.

@@ -1,18 +1,18 @@
-// Stand-in of the Konnect chat service wrapper: there is no chat service here (see KonnectChatInterface).
+// Stand-in of the Konnect chat service wrapper: the chat service kept in memory (see KonnectChatInterface).
 
 /// <summary>
-/// Result of one chat request. In the stand-in every request ends at once as a failed connection.
+/// Result of one chat request. In the stand-in every request is answered at once.
 /// </summary>
 public class ResultReceiverBase
 {
 	private bool m_received;
 	private bool m_connectFailed;
 
-	/// <summary>Marks the request as answered with a failed connection.</summary>
-	public void SetConnectFailed()
+	/// <summary>Marks the request as answered with success.</summary>
+	public void SetSucceeded()
 	{
 		m_received = true;
-		m_connectFailed = true;
+		m_connectFailed = false;
 	}
 
 	public void Reset()
