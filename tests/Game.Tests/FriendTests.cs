@@ -128,6 +128,8 @@ public class FriendTests
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
 			host.Enter(SceneChanger.SceneName.FRIEND);
+			// The friend list's request is answered first (the network manager takes one request at a time).
+			host.Settle();
 			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickChat");
 			Assert.True(host.RunUntil(() => ChatWindow.IsChatOpen() && ChatWindow.Instance.e_FriendField.GetFriend(0) != null));
 			TitleSteps.Frames(host, 2);

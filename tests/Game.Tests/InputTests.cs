@@ -38,6 +38,7 @@ public class InputTests
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
 			host.Enter(SceneChanger.SceneName.TOP);
+			host.Settle();
 			Assert.True(Program.Command("send MenuCommon(Clone) OnButtonClickBfbCoin"));
 			Assert.True(host.RunUntil(() => GameObject.Find("DialogShopList(Clone)/eToggle[1]") != null));
 			Program.Command("send DialogShopList(Clone)/eToggle[1] set_isOn true");
@@ -60,6 +61,8 @@ public class InputTests
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
 			host.Enter(SceneChanger.SceneName.FRIEND);
+			// The friend list's request is answered first (the network manager takes one request at a time).
+			host.Settle();
 			Assert.True(Program.Command("send MenuCommon(Clone) OnButtonClickChat"));
 			Assert.True(host.RunUntil(() => ChatWindow.IsChatOpen() && ChatWindow.Instance.e_FriendField.GetFriend(0) != null));
 			TitleSteps.Frames(host, 2);

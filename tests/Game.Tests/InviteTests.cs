@@ -16,7 +16,8 @@ public class InviteTests
 		int frame = 0;
 		Assert.True(host.RunUntil(() =>
 		{
-			if (++frame % 30 == 0 && SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP)
+			if (++frame % 30 == 0 && SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP && !SceneChanger.Instance.IsSceneChanging
+				&& !DialogManager.mInstance.IsNetworkAccess)
 			{
 				TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickCommunity", (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.TEACHERDISCIPLE);
 			}
