@@ -5,7 +5,7 @@ using UnityEngine;
 /// One window at a time, made by CreateInstance and removed by Close; it shows the player's own
 /// club (SetMyClubInfo) or another user's (SetOtherClubInfo) in its basic info panel. The own
 /// club's emblem button opens the design window on the emblems the user holds; a friend's club has
-/// the button that releases the friendship.
+/// the buttons that release the friendship and that give it presents.
 /// </summary>
 public class ClubInformation : MonoBehaviour
 {
@@ -132,8 +132,9 @@ public class ClubInformation : MonoBehaviour
 		// Only the own club can change its emblem and helper.
 		panel.SetEnableEmblemButton(m_isMyClub);
 		panel.SetEnablePlayerButton(m_isMyClub, !m_isMyClub);
-		// A friend's club can be released from the friends.
+		// A friend's club can be released from the friends, and given presents.
 		panel.SetVisibleFriendReleaseButton(!m_isMyClub && FriendList.OtherUserUtil.IsFriendship(user));
+		panel.SetVisiblePresentButton(!m_isMyClub && FriendList.OtherUserUtil.IsFriendship(user));
 	}
 
 	/// <summary>
@@ -143,6 +144,15 @@ public class ClubInformation : MonoBehaviour
 	{
 		Sound.PlayDecideSE();
 		FriendshipApplicationProcess.StartCancel(m_user);
+	}
+
+	/// <summary>
+	/// 贈り物ボタン：このクラブに贈るアイテムの一覧を開く
+	/// </summary>
+	public void OnButtonClickPresent()
+	{
+		Sound.PlayDecideSE();
+		DialogManager.mInstance.CallPresentListDialog(m_user, null);
 	}
 
 	/// <summary>

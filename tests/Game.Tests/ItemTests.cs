@@ -81,15 +81,19 @@ public class ItemTests
 		}
 	}
 
-	// Gift: from a friend's club the present list offers the giftable items; the chosen number of
-	// coaches goes to the friend.
+	// Gift: the present button of a friend's club (the friend list's row, its profile) opens the
+	// present list of the giftable items; the chosen number of coaches goes to the friend.
 	[Fact]
 	public void GivingItemsToAFriendSendsThem()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			DialogManager.mInstance.CallPresentListDialog(new OtherUser { user_id = 2, club_name = "Friend FC" }, (dialog, result) => { });
+			host.Enter(SceneChanger.SceneName.FRIEND);
+			Assert.True(host.RunUntil(() => GameObject.Find("e_FriendPanelPrefab(Clone)") != null));
+			TitleSteps.Send("e_FriendPanelPrefab(Clone)", "OnClickProfile");
+			Assert.True(host.RunUntil(() => GameObject.Find("ClubInformation(Clone)") != null));
+			TitleSteps.Send("ClubInformation(Clone)", "OnButtonClickPresent");
 			Button(host, COACH).OnButtonClick();
 			ItemDialog gift = host.Dialog<ItemDialog>();
 			gift.OnButtonClickRight();
