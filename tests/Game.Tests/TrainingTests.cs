@@ -32,7 +32,7 @@ public class TrainingTests
 	// training points, draws the slot (the seeded draw: FW) and gives every footballer the row's
 	// experience, the forwards twice that. The training's scenes play in turn, each ended by its
 	// animation's event: the start, the forwards' bonus, the result, and the screen is back with the
-	// experience the result shows.
+	// experience the result shows, which the club's footballers on the client have too.
 	[Fact]
 	public void AnEntireTrainingPlaysItsScenesToItsResultWithTheExperience()
 	{
@@ -57,6 +57,8 @@ public class TrainingTests
 			Assert.Equal(global::EntireTraining.ResultPattern.FW, training.resultPattern);
 			Assert.Equal(forward + 20, Experience(host, FORWARD_ID));
 			Assert.Equal(keeper + 10, Experience(host, KEEPER_ID));
+			Assert.Equal(forward + 20, GameStateManager.mOwnedFootballerData.mValue[FORWARD_ID].experience);
+			Assert.Equal(keeper + 10, GameStateManager.mOwnedFootballerData.mValue[KEEPER_ID].experience);
 			Assert.Equal(20, training.mUpExp);
 			Assert.Equal(10, training.mOtherExp);
 			Assert.Equal(10L, host.Server.State.User["supporter_cnt"]);
