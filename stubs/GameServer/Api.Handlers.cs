@@ -1199,8 +1199,9 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// A training's start: a transaction key, and the hash of the master versions the request
-		/// names ("data_name:version;" each) that the save is sent against.
+		/// A training's start: a transaction key, which the server keeps for the save
+		/// ("training_transaction_key"), and the hash of the master versions the request names
+		/// ("data_name:version;" each) that the save is sent against.
 		/// </summary>
 		private StatusCode StartTraining(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -1210,7 +1211,23 @@ namespace LocalServer
 				hash.Append(((IDictionary)version)["data_name"]).Append(':').Append(PlayerState.Long((IDictionary)version, "version")).Append(';');
 			}
 			reply["master_versions_hash"] = hash.ToString();
-			return Transaction(request, reply);
+			Transaction(request, reply);
+			State["training_transaction_key"] = reply["transaction_key"];
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A training's save names the transaction key of the last start, once: another key, or a
+		/// second save of that start, is not found.
+		/// </summary>
+		private bool EndTraining(IDictionary request)
+		{
+			if (State["training_transaction_key"] == null || !Equals(State["training_transaction_key"], request["transaction_key"]))
+			{
+				return false;
+			}
+			State["training_transaction_key"] = null;
+			return true;
 		}
 
 		/// <summary>
@@ -1228,10 +1245,15 @@ namespace LocalServer
 
 		/// <summary>
 		/// The points of a daily game (the sum of its results' earn_point) add to the day's total;
-		/// the day's best is the best game. The reply returns the game's status.
+		/// the day's best is the best game. The reply returns the game's status. It names its
+		/// start's key (EndTraining).
 		/// </summary>
 		private StatusCode SaveDailyTraining(IDictionary request, Dictionary<string, object> reply)
 		{
+			if (!EndTraining(request))
+			{
+				return StatusCode.TRANSACTION_NOT_FOUND;
+			}
 			long points = 0;
 			foreach (object result in PlayerState.ListOf(request, "daily_training_results") ?? new List<object>())
 			{
@@ -1276,10 +1298,14 @@ namespace LocalServer
 		/// <summary>
 		/// The save of an individual training: the footballer gains the game's points (the sum of
 		/// its results' earn_point) as experience, at rates of 1; the reply returns him after it
-		/// with the start's cost.
+		/// with the start's cost. It names its start's key (EndTraining).
 		/// </summary>
 		private StatusCode SaveIndividualTraining(IDictionary request, Dictionary<string, object> reply)
 		{
+			if (!EndTraining(request))
+			{
+				return StatusCode.TRANSACTION_NOT_FOUND;
+			}
 			IDictionary footballer = Footballer(request);
 			if (footballer == null)
 			{

@@ -54,6 +54,7 @@ public class MiniGameTests
 		MiniGameManager manager = LiftingScene.GetMinigameManager();
 		LiftingMotionManager motion = (LiftingMotionManager)typeof(LiftingScene).GetField("m_motionManager", PRIVATE).GetValue(scene);
 		Button lift = manager.eButton.eButtons[(int)ButtonManager.Type.LIFT];
+		IndividualResult.ResultParam before = manager.eIndividualResult.mParam;
 		manager.eStart.SendMessage("OnAnimationFinish");
 		Assert.True(host.RunUntil(() =>
 		{
@@ -64,7 +65,7 @@ public class MiniGameTests
 			return manager.IsCommonFinish();
 		}));
 		manager.eFinish.SendMessage("OnAnimationFinish");
-		Assert.True(host.RunUntil(() => manager.eIndividualResult.mParam != null));
+		Assert.True(host.RunUntil(() => manager.eIndividualResult.mParam != before));
 		return manager;
 	}
 
@@ -72,7 +73,8 @@ public class MiniGameTests
 	// tap at the best moment scores GREAT and keeps the combo; the points of all taps are the run's
 	// score, which the save sends, and the footballer gains them as experience, as the result shows.
 	// Training again from the result starts the next run (MessageStartIndividualTraining) with a
-	// fresh score, against the master hash of the reply.
+	// fresh score, against the master hash and the transaction key of the reply: that run is saved
+	// too.
 	[Fact]
 	public void ALiftingRunScoresEachTapAndSavesTheTraining()
 	{
@@ -101,6 +103,10 @@ public class MiniGameTests
 			Assert.True(host.RunUntil(() => manager.IsCommonStart()));
 			Assert.Equal(0, manager.eHeader.Score);
 			Assert.Equal(string.Concat(SceneDefine.GetMessageStartIndividualTrainingMasterVersions().Select(v => v.data_name + ":" + v.version + ";")), GameManager.Instance().GetDailyTrainingMasterVersionString());
+
+			int first = result.m_Score;
+			PlayLifting(host, scene);
+			Assert.Equal(experience + first + manager.eHeader.Score, manager.eIndividualResult.mParam.m_UserFootballer.experience);
 		}
 	}
 

@@ -103,14 +103,16 @@ namespace MiniGame
 			return earn;
 		}
 
-		// 開始の返信のマスターハッシュ
+		// 開始の返信のマスターハッシュ。返信でゲームが始まるので、前のゲーム (続けて遊ぶ前) の得点と結果は消す
 		public void ApplyDailyTrainingMasterHash(string hash)
 		{
+			InitGame(m_type);
 			m_masterHash = hash;
 		}
 
 		public void ApplyIndividualTrainingMasterHash(string hash)
 		{
+			InitGame(m_type);
 			m_masterHash = hash;
 		}
 

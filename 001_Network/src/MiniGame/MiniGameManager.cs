@@ -1037,6 +1037,7 @@ namespace MiniGame
 			if (mes.IsSuccess)
 			{
 				m_is_continue_message = true;
+				GameStateManager.mDailyTrainingTransactionKey = mes.transaction_key;
 				GameManager.Instance().ApplyDailyTrainingMasterHash(mes.master_versions_hash);
                 GameManager.Instance().SetSchduleIdList(GetCampaignScheduleIds());
                 return true;
@@ -1179,6 +1180,7 @@ namespace MiniGame
 			MessageStartIndividualTraining mes = (MessageStartIndividualTraining)message;
 			if (mes.IsSuccess)
 			{
+				GameStateManager.mIndividualTrainingTransactionKey = mes.transaction_key;
 				GameManager.Instance().ApplyIndividualTrainingMasterHash(mes.master_versions_hash);
 				GameManager.Instance().SetSchduleIdList(GetCampaignScheduleIds());
 
