@@ -308,17 +308,17 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// The request's page (limit footballers from offset, in the order they were stored) of the
+		/// The request's page (limit footballers from offset, in the order of its sort) of the
 		/// club house's footballers that pass its filters: one of the positions asked for that a
 		/// field player suits (pc_footballers position_bonus_N above 0) or a keeper when "keeper" is
-		/// asked; a rarity (filter_type 1: filter_value 2N-1 is "N stars or more", 2N "N or less")
-		/// or a nationality (filter_type 3). total_count counts the club house, filter_count those
-		/// that pass.
+		/// asked; a rarity (filter_type 1: filter_value 2N-1 is "N stars or more", 2N "N or less"),
+		/// a skill (filter_type 2, HasSkill) or a nationality (filter_type 3). total_count counts
+		/// the club house, filter_count those that pass.
 		/// </summary>
 		private void StockPage(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> stocks = State.List("user_footballer_stocks");
-			List<object> passed = stocks.FindAll(stock => StockPasses((IDictionary)stock, request));
+			List<object> passed = SortStocks(stocks.FindAll(stock => StockPasses((IDictionary)stock, request)), request);
 			int offset = (int)Math.Min(PlayerState.Long(request, "offset"), passed.Count);
 			int limit = passed.Count - offset;
 			if (request.Contains("limit"))
@@ -362,10 +362,66 @@ namespace LocalServer
 			case 1:
 				long rarity = Cell("pc_footballers", pc, "rarity_id"), stars = (value + 1) / 2;
 				return value % 2 == 1 ? rarity >= stars : rarity <= stars;
+			case 2:
+				return HasSkill(pc, value);
 			case 3:
 				return Cell("pc_footballers", pc, "nationality_id") == value;
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Whether one of the footballer's skills (his pc_footballers row's skill_id1-3 and
+		/// setplay_skill_id, rows of skills) is of the skill filter's choice: the skill logic of
+		/// that seq (skill_logics), or with 0 a special skill, one whose skill_id is not its
+		/// skill_logic_id.
+		/// </summary>
+		private bool HasSkill(long pc, long seq)
+		{
+			foreach (string column in new[] { "skill_id1", "skill_id2", "skill_id3", "setplay_skill_id" })
+			{
+				Dictionary<string, string> skill = m_master.Row("skills", "id", Cell("pc_footballers", pc, column).ToString(CultureInfo.InvariantCulture));
+				long logic = Number(skill, "skill_logic_id");
+				if (skill != null && (seq == 0 ? Number(skill, "skill_id") != logic : Cell("skill_logics", logic, "seq") == seq))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The columns of the request's sort_type (1-based, in the order of the client's sort
+		/// types): the position, the joining (the footballer's id), the rarity, the level, then the
+		/// abilities and the mental toughness.
+		/// </summary>
+		private static readonly string[] STOCK_SORTS =
+		{
+			"position_id", "id", "rarity_id", "level", "ability_finish", "ability_heading", "ability_control", "ability_assist",
+			"ability_vision", "ability_deffense", "ability_tackle", "ability_kick_power", "ability_kick_accuracy", "ability_speed",
+			"ability_toughness", "ability_stamina", "ability_saving", "ability_jump", "ability_positioning", "ability_reaction",
+			"ability_coaching", "talent_mental_toughness",
+		};
+
+		/// <summary>
+		/// The footballers in the order the request asks for: by the column of its sort_type, from
+		/// the footballer's record or else his pc_footballers row, up (sort_role 1) or down (2);
+		/// those with the same value keep their stored order.
+		/// </summary>
+		private List<object> SortStocks(List<object> stocks, IDictionary request)
+		{
+			long type = PlayerState.Long(request, "sort_type");
+			if (type < 1 || type > STOCK_SORTS.Length)
+			{
+				return stocks;
+			}
+			string column = STOCK_SORTS[type - 1];
+			int direction = PlayerState.Long(request, "sort_role") == 2 ? -1 : 1;
+			Func<object, long> key = stock => ((IDictionary)stock).Contains(column) ? PlayerState.Long((IDictionary)stock, column)
+				: Cell("pc_footballers", PlayerState.Long((IDictionary)stock, "footballer_id"), column);
+			List<object> sorted = new List<object>(stocks);
+			sorted.Sort((a, b) => key(a) != key(b) ? key(a).CompareTo(key(b)) * direction : stocks.IndexOf(a).CompareTo(stocks.IndexOf(b)));
+			return sorted;
 		}
 
 		/// <summary>Moves a footballer who is in no deck to the club house (the stocks).</summary>
@@ -605,7 +661,8 @@ namespace LocalServer
 		/// pc_footballers.other_sell_price with the footballer_levels add_sell_price of his rarity
 		/// and level) and medals (pc_footballers.other_sell_medal). A footballer is named by his
 		/// pc_footballers id, as the client knows him (a scout's result, Player.mID): one of the
-		/// club's footballers with that id who is in no deck is sold.
+		/// club's footballers with that id who is in no deck is sold, else one of the club house's
+		/// (the club house screen's sell mode).
 		/// </summary>
 		private StatusCode SellItem(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -644,11 +701,17 @@ namespace LocalServer
 							}
 						}
 					}
+					List<object> from = State.List("user_footballers");
+					if (footballer == null)
+					{
+						from = State.List("user_footballer_stocks");
+						footballer = PlayerState.Find(from, "footballer_id", value);
+					}
 					if (footballer == null)
 					{
 						return inDeck ? StatusCode.ITEM_CANNOT_SELL_ON_DECK : StatusCode.USER_FOOTBALLER_NOT_FOUND;
 					}
-					State.List("user_footballers").Remove(footballer);
+					from.Remove(footballer);
 					Dictionary<string, string> level = m_master.Row("footballer_levels",
 						"rarity_id", Cell("pc_footballers", value, "rarity_id").ToString(CultureInfo.InvariantCulture),
 						"level", PlayerState.Long(footballer, "level").ToString(CultureInfo.InvariantCulture));

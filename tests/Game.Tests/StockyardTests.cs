@@ -26,7 +26,8 @@ public class StockyardTests
 	// The club house screen as the team menu opens it, once its list has shown the page.
 	static Stockyard OpenStockyard(GameHost host, int stocks)
 	{
-		host.Enter(SceneChanger.SceneName.STOCKYARD);
+		MenuCommon.Instance.OnButtonClickTeam((int)MenuCommon.SUBMENU_TEAM_PANELS.STOCKYARD);
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.STOCKYARD && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()));
 		Stockyard stockyard = UnityEngine.Object.FindObjectOfType<Stockyard>();
 		Assert.True(host.RunUntil(() => Panels<StockPanel>().Count() == stocks));
 		host.Settle();
@@ -171,6 +172,78 @@ public class StockyardTests
 			stockyard = OpenStockyard(host, 2);
 			Assert.Equal(0, stockyard.ePageManager.MaxPage);
 			Assert.NotNull(Panel<StockPanel>(5001));
+		}
+	}
+
+	// Stocks of pc footballers 3 (no skill), 20 (Power Shot, skill logic 1) and 17, at their levels.
+	static void StoreStocks(Served state, params long[][] stocks)
+	{
+		GameHost.SeenEveryGuide(state);
+		foreach (long[] stock in stocks)
+		{
+			state.List("user_footballer_stocks").Add(new Dictionary<string, object> { { "id", stock[0] }, { "footballer_type", 1L }, { "footballer_id", stock[1] }, { "level", stock[2] } });
+		}
+	}
+
+	// The ids of the club house's page, in the order it shows them.
+	static long[] PageOrder(Stockyard stockyard)
+	{
+		return stockyard.ePageManager.ePanelManager.eScroll.eContentPanel.GetComponentsInChildren<StockPanel>()
+			.Where(panel => panel.mPlayer != null).Select(panel => panel.mPlayer.mNumberInTheClub).ToArray();
+	}
+
+	// With the player list's saved filter on the first skill of the sort's skill choices (skill
+	// logic 1), the club house lists only its stocks who have that skill, in the default order;
+	// the sort window's level, highest first, lists them again in that order.
+	[Fact]
+	public void TheClubHouseListsTheSkillFiltersStocksInTheSortWindowsOrder()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => StoreStocks(state, new[] { 5000L, 3L, 5L }, new[] { 5001L, 20L, 2L }, new[] { 5002L, 17L, 9L }, new[] { 5003L, 20L, 4L }));
+			SaveDataManager.Data.m_PlayerSortSettingPlayerList.mDefault = false;
+			SaveDataManager.Data.m_PlayerSortSettingPlayerList.mUniqueFilter = PlayerSort.Define.UniqueFilter.Skill;
+			SaveDataManager.Data.m_PlayerSortSettingPlayerList.mFilterType = 0;
+			Stockyard stockyard = OpenStockyard(host, 2);
+			Assert.Equal(new[] { 5001L, 5003L }, PageOrder(stockyard));
+
+			stockyard.OnClickSortBtn();
+			PlayerSort.SortManager sort = null;
+			Assert.True(host.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null
+				&& sort.eSortWindow.eScroll.eContentPanel.transform.childCount == PlayerSort.Define.SortTypeAll, 10), "no sort window");
+			sort.eSortWindow.eScroll.GetItemObject((int)PlayerSort.Define.SortType.Lv).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+			sort.eSortWindow.eToggles[(int)PlayerSort.Define.SortRole.Down].isOn = true;
+			sort.OnClickDecide();
+			Assert.True(host.RunUntil(() => PageOrder(stockyard).SequenceEqual(new[] { 5003L, 5001L })));
+		}
+	}
+
+	// The club house's sell mode, from the player sell screen's club house tab: a stock dragged onto
+	// the sell box and sold (MessageSellItem names him by his pc footballer) leaves the club house
+	// for his price (pc footballer 17: 300, with the level 1 bonus 10), and the page is read again
+	// without him.
+	[Fact]
+	public void AStockIsSoldFromTheClubHousesSellMode()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => StoreStocks(state, new[] { 5000L, 3L, 1L }, new[] { 5001L, 17L, 1L }));
+			long money = GameStateManager.mUserData.mValue.game_point;
+			Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
+			host.Enter(SceneChanger.SceneName.PLAYER_SELL_LIST);
+			UnityEngine.Object.FindObjectOfType<PlayerSellList>().gameObject.SendMessage("OnValueChangeClubHouse", true);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.STOCKYARD && Panels<PlayerSellPanel>().Count() == 2));
+			host.Settle();
+			Stockyard stockyard = UnityEngine.Object.FindObjectOfType<Stockyard>();
+
+			Drag(Panel<PlayerSellPanel>(5001), stockyard.eSellManager.eIconPanel);
+			stockyard.gameObject.SendMessage("OnClickSellBtn");
+			stockyard.eSellManager.eCheckWindow.gameObject.SendMessage("OnClickSellBtn");
+			Assert.True(host.RunUntil(() => Panel<PlayerSellPanel>(5001) == null && Panel<PlayerSellPanel>(5000) != null));
+
+			Assert.Null(Served.Find(host.Server.State.List("user_footballer_stocks"), "id", 5001));
+			Assert.Equal(money + 310, Served.Long(host.Server.State.User, "game_point"));
+			Assert.Equal(money + 310, GameStateManager.mUserData.mValue.game_point);
 		}
 	}
 
