@@ -180,7 +180,7 @@ public static class PrefabTable
 		SceneTable.PlayerPanels(new[] { reserve.ePlayerPanel });
 	}
 
-	static Sprite BlankSprite()
+	internal static Sprite BlankSprite()
 	{
 		return Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero);
 	}
@@ -192,7 +192,8 @@ public static class PrefabTable
 		chat.e_InputField.e_InputField.textComponent = chat.e_InputField.e_Text;
 	}
 
-	// The header and footer menu: its header buttons (the code reads indexes 0 to 4).
+	// The header and footer menu: its header buttons (the code reads indexes 0 to 4) and the header's
+	// parts that a tutorial step highlights (one a HeaderTutorialParts).
 	const int HEADER_BUTTONS = 5;
 
 	static void MenuCommonPrefab(GameObject prefab)
@@ -202,6 +203,11 @@ public static class PrefabTable
 		for (int i = 0; i < HEADER_BUTTONS; i++)
 		{
 			menu.e_HeaderButton[i] = EngineHost.CreatePlaceholder("e_HeaderButton[" + i + "]", prefab.transform);
+		}
+		menu.e_HeaderTutorial = new GameObject[(int)MenuCommon.HeaderTutorialParts.NUM];
+		for (int i = 0; i < menu.e_HeaderTutorial.Length; i++)
+		{
+			menu.e_HeaderTutorial[i] = EngineHost.CreatePlaceholder("e_HeaderTutorial[" + i + "]", prefab.transform);
 		}
 	}
 

@@ -22,7 +22,7 @@ public static class SceneTable
 	public static readonly Entry[] Scenes =
 	{
 		new Entry(SceneChanger.SceneName.TITLE, typeof(TitleScene), TitleSceneFile),
-		new Entry(SceneChanger.SceneName.TOP, typeof(TopScene)),
+		new Entry(SceneChanger.SceneName.TOP, typeof(TopScene), TopSceneFile),
 		new Entry(SceneChanger.SceneName.CUP, typeof(CupScene), CupSceneFile),
 		new Entry(SceneChanger.SceneName.FRIENDLY_MATCH, typeof(FriendlyMatchScene), FriendlyMatchSceneFile),
 		new Entry(SceneChanger.SceneName.DAILY_TRAINING, typeof(DailyTrainingScene)),
@@ -136,6 +136,14 @@ public static class SceneTable
 	{
 		TitleScene title = (TitleScene)root;
 		title.e_Language.AddComponent<LanguageWindow>();
+	}
+
+	// The top scene: TOP left alone for its idle time starts the attract demo.
+	const float ATTRACT_DEMO_IDLE_SECONDS = 30f;
+
+	static void TopSceneFile(MonoBehaviour root)
+	{
+		((TopScene)root).e_AdvertiseStartTime = ATTRACT_DEMO_IDLE_SECONDS;
 	}
 
 	// The contract scene: the sign-up form (its written oath) with a mask over each step and the default
@@ -564,8 +572,9 @@ public static class SceneTable
 		UnityEngine.Object.DestroyImmediate(drag.eChangeWindow.gameObject);
 	}
 
-	// The player panels of the field or the bench, each with its parts and its footer's and headers' parts,
-	// and the hand's events (DragAndDrop hands them to the editor's drag proxy).
+	// The player panels of the field or the bench, each with its parts (its face image's sprite blank art)
+	// and its footer's and headers' parts, and the hand's events (DragAndDrop hands them to the editor's
+	// drag proxy).
 	internal static void PlayerPanels(GameObject[] panels)
 	{
 		foreach (GameObject go in panels)
@@ -573,6 +582,7 @@ public static class SceneTable
 			PlayerPanel panel = go.AddComponent<PlayerPanel>();
 			go.AddComponent<DragAndDrop>();
 			EngineHost.WireParts(panel);
+			panel.eFaceImage.sprite = PrefabTable.BlankSprite();
 			// A panel of the scene is no copy of another.
 			UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
 			EngineHost.WireParts(panel.eFooter.AddComponent<FormationPanel.Footer>());

@@ -49,7 +49,8 @@ public class TutorialManager : MonoBehaviour
 
 	/// <summary>
 	/// The tutorial event that unlocks each part, in table order. A part stays locked (1) until
-	/// its event flag is saved; all parts are free once TUTORIAL_STATUS_COMPLETE is.
+	/// its event flag is saved (a footer, from the end of the compulsory part); all parts are free
+	/// once TUTORIAL_STATUS_COMPLETE is.
 	/// </summary>
 	private static readonly string[] UNLOCK_EVENT_TBL = {
 		"TUTORIAL_STATUS_COMPULSORY_END",			// TEAM_EMBLEM
@@ -61,7 +62,7 @@ public class TutorialManager : MonoBehaviour
 		"TUTORIAL_STATUS_COMPULSORY_END",			// NEWS
 		"TUTORIAL_STATUS_COMPULSORY_END",			// SCHEDULE
 		"TUTORIAL_STATUS_COMPULSORY_END",			// PRESENT
-		"TUTORIAL_STATUS_RECEIVE_ACHIEVEMENT_AWARD",	// ACHIEVEMENT
+		"TUTORIAL_STATUS_JUNIOR_AREA_BONUS_GET",	// ACHIEVEMENT
 		"TUTORIAL_STATUS_COMPULSORY_END",			// WEB
 		"TUTORIAL_STATUS_SIGN_UP",					// TOP
 		"TUTORIAL_STATUS_SIGN_UP",					// GAME
@@ -70,6 +71,23 @@ public class TutorialManager : MonoBehaviour
 		"TUTORIAL_STATUS_PLAY_GACHA_1",				// SCOUT
 		"TUTORIAL_STATUS_CHAT_OPEN",				// COMMUNITY
 		"TUTORIAL_STATUS_COMPULSORY_END",			// OTHERS
+	};
+
+	/// <summary>
+	/// The compulsory part's leading footer, step by step: until a step's event flag is saved, its
+	/// footer (NUM: none) is the only free one, which puts the tap cursor on it. They are the footers
+	/// whose sub-menus put their tap cursor on the step's panel (MenuCommonDefine's LockUpdate: the
+	/// scout, the career, the coaching, the teacher), none while TOP's achievement is the step
+	/// (TopSceneTutorial disables the footer), and TOP, where the assistant's guide ends the part.
+	/// </summary>
+	private static readonly KeyValuePair<string, FooterParts>[] LEAD_FOOTER_TBL = {
+		new KeyValuePair<string, FooterParts>("TUTORIAL_STATUS_PLAY_GACHA_1", FooterParts.SCOUT),
+		new KeyValuePair<string, FooterParts>("TUTORIAL_STATUS_JUNIOR_AREA_BONUS_GET", FooterParts.GAME),
+		new KeyValuePair<string, FooterParts>("TUTORIAL_STATUS_RECEIVE_ACHIEVEMENT_AWARD", FooterParts.NUM),
+		new KeyValuePair<string, FooterParts>("TUTORIAL_STATUS_PLAY_GACHA_2", FooterParts.SCOUT),
+		new KeyValuePair<string, FooterParts>("TUTORIAL_STATUS_COACH_DESCRIPTION", FooterParts.TRAINING),
+		new KeyValuePair<string, FooterParts>("TUTORIAL_STATUS_ASSISTANT_OPEN", FooterParts.COMMUNITY),
+		new KeyValuePair<string, FooterParts>("TUTORIAL_STATUS_COMPULSORY_END", FooterParts.TOP),
 	};
 
 	private static readonly string	PREFAB = "Common/Tutorial/TutorialManager";
@@ -340,7 +358,8 @@ public class TutorialManager : MonoBehaviour
 
 	/// <summary>
 	/// One entry per part (HeaderParts, TopParts, FooterParts order): 1 while the tutorial still
-	/// locks the part, 0 when it is free.
+	/// locks the part, 0 when it is free. In the compulsory part only the step's leading footer is
+	/// free.
 	/// </summary>
 	public int[] GetButtonDisableValue()
 	{
@@ -353,6 +372,17 @@ public class TutorialManager : MonoBehaviour
 		for (int i = 0; i < values.Length; i++)
 		{
 			values[i] = event_data.GetEventFlag(UNLOCK_EVENT_TBL[i]) ? 0 : 1;
+		}
+		foreach (KeyValuePair<string, FooterParts> step in LEAD_FOOTER_TBL)
+		{
+			if (!event_data.GetEventFlag(step.Key))
+			{
+				for (int i = (int)FooterParts.TOP; i < (int)FooterParts.NUM; i++)
+				{
+					values[i] = (i == (int)step.Value) ? 0 : 1;
+				}
+				break;
+			}
 		}
 		return values;
 	}

@@ -47,6 +47,13 @@ namespace LocalServer
 		/// <summary>The first bytes of an asset bundle file.</summary>
 		private const string BUNDLE_SIGNATURE = "UnityFS";
 
+		/// <summary>
+		/// The tables that only the app ships (no server table, not in AllManager): their managers
+		/// read them from the bundled files alone (LocalSetup), so they are written with those files
+		/// and are in no pack.
+		/// </summary>
+		private static readonly Type[] BUNDLED_ONLY_TABLES = { typeof(ScoutEffectDataManager) };
+
 		/// <summary>The version of a table set up from the app's bundle (ManagerBase.LOCAL_MASTER_VERASION).</summary>
 		private const int SHIPPED_VERSION = 0;
 
@@ -54,6 +61,7 @@ namespace LocalServer
 		private readonly Dictionary<string, List<Dictionary<string, string>>> m_rows = new Dictionary<string, List<Dictionary<string, string>>>();
 		private readonly string m_packName;
 		private readonly Dictionary<string, byte[]> m_files;
+		private readonly Dictionary<string, byte[]> m_bundledOnlyFiles;
 		private readonly byte[] m_pack;
 
 		/// <summary>URL of the one pack (the zip's name is the last part of it).</summary>
@@ -114,6 +122,16 @@ namespace LocalServer
 			PackUrl = packRootUrl + m_packName;
 			m_files = Encode(files);
 			m_pack = Zip(m_files);
+
+			Dictionary<string, string> bundledOnly = new Dictionary<string, string>();
+			foreach (Type managerType in BUNDLED_ONLY_TABLES)
+			{
+				object manager = Activator.CreateInstance(managerType, true);
+				string table = (string)managerType.GetProperty("DatabaseName").GetValue(manager);
+				string path = Path.Combine(folder, table + ".csv");
+				bundledOnly[table + "_o0_r0_all"] = Pad(File.Exists(path) ? File.ReadAllText(path) : Header(RowType(managerType)));
+			}
+			m_bundledOnlyFiles = Encode(bundledOnly);
 		}
 
 		/// <summary>
@@ -214,14 +232,18 @@ namespace LocalServer
 		/// <summary>
 		/// Writes the table files into folder: the same files, in the same format, are the
 		/// client's bundled tables (Resources "MasterData/&lt;file&gt;", read by
-		/// ManagerBase.LocalSetup before the first download).
+		/// ManagerBase.LocalSetup before the first download), with those of the tables that only the
+		/// app ships.
 		/// </summary>
 		public void WriteFiles(string folder)
 		{
 			Directory.CreateDirectory(folder);
-			foreach (KeyValuePair<string, byte[]> file in m_files)
+			foreach (Dictionary<string, byte[]> files in new[] { m_files, m_bundledOnlyFiles })
 			{
-				File.WriteAllBytes(Path.Combine(folder, file.Key), file.Value);
+				foreach (KeyValuePair<string, byte[]> file in files)
+				{
+					File.WriteAllBytes(Path.Combine(folder, file.Key), file.Value);
+				}
 			}
 		}
 

@@ -145,7 +145,7 @@ public class HomeTests
 		}
 	}
 
-	// The attract demo: TOP left alone starts it (its start time is 0 in the scene).
+	// The attract demo: TOP left alone for its idle time (30 seconds in the scene) starts it.
 	[Fact]
 	public void TopLeftAloneStartsTheAttractDemo()
 	{

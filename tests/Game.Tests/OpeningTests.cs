@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -45,12 +46,16 @@ public class OpeningTests
 	}
 
 	// The tutorial from TOP: after the sign-up TOP's guide tells the new player to scout; once it
-	// is read, the footer's scout leads to the scout screen, whose own guide opens once.
+	// is read, the footer's tap cursor leads to the scout screen, whose own guide opens once, then
+	// to the tutorial's scout (its panel, the detail's draw button, the direction, the result's
+	// guide); back from the result, the footer's cursor leads on to GAME. Nothing throws on the way.
 	[Fact]
-	public void TheNewPlayersTutorialLeadsFromTopToTheScout()
+	public void TheNewPlayersTutorialLeadsFromTopThroughTheScoutToTheGame()
 	{
 		using (GameHost host = new GameHost())
 		{
+			List<string> thrown = new List<string>();
+			Application.logMessageReceivedThreaded += (text, stack, type) => { if (type == LogType.Exception) { lock (thrown) { thrown.Add(text); } } };
 			FillTheForm(host, "Riverside FC");
 			TitleSteps.Send("OpeningDemo06", "OnButtonYes");
 			TitleSteps.Frames(host);
@@ -60,14 +65,37 @@ public class OpeningTests
 			Assert.True(host.RunUntil(() => guide.eText.text == "Welcome, manager. I am your assistant."));
 			HomeTests.TapUntilClosed(host);
 
-			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.SCOUT);
+			Assert.True(host.RunUntil(() => GameObject.Find("MenuFooter(Clone)/Scout/TutorialTapHere5") != null, 5));
+			TitleSteps.Click("MenuFooter(Clone)/Scout");
 			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.SCOUT + "]/animCtrl", "OnAnimationFinish");
 			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickScout", (int)MenuCommon.SUBMENU_SCOUT_PANELS.GACHA);
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.SCOUT));
+			ScoutScene scout = SceneChanger.Instance.GetScene(SceneChanger.SceneName.SCOUT).GetComponent<ScoutScene>();
 			guide = host.Dialog<SecretaryManager>(s => s.mIsDialog);
 			Assert.True(host.RunUntil(() => guide.eText.text == "This is the scout. Tap a scout to see who it brings."));
 			TitleSteps.Frames(host, 30);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<SecretaryManager>(), s => s.mIsDialog);
+			HomeTests.TapUntilClosed(host);
+
+			TitleSteps.Send("TutorialManager(Clone)/e_ButtonLayer/eScoutButton(Clone)(Clone)", "ClickScoutButton");
+			guide = host.Dialog<SecretaryManager>(s => s.mIsDialog);
+			Assert.True(host.RunUntil(() => guide.eText.text == "Press Scout to sign a footballer."));
+			HomeTests.TapUntilClosed(host);
+			TitleSteps.Click("eLayer4/eButtonScout(Clone)");
+			TitleSteps.Send("eScoutObject[1](Clone)", "ClickScoutButton");
+			ScoutTests.Result(host, scout);
+			guide = host.Dialog<SecretaryManager>(s => s.mIsDialog);
+			Assert.True(host.RunUntil(() => guide.eText.text == "A new footballer joined your club."));
+			HomeTests.TapUntilClosed(host);
+			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_PLAY_GACHA_1"), (long)host.Server.State.User["tutorial_status"]);
+
+			TitleSteps.Send("eScoutObject[2](Clone)", "ClickQuitButton");
+			Assert.True(host.RunUntil(() => GameObject.Find("MenuFooter(Clone)/Game/TutorialTapHere2") != null, 10), "no cursor on GAME");
+			Assert.Null(GameObject.Find("MenuFooter(Clone)/Scout/TutorialTapHere5"));
+			TitleSteps.Frames(host, 30);
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.GAME);
+			Assert.True(MenuCommon.Instance.IsFooterMenuOpen(), "GAME refused");
+			Assert.Empty(thrown);
 		}
 	}
 

@@ -33,15 +33,14 @@ public class ScoutTests
 		host.Press(host.WaitDialog(TextDataManager.Change("MSG_GACHA_D_CHECK18")), BaseDialog.Result.Yes);
 	}
 
-	// The direction scenes play (their skip button ends them) and the result screen shows with its
-	// step's message (the scouts here have none), which is closed.
+	// The direction scenes play (their skip button ends them) and the result screen shows (with no
+	// step's message: the scouts here have none).
 	internal static Scout.ScoutResult Result(GameHost host, ScoutScene scout)
 	{
 		ScoutDirectorController director = null;
 		Assert.True(host.RunUntil(() => (director = UnityEngine.Object.FindObjectOfType<ScoutDirectorController>()) != null && director.gameObject.activeInHierarchy, 20), "no direction");
 		host.Frames(40);
 		director.ClickSkipButton();
-		host.Press(host.WaitDialog(string.Empty), BaseDialog.Result.Ok);
 		Assert.True(host.RunUntil(() => scout.IsScoutResult(), 10), "no result");
 		return scout.GetScoutResult();
 	}

@@ -27,8 +27,8 @@ namespace DataBase
 		/// <summary>
 		/// Fills the fields from line of csv. columnDic maps a column name to its index in the line.
 		/// Columns with no field of that name are ignored, and fields with no column keep the value
-		/// the constructor gave them. An empty cell gives "" to a string field and leaves any other
-		/// field as it is. AfterSetup runs at the end.
+		/// the constructor gave them, as do fields whose cell is empty (a string field's null stands for
+		/// no text: the callers test it so). AfterSetup runs at the end.
 		/// </summary>
 		public void SetupData(string[,] csv, int line, IDictionary columnDic)
 		{
@@ -67,20 +67,19 @@ namespace DataBase
 		/// Converts the text of one cell to type. Numbers and dates are read with the invariant
 		/// culture; an enum takes its name or its number; a bool takes "true"/"false" or a number
 		/// (0 is false); a list or object column is JSON text. It returns false when the cell is
-		/// empty and type is not string, so the field keeps its value. Text that does not fit the
-		/// type throws.
+		/// empty, so the field keeps its value. Text that does not fit the type throws.
 		/// </summary>
 		private static bool ParseValue(string cell, Type type, out object value)
 		{
 			value = null;
-			if (type == typeof(string))
-			{
-				value = (cell == null) ? string.Empty : cell;
-				return true;
-			}
 			if (string.IsNullOrEmpty(cell))
 			{
 				return false;
+			}
+			if (type == typeof(string))
+			{
+				value = cell;
+				return true;
 			}
 
 			Type underlying = Nullable.GetUnderlyingType(type);

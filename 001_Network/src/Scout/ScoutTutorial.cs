@@ -119,11 +119,19 @@ namespace Scout
 			SaveFlag("TUTORIAL_STATUS_PLAY_GACHA_2");
 		}
 
-		/// <summary>The player accepted the retry scout's result: the premium scout step ends.</summary>
+		/// <summary>
+		/// The player accepted the retry scout's result: the premium scout step ends and the scene
+		/// sends the result now (the send takes the draw).
+		/// </summary>
 		public void TutorialStartPremiumGachaFinish()
 		{
 			m_isRetryFinish = true;
 			EndTutorialParts();
+			ScoutScene scene = FindObjectOfType<ScoutScene>();
+			if (scene != null)
+			{
+				scene.GoToSend();
+			}
 		}
 
 		private void SaveFlag(string flag)
@@ -157,12 +165,12 @@ namespace Scout
 		}
 
 		/// <summary>
-		/// Locks the header, footer and back button while a scout tutorial step runs on the given
-		/// screen.
+		/// Locks the header, footer and back button while a scout of the tutorial is still to be
+		/// drawn or taken on the given screen (once it is, the footer leads on).
 		/// </summary>
 		public void TutorialLock(ScoutScene.State state)
 		{
-			if (IsTutorialEnd() && !IsTutorialEndPlayGachaAndGoToCareerMode() && !IsTutorialEndPremiumGachaAndGoToTraining())
+			if (!IsTutorialPlayGacha() && !IsTutorialRetryGachaDescription())
 			{
 				return;
 			}
