@@ -180,7 +180,7 @@ public static class PrefabTable
 		SceneTable.PlayerPanels(new[] { reserve.ePlayerPanel });
 	}
 
-	static Sprite BlankSprite()
+	internal static Sprite BlankSprite()
 	{
 		return Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero);
 	}

@@ -327,7 +327,7 @@ public static class SceneTable
 
 	// The rental scene: its windows, one a RentalPlayer.WINDOW, inactive until one is opened; the union's
 	// and the friends' helper windows, each with its row prefab (inactive), whose texts are the club, its
-	// footballer and the mark of a chosen helper.
+	// footballer and the mark of a chosen helper; the cup's helper window with the panels' effects.
 	static void RentalPlayerSceneFile(MonoBehaviour root)
 	{
 		RentalPlayer rental = (RentalPlayer)root;
@@ -341,6 +341,24 @@ public static class SceneTable
 		HelperRow(guild.ePanelPrefab);
 		RentalPlayerSetting.FriendHelperWindow friend = rental.eWindow[(int)RentalPlayer.WINDOW.FRIEND].AddComponent<RentalPlayerSetting.FriendHelperWindow>();
 		HelperRow(friend.ePanelPrefab);
+		RentalPlayerSetting.HelperWindow helper = rental.eWindow[(int)RentalPlayer.WINDOW.HELPER].AddComponent<RentalPlayerSetting.HelperWindow>();
+		HelperPanelRow(helper.ePanelPrefab, Assets(root));
+		EngineHost.WireParts(EngineHost.CreatePlaceholder("PanelEffectManage", helper.transform).AddComponent<PanelEffectManage>());
+	}
+
+	// The helper window's row prefab (inactive): a footballer's HelperPanel, whose face panel is a copy of
+	// its player panel prefab (an asset, its face a blank picture), with the hand's events that go to the
+	// window.
+	static void HelperPanelRow(GameObject prefab, Transform assets)
+	{
+		RentalPlayerSetting.HelperPanel row = prefab.AddComponent<RentalPlayerSetting.HelperPanel>();
+		EngineHost.WireParts(row);
+		row.eRentalPlayerPanel.transform.SetParent(assets, false);
+		PlayerPanels(new[] { row.eRentalPlayerPanel });
+		row.eRentalPlayerPanel.GetComponent<PlayerPanel>().eFaceImage.sprite = PrefabTable.BlankSprite();
+		UnityEngine.Object.DestroyImmediate(row.eRentalPlayerPanel.GetComponent<DragAndDrop>());
+		row.eRentalPlayerPanel.AddComponent<RentalPlayerSetting.DragAndDrop>();
+		prefab.SetActive(false);
 	}
 
 	static void HelperRow(GameObject prefab)

@@ -181,6 +181,26 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// The footballer the user lends as the cup's helper (cup_helper_user_footballer_id, one of
+		/// his): only he is marked other_is_cup_helper, and the user's helper_pc_footballer_id (his
+		/// club's profile) is his pc footballer.
+		/// </summary>
+		private StatusCode SaveCupHelperFootballer(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary chosen = PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long(request, "cup_helper_user_footballer_id"));
+			if (chosen == null)
+			{
+				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			foreach (IDictionary footballer in State.List("user_footballers"))
+			{
+				footballer["other_is_cup_helper"] = footballer == chosen ? 1L : 0L;
+			}
+			State.User["helper_pc_footballer_id"] = chosen["footballer_id"];
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>True when the user is one of the five chosen under the prefix (..._1 to ..._5).</summary>
 		private bool Chosen(long userId, string prefix)
 		{

@@ -119,6 +119,7 @@ namespace LocalServer
 			On(ApiType.GetUserCupStats, "cup_stats", UserCupStats);
 			On(ApiType.GetCupHelpers, "helpers", CupHelpers);
 			On(ApiType.SaveUserCupHelperSetting, "", SaveCupHelperSetting);
+			On(ApiType.SaveUserCupHelperFootballer, "", SaveCupHelperFootballer);
 			On(ApiType.GetUserCupHelperSetting, "helpers,manual_mode,cup_helper_user_id_1,cup_helper_user_id_2,cup_helper_user_id_3,cup_helper_user_id_4,cup_helper_user_id_5");
 			On(ApiType.GetCareerStats, "current_normal_area_id,current_event_area_id,open_normal_areas,open_event_areas,challenge_raid");
 			On(ApiType.GetAreaStats, "user_career_leagues,leagues,current_league_id", AreaStats);
