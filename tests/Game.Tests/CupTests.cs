@@ -238,6 +238,46 @@ public class CupTests
 		return window;
 	}
 
+	// The cup menu's button to lend to friends opens the rental scene's helper window with the club's
+	// footballers; one dragged onto its helper frame is lent (the server marks him alone and names his
+	// pc footballer as the club's helper), and the window opened again shows him in the frame.
+	[Fact]
+	public void AFootballerDraggedOntoTheHelperFrameIsLentAndShownAgain()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["hometown_id"] = 1L; });
+			CupScene scene = OpenThePhaseMenu(host);
+			RentalPlayerSetting.HelperWindow window = OpenTheHelperWindow(host, scene);
+			Assert.Equal(0, window.eHelper.childCount);
+			RentalPlayerSetting.HelperPanel third = window.eContent.GetChild(2).GetComponent<RentalPlayerSetting.HelperPanel>();
+			OwnedFootballerData lent = third.GetFootballer();
+			Assert.True(Program.Command("drag eFaceImage@3 eHelper"));
+			Assert.True(host.RunUntil(() => window.eHelper.childCount == 1, 10));
+			List<object> marked = host.Server.State.List("user_footballers").FindAll(footballer => LocalServer.PlayerState.Long((IDictionary)footballer, "other_is_cup_helper") == 1);
+			Assert.Equal(lent.id, LocalServer.PlayerState.Long((IDictionary)Assert.Single(marked), "id"));
+			Assert.Equal(lent.footballer_id, LocalServer.PlayerState.Long(host.Server.State.User, "helper_pc_footballer_id"));
+			RentalPlayer.GetScene().OnButtonClickClose();
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+
+			host.Frames(5);
+			window = OpenTheHelperWindow(host, scene);
+			Assert.True(host.RunUntil(() => window.eHelper.childCount == 1, 10));
+			Assert.Equal(lent.id, window.eHelper.GetChild(0).GetComponent<RentalPlayerSetting.HelperPanel>().GetFootballer().id);
+			Assert.True(window.eContent.GetChild(2).GetComponent<RentalPlayerSetting.HelperPanel>().eDisable.gameObject.activeSelf);
+		}
+	}
+
+	/// <summary>The cup menu's button to lend to friends: the rental scene's helper window, once it has listed the club's footballers.</summary>
+	static RentalPlayerSetting.HelperWindow OpenTheHelperWindow(GameHost host, CupScene scene)
+	{
+		scene.ClickMenuButton(2);
+		RentalPlayerSetting.HelperWindow window = null;
+		Assert.True(host.RunUntil(() => RentalPlayer.IsActive() && (window = UnityEngine.Object.FindObjectOfType<RentalPlayerSetting.HelperWindow>()) != null, 10));
+		Assert.True(host.RunUntil(() => window.eContent.childCount == GameStateManager.mOwnedFootballerData.mValue.Count, 10));
+		return window;
+	}
+
 	// The current phase of a result: the phase_number of its phase row in its cup type's phase
 	// table; a challenge cup has one phase; an unknown phase counts as the first.
 	[Fact]
