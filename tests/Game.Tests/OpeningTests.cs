@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -95,6 +96,86 @@ public class OpeningTests
 			TitleSteps.Frames(host, 30);
 			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.GAME);
 			Assert.True(MenuCommon.Instance.IsFooterMenuOpen(), "GAME refused");
+			Assert.Empty(thrown);
+		}
+	}
+
+	// The tutorial's later steps, from a player who has played its three league matches (the
+	// title's login at MATCH_3_END): TOP's guide leads to the achievement's award; the scout's
+	// cursor to the premium scout, drawn, drawn again and accepted (the scene sends the accepted
+	// draw); the training's cursor to coaching (a coach used, then the profile's bonus points); back
+	// at TOP the teacher question, whose yes leads the community's cursor to the teacher screen,
+	// whose guide opens the assistant. Each step as the user types it, the guides read as they
+	// open (never two at once); nothing throws on the way.
+	[Fact]
+	public void TheTutorialsLaterStepsLeadFromTheAchievementToTheTeacher()
+	{
+		using (GameHost host = new GameHost())
+		{
+			List<string> thrown = new List<string>();
+			Application.logMessageReceivedThreaded += (text, stack, type) => { if (type == LogType.Exception) { lock (thrown) { thrown.Add(text); } } };
+			int mostGuides = 0;
+			System.Action<string> step = command =>
+			{
+				Assert.True(Program.Command(command), command);
+				int frame = 0;
+				host.RunUntil(() =>
+				{
+					mostGuides = System.Math.Max(mostGuides, UnityEngine.Object.FindObjectsOfType<SecretaryManager>().Count(s => s.mIsDialog));
+					if (++frame % 10 == 0 && GameObject.Find("DialogSecretary(Clone)") != null) { Program.Command("send DialogSecretary(Clone) Close"); }
+					return frame > 150;
+				});
+			};
+			System.Func<string, bool> reached = name => SaveDataManager.Data.m_TutorialEventData.GetEventFlag(name);
+			TitleSteps.ExistingPlayerLogsIn(host, "TUTORIAL_STATUS_MATCH_3_END");
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			SecretaryManager guide = host.Dialog<SecretaryManager>(s => s.mIsDialog);
+			Assert.True(host.RunUntil(() => guide.eText.text == "An achievement is complete. Tap Achievements to collect its award."));
+
+			foreach (string command in new[] { "run", "send TOP OnButtonClickAchievement", "send ePanelObjectPrefab(Clone) OnClickButton", "send DialogBase(Clone) OnButtonClickOk" })
+			{
+				step(command);
+			}
+			Assert.True(reached("TUTORIAL_STATUS_RECEIVE_ACHIEVEMENT_AWARD"));
+
+			foreach (string command in new[] { "click MenuFooter(Clone)/Scout", "send e_FooterSubMenu[4]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickScout 0",
+				"send TutorialManager(Clone)/e_ButtonLayer/eScoutButton(Clone)(Clone) ClickScoutButton", "click eLayer4/eButtonScout(Clone)", "send eScoutObject[1](Clone) ClickScoutButton",
+				"send DialogBase(Clone) OnButtonClickYes", "send SCOUT_DIRECTOR_CONTROLLER ClickSkipButton" })
+			{
+				step(command);
+			}
+			Assert.True(reached("TUTORIAL_STATUS_PLAY_GACHA_2"));
+			foreach (string command in new[] { "send eScoutObject[2](Clone) ClickRetryButton", "send DialogBase(Clone) OnButtonClickYes", "send SCOUT_DIRECTOR_CONTROLLER ClickSkipButton", "send eScoutObject[2](Clone) ClickOkButton" })
+			{
+				step(command);
+			}
+			Assert.NotNull(GameObject.Find("eScoutObject[0](Clone)"));
+			Assert.NotNull(GameObject.Find("MenuFooter(Clone)/Training/TutorialTapHere3"));
+
+			foreach (string command in new[] { "click MenuFooter(Clone)/Training", "send e_FooterSubMenu[2]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickTraining 1",
+				"send e_DataScript ClickSelectButton", "send ePlayerObjectPrefab(Clone) OnClickButton", "send COACHING ClickCoachSettingButton", "send eCoachObjectPrefab(Clone) OnClickButton",
+				"send e_CoachList ClickOKButton", "send COACHING ClickStartButton", "send DialogLevelUpSingle(Clone) OnButtonClickOk" })
+			{
+				step(command);
+			}
+			Assert.True(reached("TUTORIAL_STATUS_USE_COACH"));
+			foreach (string command in new[] { "send e_DataScript ClickProfileButton", "send ProfileWindow(Clone) OnButtonClickAllocate", "send AllocateWindow(Clone) OnClickClose",
+				"send ProfileWindow(Clone) OnButtonClickClose", "send MenuCommon(Clone) OnButtonClickReturn", "send e_FooterSubMenu[0]/animCtrl OnAnimationFinish" })
+			{
+				step(command);
+			}
+			Assert.True(reached("TUTORIAL_STATUS_COACH_DESCRIPTION"));
+			Assert.Equal("Shall I show you how a teacher can help your club?", GameHost.DialogMessage());
+
+			foreach (string command in new[] { "send DialogBase(Clone) OnButtonClickYes", "send e_FooterSubMenu[0]/animCtrl OnAnimationFinish", "click MenuFooter(Clone)/Community",
+				"send e_FooterSubMenu[5]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickCommunity 2" })
+			{
+				step(command);
+			}
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.INVITE));
+			Assert.True(reached("TUTORIAL_STATUS_ASSISTANT_OPEN"));
+			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_ASSISTANT_OPEN"), (long)host.Server.State.User["tutorial_status"]);
+			Assert.Equal(1, mostGuides);
 			Assert.Empty(thrown);
 		}
 	}
