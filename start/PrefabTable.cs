@@ -28,6 +28,7 @@ public static class PrefabTable
 		new Entry("Common/GUI/DialogManager", DialogManagerPrefab),
 		new Entry(ACHIEVEMENT_LIST, AchievementListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSelectWindow", SelectWindowPrefab),
+		new Entry(DIALOG_FOLDER + "DialogTrainingResultWindow", TrainingResultWindowPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
@@ -101,6 +102,18 @@ public static class PrefabTable
 		GameObject row = prefab.AddComponent<SelectWindowDialog>().e_TogglePrefab;
 		row.AddComponent<Toggle>();
 		foreach (string text in new[] { "Name", "Text" })
+		{
+			EngineHost.CreatePlaceholder(text, row.transform).AddComponent<Text>();
+		}
+	}
+
+	// The training result window: the template of its rows (hidden; the code shows each copy), a label
+	// and a value (the code fills the first and second text of a row).
+	static void TrainingResultWindowPrefab(GameObject prefab)
+	{
+		GameObject row = prefab.AddComponent<TrainingResultCommonWindow>().e_PanelPrefab;
+		row.SetActive(false);
+		foreach (string text in new[] { "Label", "Value" })
 		{
 			EngineHost.CreatePlaceholder(text, row.transform).AddComponent<Text>();
 		}

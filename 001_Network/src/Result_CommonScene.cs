@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class Result_CommonScene : SceneBase {
@@ -10,12 +11,23 @@ public class Result_CommonScene : SceneBase {
 	}
 
 	// The training's result: the club's copy of the footballers takes the reply's, which the
-	// training has compared with it by now.
+	// training has compared with it by now, and the training result window shows the experience
+	// the footballers gained (the others', and the drawn position's when it was a hit).
 	protected override void init()
 	{
-		foreach (OwnedFootballerData footballer in EntireTraining.GetInstance().mUser_footballers.Values)
+		EntireTraining training = EntireTraining.GetInstance();
+		foreach (OwnedFootballerData footballer in training.mUser_footballers.Values)
 		{
 			GameStateManager.OverwriteOwnedFootballerData(footballer);
 		}
+		List<TrainingResultCommonWindow.PanelParam> panels = new List<TrainingResultCommonWindow.PanelParam>();
+		panels.Add(new TrainingResultCommonWindow.PanelParam(TextDataManager.Change("MSG_TEAMTRAINING_T_PLAYERSEXP"),
+			StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERSEXP_NUM"), training.mOtherExp), TrainingResultCommonWindow.PanelInfoType.NORMAL, false));
+		if (training.IsAtariResult())
+		{
+			panels.Add(new TrainingResultCommonWindow.PanelParam(TextDataManager.Change("MSG_COMMON_T_GETEXP"),
+				StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_GETEXP_NUM"), training.mUpExp), TrainingResultCommonWindow.PanelInfoType.NORMAL, false));
+		}
+		DialogManager.mInstance.CallTrainingResultDialog(TextDataManager.Change("MSG_COMMON_T_TRAININGGEFFECT"), null, panels, null);
 	}
 }

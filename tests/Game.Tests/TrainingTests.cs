@@ -1,5 +1,7 @@
 // The club's trainings outside the mini games: the entire (team) training and study abroad, each
 // opened from the training menu.
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -31,8 +33,9 @@ public class TrainingTests
 	// Entire training: the start button sends the first cost's training. The server takes its
 	// training points, draws the slot (the seeded draw: FW) and gives every footballer the row's
 	// experience, the forwards twice that. The training's scenes play in turn, each ended by its
-	// animation's event: the start, the forwards' bonus, the result, and the screen is back with the
-	// experience the result shows, which the club's footballers on the client have too.
+	// animation's event: the start, the forwards' bonus, the result (its window shows the others' and
+	// the forwards' experience), and the screen is back with the experience the result shows, which
+	// the club's footballers on the client have too.
 	[Fact]
 	public void AnEntireTrainingPlaysItsScenesToItsResultWithTheExperience()
 	{
@@ -47,6 +50,13 @@ public class TrainingTests
 			foreach (SceneChanger.SceneName next in new[] { SceneChanger.SceneName.ENTIRE_TRAINING_START, SceneChanger.SceneName.BONUS_SHOOT, SceneChanger.SceneName.RESULT_COMMON, SceneChanger.SceneName.ENTIRE_TRAINING })
 			{
 				Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == next && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()), "no scene " + next);
+				if (next == SceneChanger.SceneName.RESULT_COMMON)
+				{
+					Assert.True(host.RunUntil(() => Object.FindObjectOfType<TrainingResultCommonWindow>() != null));
+					List<string> texts = Object.FindObjectOfType<TrainingResultCommonWindow>().GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(text => text.text).ToList();
+					Assert.Contains(StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERSEXP_NUM"), 10L), texts);
+					Assert.Contains(StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_GETEXP_NUM"), 20L), texts);
+				}
 				if (next != SceneChanger.SceneName.ENTIRE_TRAINING)
 				{
 					training.NextScene();
