@@ -66,8 +66,8 @@ public class ExchangeTests
 			host.ReadSecretary();
 			found.OnButtonClick();
 			host.Dialog<ExchangeTicketsExchangeDialog>().OnButtonClickChange();
-			host.WaitDialog(TextDataManager.Change("MSG_TICKET_D_CONFIRMATION")).OnButtonClickYes();
-			host.WaitDialog(TextDataManager.Change("MSG_TICKET_D_COMPLETION02")).OnButtonClickOk();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_TICKET_D_CONFIRMATION"), "Skill Ball", 1, 2, string.Empty)).OnButtonClickYes();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_TICKET_D_COMPLETION02"), "Skill Ball", 1)).OnButtonClickOk();
 			Assert.Equal(1, GameStateManager.mItemStack.mValue[TICKET].cnt);
 			Assert.Equal(2, GameStateManager.mItemStack.mValue[SKILL_BALL].cnt);
 		}

@@ -57,7 +57,7 @@ public class FormationTests
 			host.LogIn();
 			OpenFormation(host);
 			Assert.True(Program.Command("send eDeckSwitchBtn OnClickDeckRight"));
-			host.Press(host.WaitDialog(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_COPY")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_COPY"), 2)), BaseDialog.Result.Yes);
 			Assert.True(host.RunUntil(() => GameStateManager.GetTeamData(2) != null));
 			host.Settle();
 

@@ -29,8 +29,8 @@ public class ItemTests
 			host.LogIn();
 			bool? used = null;
 			ItemManager.GetInstance().ItemUse(TRAINING_DRINK, ok => used = ok);
-			host.WaitDialog(TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY")).OnButtonClickYes();
-			host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY"), ItemDataManager.Get(TRAINING_DRINK).name, 2)).OnButtonClickYes();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_COMMON_D_USEITEM"), ItemDataManager.Get(TRAINING_DRINK).name)).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => used != null, 10));
 			Assert.True(used);
 			Assert.Equal(1, Held(host, TRAINING_DRINK));
@@ -47,7 +47,7 @@ public class ItemTests
 			host.LogIn();
 			bool? used = null;
 			ItemManager.GetInstance().ItemUse(MATCH_DRINK, ok => used = ok);
-			host.WaitDialog(TextDataManager.Change("MSG_TEAMTRAINING_D_NOITEM")).OnButtonClickNo();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_TEAMTRAINING_D_NOITEM"), ItemDataManager.Get(MATCH_DRINK).name)).OnButtonClickNo();
 			Assert.True(host.RunUntil(() => used != null, 10));
 			Assert.False(used);
 			Assert.Equal(10L, LocalServer.PlayerState.Long(host.Server.State.User, "match_point"));
@@ -71,8 +71,8 @@ public class ItemTests
 			sell.OnButtonClickRight();
 			Assert.Equal(2, sell.GetInputValue());
 			sell.OnButtonClickSell();
-			host.WaitDialog(TextDataManager.Change("MSG_ITEM_D_ITEMSSALE")).OnButtonClickYes();
-			host.WaitDialog(TextDataManager.Change("MSG_ITEM_D_SELLCOMPLETION")).OnButtonClickOk();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_ITEM_D_ITEMSSALE"), ItemDataManager.Get(TRAINING_DRINK).name, 2)).OnButtonClickYes();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_ITEM_D_SELLCOMPLETION"), ItemDataManager.Get(TRAINING_DRINK).name, 2)).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(TRAINING_DRINK), 10));
 			Assert.Equal(0, Held(host, TRAINING_DRINK));
 			Assert.Equal(10000 + 2 * 10, GameStateManager.mUserData.mValue.game_point);
@@ -98,8 +98,8 @@ public class ItemTests
 			ItemDialog gift = host.Dialog<ItemDialog>();
 			gift.OnButtonClickRight();
 			gift.OnButtonClickPresent();
-			host.WaitDialog(TextDataManager.Change("MSG_GIFT_D_GIFTCHECK")).OnButtonClickYes();
-			host.WaitDialog(TextDataManager.Change("MSG_GIFT_D_GIFTCOMPLETION")).OnButtonClickOk();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_GIFT_D_GIFTCHECK"), "Rival FC", ItemDataManager.Get(COACH).name, 2)).OnButtonClickYes();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_GIFT_D_GIFTCOMPLETION"), "Rival FC")).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[COACH].cnt == 1, 10));
 			Assert.Equal(1, Held(host, COACH));
 		}
@@ -115,7 +115,7 @@ public class ItemTests
 			OpenItemList(host);
 			Button(host, EXP_TICKET).OnButtonClick();
 			host.Dialog<ItemDialog>().OnButtonClickUse();
-			host.WaitDialog(TextDataManager.Change("MSG_COMMON_D_USEITEM")).OnButtonClickOk();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_COMMON_D_USEITEM"), ItemDataManager.Get(EXP_TICKET).name)).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => GameStateManager.mItemStack.mValue[EXP_TICKET].cnt == 4, 10));
 			Assert.Equal(EXP_TICKET, GameStateManager.mUserData.mValue.footballer_exp_item_id);
 			Assert.True(GameStateManager.IsBeforeTimeUtc(GameStateManager.mUserData.mValue.footballer_exp_up_time));
@@ -141,8 +141,8 @@ public class ItemTests
 			host.AnimationEnds(slots);
 			slots.OnButtonClickSkill(0);
 			host.AnimationEnds(slots);
-			host.WaitDialog(TextDataManager.Change("MSG_ITEM_D_USECHEAK2")).OnButtonClickYes();
-			host.WaitDialog(TextDataManager.Change("MSG_ITEM_D_SKILLSET")).OnButtonClickOk();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_ITEM_D_USECHEAK2"), ItemDataManager.Get(SKILL_BALL).name)).OnButtonClickYes();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_ITEM_D_SKILLSET"), SkillDataManager.GetFormSkillBallItemId(SKILL_BALL).name, SkillDataManager.GetFormSkillBallItemId(SKILL_BALL).level)).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(SKILL_BALL), 10));
 			OwnedFootballerData taught = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
 			Assert.Equal(1, taught.skill_slot_number);

@@ -32,7 +32,7 @@ public class PresentBoxTests
 		{
 			host.LogIn();
 			Open(host, 1).OnButtonClickReceive();
-			host.WaitDialog(TextDataManager.Change("MSG_USERBOX_D_WINDOW9")).OnButtonClickOk();
+			host.WaitDialog(TextDataManager.Change("MSG_USERBOX_D_WINDOW9").Replace("{ITEM}", "Coach").Replace("{NUM}", "2")).OnButtonClickOk();
 			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PresentPanel>().Count(p => p.gameObject.activeInHierarchy) == 2, 10));
 			Assert.Equal(5L, Held(host, COACH));
 			Assert.Null(LocalServer.PlayerState.Find(host.Server.State.List("user_boxes"), "id", 1));

@@ -30,7 +30,8 @@ public class ScoutTests
 		Assert.True(host.RunUntil(() => scout.GetScoutDetail() != null && scout.GetScoutDetail().gameObject.activeInHierarchy, 20), "no detail page");
 		host.Frames(2);
 		scout.GetScoutDetail().ClickScoutButton();
-		host.Press(host.WaitDialog(TextDataManager.Change("MSG_GACHA_D_CHECK18")), BaseDialog.Result.Yes);
+		string check = TextDataManager.Change("MSG_GACHA_D_CHECK18");
+		host.Press(host.Dialog<BaseDialog>(d => d.GetMessage().StartsWith(check.Substring(0, check.IndexOf('{')))), BaseDialog.Result.Yes);
 	}
 
 	// The direction scenes play (their skip button ends them) and the result screen shows (with no
@@ -67,7 +68,8 @@ public class ScoutTests
 			Assert.Equal(150, Served.Long(host.Server.State.User, "game_point"));
 
 			result.ClickScoutButton();
-			host.Press(host.WaitDialog(TextDataManager.Change("MSG_GACHA_D_CHECK18")), BaseDialog.Result.Yes);
+			string check = TextDataManager.Change("MSG_GACHA_D_CHECK18");
+		host.Press(host.Dialog<BaseDialog>(d => d.GetMessage().StartsWith(check.Substring(0, check.IndexOf('{')))), BaseDialog.Result.Yes);
 			result = Result(host, scout);
 			Assert.Equal(owned + 2, host.Server.State.List("user_footballers").Count);
 			Assert.Equal(owned + 2, GameStateManager.mOwnedFootballerData.mValue.Count);

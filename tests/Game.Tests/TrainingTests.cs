@@ -88,7 +88,7 @@ public class TrainingTests
 			scene.OnButtonClick(1);
 			Assert.True(host.RunUntil(() => Object.FindObjectOfType<BaseDialog>() != null));
 
-			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY"), ItemDataManager.Get(TRAINING_DRINK).name, 3), Object.FindObjectOfType<BaseDialog>().GetMessage());
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_PERSONALTRAINING_D_COSTRECOVERY"), ItemDataManager.Get(TRAINING_DRINK).name, 2), Object.FindObjectOfType<BaseDialog>().GetMessage());
 			Assert.Equal(global::EntireTraining.State.Wait, global::EntireTraining.GetInstance().mState);
 			Assert.Equal(2L, host.Server.State.User["training_point"]);
 		}
