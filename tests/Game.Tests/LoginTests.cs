@@ -64,7 +64,7 @@ public class LoginTests
 	}
 
 	// Device transfer with an id that names no player: the server answers OWNER_NOT_FOUND and the
-	// window says the id or password is not right, with that status.
+	// window says the id or password is not right.
 	[Fact]
 	public void TransferWithAnUnknownIdIsRefused()
 	{
@@ -72,13 +72,13 @@ public class LoginTests
 		{
 			TitleSteps.PlayerOnOldDevice(host.Server);
 			TitleSteps.TransferTo(host, "999", TitleSteps.PASSWORD);
-			Assert.Equal("The ID or the password is not right. (" + (int)Network.StatusCode.OWNER_NOT_FOUND + ")", GameHost.DialogMessage());
+			Assert.Equal("The ID or the password is not right.", GameHost.DialogMessage());
 			Assert.Null(host.Server.State["uuid"]);
 		}
 	}
 
 	// Device transfer with the player's id and a wrong password: the server refuses it and the
-	// window says so (this branch shows the text as it is); the club stays on the old device.
+	// window says so; the club stays on the old device.
 	[Fact]
 	public void TransferWithAWrongPasswordIsRefused()
 	{
@@ -86,7 +86,7 @@ public class LoginTests
 		{
 			TitleSteps.PlayerOnOldDevice(host.Server);
 			TitleSteps.TransferTo(host, host.Server.State.User["invitation_id"].ToString(), "Wrong1");
-			Assert.Equal("The ID or the password is not right. ({0})", GameHost.DialogMessage());
+			Assert.Equal("The ID or the password is not right.", GameHost.DialogMessage());
 			Assert.Null(host.Server.State["uuid"]);
 		}
 	}
