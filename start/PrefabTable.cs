@@ -3,6 +3,7 @@
 // would hold, without art. Every other prefab stays a blank placeholder of the engine stand-in (a script
 // asked of it is added, its editor-wired fields are blank placeholders).
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -192,9 +193,11 @@ public static class PrefabTable
 		chat.e_InputField.e_InputField.textComponent = chat.e_InputField.e_Text;
 	}
 
-	// The header and footer menu: its header buttons (the code reads indexes 0 to 4) and the header's
-	// parts that a tutorial step highlights (one a HeaderTutorialParts).
+	// The header and footer menu: its header buttons (the code reads indexes 0 to 4), the header's
+	// parts that a tutorial step highlights (one a HeaderTutorialParts), and the scout shop's sale badge,
+	// which shows the text of the message id that the menu hands it.
 	const int HEADER_BUTTONS = 5;
+	const int SHOP_SALE_BADGE = 1;
 
 	static void MenuCommonPrefab(GameObject prefab)
 	{
@@ -209,6 +212,8 @@ public static class PrefabTable
 		{
 			menu.e_HeaderTutorial[i] = EngineHost.CreatePlaceholder("e_HeaderTutorial[" + i + "]", prefab.transform);
 		}
+		MenuCommon.FooterSubMenu[] footer = (MenuCommon.FooterSubMenu[])typeof(MenuCommon).GetField("e_FooterSubMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
+		footer[(int)MenuCommon.FOOTER_MENUS.SCOUT].panel[(int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP].e_Badge[SHOP_SALE_BADGE].e_UseTextID = true;
 	}
 
 	// Club information: its emblem window waits hidden with the template of its panels (an inactive object

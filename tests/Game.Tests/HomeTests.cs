@@ -42,7 +42,7 @@ public class HomeTests
 	}
 
 	// Badges: TOP asks the server for them; the present box shows how many presents wait, at
-	// most 999.
+	// most 999; the scout shop's badge names its sale (the seed's shop has a time-limited item).
 	[Theory]
 	[InlineData(2L, "2")]
 	[InlineData(1200L, "999")]
@@ -53,6 +53,7 @@ public class HomeTests
 			((System.Collections.IDictionary)host.Server.State["badges"])["user_box_cnt"] = presents;
 			ToTop(host);
 			Assert.True(host.RunUntil(() => TitleSteps.TextOf("Box_Text") == shown, 10));
+			Assert.Equal("Limited", TitleSteps.TextOf("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.SCOUT + "]/panel[" + (int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP + "]/e_Badge[1]/e_Text"));
 		}
 	}
 
