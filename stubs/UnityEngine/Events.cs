@@ -1,5 +1,5 @@
 // Stand-in of the engine (UnityEngine.Events): events with listeners added in code.
-// (The inspector's persistent listeners are not here.)
+// The inspector's persistent listeners are those a scene file or prefab adds through the host.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -10,6 +10,9 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEventBase
 	{
+		// The inspector's listeners (EngineHost.AddPersistentListener), called before those added in code;
+		// Instantiate's copy keeps them, pointed at the copies of the objects they call.
+		internal readonly List<System.Delegate> m_persistentCalls = new List<System.Delegate>();
 	}
 
 	public class UnityEvent : UnityEventBase
@@ -23,6 +26,7 @@ namespace UnityEngine.Events
 		// Calls the listeners in the order they were added.
 		public void Invoke()
 		{
+			foreach (UnityAction call in m_persistentCalls.ToArray()) { call(); }
 			foreach (UnityAction call in m_listeners.ToArray()) { call(); }
 		}
 	}
@@ -35,6 +39,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
+			foreach (UnityAction<T0> call in m_persistentCalls.ToArray()) { call(arg0); }
 			foreach (UnityAction<T0> call in m_listeners.ToArray()) { call(arg0); }
 		}
 	}

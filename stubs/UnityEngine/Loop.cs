@@ -101,6 +101,13 @@ namespace UnityEngine
 			Placeholders.Fill(part, 1);
 		}
 
+		// A listener that a scene file or prefab holds for an event (a button's onClick: the inspector's
+		// persistent call, which Instantiate's copy keeps).
+		public static void AddPersistentListener(Events.UnityEvent unityEvent, Events.UnityAction call)
+		{
+			unityEvent.m_persistentCalls.Add(call);
+		}
+
 		// Creates a scene-root object with the script, its editor-wired fields filled with blank placeholders,
 		// then runs its Awake/OnEnable (as when a scene loads).
 		public static MonoBehaviour CreateRoot(string name, Type rootScript) { return CreateRoot(name, rootScript, ActiveSceneIndex); }

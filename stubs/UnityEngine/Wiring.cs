@@ -132,7 +132,12 @@ namespace UnityEngine
 				case string _:
 					return value;
 				case Events.UnityEventBase e:
-					return Activator.CreateInstance(e.GetType(), true);
+					Events.UnityEventBase newEvent = (Events.UnityEventBase)Activator.CreateInstance(e.GetType(), true);
+					foreach (Delegate call in e.m_persistentCalls)
+					{
+						newEvent.m_persistentCalls.Add(call.Target != null && map.TryGetValue(call.Target, out object target) ? Delegate.CreateDelegate(call.GetType(), target, call.Method) : call);
+					}
+					return newEvent;
 				case Array array:
 					Array newArray = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
 					for (int i = 0; i < array.Length; i++) { newArray.SetValue(CopyValue(array.GetValue(i), map, nest + 1), i); }
