@@ -34,7 +34,7 @@ public static class PrefabTable
 		new Entry("Common/ClubInformation/ClubInformation", ClubInformationPrefab),
 		new Entry("Common/MenuCommon/Chat", ChatPrefab),
 		new Entry("Common/Sound/SoundManager", SoundManager),
-		Script<SNSPostTrigger>(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH),
+		new Entry(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH, SNSPostTriggerPrefab),
 		Script<AllocateWindow>("Common/Player/Window/AllocateWindow"),
 		new Entry("Common/Sort/SortManager", SortManagerPrefab),
 		new Entry("Common/Profile/ProfileWindow", ProfileWindowPrefab),
@@ -211,14 +211,31 @@ public static class PrefabTable
 		}
 	}
 
-	// Club information: its emblem window waits hidden with the template of its panels (an inactive object
-	// with the panel's script and its parts).
+	// Club information: its buttons' taps (emblem, friend release, present, close) go to the window; its
+	// emblem window waits hidden with the template of its panels (an inactive object with the panel's
+	// script and its parts, a tap on it selects it), its OK and reset buttons tapped go to the window.
 	static void ClubInformationPrefab(GameObject prefab)
 	{
-		ClubInfoClient.ClubInfoDesignSelectWindow window = prefab.AddComponent<ClubInformation>().e_DesignSelectWindow;
+		ClubInformation info = prefab.AddComponent<ClubInformation>();
+		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnEmblem.onClick, info.OnButtonClickEmblem);
+		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnFriendRelease.onClick, info.OnButtonClickFriendRelease);
+		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnPresent.onClick, info.OnButtonClickPresent);
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("ButtonClose", prefab.transform).AddComponent<Button>().onClick, info.OnButtonClickClose);
+		ClubInfoClient.ClubInfoDesignSelectWindow window = info.e_DesignSelectWindow;
 		window.gameObject.SetActive(false);
 		window.eItemObject.SetActive(false);
-		EngineHost.WireParts(window.eItemObject.AddComponent<ClubInfoClient.ClubInfoDesignSelectPanel>());
+		ClubInfoClient.ClubInfoDesignSelectPanel panel = window.eItemObject.AddComponent<ClubInfoClient.ClubInfoDesignSelectPanel>();
+		EngineHost.WireParts(panel);
+		EngineHost.AddPersistentListener(window.eItemObject.AddComponent<Button>().onClick, panel.OnClick_Panel);
+		EngineHost.AddPersistentListener(window.eBtnOk.onClick, window.ClickOK);
+		EngineHost.AddPersistentListener(window.eBtnReset.onClick, window.ClickRESET);
+	}
+
+	// The SNS post trigger: its capture button's image, whose tap posts.
+	static void SNSPostTriggerPrefab(GameObject prefab)
+	{
+		SNSPostTrigger trigger = prefab.AddComponent<SNSPostTrigger>();
+		EngineHost.AddPersistentListener(trigger.ePostCaptureButton.gameObject.AddComponent<Button>().onClick, trigger.OnPostCaptureClicked);
 	}
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code

@@ -121,14 +121,14 @@ public class NewsTests
 		}
 	}
 
-	// The emblem window of the player's club information (the header's emblem, then its emblem
-	// button), once the emblems held are listed.
+	// The emblem window of the player's club information (the header's emblem, then a tap on its
+	// emblem button), once the emblems held are listed.
 	static ClubInfoDesignSelectWindow OpenEmblems(GameHost host)
 	{
 		host.Enter(SceneChanger.SceneName.FRIEND);
 		MenuCommon.Instance.OnButtonClickEmblem();
 		Assert.True(host.RunUntil(() => ClubInformation.IsInstance && ClubInformation.Instance.gameObject.activeSelf));
-		ClubInformation.Instance.gameObject.SendMessage("OnButtonClickEmblem");
+		EngineHost.Tap(ClubInformation.Instance.e_BasicInfoPanel.e_BtnEmblem.gameObject);
 		ClubInfoDesignSelectWindow window = ClubInformation.Instance.e_DesignSelectWindow;
 		Assert.True(host.RunUntil(() => window.gameObject.activeSelf && window.eLayout.transform.childCount == 2));
 		return window;
@@ -140,7 +140,7 @@ public class NewsTests
 	}
 
 	// Club information: the player's club (its name) lists the emblems held, the one worn marked; the
-	// one chosen is saved with OK and is the one worn when the app starts again.
+	// one tapped is saved with OK and is the one worn when the app starts again.
 	[Fact]
 	public void EmblemChosenInClubInformationIsSavedAndWornAfterARestart()
 	{
@@ -152,8 +152,8 @@ public class NewsTests
 			Assert.Equal("Lion Emblem", Emblem(window, 0).eText.text);
 			Assert.True(Emblem(window, 1).eTelop.gameObject.activeSelf);
 
-			Emblem(window, 0).gameObject.SendMessage("OnClick_Panel");
-			window.gameObject.SendMessage("ClickOK");
+			EngineHost.Tap(Emblem(window, 0).gameObject);
+			EngineHost.Tap(window.eBtnOk.gameObject);
 
 			Assert.True(host.RunUntil(() => !window.gameObject.activeSelf));
 			Assert.Equal(202L, host.Server.State.User["emblem_item_id"]);

@@ -16,8 +16,8 @@ public class SnsPostTests
 		return trigger;
 	}
 
-	// Posting a scout's result to Facebook: nobody is signed in (the Facebook stand-in refuses every
-	// sign-in), so the post dialog ends in its sign-in error and the post button is free again.
+	// Posting a scout's result to Facebook (a tap on the post button): nobody is signed in (the
+	// Facebook stand-in refuses every sign-in), so the post dialog ends in its sign-in error and the post button is free again.
 	[Fact]
 	public void FacebookPostWithoutSignInEndsInTheSignInError()
 	{
@@ -25,7 +25,7 @@ public class SnsPostTests
 		{
 			SNSPostTrigger trigger = ScoutResultPostButton(host);
 
-			trigger.OnPostCaptureClicked();
+			EngineHost.Tap(trigger.ePostCaptureButton.gameObject);
 
 			BaseDialog error = host.WaitDialog(TextDataManager.Change("MSG_SNS_POST_LOGIN_ERROR"));
 			Assert.True(trigger.IsCapturing);

@@ -90,6 +90,8 @@ public class UnionTests
 			UnionSearchPanel[] panels = null;
 			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
 			Assert.Equal(new[] { 7, UNION_ID }, UnionMessenger.Instance.mGuildJoinCandidates.ConvertAll(g => g.guild_id));
+			// Union 7's row counts its one member, its master.
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_COMMON_B_GUILDMEMBERS_NUM"), 1, GameConstantDataManager.Get("MAX_GUILD_USER").intValue), panels[0].e_TextMemberNum.text);
 
 			panels[1].OnClickButton();
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
