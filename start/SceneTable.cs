@@ -855,13 +855,18 @@ public static class SceneTable
 		}
 	}
 
-	// The study abroad scene: its three canvases (player list, player detail, slots), found by name.
+	// The study abroad scene: its three canvases (player list, player detail, slots), found by name,
+	// and the player list's panel template with its parts (name, level, exp ...), hidden; the list
+	// shows its copies.
 	static void StudyAbroadSceneFile(MonoBehaviour root)
 	{
 		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW2", "CanvasSelect_New" })
 		{
 			EngineHost.CreatePlaceholder(canvas, root.transform);
 		}
+		GameObject template = ((StudyAbroadScene)root).e_PlayerList.ePlayerObjectPrefab;
+		template.SetActive(false);
+		EngineHost.WireParts(template.AddComponent<TrainingPlayerPanelInfo>());
 	}
 
 	// The cup scene: the campaign telops of its top and the four phase panels of its phase screen

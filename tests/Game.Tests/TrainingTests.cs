@@ -2,15 +2,12 @@
 // opened from the training menu.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 public class TrainingTests
 {
-	const BindingFlags PRIVATE = BindingFlags.NonPublic | BindingFlags.Instance;
-
 	// The training item of the seed's items table (it gives training points back).
 	const int TRAINING_DRINK = 7001;
 
@@ -119,25 +116,31 @@ public class TrainingTests
 	}
 
 	/// <summary>
-	/// The screen's start of a stay in a slot once its confirmation has been answered yes: the
-	/// chosen footballer (as the player list gives him), the slot and the standard course; the
-	/// screen sends it and rebuilds its slots from the reply.
+	/// A slot's send button, the footballer's panel in the player list (his name on it), the
+	/// standard course's toggle, the start and the confirmation's yes.
 	/// </summary>
 	static void SendAbroad(GameHost host, StudyAbroadScene scene, int footballer, int slot)
 	{
-		Player chosen = null;
-		scene.StartCoroutine(TeamManager.mInstance.LoadPlayer(GameStateManager.mUserData.mValue, GameStateManager.mOwnedFootballerData.mValue[footballer], player => chosen = player));
-		Assert.True(host.RunUntil(() => chosen != null));
+		scene.e_AbroadPlayerListObj.transform.GetChild(slot).GetComponent<StudyAbroadPlayerData>().ClickSettingButton();
+		Assert.True(host.RunUntil(() => scene.e_DataScript.gameObject.activeInHierarchy));
+		scene.e_DataScript.ClickSelectButton();
+		TrainingPlayerPanelInfo panel = null;
+		Assert.True(host.RunUntil(() => (panel = Panel(footballer)) != null, 20), "no panel of " + footballer);
+		panel.OnClickButton();
+		Assert.True(host.RunUntil(() => scene.e_DataScript.e_PlayerNameText.text == GameStateManager.mOwnedFootballerData.mValue[footballer].commonData.name, 10));
+		scene.e_SettingScript.ClickToggleButton((int)StudyAbroadScene.AbroadType.STANDARD);
+		host.Frames(2);
+		scene.ClickStartButton();
+		host.Press(host.Dialog<BaseDialog>(), BaseDialog.Result.Yes);
+		Assert.True(host.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[footballer].IsAbroad(), 20));
+		host.Settle();
+	}
 
-		System.Type type = typeof(StudyAbroadScene);
-		FieldInfo state = type.GetField("m_state", PRIVATE);
-		type.GetField("m_PlayerData", PRIVATE).SetValue(scene, chosen);
-		type.GetField("m_SelectSlot", PRIVATE).SetValue(scene, slot);
-		type.GetField("m_AbroadRateSelect", PRIVATE).SetValue(scene, (int)StudyAbroadScene.AbroadType.STANDARD);
-		type.GetField("m_is_abroadstart_send", PRIVATE).SetValue(scene, false);
-		object status = state.GetValue(scene);
-		state.SetValue(scene, System.Enum.Parse(status.GetType(), "ABROAD_DATASEND"));
-		host.RunUntil(() => state.GetValue(scene).Equals(status) || Object.FindObjectOfType<BaseDialog>() != null, 10);
+	/// <summary>The player list's active panel of the footballer, or null.</summary>
+	static TrainingPlayerPanelInfo Panel(int footballer)
+	{
+		string name = GameStateManager.mOwnedFootballerData.mValue[footballer].commonData.name;
+		return Object.FindObjectsOfType<TrainingPlayerPanelInfo>().FirstOrDefault(panel => panel.gameObject.activeInHierarchy && panel.eNameText.text.Contains(name));
 	}
 
 	// Study abroad: a footballer sent abroad pays the course's passes and is away until the stay
@@ -159,12 +162,18 @@ public class TrainingTests
 			long experience = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].experience;
 			StayEnds(host);
 			scene.e_AbroadPlayerListObj.transform.GetChild(0).GetComponent<StudyAbroadPlayerData>().ClickResultButton();
-			Assert.True(host.RunUntil(() => Object.FindObjectOfType<TrainingResultCommonWindow>() != null));
+			TrainingResultCommonWindow result = host.Dialog<TrainingResultCommonWindow>();
+			Assert.Contains(StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_GETEXP_NUM"), 300), result.GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(text => text.text));
+			result.OnButtonClickOk();
 
+			// The level-up report, tapped until it takes the tap (once its panels have settled).
+			Assert.True(host.RunUntil(() =>
+			{
+				Object.FindObjectOfType<LevelUpDialog>()?.OnButtonClickOk();
+				return !GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].IsAbroad();
+			}, 20));
+			Assert.Equal(experience + 300, GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].experience);
 			Assert.Empty(host.Server.State.List("user_abroads"));
-			OwnedFootballerData back = (OwnedFootballerData)typeof(StudyAbroadScene).GetField("m_Result_OwnedFootballerData", PRIVATE).GetValue(scene);
-			Assert.Equal(experience + 300, back.experience);
-			Assert.False(back.IsAbroad());
 		}
 	}
 
@@ -197,8 +206,8 @@ public class TrainingTests
 		}
 	}
 
-	// A footballer who is already abroad cannot be sent again: the server refuses and the screen
-	// says so.
+	// A footballer who is already abroad cannot be sent again: the next slot's player list does
+	// not offer him.
 	[Fact]
 	public void AFootballerAlreadyAbroadIsNotSentAgain()
 	{
@@ -207,9 +216,12 @@ public class TrainingTests
 			StudyAbroadScene scene = StudyAbroad(host);
 			Assert.True(host.RunUntil(() => scene.e_AbroadPlayerListObj.transform.childCount == 3));
 			SendAbroad(host, scene, FOOTBALLER_ID, 0);
-			SendAbroad(host, scene, FOOTBALLER_ID, 1);
+			scene.e_AbroadPlayerListObj.transform.GetChild(1).GetComponent<StudyAbroadPlayerData>().ClickSettingButton();
+			Assert.True(host.RunUntil(() => scene.e_DataScript.gameObject.activeInHierarchy));
+			scene.e_DataScript.ClickSelectButton();
+			Assert.True(host.RunUntil(() => scene.e_PlayerList.eScrollView.transform.childCount > 0, 20));
 
-			Assert.Equal(TextDataManager.Change("MSG_ERROR_121"), Object.FindObjectOfType<BaseDialog>().GetMessage());
+			Assert.Null(Panel(FOOTBALLER_ID));
 			Assert.Single(host.Server.State.List("user_abroads"));
 		}
 	}
