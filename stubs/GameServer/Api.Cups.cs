@@ -332,7 +332,10 @@ namespace LocalServer
 		/// loss with its points (OtherResult.WIN_POINT, DRAW_POINT) and goal difference, in the
 		/// record and in the user's row of the table, which is then ranked again by points and
 		/// goal difference. An official match in a league with a raid advent ("raid_advents")
-		/// brings that raid out when none is open.
+		/// brings that raid out when none is open and the user's tutorial has opened raids
+		/// (CAREER_RAID_OPEN). The tutorial's three league matches move its step on: the first and
+		/// second to their SAVE_CAREER_MATCH steps, the third to MATCH_3_END (the steps the client
+		/// marks after that reply, sending none of them to the server).
 		/// </summary>
 		private StatusCode SaveCareerMatch(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -344,6 +347,10 @@ namespace LocalServer
 			}
 			long played = PlayerState.Long(result, "play_now_league");
 			bool official = played % (Cell("career_leagues", league, "friendly_game_num") + 1) == 0;
+			bool raidOpen = PlayerState.Long(State.User, "tutorial_status") >= TutorialId("TUTORIAL_STATUS_CAREER_RAID_OPEN");
+			AdvanceTutorial("TUTORIAL_STATUS_SAVE_USER_TEAM_1", "TUTORIAL_STATUS_SAVE_CAREER_MATCH_1");
+			AdvanceTutorial("TUTORIAL_STATUS_SAVE_USER_TEAM_2", "TUTORIAL_STATUS_SAVE_CAREER_MATCH_2");
+			AdvanceTutorial("TUTORIAL_STATUS_MATCH_2_END", "TUTORIAL_STATUS_MATCH_3_END");
 			reply["appear_raid"] = null;
 			if (official)
 			{
@@ -368,7 +375,7 @@ namespace LocalServer
 				}
 				IDictionary advents = State["raid_advents"] as IDictionary;
 				IDictionary advent = advents == null ? null : advents[league.ToString(CultureInfo.InvariantCulture)] as IDictionary;
-				if (advent != null && Cell("career_leagues", league, "advent_raid_flag") != 0 && State["challenge_raid"] == null)
+				if (advent != null && raidOpen && Cell("career_leagues", league, "advent_raid_flag") != 0 && State["challenge_raid"] == null)
 				{
 					State["challenge_raid"] = new Dictionary<string, object> {
 						{ "career_raid_id", advent["career_raid_id"] },

@@ -138,7 +138,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// Creates the user of this device: the seeded user, with the request's region and
-		/// language, at the tutorial step of a created user.
+		/// language, at the tutorial step of a created user, its league entered afresh (no match
+		/// played, as a league entry starts it).
 		/// </summary>
 		private StatusCode CreateDummyUser(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -147,6 +148,7 @@ namespace LocalServer
 			State.User["region_id"] = PlayerState.Long(request, "region_id");
 			State.User["language_id"] = PlayerState.Long(request, "language_id");
 			SetTutorial("TUTORIAL_STATUS_CREATE_DUMMY_USER");
+			SaveEntryLeague(new Dictionary<string, object> { { "league_id", StateLong("current_league_id") } }, new Dictionary<string, object>());
 			State["session_id"] = Guid.NewGuid().ToString("N");
 			return StatusCode.SUCCESS;
 		}
@@ -265,6 +267,9 @@ namespace LocalServer
 					team[key] = entry.Value;
 				}
 			}
+			// The tutorial's team saves before its first and second league matches.
+			AdvanceTutorial("TUTORIAL_STATUS_PLAY_GACHA_1", "TUTORIAL_STATUS_SAVE_USER_TEAM_1");
+			AdvanceTutorial("TUTORIAL_STATUS_MATCH_1_END", "TUTORIAL_STATUS_SAVE_USER_TEAM_2");
 			return StatusCode.SUCCESS;
 		}
 
@@ -1588,6 +1593,15 @@ namespace LocalServer
 		private void SetTutorial(string name)
 		{
 			State.User["tutorial_status"] = TutorialId(name);
+		}
+
+		/// <summary>Moves the user at the tutorial step "from" on to the step "to" that the request saves.</summary>
+		private void AdvanceTutorial(string from, string to)
+		{
+			if (PlayerState.Long(State.User, "tutorial_status") == TutorialId(from))
+			{
+				SetTutorial(to);
+			}
 		}
 
 		/// <summary>A number column of the row with that id; 0 when missing.</summary>

@@ -29,7 +29,7 @@ public class CareerTests
 			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
 			Assert.Equal("Harbour Town", career.mOpponentData.user.club_name);
 			Assert.Equal(OpponentType.NPC, career.mOpponentType);
-			// The third match of a league with two friendly matches between official ones is official.
+			// Every match of a league with no friendly matches between official ones is official.
 			Assert.Equal(GameStateManager.CareerMatchType.Official, GameStateManager.mIsCareerMatchType);
 			Assert.Equal(GameStateManager.GameMode.Career, GameStateManager.mGameMode);
 		}
