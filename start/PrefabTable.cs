@@ -3,6 +3,7 @@
 // would hold, without art. Every other prefab stays a blank placeholder of the engine stand-in (a script
 // asked of it is added, its editor-wired fields are blank placeholders).
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,13 +29,14 @@ public static class PrefabTable
 		new Entry("Common/GUI/DialogManager", DialogManagerPrefab),
 		new Entry(ACHIEVEMENT_LIST, AchievementListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSelectWindow", SelectWindowPrefab),
+		new Entry(DIALOG_FOLDER + "DialogTrainingResultWindow", TrainingResultWindowPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
 		new Entry("Common/ClubInformation/ClubInformation", ClubInformationPrefab),
 		new Entry("Common/MenuCommon/Chat", ChatPrefab),
 		new Entry("Common/Sound/SoundManager", SoundManager),
-		Script<SNSPostTrigger>(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH),
+		new Entry(SNSPostTrigger.SNS_POST_TRIGGER_RESOURCES_PATH, SNSPostTriggerPrefab),
 		Script<AllocateWindow>("Common/Player/Window/AllocateWindow"),
 		new Entry("Common/Sort/SortManager", SortManagerPrefab),
 		new Entry("Common/Profile/ProfileWindow", ProfileWindowPrefab),
@@ -101,6 +103,18 @@ public static class PrefabTable
 		GameObject row = prefab.AddComponent<SelectWindowDialog>().e_TogglePrefab;
 		row.AddComponent<Toggle>();
 		foreach (string text in new[] { "Name", "Text" })
+		{
+			EngineHost.CreatePlaceholder(text, row.transform).AddComponent<Text>();
+		}
+	}
+
+	// The training result window: the template of its rows (hidden; the code shows each copy), a label
+	// and a value (the code fills the first and second text of a row).
+	static void TrainingResultWindowPrefab(GameObject prefab)
+	{
+		GameObject row = prefab.AddComponent<TrainingResultCommonWindow>().e_PanelPrefab;
+		row.SetActive(false);
+		foreach (string text in new[] { "Label", "Value" })
 		{
 			EngineHost.CreatePlaceholder(text, row.transform).AddComponent<Text>();
 		}
@@ -192,9 +206,11 @@ public static class PrefabTable
 		chat.e_InputField.e_InputField.textComponent = chat.e_InputField.e_Text;
 	}
 
-	// The header and footer menu: its header buttons (the code reads indexes 0 to 4) and the header's
-	// parts that a tutorial step highlights (one a HeaderTutorialParts).
+	// The header and footer menu: its header buttons (the code reads indexes 0 to 4), the header's
+	// parts that a tutorial step highlights (one a HeaderTutorialParts), and the scout shop's sale badge,
+	// which shows the text of the message id that the menu hands it.
 	const int HEADER_BUTTONS = 5;
+	const int SHOP_SALE_BADGE = 1;
 
 	static void MenuCommonPrefab(GameObject prefab)
 	{
@@ -209,16 +225,35 @@ public static class PrefabTable
 		{
 			menu.e_HeaderTutorial[i] = EngineHost.CreatePlaceholder("e_HeaderTutorial[" + i + "]", prefab.transform);
 		}
+		MenuCommon.FooterSubMenu[] footer = (MenuCommon.FooterSubMenu[])typeof(MenuCommon).GetField("e_FooterSubMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
+		footer[(int)MenuCommon.FOOTER_MENUS.SCOUT].panel[(int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP].e_Badge[SHOP_SALE_BADGE].e_UseTextID = true;
 	}
 
-	// Club information: its emblem window waits hidden with the template of its panels (an inactive object
-	// with the panel's script and its parts).
+	// Club information: its buttons' taps (emblem, friend release, present, close) go to the window; its
+	// emblem window waits hidden with the template of its panels (an inactive object with the panel's
+	// script and its parts, a tap on it selects it), its OK and reset buttons tapped go to the window.
 	static void ClubInformationPrefab(GameObject prefab)
 	{
-		ClubInfoClient.ClubInfoDesignSelectWindow window = prefab.AddComponent<ClubInformation>().e_DesignSelectWindow;
+		ClubInformation info = prefab.AddComponent<ClubInformation>();
+		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnEmblem.onClick, info.OnButtonClickEmblem);
+		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnFriendRelease.onClick, info.OnButtonClickFriendRelease);
+		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnPresent.onClick, info.OnButtonClickPresent);
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("ButtonClose", prefab.transform).AddComponent<Button>().onClick, info.OnButtonClickClose);
+		ClubInfoClient.ClubInfoDesignSelectWindow window = info.e_DesignSelectWindow;
 		window.gameObject.SetActive(false);
 		window.eItemObject.SetActive(false);
-		EngineHost.WireParts(window.eItemObject.AddComponent<ClubInfoClient.ClubInfoDesignSelectPanel>());
+		ClubInfoClient.ClubInfoDesignSelectPanel panel = window.eItemObject.AddComponent<ClubInfoClient.ClubInfoDesignSelectPanel>();
+		EngineHost.WireParts(panel);
+		EngineHost.AddPersistentListener(window.eItemObject.AddComponent<Button>().onClick, panel.OnClick_Panel);
+		EngineHost.AddPersistentListener(window.eBtnOk.onClick, window.ClickOK);
+		EngineHost.AddPersistentListener(window.eBtnReset.onClick, window.ClickRESET);
+	}
+
+	// The SNS post trigger: its capture button's image, whose tap posts.
+	static void SNSPostTriggerPrefab(GameObject prefab)
+	{
+		SNSPostTrigger trigger = prefab.AddComponent<SNSPostTrigger>();
+		EngineHost.AddPersistentListener(trigger.ePostCaptureButton.gameObject.AddComponent<Button>().onClick, trigger.OnPostCaptureClicked);
 	}
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code
