@@ -49,9 +49,11 @@ public class OpeningTests
 	// The tutorial from TOP: after the sign-up TOP's guide tells the new player to scout; once it
 	// is read, the footer's tap cursor leads to the scout screen, whose own guide opens once, then
 	// to the tutorial's scout (its panel, the detail's draw button, the direction, the result's
-	// guide); back from the result, the footer's cursor leads on to GAME. Nothing throws on the way.
+	// guide); back from the result, the footer's cursor leads on to GAME, then its career to the
+	// first league's area and its first match, played to the ranking: the first match's end saved.
+	// Each guide read as it opens; nothing throws on the way.
 	[Fact]
-	public void TheNewPlayersTutorialLeadsFromTopThroughTheScoutToTheGame()
+	public void TheNewPlayersTutorialLeadsFromTopThroughTheScoutToTheFirstLeagueMatch()
 	{
 		using (GameHost host = new GameHost())
 		{
@@ -59,6 +61,7 @@ public class OpeningTests
 			Application.logMessageReceivedThreaded += (text, stack, type) => { if (type == LogType.Exception) { lock (thrown) { thrown.Add(text); } } };
 			FillTheForm(host, "Riverside FC");
 			TitleSteps.Send("OpeningDemo06", "OnButtonYes");
+			Assert.True(host.RunUntil(() => "Riverside FC".Equals(host.Server.State.User["club_name"])));
 			TitleSteps.Frames(host);
 			TitleSteps.Send("OPENING_DEMO_05", "OnClickSkip");
 			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") == "Riverside FC"));
@@ -96,6 +99,31 @@ public class OpeningTests
 			TitleSteps.Frames(host, 30);
 			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.GAME);
 			Assert.True(MenuCommon.Instance.IsFooterMenuOpen(), "GAME refused");
+
+			System.Action<string> step = command =>
+			{
+				Assert.True(Program.Command(command), command);
+				int frame = 0;
+				host.RunUntil(() =>
+				{
+					if (++frame % 10 == 0 && GameObject.Find("DialogSecretary(Clone)") != null) { Program.Command("send DialogSecretary(Clone) Close"); }
+					return frame > 150;
+				});
+			};
+			foreach (string command in new[] { "send e_FooterSubMenu[1]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickGame 0",
+				"send eCareerAreaSelect/e_ScrollAnimCtrl OnAnimationFinish", "send eAreaObjectPrefab(Clone)/e_ObjectAnimCtrl@1 OnAnimationFinish",
+				"send eAreaObjectPrefab(Clone)/e_ObjectAnimCtrl@2 OnAnimationFinish", "send eAreaObjectPrefab(Clone)@2 OnClickButton" })
+			{
+				step(command);
+			}
+			Assert.True(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.LEAGUE_SITUATION), "the league not entered");
+			foreach (string command in new[] { "send LEAGUE_SITUATION OnButtonClickGetReady", "send MATCH GoToFormationScene", "send eStartBtn OnClickGameStartBtn", "send CutScene SkipAllScenes", "send eStartBtn OnClickGameStartBtn", "send CutScene SkipAllScenes",
+				"send CutScene GoToNextScene", "send e_ResultWindowManager PushNextButton", "send LEAGUE_RANKING OnButtonClickOk" })
+			{
+				step(command);
+			}
+			Assert.True(SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_MATCH_1_END"));
+			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_MATCH_1_END"), (long)host.Server.State.User["tutorial_status"]);
 			Assert.Empty(thrown);
 		}
 	}
