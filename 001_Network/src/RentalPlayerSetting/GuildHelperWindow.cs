@@ -13,143 +13,40 @@ namespace RentalPlayerSetting
 	/// helper or leaves it out (five at most); the save keeps the choice: with helpers chosen the
 	/// union cup's matches take those (manual mode), with none the server picks them.
 	/// </summary>
-	public class GuildHelperWindow : MonoBehaviour
+	public class GuildHelperWindow : HelperSettingWindow<GuildHelper>
 	{
-		enum State
+		protected override string TitleTextId { get { return "MSG_HELPER_T_GUILDHELPER"; } }
+		protected override string SavedTextId { get { return "MSG_HELPER_D_GUILDHELPERSAVE"; } }
+
+		protected override void SendGet()
 		{
-			NONE,
-			GET_WAIT,	// 設定の取得待ち
-			IDLE,
-			SAVE_WAIT,	// 保存の送信待ち
-		}
-
-		// 選べるヘルパーの数（cup_helper_user_id_1..5）
-		private const int HELPER_MAX = 5;
-
-		public Text			eTitleText;
-		public GameObject	ePanelPrefab;	// Text（クラブ名、選手名、選んだ印）
-		public Transform	eContent;
-		public Text			eSaveButtonText;
-
-		private Messanger			m_messanger = new Messanger();
-		private State				m_state = State.NONE;
-		private List<int>			m_selectUserIds = new List<int>();
-		private List<GameObject>	m_panelList = new List<GameObject>();
-
-		void OnEnable()
-		{
-			eTitleText.text = TextDataManager.Change("MSG_HELPER_T_GUILDHELPER");
-			eSaveButtonText.text = TextDataManager.Change("MSG_HELPER_B_GUILDHELPERSAVE");
-			clearList();
+			// Not in a union, it is refused: the messenger's dialog closes the scene.
 			m_messanger.GetUserGuildCupHelperSetting();
-			m_state = State.GET_WAIT;
 		}
 
-		void Update()
+		protected override void SendSave(int manual_mode, int[] ids)
 		{
-			switch (m_state)
-			{
-				case State.GET_WAIT:
-					if (m_messanger.IsConnect()) { break; }
-
-					// Not in a union: the messenger's dialog closes the scene.
-					m_state = State.NONE;
-					if (m_messanger.mStatusCode == StatusCode.Success)
-					{
-						m_selectUserIds.Clear();
-						if (m_messanger.mGuildManualMode == 1)
-						{
-							foreach (int user_id in new int[] { m_messanger.mGuildHelperUserId1, m_messanger.mGuildHelperUserId2, m_messanger.mGuildHelperUserId3, m_messanger.mGuildHelperUserId4, m_messanger.mGuildHelperUserId5 })
-							{
-								if (user_id != 0)
-								{
-									m_selectUserIds.Add(user_id);
-								}
-							}
-						}
-						makeList();
-						m_state = State.IDLE;
-					}
-					break;
-				case State.SAVE_WAIT:
-					if (m_messanger.IsConnect()) { break; }
-
-					m_state = State.IDLE;
-					if (m_messanger.mStatusCode == StatusCode.Success)
-					{
-						m_state = State.NONE;
-						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_HELPER_D_GUILDHELPERSAVE"), BaseDialog.ButtonType.Ok, RentalPlayer.CallBackDialogCommon);
-					}
-					break;
-			}
+			m_messanger.SaveUserGuildCupHelperSetting(manual_mode, ids[0], ids[1], ids[2], ids[3], ids[4]);
 		}
 
-		/// <summary>
-		/// index 番目のヘルパーを選ぶ／外す
-		/// </summary>
-		public void OnClickHelper(int index)
+		protected override int[] SelectedUserIds()
 		{
-			List<GuildHelper> helpers = m_messanger.mGuildHelpers;
-			if (m_state != State.IDLE || helpers == null || index < 0 || index >= helpers.Count)
-				return;
-
-			int user_id = helpers[index].other_user.user_id;
-			if (m_selectUserIds.Contains(user_id))
-			{
-				m_selectUserIds.Remove(user_id);
-			}
-			else if (m_selectUserIds.Count < HELPER_MAX)
-			{
-				m_selectUserIds.Add(user_id);
-			}
-			Sound.PlayDecideSE();
-			makeList();
+			return (m_messanger.mGuildManualMode == 1) ? new int[] { m_messanger.mGuildHelperUserId1, m_messanger.mGuildHelperUserId2, m_messanger.mGuildHelperUserId3, m_messanger.mGuildHelperUserId4, m_messanger.mGuildHelperUserId5 } : null;
 		}
 
-		/// <summary>
-		/// 保存：選んだヘルパーがいれば手動、いなければおまかせ
-		/// </summary>
-		public void OnClickSave()
+		protected override List<GuildHelper> Helpers()
 		{
-			if (m_state != State.IDLE)
-				return;
-
-			Sound.PlayDecideSE();
-			int[] ids = new int[HELPER_MAX];
-			m_selectUserIds.CopyTo(ids);
-			m_messanger.SaveUserGuildCupHelperSetting(m_selectUserIds.Count > 0 ? 1 : 0, ids[0], ids[1], ids[2], ids[3], ids[4]);
-			m_state = State.SAVE_WAIT;
+			return m_messanger.mGuildHelpers;
 		}
 
-		private void clearList()
+		protected override OtherUser UserOf(GuildHelper helper)
 		{
-			foreach (GameObject panel in m_panelList)
-			{
-				Destroy(panel);
-			}
-			m_panelList.Clear();
+			return helper.other_user;
 		}
 
-		// ヘルパーの行を作り直す
-		private void makeList()
+		protected override PcFootballerData FootballerOf(GuildHelper helper)
 		{
-			clearList();
-			if (m_messanger.mGuildHelpers == null)
-			{
-				return;
-			}
-			foreach (GuildHelper helper in m_messanger.mGuildHelpers)
-			{
-				GameObject obj = Instantiate(ePanelPrefab) as GameObject;
-				obj.transform.SetParent(eContent, false);
-				obj.SetActive(true);
-				Text[] texts = obj.GetComponentsInChildren<Text>(true);
-				texts[0].text = helper.other_user.club_name;
-				PcFootballerData footballer = (helper.user_footballer != null) ? PcFootballerDataManager.Get(helper.user_footballer.footballer_id) : null;
-				texts[1].text = (footballer != null) ? footballer.name : string.Empty;
-				texts[2].text = m_selectUserIds.Contains(helper.other_user.user_id) ? TextDataManager.Change("MSG_HELPER_T_GUILDHELPERSELECT") : string.Empty;
-				m_panelList.Add(obj);
-			}
+			return (helper.user_footballer != null) ? PcFootballerDataManager.Get(helper.user_footballer.footballer_id) : null;
 		}
 	}
 }
