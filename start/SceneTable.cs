@@ -53,7 +53,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.CAREER, typeof(CareerScene), CareerSceneFile),
 		new Entry(SceneChanger.SceneName.LEAGUE_SITUATION, typeof(LeagueSituationScene), LeagueSituationSceneFile),
 		new Entry(SceneChanger.SceneName.CAREER_RAID, typeof(CareerRaidScene), CareerRaidSceneFile),
-		new Entry(SceneChanger.SceneName.LEAGUE_RESULT, typeof(LeagueResultScene)),
+		new Entry(SceneChanger.SceneName.LEAGUE_RESULT, typeof(LeagueResultScene), LeagueResultSceneFile),
 		new Entry(SceneChanger.SceneName.LEAGUE_RANKING, typeof(CareerRankingScene)),
 		new Entry(SceneChanger.SceneName.ADVERTISE01, typeof(AdvertiseScene01)),
 		new Entry(SceneChanger.SceneName.ADVERTISE02, typeof(AdvertiseScene02)),
@@ -956,5 +956,11 @@ public static class SceneTable
 		EngineHost.WireParts(union);
 		EngineHost.WireParts(union.e_ScoreEffect);
 		EngineHost.WireParts(union.e_TotalScoreEffect);
+	}
+
+	// The league result scene: its drop item screen hands its button back to the scene.
+	static void LeagueResultSceneFile(MonoBehaviour root)
+	{
+		((LeagueResultScene)root).eLeagueDropItem.eLeagueResultScene = (LeagueResultScene)root;
 	}
 }

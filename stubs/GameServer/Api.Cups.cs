@@ -331,11 +331,15 @@ namespace LocalServer
 		/// first, then after each run of friendly matches) is official: it counts a win, draw or
 		/// loss with its points (OtherResult.WIN_POINT, DRAW_POINT) and goal difference, in the
 		/// record and in the user's row of the table, which is then ranked again by points and
-		/// goal difference. An official match in a league with a raid advent ("raid_advents")
+		/// goal difference; the league's last official match (official_game_num) ends it: the user
+		/// is in no league (no record, as the client tells a league's end) and has no next opponent;
+		/// the end of its area's last league (in the table's order) brings the area's awards.
+		/// An official match in a league with a raid advent ("raid_advents")
 		/// brings that raid out when none is open and the user's tutorial has opened raids
 		/// (CAREER_RAID_OPEN). The tutorial's three league matches move its step on: the first and
-		/// second to their SAVE_CAREER_MATCH steps, the third to MATCH_3_END (the steps the client
-		/// marks after that reply, sending none of them to the server).
+		/// second to their SAVE_CAREER_MATCH steps (the second also with no team saved before it: its
+		/// half time's change is not saved), the third to MATCH_3_END (the steps the client marks
+		/// after that reply, sending none of them to the server).
 		/// </summary>
 		private StatusCode SaveCareerMatch(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -350,8 +354,10 @@ namespace LocalServer
 			bool raidOpen = PlayerState.Long(State.User, "tutorial_status") >= TutorialId("TUTORIAL_STATUS_CAREER_RAID_OPEN");
 			AdvanceTutorial("TUTORIAL_STATUS_SAVE_USER_TEAM_1", "TUTORIAL_STATUS_SAVE_CAREER_MATCH_1");
 			AdvanceTutorial("TUTORIAL_STATUS_SAVE_USER_TEAM_2", "TUTORIAL_STATUS_SAVE_CAREER_MATCH_2");
+			AdvanceTutorial("TUTORIAL_STATUS_MATCH_1_END", "TUTORIAL_STATUS_SAVE_CAREER_MATCH_2");
 			AdvanceTutorial("TUTORIAL_STATUS_MATCH_2_END", "TUTORIAL_STATUS_MATCH_3_END");
 			reply["appear_raid"] = null;
+			reply["result_area_awards"] = null;
 			if (official)
 			{
 				long scored = PlayerState.Long(request, "user_team_point");
@@ -373,6 +379,17 @@ namespace LocalServer
 				{
 					result["ranking"] = PlayerState.Long((IDictionary)rankings[0], "ranking");
 				}
+				if (PlayerState.Long(result, "win") + PlayerState.Long(result, "lose") + PlayerState.Long(result, "draw") >= Cell("career_leagues", league, "official_game_num"))
+				{
+					State["current_league_id"] = null;
+					State["user_career_league_result"] = null;
+					reply["next_match_user"] = null;
+					string area = Cell("career_leagues", league, "career_area_id").ToString(CultureInfo.InvariantCulture);
+					if (m_master.TableRows("career_leagues").FindLast(row => row["career_area_id"] == area)["id"] == league.ToString(CultureInfo.InvariantCulture))
+					{
+						reply["result_area_awards"] = new List<object> { new Dictionary<string, object> { { "evaluation_type", 1L }, { "result_bonus_item", MiniJSON.Json.Deserialize(m_master.Row("career_areas", "id", area)["area_awards"]) } } };
+					}
+				}
 				IDictionary advents = State["raid_advents"] as IDictionary;
 				IDictionary advent = advents == null ? null : advents[league.ToString(CultureInfo.InvariantCulture)] as IDictionary;
 				if (advent != null && raidOpen && Cell("career_leagues", league, "advent_raid_flag") != 0 && State["challenge_raid"] == null)
@@ -391,7 +408,6 @@ namespace LocalServer
 			result["play_now_league"] = played + 1;
 			reply["result_drop_items"] = null;
 			reply["result_league_awards"] = null;
-			reply["result_area_awards"] = null;
 			reply["new_footballers"] = null;
 			return StatusCode.SUCCESS;
 		}

@@ -60,9 +60,10 @@ public class CareerTests
 
 	// A league match from the league situation screen: "get ready" fetches the next opponent, the
 	// match screen's kick-off opens the formation and the match is played to its result. The result
-	// window's next button saves it: the third match is official, so the win counts in the league's
-	// table, which opens next; in this league the win brings out the raid, so the table's next button
-	// opens the league result screen with the raid's boss.
+	// window's next button saves it: the third match is official (the league's last), so the win counts
+	// in the league's table, which opens next; in this league the win brings out the raid, so the
+	// table's next button opens the league result screen: its area's bonus (the league was the area's
+	// last), then the raid's boss.
 	[Fact]
 	public void AnOfficialLeagueWinCountsInTheTableAndBringsOutTheRaid()
 	{
@@ -81,12 +82,21 @@ public class CareerTests
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_RANKING, 20), "no league table");
 			// 4 points and a win before; 7 points put the player above Harbour Town (6).
 			Assert.Equal(new[] { 7, 2, 1 }, new[] { career.GetMyPoint(), career.GetMyWin(), career.GetMyRanking() });
-			Assert.Equal(7L, ((IDictionary)host.Server.State["user_career_league_result"])["point"]);
+			Assert.Equal(7L, ((IDictionary)host.Server.State.List("league_rankings")[0])["point"]);
 			Assert.True(career.IsLeagueRaid());
 
 			Assert.True(Program.Command("send LEAGUE_RANKING OnButtonClickOk"));
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_RESULT, 20), "no league result screen");
-			Assert.True(UnityEngine.Object.FindObjectOfType<LeagueResultScene>().eCareerRaid.activeSelf);
+			LeagueResultScene result = UnityEngine.Object.FindObjectOfType<LeagueResultScene>();
+			Assert.False(result.eCareerRaid.activeSelf);
+			Assert.True(Program.Command("send LEAGUE_RESULT OnButtonClickAreaResult"));
+			// The area bonus window, then the area's stars.
+			for (int i = 0; i < 2; i++)
+			{
+				host.Frames(60);
+				Assert.True(Program.Command("send DialogSecretaryWindow(Clone) OnButtonClick"));
+			}
+			Assert.True(host.RunUntil(() => result.eCareerRaid.activeSelf, 10), "no raid after the area's bonus");
 		}
 	}
 

@@ -46,14 +46,20 @@ public class OpeningTests
 		}
 	}
 
-	// The tutorial from TOP: after the sign-up TOP's guide tells the new player to scout; once it
-	// is read, the footer's tap cursor leads to the scout screen, whose own guide opens once, then
-	// to the tutorial's scout (its panel, the detail's draw button, the direction, the result's
-	// guide); back from the result, the footer's cursor leads on to GAME, then its career to the
-	// first league's area and its first match, played to the ranking: the first match's end saved.
-	// Each guide read as it opens; nothing throws on the way.
+	// The tutorial from TOP, in one session: after the sign-up TOP's guide tells the new player to
+	// scout; once it is read, the footer's tap cursor leads to the scout screen, whose own guide opens
+	// once, then to the tutorial's scout (its panel, the detail's draw button, the direction, the
+	// result's guide); back from the result, the footer's cursor leads on to GAME, its career to the
+	// first league's area and its three matches (the server's steps reach the client with its
+	// replies), the last of them ending the league and its area: the area bonus leads back to TOP,
+	// whose guide leads to the achievement's award; the scout's cursor to the premium scout, drawn,
+	// drawn again and accepted; the training's cursor to coaching (a coach used, then the profile's
+	// bonus points); back at TOP the teacher question, whose yes leads the community's cursor to the
+	// teacher screen, whose guide opens the assistant; back at TOP the footer's cursor is on TOP, whose
+	// tap opens the last guide and ends the compulsory part. Each step as the user types it, the
+	// guides read as they open (never two at once); nothing throws on the way.
 	[Fact]
-	public void TheNewPlayersTutorialLeadsFromTopThroughTheScoutToTheFirstLeagueMatch()
+	public void TheNewPlayersTutorialLeadsFromTopToTheEndOfItsCompulsoryPart()
 	{
 		using (GameHost host = new GameHost())
 		{
@@ -70,7 +76,7 @@ public class OpeningTests
 			HomeTests.TapUntilClosed(host);
 
 			Assert.True(host.RunUntil(() => GameObject.Find("MenuFooter(Clone)/Scout/TutorialTapHere5") != null, 5));
-			TitleSteps.Click("MenuFooter(Clone)/Scout");
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.SCOUT);
 			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.SCOUT + "]/animCtrl", "OnAnimationFinish");
 			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickScout", (int)MenuCommon.SUBMENU_SCOUT_PANELS.GACHA);
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.SCOUT));
@@ -100,48 +106,6 @@ public class OpeningTests
 			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.GAME);
 			Assert.True(MenuCommon.Instance.IsFooterMenuOpen(), "GAME refused");
 
-			System.Action<string> step = command =>
-			{
-				Assert.True(Program.Command(command), command);
-				int frame = 0;
-				host.RunUntil(() =>
-				{
-					if (++frame % 10 == 0 && GameObject.Find("DialogSecretary(Clone)") != null) { Program.Command("send DialogSecretary(Clone) Close"); }
-					return frame > 150;
-				});
-			};
-			foreach (string command in new[] { "send e_FooterSubMenu[1]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickGame 0",
-				"send eCareerAreaSelect/e_ScrollAnimCtrl OnAnimationFinish", "send eAreaObjectPrefab(Clone)/e_ObjectAnimCtrl@1 OnAnimationFinish",
-				"send eAreaObjectPrefab(Clone)/e_ObjectAnimCtrl@2 OnAnimationFinish", "send eAreaObjectPrefab(Clone)@2 OnClickButton" })
-			{
-				step(command);
-			}
-			Assert.True(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.LEAGUE_SITUATION), "the league not entered");
-			foreach (string command in new[] { "send LEAGUE_SITUATION OnButtonClickGetReady", "send MATCH GoToFormationScene", "send eStartBtn OnClickGameStartBtn", "send CutScene SkipAllScenes", "send eStartBtn OnClickGameStartBtn", "send CutScene SkipAllScenes",
-				"send CutScene GoToNextScene", "send e_ResultWindowManager PushNextButton", "send LEAGUE_RANKING OnButtonClickOk" })
-			{
-				step(command);
-			}
-			Assert.True(SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_MATCH_1_END"));
-			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_MATCH_1_END"), (long)host.Server.State.User["tutorial_status"]);
-			Assert.Empty(thrown);
-		}
-	}
-
-	// The tutorial's later steps, from a player who has played its three league matches (the
-	// title's login at MATCH_3_END): TOP's guide leads to the achievement's award; the scout's
-	// cursor to the premium scout, drawn, drawn again and accepted (the scene sends the accepted
-	// draw); the training's cursor to coaching (a coach used, then the profile's bonus points); back
-	// at TOP the teacher question, whose yes leads the community's cursor to the teacher screen,
-	// whose guide opens the assistant. Each step as the user types it, the guides read as they
-	// open (never two at once); nothing throws on the way.
-	[Fact]
-	public void TheTutorialsLaterStepsLeadFromTheAchievementToTheTeacher()
-	{
-		using (GameHost host = new GameHost())
-		{
-			List<string> thrown = new List<string>();
-			Application.logMessageReceivedThreaded += (text, stack, type) => { if (type == LogType.Exception) { lock (thrown) { thrown.Add(text); } } };
 			int mostGuides = 0;
 			System.Action<string> step = command =>
 			{
@@ -155,18 +119,41 @@ public class OpeningTests
 				});
 			};
 			System.Func<string, bool> reached = name => SaveDataManager.Data.m_TutorialEventData.GetEventFlag(name);
-			TitleSteps.ExistingPlayerLogsIn(host, "TUTORIAL_STATUS_MATCH_3_END");
-			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
-			SecretaryManager guide = host.Dialog<SecretaryManager>(s => s.mIsDialog);
-			Assert.True(host.RunUntil(() => guide.eText.text == "An achievement is complete. Tap Achievements to collect its award."));
+			System.Func<string, bool> saved = name => (long)host.Server.State.User["tutorial_status"] >= TitleSteps.TutorialId(name);
+			foreach (string command in new[] { "send e_FooterSubMenu[1]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickGame 0",
+				"send eCareerAreaSelect/e_ScrollAnimCtrl OnAnimationFinish", "send eAreaObjectPrefab(Clone)/e_ObjectAnimCtrl@1 OnAnimationFinish",
+				"send eAreaObjectPrefab(Clone)/e_ObjectAnimCtrl@2 OnAnimationFinish", "send eAreaObjectPrefab(Clone)@2 OnClickButton" })
+			{
+				step(command);
+			}
+			Assert.True(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.LEAGUE_SITUATION), "the league not entered");
+			string[] match = { "send LEAGUE_SITUATION OnButtonClickGetReady", "send MATCH GoToFormationScene", "send eStartBtn OnClickGameStartBtn", "send CutScene SkipAllScenes",
+				"send eStartBtn OnClickGameStartBtn", "send CutScene SkipAllScenes", "send CutScene GoToNextScene", "send e_ResultWindowManager PushNextButton", "send LEAGUE_RANKING OnButtonClickOk" };
+			foreach (string end in new[] { "TUTORIAL_STATUS_MATCH_1_END", "TUTORIAL_STATUS_MATCH_2_END", "TUTORIAL_STATUS_MATCH_3_END" })
+			{
+				Assert.False(reached(end));
+				foreach (string command in match)
+				{
+					step(command);
+				}
+				Assert.True(reached(end) && saved(end), end);
+			}
+			Assert.True(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.LEAGUE_RESULT), "the league not ended");
+			foreach (string command in new[] { "send LEAGUE_RESULT OnButtonClickLeagueResult", "send LEAGUE_RESULT OnButtonClickAreaResult", "send DialogSecretaryWindow(Clone) OnButtonClick",
+				"send DialogSecretaryWindow(Clone) OnButtonClick", "send DialogSecretaryWindow(Clone) OnButtonClick", "send DialogSecretaryWindow(Clone) OnButtonClick" })
+			{
+				step(command);
+			}
+			Assert.True(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.TOP));
+			Assert.True(SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_JUNIOR_AREA_BONUS_GET"));
 
-			foreach (string command in new[] { "run", "send TOP OnButtonClickAchievement", "send ePanelObjectPrefab(Clone) OnClickButton", "send DialogBase(Clone) OnButtonClickOk" })
+			foreach (string command in new[] { "send TOP OnButtonClickAchievement", "send ePanelObjectPrefab(Clone) OnClickButton", "send DialogBase(Clone) OnButtonClickOk" })
 			{
 				step(command);
 			}
 			Assert.True(reached("TUTORIAL_STATUS_RECEIVE_ACHIEVEMENT_AWARD"));
 
-			foreach (string command in new[] { "click MenuFooter(Clone)/Scout", "send e_FooterSubMenu[4]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickScout 0",
+			foreach (string command in new[] { "send MenuCommon(Clone) OnButtonClickFooterMenu 4", "send e_FooterSubMenu[4]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickScout 0",
 				"send TutorialManager(Clone)/e_ButtonLayer/eScoutButton(Clone)(Clone) ClickScoutButton", "click eLayer4/eButtonScout(Clone)", "send eScoutObject[1](Clone) ClickScoutButton",
 				"send DialogBase(Clone) OnButtonClickYes", "send SCOUT_DIRECTOR_CONTROLLER ClickSkipButton" })
 			{
@@ -180,29 +167,38 @@ public class OpeningTests
 			Assert.NotNull(GameObject.Find("eScoutObject[0](Clone)"));
 			Assert.NotNull(GameObject.Find("MenuFooter(Clone)/Training/TutorialTapHere3"));
 
-			foreach (string command in new[] { "click MenuFooter(Clone)/Training", "send e_FooterSubMenu[2]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickTraining 1",
+			foreach (string command in new[] { "send MenuCommon(Clone) OnButtonClickFooterMenu 2", "send e_FooterSubMenu[2]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickTraining 1",
 				"send e_DataScript ClickSelectButton", "send ePlayerObjectPrefab(Clone) OnClickButton", "send COACHING ClickCoachSettingButton", "send eCoachObjectPrefab(Clone) OnClickButton",
 				"send e_CoachList ClickOKButton", "send COACHING ClickStartButton", "send DialogLevelUpSingle(Clone) OnButtonClickOk" })
 			{
 				step(command);
 			}
-			Assert.True(reached("TUTORIAL_STATUS_USE_COACH"));
+			Assert.True(SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_USE_COACH"));
+			// Back at TOP the last opened sub-menu (the training's) opens again.
 			foreach (string command in new[] { "send e_DataScript ClickProfileButton", "send ProfileWindow(Clone) OnButtonClickAllocate", "send AllocateWindow(Clone) OnClickClose",
-				"send ProfileWindow(Clone) OnButtonClickClose", "send MenuCommon(Clone) OnButtonClickReturn", "send e_FooterSubMenu[0]/animCtrl OnAnimationFinish" })
+				"send ProfileWindow(Clone) OnButtonClickClose", "send MenuCommon(Clone) OnButtonClickReturn", "send e_FooterSubMenu[2]/animCtrl OnAnimationFinish" })
 			{
 				step(command);
 			}
 			Assert.True(reached("TUTORIAL_STATUS_COACH_DESCRIPTION"));
 			Assert.Equal("Shall I show you how a teacher can help your club?", GameHost.DialogMessage());
 
-			foreach (string command in new[] { "send DialogBase(Clone) OnButtonClickYes", "send e_FooterSubMenu[0]/animCtrl OnAnimationFinish", "click MenuFooter(Clone)/Community",
+			foreach (string command in new[] { "send DialogBase(Clone) OnButtonClickYes", "send MenuCommon(Clone) OnButtonClickFooterMenu 5", "send e_FooterSubMenu[2]/animCtrl OnAnimationFinish",
 				"send e_FooterSubMenu[5]/animCtrl OnAnimationFinish", "send MenuCommon(Clone) OnButtonClickCommunity 2" })
 			{
 				step(command);
 			}
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.INVITE));
-			Assert.True(reached("TUTORIAL_STATUS_ASSISTANT_OPEN"));
-			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_ASSISTANT_OPEN"), (long)host.Server.State.User["tutorial_status"]);
+			Assert.True(reached("TUTORIAL_STATUS_ASSISTANT_OPEN") && saved("TUTORIAL_STATUS_ASSISTANT_OPEN"));
+
+			foreach (string command in new[] { "send MenuCommon(Clone) OnButtonClickReturn", "send e_FooterSubMenu[5]/animCtrl OnAnimationFinish" })
+			{
+				step(command);
+			}
+			Assert.True(MenuCommon.Instance.IsDispFooterTapCursor());
+			Assert.False(reached("TUTORIAL_STATUS_COMPULSORY_END"));
+			step("send MenuCommon(Clone) OnButtonClickFooterMenu 0");
+			Assert.True(reached("TUTORIAL_STATUS_COMPULSORY_END") && saved("TUTORIAL_STATUS_COMPULSORY_END"));
 			Assert.Equal(1, mostGuides);
 			Assert.Empty(thrown);
 		}

@@ -281,6 +281,12 @@ namespace Core
 				if (user != null && GameStateManager.mUserData.mValue != null)
 				{
 					GameStateManager.mUserData.UpdateData(user);
+					// The server saves the tutorial's steps itself (TutorialData.Define.SERVER_SAVE):
+					// a step it has reached is reached here too; one set here and not yet sent stays.
+					if (user.tutorial_status > SaveDataManager.Data.m_TutorialEventData.GetSendEventId())
+					{
+						SaveDataManager.Data.m_TutorialEventData.ReceiveUserSaveData(user.tutorial_status);
+					}
 					// The header draws the user's level, money and coins again.
 					if (MenuCommon.IsInstance)
 					{
