@@ -136,9 +136,10 @@ public class ExchangeTicketsExchangeDialog : Dialog
 		return mExchangeTicketsData.name;
 	}
 
+	/// <summary>The item id of the ticket the exchange takes.</summary>
 	public int GetTicketId()
 	{
-		return mExchangeTicketsData.id;
+		return mExchangeTicketsData.exchange_ticket_item_id;
 	}
 
 	private void UpdateText()

@@ -103,6 +103,7 @@ public class ProfileWindow : MonoBehaviour
 		m_callback = _callback;
 		m_type = _type;
 		m_dispType = GetDispType(_type);
+		gameObject.SetActive(true);
 		setPlayerParams();
 		BackButtonManager.Instance.AddList(gameObject);
 	}

@@ -240,7 +240,8 @@ public class CupTests
 
 	// The cup menu's button to lend to friends opens the rental scene's helper window with the club's
 	// footballers; one dragged onto its helper frame is lent (the server marks him alone and names his
-	// pc footballer as the club's helper), and the window opened again shows him in the frame.
+	// pc footballer as the club's helper), and the window opened again shows him in the frame; his panel
+	// tapped opens his profile.
 	[Fact]
 	public void AFootballerDraggedOntoTheHelperFrameIsLentAndShownAgain()
 	{
@@ -265,6 +266,9 @@ public class CupTests
 			Assert.True(host.RunUntil(() => window.eHelper.childCount == 1, 10));
 			Assert.Equal(lent.id, window.eHelper.GetChild(0).GetComponent<RentalPlayerSetting.HelperPanel>().GetFootballer().id);
 			Assert.True(window.eContent.GetChild(2).GetComponent<RentalPlayerSetting.HelperPanel>().eDisable.gameObject.activeSelf);
+			window.eHelper.GetChild(0).GetComponent<RentalPlayerSetting.HelperPanel>().ClickPlayerPanel();
+			ProfileWindow profile = null;
+			Assert.True(host.RunUntil(() => (profile = UnityEngine.Object.FindObjectOfType<ProfileWindow>()) != null && profile.gameObject.activeInHierarchy, 10), "no profile");
 		}
 	}
 

@@ -53,7 +53,8 @@ public class ExchangeTests
 		}
 	}
 
-	// Exchange tickets: SCOUT › Ticket exchange lists the open exchanges; two tickets buy a skill ball.
+	// Exchange tickets: SCOUT › Ticket exchange lists the open exchanges; two tickets buy a skill ball (the
+	// confirmation names the ticket).
 	[Fact]
 	public void ExchangingTicketsGivesTheItem()
 	{
@@ -66,7 +67,7 @@ public class ExchangeTests
 			host.ReadSecretary();
 			found.OnButtonClick();
 			host.Dialog<ExchangeTicketsExchangeDialog>().OnButtonClickChange();
-			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_TICKET_D_CONFIRMATION"), "Skill Ball", 1, 2, string.Empty)).OnButtonClickYes();
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_TICKET_D_CONFIRMATION"), "Skill Ball", 1, 2, "Exchange Ticket")).OnButtonClickYes();
 			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_TICKET_D_COMPLETION02"), "Skill Ball", 1)).OnButtonClickOk();
 			Assert.Equal(1, GameStateManager.mItemStack.mValue[TICKET].cnt);
 			Assert.Equal(2, GameStateManager.mItemStack.mValue[SKILL_BALL].cnt);
