@@ -198,6 +198,14 @@ namespace LocalServer
 		// Trade
 		//------------------------------------------------------------------------------
 
+		/// <summary>The trade: the reply's item stacks are the trade tickets ("trade_ticket_item_id"), which the trade screen counts.</summary>
+		private StatusCode GetTrade(IDictionary request, Dictionary<string, object> reply)
+		{
+			long ticket = StateLong("trade_ticket_item_id");
+			reply["user_item_stacks"] = State.List("user_item_stacks").FindAll(stack => PlayerState.Long((IDictionary)stack, "item_id") == ticket);
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>
 		/// A trade offer to a friend: the offered footballers are marked as on trade and the offer
 		/// is the player's "trade". Only a friend can be offered a trade (INCONSISTENT otherwise).

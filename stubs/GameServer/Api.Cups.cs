@@ -330,7 +330,8 @@ namespace LocalServer
 		/// Records a finished league match. Every league_friendly_game_num + 1-th match (the
 		/// first, then after each run of friendly matches) is official: it counts a win, draw or
 		/// loss with its points (OtherResult.WIN_POINT, DRAW_POINT) and goal difference, in the
-		/// record and in the user's row of the table, which is then ranked again by points and
+		/// record and in the user's row of the table, the opposite in the opponent's row
+		/// (next_match_user's), and the table is then ranked again by points and
 		/// goal difference; the league's last official match (official_game_num) ends it: the user
 		/// is in no league (no record, as the client tells a league's end) and has no next opponent;
 		/// the end of its area's last league (in the table's order) brings the area's awards.
@@ -362,16 +363,17 @@ namespace LocalServer
 			{
 				long scored = PlayerState.Long(request, "user_team_point");
 				long conceded = PlayerState.Long(request, "opponent_team_point");
-				string outcome = scored > conceded ? "win" : scored < conceded ? "lose" : "draw";
-				long points = scored > conceded ? OtherResult.WIN_POINT : scored == conceded ? OtherResult.DRAW_POINT : 0;
 				List<object> rankings = State.List("league_rankings");
-				foreach (IDictionary record in new IDictionary[] { result, rankings.Count > 0 ? (IDictionary)rankings[0] : null })
+				IDictionary opponent = PlayerState.Find(rankings, "opponent_id", PlayerState.Long(State["next_match_user"] as IDictionary, "user_id"));
+				foreach (IDictionary record in new IDictionary[] { result, rankings.Count > 0 ? (IDictionary)rankings[0] : null, opponent })
 				{
 					if (record != null)
 					{
+						long diff = record == opponent ? conceded - scored : scored - conceded;
+						string outcome = diff > 0 ? "win" : diff < 0 ? "lose" : "draw";
 						record[outcome] = PlayerState.Long(record, outcome) + 1;
-						record["point"] = PlayerState.Long(record, "point") + points;
-						record["goal_diff"] = PlayerState.Long(record, "goal_diff") + scored - conceded;
+						record["point"] = PlayerState.Long(record, "point") + (diff > 0 ? OtherResult.WIN_POINT : diff == 0 ? OtherResult.DRAW_POINT : 0);
+						record["goal_diff"] = PlayerState.Long(record, "goal_diff") + diff;
 					}
 				}
 				Rank(rankings);

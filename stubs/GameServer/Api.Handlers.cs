@@ -409,9 +409,10 @@ namespace LocalServer
 		};
 
 		/// <summary>
-		/// The footballers in the order the request asks for: by the column of its sort_type, from
-		/// the footballer's record or else his pc_footballers row, up (sort_role 1) or down (2);
-		/// those with the same value keep their stored order.
+		/// The footballers in the order the request asks for: by the column of its sort_type, the
+		/// footballer's record's value plus his pc_footballers row's (an ability of the record is
+		/// what he has beyond the row's), up (sort_role 1) or down (2); those with the same value
+		/// keep their stored order.
 		/// </summary>
 		private List<object> SortStocks(List<object> stocks, IDictionary request)
 		{
@@ -422,8 +423,8 @@ namespace LocalServer
 			}
 			string column = STOCK_SORTS[type - 1];
 			int direction = PlayerState.Long(request, "sort_role") == 2 ? -1 : 1;
-			Func<object, long> key = stock => ((IDictionary)stock).Contains(column) ? PlayerState.Long((IDictionary)stock, column)
-				: Cell("pc_footballers", PlayerState.Long((IDictionary)stock, "footballer_id"), column);
+			Func<object, long> key = stock => (((IDictionary)stock).Contains(column) ? PlayerState.Long((IDictionary)stock, column) : 0)
+				+ (column == "id" ? 0 : Cell("pc_footballers", PlayerState.Long((IDictionary)stock, "footballer_id"), column));
 			List<object> sorted = new List<object>(stocks);
 			sorted.Sort((a, b) => key(a) != key(b) ? key(a).CompareTo(key(b)) * direction : stocks.IndexOf(a).CompareTo(stocks.IndexOf(b)));
 			return sorted;
@@ -1526,7 +1527,7 @@ namespace LocalServer
 			abroads.Remove(abroad);
 			IDictionary footballer = PlayerState.Find(State.List("user_footballers"), "id", PlayerState.Long(abroad, "user_footballer_id"));
 			footballer["other_abroad"] = 0L;
-			footballer["experience"] = PlayerState.Long(footballer, "experience") + Cell("abroad_trainings", PlayerState.Long(abroad, "abroad_training_id"), "footballer_exp");
+			AddExperience(footballer, Cell("abroad_trainings", PlayerState.Long(abroad, "abroad_training_id"), "footballer_exp"));
 			reply["user_footballer"] = footballer;
 			reply["footballer_exp_campaign_coefficient"] = 1L;
 			return AbroadTickets(request, reply);
@@ -1672,7 +1673,10 @@ namespace LocalServer
 			};
 		}
 
-		/// <summary>A new footballer at level 1 with the abilities and skills of its pc_footballers row.</summary>
+		/// <summary>
+		/// A new footballer at level 1 with the skills and the trade flag of its pc_footballers row;
+		/// his ability_* (what he has beyond the row's abilities) are 0.
+		/// </summary>
 		private IDictionary NewFootballer(long pcFootballerId)
 		{
 			Dictionary<string, object> footballer = new Dictionary<string, object> {
@@ -1690,9 +1694,9 @@ namespace LocalServer
 			{
 				foreach (KeyValuePair<string, string> cell in row)
 				{
-					if (cell.Key.StartsWith("ability_", StringComparison.Ordinal) || cell.Key.StartsWith("skill_id", StringComparison.Ordinal) || cell.Key == "setplay_skill_id")
+					if (cell.Key.StartsWith("ability_", StringComparison.Ordinal) || cell.Key.StartsWith("skill_id", StringComparison.Ordinal) || cell.Key == "setplay_skill_id" || cell.Key == "other_can_trade")
 					{
-						footballer[cell.Key] = Number(row, cell.Key);
+						footballer[cell.Key] = cell.Key.StartsWith("ability_", StringComparison.Ordinal) ? 0L : Number(row, cell.Key);
 					}
 				}
 			}

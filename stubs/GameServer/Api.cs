@@ -18,7 +18,8 @@ namespace LocalServer
 	/// block once the user exists, and "master_versions" for a request that names tables with the
 	/// versions it holds in its own "master_versions" (the master check of GetCheckData): the
 	/// tables whose version differs, null when none does. A path that is not in the table is
-	/// not found (Call answers null), as a server answers a path it does not know.
+	/// not found (Call answers null), as a server answers a path it does not know. A reply's
+	/// "badges" count the present box's entries (user_box_cnt).
 	/// </summary>
 	internal sealed partial class Api
 	{
@@ -162,7 +163,7 @@ namespace LocalServer
 			On(ApiType.GetTeacherCandidates, "teacher_candidates", GetTeacherCandidates);
 			On(ApiType.Cheering, "student_users,award_results", Cheering);
 			On(ApiType.TeacherDiscipleSpreadResult, "spread_time,award_items");
-			On(ApiType.GetTrade, "trade,trade_notify,user_footballers,user_item_stacks,friends");
+			On(ApiType.GetTrade, "trade,trade_notify,user_footballers,user_item_stacks,friends", GetTrade);
 			On(ApiType.ProposeTrade, "user_footballers", ProposeTrade);
 			On(ApiType.AcceptTrade, "trade,friends,user_footballers", AcceptTrade);
 			On(ApiType.CancelTrade, "friends,user_footballers", CancelTrade);
@@ -254,6 +255,10 @@ namespace LocalServer
 						{
 							reply[key] = State[eq < 0 ? spec : spec.Substring(eq + 1)];
 						}
+					}
+					if (reply.ContainsKey("badges"))
+					{
+						((IDictionary)reply["badges"])["user_box_cnt"] = (long)State.List("user_boxes").Count;
 					}
 				}
 

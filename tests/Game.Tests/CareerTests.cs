@@ -83,6 +83,9 @@ public class CareerTests
 			// 4 points and a win before; 7 points put the player above Harbour Town (6).
 			Assert.Equal(new[] { 7, 2, 1 }, new[] { career.GetMyPoint(), career.GetMyWin(), career.GetMyRanking() });
 			Assert.Equal(7L, ((IDictionary)host.Server.State.List("league_rankings")[0])["point"]);
+			// The opponent, Harbour Town, takes the loss in its row.
+			LeagueRanking opponent = career.mLeagueRanking.Single(row => row.club_name == "Harbour Town");
+			Assert.Equal(new[] { 6, 1, 2 }, new[] { opponent.point, opponent.lose, opponent.ranking });
 			Assert.True(career.IsLeagueRaid());
 
 			Assert.True(Program.Command("send LEAGUE_RANKING OnButtonClickOk"));

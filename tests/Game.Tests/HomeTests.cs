@@ -50,7 +50,7 @@ public class HomeTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			((System.Collections.IDictionary)host.Server.State["badges"])["user_box_cnt"] = presents;
+			host.Server.State["user_boxes"] = new System.Collections.Generic.List<object>(System.Linq.Enumerable.Repeat(host.Server.State.List("user_boxes")[0], (int)presents));
 			ToTop(host);
 			Assert.True(host.RunUntil(() => TitleSteps.TextOf("Box_Text") == shown, 10));
 			Assert.Equal("Limited", TitleSteps.TextOf("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.SCOUT + "]/panel[" + (int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP + "]/e_Badge[1]/e_Text"));

@@ -104,6 +104,9 @@ public class PlayerListTests
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].OnClickPlusButton();
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].OnClickPlusButton();
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SPEED].OnClickPlusButton();
+			// He had nothing beyond his master's abilities (the client adds the two): the finishing
+			// row's bonus is the two points alone.
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_PLAYERLIST_T_STUTAS_01_02"), 2), window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].eBonusText.text);
 
 			window.OnClickDecideButton();
 			host.Press(host.WaitDialog(TextDataManager.Change("MSG_PLAYERLIST_D_STATUS_01")), BaseDialog.Result.Yes);

@@ -24,7 +24,8 @@ public class PresentBoxTests
 	}
 
 	// Receive: the two coaches of gift 1 join the stacks and the gift leaves the box. The receipt
-	// history (MessageGetUserBoxHistories) then lists gift 1 alone and counts the two gifts left.
+	// history (MessageGetUserBoxHistories) then lists gift 1 alone and counts the two gifts left, as
+	// TOP's badge does.
 	[Fact]
 	public void ReceivingAGiftTakesItOutOfTheBox()
 	{
@@ -43,6 +44,10 @@ public class PresentBoxTests
 			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PresentPanel>().Count(p => p.gameObject.activeInHierarchy) == 1, 10));
 			Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<PresentPanel>().Single(p => p.gameObject.activeInHierarchy).GetId());
 			Assert.Equal(TextDataManager.Change("MSG_USERBOX_T_TOTALPRESENTNUM_01").Replace("{NUM}", "2"), scene.eTextAllNumber.text);
+
+			// Back at TOP, the box's badge counts the two gifts left.
+			host.Enter(SceneChanger.SceneName.TOP);
+			Assert.True(host.RunUntil(() => GameStateManager.mUserBadge.user_box_cnt == 2, 10));
 		}
 	}
 

@@ -13,6 +13,8 @@ public class TradeTests
 	// he offers (pc_footballers 5, which the player has once).
 	const long FREE_FOOTBALLER = 8;
 	const long RIVAL_ID = 2, RIVAL_FOOTBALLER = 5;
+	// The trade ticket (the seed's trade_ticket_item_id).
+	const long TRADE_TICKET = 42;
 
 	// The trade scene of a player who has seen its guide (seed changes the player further).
 	static CanvasTrade OpenTrade(GameHost host, Action<LocalServer.PlayerState> seed = null)
@@ -162,8 +164,9 @@ public class TradeTests
 		}
 	}
 
-	// The player's offer that the friend answered: the trade made, the offered footballer leaves the
-	// club and the friend's joins it; cancelled instead, the offered footballer is free again.
+	// The player's offer that the friend answered, with the tickets held: the trade made, the offered
+	// footballer leaves the club and the friend's joins it, free to be traded; cancelled instead, the
+	// offered footballer is free again.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -171,9 +174,11 @@ public class TradeTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CanvasTrade trade = OpenTrade(host, TradeWithRival(true));
+			CanvasTrade trade = OpenTrade(host, state => { TradeWithRival(true)(state); state.AddItem(TRADE_TICKET, 3, (long)ItemCategoryId.ITEM); });
 			Assert.True(host.RunUntil(() => trade.gameObject.activeSelf));
 			host.Frames(3);
+			// The tickets held (the ticket stack's, not the other items') and the one the offer holds.
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_TRADE_T_TICKETNUM"), 1, 4), trade.e_TextTicketNum.text);
 
 			TitleSteps.Send("e_CanvasTrade", made ? "OnClickYesButton" : "OnClickNoButton");
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change(made ? "MSG_TRADE_D_TRADE" : "MSG_TRADE_D_TRADECANCEL"), "Rival FC")), BaseDialog.Result.Yes);
@@ -183,6 +188,8 @@ public class TradeTests
 			Assert.Equal(!made, GameStateManager.mOwnedFootballerData.mValue.ContainsKey(FREE_FOOTBALLER));
 			Assert.Equal(made ? 2 : 1, GameStateManager.mOwnedFootballerData.mValue.Values.Count(footballer => footballer.footballer_id == RIVAL_FOOTBALLER));
 			Assert.True(made || !GameStateManager.mOwnedFootballerData.mValue[FREE_FOOTBALLER].IsTrade());
+			// The friend's footballer who joined can be traded again.
+			Assert.All(GameStateManager.mOwnedFootballerData.mValue.Values.Where(footballer => footballer.footballer_id == RIVAL_FOOTBALLER), footballer => Assert.True(footballer.IsCanTrade()));
 		}
 	}
 

@@ -144,8 +144,8 @@ public class TrainingTests
 	}
 
 	// Study abroad: a footballer sent abroad pays the course's passes and is away until the stay
-	// ends; brought back from his slot once it has ended, he has the course's experience and the
-	// result is shown.
+	// ends; brought back from his slot once it has ended, he has the course's experience, and the
+	// level it makes, and the result is shown.
 	[Fact]
 	public void AFootballerStudiesAbroadAndComesBackWithTheCoursesExperience()
 	{
@@ -172,7 +172,10 @@ public class TrainingTests
 				Object.FindObjectOfType<LevelUpDialog>()?.OnButtonClickOk();
 				return !GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].IsAbroad();
 			}, 20));
-			Assert.Equal(experience + 300, GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].experience);
+			OwnedFootballerData back = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID];
+			Assert.Equal(experience + 300, back.experience);
+			// His level follows (footballer_levels): 300 from none is level 3 (200) and 100 into it.
+			Assert.Equal(new[] { 3, 100 }, new[] { back.level, back.level_experience });
 			Assert.Empty(host.Server.State.List("user_abroads"));
 		}
 	}

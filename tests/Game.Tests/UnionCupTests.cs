@@ -82,6 +82,8 @@ public class UnionCupTests
 	{
 		using (GameHost host = new GameHost())
 		{
+			// The player's footballers trained beyond their master's abilities, so the club wins.
+			host.Server.State.List("user_footballers").ForEach(footballer => ((IDictionary)footballer)["ability_finish"] = 50L);
 			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_id"] = HARBOUR_UNION; state.User["guild_point"] = 50L; });
 			OpenTheMatchScreen(host);
 			MatchTests.KickOff(host);
