@@ -492,11 +492,13 @@ public static class SceneTable
 		EngineHost.WireParts(coaching.e_CoachList.e_ExpWindow);
 	}
 
-	// The player list scene: its list's scroll (a grid of two columns) and the player panel template
+	// The player list scene: its list's scroll (a grid of two columns), the player panel template
 	// with its parts (the scroll shows its copies; a copy's link to an original panel is not the
-	// template's).
+	// template's) and the text of a filter that finds no one inside the object the list shows then.
 	static void PlayerListSceneFile(MonoBehaviour root)
 	{
+		PlayerList.TextObject notFound = ((PlayerListScene)root).ePlayerList.e_TextSearchNotFind;
+		notFound.e_Text.transform.SetParent(notFound.e_Object.transform, false);
 		PlayerListPanelManager panels = ((PlayerListScene)root).ePlayerList.ePanelManager;
 		EngineHost.WireParts(panels);
 		EngineHost.WireParts(panels.eScroll);

@@ -69,6 +69,7 @@ public class PlayerListTests
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
 			PlayerList list = OpenList(host);
+			Assert.False(list.e_TextSearchNotFind.e_Text.gameObject.activeInHierarchy);	// the club's list finds footballers
 			list.OnClickSortBtn();
 			PlayerSort.SortManager sort = null;
 			Assert.True(host.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null
