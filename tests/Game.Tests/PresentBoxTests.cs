@@ -51,6 +51,22 @@ public class PresentBoxTests
 		}
 	}
 
+	// Sell: the two coaches of gift 1 for their sale price; the message tells the club money before
+	// and after the sale.
+	[Fact]
+	public void SellingAGiftTellsTheMoneyBeforeAndAfter()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			Open(host, 1).OnButtonClickSell();
+			host.Press(host.Dialog<BaseDialog>(), BaseDialog.Result.Yes);
+			host.WaitDialog(TextDataManager.Change("MSG_USERBOX_D_WINDOW13").Replace("{ITEM}", "Coach").Replace("{NUM}", "2")
+				.Replace("{GAME_POINT_OLD}", "10000").Replace("{GAME_POINT_NEW}", "10100")).OnButtonClickOk();
+			Assert.Equal(10100, GameStateManager.mUserData.mValue.game_point);
+		}
+	}
+
 	// Mistake: coins that would pass the coin limit (MAX_MONEY). The box says so and keeps the gift.
 	[Fact]
 	public void ReceivingCoinsOverTheLimitIsRefused()

@@ -250,15 +250,17 @@ namespace Core
 			IsSending = false;
 			IsFinished = true;
 
+			bool handled = IsSuccess;
 			if (!IsSuccess && m_errorCallback != null)
 			{
-				return m_errorCallback(this, Status);
+				handled = m_errorCallback(this, Status);
 			}
-			if (m_callback == null)
+			else if (m_callback != null)
 			{
-				return IsSuccess;
+				handled = m_callback(this);
 			}
-			return m_callback(this);
+			_ApplyUser(User);
+			return handled;
 		}
 
 		/// <summary>
@@ -276,28 +278,36 @@ namespace Core
 			if (GetPacketParam<UserData>(data, KEY_USER, out user))
 			{
 				User = user;
-				// Once the game holds a user, the user a reply carries is the user's state now;
-				// mPrevValue keeps the one before (level-up and guild-point reports compare them).
-				if (user != null && GameStateManager.mUserData.mValue != null)
-				{
-					GameStateManager.mUserData.UpdateData(user);
-					// The server saves the tutorial's steps itself (TutorialData.Define.SERVER_SAVE):
-					// a step it has reached is reached here too; one set here and not yet sent stays.
-					if (user.tutorial_status > SaveDataManager.Data.m_TutorialEventData.GetSendEventId())
-					{
-						SaveDataManager.Data.m_TutorialEventData.ReceiveUserSaveData(user.tutorial_status);
-					}
-					// The header draws the user's level, money and coins again.
-					if (MenuCommon.IsInstance)
-					{
-						MenuCommon.Instance.m_isUpdateParam = true;
-					}
-				}
 			}
 			List<Versions> versions;
 			if (GetPacketParam<List<Versions>>(data, KEY_VERSIONS, out versions))
 			{
 				VersionList = versions;
+			}
+		}
+
+		/// <summary>
+		/// The user a reply carries reaches the game after the message's callback, which still reads
+		/// the user's state from before the request (a sale's message: the money before and after).
+		/// </summary>
+		private void _ApplyUser(UserData user)
+		{
+			// Once the game holds a user, the user a reply carries is the user's state now;
+			// mPrevValue keeps the one before (level-up and guild-point reports compare them).
+			if (user != null && GameStateManager.mUserData.mValue != null)
+			{
+				GameStateManager.mUserData.UpdateData(user);
+				// The server saves the tutorial's steps itself (TutorialData.Define.SERVER_SAVE):
+				// a step it has reached is reached here too; one set here and not yet sent stays.
+				if (user.tutorial_status > SaveDataManager.Data.m_TutorialEventData.GetSendEventId())
+				{
+					SaveDataManager.Data.m_TutorialEventData.ReceiveUserSaveData(user.tutorial_status);
+				}
+				// The header draws the user's level, money and coins again.
+				if (MenuCommon.IsInstance)
+				{
+					MenuCommon.Instance.m_isUpdateParam = true;
+				}
 			}
 		}
 	}
