@@ -130,6 +130,13 @@ namespace LocalServer
 		// Teacher and disciples
 		//------------------------------------------------------------------------------
 
+		/// <summary>The relation of the player: "student_count" is the number of disciples of the teacher it names.</summary>
+		private StatusCode GetTeacherDisciples(IDictionary request, Dictionary<string, object> reply)
+		{
+			reply["student_count"] = PlayerState.Long(State["teacher_user"] as IDictionary, "student_count");
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>
 		/// The player becomes the disciple of a known user: that user is "teacher_user" from then
 		/// on. A teacher who already has "max_students" disciples ("student_count") is MAX_STUDENTS.
@@ -191,6 +198,30 @@ namespace LocalServer
 			}
 			student["cheer_release_time"] = DateTime.Now.AddHours(StateLong("cheer_interval_hours")).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 			reply["award_results"] = new List<object>();
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The player, a teacher, spread the disciple invitation on a network ("spread_type", a
+		/// SPREAD_TYPE_*): once that network's release time in "spread_time" has passed (or while it
+		/// has none), its next one is set "spread_interval_hours" ahead and "spread_award_items" are
+		/// given; before it, no award.
+		/// </summary>
+		private StatusCode TeacherDiscipleSpreadResult(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary times = State["spread_time"] as IDictionary ?? new Dictionary<string, object>();
+			State["spread_time"] = times;
+			foreach (string sns in new[] { "facebook", "twitter", "line" })
+			{
+				string key = sns + "_spread_release_time";
+				if (PlayerState.Long(request, "spread_type") == m_master.Constant("SPREAD_TYPE_" + sns.ToUpperInvariant())
+					&& !(times[key] is string && DateTime.Parse((string)times[key], CultureInfo.InvariantCulture) > DateTime.Now))
+				{
+					times[key] = DateTime.Now.AddHours(StateLong("spread_interval_hours")).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+					Award(State.List("spread_award_items"));
+					reply["award_items"] = State["spread_award_items"];
+				}
+			}
 			return StatusCode.SUCCESS;
 		}
 

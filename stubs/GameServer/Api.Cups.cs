@@ -590,6 +590,31 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// The unions' ranking of the union cup ("guild_rankings"), more points first: the user's
+		/// union with the points its matches saved (its union cup's total_guild_get_point).
+		/// </summary>
+		private StatusCode GuildCupRanks(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary cup;
+			IDictionary guild = UserGuild(out cup);
+			List<object> rankings = State.List("guild_rankings");
+			foreach (object entry in rankings)
+			{
+				IDictionary ranking = (IDictionary)entry;
+				if (PlayerState.Long((IDictionary)ranking["guild"], "guild_id") == PlayerState.Long(guild, "guild_id"))
+				{
+					ranking["total_guild_get_point"] = ((IDictionary)cup["current_guild_cup_result"])["total_guild_get_point"];
+				}
+			}
+			rankings.Sort((a, b) => PlayerState.Long((IDictionary)b, "total_guild_get_point").CompareTo(PlayerState.Long((IDictionary)a, "total_guild_get_point")));
+			for (int i = 0; i < rankings.Count; i++)
+			{
+				((IDictionary)rankings[i])["ranking"] = (long)(i + 1);
+			}
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>The union helpers setting: only for a user in a union.</summary>
 		private StatusCode GuildHelperSetting(IDictionary request, Dictionary<string, object> reply)
 		{

@@ -152,6 +152,17 @@ namespace LocalServer
 		}
 
 		/// <summary>
+		/// A union cup match's start: it takes the guild_point_cost of the union cup's schedule
+		/// (guild_cup_schedules) from the user's union points; too few is NOT_ENOUGH_GUILD_POINT.
+		/// </summary>
+		private StatusCode StartGuildCupMatch(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary cup;
+			UserGuild(out cup);
+			return State.AddUser("guild_point", -Cell("guild_cup_schedules", PlayerState.Long(cup, "current_guild_cup_schedule_id"), "guild_point_cost")) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_GUILD_POINT;
+		}
+
+		/// <summary>
 		/// A union cup match worked out to its end ("left_side": the cup's day, "skill_id" and
 		/// "right_side": the user's and the opponent's scores, as the client names them): the day's next
 		/// match earns UNION_WIN_POINT, with the bonus of a stronger opponent's level

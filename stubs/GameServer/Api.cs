@@ -157,12 +157,12 @@ namespace LocalServer
 			On(ApiType.CancelFriendships, "friends,inviting,invited", CancelFriendships);
 			On(ApiType.GetFriendCandidates, "friend_candidates", GetFriendCandidates);
 			On(ApiType.GetChatMember, "guild_members,friends", GetChatMember);
-			On(ApiType.GetTeacherDisciples, "re_studied_time,teacher_user,student_count,cheering_history,student_users,student_graduate_count,student_total_count,spread_time");
+			On(ApiType.GetTeacherDisciples, "re_studied_time,teacher_user,student_count,cheering_history,student_users,student_graduate_count,student_total_count,spread_time", GetTeacherDisciples);
 			On(ApiType.ProposeDisciples, "award_items", ProposeDisciples);
 			On(ApiType.CancelDisciples, "re_studied_time", CancelDisciples);
 			On(ApiType.GetTeacherCandidates, "teacher_candidates", GetTeacherCandidates);
 			On(ApiType.Cheering, "student_users,award_results", Cheering);
-			On(ApiType.TeacherDiscipleSpreadResult, "spread_time,award_items");
+			On(ApiType.TeacherDiscipleSpreadResult, "spread_time,award_items", TeacherDiscipleSpreadResult);
 			On(ApiType.GetTrade, "trade,trade_notify,user_footballers,user_item_stacks,friends", GetTrade);
 			On(ApiType.ProposeTrade, "user_footballers", ProposeTrade);
 			On(ApiType.AcceptTrade, "trade,friends,user_footballers", AcceptTrade);
@@ -196,8 +196,8 @@ namespace LocalServer
 			On(ApiType.GetGuildCupMatchOpponent, "opponent=guild_cup_opponent,transaction_key,opponent_guild_ranking,opponent_week_max_point", Transaction);
 			On(ApiType.ChangeGuildCupMatchOpponent, "opponent=guild_cup_opponent,opponent_guild_ranking,opponent_week_max_point", ChangeGuildCupMatchOpponent);
 			On(ApiType.GetGuildCupHelpers, "helpers=guild_helpers,field_guild_uniform_items,keeper_guild_uniform_items,opponent_field_guild_uniform_items,opponent_keeper_guild_uniform_items", GuildCupHelpers);
-			On(ApiType.StartGuildCupMatch, "");
-			On(ApiType.GetGuildCupRanks, "guild_rankings");
+			On(ApiType.StartGuildCupMatch, "", StartGuildCupMatch);
+			On(ApiType.GetGuildCupRanks, "guild_rankings", GuildCupRanks);
 			On(ApiType.GetGuildCupResults, "guild_cup_result");
 			On(ApiType.UseRematchGuildCup, "current_user_guild_cup_result,current_guild_cup_result", UseRematchGuildCup);
 			On(ApiType.GetUserGuildCupHelperSetting, "helpers=guild_helpers,guild,manual_mode=guild_manual_mode,cup_helper_user_id_1=guild_cup_helper_user_id_1,cup_helper_user_id_2=guild_cup_helper_user_id_2,cup_helper_user_id_3=guild_cup_helper_user_id_3,cup_helper_user_id_4=guild_cup_helper_user_id_4,cup_helper_user_id_5=guild_cup_helper_user_id_5", GuildHelperSetting);

@@ -41,7 +41,7 @@ public class InviteTests
 
 	// Teacher and disciple: a new player asks a teacher from the search's row; the server records
 	// the teacher, and after the confirmation the scene reloads the relation and shows the view of
-	// the player's teacher.
+	// the player's teacher, with the teacher's disciples counting the player.
 	[Fact]
 	public void BecomingADiscipleSwitchesTheSceneToTheTeacherView()
 	{
@@ -57,6 +57,7 @@ public class InviteTests
 			Assert.False(scene.e_TeacherSearch.gameObject.activeSelf);
 			Assert.Equal(4, InviteManager.Instance.mTeacherUser.user_id);
 			Assert.Equal(4L, ((IDictionary)host.Server.State["teacher_user"])["user_id"]);
+			Assert.True(host.RunUntil(() => scene.e_TeacherAndStudent.e_TeacherPanelText[(int)TeacherAndStudent.TeacherType.DISCIPLE].text == "1"), "the teacher's disciples do not count the player");
 		}
 	}
 

@@ -59,9 +59,10 @@ public class SnsPostTests
 
 	// Spreading the word on Twitter from the disciple search of a teacher (level above the
 	// disciple limit): the Twitter stand-in refuses the sign-in and the screen shows its sign-in
-	// failure; nothing is reported to the server.
+	// failure; nothing is reported to the server. On LINE the spread is reported: its reward (10
+	// coins) is given and the screen waits for LINE's next reward, so a second spread gets none.
 	[Fact]
-	public void TwitterSpreadWithoutSignInShowsTheSignInFailure()
+	public void TwitterSpreadWithoutSignInShowsTheSignInFailureAndALineSpreadIsRewardedOnce()
 	{
 		using (GameHost host = new GameHost())
 		{
@@ -74,8 +75,15 @@ public class SnsPostTests
 
 			scene.e_DiscipleWanted.OnButtonClickTwitter();
 
-			host.WaitDialog(TextDataManager.Change("MSG_SNS_D_LOGINFAILED"));
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_SNS_D_LOGINFAILED")), BaseDialog.Result.Ok);
 			Assert.Null(host.Server.State["spread_time"]);
+
+			scene.e_DiscipleWanted.OnButtonClickLine();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_FOLLOWERSCOUT_D_GETPRIZE")) + string.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), "Coin", 10)), BaseDialog.Result.Ok);
+			Assert.Equal(110L, host.Server.State.User["free_money"]);
+			Assert.True(host.RunUntil(() => !scene.e_DiscipleWanted.e_GetAwardText[2].gameObject.activeSelf && scene.e_DiscipleWanted.e_NextTimeText[2].gameObject.activeSelf), "no wait for LINE's next reward");
+			scene.e_DiscipleWanted.OnButtonClickLine();
+			host.WaitDialog(TextDataManager.Change("MSG_FOLLOWERSCOUT_D_NOPRIZE"));
 		}
 	}
 }

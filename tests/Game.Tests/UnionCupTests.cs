@@ -15,13 +15,15 @@ public class UnionCupTests
 
 	// The union cup of the player's union: GAME › UNION's way in (master check, union cup info)
 	// opens the union cup menu with the union, the day of the cup and the player's matches today;
-	// its ranking, "get ready", the next game's opponent and the match screen's start button.
+	// its ranking (the union with the 400 points its matches saved), "get ready", the next game's
+	// opponent, the match screen's start button and the formation's, whose kick-off takes the
+	// schedule's 10 union points.
 	[Fact]
 	public void TheUnionCupOfThePlayersUnionOpensOnItsCurrentDay()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_point"] = 50L; });
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["guild_point"] = 50L; ((IDictionary)((IDictionary)((IDictionary)state["guild_cups"])["7"])["current_guild_cup_result"])["total_guild_get_point"] = 400L; });
 			host.Server.State.User["guild_id"] = HARBOUR_UNION;
 			UnionCupDataManager union = UnionCupDataManager.GetInstance();
 			union.GoToUnionCupSceneFromMenu();
@@ -42,7 +44,7 @@ public class UnionCupTests
 			top.ClickRanking();
 			Assert.True(host.RunUntil(() => !top.eUnionMainObj.activeSelf, 10));
 			UnionCupRanking standings = UnityEngine.Object.FindObjectOfType<UnionCupRanking>();
-			Assert.Equal(new[] { "Bay Union", "Harbour Union" }, standings.eContent.GetComponentsInChildren<UnityEngine.UI.Text>().Where(text => text.text.EndsWith("Union")).Select(text => text.text).ToArray());
+			Assert.Equal(new[] { "1", "Bay Union", "420", "2", "Harbour Union", "400", "3", "Hill Union", "380" }, standings.eContent.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray());
 
 			// "Get ready", then the next game: the day's opponent is fetched for the match.
 			top.ClickGetReady();
@@ -68,7 +70,12 @@ public class UnionCupTests
 			Assert.True(host.RunUntil(() => GameStateManager.mCurrentCupData.cup_helpers != null, 10));
 			CupHelper helper = Assert.Single(GameStateManager.mCurrentCupData.cup_helpers);
 			Assert.Equal(new object[] { "Union Chief", 9008L }, new object[] { helper.other_user.club_name, helper.user_footballer.id });
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION, 10));
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging
+				&& TeamManager.FindOpposingTeam != null && TeamManager.FindOpposingTeam.mTeamSetUp && !DialogManager.mInstance.IsNetworkAccess, 10));
+			TitleSteps.Frames(host, 30);
+			Assert.True(Program.Command("send eStartBtn OnClickGameStartBtn"));
+			Assert.True(host.RunUntil(() => GameStateManager.mUserData.mValue.guild_point == 40, 10), "the kick-off took no union points");
+			Assert.Equal(40L, host.Server.State.User["guild_point"]);
 		}
 	}
 
