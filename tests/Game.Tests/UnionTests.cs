@@ -54,7 +54,8 @@ public class UnionTests
 
 	// Union members: from the lobby, the member screen asks for the members and counts them
 	// against the union's limit, also when the leader has long been away (the list then offers
-	// the leader's dismissal).
+	// the leader's dismissal). Back in the lobby, its search lists the unions and a union's button
+	// opens that union's members; back again, the lobby's member button opens the own list again.
 	[Fact]
 	public void MemberScreenListsTheMembers()
 	{
@@ -63,13 +64,27 @@ public class UnionTests
 			LogInAsMember(host);
 			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
 			host.Frames(2);
-			scene.e_UnionLobby.ClickButtonMember();
+			TitleSteps.Send("e_UnionLobby", "ClickButtonMember");
 
 			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
 			Assert.Equal(new[] { "Home FC", "Harbour FC" }, UnionMessenger.Instance.mGuildMembers.ConvertAll(m => m.other_user.club_name));
 			host.Frames(3);
 			Assert.Equal("2/30", scene.e_UnionMember.e_MemberNumText.text);
 			Assert.Equal(2, scene.e_UnionMember.e_GridLayout.transform.childCount);
+
+			scene.OnButtonClickReturn();
+			TitleSteps.Send("e_UnionLobby", "ClickButtonSearch");
+			Assert.True(host.RunUntil(() => scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>().Length == 1));
+			TitleSteps.Send("e_UnionSearch/e_ListParent/e_SearchPanelPrefab(Clone)", "OnClickButton");
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
+			host.Frames(3);
+			Assert.Equal(new[] { "Union Chief" }, scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>().Select(p => p.e_ClubNameText.text));
+
+			scene.OnButtonClickReturn();
+			TitleSteps.Send("e_UnionLobby", "ClickButtonMember");
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
+			host.Frames(3);
+			Assert.Equal(new[] { "Harbour FC", "Home FC" }, scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>().Select(p => p.e_ClubNameText.text));
 		}
 	}
 

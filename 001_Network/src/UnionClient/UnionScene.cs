@@ -111,6 +111,7 @@ namespace UnionClient
 			if (m_isGetMembers && !UnionMessenger.Instance.IsConnect())
 			{
 				m_isGetMembers = false;
+				e_UnionMember = reopen(e_UnionMember);
 				changeState(State.MEMBER);
 				e_UnionMember.Init(this, m_memberMode);
 			}
@@ -156,6 +157,7 @@ namespace UnionClient
 
 		public void GoToUnionTop()
 		{
+			e_UnionLobby = reopen(e_UnionLobby);
 			changeState(State.LOBBY);
 			e_UnionLobby.Init(this);
 		}
@@ -294,6 +296,17 @@ namespace UnionClient
 				RentalPlayer.SceneLoad();
 			}
 			m_state = State.FREE_RENTAL;
+		}
+
+		// The lobby and the member screen build themselves in their Start: each opens as a new copy of
+		// its object, as a screen's prefab does.
+		private T reopen<T>(T screen) where T : Component
+		{
+			T copy = Instantiate(screen);
+			copy.name = screen.name;
+			copy.transform.SetParent(screen.transform.parent, false);
+			Destroy(screen.gameObject);
+			return copy;
 		}
 
 		// 画面を切り替える
