@@ -146,14 +146,33 @@ public class HomeTests
 		}
 	}
 
-	// The attract demo: TOP left alone for its idle time (30 seconds in the scene) starts it.
+	// The attract demo: TOP shows the assistant's hint (the daily training's, none played today);
+	// once the player has stepped past it, TOP left alone for its idle time (30 seconds in the
+	// scene) starts the demo: the menus go out (their clips end) and the demo's view shows, with the
+	// banner strip.
 	[Fact]
 	public void TopLeftAloneStartsTheAttractDemo()
 	{
 		using (GameHost host = new GameHost())
 		{
 			ToTop(host);
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.ADVERTISE_2D), 20));
+			TopScene top = UnityEngine.Object.FindObjectOfType<TopScene>();
+			Assert.True(host.RunUntil(() => top.e_SecretaryManager.eText.text == GameStateManager.GetAssistantMessage("MSG_TOP_S_TRAINING"), 20));
+			Assert.True(top.e_SecretaryManager.eWindowObj.activeInHierarchy);
+			TitleSteps.Send("e_SecretaryManager", "SetNextNaviMessage");
+			int frame = 0;
+			Assert.True(host.RunUntil(() =>
+			{
+				if (++frame % 30 == 0)
+				{
+					foreach (string clip in new[] { "TopBtn(Clone)", "eSecretaryAnimCtrl", "Header", "MenuFooter(Clone)" })
+					{
+						Program.Command("send " + clip + " OnAnimationFinish");
+					}
+				}
+				return top.e_Advertise.activeSelf;
+			}));
+			Assert.True(host.RunUntil(() => GameObject.Find("BannerImageRoot/View/Banner(Clone)") != null, 10));
 		}
 	}
 }
