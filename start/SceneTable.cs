@@ -41,7 +41,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.OTHERS, typeof(OthersScene), OthersSceneFile),
 		new Entry(SceneChanger.SceneName.FREE_KICK, typeof(FreeKickScene), FreeKickSceneFile),
 		new Entry(SceneChanger.SceneName.LIFTING, typeof(LiftingScene), LiftingSceneFile),
-		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene)),
+		new Entry(SceneChanger.SceneName.INDIVIDUAL_TRAINING, typeof(IndividualTrainingScene), IndividualTrainingSceneFile),
 		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING, typeof(EntireTrainingScene), EntireTrainingSceneFile),
 		new Entry(SceneChanger.SceneName.ENTIRE_TRAINING_START, typeof(EntireTraining_StartScene)),
 		new Entry(SceneChanger.SceneName.CUTIN, typeof(CutinScene)),
@@ -869,6 +869,20 @@ public static class SceneTable
 		GameObject template = ((StudyAbroadScene)root).e_PlayerList.ePlayerObjectPrefab;
 		template.SetActive(false);
 		EngineHost.WireParts(template.AddComponent<TrainingPlayerPanelInfo>());
+	}
+
+	// The individual training scene: the player list's panel template with its parts (name, level, exp ...),
+	// hidden (the list shows its copies), its button choosing the row's footballer; the text of a filter
+	// that finds no one inside the object the list shows then.
+	static void IndividualTrainingSceneFile(MonoBehaviour root)
+	{
+		TrainingPlayerPanelList.TextObject notFound = ((IndividualTrainingScene)root).e_PlayerList.e_TextSearchNotFind;
+		notFound.e_Text.transform.SetParent(notFound.e_Object.transform, false);
+		GameObject template = ((IndividualTrainingScene)root).e_PlayerList.ePlayerObjectPrefab;
+		template.SetActive(false);
+		TrainingPlayerPanelInfo row = template.AddComponent<TrainingPlayerPanelInfo>();
+		EngineHost.WireParts(row);
+		EngineHost.AddPersistentListener(template.AddComponent<Button>().onClick, row.OnClickButton);
 	}
 
 	// The cup scene: the campaign telops of its top and the four phase panels of its phase screen

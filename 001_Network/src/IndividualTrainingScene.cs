@@ -19,6 +19,9 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
 
 	private static IndividualTrainingScene	s_scene;
 
+	// 1回の練習のトレーニングポイント
+	private const int			TRAINING_COST = 1;
+
 	// 選択中の選手
 	private Player				m_player = null;
 
@@ -96,6 +99,8 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
 	{
 		m_player = player;
 		GameStateManager.mIndividualTrainingPlayerId = (int)player.mNumberInTheClub;
+		// The experience window shows one training: its cost, level rate 1.0 (in ten-thousandths), rate 1, no club exp.
+		eExpWindow.SetParam(player.mNumberInTheClub, TRAINING_COST, 1, 10000, 1, 0, GameStateManager.mUserData.mValue.training_point >= TRAINING_COST, IsSpecialCost(), false);
 	}
 
 	/// <summary>

@@ -29,10 +29,15 @@ public class MiniGameTests
 		return scene;
 	}
 
-	/// <summary>The first footballer of the list is chosen and the start pressed.</summary>
+	/// <summary>
+	/// The first footballer of the list is tapped (the experience window shows the training's cost)
+	/// and the start pressed.
+	/// </summary>
 	static void ChooseAndStart(IndividualTrainingScene scene)
 	{
-		scene.e_PlayerList.eScrollView.transform.GetChild(0).GetComponent<TrainingPlayerPanelInfo>().OnClickButton();
+		TitleSteps.Click("ePlayerObjectPrefab(Clone)");
+		Assert.Equal(scene.e_PlayerList.GetPlayerData().mNumberInTheClub, GameStateManager.mIndividualTrainingPlayerId);
+		Assert.Equal(string.Format(TextDataManager.Change("MSG_PERSONALTRAINING_T_COSTNUMBER"), 1), scene.eExpWindow.e_CostTextNormal.text);
 		scene.OnButtonClickStart();
 	}
 
