@@ -488,13 +488,13 @@ public partial class CupScene : SceneBaseInMenuCommon
 		if( cup_schedule.world_cup_type == 1 )//通常レベルの場合は通常のメッセージを
 		{
 			panel.e_TextObjAll[0].GetComponent<Text>().text =
-						String.Format( TextDataManager.Change( "MSG_CUPTOP_T_01_REGULATIONCUP" ), cup_schedule.name, phase_data.name, disp_game_count, phase_game_count );
+						String.Format( TextDataManager.Change( "MSG_CUPTOP_T_01_REGULATIONCUP" ), cup_schedule.name, phase_data.GetPhaseName(), disp_game_count, phase_game_count );
 			panel.SetGradeIcon(0);
 		}
 		else
 		{
 			panel.e_TextObjAll[0].GetComponent<Text>().text =
-						String.Format( TextDataManager.Change( "MSG_CUPTOP_T_01" ), cup_schedule.name, phase_data.name, GRADE_WORD[m_nowCupResult.target_rank_group], disp_game_count, phase_game_count );
+						String.Format( TextDataManager.Change( "MSG_CUPTOP_T_01" ), cup_schedule.name, phase_data.GetPhaseName(), GRADE_WORD[m_nowCupResult.target_rank_group], disp_game_count, phase_game_count );
 			panel.SetGradeIcon( m_nowCupResult.target_rank_group );
 		}
 

@@ -82,6 +82,11 @@ public class RentalPlayer : SceneBase
 	{
 		base.exit();
 		mExclusion = false;
+		// The windows close with the scene, so the next Init alone starts its window's request.
+		for (int i = 0; i < eWindow.Length; i++)
+		{
+			eWindow[i].SetActive(false);
+		}
 		BackButtonManager.Instance.DeleteList(gameObject);
 	}
 

@@ -24,6 +24,7 @@ public class CupTests
 			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["hometown_id"] = 1L; });
 			CupScene scene = OpenThePhaseMenu(host);
 			CupMenuPanel menu = scene.e_cupObjAll[10].scrollObjChild.GetComponent<CupMenuPanel>();
+			Assert.Equal("Spring Cup Last 16 Stage match 3/3", menu.e_TextObjAll[0].GetComponent<Text>().text);
 			Assert.Equal("1W 1D 0L", menu.e_TextObjAll[3].GetComponent<Text>().text);
 			Assert.Equal("GD +1 / 4 pts", menu.e_TextObjAll[4].GetComponent<Text>().text);
 			CupData cup = GameStateManager.mCurrentCupData;
@@ -155,7 +156,8 @@ public class CupTests
 
 	// A cup match with a helper chosen: the cup menu's button to rent from friends opens the rental
 	// scene's friends' helper window, which lists the friends' helpers most recently active first; the
-	// one chosen is saved (manual mode) and marked when the window opens again. The next match's
+	// one chosen is saved (manual mode) and marked when the window opens again; the lend window opened
+	// next in the same visit lists the club's footballers. The next match's
 	// kick-off brings only that helper, the match's start takes the phase's match points, and the
 	// match is played to its result; the result window's next button goes back to the cup's menu,
 	// whose phase standing counts the match (the phase's third and last game: the next match is locked).
@@ -176,6 +178,10 @@ public class CupTests
 			host.Frames(5);
 			window = OpenTheFriendHelperWindow(host, scene);
 			Assert.Equal(TextDataManager.Change("MSG_HELPER_T_GUILDHELPERSELECT"), window.eContent.GetChild(0).GetComponentsInChildren<Text>()[2].text);
+			RentalPlayer.GetScene().OnButtonClickClose();
+			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
+			host.Frames(5);
+			OpenTheHelperWindow(host, scene);
 			RentalPlayer.GetScene().OnButtonClickClose();
 			Assert.True(host.RunUntil(() => !RentalPlayer.IsActive(), 10));
 
