@@ -962,7 +962,8 @@ public static class SceneTable
 	}
 
 	// The match scene: the result window is a part of the result screen (eResult), which waits hidden
-	// until a played match's result shows; its union score window's parts, its counters with their texts.
+	// until a played match's result shows; its union score window's parts, its counters with their texts
+	// (each outlined, counting up by its one effect setting to the number alone).
 	static void MatchSceneFile(MonoBehaviour root)
 	{
 		MatchScene match = (MatchScene)root;
@@ -970,8 +971,13 @@ public static class SceneTable
 		match.e_ResultWindowManager.transform.SetParent(match.eResult.transform, false);
 		UnionScoreResultWindow union = match.e_ResultWindowManager.e_UnionScoreWindow;
 		EngineHost.WireParts(union);
-		EngineHost.WireParts(union.e_ScoreEffect);
-		EngineHost.WireParts(union.e_TotalScoreEffect);
+		foreach (ScoreChangeEffect effect in new ScoreChangeEffect[] { union.e_ScoreEffect, union.e_TotalScoreEffect })
+		{
+			EngineHost.WireParts(effect);
+			effect.e_Target.gameObject.AddComponent<Outline>();
+			effect.e_EffectSettings = new ScoreChangeEffect.EffectSetting[] { new ScoreChangeEffect.EffectSetting() };
+			effect.e_TextFormat = "{0}";
+		}
 	}
 
 	// The league result scene: its drop item screen hands its button back to the scene.

@@ -81,8 +81,9 @@ public class UnionCupTests
 
 	// A union cup match: GAME › UNION, "get ready" and the next game open the match screen; its
 	// start button opens the formation and the match is played to its result. The result window's
-	// next button shows the union score window from the day's points before the match (the server
-	// counts the match: a win over the stronger Bay Rangers earns 100 and the level bonus of 20); its
+	// next button shows the union score window, whose counters run from the day's and the week's points
+	// before the match to those after it (the server counts the match: a win over the stronger Bay
+	// Rangers earns 100 and the level bonus of 20); its
 	// next button goes back to the user menu, where the match counts in the day's three.
 	[Fact]
 	public void AUnionCupMatchIsPlayedAndItsPointsCountForTheDay()
@@ -100,7 +101,7 @@ public class UnionCupTests
 			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
 			UnionScoreResultWindow score = null;
 			Assert.True(host.RunUntil(() => (score = UnityEngine.Object.FindObjectOfType<UnionScoreResultWindow>()) != null && score.IsAnimEnd(), 10), "no union score window");
-			Assert.Equal("200", score.e_ScoreEffect.e_Target.text);
+			Assert.Equal(new[] { "320", "320" }, new[] { score.e_ScoreEffect.e_Target.text, score.e_TotalScoreEffect.e_Target.text });
 			Assert.True(Program.Command("send e_ResultWindowManager PushNextOnUnionScoreResultWindow"));
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.UNION_CUP_USER_MENU, 20), "not back at the user menu");
 			Messanger messanger = UnionCupDataManager.GetInstance().mMessanger;
