@@ -336,6 +336,8 @@ public class Team : MonoBehaviour
 		_player.mHisTeam = this;
 		_target.mHisTeam = this;
 
+		BuildModelOnField(_player);
+		BuildModelOnField(_target);
 		_player.ShowOrHide(!IsReserve(objA));
 		_target.ShowOrHide(!IsReserve(objB));
 
@@ -361,6 +363,19 @@ public class Team : MonoBehaviour
 			{
 				slots[i] = objA;
 			}
+		}
+	}
+
+	/// <summary>
+	/// A bench player is made without his model (TeamManager builds the keeper's and the starters');
+	/// one who takes the keeper's or a starter's place gets it here, before the match's scenes show him.
+	/// </summary>
+	private void BuildModelOnField(Player player)
+	{
+		if ((mGoalKeeper == player.gameObject || Array.IndexOf(mFieldPlayers, player.gameObject) >= 0)
+			&& player.AvatarCtrl.IsClean(PlayerAvatar.AvatarController.AccessFlag.Normal))
+		{
+			player.AvatarCtrl.Generate(true, PlayerAvatar.AvatarController.AccessFlag.Normal);
 		}
 	}
 

@@ -80,7 +80,8 @@ public class MatchTests
 
 	// The friendly match (GAME › FRIENDLY_MATCH): the friend row's match button brings the friend's
 	// club to the match screen; its kick-off builds the opposing team and opens the formation, whose
-	// start button plays the match to the match screen's result; its next button saves nothing more
+	// start button plays the match, a substitute brought on at half time, to the match screen's
+	// result; its next button saves nothing more
 	// and goes back to the friends. The server keeps the match's scores under the key its start gave.
 	[Fact]
 	public void AFriendlyMatchIsPlayedFromTheFriendRowToItsResult()
@@ -98,7 +99,8 @@ public class MatchTests
 			Assert.Equal("Rival FC", TeamManager.FindOpposingTeam.mTeamName);
 
 			TheGame game = Object.FindObjectOfType<TheGame>();
-			PlayTheMatch(host);
+			PlayTheMatch(host, "eFieldList/ePlayer[9] eBenchList/ePlayer[3]");
+			Assert.Equal("Player Rocket", game.playerTeam.mFieldPlayers[9].name);
 			IDictionary saved = (IDictionary)((IDictionary)host.Server.State["match_records"])[game.transaction_key];
 			Assert.Equal(new long[] { MatchData.PlayerScore, MatchData.OpponentScore }, new long[] { (long)saved["goals"], (long)saved["conti"] });
 
@@ -120,11 +122,11 @@ public class MatchTests
 	/// <summary>
 	/// A match from the formation's start button to the match screen's result, as the user plays it
 	/// (README): the first half's chances, each cut scene gone on from once it plays (its clip's last
-	/// event), the half-time formation's start button, the second half skipped from its first chance
-	/// (the skip button), then the result scene's event. Each pattern's scene plays as it comes (the
-	/// random seed fixes which).
+	/// event), the half-time formation (with the drag of a substitution, when one is given) and its start
+	/// button, the second half skipped from its first chance (the skip button), then the result scene's
+	/// event. Each pattern's scene plays as it comes (the random seed fixes which).
 	/// </summary>
-	internal static void PlayTheMatch(GameHost host)
+	internal static void PlayTheMatch(GameHost host, string substitution = null)
 	{
 		TheGame game = Object.FindObjectOfType<TheGame>();
 		UnityEngine.Random.InitState(7);
@@ -140,9 +142,15 @@ public class MatchTests
 			&& (tactical = Object.FindObjectOfType<FormationMenu.TacticalManager>()) != null && tactical.m_game == game), "no half time");
 		Assert.True(game.is2ndHalf);
 		TitleSteps.Frames(host, 30);
+		Assert.True(substitution == null || Program.Command("drag " + substitution));
 		Assert.True(Program.Command("send eStartBtn OnClickGameStartBtn"));
 		Assert.True(host.RunUntil(() => Plays(game, true, 0)), "the second half did not play");
-		Assert.True(Program.Command("send CutScene SkipAllScenes"));
+		for (int chance = 1; substitution != null && chance < TheGame.ChanceTimes; chance++)
+		{
+			Assert.True(Program.Command("send CutScene GoToNextScene"));
+			Assert.True(host.RunUntil(() => Plays(game, true, chance)), "the second half's chance " + chance + " did not play");
+		}
+		Assert.True(Program.Command(substitution == null ? "send CutScene SkipAllScenes" : "send CutScene GoToNextScene"));
 		SceneChanger.SceneName result = MatchData.MatchResult == MatchData.ResultType.WIN ? SceneChanger.SceneName.RESULT_WIN
 			: MatchData.MatchResult == MatchData.ResultType.LOSE ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW;
 		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == result && !SceneChanger.Instance.IsSceneChanging && GameObject.Find("CutScene") != null), "no result scene");
