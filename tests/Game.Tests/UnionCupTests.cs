@@ -83,8 +83,8 @@ public class UnionCupTests
 	// start button opens the formation and the match is played to its result. The result window's
 	// next button shows the union score window, whose counters run from the day's and the week's points
 	// before the match to those after it (the server counts the match: a win over the stronger Bay
-	// Rangers earns 100 and the level bonus of 20); its
-	// next button goes back to the user menu, where the match counts in the day's three.
+	// Rangers earns 100 and the level bonus of 20); its next button goes back to the user menu,
+	// where the match counts in the day's three.
 	[Fact]
 	public void AUnionCupMatchIsPlayedAndItsPointsCountForTheDay()
 	{
@@ -131,6 +131,19 @@ public class UnionCupTests
 			match.OnButtonClickChangeOpponent();
 			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.GUILDCUP_D_GUILDCUPUSERMAIN3)), BaseDialog.Result.Ok);
 			Assert.Equal("Cove United", match.m_CommonObject.m_Opponent.m_Name.e_Text.text);
+
+			// Back at the cup top, its ranking's request runs alone: the change's callback does not
+			// start on the match screen, which is no longer shown.
+			List<string> errors = new List<string>();
+			Application.LogCallback log = (text, stack, type) => { if (type == LogType.Error) { errors.Add(text); } };
+			Application.logMessageReceived += log;
+			UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			GuildCupTopMenuScene top = UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>();
+			top.ClickRanking();
+			Assert.True(host.RunUntil(() => !top.eUnionMainObj.activeSelf, 10));
+			Application.logMessageReceived -= log;
+			Assert.Empty(errors);
 		}
 	}
 

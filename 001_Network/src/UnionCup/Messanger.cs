@@ -783,6 +783,8 @@ namespace UnionCup
             mRankingGuildCupScheduleId = schedule_id;
             // カップをまたぐと前回分も表示されるのでいっかい初期化
             mGuildRankings = null;
+            // No callback after this request: an earlier opponent change's is not run again.
+            mMessageAfter = null;
 
             new Network.MessageGetGuildCupRanks(callbackGetGuildCupRanks, schedule_id).Send();
             m_connect = true;
@@ -796,8 +798,8 @@ namespace UnionCup
             bool isSuccess = false;
             if (message == null)
             {
-                // GetGuildCupRanks never sets mMessageAfter itself, so whatever callback the last
-                // ChangeGuildCupMatchOpponent or GetGuildCupResults call left behind runs here.
+                // GetGuildCupRanks clears mMessageAfter, so no callback of an earlier
+                // ChangeGuildCupMatchOpponent or GetGuildCupResults call runs here.
                 if (mMessageAfter != null)
                 {
                     mMessageAfter(isSuccess);
