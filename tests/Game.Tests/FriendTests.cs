@@ -50,7 +50,8 @@ public class FriendTests
 		host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change(result), club)), BaseDialog.Result.Ok);
 	}
 
-	// Friends: the search finds the user of the invitation id typed, whose row asks for friendship;
+	// Friends: the friend's row tells when he last played (the texts' date and time formats); the
+	// search finds the user of the invitation id typed, whose row asks for friendship;
 	// the request then stands in the list (its row withdraws it), and withdrawn it leaves the list.
 	[Fact]
 	public void AUserFoundByInvitationIdIsAskedAndTheRequestWithdrawn()
@@ -59,6 +60,7 @@ public class FriendTests
 		{
 			host.LogIn();
 			CanvasFriend canvas = OpenFriends(host, 1);
+			Assert.Equal(LocalTimeZone.ConvertToLocalTime(new System.DateTime(2024, 1, 2, 10, 0, 0)).ToString("dd/MM/yyyy hh:mm:ss tt"), canvas.e_Content.GetChild(0).GetComponent<FriendImageWindow>().e_TextLastTimeValue.text);
 
 			TitleSteps.Type("e_InputSearch", "100000004");
 			TitleSteps.Send("e_CanvasFriend", "OnClickSearch");

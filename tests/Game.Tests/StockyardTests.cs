@@ -194,7 +194,7 @@ public class StockyardTests
 
 	// With the player list's saved filter on the first skill of the sort's skill choices (skill
 	// logic 1), the club house lists only its stocks who have that skill, in the default order;
-	// the sort window's level, highest first, lists them again in that order.
+	// the sort window's level (its label the text of its key), highest first, lists them again in that order.
 	[Fact]
 	public void TheClubHouseListsTheSkillFiltersStocksInTheSortWindowsOrder()
 	{
@@ -211,6 +211,7 @@ public class StockyardTests
 			PlayerSort.SortManager sort = null;
 			Assert.True(host.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null
 				&& sort.eSortWindow.eScroll.eContentPanel.transform.childCount == PlayerSort.Define.SortTypeAll, 10), "no sort window");
+			Assert.Equal("Level", sort.eSortWindow.eScroll.GetItemObject((int)PlayerSort.Define.SortType.Lv).GetComponentInChildren<UnityEngine.UI.Text>().text);
 			sort.eSortWindow.eScroll.GetItemObject((int)PlayerSort.Define.SortType.Lv).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 			sort.eSortWindow.eToggles[(int)PlayerSort.Define.SortRole.Down].isOn = true;
 			sort.OnClickDecide();

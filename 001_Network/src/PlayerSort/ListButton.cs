@@ -9,7 +9,7 @@ namespace PlayerSort
 	public class ListButton : ToggleButton
 	{
 		/// <summary>
-		/// _isLabel writes _label into the Text under the toggle; _fontSize above 0 sets its
+		/// _isLabel writes the text of key _label into the Text under the toggle; _fontSize above 0 sets its
 		/// size. _enable makes the toggle usable.
 		/// </summary>
 		public void Init(int _id, string _label, bool _enable, bool _isOn, bool _isLabel, ValueChangeCallBack _cb, int _fontSize)
@@ -19,7 +19,7 @@ namespace PlayerSort
 				Text text = GetComponentInChildren<Text>(true);
 				if (text != null)
 				{
-					text.text = _label;
+					text.text = TextDataManager.Change(_label);
 					if (_fontSize > 0)
 					{
 						text.fontSize = _fontSize;
