@@ -239,13 +239,18 @@ public static class SceneTable
 	}
 
 	// The invite scene: the teacher search's row template (inactive) holds a club's row with its parts
-	// (those of a disciple's row, its dismiss and cheer buttons and cheer wait, hidden); the parts of
+	// (each button's label inside it; those of a disciple's row, its dismiss and cheer buttons and cheer
+	// wait, hidden); the parts of
 	// the campaign telops of the disciple search and of the teacher and disciple screen.
 	static void InviteSceneFile(MonoBehaviour root)
 	{
 		InviteScene invite = (InviteScene)root;
 		InvitePanel teacher = invite.e_TeacherSearch.e_PanelPrefab.AddComponent<InvitePanel>();
 		EngineHost.WireParts(teacher);
+		teacher.e_DiscipleButtonText.transform.SetParent(teacher.e_DiscipleButton.transform, false);
+		teacher.e_DiscipleCancelButtonText.transform.SetParent(teacher.e_DiscipleCancelButton.transform, false);
+		teacher.e_CheerButtonText.transform.SetParent(teacher.e_CheerButton.transform, false);
+		teacher.e_LimitTimeText.transform.SetParent(teacher.e_LimitTimeObject.transform, false);
 		foreach (GameObject disciples in new[] { teacher.e_DiscipleCancelButton, teacher.e_CheerButton, teacher.e_LimitTimeObject })
 		{
 			disciples.SetActive(false);

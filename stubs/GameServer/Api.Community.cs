@@ -209,8 +209,7 @@ namespace LocalServer
 		/// </summary>
 		private StatusCode TeacherDiscipleSpreadResult(IDictionary request, Dictionary<string, object> reply)
 		{
-			IDictionary times = State["spread_time"] as IDictionary ?? new Dictionary<string, object>();
-			State["spread_time"] = times;
+			IDictionary times = (IDictionary)State["spread_time"];
 			foreach (string sns in new[] { "facebook", "twitter", "line" })
 			{
 				string key = sns + "_spread_release_time";

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -76,7 +77,7 @@ public class SnsPostTests
 			scene.e_DiscipleWanted.OnButtonClickTwitter();
 
 			host.Press(host.WaitDialog(TextDataManager.Change("MSG_SNS_D_LOGINFAILED")), BaseDialog.Result.Ok);
-			Assert.Null(host.Server.State["spread_time"]);
+			Assert.Null(((IDictionary)host.Server.State["spread_time"])["twitter_spread_release_time"]);
 
 			scene.e_DiscipleWanted.OnButtonClickLine();
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_FOLLOWERSCOUT_D_GETPRIZE")) + string.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), "Coin", 10)), BaseDialog.Result.Ok);
