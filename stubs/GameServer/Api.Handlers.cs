@@ -642,23 +642,25 @@ namespace LocalServer
 
 		/// <summary>
 		/// Adds experience to a footballer; his level follows it (the footballer_levels rows of his
-		/// rarity).
+		/// rarity: a level's experience takes him to the next), level_experience is what he has
+		/// into his level.
 		/// </summary>
 		private void AddExperience(IDictionary footballer, long exp)
 		{
-			long experience = PlayerState.Long(footballer, "experience") + exp;
+			long experience = PlayerState.Long(footballer, "level_experience") + exp;
 			string pcId = PlayerState.Long(footballer, "footballer_id").ToString(CultureInfo.InvariantCulture);
 			string rarity = Number(m_master.Row("pc_footballers", "id", pcId), "rarity_id").ToString(CultureInfo.InvariantCulture);
 			long level = PlayerState.Long(footballer, "level");
-			Dictionary<string, string> next;
-			while ((next = m_master.Row("footballer_levels", "rarity_id", rarity, "level", (level + 1).ToString(CultureInfo.InvariantCulture))) != null
-				&& Number(next, "experience") <= experience)
+			long need;
+			while ((need = Number(m_master.Row("footballer_levels", "rarity_id", rarity, "level", level.ToString(CultureInfo.InvariantCulture)), "experience")) <= experience
+				&& m_master.Row("footballer_levels", "rarity_id", rarity, "level", (level + 1).ToString(CultureInfo.InvariantCulture)) != null)
 			{
+				experience -= need;
 				level++;
 			}
-			footballer["experience"] = experience;
+			footballer["experience"] = PlayerState.Long(footballer, "experience") + exp;
 			footballer["level"] = level;
-			footballer["level_experience"] = experience - Number(m_master.Row("footballer_levels", "rarity_id", rarity, "level", level.ToString(CultureInfo.InvariantCulture)), "experience");
+			footballer["level_experience"] = experience;
 		}
 
 		/// <summary>

@@ -115,18 +115,24 @@ public class TrainingTests
 		return OpenTraining<StudyAbroadScene>(host, MenuCommon.SUBMENU_TRAINING_PANELS.ABROAD, SceneChanger.SceneName.STUDY_ABROAD);
 	}
 
-	/// <summary>
-	/// A slot's send button, the footballer's panel in the player list (his name on it), the
-	/// standard course's toggle, the start and the confirmation's yes.
-	/// </summary>
-	static void SendAbroad(GameHost host, StudyAbroadScene scene, int footballer, int slot)
+	/// <summary>A slot's send button, then the footballer's panel in the player list (his name on it).</summary>
+	static TrainingPlayerPanelInfo PlayerListPanel(GameHost host, StudyAbroadScene scene, int footballer, int slot)
 	{
 		scene.e_AbroadPlayerListObj.transform.GetChild(slot).GetComponent<StudyAbroadPlayerData>().ClickSettingButton();
 		Assert.True(host.RunUntil(() => scene.e_DataScript.gameObject.activeInHierarchy));
 		scene.e_DataScript.ClickSelectButton();
 		TrainingPlayerPanelInfo panel = null;
 		Assert.True(host.RunUntil(() => (panel = Panel(footballer)) != null, 20), "no panel of " + footballer);
-		panel.OnClickButton();
+		return panel;
+	}
+
+	/// <summary>
+	/// The footballer's panel in a slot's player list, the standard course's toggle, the start and
+	/// the confirmation's yes.
+	/// </summary>
+	static void SendAbroad(GameHost host, StudyAbroadScene scene, int footballer, int slot)
+	{
+		PlayerListPanel(host, scene, footballer, slot).OnClickButton();
 		Assert.True(host.RunUntil(() => scene.e_DataScript.e_PlayerNameText.text == GameStateManager.mOwnedFootballerData.mValue[footballer].commonData.name, 10));
 		scene.e_SettingScript.ClickToggleButton((int)StudyAbroadScene.AbroadType.STANDARD);
 		host.Frames(2);
@@ -174,8 +180,11 @@ public class TrainingTests
 			}, 20));
 			OwnedFootballerData back = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID];
 			Assert.Equal(experience + 300, back.experience);
-			// His level follows (footballer_levels): 300 from none is level 3 (200) and 100 into it.
+			// His level follows (footballer_levels, a level's experience takes him to the next): 300
+			// from none is level 3 (50 and 150) and 100 into it; the player list shows him 150 short
+			// of level 4 (250).
 			Assert.Equal(new[] { 3, 100 }, new[] { back.level, back.level_experience });
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_NEXTEXP_NUM"), 150), PlayerListPanel(host, scene, FOOTBALLER_ID, 0).eNextLvExp.text);
 			Assert.Empty(host.Server.State.List("user_abroads"));
 		}
 	}
