@@ -238,7 +238,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// A trade offer to a friend: the offered footballers are marked as on trade and the offer
-		/// is the player's "trade". Only a friend can be offered a trade (INCONSISTENT otherwise).
+		/// is the player's "trade"; it takes a trade ticket a footballer offered (NOT_ENOUGH_ITEM_COUNT
+		/// when the player holds too few). Only a friend can be offered a trade (INCONSISTENT otherwise).
 		/// </summary>
 		private StatusCode ProposeTrade(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -251,6 +252,10 @@ namespace LocalServer
 			if (offered == null)
 			{
 				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+			}
+			if (!State.AddItem(StateLong("trade_ticket_item_id"), -TradeTickets(offered, PlayerState.ListOf(request, "user_box_trade_footballer_list")), 0))
+			{
+				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
 			}
 			Dictionary<string, object> trade = new Dictionary<string, object> {
 				{ "id", State.NextId() },
@@ -274,7 +279,8 @@ namespace LocalServer
 		/// <summary>
 		/// Answers the player's trade ("trade_id"). Offered a trade by a friend (advance
 		/// TRADE_ADVANCE_PROPOSE), the player puts in footballers and items of his own: they are the
-		/// trade's to_* side, marked as on trade, and the trade waits for the friend's decision. The
+		/// trade's to_* side, marked as on trade, each footballer takes a trade ticket as an offer's
+		/// do, and the trade waits for the friend's decision. The
 		/// player's own offer that the friend has answered is settled: the offered footballers and
 		/// items go to the friend, the friend's footballers (to_pc_footballer_id*) and items join the
 		/// player's club, and the trade ends. Any other trade is INCONSISTENT.
@@ -294,6 +300,10 @@ namespace LocalServer
 				if (offered == null)
 				{
 					return StatusCode.USER_FOOTBALLER_NOT_FOUND;
+				}
+				if (!State.AddItem(StateLong("trade_ticket_item_id"), -TradeTickets(offered, PlayerState.ListOf(request, "user_box_trade_footballer_list")), 0))
+				{
+					return StatusCode.NOT_ENOUGH_ITEM_COUNT;
 				}
 				for (int i = 0; i < offered.Count; i++)
 				{
@@ -335,7 +345,7 @@ namespace LocalServer
 
 		/// <summary>
 		/// Ends the player's trade ("trade_id") with no exchange: the player's footballers in it are
-		/// free again. An unknown trade is INCONSISTENT.
+		/// free again and the trade tickets they took come back. An unknown trade is INCONSISTENT.
 		/// </summary>
 		private StatusCode CancelTrade(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -344,6 +354,8 @@ namespace LocalServer
 			{
 				return StatusCode.INCONSISTENT;
 			}
+			bool proposer = PlayerState.Long(trade, "from_user_id") == PlayerState.Long(State.User, "user_id");
+			Give(m_master.Constant("TARGET_TYPE_ITEM"), StateLong("trade_ticket_item_id"), TradeTickets(PlayerState.ListOf(trade, "user_footballers"), PlayerState.ListOf(trade, proposer ? "from_user_box_trade_footballers" : "to_user_box_trade_footballers")));
 			EndTrade(trade);
 			return StatusCode.SUCCESS;
 		}
@@ -861,6 +873,12 @@ namespace LocalServer
 				offered.Add(footballer);
 			}
 			return offered;
+		}
+
+		/// <summary>The trade tickets of the player's side of a trade: one a footballer, the club's and the box's.</summary>
+		private static long TradeTickets(IList footballers, IList boxFootballers)
+		{
+			return (footballers == null ? 0 : footballers.Count) + (boxFootballers == null ? 0 : boxFootballers.Count);
 		}
 
 		/// <summary>The player's trade when the request's trade_id names it, or null.</summary>

@@ -24,10 +24,16 @@ public class TradeTests
 		return Object.FindObjectOfType<TradeScene>().e_CanvasTrade;
 	}
 
-	// The partner list, then the trade window opened from the friend's row.
+	// The trade tickets the server holds for the player.
+	static long Tickets(GameHost host)
+	{
+		return LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", TRADE_TICKET), "cnt");
+	}
+
+	// The partner list, then the trade window opened from the friend's row (a trade ticket held).
 	static CanvasTrade OpenTradeWithTheFriend(GameHost host)
 	{
-		CanvasTrade trade = OpenTrade(host);
+		CanvasTrade trade = OpenTrade(host, state => state.AddItem(TRADE_TICKET, 1, (long)ItemCategoryId.ITEM));
 		Assert.True(host.RunUntil(() => Object.FindObjectOfType<TradeScene>().e_CanvasFriend.e_Content.childCount == 1));
 		TitleSteps.Frames(host, 2);
 		TitleSteps.Send("e_FriendPanelPrefab(Clone)", "OnClickYes");
@@ -74,8 +80,9 @@ public class TradeTests
 	}
 
 	// Trade: a footballer chosen in the select window and an item chosen in the item list offered to
-	// a friend; the server holds the offer with both and marks the footballer as on trade, the
-	// reply's footballers reach the player's data, the window reports the offer and goes back to TOP.
+	// a friend; the server holds the offer with both, marks the footballer as on trade and takes his
+	// trade ticket, the reply's footballers reach the player's data, the window reports the offer and
+	// goes back to TOP.
 	[Fact]
 	public void OfferingAFootballerAndAnItemToAFriendMarksHimAsOnTrade()
 	{
@@ -101,6 +108,7 @@ public class TradeTests
 			Assert.Equal(RIVAL_ID, ((IDictionary)offer["other_user"])["user_id"]);
 			Assert.Equal(FREE_FOOTBALLER, ((IDictionary)((IList)offer["user_footballers"])[0])["id"]);
 			Assert.Single((IList)offer["from_user_trade_items"]);
+			Assert.Equal(0, Tickets(host));
 			Assert.True(GameStateManager.mOwnedFootballerData.mValue[FREE_FOOTBALLER].IsTrade());
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP));
 		}
@@ -141,13 +149,14 @@ public class TradeTests
 	}
 
 	// A friend's offer answered: the trade opens on it, the player puts in a footballer from the
-	// select window and answers; the trade waits for the friend with the footballer on trade.
+	// select window and answers; the trade waits for the friend with the footballer on trade, his
+	// trade ticket taken.
 	[Fact]
 	public void AFriendsOfferIsAnsweredWithAFootballer()
 	{
 		using (GameHost host = new GameHost())
 		{
-			CanvasTrade trade = OpenTrade(host, TradeWithRival(false));
+			CanvasTrade trade = OpenTrade(host, state => { TradeWithRival(false)(state); state.AddItem(TRADE_TICKET, 2, (long)ItemCategoryId.ITEM); });
 			Assert.True(host.RunUntil(() => trade.gameObject.activeSelf && trade.e_ObjOtherScrollArea.transform.childCount == 1));
 			host.Frames(3);
 			OpenSelectWindow(host);
@@ -160,13 +169,14 @@ public class TradeTests
 			IDictionary answer = (IDictionary)host.Server.State["trade"];
 			Assert.Equal(2L, answer["advance"]);
 			Assert.Equal(FREE_FOOTBALLER, answer["to_pc_footballer_id1"]);
+			Assert.Equal(1, Tickets(host));
 			Assert.True(GameStateManager.mOwnedFootballerData.mValue[FREE_FOOTBALLER].IsTrade());
 		}
 	}
 
 	// The player's offer that the friend answered, with the tickets held: the trade made, the offered
 	// footballer leaves the club and the friend's joins it, free to be traded; cancelled instead, the
-	// offered footballer is free again.
+	// offered footballer is free again and his trade ticket comes back.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -185,6 +195,7 @@ public class TradeTests
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change(made ? "MSG_TRADE_D_TRADECOMPLETION" : "MSG_TRADE_D_TRADECANCELREPORT2"), "Rival FC")), BaseDialog.Result.Ok);
 
 			Assert.Null(host.Server.State["trade"]);
+			Assert.Equal(made ? 3 : 4, Tickets(host));
 			Assert.Equal(!made, GameStateManager.mOwnedFootballerData.mValue.ContainsKey(FREE_FOOTBALLER));
 			Assert.Equal(made ? 2 : 1, GameStateManager.mOwnedFootballerData.mValue.Values.Count(footballer => footballer.footballer_id == RIVAL_FOOTBALLER));
 			Assert.True(made || !GameStateManager.mOwnedFootballerData.mValue[FREE_FOOTBALLER].IsTrade());
