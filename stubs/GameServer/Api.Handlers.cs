@@ -488,7 +488,8 @@ namespace LocalServer
 		/// <summary>
 		/// Uses one of the item: the stack goes down by one. A training (FOR_TRAINING) or match
 		/// (FOR_MATCH) item fills those points up to the club level's maximum, which the reply's
-		/// user reports; points already at the maximum need no item.
+		/// user reports; points already at the maximum need no item. A status reset names a
+		/// footballer: the points allocated to his abilities (ability_*) are his bonus points again.
 		/// </summary>
 		private StatusCode UseItem(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -508,6 +509,15 @@ namespace LocalServer
 			if (points != null)
 			{
 				State.User[points] = max;
+			}
+			IDictionary footballer = Footballer(request);
+			foreach (object key in footballer == null ? new ArrayList() : new ArrayList(footballer.Keys))
+			{
+				if (((string)key).StartsWith("ability_", StringComparison.Ordinal) && (string)key != "ability_bonus_point")
+				{
+					footballer["ability_bonus_point"] = PlayerState.Long(footballer, "ability_bonus_point") + PlayerState.Long(footballer, (string)key);
+					footballer[key] = 0L;
+				}
 			}
 			return StatusCode.SUCCESS;
 		}

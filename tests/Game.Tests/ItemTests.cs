@@ -11,6 +11,7 @@ public class ItemTests
 	const int COACH = 301;				// giftable, 3 held
 	const int EXP_TICKET = 401;			// footballer exp boost for an hour, 5 held
 	const int SKILL_BALL = 501;			// teaches skill 1 (any position), 1 held
+	const int STATUS_RESET = 701;		// STATUS_RESET, none held
 	const int FOOTBALLER = 3;			// no learned skill yet
 
 	static long Held(GameHost host, int itemId)
@@ -147,6 +148,37 @@ public class ItemTests
 			OwnedFootballerData taught = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
 			Assert.Equal(1, taught.skill_slot_number);
 			Assert.Equal(SkillDataManager.GetFormSkillBallItemId(SKILL_BALL).id, taught.skill_id1);
+		}
+	}
+
+	// Status reset: used from the item list on a footballer with allocated points (3 on two
+	// abilities, 5 bonus points left), it gives them back as his bonus points, his abilities as
+	// before the allocation.
+	[Fact]
+	public void UsingAStatusResetGivesBackTheAllocatedPoints()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state =>
+			{
+				IDictionary footballer = LocalServer.PlayerState.Find(state.List("user_footballers"), "id", FOOTBALLER);
+				footballer["ability_finish"] = 2L;
+				footballer["ability_speed"] = 1L;
+				state.AddItem(STATUS_RESET, 1, (long)ItemCategoryId.STATUS_RESET);
+			});
+			OpenItemList(host);
+			Button(host, STATUS_RESET).OnButtonClick();
+			host.Dialog<ItemDialog>().OnButtonClickUse();
+			SkillBallDialog footballers = host.Dialog<SkillBallDialog>();
+			host.AnimationEnds(footballers);
+			footballers.OnButtonClickFootballer(FOOTBALLER);
+			host.AnimationEnds(footballers);
+			CommonFootballerData pc = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER].commonData;
+			host.WaitDialog(string.Format(TextDataManager.Change("MSG_ITEM_D_USECHEAK1"), ItemDataManager.Get(STATUS_RESET).name)).OnButtonClickYes();
+			host.WaitDialog(string.Format(TextDataManager.Change("MSG_ITEM_D_BONUSPOINTRESET"), pc.name, pc.playing_year)).OnButtonClickOk();
+			Assert.True(host.RunUntil(() => !GameStateManager.mItemStack.mValue.ContainsKey(STATUS_RESET), 10));
+			OwnedFootballerData reset = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER];
+			Assert.Equal(new[] { 8, 0, 0 }, new[] { reset.ability_bonus_point, reset.ability_finish, reset.ability_speed });
 		}
 	}
 
