@@ -68,8 +68,8 @@ public class LevelUpPanel : MonoBehaviour
 		// The gauge runs through each level passed: old level's rest, the whole of the levels in
 		// between, then the new level's part.
 		int levels = m_param.m_NewLevel - m_param.m_OldLevel;
-		float old_ratio = ratio(m_param.m_OldExperience, m_param.m_OldLevelExperience);
-		float new_ratio = ratio(m_param.m_Experience, m_param.m_LevelExperience);
+		float old_ratio = ratio(m_param.m_OldLevelExperience, m_param.m_OldLevel);
+		float new_ratio = ratio(m_param.m_LevelExperience, m_param.m_NewLevel);
 		float total = levels + new_ratio - old_ratio;
 		float position = old_ratio + total * rate;
 		int level = m_param.m_OldLevel + System.Math.Min((int)position, levels);
@@ -80,12 +80,15 @@ public class LevelUpPanel : MonoBehaviour
 		eLevelUpMark.SetActive(level > m_param.m_OldLevel);
 	}
 
-	private static float ratio(long experience, int level_experience)
+	// The part of his level's experience (its footballer_levels row: what it needs to reach the next)
+	// that he has into it.
+	private float ratio(int level_experience, int level)
 	{
-		if (level_experience <= 0)
+		int experience = FootballerLevelDataManager.Get(PcFootballerDataManager.Get((int)m_param.m_Id).rarity_id, level).experience;
+		if (experience <= 0)
 		{
 			return 0.0f;
 		}
-		return Mathf.Clamp01((float)experience / level_experience);
+		return Mathf.Clamp01((float)level_experience / experience);
 	}
 }
