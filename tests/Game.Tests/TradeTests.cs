@@ -30,10 +30,10 @@ public class TradeTests
 		return LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", TRADE_TICKET), "cnt");
 	}
 
-	// The partner list, then the trade window opened from the friend's row (a trade ticket held).
+	// The partner list, then the trade window opened from the friend's row (the seed's three trade tickets held).
 	static CanvasTrade OpenTradeWithTheFriend(GameHost host)
 	{
-		CanvasTrade trade = OpenTrade(host, state => state.AddItem(TRADE_TICKET, 1, (long)ItemCategoryId.ITEM));
+		CanvasTrade trade = OpenTrade(host);
 		Assert.True(host.RunUntil(() => Object.FindObjectOfType<TradeScene>().e_CanvasFriend.e_Content.childCount == 1));
 		TitleSteps.Frames(host, 2);
 		TitleSteps.Send("e_FriendPanelPrefab(Clone)", "OnClickYes");
@@ -108,7 +108,7 @@ public class TradeTests
 			Assert.Equal(RIVAL_ID, ((IDictionary)offer["other_user"])["user_id"]);
 			Assert.Equal(FREE_FOOTBALLER, ((IDictionary)((IList)offer["user_footballers"])[0])["id"]);
 			Assert.Single((IList)offer["from_user_trade_items"]);
-			Assert.Equal(0, Tickets(host));
+			Assert.Equal(2, Tickets(host));
 			Assert.True(GameStateManager.mOwnedFootballerData.mValue[FREE_FOOTBALLER].IsTrade());
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP));
 		}
@@ -156,7 +156,7 @@ public class TradeTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CanvasTrade trade = OpenTrade(host, state => { TradeWithRival(false)(state); state.AddItem(TRADE_TICKET, 2, (long)ItemCategoryId.ITEM); });
+			CanvasTrade trade = OpenTrade(host, TradeWithRival(false));
 			Assert.True(host.RunUntil(() => trade.gameObject.activeSelf && trade.e_ObjOtherScrollArea.transform.childCount == 1));
 			host.Frames(3);
 			OpenSelectWindow(host);
@@ -169,12 +169,12 @@ public class TradeTests
 			IDictionary answer = (IDictionary)host.Server.State["trade"];
 			Assert.Equal(2L, answer["advance"]);
 			Assert.Equal(FREE_FOOTBALLER, answer["to_pc_footballer_id1"]);
-			Assert.Equal(1, Tickets(host));
+			Assert.Equal(2, Tickets(host));
 			Assert.True(GameStateManager.mOwnedFootballerData.mValue[FREE_FOOTBALLER].IsTrade());
 		}
 	}
 
-	// The player's offer that the friend answered, with the tickets held: the trade made, the offered
+	// The player's offer that the friend answered, with the seed's tickets held: the trade made, the offered
 	// footballer leaves the club and the friend's joins it, free to be traded; cancelled instead, the
 	// offered footballer is free again and his trade ticket comes back.
 	[Theory]
@@ -184,7 +184,7 @@ public class TradeTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			CanvasTrade trade = OpenTrade(host, state => { TradeWithRival(true)(state); state.AddItem(TRADE_TICKET, 3, (long)ItemCategoryId.ITEM); });
+			CanvasTrade trade = OpenTrade(host, TradeWithRival(true));
 			Assert.True(host.RunUntil(() => trade.gameObject.activeSelf));
 			host.Frames(3);
 			// The tickets held (the ticket stack's, not the other items') and the one the offer holds.
