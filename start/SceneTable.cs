@@ -477,17 +477,25 @@ public static class SceneTable
 		return EngineHost.CreatePlaceholder(name, root.transform).AddComponent<T>();
 	}
 
-	// The coaching scene: its three canvases (found by name; their parts are placeholders), the player
-	// list's panel template with its parts (name, level, exp ...), the coach list's with its parts (icon,
-	// button, pick number and the check mark, shown once picked) and the coach list's exp window; the
-	// templates are hidden, the lists show their copies.
+	// The coaching scene: its three canvases (found by name), each holding its screen: the player list,
+	// the player's detail with the exp window, the coach list; the player list's panel template with its
+	// parts (name, level, exp ...), the coach list's with its parts (icon, button, pick number and the
+	// check mark, shown once picked) and the coach list's exp window; the templates are hidden, the lists
+	// show their copies; the text of a filter that finds no one inside the object the list shows then.
 	static void CoachingSceneFile(MonoBehaviour root)
 	{
 		CoachingScene coaching = (CoachingScene)root;
-		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW3", "CanvasCoachListNew2" })
+		Component[][] screens = { new Component[] { coaching.e_PlayerList }, new Component[] { coaching.e_DataScript, coaching.e_ExpWindow }, new Component[] { coaching.e_CoachList } };
+		string[] canvases = { "CanvasPlayerList", "CanvasDetailNEW3", "CanvasCoachListNew2" };
+		for (int i = 0; i < canvases.Length; i++)
 		{
-			EngineHost.CreatePlaceholder(canvas, root.transform);
+			GameObject canvas = EngineHost.CreatePlaceholder(canvases[i], root.transform);
+			foreach (Component screen in screens[i])
+			{
+				screen.transform.SetParent(canvas.transform, false);
+			}
 		}
+		coaching.e_PlayerList.e_TextSearchNotFind.e_Text.transform.SetParent(coaching.e_PlayerList.e_TextSearchNotFind.e_Object.transform, false);
 		coaching.e_PlayerList.ePlayerObjectPrefab.SetActive(false);
 		EngineHost.WireParts(coaching.e_PlayerList.ePlayerObjectPrefab.AddComponent<TrainingPlayerPanelInfo>());
 		coaching.e_CoachList.eCoachObjectPrefab.SetActive(false);
@@ -864,9 +872,11 @@ public static class SceneTable
 
 	// The study abroad scene: its three canvases (player list, player detail, slots), found by name,
 	// and the player list's panel template with its parts (name, level, exp ...), hidden; the list
-	// shows its copies.
+	// shows its copies; the text of a filter that finds no one inside the object the list shows then.
 	static void StudyAbroadSceneFile(MonoBehaviour root)
 	{
+		TrainingPlayerPanelList.TextObject notFound = ((StudyAbroadScene)root).e_PlayerList.e_TextSearchNotFind;
+		notFound.e_Text.transform.SetParent(notFound.e_Object.transform, false);
 		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW2", "CanvasSelect_New" })
 		{
 			EngineHost.CreatePlaceholder(canvas, root.transform);
