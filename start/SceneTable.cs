@@ -871,19 +871,26 @@ public static class SceneTable
 	}
 
 	// The study abroad scene: its three canvases (player list, player detail, slots), found by name,
-	// and the player list's panel template with its parts (name, level, exp ...), hidden; the list
-	// shows its copies; the text of a filter that finds no one inside the object the list shows then.
+	// and the player list's panel template with its parts (name, level, exp ...), hidden, its button
+	// choosing the row's footballer; the list shows its copies; the text of a filter that finds no one
+	// inside the object the list shows then; each blinking text of the exp window inside its object.
 	static void StudyAbroadSceneFile(MonoBehaviour root)
 	{
 		TrainingPlayerPanelList.TextObject notFound = ((StudyAbroadScene)root).e_PlayerList.e_TextSearchNotFind;
 		notFound.e_Text.transform.SetParent(notFound.e_Object.transform, false);
+		StudyAbroadExpWindow exp = ((StudyAbroadScene)root).e_ExpWindow;
+		exp.e_CostBlinkText.transform.SetParent(exp.e_CostBlinkObject.transform, false);
+		exp.e_TimeBlinkText.transform.SetParent(exp.e_TimeBlinkObject.transform, false);
+		exp.e_RateBlinkText.transform.SetParent(exp.e_RateBlinkObject.transform, false);
 		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW2", "CanvasSelect_New" })
 		{
 			EngineHost.CreatePlaceholder(canvas, root.transform);
 		}
 		GameObject template = ((StudyAbroadScene)root).e_PlayerList.ePlayerObjectPrefab;
 		template.SetActive(false);
-		EngineHost.WireParts(template.AddComponent<TrainingPlayerPanelInfo>());
+		TrainingPlayerPanelInfo row = template.AddComponent<TrainingPlayerPanelInfo>();
+		EngineHost.WireParts(row);
+		EngineHost.AddPersistentListener(template.AddComponent<Button>().onClick, row.OnClickButton);
 	}
 
 	// The individual training scene: the player list's panel template with its parts (name, level, exp ...),
