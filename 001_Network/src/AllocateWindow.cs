@@ -618,10 +618,12 @@ public class AllocateWindow : MonoBehaviour
 	//---------------------------	
 	private int calcTempTotalPoint(){
 
-		// This sums base plus bonus over all seventeen abilities, including those of the role the
-		// player does not use.
+		// This sums base plus bonus over the abilities of the player's role, as the header's total
+		// that it replaces (a field player's twelve, a keeper's KEEPER_LIST).
 		int pt=0;
+		bool keeper = m_player.GetComponent<GoalKeeper>() != null;
 		for( int i=0; i<(int)PLAYER_PARAM.NUM; i++){
+			if( keeper ? System.Array.IndexOf( KEEPER_LIST, (PLAYER_PARAM)i ) < 0 : i >= (int)PLAYER_PARAM.FP_NUM ) continue;
 			pt += m_curParam[i];
 			pt += m_param[i];					
 		}

@@ -105,6 +105,8 @@ public class PlayerListTests
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].OnClickPlusButton();
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].OnClickPlusButton();
 			window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SPEED].OnClickPlusButton();
+			// The header's total (a field player's twelve abilities) goes up by the points given.
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_PLAYERLIST_T_PARAM_NUM"), before.GetTotal() + 3), window.eHeader.eTotalText.text);
 			// He had nothing beyond his master's abilities (the client adds the two): the finishing
 			// row's bonus is the two points alone.
 			Assert.Equal(string.Format(TextDataManager.Change("MSG_PLAYERLIST_T_STUTAS_01_02"), 2), window.eFpParam[(int)AllocateWindow.PLAYER_PARAM.SHOOT].eBonusText.text);
