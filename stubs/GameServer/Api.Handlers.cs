@@ -652,8 +652,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// Adds experience to a footballer; his level follows it (the footballer_levels rows of his
-		/// rarity: a level's experience takes him to the next), level_experience is what he has
-		/// into his level.
+		/// rarity: a level's experience takes him to the next, and the level reached gives its
+		/// bonus_point), level_experience is what he has into his level.
 		/// </summary>
 		private void AddExperience(IDictionary footballer, long exp)
 		{
@@ -667,6 +667,7 @@ namespace LocalServer
 			{
 				experience -= need;
 				level++;
+				footballer["ability_bonus_point"] = PlayerState.Long(footballer, "ability_bonus_point") + Number(m_master.Row("footballer_levels", "rarity_id", rarity, "level", level.ToString(CultureInfo.InvariantCulture)), "bonus_point");
 			}
 			footballer["experience"] = PlayerState.Long(footballer, "experience") + exp;
 			footballer["level"] = level;

@@ -166,6 +166,7 @@ public class TrainingTests
 			Assert.Single(SaveDataManager.Data.m_AbroadEndList);
 
 			long experience = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].experience;
+			int points = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER_ID].ability_bonus_point;
 			StayEnds(host);
 			scene.e_AbroadPlayerListObj.transform.GetChild(0).GetComponent<StudyAbroadPlayerData>().ClickResultButton();
 			TrainingResultCommonWindow result = host.Dialog<TrainingResultCommonWindow>();
@@ -182,8 +183,8 @@ public class TrainingTests
 			Assert.Equal(experience + 300, back.experience);
 			// His level follows (footballer_levels, a level's experience takes him to the next): 300
 			// from none is level 3 (50 and 150) and 100 into it; the player list shows him 150 short
-			// of level 4 (250).
-			Assert.Equal(new[] { 3, 100 }, new[] { back.level, back.level_experience });
+			// of level 4 (250); levels 2 and 3 give him a bonus point each.
+			Assert.Equal(new[] { 3, 100, points + 2 }, new[] { back.level, back.level_experience, back.ability_bonus_point });
 			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_NEXTEXP_NUM"), 150), PlayerListPanel(host, scene, FOOTBALLER_ID, 0).eNextLvExp.text);
 			Assert.Empty(host.Server.State.List("user_abroads"));
 		}
