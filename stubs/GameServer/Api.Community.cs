@@ -187,7 +187,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// The player, a teacher, cheers a disciple: its cheer_release_time, when the next cheer is
-		/// possible, is set "cheer_interval_hours" ahead. The stand-in gives no award for it.
+		/// possible, is set "cheer_interval_hours" ahead; the cheer's award (the teacher_awards row of
+		/// award_type 3, the client's TeacherAwardData.AWARD_TYPE.CHEER) is given and reported.
 		/// </summary>
 		private StatusCode Cheering(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -197,7 +198,10 @@ namespace LocalServer
 				return StatusCode.INCONSISTENT;
 			}
 			student["cheer_release_time"] = DateTime.Now.AddHours(StateLong("cheer_interval_hours")).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-			reply["award_results"] = new List<object>();
+			Dictionary<string, string> award = m_master.Row("teacher_awards", "award_type", "3");
+			List<object> items = award == null ? new List<object>() : MiniJSON.Json.Deserialize(award["award_items"]) as List<object>;
+			Award(items);
+			reply["award_results"] = items;
 			return StatusCode.SUCCESS;
 		}
 

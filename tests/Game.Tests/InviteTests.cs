@@ -99,8 +99,10 @@ public class InviteTests
 			Assert.True(row.e_CheerButton.activeSelf);
 
 			TitleSteps.Send("e_DiscipleWanted/e_ScrollRect/Content/(Clone)", "OnButtonClickCheer");
-			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), "North FC")), BaseDialog.Result.Ok);
-			host.Press(host.WaitDialog(TextDataManager.Change("MSG_YELL_D_COMPLETE_GET")), BaseDialog.Result.Ok);
+			// The cheer's award (teacher_awards), told before and given after.
+			string award = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), "Club Money", 100);
+			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), "North FC") + award), BaseDialog.Result.Ok);
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_YELL_D_COMPLETE_GET") + award), BaseDialog.Result.Ok);
 
 			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 1 && !disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>().e_CheerButton.activeSelf));
 			row = disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>();
