@@ -16,6 +16,7 @@ public class CupTests
 	// phase standing, its ranking button the phase's table with the list of the player's matches,
 	// and its next-match button fetches the phase's next opponent; the match screen's kick-off
 	// fetches the cup's helpers for the match. The player's hometown (Tokyo) names the phases.
+	// The menu shows the cup's award.
 	[Fact]
 	public void TheCupInProgressShowsItsPhaseStandingAndFetchesTheNextOpponent()
 	{
@@ -27,6 +28,9 @@ public class CupTests
 			Assert.Equal("Spring Cup Last 16 Stage match 3/3", menu.e_TextObjAll[0].GetComponent<Text>().text);
 			Assert.Equal("1W 1D 0L", menu.e_TextObjAll[3].GetComponent<Text>().text);
 			Assert.Equal("GD +1 / 4 pts", menu.e_TextObjAll[4].GetComponent<Text>().text);
+			// The cup's award (cup_awards, its group's main row): its rank and its item.
+			Assert.Equal("Finish 1st to move up.", menu.e_TextObjAll[9].GetComponent<Text>().text);
+			Assert.Equal("Coach x1", menu.e_TextObjAll[19].GetComponent<Text>().text);
 			CupData cup = GameStateManager.mCurrentCupData;
 			Assert.Equal(3, cup.GetRanking());
 			Assert.Equal(2, cup.GetMatchPointCost());
