@@ -257,7 +257,7 @@ namespace LocalServer
 			{
 				return StatusCode.USER_FOOTBALLER_NOT_FOUND;
 			}
-			if (!State.AddItem(StateLong("trade_ticket_item_id"), -TradeTickets(offered, PlayerState.ListOf(request, "user_box_trade_footballer_list")), 0))
+			if (!TakeTradeTickets(offered, request))
 			{
 				return StatusCode.NOT_ENOUGH_ITEM_COUNT;
 			}
@@ -305,7 +305,7 @@ namespace LocalServer
 				{
 					return StatusCode.USER_FOOTBALLER_NOT_FOUND;
 				}
-				if (!State.AddItem(StateLong("trade_ticket_item_id"), -TradeTickets(offered, PlayerState.ListOf(request, "user_box_trade_footballer_list")), 0))
+				if (!TakeTradeTickets(offered, request))
 				{
 					return StatusCode.NOT_ENOUGH_ITEM_COUNT;
 				}
@@ -877,6 +877,12 @@ namespace LocalServer
 				offered.Add(footballer);
 			}
 			return offered;
+		}
+
+		/// <summary>Takes the trade tickets of a request's offered footballers (the club's and the box's); false when too few are held.</summary>
+		private bool TakeTradeTickets(IList offered, IDictionary request)
+		{
+			return State.AddItem(StateLong("trade_ticket_item_id"), -TradeTickets(offered, PlayerState.ListOf(request, "user_box_trade_footballer_list")), 0);
 		}
 
 		/// <summary>The trade tickets of the player's side of a trade: one a footballer, the club's and the box's.</summary>

@@ -488,8 +488,7 @@ namespace LocalServer
 		/// <summary>
 		/// Uses one of the item: the stack goes down by one. A training (FOR_TRAINING) or match
 		/// (FOR_MATCH) item fills those points up to the club level's maximum, which the reply's
-		/// user reports; points already at the maximum need no item. A status reset names a
-		/// footballer: the points allocated to his abilities (ability_*) are his bonus points again.
+		/// user reports; points already at the maximum need no item.
 		/// </summary>
 		private StatusCode UseItem(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -510,8 +509,18 @@ namespace LocalServer
 			{
 				State.User[points] = max;
 			}
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A status reset: the item is used (UseItem) on the footballer it names, and the points
+		/// allocated to his abilities (ability_*) are his bonus points again.
+		/// </summary>
+		private StatusCode StatusReset(IDictionary request, Dictionary<string, object> reply)
+		{
+			StatusCode used = UseItem(request, reply);
 			IDictionary footballer = Footballer(request);
-			foreach (object key in footballer == null ? new ArrayList() : new ArrayList(footballer.Keys))
+			foreach (object key in used != StatusCode.SUCCESS || footballer == null ? new ArrayList() : new ArrayList(footballer.Keys))
 			{
 				if (((string)key).StartsWith("ability_", StringComparison.Ordinal) && (string)key != "ability_bonus_point")
 				{
@@ -519,7 +528,7 @@ namespace LocalServer
 					footballer[key] = 0L;
 				}
 			}
-			return StatusCode.SUCCESS;
+			return used;
 		}
 
 		/// <summary>
@@ -662,12 +671,13 @@ namespace LocalServer
 			string rarity = Number(m_master.Row("pc_footballers", "id", pcId), "rarity_id").ToString(CultureInfo.InvariantCulture);
 			long level = PlayerState.Long(footballer, "level");
 			long need;
+			Dictionary<string, string> next;
 			while ((need = Number(m_master.Row("footballer_levels", "rarity_id", rarity, "level", level.ToString(CultureInfo.InvariantCulture)), "experience")) <= experience
-				&& m_master.Row("footballer_levels", "rarity_id", rarity, "level", (level + 1).ToString(CultureInfo.InvariantCulture)) != null)
+				&& (next = m_master.Row("footballer_levels", "rarity_id", rarity, "level", (level + 1).ToString(CultureInfo.InvariantCulture))) != null)
 			{
 				experience -= need;
 				level++;
-				footballer["ability_bonus_point"] = PlayerState.Long(footballer, "ability_bonus_point") + Number(m_master.Row("footballer_levels", "rarity_id", rarity, "level", level.ToString(CultureInfo.InvariantCulture)), "bonus_point");
+				footballer["ability_bonus_point"] = PlayerState.Long(footballer, "ability_bonus_point") + Number(next, "bonus_point");
 			}
 			footballer["experience"] = PlayerState.Long(footballer, "experience") + exp;
 			footballer["level"] = level;

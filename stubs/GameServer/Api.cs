@@ -75,7 +75,7 @@ namespace LocalServer
 			On(ApiType.UseCoach, "user_footballer", Coach);
 			On(ApiType.UseItemFootballerGiveSkill, "user_footballers,user_teams", GiveSkill);
 			On(ApiType.UseItemFootballerDelSkill, "user_footballers,user_teams", UseItem);
-			On(ApiType.UseItemFootballerStatusReset, "user_footballers,user_teams", UseItem);
+			On(ApiType.UseItemFootballerStatusReset, "user_footballers,user_teams", StatusReset);
 			On(ApiType.SellItem, "user_footballers,user_teams", SellItem);
 			On(ApiType.SendGift, "", SendGift);
 			On(ApiType.GetUserBoxItems, "items=user_boxes,user_boxes,total_count,footballer_count", GetUserBoxItems);

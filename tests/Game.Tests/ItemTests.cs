@@ -123,6 +123,20 @@ public class ItemTests
 		}
 	}
 
+	// The item used from the item list (its button, the item dialog's use) on FOOTBALLER, chosen in the
+	// footballer choice that it opens.
+	static SkillBallDialog UseOnTheFootballer(GameHost host, int item)
+	{
+		OpenItemList(host);
+		Button(host, item).OnButtonClick();
+		host.Dialog<ItemDialog>().OnButtonClickUse();
+		SkillBallDialog footballers = host.Dialog<SkillBallDialog>();
+		host.AnimationEnds(footballers);
+		footballers.OnButtonClickFootballer(FOOTBALLER);
+		host.AnimationEnds(footballers);
+		return footballers;
+	}
+
 	// Skill ball: used from the item list on a chosen footballer and skill slot, it teaches the ball's
 	// skill in that slot.
 	[Fact]
@@ -131,13 +145,7 @@ public class ItemTests
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			OpenItemList(host);
-			Button(host, SKILL_BALL).OnButtonClick();
-			host.Dialog<ItemDialog>().OnButtonClickUse();
-			SkillBallDialog footballers = host.Dialog<SkillBallDialog>();
-			host.AnimationEnds(footballers);
-			footballers.OnButtonClickFootballer(FOOTBALLER);
-			host.AnimationEnds(footballers);
+			SkillBallDialog footballers = UseOnTheFootballer(host, SKILL_BALL);
 			SkillBallDialog slots = host.Dialog<SkillBallDialog>(d => d != footballers);
 			host.AnimationEnds(slots);
 			slots.OnButtonClickSkill(0);
@@ -166,13 +174,7 @@ public class ItemTests
 				footballer["ability_speed"] = 1L;
 				state.AddItem(STATUS_RESET, 1, (long)ItemCategoryId.STATUS_RESET);
 			});
-			OpenItemList(host);
-			Button(host, STATUS_RESET).OnButtonClick();
-			host.Dialog<ItemDialog>().OnButtonClickUse();
-			SkillBallDialog footballers = host.Dialog<SkillBallDialog>();
-			host.AnimationEnds(footballers);
-			footballers.OnButtonClickFootballer(FOOTBALLER);
-			host.AnimationEnds(footballers);
+			UseOnTheFootballer(host, STATUS_RESET);
 			CommonFootballerData pc = GameStateManager.mOwnedFootballerData.mValue[FOOTBALLER].commonData;
 			host.WaitDialog(string.Format(TextDataManager.Change("MSG_ITEM_D_USECHEAK1"), ItemDataManager.Get(STATUS_RESET).name)).OnButtonClickYes();
 			host.WaitDialog(string.Format(TextDataManager.Change("MSG_ITEM_D_BONUSPOINTRESET"), pc.name, pc.playing_year)).OnButtonClickOk();
