@@ -23,10 +23,14 @@ public class StockyardTests
 		return edit.e_ClubHousePanel;
 	}
 
-	// The club house screen as the team menu opens it, once its list has shown the page.
+	// The club house screen as TOP's team menu opens it (the footer's Team, then its club house panel),
+	// once its list has shown the page.
 	static Stockyard OpenStockyard(GameHost host, int stocks)
 	{
-		MenuCommon.Instance.OnButtonClickTeam((int)MenuCommon.SUBMENU_TEAM_PANELS.STOCKYARD);
+		host.Enter(SceneChanger.SceneName.TOP);
+		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.TEAM);
+		TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.TEAM + "]/animCtrl", "OnAnimationFinish");
+		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickTeam", (int)MenuCommon.SUBMENU_TEAM_PANELS.STOCKYARD);
 		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.STOCKYARD && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()));
 		Stockyard stockyard = UnityEngine.Object.FindObjectOfType<Stockyard>();
 		Assert.True(host.RunUntil(() => Panels<StockPanel>().Count() == stocks));
@@ -168,7 +172,6 @@ public class StockyardTests
 
 			SaveDataManager.Data.m_PlayerSortSettingPlayerList.mDefault = false;
 			SaveDataManager.Data.m_PlayerSortSettingPlayerList.mKeeper = true;
-			host.Enter(SceneChanger.SceneName.TOP);
 			stockyard = OpenStockyard(host, 2);
 			Assert.Equal(0, stockyard.ePageManager.MaxPage);
 			Assert.NotNull(Panel<StockPanel>(5001));
