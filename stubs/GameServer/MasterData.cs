@@ -242,7 +242,11 @@ namespace LocalServer
 			{
 				foreach (KeyValuePair<string, byte[]> file in files)
 				{
-					File.WriteAllBytes(Path.Combine(folder, file.Key), file.Value);
+					// Written under a name of its own, then renamed over the old file: another process
+					// of the same build that reads it meanwhile sees a whole file.
+					string path = Path.Combine(folder, file.Key);
+					File.WriteAllBytes(path + "." + Environment.ProcessId, file.Value);
+					File.Move(path + "." + Environment.ProcessId, path, true);
 				}
 			}
 		}
