@@ -167,6 +167,7 @@ public class ProfileWindow : MonoBehaviour
 
 	private void setPlayerParams()
 	{
+		PlayerParameter.GetPlayerParameters(m_player, m_dispType == DispType.ParameterMask);
 		eHeader.SetPlayerParams(m_player, m_dispType);
 		eImage.SetPlayerParams(m_player, m_dispType);
 		eStatus.SetPlayerParams(m_player, m_dispType);

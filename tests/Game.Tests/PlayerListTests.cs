@@ -40,14 +40,20 @@ public class PlayerListTests
 		return Panels(list).Select(panel => panel.eInfo.eNameText.text).ToArray();
 	}
 
-	// A tap on the footballer's panel (his name on it) opens his profile; its allocate button opens
-	// the bonus point window.
-	static AllocateWindow OpenAllocateWindow(GameHost host, PlayerList list, long footballerId, out ProfileWindow profile)
+	// A tap on the footballer's panel (his name on it) opens his profile.
+	static ProfileWindow OpenProfile(GameHost host, PlayerList list, long footballerId)
 	{
 		string name = GameStateManager.mOwnedFootballerData.mValue[footballerId].commonData.name;
 		EngineHost.Tap(Panels(list).First(panel => panel.eInfo.eNameText.text.Contains(name)).gameObject);
 		ProfileWindow shown = null;
 		Assert.True(host.RunUntil(() => (shown = UnityEngine.Object.FindObjectOfType<ProfileWindow>()) != null && shown.gameObject.activeInHierarchy, 10), "no profile");
+		return shown;
+	}
+
+	// The footballer's profile; its allocate button opens the bonus point window.
+	static AllocateWindow OpenAllocateWindow(GameHost host, PlayerList list, long footballerId, out ProfileWindow profile)
+	{
+		ProfileWindow shown = OpenProfile(host, list, footballerId);
 		Assert.True(shown.eAllocateButton.activeSelf);
 		shown.OnButtonClickAllocate();
 		AllocateWindow window = null;
@@ -85,6 +91,37 @@ public class PlayerListTests
 			Assert.Equal(GameStateManager.mOwnedFootballerData.mValue.Count, rarities.Length);
 			Assert.Equal(topRarity, rarities[0]);
 			Assert.Equal(role == PlayerSort.Define.SortRole.Up ? rarities.OrderBy(r => r) : rarities.OrderByDescending(r => r), rarities);
+		}
+	}
+
+	// Two footballers' profiles opened in turn from the list: each header shows its own footballer's
+	// level (of the rarity's highest) and experience (of the level's), Anchor at Lv 3 with 100 of
+	// 250, then Spark at Lv 2 with 50 of 150.
+	[Fact]
+	public void EachProfileShowsItsOwnFootballersLevelAndExperience()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state =>
+			{
+				GameHost.SeenEveryGuide(state);
+				IDictionary anchor = Served.Find(state.List("user_footballers"), "id", 8);
+				anchor["level"] = 3L;
+				anchor["level_experience"] = 100L;
+				IDictionary spark = Served.Find(state.List("user_footballers"), "id", 14);
+				spark["level"] = 2L;
+				spark["level_experience"] = 50L;
+			});
+			PlayerList list = OpenList(host);
+			ProfileWindow profile = OpenProfile(host, list, 8);
+			Assert.Equal("Lv.3/10", profile.eHeader.eLv.eLvText.text);
+			Assert.Equal("100/250", profile.eHeader.eLv.eNeedEXPText.text);
+			profile.OnButtonClickClose();
+			Assert.True(host.RunUntil(() => profile == null, 10));
+
+			profile = OpenProfile(host, list, 14);
+			Assert.Equal("Lv.2/10", profile.eHeader.eLv.eLvText.text);
+			Assert.Equal("50/150", profile.eHeader.eLv.eNeedEXPText.text);
 		}
 	}
 
