@@ -120,6 +120,10 @@ public class ClubInformation : MonoBehaviour
 		panel.SetClubName(user.club_name);
 		panel.SetEmblem((int)user.emblem_item_id);
 		panel.SetDivision(user.division_id);
+		panel.SetChatName(user.short_club_name);
+		ClubLevelData level = ClubLevelDataManager.Get(user.level);
+		panel.SetClubLevel(user.level, user.level_supporter_cnt, level.supporter_cnt);
+		panel.SetFriendNum(user.friend_count ?? level.friend_cnt_max, level.friend_cnt_max);
 		panel.SetNationality((int)user.nationality_id);
 		panel.SetHometown(user.hometown_id);
 		panel.SetNickname((int)user.nickname_id);

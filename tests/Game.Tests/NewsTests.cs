@@ -139,16 +139,24 @@ public class NewsTests
 		return window.eLayout.transform.GetChild(index).GetComponent<ClubInfoDesignSelectPanel>();
 	}
 
-	// Club information: the player's club (its name) lists the emblems held, the one worn marked; the
-	// one tapped is saved with OK and is the one worn when the app starts again.
+	// Club information: the player's club (its name, its manager, its level with its supporters of
+	// those the level needs, its friends of the most the level allows) lists the emblems held, the
+	// one worn marked; the one tapped is saved with OK and is the one worn when the app starts again.
 	[Fact]
 	public void EmblemChosenInClubInformationIsSavedAndWornAfterARestart()
 	{
 		using (GameHost host = new GameHost())
 		{
+			host.Server.State.User["level"] = 2L;
+			host.Server.State.User["level_supporter_cnt"] = 30L;
+			host.Server.State.User["friend_count"] = 1L;
 			HomeTests.ToTop(host);
 			ClubInfoDesignSelectWindow window = OpenEmblems(host);
-			Assert.Equal("Harbour United", ClubInformation.Instance.e_BasicInfoPanel.e_TextClubNameValue.text);
+			ClubBasicInfoPanel panel = ClubInformation.Instance.e_BasicInfoPanel;
+			Assert.Equal("Harbour United", panel.e_TextClubNameValue.text);
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_CLUBINFO_T_CHATNAME"), "Harbour"), panel.e_TextChatNameValue.text);
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_CLUBINFO_T_CLUBLEVEL"), 2, 30, 200), panel.e_TextLevelValue.text);
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_CLUBINFO_T_FRIENDNOWNUM"), 1, 22), panel.e_TextFriendValue.text);
 			Assert.Equal("Lion Emblem", Emblem(window, 0).eText.text);
 			Assert.True(Emblem(window, 1).eTelop.gameObject.activeSelf);
 
