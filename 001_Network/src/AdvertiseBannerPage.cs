@@ -11,12 +11,13 @@ public class AdvertiseBannerPage : MonoBehaviour {
 	public Sprite e_OffImage;
 
 	/// <summary>
-	/// Assigned in Start. Switch depends on Start having run first.
+	/// Assigned in Awake, as the pages are switched in the frame their hidden banner shows, before their Start.
 	/// </summary>
 	private UnityEngine.UI.Image m_image;
 
 	public void Awake()
 	{
+		m_image = GetComponent<UnityEngine.UI.Image>();
 	}
 
 	// Use this for initialization

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -149,7 +150,7 @@ public class HomeTests
 	// The attract demo: TOP shows the assistant's hint (the daily training's, none played today);
 	// once the player has stepped past it, TOP left alone for its idle time (30 seconds in the
 	// scene) starts the demo: the menus go out (their clips end) and the demo's view shows, with the
-	// banner strip.
+	// banner strip; its first frame throws nothing and lights the first page of the strip.
 	[Fact]
 	public void TopLeftAloneStartsTheAttractDemo()
 	{
@@ -160,6 +161,9 @@ public class HomeTests
 			Assert.True(host.RunUntil(() => top.e_SecretaryManager.eText.text == GameStateManager.GetAssistantMessage("MSG_TOP_S_TRAINING"), 20));
 			Assert.True(top.e_SecretaryManager.eWindowObj.activeInHierarchy);
 			TitleSteps.Send("e_SecretaryManager", "SetNextNaviMessage");
+			List<string> thrown = new List<string>();
+			Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) { thrown.Add(text); } };
+			Application.logMessageReceived += log;
 			int frame = 0;
 			Assert.True(host.RunUntil(() =>
 			{
@@ -172,6 +176,10 @@ public class HomeTests
 				}
 				return top.e_Advertise.activeSelf;
 			}));
+			Application.logMessageReceived -= log;
+			Assert.Empty(thrown);
+			AdvertiseBannerPage page = GameObject.Find("BannerPageRoot/BannerPage(Clone)").GetComponent<AdvertiseBannerPage>();
+			Assert.Same(page.e_OnImage, page.GetComponent<UnityEngine.UI.Image>().sprite);
 			Assert.True(host.RunUntil(() => GameObject.Find("BannerImageRoot/View/Banner(Clone)") != null, 10));
 		}
 	}
