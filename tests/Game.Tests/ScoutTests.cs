@@ -84,8 +84,9 @@ public class ScoutTests
 	}
 
 	// A scout with retries (the premium scout): its draw stays pending on the server; the result's
-	// retry button draws again in the same transaction without paying, and its OK takes the draw
-	// (MessageCancelRetryGacha): only then does the footballer join the club.
+	// retry button draws again in the same transaction without paying (the result tells the retries
+	// left), and its OK takes the draw (MessageCancelRetryGacha): only then does the footballer join
+	// the club.
 	[Fact]
 	public void APremiumScoutIsTakenOnlyWhenItsResultIsAccepted()
 	{
@@ -105,6 +106,7 @@ public class ScoutTests
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_GACHA_D_CHECK10"), new object[] { 3 })), BaseDialog.Result.Yes);
 			result = Result(host, scout);
 			Assert.Equal(1, scout.GetMessanger().mRetryNum);
+			Assert.Equal("Retries left: 2", result.eTextRetry.text);
 			GachaResult drawn = Assert.Single(scout.GetMessanger().mGachaResults);
 
 			result.ClickOkButton();
