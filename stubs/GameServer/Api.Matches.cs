@@ -35,17 +35,20 @@ namespace LocalServer
 
 		/// <summary>
 		/// A league match's start (its league under the request's hidden key): only in the league
-		/// the user plays.
+		/// the user plays; it takes the league's match_point_cost (TakeMatchPoints), none in the
+		/// tutorial's league matches (before TUTORIAL_STATUS_MATCH_3_END), as the client tells.
 		/// </summary>
 		private StatusCode StartCareerMatch(IDictionary request, Dictionary<string, object> reply)
 		{
-			return PlayerState.Long(request, EncodedStrings.Get(7979)) == StateLong("current_league_id") ? StatusCode.SUCCESS : StatusCode.INVALID_REQUEST_PARAMETER;
+			long cost = PlayerState.Long(State.User, "tutorial_status") < TutorialId("TUTORIAL_STATUS_MATCH_3_END") ? 0 : Cell("career_leagues", StateLong("current_league_id"), "match_point_cost");
+			return PlayerState.Long(request, EncodedStrings.Get(7979)) == StateLong("current_league_id") ? TakeMatchPoints(cost) : StatusCode.INVALID_REQUEST_PARAMETER;
 		}
 
 		/// <summary>
 		/// A raid match's start: only against the open raid (its id under the request's hidden key);
 		/// the footballers' experience for a win, a loss and a draw (the three results, under their
-		/// hidden keys) are those of the league the user plays, in which the raid came out.
+		/// hidden keys) are those of the league the user plays, in which the raid came out. It takes
+		/// the open raid's match_point_cost (TakeMatchPoints).
 		/// </summary>
 		private StatusCode StartCareerRaidMatch(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -57,7 +60,16 @@ namespace LocalServer
 			reply[EncodedStrings.Get(12000)] = Cell("career_leagues", league, "award_win_footballer_exp");
 			reply[EncodedStrings.Get(12049)] = Cell("career_leagues", league, "award_lose_footballer_exp");
 			reply[EncodedStrings.Get(12100)] = Cell("career_leagues", league, "award_draw_footballer_exp");
-			return StatusCode.SUCCESS;
+			return TakeMatchPoints(PlayerState.Long((IDictionary)State["challenge_raid"], "match_point_cost"));
+		}
+
+		/// <summary>
+		/// A match's start takes its cost from the user's match points (the reply's user carries
+		/// those left); too few is NOT_ENOUGH_MATCH_POINT.
+		/// </summary>
+		private StatusCode TakeMatchPoints(long cost)
+		{
+			return State.AddUser("match_point", -cost) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_MATCH_POINT;
 		}
 
 		/// <summary>
@@ -89,7 +101,7 @@ namespace LocalServer
 		/// <summary>
 		/// A cup match's start ("ct_id": the cup type, "guest_c_squad_id": its schedule, "e_squad_id":
 		/// the phase, as the client names them): the phase's match_point_cost is taken from the user's
-		/// match points; too few is NOT_ENOUGH_MATCH_POINT.
+		/// match points (TakeMatchPoints).
 		/// </summary>
 		private StatusCode StartCupMatch(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -101,7 +113,7 @@ namespace LocalServer
 				return StatusCode.CUP_USER_NOT_JOINED;
 			}
 			long cost = Number(m_master.Row(PhaseTable(cupType), "id", phase.ToString(CultureInfo.InvariantCulture)), "match_point_cost");
-			return State.AddUser("match_point", -cost) ? StatusCode.SUCCESS : StatusCode.NOT_ENOUGH_MATCH_POINT;
+			return TakeMatchPoints(cost);
 		}
 
 		/// <summary>A friendly match's start: its transaction key, open until the match is saved.</summary>
