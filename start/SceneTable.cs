@@ -762,10 +762,11 @@ public static class SceneTable
 	}
 
 	// The league situation scene: its row of prize icons (the code sizes the array; the scene file
-	// wires each icon).
+	// wires each icon); the remaining time's text inside its panel (hidden for a league with no end).
 	static void LeagueSituationSceneFile(MonoBehaviour root)
 	{
 		PrizeIcons(((LeagueSituationScene)root).ePrizeIcon, root.transform);
+		((LeagueSituationScene)root).e_RemainTime.transform.SetParent(((LeagueSituationScene)root).eTimePanel.transform, false);
 	}
 
 	// The raid scene: its row of prize icons, as in the league situation scene.

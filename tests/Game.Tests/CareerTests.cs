@@ -11,7 +11,8 @@ public class CareerTests
 {
 	// Career league: the career status (as the menu's GAME › CAREER reads it), CareerDataManager's
 	// way back to the league being played (area status, league status, the league situation
-	// screen), and its "get ready" button, which fetches the next opponent for the match.
+	// screen: a normal area's league has no end, so no remaining time), and its "get ready" button,
+	// which fetches the next opponent for the match.
 	[Fact]
 	public void TheLeagueBeingPlayedOpensWithItsTableAndFetchesTheNextOpponent()
 	{
@@ -24,6 +25,7 @@ public class CareerTests
 			Assert.Equal(4, career.GetMyPoint());
 			Assert.Equal(2, career.GetMyRanking());
 			Assert.Equal("Home FC", career.mLeagueRanking[0].club_name);
+			Assert.False(UnityEngine.Object.FindObjectOfType<LeagueSituationScene>().e_RemainTime.gameObject.activeInHierarchy);
 
 			SceneChanger.Instance.GetScene(SceneChanger.SceneName.LEAGUE_SITUATION).SendMessage("OnButtonClickGetReady");
 			Assert.True(host.RunUntil(() => career.mOpponentData != null, 10));
@@ -59,11 +61,12 @@ public class CareerTests
 	}
 
 	// A league match from the league situation screen: "get ready" fetches the next opponent, the
-	// match screen's kick-off opens the formation and the match is played to its result. The result
-	// window's next button saves it: the third match is official (the league's last), so the win counts
-	// in the league's table, which opens next; in this league the win brings out the raid, so the
-	// table's next button opens the league result screen: its area's bonus (the league was the area's
-	// last), then the raid's boss.
+	// match screen's kick-off opens the formation and the match is played to its result; its start
+	// took the league's match point (the tutorial's matches are over), as the client's user shows.
+	// The result window's next button saves it: the third match is official (the league's last), so
+	// the win counts in the league's table, which opens next; in this league the win brings out the
+	// raid, so the table's next button opens the league result screen: its area's bonus (the league
+	// was the area's last), then the raid's boss.
 	[Fact]
 	public void AnOfficialLeagueWinCountsInTheTableAndBringsOutTheRaid()
 	{
@@ -77,6 +80,8 @@ public class CareerTests
 			MatchTests.KickOff(host);
 			MatchTests.PlayTheMatch(host);
 			Assert.True(MatchData.PlayerScore > MatchData.OpponentScore);
+			Assert.Equal(9L, host.Server.State.User["match_point"]);
+			Assert.Equal(9, GameStateManager.mUserData.mValue.match_point);
 
 			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_RANKING, 20), "no league table");
@@ -146,7 +151,8 @@ public class CareerTests
 	}
 
 	// A raid match: the raid screen's "get ready" fetches the raid boss club (its team corrected to
-	// the club's power), the formation opens and the match is played to its result. The result
+	// the club's power), the formation opens and the match is played to its result; its start took
+	// the raid's match point, as the client's user shows. The result
 	// window's next button finishes it under the boss's transaction key: the win (the scores the
 	// provisional save kept) counts in the raid, as the raid screen shows it again. Giving the raid up
 	// there asks first; the server closes the raid and the screen says it is given up.
@@ -167,6 +173,8 @@ public class CareerTests
 				&& !DialogManager.mInstance.IsNetworkAccess, 10));
 			MatchTests.PlayTheMatch(host);
 			Assert.True(MatchData.PlayerScore > MatchData.OpponentScore);
+			Assert.Equal(9L, host.Server.State.User["match_point"]);
+			Assert.Equal(9, GameStateManager.mUserData.mValue.match_point);
 
 			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() != SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging, 20));
@@ -184,8 +192,8 @@ public class CareerTests
 	}
 
 	// Entering a league (the area select's league entry): the league becomes the one played, its
-	// record starts with no match played and its table from nothing, the player's row first; the
-	// career's way back to the league played then opens its situation screen.
+	// record starts with no match played and its table of four clubs from nothing, the player's row
+	// first; the career's way back to the league played then opens its situation screen.
 	[Fact]
 	public void AnEnteredLeagueStartsItsRecordAndTableAfresh()
 	{
@@ -195,7 +203,7 @@ public class CareerTests
 			MessageSaveEntryLeague entry = host.Send(callback => new MessageSaveEntryLeague(callback, 1));
 			Assert.True(entry.IsSuccess);
 			Assert.Equal(new int?[] { 1, 0, 0, 1 }, new int?[] { entry.mUserCareerLeagueResult.career_league_id, entry.mUserCareerLeagueResult.play_now_league, entry.mUserCareerLeagueResult.point, entry.mUserCareerLeagueResult.ranking });
-			Assert.Equal(new[] { "0:1", "0:2" }, entry.mLeagueRankings.Select(row => row.point + ":" + row.ranking).ToArray());
+			Assert.Equal(new[] { "0:1", "0:2", "0:3", "0:4" }, entry.mLeagueRankings.Select(row => row.point + ":" + row.ranking).ToArray());
 
 			OpenLeagueSituation(host);
 			Assert.Equal(new[] { 1, 0, 1 }, new[] { CareerDataManager.Instance.GetLeagueId(), CareerDataManager.Instance.GetMyPoint(), CareerDataManager.Instance.GetMyRanking() });
