@@ -245,6 +245,8 @@ namespace LocalServer
 				{
 					status = route.handler(request, reply);
 				}
+				// The user's friend count is that of the friend list kept here.
+				State.User["friend_count"] = (long)State.List("friends").Count;
 				if (status == StatusCode.SUCCESS)
 				{
 					foreach (string spec in route.keys)

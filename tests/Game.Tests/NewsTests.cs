@@ -140,7 +140,7 @@ public class NewsTests
 	}
 
 	// Club information: the player's club (its name, its manager, its level with its supporters of
-	// those the level needs, its friends of the most the level allows) lists the emblems held, the
+	// those the level needs, its friends (the seed's Rival FC) of the most the level allows) lists the emblems held, the
 	// one worn marked; the one tapped is saved with OK and is the one worn when the app starts again.
 	[Fact]
 	public void EmblemChosenInClubInformationIsSavedAndWornAfterARestart()
@@ -149,7 +149,6 @@ public class NewsTests
 		{
 			host.Server.State.User["level"] = 2L;
 			host.Server.State.User["level_supporter_cnt"] = 30L;
-			host.Server.State.User["friend_count"] = 1L;
 			HomeTests.ToTop(host);
 			ClubInfoDesignSelectWindow window = OpenEmblems(host);
 			ClubBasicInfoPanel panel = ClubInformation.Instance.e_BasicInfoPanel;
