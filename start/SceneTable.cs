@@ -984,13 +984,15 @@ public static class SceneTable
 	}
 
 	// The match scene: the result window is a part of the result screen (eResult), which waits hidden
-	// until a played match's result shows; its union score window's parts, its counters with their texts
+	// until a played match's result shows, and whose clip turns the window on each time it shows (the
+	// window's buttons turn it off); its union score window's parts, its counters with their texts
 	// (each outlined, counting up by its one effect setting to the number alone).
 	static void MatchSceneFile(MonoBehaviour root)
 	{
 		MatchScene match = (MatchScene)root;
 		match.eResult.SetActive(false);
 		match.e_ResultWindowManager.transform.SetParent(match.eResult.transform, false);
+		match.eResult.AddComponent<ClipStart>().m_TurnsOn = match.e_ResultWindowManager.gameObject;
 		UnionScoreResultWindow union = match.e_ResultWindowManager.e_UnionScoreWindow;
 		EngineHost.WireParts(union);
 		foreach (ScoreChangeEffect effect in new ScoreChangeEffect[] { union.e_ScoreEffect, union.e_TotalScoreEffect })
@@ -999,6 +1001,17 @@ public static class SceneTable
 			effect.e_Target.gameObject.AddComponent<Outline>();
 			effect.e_EffectSettings = new ScoreChangeEffect.EffectSetting[] { new ScoreChangeEffect.EffectSetting() };
 			effect.e_TextFormat = "{0}";
+		}
+	}
+
+	// A clip of the scene that plays as its object turns on: the object its first frame turns on.
+	sealed class ClipStart : MonoBehaviour
+	{
+		internal GameObject m_TurnsOn;
+
+		void OnEnable()
+		{
+			m_TurnsOn.SetActive(true);
 		}
 	}
 

@@ -84,7 +84,7 @@ public class UnionCupTests
 	// next button shows the union score window, whose counters run from the day's and the week's points
 	// before the match to those after it (the server counts the match: a win over the stronger Bay
 	// Rangers earns 100 and the level bonus of 20); its next button goes back to the user menu,
-	// where the match counts in the day's three.
+	// where the match counts in the day's three; the next game's match ends in its result window too.
 	[Fact]
 	public void AUnionCupMatchIsPlayedAndItsPointsCountForTheDay()
 	{
@@ -106,6 +106,12 @@ public class UnionCupTests
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.UNION_CUP_USER_MENU, 20), "not back at the user menu");
 			Messanger messanger = UnionCupDataManager.GetInstance().mMessanger;
 			Assert.Equal(new[] { 3, 320 }, new[] { messanger.GetMatchCount(), messanger.GetCurrentGetPoint() });
+
+			// The visit's second match ends in its result window too (the match screen stayed loaded).
+			UnityEngine.Object.FindObjectOfType<UnionCupUserMenu>().ClickNextGame();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade(), 10));
+			MatchTests.KickOff(host);
+			MatchTests.PlayTheMatch(host);
 		}
 	}
 
