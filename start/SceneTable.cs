@@ -531,7 +531,7 @@ public static class SceneTable
 	// its front board, the panels' effect manager with its position frames, the front camera the
 	// panels' window is drawn by and the main camera its change line is placed by. The editor's parts
 	// are its own (no second, blank copy left in the scene); the deck switch saves through the tactical
-	// list's start button.
+	// list's start button, and the tactical list's deck name button renames its label.
 	static void FormationSceneFile(MonoBehaviour root)
 	{
 		root.gameObject.name = "Formation";
@@ -549,6 +549,7 @@ public static class SceneTable
 		DragObj(edit);
 		edit.eDeckSwitchBtn.eStart = edit.eTacticalList.eStartBtn;
 		EngineHost.WireParts(edit.eDeckSwitchBtn);
+		edit.eTacticalList.eDeckNameBtn.AddComponent<FormationMenu.DeckNameBtn>().e_DeckSwitch = edit.eDeckSwitchBtn;
 		EngineHost.WireParts(edit.m_frontboard);
 		EngineHost.WireParts(EngineHost.CreatePlaceholder("PanelEffectManage", menu.transform).AddComponent<PanelEffectManage>());
 		GameObject cameras = EngineHost.CreatePlaceholder("Camera", root.transform);

@@ -73,6 +73,24 @@ public class FormationTests
 		}
 	}
 
+	// The deck name button renames the deck: the name typed in its dialog, OK, shows at once on the
+	// deck switch's label.
+	[Fact]
+	public void ARenamedDecksNameIsTheDeckSwitchsLabel()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			FormationEditMenu edit = OpenFormation(host);
+			Assert.True(Program.Command("send eTacticalList OnClickDeckName"));
+			BaseDialog dialog = host.WaitDialog(TextDataManager.Change("MSG_FORMATION_T_TEAM_NAME"));
+			Assert.True(Program.Command("type eInputField First XI"));
+			host.Press(dialog, BaseDialog.Result.Ok);
+
+			Assert.Equal("First XI", edit.eDeckSwitchBtn.e_DeckLabel.text);
+		}
+	}
+
 	// The formation button opens the list of the club's formations (the formation screen's front
 	// canvas); the second one chosen sets the team's formation and the button's label, and the save
 	// keeps it in the deck.
