@@ -48,6 +48,7 @@ public static class PrefabTable
 		Script<FormationMenu.RegulationWindow>("Common/MenuCommon/RegulationWindow"),
 		new Entry("Common/SnsConnect/SnsDeviceSelect", SnsDeviceSelectPrefab),
 		new Entry("Common/SnsConnect/SelectNode", SelectNodePrefab),
+		new Entry(DISCIPLE_ROW, DiscipleRowPrefab),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -270,6 +271,17 @@ public static class PrefabTable
 			dialog.e_ToggleObj[i] = EngineHost.CreatePlaceholder("e_ToggleObj[" + i + "]", prefab.transform).AddComponent<UnityEngine.UI.Toggle>();
 			dialog.e_LabelToggle[i] = EngineHost.CreatePlaceholder("e_LabelToggle[" + i + "]", prefab.transform).AddComponent<LabelToggle>();
 		}
+	}
+
+	// A disciple's row of the teacher's disciple list (the list names it): a club's row with its parts as
+	// the teacher search's row, its button to become a disciple hidden.
+	internal const string DISCIPLE_ROW = "Scene/Invite/InvitePanel";
+
+	static void DiscipleRowPrefab(GameObject prefab)
+	{
+		InvitePanel row = prefab.AddComponent<InvitePanel>();
+		SceneTable.InviteRow(row);
+		row.e_DiscipleButton.SetActive(false);
 	}
 
 	// The sort screen: its window's scroll of sort types (one column) and the template of a type's

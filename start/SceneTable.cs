@@ -239,25 +239,32 @@ public static class SceneTable
 	}
 
 	// The invite scene: the teacher search's row template (inactive) holds a club's row with its parts
-	// (each button's label inside it; those of a disciple's row, its dismiss and cheer buttons and cheer
-	// wait, hidden); the parts of
+	// (InviteRow; those of a disciple's row, its dismiss and cheer buttons and cheer wait, hidden); the
+	// disciple list names its row's prefab (PrefabTable); the parts of
 	// the campaign telops of the disciple search and of the teacher and disciple screen.
 	static void InviteSceneFile(MonoBehaviour root)
 	{
 		InviteScene invite = (InviteScene)root;
 		InvitePanel teacher = invite.e_TeacherSearch.e_PanelPrefab.AddComponent<InvitePanel>();
 		EngineHost.WireParts(teacher);
-		teacher.e_DiscipleButtonText.transform.SetParent(teacher.e_DiscipleButton.transform, false);
-		teacher.e_DiscipleCancelButtonText.transform.SetParent(teacher.e_DiscipleCancelButton.transform, false);
-		teacher.e_CheerButtonText.transform.SetParent(teacher.e_CheerButton.transform, false);
-		teacher.e_LimitTimeText.transform.SetParent(teacher.e_LimitTimeObject.transform, false);
+		InviteRow(teacher);
 		foreach (GameObject disciples in new[] { teacher.e_DiscipleCancelButton, teacher.e_CheerButton, teacher.e_LimitTimeObject })
 		{
 			disciples.SetActive(false);
 		}
 		invite.e_TeacherSearch.e_PanelPrefab.SetActive(false);
+		invite.e_DiscipleWanted.e_PanelPrefab = PrefabTable.DISCIPLE_ROW;
 		EngineHost.WireParts(invite.e_DiscipleWanted.e_CampaignTelopScroll);
 		EngineHost.WireParts(invite.e_TeacherAndStudent.e_CampaignTelopScroll);
+	}
+
+	// A club's row of the invite scene with its parts: each button's label inside it.
+	internal static void InviteRow(InvitePanel row)
+	{
+		row.e_DiscipleButtonText.transform.SetParent(row.e_DiscipleButton.transform, false);
+		row.e_DiscipleCancelButtonText.transform.SetParent(row.e_DiscipleCancelButton.transform, false);
+		row.e_CheerButtonText.transform.SetParent(row.e_CheerButton.transform, false);
+		row.e_LimitTimeText.transform.SetParent(row.e_LimitTimeObject.transform, false);
 	}
 
 	// The settings scene: its toggles (BGM, SE, notifications), each wired to its callback.

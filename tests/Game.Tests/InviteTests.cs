@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -79,9 +80,10 @@ public class InviteTests
 		}
 	}
 
-	// The teacher's side (level 21, North FC a disciple): a cheer sets the wait before the next one,
-	// so the disciple's row hides its cheer button and shows the wait; the disciple dismissed
-	// leaves the list.
+	// The teacher's side (level 21, North FC a disciple): the disciple's row (no button to become a
+	// disciple) shows its dismiss and cheer buttons with their labels; a cheer sets the wait before the
+	// next one, so the row hides its cheer button and shows the wait; the disciple dismissed leaves the
+	// list.
 	[Fact]
 	public void ACheeredDiscipleWaitsForTheNextCheerAndADismissedOneLeaves()
 	{
@@ -97,8 +99,12 @@ public class InviteTests
 			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 1));
 			InvitePanel row = disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>();
 			Assert.True(row.e_CheerButton.activeSelf);
+			// The row shows the disciple's club, and its dismiss and cheer buttons with their labels.
+			Assert.Equal(new[] { "North FC", TextDataManager.Change("MSG_FOLLOWERLIST_B_UNFOLLOWER"), TextDataManager.Change("MSG_FOLLOWERLIST_B_SUPPORT") },
+				new[] { row.e_ClubName, row.e_DiscipleCancelButtonText, row.e_CheerButtonText }.Where(text => text.gameObject.activeInHierarchy).Select(text => text.text));
+			Assert.False(row.e_DiscipleButton.activeInHierarchy || row.e_LimitTimeText.gameObject.activeInHierarchy);
 
-			TitleSteps.Send("e_DiscipleWanted/e_ScrollRect/Content/(Clone)", "OnButtonClickCheer");
+			TitleSteps.Send("e_DiscipleWanted/e_ScrollRect/Content/InvitePanel(Clone)", "OnButtonClickCheer");
 			// The cheer's award (teacher_awards), told before and given after.
 			string award = StringUtility.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), "Club Money", 100);
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), "North FC") + award), BaseDialog.Result.Ok);
@@ -107,8 +113,9 @@ public class InviteTests
 			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 1 && !disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>().e_CheerButton.activeSelf));
 			row = disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>();
 			Assert.True(row.e_LimitTimeObject.activeSelf);
+			Assert.True(row.e_LimitTimeText.gameObject.activeInHierarchy && !row.e_CheerButtonText.gameObject.activeInHierarchy);
 
-			TitleSteps.Send("e_DiscipleWanted/e_ScrollRect/Content/(Clone)", "OnButtonClickDiscipleCancel");
+			TitleSteps.Send("e_DiscipleWanted/e_ScrollRect/Content/InvitePanel(Clone)", "OnButtonClickDiscipleCancel");
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_FOLLOWERLIST_D_UNFOLLOWER"), "North FC")), BaseDialog.Result.Yes);
 			host.Press(host.WaitDialog(TextDataManager.Change("MSG_FOLLOWINFO_D_EXCOMMUNICATION")), BaseDialog.Result.Ok);
 
