@@ -258,7 +258,8 @@ public static class PrefabTable
 	}
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code
-	// indexes.
+	// indexes; each list's row template (hidden; the list shows its copies): an achievement's row with
+	// its name and its progress gauge (the bar and the number inside it).
 	const int ACHIEVEMENT_TABS = 2;
 
 	static void AchievementListPrefab(GameObject prefab)
@@ -270,6 +271,15 @@ public static class PrefabTable
 		{
 			dialog.e_ToggleObj[i] = EngineHost.CreatePlaceholder("e_ToggleObj[" + i + "]", prefab.transform).AddComponent<UnityEngine.UI.Toggle>();
 			dialog.e_LabelToggle[i] = EngineHost.CreatePlaceholder("e_LabelToggle[" + i + "]", prefab.transform).AddComponent<LabelToggle>();
+		}
+		foreach (AchievementPanelList list in new[] { dialog.e_UngetPanelList, dialog.e_AlreadyPanelList })
+		{
+			list.ePanelObjectPrefab.SetActive(false);
+			AchievementPanelInfo row = list.ePanelObjectPrefab.AddComponent<AchievementPanelInfo>();
+			row.e_AchievementName = EngineHost.CreatePlaceholder("e_AchievementName", row.transform).AddComponent<Text>();
+			row.e_ProgressGauge = EngineHost.CreatePlaceholder("e_ProgressGauge", row.transform);
+			row.e_ProgressBar = EngineHost.CreatePlaceholder("e_ProgressBar", row.e_ProgressGauge.transform).AddComponent<Image>();
+			row.e_ProgressNum = EngineHost.CreatePlaceholder("e_ProgressNum", row.e_ProgressGauge.transform).AddComponent<Text>();
 		}
 	}
 

@@ -63,7 +63,8 @@ public class AchievementTests
 	}
 
 	// Progress: the unclaimed list shows fulfilled ones first, then the others by progress (14 of 20
-	// before 3 of 10), then received ones that no higher one of their category outranks.
+	// before 3 of 10), then received ones that no higher one of their category outranks; a row shows
+	// its achievement's name and its progress.
 	[Fact]
 	public void UnclaimedListOrdersByFulfilmentThenProgress()
 	{
@@ -72,6 +73,10 @@ public class AchievementTests
 			host.LogIn();
 			AchievementDialog achievements = Open(host);
 			Assert.Equal(new[] { 1, 4, 3, 2 }, Panels(achievements).Select(p => p.e_AchievementId).ToArray());
+			AchievementPanelInfo row = Panels(achievements)[1];
+			Assert.Equal(new[] { AchievementsDataManager.Get(4).name, string.Format(TextDataManager.Change("MSG_ACHIEVEMENT_T_BIGPROGRESS"), 14, 20) },
+				row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
+			Assert.Equal(0.7f, row.e_ProgressBar.fillAmount, 3);
 		}
 	}
 }
