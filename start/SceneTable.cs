@@ -204,9 +204,12 @@ public static class SceneTable
 		canvas.e_FriendPanelPrefab.SetActive(false);
 	}
 
+	// The friend scene: its friend list (FriendRows), whose text for a search that finds no one shows the
+	// text of its id.
 	static void FriendSceneFile(MonoBehaviour root)
 	{
 		FriendRows(((FriendScene)root).e_CanvasFriend);
+		((FriendScene)root).e_CanvasFriend.e_TextEmpty.gameObject.AddComponent<CustomText>().e_TextId = "MSG_COMMON_T_NOSEARCH";
 	}
 
 	static void FriendlyMatchSceneFile(MonoBehaviour root)

@@ -51,7 +51,8 @@ public class FriendTests
 	}
 
 	// Friends: the friend's row tells when he last played (the texts' date and time formats); the
-	// search finds the user of the invitation id typed, whose row asks for friendship;
+	// search of an invitation id no user has tells that nothing was found; the search finds the user
+	// of the invitation id typed, whose row asks for friendship;
 	// the request then stands in the list (its row withdraws it), and withdrawn it leaves the list.
 	[Fact]
 	public void AUserFoundByInvitationIdIsAskedAndTheRequestWithdrawn()
@@ -61,6 +62,11 @@ public class FriendTests
 			host.LogIn();
 			CanvasFriend canvas = OpenFriends(host, 1);
 			Assert.Equal(LocalTimeZone.ConvertToLocalTime(new System.DateTime(2024, 1, 2, 10, 0, 0)).ToString("dd/MM/yyyy hh:mm:ss tt"), canvas.e_Content.GetChild(0).GetComponent<FriendImageWindow>().e_TextLastTimeValue.text);
+
+			TitleSteps.Type("e_InputSearch", "999999999");
+			TitleSteps.Send("e_CanvasFriend", "OnClickSearch");
+			Assert.True(host.RunUntil(() => canvas.e_Content.childCount == 0 && canvas.e_TextEmpty.gameObject.activeInHierarchy
+				&& canvas.e_TextEmpty.text == TextDataManager.Change("MSG_COMMON_T_NOSEARCH")), "the empty search tells nothing");
 
 			TitleSteps.Type("e_InputSearch", "100000004");
 			TitleSteps.Send("e_CanvasFriend", "OnClickSearch");
