@@ -48,6 +48,7 @@ public static class PrefabTable
 		Script<FormationMenu.RegulationWindow>("Common/MenuCommon/RegulationWindow"),
 		new Entry("Common/SnsConnect/SnsDeviceSelect", SnsDeviceSelectPrefab),
 		new Entry("Common/SnsConnect/SelectNode", SelectNodePrefab),
+		new Entry(DISCIPLE_ROW, DiscipleRowPrefab),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -257,7 +258,8 @@ public static class PrefabTable
 	}
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code
-	// indexes.
+	// indexes; each list's row template (hidden; the list shows its copies): an achievement's row with
+	// its name and its progress gauge (the bar and the number inside it).
 	const int ACHIEVEMENT_TABS = 2;
 
 	static void AchievementListPrefab(GameObject prefab)
@@ -270,6 +272,26 @@ public static class PrefabTable
 			dialog.e_ToggleObj[i] = EngineHost.CreatePlaceholder("e_ToggleObj[" + i + "]", prefab.transform).AddComponent<UnityEngine.UI.Toggle>();
 			dialog.e_LabelToggle[i] = EngineHost.CreatePlaceholder("e_LabelToggle[" + i + "]", prefab.transform).AddComponent<LabelToggle>();
 		}
+		foreach (AchievementPanelList list in new[] { dialog.e_UngetPanelList, dialog.e_AlreadyPanelList })
+		{
+			list.ePanelObjectPrefab.SetActive(false);
+			AchievementPanelInfo row = list.ePanelObjectPrefab.AddComponent<AchievementPanelInfo>();
+			row.e_AchievementName = EngineHost.CreatePlaceholder("e_AchievementName", row.transform).AddComponent<Text>();
+			row.e_ProgressGauge = EngineHost.CreatePlaceholder("e_ProgressGauge", row.transform);
+			row.e_ProgressBar = EngineHost.CreatePlaceholder("e_ProgressBar", row.e_ProgressGauge.transform).AddComponent<Image>();
+			row.e_ProgressNum = EngineHost.CreatePlaceholder("e_ProgressNum", row.e_ProgressGauge.transform).AddComponent<Text>();
+		}
+	}
+
+	// A disciple's row of the teacher's disciple list (the list names it): a club's row with its parts as
+	// the teacher search's row, its button to become a disciple hidden.
+	internal const string DISCIPLE_ROW = "Scene/Invite/InvitePanel";
+
+	static void DiscipleRowPrefab(GameObject prefab)
+	{
+		InvitePanel row = prefab.AddComponent<InvitePanel>();
+		SceneTable.InviteRow(row);
+		row.e_DiscipleButton.SetActive(false);
 	}
 
 	// The sort screen: its window's scroll of sort types (one column) and the template of a type's

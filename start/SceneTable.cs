@@ -204,9 +204,12 @@ public static class SceneTable
 		canvas.e_FriendPanelPrefab.SetActive(false);
 	}
 
+	// The friend scene: its friend list (FriendRows), whose text for a search that finds no one shows the
+	// text of its id.
 	static void FriendSceneFile(MonoBehaviour root)
 	{
 		FriendRows(((FriendScene)root).e_CanvasFriend);
+		((FriendScene)root).e_CanvasFriend.e_TextEmpty.gameObject.AddComponent<CustomText>().e_TextId = "MSG_COMMON_T_NOSEARCH";
 	}
 
 	static void FriendlyMatchSceneFile(MonoBehaviour root)
@@ -239,25 +242,32 @@ public static class SceneTable
 	}
 
 	// The invite scene: the teacher search's row template (inactive) holds a club's row with its parts
-	// (each button's label inside it; those of a disciple's row, its dismiss and cheer buttons and cheer
-	// wait, hidden); the parts of
+	// (InviteRow; those of a disciple's row, its dismiss and cheer buttons and cheer wait, hidden); the
+	// disciple list names its row's prefab (PrefabTable); the parts of
 	// the campaign telops of the disciple search and of the teacher and disciple screen.
 	static void InviteSceneFile(MonoBehaviour root)
 	{
 		InviteScene invite = (InviteScene)root;
 		InvitePanel teacher = invite.e_TeacherSearch.e_PanelPrefab.AddComponent<InvitePanel>();
 		EngineHost.WireParts(teacher);
-		teacher.e_DiscipleButtonText.transform.SetParent(teacher.e_DiscipleButton.transform, false);
-		teacher.e_DiscipleCancelButtonText.transform.SetParent(teacher.e_DiscipleCancelButton.transform, false);
-		teacher.e_CheerButtonText.transform.SetParent(teacher.e_CheerButton.transform, false);
-		teacher.e_LimitTimeText.transform.SetParent(teacher.e_LimitTimeObject.transform, false);
+		InviteRow(teacher);
 		foreach (GameObject disciples in new[] { teacher.e_DiscipleCancelButton, teacher.e_CheerButton, teacher.e_LimitTimeObject })
 		{
 			disciples.SetActive(false);
 		}
 		invite.e_TeacherSearch.e_PanelPrefab.SetActive(false);
+		invite.e_DiscipleWanted.e_PanelPrefab = PrefabTable.DISCIPLE_ROW;
 		EngineHost.WireParts(invite.e_DiscipleWanted.e_CampaignTelopScroll);
 		EngineHost.WireParts(invite.e_TeacherAndStudent.e_CampaignTelopScroll);
+	}
+
+	// A club's row of the invite scene with its parts: each button's label inside it.
+	internal static void InviteRow(InvitePanel row)
+	{
+		row.e_DiscipleButtonText.transform.SetParent(row.e_DiscipleButton.transform, false);
+		row.e_DiscipleCancelButtonText.transform.SetParent(row.e_DiscipleCancelButton.transform, false);
+		row.e_CheerButtonText.transform.SetParent(row.e_CheerButton.transform, false);
+		row.e_LimitTimeText.transform.SetParent(row.e_LimitTimeObject.transform, false);
 	}
 
 	// The settings scene: its toggles (BGM, SE, notifications), each wired to its callback.
@@ -531,7 +541,7 @@ public static class SceneTable
 	// its front board, the panels' effect manager with its position frames, the front camera the
 	// panels' window is drawn by and the main camera its change line is placed by. The editor's parts
 	// are its own (no second, blank copy left in the scene); the deck switch saves through the tactical
-	// list's start button.
+	// list's start button, and the tactical list's deck name button renames its label.
 	static void FormationSceneFile(MonoBehaviour root)
 	{
 		root.gameObject.name = "Formation";
@@ -549,6 +559,7 @@ public static class SceneTable
 		DragObj(edit);
 		edit.eDeckSwitchBtn.eStart = edit.eTacticalList.eStartBtn;
 		EngineHost.WireParts(edit.eDeckSwitchBtn);
+		edit.eTacticalList.eDeckNameBtn.AddComponent<FormationMenu.DeckNameBtn>().e_DeckSwitch = edit.eDeckSwitchBtn;
 		EngineHost.WireParts(edit.m_frontboard);
 		EngineHost.WireParts(EngineHost.CreatePlaceholder("PanelEffectManage", menu.transform).AddComponent<PanelEffectManage>());
 		GameObject cameras = EngineHost.CreatePlaceholder("Camera", root.transform);
@@ -985,13 +996,15 @@ public static class SceneTable
 	}
 
 	// The match scene: the result window is a part of the result screen (eResult), which waits hidden
-	// until a played match's result shows; its union score window's parts, its counters with their texts
+	// until a played match's result shows, and whose clip turns the window on each time it shows (the
+	// window's buttons turn it off); its union score window's parts, its counters with their texts
 	// (each outlined, counting up by its one effect setting to the number alone).
 	static void MatchSceneFile(MonoBehaviour root)
 	{
 		MatchScene match = (MatchScene)root;
 		match.eResult.SetActive(false);
 		match.e_ResultWindowManager.transform.SetParent(match.eResult.transform, false);
+		match.eResult.AddComponent<ClipStart>().m_TurnsOn = match.e_ResultWindowManager.gameObject;
 		UnionScoreResultWindow union = match.e_ResultWindowManager.e_UnionScoreWindow;
 		EngineHost.WireParts(union);
 		foreach (ScoreChangeEffect effect in new ScoreChangeEffect[] { union.e_ScoreEffect, union.e_TotalScoreEffect })
@@ -1000,6 +1013,17 @@ public static class SceneTable
 			effect.e_Target.gameObject.AddComponent<Outline>();
 			effect.e_EffectSettings = new ScoreChangeEffect.EffectSetting[] { new ScoreChangeEffect.EffectSetting() };
 			effect.e_TextFormat = "{0}";
+		}
+	}
+
+	// A clip of the scene that plays as its object turns on: the object its first frame turns on.
+	sealed class ClipStart : MonoBehaviour
+	{
+		internal GameObject m_TurnsOn;
+
+		void OnEnable()
+		{
+			m_TurnsOn.SetActive(true);
 		}
 	}
 
