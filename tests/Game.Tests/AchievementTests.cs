@@ -74,7 +74,7 @@ public class AchievementTests
 			AchievementDialog achievements = Open(host);
 			Assert.Equal(new[] { 1, 4, 3, 2 }, Panels(achievements).Select(p => p.e_AchievementId).ToArray());
 			AchievementPanelInfo row = Panels(achievements)[1];
-			Assert.Equal(new[] { AchievementsDataManager.Get(4).name, string.Format(TextDataManager.Change("MSG_ACHIEVEMENT_T_BIGPROGRESS"), 14, 20) },
+			Assert.Equal(new[] { AchievementsDataManager.Get(4).name, "14/20" },
 				row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
 			Assert.Equal(0.7f, row.e_ProgressBar.fillAmount, 3);
 		}
