@@ -197,19 +197,18 @@ public static class SceneTable
 	}
 
 	// The friend list of the friend, friendly match and trade scenes: its row template (inactive, as a
-	// template is) holds the row's script and its parts.
+	// template is) holds the row's script and its parts; its text for a list with no one (a search that
+	// finds no one) shows the text of its id.
 	static void FriendRows(FriendList.CanvasFriend canvas)
 	{
 		EngineHost.WireParts(canvas.e_FriendPanelPrefab.AddComponent<FriendList.FriendImageWindow>());
 		canvas.e_FriendPanelPrefab.SetActive(false);
+		canvas.e_TextEmpty.gameObject.AddComponent<CustomText>().e_TextId = "MSG_COMMON_T_NOSEARCH";
 	}
 
-	// The friend scene: its friend list (FriendRows), whose text for a search that finds no one shows the
-	// text of its id.
 	static void FriendSceneFile(MonoBehaviour root)
 	{
 		FriendRows(((FriendScene)root).e_CanvasFriend);
-		((FriendScene)root).e_CanvasFriend.e_TextEmpty.gameObject.AddComponent<CustomText>().e_TextId = "MSG_COMMON_T_NOSEARCH";
 	}
 
 	static void FriendlyMatchSceneFile(MonoBehaviour root)
