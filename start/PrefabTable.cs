@@ -259,7 +259,10 @@ public static class PrefabTable
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code
 	// indexes; each list's row template (hidden; the list shows its copies): an achievement's row with
-	// its name and its progress gauge (the bar and the number inside it).
+	// its name and its progress gauge (the bar and the number inside it), its claim button (with its
+	// label; its tap claims the row's award), its badge, its check mark, its received mark (its label
+	// and the time received) and its item award (the item's icon and its line); the parts that the row
+	// shows by its status and award are hidden.
 	const int ACHIEVEMENT_TABS = 2;
 
 	static void AchievementListPrefab(GameObject prefab)
@@ -280,6 +283,21 @@ public static class PrefabTable
 			row.e_ProgressGauge = EngineHost.CreatePlaceholder("e_ProgressGauge", row.transform);
 			row.e_ProgressBar = EngineHost.CreatePlaceholder("e_ProgressBar", row.e_ProgressGauge.transform).AddComponent<Image>();
 			row.e_ProgressNum = EngineHost.CreatePlaceholder("e_ProgressNum", row.e_ProgressGauge.transform).AddComponent<Text>();
+			row.e_ReceiveButton = EngineHost.CreatePlaceholder("e_ReceiveButton", row.transform);
+			row.e_ReceiveButtonText = EngineHost.CreatePlaceholder("e_ReceiveButtonText", row.e_ReceiveButton.transform).AddComponent<Text>();
+			EngineHost.AddPersistentListener(row.e_ReceiveButton.AddComponent<Button>().onClick, row.OnClickButton);
+			row.e_BadgeBox = EngineHost.CreatePlaceholder("e_BadgeBox", row.transform);
+			row.e_CheckMark = EngineHost.CreatePlaceholder("e_CheckMark", row.transform);
+			row.e_AlreadyMark = EngineHost.CreatePlaceholder("e_AlreadyMark", row.transform);
+			row.e_ReceivedText = EngineHost.CreatePlaceholder("e_ReceivedText", row.e_AlreadyMark.transform).AddComponent<Text>();
+			row.e_AlreadyTime = EngineHost.CreatePlaceholder("e_AlreadyTime", row.e_AlreadyMark.transform).AddComponent<Text>();
+			row.e_ItemBase = EngineHost.CreatePlaceholder("e_ItemBase", row.transform);
+			row.e_ItemImage = EngineHost.CreatePlaceholder("e_ItemImage", row.e_ItemBase.transform).AddComponent<RawImage>();
+			row.e_AwardName = EngineHost.CreatePlaceholder("e_AwardName", row.e_ItemBase.transform).AddComponent<Text>();
+			foreach (GameObject part in new[] { row.e_ProgressGauge, row.e_ReceiveButton, row.e_BadgeBox, row.e_CheckMark, row.e_AlreadyMark, row.e_ItemBase })
+			{
+				part.SetActive(false);
+			}
 		}
 	}
 

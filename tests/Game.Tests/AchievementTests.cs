@@ -25,7 +25,8 @@ public class AchievementTests
 			.Where(p => p.gameObject.activeInHierarchy).OrderByDescending(p => p.transform.localPosition.y).ToArray();
 	}
 
-	// Award: the fulfilled achievement's award is received and reported; it moves to the received ones.
+	// Award: the fulfilled achievement's claim button receives its award, which is reported; it moves
+	// to the received ones.
 	[Fact]
 	public void ReceivingAnAwardGivesItsItems()
 	{
@@ -33,7 +34,7 @@ public class AchievementTests
 		{
 			host.LogIn();
 			AchievementDialog achievements = Open(host);
-			Panels(achievements).First(p => p.e_AchievementId == 1).OnClickButton();
+			Panels(achievements).First(p => p.e_AchievementId == 1).e_ReceiveButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 			BaseDialog award = host.Dialog<BaseDialog>();
 			Assert.Contains(ItemDataManager.Get(COACH).name + " x1", award.eMessageText.text);
 			award.OnButtonClickOk();
@@ -64,7 +65,8 @@ public class AchievementTests
 
 	// Progress: the unclaimed list shows fulfilled ones first, then the others by progress (14 of 20
 	// before 3 of 10), then received ones that no higher one of their category outranks; a row shows
-	// its achievement's name and its progress.
+	// its achievement's name, its progress and its item award; a fulfilled row its claim button, a
+	// received one its received mark.
 	[Fact]
 	public void UnclaimedListOrdersByFulfilmentThenProgress()
 	{
@@ -74,9 +76,17 @@ public class AchievementTests
 			AchievementDialog achievements = Open(host);
 			Assert.Equal(new[] { 1, 4, 3, 2 }, Panels(achievements).Select(p => p.e_AchievementId).ToArray());
 			AchievementPanelInfo row = Panels(achievements)[1];
-			Assert.Equal(new[] { AchievementsDataManager.Get(4).name, "14/20" },
+			Assert.Equal(new[] { AchievementsDataManager.Get(4).name, "14/20", ItemDataManager.Get(801).name + " x2" },
 				row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
 			Assert.Equal(0.7f, row.e_ProgressBar.fillAmount, 3);
+			AchievementPanelInfo fulfilled = Panels(achievements)[0];
+			Assert.Equal(new[] { AchievementsDataManager.Get(1).name, "Claim", ItemDataManager.Get(COACH).name + " x1" },
+				fulfilled.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
+			AchievementPanelInfo received = Panels(achievements)[3];
+			Assert.True(received.e_AlreadyMark.activeInHierarchy);
+			Assert.False(received.e_ReceiveButton.activeSelf);
+			Assert.Equal("Received", received.e_ReceivedText.text);
+			Assert.Equal("on " + LocalTimeZone.ConvertToLocalTime(new DateTime(2024, 1, 3)).ToString("dd/MM/yyyy hh:mm:ss tt"), received.e_AlreadyTime.text);
 		}
 	}
 }
