@@ -84,7 +84,8 @@ public class FriendTests
 	}
 
 	// Requests received: one accepted (the user joins the friends), one declined (it leaves the
-	// list); a friend released from the profile of the friend's row leaves the friends.
+	// list); a friend released from the profile of the friend's row (his club's level shown) leaves
+	// the friends.
 	[Fact]
 	public void RequestsAreAcceptedAndDeclinedAndAFriendReleased()
 	{
@@ -103,6 +104,7 @@ public class FriendTests
 
 			TitleSteps.Send("e_FriendPanelPrefab(Clone)", "OnClickProfile");
 			Assert.True(host.RunUntil(() => GameObject.Find("ClubInformation(Clone)") != null));
+			Assert.Equal("Lv 30 (exp 0/3000)", ClubInformation.Instance.e_BasicInfoPanel.e_TextLevelValue.text);
 			Answer(host, "ClubInformation(Clone) OnButtonClickFriendRelease", "MSG_FRIENDSHIP_D_FRIENDSHIPREMOVE", "MSG_FRIENDSHIP_D_FRIENDSHIPREMOVECOMPLETION", "Rival FC");
 			Assert.True(host.RunUntil(() => canvas.e_Content.childCount == 1));
 			Assert.Equal(new[] { "North FC" }, Rows(canvas));
