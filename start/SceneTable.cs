@@ -278,13 +278,23 @@ public static class SceneTable
 		others.eNotificationToggle.onValueChanged.AddListener(others.OnValueChangedNotification);
 	}
 
+	// A list's item button: its script and the script's parts, the texts of its sale's time
+	// limit, its stock left and its exchange period each inside the object that shows it.
+	static void ItemButton(ButtonItem button)
+	{
+		EngineHost.WireParts(button);
+		button.e_TextLimit.transform.SetParent(button.e_BaseLimitSet.transform, false);
+		button.e_TextRemaining.transform.SetParent(button.e_BaseRemaining.transform, false);
+		button.e_TextPeriod.transform.SetParent(button.e_BasePeriod.transform, false);
+	}
+
 	// The item scene: the parts of its item list's campaign telop, and the list's button prefab with its
 	// script and the script's parts.
 	static void ItemSceneFile(MonoBehaviour root)
 	{
 		ItemBaseScene list = ((ItemScene)root).eItemBaseScene;
 		EngineHost.WireParts(list.eCampaignTelopScroll);
-		EngineHost.WireParts(list.eItemPrefab.AddComponent<ButtonItem>());
+		ItemButton(list.eItemPrefab.AddComponent<ButtonItem>());
 	}
 
 	// The shop scene: the parts of its shop's campaign telop, its list's button prefab with its script
@@ -293,7 +303,7 @@ public static class SceneTable
 	{
 		ItemShopDialog shop = ((ItemShopScene)root).eItemShopDialog;
 		EngineHost.WireParts(shop.eCampaignTelopScroll);
-		EngineHost.WireParts(shop.eItemPrefab.AddComponent<ButtonItem>());
+		ItemButton(shop.eItemPrefab.AddComponent<ButtonItem>());
 		for (int i = 0; i < shop.eToggle.Length; i++)
 		{
 			UnityEngine.Object.DestroyImmediate(shop.eLabelToggle[i].gameObject);
@@ -308,7 +318,7 @@ public static class SceneTable
 	{
 		MedalTradeDialog trade = ((MedalTradeScene)root).eMedalTradeDialog;
 		EngineHost.WireParts(trade.eCampaignTelopScroll);
-		EngineHost.WireParts(trade.eItemPrefab.AddComponent<ButtonItem>());
+		ItemButton(trade.eItemPrefab.AddComponent<ButtonItem>());
 	}
 
 	// The ticket exchange scene: the parts of its exchange list's campaign telop, and the prefabs of the
@@ -317,7 +327,7 @@ public static class SceneTable
 	{
 		ExchangeTicketsDialog list = ((ExchangeTicketsScene)root).eExchangeTicketsDialog;
 		EngineHost.WireParts(list.eCampaignTelopScroll);
-		EngineHost.WireParts(list.eItemPrefab.AddComponent<ExchangeButtonItem>());
+		ItemButton(list.eItemPrefab.AddComponent<ExchangeButtonItem>());
 		EngineHost.WireParts(list.e_TicketItemPrefab.AddComponent<PossessionExchangeTicketsItem>());
 	}
 

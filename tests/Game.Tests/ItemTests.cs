@@ -55,8 +55,9 @@ public class ItemTests
 		}
 	}
 
-	// Sell: on the item list's sell tab the held drinks are offered; the quantity stops at what is
-	// held, and the sale adds their sell price to the club's money, which the header shows.
+	// Sell: on the item list's sell tab the held drinks are offered (a row shows no sale time limit); the
+	// quantity stops at what is held, and the sale adds their sell price to the club's money, which the
+	// header shows.
 	[Fact]
 	public void SellingItemsPaysTheirSellPrice()
 	{
@@ -66,8 +67,10 @@ public class ItemTests
 			ItemBaseScene list = OpenItemList(host);
 			list.eToggle[1].isOn = true;
 			list.OnButtonClickToggleSell();
-			Button(host, TRAINING_DRINK).OnButtonClick();
+			ButtonItem row = Button(host, TRAINING_DRINK);
+			row.OnButtonClick();
 			ItemDialog sell = host.Dialog<ItemDialog>();
+			Assert.False(row.e_TextLimit.gameObject.activeInHierarchy);
 			sell.OnButtonClickRight();
 			sell.OnButtonClickRight();
 			Assert.Equal(2, sell.GetInputValue());
