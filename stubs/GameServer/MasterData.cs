@@ -245,8 +245,9 @@ namespace LocalServer
 					// Written under a name of its own, then renamed over the old file: another process
 					// of the same build that reads it meanwhile sees a whole file.
 					string path = Path.Combine(folder, file.Key);
-					File.WriteAllBytes(path + "." + Environment.ProcessId, file.Value);
-					File.Move(path + "." + Environment.ProcessId, path, true);
+					string own = path + "." + Environment.ProcessId;
+					File.WriteAllBytes(own, file.Value);
+					File.Move(own, path, true);
 				}
 			}
 		}
