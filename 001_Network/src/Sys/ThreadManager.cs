@@ -9,18 +9,16 @@ namespace Sys
 	public static class ThreadManager
 	{
 		/// <summary>
-		/// Starts action on a background thread and returns once the thread is under way (its caller
-		/// polls the flags that the action sets first). An exception that ends the action is logged, as
-		/// the engine does for its threads, instead of ending the program.
+		/// Runs action on a background thread and returns once it has ended, so the flags that its caller
+		/// polls afterwards already tell its outcome. An exception that ends the action is logged, as the
+		/// engine does for its threads, instead of ending the program.
 		/// </summary>
 		public static void Run(Action action)
 		{
-			ManualResetEventSlim started = new ManualResetEventSlim();
 			Thread thread = new Thread(() =>
 			{
 				try
 				{
-					started.Set();
 					action();
 				}
 				catch (Exception e)
@@ -30,7 +28,7 @@ namespace Sys
 			});
 			thread.IsBackground = true;
 			thread.Start();
-			started.Wait();
+			thread.Join();
 		}
 	}
 }
