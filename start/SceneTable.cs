@@ -163,10 +163,23 @@ public static class SceneTable
 	}
 
 	// The login bonus scene: its bonus window's parts (the bonus panels and the assistant's window) with
-	// what they hold.
+	// what they hold; the daily panel's day template (inactive, as a template is) with its day text, item
+	// layout and item template; the special's next and last day panels with their parts; each panel's
+	// bonus item template (inactive) with its icon, name, count and marks.
 	static void LoginBonusSceneFile(MonoBehaviour root)
 	{
-		WireParts(((LoginBonusScene)root).eLoginBonusWindow, root);
+		Login.LoginBonusWindow window = ((LoginBonusScene)root).eLoginBonusWindow;
+		WireParts(window, root);
+		EngineHost.WireParts(window.eNormalBonus.eDailyBonus);
+		EngineHost.WireParts(window.eSpecialNextBonus.eSpecialNextItem);
+		EngineHost.WireParts(window.eSpecialNextBonus.eSpecialLastItem);
+		foreach (Login.BonusItem item in new[] { window.eNormalBonus.eDailyBonus.eBonusItem, window.eSpecialBonus.eBonusItem,
+			window.eSpecialNextBonus.eSpecialNextItem.eBonusItem, window.eComebackBonus.eBonusItem, window.eContinuesBonus.eBonusItem })
+		{
+			EngineHost.WireParts(item);
+			item.gameObject.SetActive(false);
+		}
+		window.eNormalBonus.eDailyBonus.gameObject.SetActive(false);
 	}
 
 	// A part of a scene (a script on one of its objects) whose own parts are scripts: each of those is

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -22,8 +23,9 @@ public class LoginBonusTests
 		};
 	}
 
-	// The first login of the day brings the bonus: the login bonus scene shows it, and a tap on
-	// the assistant's window goes on to TOP, whose header shows the coins it gave.
+	// The first login of the day brings the bonus: the login bonus scene shows it (the day's panel
+	// its day, and its items' rows their names and counts), and a tap on the assistant's window goes
+	// on to TOP, whose header shows the coins it gave.
 	[Fact]
 	public void TheDaysFirstLoginShowsTheBonusThenTop()
 	{
@@ -34,6 +36,10 @@ public class LoginBonusTests
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LOGIN_BONUS));
 			Assert.Null(host.Server.State["login_bonuses"]);
 			Assert.Equal("Here is today's login bonus.", TitleSteps.TextOf("eSecretaryWindow/eSecretaryText"));
+			Assert.Equal("1", TitleSteps.TextOf("eDailyBonus(Clone)/eDayText"));
+			string row = "eDailyBonus(Clone)/eLayout/eBonusItem(Clone)/";
+			Assert.Equal(new[] { "Coach", "2", "Coin", "5" }, new[] { row + "eName@1", row + "eNum@1", row + "eName@2", row + "eNum@2" }
+				.Select(target => Program.Find(target).GetComponent<UnityEngine.UI.Text>().text));
 			// The assistant's pages (the bonus, then its items): a tap on the window for each.
 			int frame = 0;
 			Assert.True(host.RunUntil(() =>
