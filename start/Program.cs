@@ -69,7 +69,7 @@ public static class Program
 	/// <summary>
 	/// What a new process of the app starts without: the engine's objects, and the game's own static
 	/// state that outlives them here (the sound loaded and its switches, the user, tables read locally, a button lock,
-	/// an open chat, the store's purchase manager, a store a test opened, the cup and match chosen).
+	/// an open chat, the store's purchase manager, a store a test opened, the cup and match chosen, the login bonuses not yet shown).
 	/// </summary>
 	public static void NewProcess()
 	{
@@ -86,6 +86,7 @@ public static class Program
 		SetStatic(typeof(Prime31.GoogleIAB), "s_products", null);
 		GameStateManager.mCurrentCupData = new CupData();
 		SetStatic(typeof(MatchSceneData), "m_Instance", null);
+		LoginBonusScene.mLoginBonusAll = null;
 	}
 
 	static void SetStatic(Type type, string field, object value)
