@@ -6,11 +6,11 @@ public enum ItemCategoryId : int
 {
 	NONE = 0,
 	AVATAR = 1,			//ユニフォーム
-	EMBLEM = 2,			//エンブレム
+	EMBLEM = 6,			//エンブレム
 	ASSISTANT = 3,		//アシスタント
 	COACH = 4,			//コーチ
 	ITEM = 5,			//アイテム
-	FOR_MATCH = 6,		//試合用
+	FOR_MATCH = 2,		//試合用
 	FOR_TRAINING = 7,	//トレーニング用
 	EXP_UP_TICKET = 8,	//経験値アップチケット
 	STATUS_RESET = 9,	//能力リセット

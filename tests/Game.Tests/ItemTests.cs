@@ -39,6 +39,19 @@ public class ItemTests
 		}
 	}
 
+	// A match item (FOR_MATCH) asks the pre-match question to use it, not the training points' one.
+	[Fact]
+	public void UsingAMatchItemAsksThePreMatchQuestion()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.AddItem(MATCH_DRINK, 1, (long)ItemCategoryId.FOR_MATCH);
+			host.LogIn();
+			ItemManager.GetInstance().ItemUse(MATCH_DRINK, ok => { });
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK1"), ItemDataManager.Get(MATCH_DRINK).name, 1)).OnButtonClickNo();
+		}
+	}
+
 	// Mistake: an item the user does not hold. ItemManager offers the shop instead of sending a use.
 	[Fact]
 	public void UsingAnItemNotHeldOffersTheShop()
