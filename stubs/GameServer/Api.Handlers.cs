@@ -741,16 +741,25 @@ namespace LocalServer
 						return inDeck ? StatusCode.ITEM_CANNOT_SELL_ON_DECK : StatusCode.USER_FOOTBALLER_NOT_FOUND;
 					}
 					from.Remove(footballer);
-					Dictionary<string, string> level = m_master.Row("footballer_levels",
-						"rarity_id", Cell("pc_footballers", value, "rarity_id").ToString(CultureInfo.InvariantCulture),
-						"level", PlayerState.Long(footballer, "level").ToString(CultureInfo.InvariantCulture));
-					price += Cell("pc_footballers", value, "other_sell_price") + Number(level, "add_sell_price");
-					medal += Cell("pc_footballers", value, "other_sell_medal");
+					AddFootballerSale(value, PlayerState.Long(footballer, "level"), ref price, ref medal);
 				}
 			}
 			State.AddUser("game_point", price);
 			State.AddUser("medal", medal);
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// Adds what a footballer (a pc_footballers id) of that level sells for: his other_sell_price
+		/// with the footballer_levels add_sell_price of his rarity and level, and his other_sell_medal.
+		/// </summary>
+		private void AddFootballerSale(long pcId, long level, ref long price, ref long medal)
+		{
+			Dictionary<string, string> row = m_master.Row("footballer_levels",
+				"rarity_id", Cell("pc_footballers", pcId, "rarity_id").ToString(CultureInfo.InvariantCulture),
+				"level", level.ToString(CultureInfo.InvariantCulture));
+			price += Cell("pc_footballers", pcId, "other_sell_price") + Number(row, "add_sell_price");
+			medal += Cell("pc_footballers", pcId, "other_sell_medal");
 		}
 
 		private StatusCode SendGift(IDictionary request, Dictionary<string, object> reply)
@@ -816,7 +825,11 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>Sells a present box entry for its sell price; the reply reports the game points.</summary>
+		/// <summary>
+		/// Sells a present box entry: an item for its sell price times the count, a footballer (the
+		/// entry's cnt is his level) as the footballers' sale does, points and medals. The reply
+		/// reports the game points; the medals come back in its "user" block.
+		/// </summary>
 		private StatusCode SellUserBoxItem(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> boxes = State.List("user_boxes");
@@ -827,10 +840,18 @@ namespace LocalServer
 			}
 			boxes.Remove(box);
 			long value = PlayerState.Long(box, "target_value");
-			long price = PlayerState.Long(box, "target_type") == m_master.Constant("TARGET_TYPE_ITEM")
-				? Cell("items", value, "sell_price") * PlayerState.Long(box, "cnt")
-				: Cell("pc_footballers", value, "other_sell_price");
+			long price = 0;
+			long medal = 0;
+			if (PlayerState.Long(box, "target_type") == m_master.Constant("TARGET_TYPE_ITEM"))
+			{
+				price = Cell("items", value, "sell_price") * PlayerState.Long(box, "cnt");
+			}
+			else
+			{
+				AddFootballerSale(value, PlayerState.Long(box, "cnt"), ref price, ref medal);
+			}
 			State.AddUser("game_point", price);
+			State.AddUser("medal", medal);
 			reply["game_point"] = State.User["game_point"];
 			return StatusCode.SUCCESS;
 		}

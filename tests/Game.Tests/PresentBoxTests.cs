@@ -67,6 +67,22 @@ public class PresentBoxTests
 		}
 	}
 
+	// Sell: the footballer of gift 2 (Player Hunter, level 1) for his sale price and his medals
+	// (pc_footballers other_sell_medal 2), as a footballer's sale gives; the user's medals go up.
+	[Fact]
+	public void SellingAFootballerGiftGivesHisMedals()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			Open(host, 2).OnButtonClickSell();
+			host.Press(host.Dialog<BaseDialog>(), BaseDialog.Result.Yes);
+			host.WaitDialog(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09")).OnButtonClickOk();
+			Assert.Equal(12, GameStateManager.mUserData.mValue.medal);
+			Assert.Equal(10210, GameStateManager.mUserData.mValue.game_point);
+		}
+	}
+
 	// Mistake: coins that would pass the coin limit (MAX_MONEY). The box says so and keeps the gift.
 	[Fact]
 	public void ReceivingCoinsOverTheLimitIsRefused()
