@@ -63,6 +63,19 @@ public class AchievementTests
 		}
 	}
 
+	// Texts: the list's title and its two tabs show their texts, not their keys.
+	[Fact]
+	public void TitleAndTabsShowTheirTexts()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			AchievementDialog achievements = Open(host);
+			Assert.Equal(new[] { "Achievements", "In progress", "Completed" },
+				new[] { achievements.e_TitleText.text, achievements.e_LabelToggle[0].view.text, achievements.e_LabelToggle[1].view.text });
+		}
+	}
+
 	// Progress: the unclaimed list shows fulfilled ones first, then the others by progress (14 of 20
 	// before 3 of 10), then received ones that no higher one of their category outranks; a row shows
 	// its achievement's name, its progress and its item award; a fulfilled row its claim button, a
