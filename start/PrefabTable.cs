@@ -230,12 +230,20 @@ public static class PrefabTable
 		footer[(int)MenuCommon.FOOTER_MENUS.SCOUT].panel[(int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP].e_Badge[SHOP_SALE_BADGE].e_UseTextID = true;
 	}
 
-	// Club information: its buttons' taps (emblem, friend release, present, close) go to the window; its
-	// emblem window waits hidden with the template of its panels (an inactive object with the panel's
-	// script and its parts, a tap on it selects it), its OK and reset buttons tapped go to the window.
+	// Club information: each action button's label sits inside it; its buttons' taps (emblem, friend
+	// release, present, close) go to the window; its emblem window waits hidden with the template of its
+	// panels (an inactive object with the panel's script and its parts, a tap on it selects it), its OK
+	// and reset buttons tapped go to the window.
 	static void ClubInformationPrefab(GameObject prefab)
 	{
 		ClubInformation info = prefab.AddComponent<ClubInformation>();
+		ClubBasicInfoPanel basic = info.e_BasicInfoPanel;
+		foreach ((Text label, Button button) in new[] { (basic.e_TextEnrollingBtn, basic.e_BtnEnrolling), (basic.e_TextFormationBtn, basic.e_BtnFormation),
+			(basic.e_TextFriendApplyBtn, basic.e_BtnFriendApply), (basic.e_TextFriendReleaseBtn, basic.e_BtnFriendRelease), (basic.e_TextChatBtn, basic.e_BtnChat),
+			(basic.e_TextPresentBtn, basic.e_BtnPresent), (basic.e_TextTradeBtn, basic.e_BtnTrade) })
+		{
+			label.transform.SetParent(button.transform, false);
+		}
 		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnEmblem.onClick, info.OnButtonClickEmblem);
 		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnFriendRelease.onClick, info.OnButtonClickFriendRelease);
 		EngineHost.AddPersistentListener(info.e_BasicInfoPanel.e_BtnPresent.onClick, info.OnButtonClickPresent);
@@ -302,7 +310,7 @@ public static class PrefabTable
 	}
 
 	// A disciple's row of the teacher's disciple list (the list names it): a club's row with its parts as
-	// the teacher search's row, its button to become a disciple hidden.
+	// the teacher search's row, its button to become a disciple and the teacher's disciple count hidden.
 	internal const string DISCIPLE_ROW = "Scene/Invite/InvitePanel";
 
 	static void DiscipleRowPrefab(GameObject prefab)
@@ -310,6 +318,8 @@ public static class PrefabTable
 		InvitePanel row = prefab.AddComponent<InvitePanel>();
 		SceneTable.InviteRow(row);
 		row.e_DiscipleButton.SetActive(false);
+		row.e_DiscipleText.gameObject.SetActive(false);
+		row.e_DiscipleNumText.gameObject.SetActive(false);
 	}
 
 	// The sort screen: its window's scroll of sort types (one column) and the template of a type's

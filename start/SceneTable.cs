@@ -218,15 +218,17 @@ public static class SceneTable
 
 	// The trade scene: its partner list (FriendRows); the templates of the trade's condition rows hold
 	// their script and its parts; the player select window's template (inactive) holds its script, and
-	// its row template (inactive) a footballer's row with its parts; the parts of the trade screen's
-	// campaign telop.
+	// its row template (inactive) a footballer's row with its parts, its yes button's label inside it; the
+	// parts of the trade screen's campaign telop.
 	static void TradeSceneFile(MonoBehaviour root)
 	{
 		FriendRows(((TradeScene)root).e_CanvasFriend);
 		CanvasTrade trade = ((TradeScene)root).e_CanvasTrade;
 		CanvasTradePlayerSelect select = trade.e_PrefabPlayerSelect.AddComponent<CanvasTradePlayerSelect>();
 		EngineHost.WireParts(select);
-		EngineHost.WireParts(select.e_PanelPrefab.AddComponent<TradePlayerPanel>());
+		TradePlayerPanel row = select.e_PanelPrefab.AddComponent<TradePlayerPanel>();
+		EngineHost.WireParts(row);
+		row.eTextYesBtn.transform.SetParent(row.eButtonYes.transform, false);
 		select.e_PanelPrefab.SetActive(false);
 		trade.e_PrefabPlayerSelect.SetActive(false);
 		EngineHost.WireParts(trade.e_CampaignTelop);

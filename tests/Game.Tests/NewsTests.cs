@@ -171,6 +171,23 @@ public class NewsTests
 		}
 	}
 
+	// Club information of the player's own club: its friend release and gift buttons are hidden, and
+	// their labels with them.
+	[Fact]
+	public void OwnClubInformationShowsNoRemoveFriendOrGift()
+	{
+		using (GameHost host = new GameHost())
+		{
+			HomeTests.ToTop(host);
+			host.Enter(SceneChanger.SceneName.FRIEND);
+			MenuCommon.Instance.OnButtonClickEmblem();
+			Assert.True(host.RunUntil(() => ClubInformation.IsInstance && ClubInformation.Instance.gameObject.activeSelf));
+			ClubBasicInfoPanel panel = ClubInformation.Instance.e_BasicInfoPanel;
+			Assert.False(panel.e_TextFriendReleaseBtn.gameObject.activeInHierarchy);
+			Assert.False(panel.e_TextPresentBtn.gameObject.activeInHierarchy);
+		}
+	}
+
 	// Help: the help of the others menu opens with its categories built from the help table.
 	[Fact]
 	public void HelpOpensWithTheCategoriesOfTheHelpTable()
