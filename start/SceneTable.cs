@@ -526,7 +526,8 @@ public static class SceneTable
 
 	// The player list scene: its list's scroll (a grid of two columns), the player panel template
 	// with its parts (the scroll shows its copies; a copy's link to an original panel is not the
-	// template's) and the text of a filter that finds no one inside the object the list shows then.
+	// template's; the reason a footballer can't be used inside the overlay that shows it) and the text
+	// of a filter that finds no one inside the object the list shows then.
 	static void PlayerListSceneFile(MonoBehaviour root)
 	{
 		PlayerList.TextObject notFound = ((PlayerListScene)root).ePlayerList.e_TextSearchNotFind;
@@ -534,12 +535,14 @@ public static class SceneTable
 		PlayerListPanelManager panels = ((PlayerListScene)root).ePlayerList.ePanelManager;
 		EngineHost.WireParts(panels);
 		EngineHost.WireParts(panels.eScroll);
+		ScrollView(panels.eScroll);
 		panels.eScroll.eContentPanel.AddComponent<GridLayoutGroup>().constraintCount = PLAYER_LIST_COLUMNS;
 		PlayerListPanel panel = panels.ePlayerPanel.AddComponent<PlayerListPanel>();
 		EngineHost.WireParts(panel);
 		UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
 		EngineHost.WireParts(panel.eInfo);
 		EngineHost.WireParts(panel.eInfo.eBadge);
+		panel.eInfo.eNgText.transform.SetParent(panel.eInfo.eFrontParts.transform, false);
 	}
 
 	const int PLAYER_LIST_COLUMNS = 2;
@@ -658,6 +661,7 @@ public static class SceneTable
 		panels.eSellManager = list.eSellManager;
 		EngineHost.WireParts(panels);
 		EngineHost.WireParts(panels.eScroll);
+		ScrollView(panels.eScroll);
 		SellPanel(panels.ePlayerPanel, assets);
 		UnityEngine.Object.DestroyImmediate(scene.eDragObj.gameObject);
 		scene.eDragObj = SellDrag(root, list.eSellManager);
@@ -679,6 +683,7 @@ public static class SceneTable
 		panels.eSellManager = stockyard.eSellManager;
 		EngineHost.WireParts(panels);
 		EngineHost.WireParts(panels.eScroll);
+		ScrollView(panels.eScroll);
 		SellPanel(panels.eSellPlayerPanel, assets);
 		panels.ePlayerPanel.transform.SetParent(assets, false);
 		StockPanelParts(panels.ePlayerPanel.AddComponent<StockPanel>());
@@ -697,6 +702,15 @@ public static class SceneTable
 		stockDrag.eReservePanel = reserve;
 		scene.eDragObj = stockDrag;
 		scene.eDragSellObj = SellDrag(root, stockyard.eSellManager);
+	}
+
+	// A footballer list's scroll holds the engine's scroll view, which moves the list's content up and
+	// down on a drag (the scroll refills its panels from where the content is).
+	static void ScrollView(ScrollPlayerGridViewControl scroll)
+	{
+		ScrollRect view = scroll.gameObject.AddComponent<ScrollRect>();
+		view.content = (RectTransform)scroll.eContentPanel.transform;
+		view.horizontal = false;
 	}
 
 	static void StockPanelParts(StockPanel panel)

@@ -53,21 +53,41 @@ namespace UnityEngine
 
 		// One finger's swipe across the screen (no projection: screen space is world space): down on the
 		// object for a frame, moved by delta in a straight line over the frames given, then up; the frames
-		// run meanwhile.
+		// run meanwhile. The EventSystem's pointer events go with it: enter and down on the object, begin
+		// (with the first move) and drag each move to the object's drag handler, then up, end and exit
+		// (the finger stays over the object as far as this stand-in knows: no drop).
 		public static void Swipe(GameObject target, Vector2 delta, int frames)
 		{
 			Vector3 start = target.transform.position;
 			Input.s_position = start;
 			Input.s_held = true;
 			Input.s_downFrame = Time.frameCount;
+			PointerEventData ped = new PointerEventData { position = start };
+			Hover(ped, target);
+			GameObject press = ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(ped));
+			GameObject drag = ExecuteHierarchy<IDragHandler>(target, null);
 			RunFrame();
 			for (int i = 1; i <= frames; i++)
 			{
 				Input.s_position = start + (Vector3)(delta * i / frames);
+				MoveTo(ped, Input.s_position);
+				if (i == 1)
+				{
+					Execute<IBeginDragHandler>(drag, h => h.OnBeginDrag(ped));
+					if (press != drag)
+					{
+						Execute<IPointerUpHandler>(press, h => h.OnPointerUp(ped));
+						press = null;
+					}
+				}
+				Execute<IDragHandler>(drag, h => h.OnDrag(ped));
 				RunFrame();
 			}
 			Input.s_held = false;
 			Input.s_upFrame = Time.frameCount;
+			Execute<IPointerUpHandler>(press, h => h.OnPointerUp(ped));
+			Execute<IEndDragHandler>(drag, h => h.OnEndDrag(ped));
+			Hover(ped, null);
 			RunFrame();
 		}
 

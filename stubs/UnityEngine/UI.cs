@@ -183,8 +183,8 @@ namespace UnityEngine.UI
 		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
 	}
 
-	// No dragging happens here; the normalized positions are kept, and setting one moves the content
-	// over the part of it that does not fit in this rectangle.
+	// A drag moves the content with the finger; setting a normalized position moves the content over
+	// the part of it that does not fit in this rectangle, and the vertical one reads where it is.
 	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 	{
 		float m_vertical = 1f;
@@ -211,16 +211,17 @@ namespace UnityEngine.UI
 		public Vector2 velocity { get; set; }
 		public Scrollbar verticalScrollbar { get; set; }
 
+		// 1 with the content's top shown, 0 with its bottom (as far as the content has moved).
 		public float verticalNormalizedPosition
 		{
-			get { return m_vertical; }
+			get { float hidden = HiddenHeight; return hidden > 0f ? 1f - content.anchoredPosition.y / hidden : m_vertical; }
 			set
 			{
 				m_vertical = Mathf.Clamp01(value);
 				if (verticalScrollbar != null) { verticalScrollbar.value = m_vertical; }
 				if (content != null)
 				{
-					float hidden = content.rect.height - ((RectTransform)transform).rect.height;
+					float hidden = HiddenHeight;
 					if (hidden > 0f)
 					{
 						Vector2 p = content.anchoredPosition;
@@ -250,14 +251,20 @@ namespace UnityEngine.UI
 
 		public virtual void OnBeginDrag(PointerEventData eventData) { velocity = Vector2.zero; }
 
+		// The content follows the finger along the scroll's axes, no further than its ends (no elastic).
 		public virtual void OnDrag(PointerEventData eventData)
 		{
 			if (content != null)
 			{
-				Vector2 d = eventData.delta;
-				content.anchoredPosition += new Vector2(horizontal ? d.x : 0f, vertical ? d.y : 0f);
+				Vector2 p = content.anchoredPosition;
+				if (horizontal) { p.x = Mathf.Clamp(p.x + eventData.delta.x, -Mathf.Max(0f, content.rect.width - ((RectTransform)transform).rect.width), 0f); }
+				if (vertical) { p.y = Mathf.Clamp(p.y + eventData.delta.y, 0f, Mathf.Max(0f, HiddenHeight)); }
+				content.anchoredPosition = p;
 			}
 		}
+
+		// How much of the content's height the scroll's own rect does not show.
+		float HiddenHeight { get { return content != null ? content.rect.height - ((RectTransform)transform).rect.height : 0f; } }
 
 		public virtual void OnEndDrag(PointerEventData eventData) { }
 	}

@@ -125,6 +125,36 @@ public class PlayerListTests
 		}
 	}
 
+	// A club of 22 footballers: the list makes its 20 panels; a finger's swipe up the list moves it,
+	// and its last panels show the 21st and 22nd footballers.
+	[Fact]
+	public void ASwipeUpTheListShowsTheFootballersPastItsPanels()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state =>
+			{
+				GameHost.SeenEveryGuide(state);
+				for (long id = 19; id <= 22; id++)
+				{
+					Dictionary<string, object> copy = new Dictionary<string, object>((IDictionary<string, object>)Served.Find(state.List("user_footballers"), "id", FOOTBALLER));
+					copy["id"] = id;
+					state.List("user_footballers").Add(copy);
+				}
+			});
+			host.Enter(SceneChanger.SceneName.PLAYER_LIST);
+			PlayerList list = SceneChanger.Instance.GetScene(SceneChanger.SceneName.PLAYER_LIST).GetComponent<PlayerListScene>().ePlayerList;
+			ScrollPlayerGridViewControl scroll = list.ePanelManager.eScroll;
+			Assert.True(host.RunUntil(() => scroll.mLength == 22 && Names(list).Length == 20 && !Names(list).Contains("")), "the list did not show the club");
+			Player[] last = { scroll.GetPlayer(20), scroll.GetPlayer(21) };
+			Assert.Empty(Panels(list).Select(panel => panel.mPlayer).Intersect(last));
+
+			EngineHost.Swipe(Panels(list)[0].gameObject, new Vector2(0f, 300f), 3);
+			host.Frames(1);
+			Assert.Equal(last, Panels(list).Skip(18).Select(panel => panel.mPlayer));
+		}
+	}
+
 	// Bonus points: from the player list, the footballer's profile opens the bonus point window;
 	// two points raised on finishing and one on speed and confirmed are sent with
 	// MessageAssignBonusPoints; the server and the client's footballer both hold the new abilities
