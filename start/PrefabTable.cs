@@ -30,6 +30,9 @@ public static class PrefabTable
 		new Entry(ACHIEVEMENT_LIST, AchievementListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSelectWindow", SelectWindowPrefab),
 		new Entry(DIALOG_FOLDER + "DialogTrainingResultWindow", TrainingResultWindowPrefab),
+		new Entry(DIALOG_FOLDER + "DialogItem", ItemDialogPrefab),
+		new Entry(DIALOG_FOLDER + "DialogShopList", ShopListPrefab),
+		new Entry(DIALOG_FOLDER + "DialogItemTradeList", ItemTradeListPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
@@ -119,6 +122,28 @@ public static class PrefabTable
 		{
 			EngineHost.CreatePlaceholder(text, row.transform).AddComponent<Text>();
 		}
+	}
+
+	// The item dialog: its time limit's text inside the time base that shows it (hidden: the dialog shows
+	// it for a sale with a time limit), and its item button as a list's (SceneTable.ItemButton).
+	static void ItemDialogPrefab(GameObject prefab)
+	{
+		ItemDialog dialog = prefab.AddComponent<ItemDialog>();
+		dialog.e_RemainTime.transform.SetParent(dialog.e_TimeBase.transform, false);
+		dialog.e_TimeBase.SetActive(false);
+		SceneTable.ItemButton(dialog.eButtonItem);
+	}
+
+	// The shop list dialog: the template of its rows, an item button as a list's.
+	static void ShopListPrefab(GameObject prefab)
+	{
+		SceneTable.ItemButton(prefab.AddComponent<ItemShopDialog>().eItemPrefab.AddComponent<ButtonItem>());
+	}
+
+	// The trade's item picker: the template of its rows, an item button as a list's.
+	static void ItemTradeListPrefab(GameObject prefab)
+	{
+		SceneTable.ItemButton(prefab.AddComponent<TradeWindowDialog>().eItemPrefab.AddComponent<ButtonItem>());
 	}
 
 	// The formation panels' front window: its canvas and the member change window (found by the path

@@ -280,7 +280,7 @@ public static class SceneTable
 
 	// A list's item button: its script and the script's parts, the texts of its sale's time
 	// limit, its stock left and its exchange period each inside the object that shows it.
-	static void ItemButton(ButtonItem button)
+	internal static void ItemButton(ButtonItem button)
 	{
 		EngineHost.WireParts(button);
 		button.e_TextLimit.transform.SetParent(button.e_BaseLimitSet.transform, false);

@@ -13,6 +13,18 @@ public class ExchangeButtonItem : ButtonItem
 	private Action<ExchangeTicketsData>		m_clickCallBack;
 
 	/// <summary>
+	/// Start: ButtonItem.Start hides the row's parts; the exchange's name set before it shows again.
+	/// </summary>
+	protected new void Start()
+	{
+		base.Start();
+		if (eTextItemName != null)
+		{
+			eTextItemName.gameObject.SetActive(m_ticketData != null); // 名前表示
+		}
+	}
+
+	/// <summary>
 	/// パラメータ設定　交換券交換
 	/// </summary>
 	public void SetParamTicketData(ExchangeTicketsData data)
@@ -21,7 +33,8 @@ public class ExchangeButtonItem : ButtonItem
 		m_exchangeCount = 0;
 		if (eTextItemName != null)
 		{
-			eTextItemName.text = GameCommonManager.GetItemName(m_ticketData.exchange_ticket_item_id);
+			eTextItemName.text = string.Format(TextDataManager.Change("MSG_MEDAL_T_PRIZE_ITEMNAME"), m_ticketData.name);
+			eTextItemName.gameObject.SetActive(true); // 名前表示
 		}
 		if (e_BaseRemaining != null)
 		{

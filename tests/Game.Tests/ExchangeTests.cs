@@ -74,6 +74,22 @@ public class ExchangeTests
 		}
 	}
 
+	// Exchange tickets: a row of the list shows its exchange's name (not the ticket's).
+	[Fact]
+	public void TicketExchangeRowShowsItsName()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			host.Enter(SceneChanger.SceneName.EXCHANGE_TICKETS);
+			ExchangeButtonItem found = null;
+			Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ExchangeButtonItem>(), b => b.mIsUse)) != null, 10));
+			EngineHost.RunFrames(3);
+			Assert.True(found.eTextItemName.gameObject.activeInHierarchy);
+			Assert.Equal("Skill Ball", found.eTextItemName.text);
+		}
+	}
+
 	// The exchange quantity typed into the exchange window: at most what the medals pay for, what
 	// fits in the item's stack (999, 3 coaches held), what is left of the exchange's limit (the
 	// list reads the stacks and the exchanges done), and at least 1; the total is the quantity
