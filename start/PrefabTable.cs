@@ -33,6 +33,7 @@ public static class PrefabTable
 		new Entry(DIALOG_FOLDER + "DialogItem", ItemDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogShopList", ShopListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItemTradeList", ItemTradeListPrefab),
+		new Entry(DIALOG_FOLDER + "DialogExchangeItem", ExchangeItemDialogPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
@@ -129,6 +130,15 @@ public static class PrefabTable
 	static void ItemDialogPrefab(GameObject prefab)
 	{
 		ItemDialog dialog = prefab.AddComponent<ItemDialog>();
+		dialog.e_RemainTime.transform.SetParent(dialog.e_TimeBase.transform, false);
+		dialog.e_TimeBase.SetActive(false);
+		SceneTable.ItemButton(dialog.eButtonItem);
+	}
+
+	// The medal exchange dialog: as the item dialog (it shows its time base for an exchange with a time limit).
+	static void ExchangeItemDialogPrefab(GameObject prefab)
+	{
+		ExchangeDialog dialog = prefab.AddComponent<ExchangeDialog>();
 		dialog.e_RemainTime.transform.SetParent(dialog.e_TimeBase.transform, false);
 		dialog.e_TimeBase.SetActive(false);
 		SceneTable.ItemButton(dialog.eButtonItem);
