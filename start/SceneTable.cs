@@ -294,10 +294,12 @@ public static class SceneTable
 	}
 
 	// A list's item button: its script and the script's parts, the texts of its sale's time
-	// limit, its stock left and its exchange period each inside the object that shows it.
+	// limit, its stock left and its exchange period each inside the object that shows it; its time
+	// limit's clock hidden until a dialog shows it.
 	internal static void ItemButton(ButtonItem button)
 	{
 		EngineHost.WireParts(button);
+		button.e_TimeIcon.SetActive(false);
 		button.e_TextLimit.transform.SetParent(button.e_BaseLimitSet.transform, false);
 		button.e_TextRemaining.transform.SetParent(button.e_BaseRemaining.transform, false);
 		button.e_TextPeriod.transform.SetParent(button.e_BasePeriod.transform, false);
