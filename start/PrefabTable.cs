@@ -30,6 +30,7 @@ public static class PrefabTable
 		new Entry(ACHIEVEMENT_LIST, AchievementListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSelectWindow", SelectWindowPrefab),
 		new Entry(DIALOG_FOLDER + "DialogTrainingResultWindow", TrainingResultWindowPrefab),
+		new Entry(DIALOG_FOLDER + "DialogBase", BaseDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItem", ItemDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogShopList", ShopListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItemTradeList", ItemTradeListPrefab),
@@ -123,6 +124,15 @@ public static class PrefabTable
 		{
 			EngineHost.CreatePlaceholder(text, row.transform).AddComponent<Text>();
 		}
+	}
+
+	// The base dialog: each button's label inside its button (a Yes/No dialog hides the OK button).
+	static void BaseDialogPrefab(GameObject prefab)
+	{
+		BaseDialog dialog = prefab.AddComponent<BaseDialog>();
+		dialog.eButtonOkText.transform.SetParent(dialog.eButtonOk.transform, false);
+		dialog.eButtonLeftText.transform.SetParent(dialog.eButtonLeft.transform, false);
+		dialog.eButtonRightText.transform.SetParent(dialog.eButtonRight.transform, false);
 	}
 
 	// The item dialog: its time limit's text inside the time base that shows it (hidden: the dialog shows
