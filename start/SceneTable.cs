@@ -563,6 +563,14 @@ public static class SceneTable
 		EngineHost.WireParts(panel.eInfo);
 		EngineHost.WireParts(panel.eInfo.eBadge);
 		panel.eInfo.eNgText.transform.SetParent(panel.eInfo.eFrontParts.transform, false);
+		InfoInFrame(panel, panel.eInfo);
+	}
+
+	// A footballer panel's parts inside its frame ("Panel"), which the panel hides while it holds no
+	// footballer (a list's panel past its last footballer).
+	static void InfoInFrame(Component panel, Component info)
+	{
+		info.transform.SetParent(panel.transform.Find("Panel"), false);
 	}
 
 	const int PLAYER_LIST_COLUMNS = 2;
@@ -738,6 +746,7 @@ public static class SceneTable
 		EngineHost.WireParts(panel);
 		UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
 		EngineHost.WireParts(panel.eInfo);
+		InfoInFrame(panel, panel.eInfo);
 	}
 
 	// A drop target of the drags (an icon panel, no copy of another) with the hand's events, which
@@ -792,6 +801,7 @@ public static class SceneTable
 		// A panel of the list is no copy of another.
 		UnityEngine.Object.DestroyImmediate(panel.mCopyBase.gameObject);
 		EngineHost.WireParts(panel.eInfo);
+		InfoInFrame(panel, panel.eInfo);
 	}
 
 	// The sell screens' drag proxy: its panel (the dragged footballer's) and the sell box it drops into.

@@ -125,8 +125,8 @@ public class PlayerListTests
 		}
 	}
 
-	// A club of 22 footballers: the list makes its 20 panels; a finger's swipe up the list moves it,
-	// and its last panels show the 21st and 22nd footballers.
+	// A club of 23 footballers: the list makes its 20 panels; a finger's swipe up the list moves it
+	// to its end, its last panels show the 21st to 23rd footballers and the one past them shows none.
 	[Fact]
 	public void ASwipeUpTheListShowsTheFootballersPastItsPanels()
 	{
@@ -135,7 +135,7 @@ public class PlayerListTests
 			host.LogIn(state =>
 			{
 				GameHost.SeenEveryGuide(state);
-				for (long id = 19; id <= 22; id++)
+				for (long id = 19; id <= 23; id++)
 				{
 					Dictionary<string, object> copy = new Dictionary<string, object>((IDictionary<string, object>)Served.Find(state.List("user_footballers"), "id", FOOTBALLER));
 					copy["id"] = id;
@@ -145,13 +145,14 @@ public class PlayerListTests
 			host.Enter(SceneChanger.SceneName.PLAYER_LIST);
 			PlayerList list = SceneChanger.Instance.GetScene(SceneChanger.SceneName.PLAYER_LIST).GetComponent<PlayerListScene>().ePlayerList;
 			ScrollPlayerGridViewControl scroll = list.ePanelManager.eScroll;
-			Assert.True(host.RunUntil(() => scroll.mLength == 22 && Names(list).Length == 20 && !Names(list).Contains("")), "the list did not show the club");
-			Player[] last = { scroll.GetPlayer(20), scroll.GetPlayer(21) };
+			Assert.True(host.RunUntil(() => scroll.mLength == 23 && Names(list).Length == 20 && !Names(list).Contains("")), "the list did not show the club");
+			Player[] last = { scroll.GetPlayer(20), scroll.GetPlayer(21), scroll.GetPlayer(22) };
 			Assert.Empty(Panels(list).Select(panel => panel.mPlayer).Intersect(last));
 
-			EngineHost.Swipe(Panels(list)[0].gameObject, new Vector2(0f, 300f), 3);
+			EngineHost.Swipe(Panels(list)[0].gameObject, new Vector2(0f, 600f), 3);
 			host.Frames(1);
-			Assert.Equal(last, Panels(list).Skip(18).Select(panel => panel.mPlayer));
+			Assert.Equal(last, Panels(list).Skip(16).Take(3).Select(panel => panel.mPlayer));
+			Assert.False(Panels(list)[19].eInfo.eNameText.gameObject.activeInHierarchy);
 		}
 	}
 
