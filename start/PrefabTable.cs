@@ -135,23 +135,27 @@ public static class PrefabTable
 		dialog.eButtonRightText.transform.SetParent(dialog.eButtonRight.transform, false);
 	}
 
-	// The item dialog: its time limit's text inside the time base that shows it (hidden: the dialog shows
-	// it for a sale with a time limit), and its item button as a list's (SceneTable.ItemButton).
+	// The item dialog: its time limit's parts (TimeLimitParts; it shows them for a sale with a time limit).
 	static void ItemDialogPrefab(GameObject prefab)
 	{
 		ItemDialog dialog = prefab.AddComponent<ItemDialog>();
-		dialog.e_RemainTime.transform.SetParent(dialog.e_TimeBase.transform, false);
-		dialog.e_TimeBase.SetActive(false);
-		SceneTable.ItemButton(dialog.eButtonItem);
+		TimeLimitParts(dialog.e_RemainTime, dialog.e_TimeBase, dialog.eButtonItem);
 	}
 
 	// The medal exchange dialog: as the item dialog (it shows its time base for an exchange with a time limit).
 	static void ExchangeItemDialogPrefab(GameObject prefab)
 	{
 		ExchangeDialog dialog = prefab.AddComponent<ExchangeDialog>();
-		dialog.e_RemainTime.transform.SetParent(dialog.e_TimeBase.transform, false);
-		dialog.e_TimeBase.SetActive(false);
-		SceneTable.ItemButton(dialog.eButtonItem);
+		TimeLimitParts(dialog.e_RemainTime, dialog.e_TimeBase, dialog.eButtonItem);
+	}
+
+	// An item dialog's remaining time inside the time base that shows it (hidden until the dialog shows a
+	// time limit), and its item button as a list's (SceneTable.ItemButton).
+	static void TimeLimitParts(RemainingTime remain, GameObject timeBase, ButtonItem button)
+	{
+		remain.transform.SetParent(timeBase.transform, false);
+		timeBase.SetActive(false);
+		SceneTable.ItemButton(button);
 	}
 
 	// The shop list dialog: the template of its rows, an item button as a list's.

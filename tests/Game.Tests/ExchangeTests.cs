@@ -21,6 +21,15 @@ public class ExchangeTests
 		list.GetChild(index).GetComponent<ButtonItem>().OnButtonClick();
 	}
 
+	// The ticket exchange of SCOUT › Ticket exchange: the first row of its list once it shows an exchange.
+	static ExchangeButtonItem OpenTicketExchange(GameHost host)
+	{
+		host.Enter(SceneChanger.SceneName.EXCHANGE_TICKETS);
+		ExchangeButtonItem found = null;
+		Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ExchangeButtonItem>(), b => b.mIsUse)) != null, 10));
+		return found;
+	}
+
 	// Medal trade: two coaches for five medals each.
 	[Fact]
 	public void TradingMedalsGivesTheItems()
@@ -61,9 +70,7 @@ public class ExchangeTests
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			host.Enter(SceneChanger.SceneName.EXCHANGE_TICKETS);
-			ExchangeButtonItem found = null;
-			Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ExchangeButtonItem>(), b => b.mIsUse)) != null, 10));
+			ExchangeButtonItem found = OpenTicketExchange(host);
 			host.ReadSecretary();
 			found.OnButtonClick();
 			host.Dialog<ExchangeTicketsExchangeDialog>().OnButtonClickChange();
@@ -81,9 +88,7 @@ public class ExchangeTests
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn();
-			host.Enter(SceneChanger.SceneName.EXCHANGE_TICKETS);
-			ExchangeButtonItem found = null;
-			Assert.True(host.RunUntil(() => (found = Array.Find(UnityEngine.Object.FindObjectsOfType<ExchangeButtonItem>(), b => b.mIsUse)) != null, 10));
+			ExchangeButtonItem found = OpenTicketExchange(host);
 			EngineHost.RunFrames(3);
 			Assert.True(found.eTextItemName.gameObject.activeInHierarchy);
 			Assert.Equal("Skill Ball", found.eTextItemName.text);
