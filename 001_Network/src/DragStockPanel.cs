@@ -107,7 +107,7 @@ public class DragStockPanel : DragPanelBase {
     }
     private bool IconAction() {
 		ReservePanel	icon = m_targetPanel as ReservePanel;
-        if( icon != null && icon.mActionEnable ) {
+        if( icon != null ) {
             icon.IconAction( m_dragPanel, this );
             return true;
         }

@@ -117,6 +117,35 @@ public class StockyardTests
 		}
 	}
 
+	// A full club (42 footballers, club level 1's most): the club house's reserve panel refuses a stock
+	// dropped on it; his panel shows him again and the drag's proxy is put away.
+	[Fact]
+	public void AStockDroppedOnTheFullClubGoesBackToItsPanel()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state =>
+			{
+				StoreStocks(state, new[] { 5000L, 3L, 1L });
+				for (long id = 19; id <= 42; id++)
+				{
+					Dictionary<string, object> copy = new Dictionary<string, object>((IDictionary<string, object>)Served.Find(state.List("user_footballers"), "id", 8L));
+					copy["id"] = id;
+					state.List("user_footballers").Add(copy);
+				}
+			});
+			Stockyard stockyard = OpenStockyard(host, 1);
+			Assert.False(stockyard.e_ReservePanel.mActionEnable);
+			StockPanel stock = Panel<StockPanel>(5000);
+			Drag(stock, stockyard.e_ReservePanel);
+			host.Settle();
+
+			Assert.True(stock.eInfo.eNameText.gameObject.activeInHierarchy);
+			Assert.False(((DragStockPanel)UnityEngine.Object.FindObjectOfType<StockyardScene>().eDragObj).ePanel.eInfo.eNameText.gameObject.activeInHierarchy);
+			Assert.NotNull(Served.Find(host.Server.State.List("user_footballer_stocks"), "id", 5000L));
+		}
+	}
+
 	// A reserve of the edited deck who plays in another deck (footballer 8 in the second deck's
 	// line-up): dropped on the club house he is refused with the deck notice that names that deck, and
 	// stays in the club.
