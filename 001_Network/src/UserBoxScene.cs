@@ -214,9 +214,9 @@ public class UserBoxScene : SceneBaseInMenuCommon
 		eTextPlayerNumber.text			= TextDataManager.Change("MSG_USERBOX_T_TOTALPLAYERNUM_01").Replace("{NUM}", "0");
 		eTextAllNumber.text				= TextDataManager.Change("MSG_USERBOX_T_TOTALPRESENTNUM_01").Replace("{NUM}", "0");
 
-		ePageNumber.text				= TextDataManager.Change("MSG_COMMON_T_PAGENUM01").Replace("{TOTAL}", "1");
+		ePageNumber.text				= TextDataManager.Change("MSG_COMMON_T_PAGENUM01").Replace("{0}", "1");
 		ePageNumberSlash.text			= TextDataManager.Change("MSG_COMMON_T_PARTITION4FRACTION");
-		ePageNumberMax.text				= TextDataManager.Change("MSG_COMMON_T_PAGENUM02").Replace("{TOTAL}", "1");
+		ePageNumberMax.text				= TextDataManager.Change("MSG_COMMON_T_PAGENUM02").Replace("{0}", "1");
 
 		ePageArrowL.SetActive(false);
 		ePageArrowR.SetActive(false);
@@ -480,9 +480,9 @@ public class UserBoxScene : SceneBaseInMenuCommon
 			e_TextListEmpty.gameObject.SetActive( false );
 		}
 
-		ePageNumber.text = TextDataManager.Change("MSG_COMMON_T_PAGENUM01").Replace("{TOTAL}", m_page.ToString());
+		ePageNumber.text = TextDataManager.Change("MSG_COMMON_T_PAGENUM01").Replace("{0}", m_page.ToString());
 		ePageNumberSlash.text = TextDataManager.Change("MSG_COMMON_T_PARTITION4FRACTION");
-		ePageNumberMax.text = TextDataManager.Change("MSG_COMMON_T_PAGENUM02").Replace("{TOTAL}", m_pageMax.ToString());
+		ePageNumberMax.text = TextDataManager.Change("MSG_COMMON_T_PAGENUM02").Replace("{0}", m_pageMax.ToString());
 
 		if (m_page <= 1) {
 			ePageArrowL.SetActive(false);
