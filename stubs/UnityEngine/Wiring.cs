@@ -137,6 +137,7 @@ namespace UnityEngine
 					{
 						newEvent.m_persistentCalls.Add(call.Target != null && map.TryGetValue(call.Target, out object target) ? Delegate.CreateDelegate(call.GetType(), target, call.Method) : call);
 					}
+					newEvent.m_persistentArguments.AddRange(e.m_persistentArguments);
 					return newEvent;
 				case Array array:
 					Array newArray = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
@@ -148,7 +149,8 @@ namespace UnityEngine
 					return newList;
 			}
 			Type type = value.GetType();
-			if (type.IsValueType || nest > 7 || !IsMarkedSerializable(type) || type.GetConstructor(Type.EmptyTypes) == null) { return value; }
+			// A serializable struct of the game's is copied as a class is; a primitive, an enum, the engine's or the system's struct is its value.
+			if ((type.IsValueType ? type.IsPrimitive || type.IsEnum || IsEngineType(type) || type.Assembly == typeof(object).Assembly : type.GetConstructor(Type.EmptyTypes) == null) || nest > 7 || !IsMarkedSerializable(type)) { return value; }
 			object instance = Activator.CreateInstance(type);
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 			{
