@@ -249,11 +249,41 @@ public static class PrefabTable
 		return Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero);
 	}
 
-	// The chat window: its input field shows what is typed in the text the window reads the line from.
+	// The chat window: its input field shows what is typed in the text the window reads the line from;
+	// its friend field's slots (one page of friends), each with its club name, light and new-message mark
+	// (hidden until the field shows them), a tap on a slot opens its friend's room, and its page buttons;
+	// each text part's label sits inside the part's object, which the window shows and hides.
+	const int CHAT_FRIEND_SLOTS = 5;
+
 	static void ChatPrefab(GameObject prefab)
 	{
 		ChatWindow chat = prefab.AddComponent<ChatWindow>();
 		chat.e_InputField.e_InputField.textComponent = chat.e_InputField.e_Text;
+		ChatWindowFriendField field = chat.e_FriendField;
+		field.e_Slot = new GameObject[CHAT_FRIEND_SLOTS];
+		field.e_NameText = new Text[CHAT_FRIEND_SLOTS];
+		field.e_Aura = new GameObject[CHAT_FRIEND_SLOTS];
+		field.e_Arrival = new GameObject[CHAT_FRIEND_SLOTS];
+		for (int i = 0; i < CHAT_FRIEND_SLOTS; i++)
+		{
+			GameObject slot = field.e_Slot[i] = EngineHost.CreatePlaceholder("e_Slot[" + i + "]", field.transform);
+			field.e_NameText[i] = EngineHost.CreatePlaceholder("e_NameText", slot.transform).AddComponent<Text>();
+			field.e_Aura[i] = EngineHost.CreatePlaceholder("e_Aura", slot.transform);
+			field.e_Aura[i].SetActive(false);
+			field.e_Arrival[i] = EngineHost.CreatePlaceholder("e_Arrival", slot.transform);
+			field.e_Arrival[i].SetActive(false);
+			EngineHost.AddIntPersistentListener(slot.AddComponent<Button>().onClick, chat.OnSelectChatFriend, i);
+		}
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("ButtonPrevPage", field.transform).AddComponent<Button>().onClick, field.OnButtonClickPrevPage);
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("ButtonNextPage", field.transform).AddComponent<Button>().onClick, field.OnButtonClickNextPage);
+		foreach (FieldInfo f in typeof(ChatWindow).GetFields())
+		{
+			if (f.FieldType == typeof(ChatWindow.TextObject))
+			{
+				ChatWindow.TextObject part = (ChatWindow.TextObject)f.GetValue(chat);
+				part.e_Text.transform.SetParent(part.e_Obj.transform, false);
+			}
+		}
 	}
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4), the header's

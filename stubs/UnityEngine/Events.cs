@@ -13,6 +13,8 @@ namespace UnityEngine.Events
 		// The inspector's listeners (EngineHost.AddPersistentListener), called before those added in code;
 		// Instantiate's copy keeps them, pointed at the copies of the objects they call.
 		internal readonly List<System.Delegate> m_persistentCalls = new List<System.Delegate>();
+		// The argument the inspector gives each of them (an int call's int; null for a call without one).
+		internal readonly List<object> m_persistentArguments = new List<object>();
 	}
 
 	public class UnityEvent : UnityEventBase
@@ -26,7 +28,11 @@ namespace UnityEngine.Events
 		// Calls the listeners in the order they were added.
 		public void Invoke()
 		{
-			foreach (UnityAction call in m_persistentCalls.ToArray()) { call(); }
+			for (int i = 0; i < m_persistentCalls.Count; i++)
+			{
+				if (m_persistentCalls[i] is UnityAction call) { call(); }
+				else { ((UnityAction<int>)m_persistentCalls[i])((int)m_persistentArguments[i]); }
+			}
 			foreach (UnityAction call in m_listeners.ToArray()) { call(); }
 		}
 	}

@@ -106,6 +106,14 @@ namespace UnityEngine
 		public static void AddPersistentListener(Events.UnityEvent unityEvent, Events.UnityAction call)
 		{
 			unityEvent.m_persistentCalls.Add(call);
+			unityEvent.m_persistentArguments.Add(null);
+		}
+
+		// A persistent call of a method of one int with the int the inspector gives it (a list's slot: its index).
+		public static void AddIntPersistentListener(Events.UnityEvent unityEvent, Events.UnityAction<int> call, int argument)
+		{
+			unityEvent.m_persistentCalls.Add(call);
+			unityEvent.m_persistentArguments.Add(argument);
 		}
 
 		// Creates a scene-root object with the script, its editor-wired fields filled with blank placeholders,

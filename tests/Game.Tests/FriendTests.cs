@@ -154,6 +154,29 @@ public class FriendTests
 		}
 	}
 
+	// Chat: the window shows its title and the friend's club in its first slot; a tap on the slot opens
+	// his room, whose name the window shows.
+	[Fact]
+	public void ATapOnAChatFriendSlotOpensHisRoom()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Enter(SceneChanger.SceneName.FRIEND);
+			// The friend list's request is answered first (the network manager takes one request at a time).
+			host.Settle();
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickChat");
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("/Chat/e_FriendField/e_Slot[0]/e_NameText") == "Rival FC"));
+			Assert.Equal(TextDataManager.Change("MSG_CHAT_T_TITLE"), TitleSteps.TextOf("/Chat/e_TitleText/e_Obj/e_Text"));
+			TitleSteps.Frames(host, 2);
+
+			TitleSteps.Click("/Chat/e_FriendField/e_Slot[0]");
+
+			Assert.Equal("room-2", ChatData.Instance.m_RoomId);
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_CHAT_T_ROOMNAME"), new object[] { "Rival FC" }), TitleSteps.TextOf("/Chat/e_ChatRoomName/e_Obj/e_Text"));
+		}
+	}
+
 	static List<OtherUser> Users()
 	{
 		return new List<OtherUser> {
