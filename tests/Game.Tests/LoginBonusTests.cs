@@ -55,6 +55,35 @@ public class LoginBonusTests
 		}
 	}
 
+	// A day whose items hold a footballer (target type 1, pc_footballers.csv 3): the assistant's next
+	// page names him beside the coins, and its taps go on to TOP.
+	[Fact]
+	public void ADayWithAFootballerShowsTheAssistantsLineAndLeavesTheBonus()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Dictionary<string, object> bonus = DayOneBonus();
+			List<object> items = (List<object>)((Dictionary<string, object>)((List<object>)bonus["login_bonus_five_days"])[0])["login_bonus_items"];
+			items[0] = new Dictionary<string, object> { { "target_type", 1L }, { "target_value", 3L }, { "cnt", 1L } };
+			host.Server.State["login_bonuses"] = bonus;
+			TitleSteps.ExistingPlayerLogsIn(host);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LOGIN_BONUS));
+			TitleSteps.Frames(host, 30);
+			TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
+			TitleSteps.Frames(host, 30);
+			Assert.Equal("Footballer: Player Stone (2020)\nCoin x5", TitleSteps.TextOf("eSecretaryWindow/eSecretaryText"));
+			int frame = 0;
+			Assert.True(host.RunUntil(() =>
+			{
+				if (++frame % 30 == 0 && GameObject.Find("eSecretaryWindow") != null)
+				{
+					TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
+				}
+				return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP;
+			}));
+		}
+	}
+
 	// A later login the same day: the bonus was received, the login goes straight to TOP.
 	[Fact]
 	public void ALaterLoginTheSameDayHasNoBonus()
