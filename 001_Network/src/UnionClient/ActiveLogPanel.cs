@@ -21,7 +21,7 @@ namespace UnionClient
 		}
 
 		/// <summary>
-		/// Text of one notice: the text "MSG_GUILD_T_ACTLOG_" plus the two-digit notice type, with
+		/// Text of one notice: the text MSG_GUILD_T_ACTLOG_NN, NN the two-digit notice type, with
 		/// {0} the club, {1} the union and {2}-{4} the notice's values.
 		/// </summary>
 		public static string GetNoticeText(GuildNotice notice)
