@@ -150,17 +150,38 @@ namespace LocalServer
 		/// <summary>
 		/// The provisional save of a league or raid match worked out to its end ("id": the transaction
 		/// key of its opponent, "goals" and "conti": the user's and the opponent's scores): the scores
-		/// are kept under the key until the result screen's save finishes the match.
+		/// are kept under the key until the result screen's save finishes the match. A match given up
+		/// at half time ("give_up", "transaction_key", "my_score" and "enemy_score": a loss) is kept
+		/// and finished here as that save finishes it: a league match ("league_id") by SaveCareerMatch,
+		/// its reply's record, table, next opponent, league and area awards and raid under the
+		/// give-up's names; a raid match ("raid_league_id": the raid's id) by SaveCareerRaidMatch.
 		/// </summary>
 		private StatusCode SaveDummyMatch(IDictionary request, Dictionary<string, object> reply)
 		{
-			string key = request["id"] as string;
+			bool giveUp = PlayerState.Long(request, "give_up") != 0;
+			string key = request[giveUp ? "transaction_key" : "id"] as string;
 			if (key == null)
 			{
 				return StatusCode.TRANSACTION_NOT_FOUND;
 			}
-			Record(key, PlayerState.Long(request, "goals"), PlayerState.Long(request, "conti"));
-			return StatusCode.SUCCESS;
+			Record(key, PlayerState.Long(request, giveUp ? "my_score" : "goals"), PlayerState.Long(request, giveUp ? "enemy_score" : "conti"));
+			if (!giveUp)
+			{
+				return StatusCode.SUCCESS;
+			}
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			if (request.Contains("raid_league_id"))
+			{
+				return SaveCareerRaidMatch(new Dictionary<string, object> { { "career_raid_id", request["raid_league_id"] }, { "transaction_key", key } }, saved);
+			}
+			StatusCode status = SaveCareerMatch(new Dictionary<string, object> { { "league_id", request["league_id"] }, { "user_team_point", request["my_score"] }, { "opponent_team_point", request["enemy_score"] } }, saved);
+			string[] names = { "matchup", "career", "careerstatus", "raid", "present", "tips_rewards" };
+			string[] keys = { "user_career_league_result", "league_rankings", "next_match_user", "result_league_awards", "result_area_awards", "appear_raid" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				reply[names[i]] = saved.ContainsKey(keys[i]) ? saved[keys[i]] : State[keys[i]];
+			}
+			return status;
 		}
 
 		/// <summary>

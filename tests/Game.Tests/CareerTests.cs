@@ -108,6 +108,34 @@ public class CareerTests
 		}
 	}
 
+	// A league match given up at half time (the formation's back button, then Yes): it counts as a
+	// loss, as the result screen's save counts one: the third official match, the league's last,
+	// ends it with the loss in the player's row of the table (4 points kept) and the win in the
+	// opponent's (Harbour Town, 9 points), and the league table opens; the start's match point stays spent.
+	[Fact]
+	public void ALeagueMatchGivenUpAtHalfTimeCountsAsALoss()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			OpenLeagueSituation(host);
+			CareerDataManager career = CareerDataManager.Instance;
+			Assert.True(Program.Command("send LEAGUE_SITUATION OnButtonClickGetReady"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen");
+			MatchTests.KickOff(host);
+			MatchTests.PlayTheFirstHalf(host);
+
+			Assert.True(Program.Command("send Formation/FormationMenu BackToScene"));
+			host.Press(host.WaitDialog(TextDataManager.Change("MSG_FORMATION_D_EXIT_MATCH_01")), BaseDialog.Result.Yes);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_RANKING, 20), "no league table after the give-up: " + GameHost.DialogMessage());
+			Assert.Equal(new[] { 1, 1, 1, 4 }, new[] { career.GetMyWin(), career.GetMyDraw(), career.GetMyLose(), career.GetMyPoint() });
+			Assert.Equal(1L, ((IDictionary)host.Server.State.List("league_rankings")[0])["lose"]);
+			Assert.Equal(9, career.mLeagueRanking.Single(row => row.club_name == "Harbour Town").point);
+			Assert.Null(host.Server.State["current_league_id"]);
+			Assert.Equal(9L, host.Server.State.User["match_point"]);
+		}
+	}
+
 	// A raid that is no longer open on the server (its stay time ran out after the raid screen
 	// opened): the opponent is refused and the raid screen says the raid is over.
 	[Fact]

@@ -128,20 +128,7 @@ public class MatchTests
 	/// </summary>
 	internal static void PlayTheMatch(GameHost host, string substitution = null)
 	{
-		TheGame game = Object.FindObjectOfType<TheGame>();
-		UnityEngine.Random.InitState(7);
-		TitleSteps.Frames(host, 30);
-		Assert.True(Program.Command("send eStartBtn OnClickGameStartBtn"));
-		for (int chance = 0; chance < TheGame.ChanceTimes; chance++)
-		{
-			Assert.True(host.RunUntil(() => Plays(game, false, chance)), "the first half's chance " + chance + " did not play");
-			Assert.True(Program.Command("send CutScene GoToNextScene"));
-		}
-		FormationMenu.TacticalManager tactical = null;
-		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging
-			&& (tactical = Object.FindObjectOfType<FormationMenu.TacticalManager>()) != null && tactical.m_game == game), "no half time");
-		Assert.True(game.is2ndHalf);
-		TitleSteps.Frames(host, 30);
+		TheGame game = PlayTheFirstHalf(host);
 		Assert.True(substitution == null || Program.Command("drag " + substitution));
 		Assert.True(Program.Command("send eStartBtn OnClickGameStartBtn"));
 		Assert.True(host.RunUntil(() => Plays(game, true, 0)), "the second half did not play");
@@ -157,6 +144,26 @@ public class MatchTests
 		Assert.True(Program.Command("send CutScene GoToNextScene"));
 		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen after the match");
 		Assert.True(host.RunUntil(() => !Fader.Instance.IsFade() && Object.FindObjectOfType<ResultWindowManager>().gameObject.activeInHierarchy, 10), "no result window");
+	}
+
+	/// <summary>The formation's start button and the first half's chances, as PlayTheMatch plays them, to the half-time formation.</summary>
+	internal static TheGame PlayTheFirstHalf(GameHost host)
+	{
+		TheGame game = Object.FindObjectOfType<TheGame>();
+		UnityEngine.Random.InitState(7);
+		TitleSteps.Frames(host, 30);
+		Assert.True(Program.Command("send eStartBtn OnClickGameStartBtn"));
+		for (int chance = 0; chance < TheGame.ChanceTimes; chance++)
+		{
+			Assert.True(host.RunUntil(() => Plays(game, false, chance)), "the first half's chance " + chance + " did not play");
+			Assert.True(Program.Command("send CutScene GoToNextScene"));
+		}
+		FormationMenu.TacticalManager tactical = null;
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging
+			&& (tactical = Object.FindObjectOfType<FormationMenu.TacticalManager>()) != null && tactical.m_game == game), "no half time");
+		Assert.True(game.is2ndHalf);
+		TitleSteps.Frames(host, 30);
+		return game;
 	}
 
 	/// <summary>The half's chance plays: its cut scene is the scene shown, with its CutScene.</summary>
