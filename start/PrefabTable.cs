@@ -135,11 +135,18 @@ public static class PrefabTable
 		dialog.eButtonRightText.transform.SetParent(dialog.eButtonRight.transform, false);
 	}
 
-	// The item dialog: its time limit's parts (TimeLimitParts; it shows them for a sale with a time limit).
+	// The item dialog: its time limit's parts (TimeLimitParts; it shows them for a sale with a time limit),
+	// and each button's label inside its button (the dialog shows the buttons of its kind only).
 	static void ItemDialogPrefab(GameObject prefab)
 	{
 		ItemDialog dialog = prefab.AddComponent<ItemDialog>();
 		TimeLimitParts(dialog.e_RemainTime, dialog.e_TimeBase, dialog.eButtonItem);
+		dialog.eUseText.transform.SetParent(dialog.eButtonUse.transform, false);
+		dialog.eSellText.transform.SetParent(dialog.eButtonSell.transform, false);
+		dialog.ePurchaseText.transform.SetParent(dialog.eButtonPurchase.transform, false);
+		dialog.eOkText.transform.SetParent(dialog.eButtonOk.transform, false);
+		dialog.eButtonLeftText.transform.SetParent(dialog.eButtonLeft.transform, false);
+		dialog.eButtonRightText.transform.SetParent(dialog.eButtonRight.transform, false);
 	}
 
 	// The medal exchange dialog: as the item dialog (it shows its time base for an exchange with a time limit).

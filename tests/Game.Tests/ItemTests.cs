@@ -139,6 +139,23 @@ public class ItemTests
 		}
 	}
 
+	// The dialog of an item that can only be used (an exp ticket on the item list's use tab) shows its
+	// use button's label, not the labels of the sell and buy buttons that it hides.
+	[Fact]
+	public void TheUseDialogShowsNoSellOrBuyLabel()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			OpenItemList(host);
+			Button(host, EXP_TICKET).OnButtonClick();
+			ItemDialog use = host.Dialog<ItemDialog>();
+			Assert.True(use.eUseText.gameObject.activeInHierarchy);
+			Assert.False(use.eSellText.gameObject.activeInHierarchy);
+			Assert.False(use.ePurchaseText.gameObject.activeInHierarchy);
+		}
+	}
+
 	// The item used from the item list (its button, the item dialog's use) on FOOTBALLER, chosen in the
 	// footballer choice that it opens.
 	static SkillBallDialog UseOnTheFootballer(GameHost host, int item)
