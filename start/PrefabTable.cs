@@ -264,8 +264,9 @@ public static class PrefabTable
 	}
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4), the header's
-	// parts that a tutorial step highlights (one a HeaderTutorialParts), and the scout shop's sale badge,
-	// which shows the text of the message id that the menu hands it.
+	// parts that a tutorial step highlights (one a HeaderTutorialParts), the scout shop's sale badge,
+	// which shows the text of the message id that the menu hands it; each sub-menu badge is the object that
+	// holds its image and text (the menu hides it while it has nothing to show).
 	const int HEADER_BUTTONS = 5;
 	const int SHOP_SALE_BADGE = 1;
 
@@ -284,6 +285,17 @@ public static class PrefabTable
 		}
 		MenuCommon.FooterSubMenu[] footer = (MenuCommon.FooterSubMenu[])typeof(MenuCommon).GetField("e_FooterSubMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
 		footer[(int)MenuCommon.FOOTER_MENUS.SCOUT].panel[(int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP].e_Badge[SHOP_SALE_BADGE].e_UseTextID = true;
+		foreach (MenuCommon.FooterSubMenu sub in footer)
+		{
+			foreach (MenuCommon.SubMenuPanel panel in sub.panel)
+			{
+				foreach (MenuCommon.SubMenuBadge badge in panel.e_Badge)
+				{
+					UnityEngine.Object.DestroyImmediate(badge.e_Badge);
+					badge.e_Badge = badge.e_Text.transform.parent.gameObject;
+				}
+			}
+		}
 	}
 
 	// Club information: each action button's label sits inside it; its buttons' taps (emblem, friend
