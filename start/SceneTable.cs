@@ -422,6 +422,7 @@ public static class SceneTable
 	// The scout scene: its screens' templates (the code indexes them: top, detail, result, candidates,
 	// history), each hidden until the scene shows its copy; the top's campaign telop and templates of
 	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel; the
+	// detail's remaining time inside its time limit's notice (the detail shows it for a retry's or step's limit); the
 	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one). No script of the history screen is in the code: its template stays blank.
 	static void ScoutSceneFile(MonoBehaviour root)
 	{
@@ -444,6 +445,7 @@ public static class SceneTable
 			detail.eCost[i].image = EngineHost.CreatePlaceholder("eCost[" + i + "]", detail.transform).AddComponent<RawImage>();
 			detail.eCost[i].text = EngineHost.CreatePlaceholder("text", detail.eCost[i].image.transform).AddComponent<Text>();
 		}
+		detail.eRemainingTime.transform.SetParent(detail.eNoticeLimit.transform, false);
 		Scout.ScoutResult result = ScoutScreen<Scout.ScoutResult>(scout, 2);
 		result.eRemainingTime.transform.SetParent(result.eNoticeLimit.transform, false);
 		result.eNoticeLimit.SetActive(false);
