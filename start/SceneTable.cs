@@ -940,7 +940,9 @@ public static class SceneTable
 	// The study abroad scene: its three canvases (player list, player detail, slots), found by name,
 	// and the player list's panel template with its parts (name, level, exp ...), hidden, its button
 	// choosing the row's footballer; the list shows its copies; the text of a filter that finds no one
-	// inside the object the list shows then; each blinking text of the exp window inside its object.
+	// inside the object the list shows then; each blinking text of the exp window inside its object; the
+	// slot template (hidden; each slot shows its copy) with its own send button (not the scene's start
+	// button) and its send and result buttons' labels inside them.
 	static void StudyAbroadSceneFile(MonoBehaviour root)
 	{
 		TrainingPlayerPanelList.TextObject notFound = ((StudyAbroadScene)root).e_PlayerList.e_TextSearchNotFind;
@@ -949,6 +951,11 @@ public static class SceneTable
 		exp.e_CostBlinkText.transform.SetParent(exp.e_CostBlinkObject.transform, false);
 		exp.e_TimeBlinkText.transform.SetParent(exp.e_TimeBlinkObject.transform, false);
 		exp.e_RateBlinkText.transform.SetParent(exp.e_RateBlinkObject.transform, false);
+		((StudyAbroadScene)root).eAbroadPlayerPrefab.SetActive(false);
+		StudyAbroadPlayerData slot = ((StudyAbroadScene)root).eAbroadPlayerPrefab.AddComponent<StudyAbroadPlayerData>();
+		slot.e_SettingButton = EngineHost.CreatePlaceholder("e_SettingButton", slot.transform).AddComponent<LockButton>();
+		slot.e_SettingButtonText.transform.SetParent(slot.e_SettingButton.transform, false);
+		slot.e_ResultButtonText.transform.SetParent(slot.e_ReturnButton.transform, false);
 		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW2", "CanvasSelect_New" })
 		{
 			EngineHost.CreatePlaceholder(canvas, root.transform);
