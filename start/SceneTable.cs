@@ -349,13 +349,16 @@ public static class SceneTable
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
-	// member panel prefab with the panel's parts, the search, box and offer list screens' panel prefabs
-	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll.
+	// member panel prefab with the panel's parts and the search, box and offer list screens' panel prefabs
+	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll; the member
+	// screen's resource button's label inside it.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
 		UnionClient.UnionMember member = union.e_UnionMember;
 		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
+		member.e_UnionMemberPanelPrefab.SetActive(false);
+		member.e_ResourceButtonText.transform.SetParent(member.e_ResourceButton.transform, false);
 		EngineHost.WireParts(union.e_UnionSearch.e_SearchPanelPrefab.AddComponent<UnionClient.UnionSearchPanel>());
 		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
 		EngineHost.WireParts(union.e_UnionBox.e_BoxPanelPrefab.AddComponent<UnionClient.UnionBoxPanel>());
