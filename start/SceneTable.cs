@@ -210,11 +210,15 @@ public static class SceneTable
 	}
 
 	// The friend list of the friend, friendly match and trade scenes: its row template (inactive, as a
-	// template is) holds the row's script and its parts; its text for a list with no one (a search that
-	// finds no one) shows the text of its id.
+	// template is) holds the row's script and its parts, each button's label inside it; its text for a list
+	// with no one (a search that finds no one) shows the text of its id.
 	static void FriendRows(FriendList.CanvasFriend canvas)
 	{
-		EngineHost.WireParts(canvas.e_FriendPanelPrefab.AddComponent<FriendList.FriendImageWindow>());
+		FriendList.FriendImageWindow row = canvas.e_FriendPanelPrefab.AddComponent<FriendList.FriendImageWindow>();
+		EngineHost.WireParts(row);
+		row.e_TextButtonYes.transform.SetParent(row.e_ObjButtonYes.transform, false);
+		row.e_TextButtonNo.transform.SetParent(row.e_ObjButtonNo.transform, false);
+		row.e_TextButtonNo2.transform.SetParent(row.e_ObjButtonNo2.transform, false);
 		canvas.e_FriendPanelPrefab.SetActive(false);
 		canvas.e_TextEmpty.gameObject.AddComponent<CustomText>().e_TextId = "MSG_COMMON_T_NOSEARCH";
 	}
@@ -232,7 +236,7 @@ public static class SceneTable
 	// The trade scene: its partner list (FriendRows); the templates of the trade's condition rows hold
 	// their script and its parts; the player select window's template (inactive) holds its script, and
 	// its row template (inactive) a footballer's row with its parts, its yes button's label inside it; the
-	// parts of the trade screen's campaign telop.
+	// parts of the trade screen's campaign telop. The partner's condition rows have no cancel button.
 	static void TradeSceneFile(MonoBehaviour root)
 	{
 		FriendRows(((TradeScene)root).e_CanvasFriend);
@@ -253,6 +257,7 @@ public static class SceneTable
 			panel.e_ObjItemImage = EngineHost.CreatePlaceholder("e_ObjItemImage", template.transform);
 			panel.e_ObjCancelButton = EngineHost.CreatePlaceholder("e_ObjCancelButton", template.transform);
 		}
+		trade.e_ObjOtherTradeConditionPanel.GetComponent<TradeConditionPanel>().e_ObjCancelButton.SetActive(false);
 	}
 
 	// The invite scene: the teacher search's row template (inactive) holds a club's row with its parts
