@@ -135,11 +135,18 @@ public static class PrefabTable
 		dialog.eButtonRightText.transform.SetParent(dialog.eButtonRight.transform, false);
 	}
 
-	// The item dialog: its time limit's parts (TimeLimitParts; it shows them for a sale with a time limit).
+	// The item dialog: its time limit's parts (TimeLimitParts; it shows them for a sale with a time limit),
+	// and each button's label inside its button (the dialog shows the buttons of its kind only).
 	static void ItemDialogPrefab(GameObject prefab)
 	{
 		ItemDialog dialog = prefab.AddComponent<ItemDialog>();
 		TimeLimitParts(dialog.e_RemainTime, dialog.e_TimeBase, dialog.eButtonItem);
+		dialog.eUseText.transform.SetParent(dialog.eButtonUse.transform, false);
+		dialog.eSellText.transform.SetParent(dialog.eButtonSell.transform, false);
+		dialog.ePurchaseText.transform.SetParent(dialog.eButtonPurchase.transform, false);
+		dialog.eOkText.transform.SetParent(dialog.eButtonOk.transform, false);
+		dialog.eButtonLeftText.transform.SetParent(dialog.eButtonLeft.transform, false);
+		dialog.eButtonRightText.transform.SetParent(dialog.eButtonRight.transform, false);
 	}
 
 	// The medal exchange dialog: as the item dialog (it shows its time base for an exchange with a time limit).
@@ -287,8 +294,9 @@ public static class PrefabTable
 	}
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4), the header's
-	// parts that a tutorial step highlights (one a HeaderTutorialParts), and the scout shop's sale badge,
-	// which shows the text of the message id that the menu hands it.
+	// parts that a tutorial step highlights (one a HeaderTutorialParts), the scout shop's sale badge,
+	// which shows the text of the message id that the menu hands it; each sub-menu badge is the object that
+	// holds its image and text (the menu hides it while it has nothing to show).
 	const int HEADER_BUTTONS = 5;
 	const int SHOP_SALE_BADGE = 1;
 
@@ -307,6 +315,17 @@ public static class PrefabTable
 		}
 		MenuCommon.FooterSubMenu[] footer = (MenuCommon.FooterSubMenu[])typeof(MenuCommon).GetField("e_FooterSubMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
 		footer[(int)MenuCommon.FOOTER_MENUS.SCOUT].panel[(int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP].e_Badge[SHOP_SALE_BADGE].e_UseTextID = true;
+		foreach (MenuCommon.FooterSubMenu sub in footer)
+		{
+			foreach (MenuCommon.SubMenuPanel panel in sub.panel)
+			{
+				foreach (MenuCommon.SubMenuBadge badge in panel.e_Badge)
+				{
+					UnityEngine.Object.DestroyImmediate(badge.e_Badge);
+					badge.e_Badge = badge.e_Text.transform.parent.gameObject;
+				}
+			}
+		}
 	}
 
 	// Club information: each action button's label sits inside it; its buttons' taps (emblem, friend

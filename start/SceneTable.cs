@@ -210,11 +210,15 @@ public static class SceneTable
 	}
 
 	// The friend list of the friend, friendly match and trade scenes: its row template (inactive, as a
-	// template is) holds the row's script and its parts; its text for a list with no one (a search that
-	// finds no one) shows the text of its id.
+	// template is) holds the row's script and its parts, each button's label inside it; its text for a list
+	// with no one (a search that finds no one) shows the text of its id.
 	static void FriendRows(FriendList.CanvasFriend canvas)
 	{
-		EngineHost.WireParts(canvas.e_FriendPanelPrefab.AddComponent<FriendList.FriendImageWindow>());
+		FriendList.FriendImageWindow row = canvas.e_FriendPanelPrefab.AddComponent<FriendList.FriendImageWindow>();
+		EngineHost.WireParts(row);
+		row.e_TextButtonYes.transform.SetParent(row.e_ObjButtonYes.transform, false);
+		row.e_TextButtonNo.transform.SetParent(row.e_ObjButtonNo.transform, false);
+		row.e_TextButtonNo2.transform.SetParent(row.e_ObjButtonNo2.transform, false);
 		canvas.e_FriendPanelPrefab.SetActive(false);
 		canvas.e_TextEmpty.gameObject.AddComponent<CustomText>().e_TextId = "MSG_COMMON_T_NOSEARCH";
 	}
@@ -232,7 +236,7 @@ public static class SceneTable
 	// The trade scene: its partner list (FriendRows); the templates of the trade's condition rows hold
 	// their script and its parts; the player select window's template (inactive) holds its script, and
 	// its row template (inactive) a footballer's row with its parts, its yes button's label inside it; the
-	// parts of the trade screen's campaign telop.
+	// parts of the trade screen's campaign telop. The partner's condition rows have no cancel button.
 	static void TradeSceneFile(MonoBehaviour root)
 	{
 		FriendRows(((TradeScene)root).e_CanvasFriend);
@@ -253,6 +257,7 @@ public static class SceneTable
 			panel.e_ObjItemImage = EngineHost.CreatePlaceholder("e_ObjItemImage", template.transform);
 			panel.e_ObjCancelButton = EngineHost.CreatePlaceholder("e_ObjCancelButton", template.transform);
 		}
+		trade.e_ObjOtherTradeConditionPanel.GetComponent<TradeConditionPanel>().e_ObjCancelButton.SetActive(false);
 	}
 
 	// The invite scene: the teacher search's row template (inactive) holds a club's row with its parts
@@ -349,13 +354,16 @@ public static class SceneTable
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
-	// member panel prefab with the panel's parts, the search, box and offer list screens' panel prefabs
-	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll.
+	// member panel prefab with the panel's parts and the search, box and offer list screens' panel prefabs
+	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll; the member
+	// screen's resource button's label inside it.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
 		UnionClient.UnionMember member = union.e_UnionMember;
 		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
+		member.e_UnionMemberPanelPrefab.SetActive(false);
+		member.e_ResourceButtonText.transform.SetParent(member.e_ResourceButton.transform, false);
 		EngineHost.WireParts(union.e_UnionSearch.e_SearchPanelPrefab.AddComponent<UnionClient.UnionSearchPanel>());
 		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
 		EngineHost.WireParts(union.e_UnionBox.e_BoxPanelPrefab.AddComponent<UnionClient.UnionBoxPanel>());
@@ -422,6 +430,7 @@ public static class SceneTable
 	// The scout scene: its screens' templates (the code indexes them: top, detail, result, candidates,
 	// history), each hidden until the scene shows its copy; the top's campaign telop and templates of
 	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel; the
+	// detail's remaining time inside its time limit's notice (the detail shows it for a retry's or step's limit); the
 	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one). No script of the history screen is in the code: its template stays blank.
 	static void ScoutSceneFile(MonoBehaviour root)
 	{
@@ -444,6 +453,7 @@ public static class SceneTable
 			detail.eCost[i].image = EngineHost.CreatePlaceholder("eCost[" + i + "]", detail.transform).AddComponent<RawImage>();
 			detail.eCost[i].text = EngineHost.CreatePlaceholder("text", detail.eCost[i].image.transform).AddComponent<Text>();
 		}
+		detail.eRemainingTime.transform.SetParent(detail.eNoticeLimit.transform, false);
 		Scout.ScoutResult result = ScoutScreen<Scout.ScoutResult>(scout, 2);
 		result.eRemainingTime.transform.SetParent(result.eNoticeLimit.transform, false);
 		result.eNoticeLimit.SetActive(false);
@@ -938,7 +948,9 @@ public static class SceneTable
 	// The study abroad scene: its three canvases (player list, player detail, slots), found by name,
 	// and the player list's panel template with its parts (name, level, exp ...), hidden, its button
 	// choosing the row's footballer; the list shows its copies; the text of a filter that finds no one
-	// inside the object the list shows then; each blinking text of the exp window inside its object.
+	// inside the object the list shows then; each blinking text of the exp window inside its object; the
+	// slot template (hidden; each slot shows its copy) with its own send button (not the scene's start
+	// button) and its send and result buttons' labels inside them.
 	static void StudyAbroadSceneFile(MonoBehaviour root)
 	{
 		TrainingPlayerPanelList.TextObject notFound = ((StudyAbroadScene)root).e_PlayerList.e_TextSearchNotFind;
@@ -947,6 +959,11 @@ public static class SceneTable
 		exp.e_CostBlinkText.transform.SetParent(exp.e_CostBlinkObject.transform, false);
 		exp.e_TimeBlinkText.transform.SetParent(exp.e_TimeBlinkObject.transform, false);
 		exp.e_RateBlinkText.transform.SetParent(exp.e_RateBlinkObject.transform, false);
+		((StudyAbroadScene)root).eAbroadPlayerPrefab.SetActive(false);
+		StudyAbroadPlayerData slot = ((StudyAbroadScene)root).eAbroadPlayerPrefab.AddComponent<StudyAbroadPlayerData>();
+		slot.e_SettingButton = EngineHost.CreatePlaceholder("e_SettingButton", slot.transform).AddComponent<LockButton>();
+		slot.e_SettingButtonText.transform.SetParent(slot.e_SettingButton.transform, false);
+		slot.e_ResultButtonText.transform.SetParent(slot.e_ReturnButton.transform, false);
 		foreach (string canvas in new[] { "CanvasPlayerList", "CanvasDetailNEW2", "CanvasSelect_New" })
 		{
 			EngineHost.CreatePlaceholder(canvas, root.transform);
