@@ -60,6 +60,18 @@ public class CareerTests
 		}
 	}
 
+	// The league situation screen's "get ready" and the match screen's kick-off: the formation of the
+	// league's next match.
+	static CareerDataManager KickOffALeagueMatch(GameHost host)
+	{
+		host.LogIn(GameHost.SeenEveryGuide);
+		OpenLeagueSituation(host);
+		Assert.True(Program.Command("send LEAGUE_SITUATION OnButtonClickGetReady"));
+		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen");
+		MatchTests.KickOff(host);
+		return CareerDataManager.Instance;
+	}
+
 	// A league match from the league situation screen: "get ready" fetches the next opponent, the
 	// match screen's kick-off opens the formation and the match is played to its result; its start
 	// took the league's match point (the tutorial's matches are over), as the client's user shows.
@@ -72,12 +84,7 @@ public class CareerTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			OpenLeagueSituation(host);
-			CareerDataManager career = CareerDataManager.Instance;
-			Assert.True(Program.Command("send LEAGUE_SITUATION OnButtonClickGetReady"));
-			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen");
-			MatchTests.KickOff(host);
+			CareerDataManager career = KickOffALeagueMatch(host);
 			MatchTests.PlayTheMatch(host);
 			Assert.True(MatchData.PlayerScore > MatchData.OpponentScore);
 			Assert.Equal(9L, host.Server.State.User["match_point"]);
@@ -117,12 +124,7 @@ public class CareerTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			OpenLeagueSituation(host);
-			CareerDataManager career = CareerDataManager.Instance;
-			Assert.True(Program.Command("send LEAGUE_SITUATION OnButtonClickGetReady"));
-			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen");
-			MatchTests.KickOff(host);
+			CareerDataManager career = KickOffALeagueMatch(host);
 			MatchTests.PlayTheFirstHalf(host);
 
 			Assert.True(Program.Command("send Formation/FormationMenu BackToScene"));

@@ -23,6 +23,20 @@ public class LoginBonusTests
 		};
 	}
 
+	// The assistant's pages (the bonus, then its items): a tap on the window for each, until TOP.
+	static void TapOnToTop(GameHost host)
+	{
+		int frame = 0;
+		Assert.True(host.RunUntil(() =>
+		{
+			if (++frame % 30 == 0 && GameObject.Find("eSecretaryWindow") != null)
+			{
+				TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
+			}
+			return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP;
+		}));
+	}
+
 	// The first login of the day brings the bonus: the login bonus scene shows it (the day's panel
 	// its day, and its items' rows their names and counts), and a tap on the assistant's window goes
 	// on to TOP, whose header shows the coins it gave.
@@ -40,16 +54,7 @@ public class LoginBonusTests
 			string row = "eDailyBonus(Clone)/eLayout/eBonusItem(Clone)/";
 			Assert.Equal(new[] { "Coach", "2", "Coin", "5" }, new[] { row + "eName@1", row + "eNum@1", row + "eName@2", row + "eNum@2" }
 				.Select(target => Program.Find(target).GetComponent<UnityEngine.UI.Text>().text));
-			// The assistant's pages (the bonus, then its items): a tap on the window for each.
-			int frame = 0;
-			Assert.True(host.RunUntil(() =>
-			{
-				if (++frame % 30 == 0 && GameObject.Find("eSecretaryWindow") != null)
-				{
-					TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
-				}
-				return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP;
-			}));
+			TapOnToTop(host);
 			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_PointText") == "Coins 105"));
 			Assert.Equal(3L + 2L, LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", 301L), "cnt"));
 		}
@@ -72,15 +77,7 @@ public class LoginBonusTests
 			TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
 			TitleSteps.Frames(host, 30);
 			Assert.Equal("Footballer: Player Stone (2020)\nCoin x5", TitleSteps.TextOf("eSecretaryWindow/eSecretaryText"));
-			int frame = 0;
-			Assert.True(host.RunUntil(() =>
-			{
-				if (++frame % 30 == 0 && GameObject.Find("eSecretaryWindow") != null)
-				{
-					TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
-				}
-				return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP;
-			}));
+			TapOnToTop(host);
 		}
 	}
 
