@@ -431,7 +431,8 @@ public static class SceneTable
 	// history), each hidden until the scene shows its copy; the top's campaign telop and templates of
 	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel; the
 	// detail's remaining time inside its time limit's notice (the detail shows it for a retry's or step's limit); the
-	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one). No script of the history screen is in the code: its template stays blank.
+	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one); each
+	// result button's label inside its button, the scout count inside its badge. No script of the history screen is in the code: its template stays blank.
 	static void ScoutSceneFile(MonoBehaviour root)
 	{
 		ScoutScene scout = (ScoutScene)root;
@@ -457,6 +458,14 @@ public static class SceneTable
 		Scout.ScoutResult result = ScoutScreen<Scout.ScoutResult>(scout, 2);
 		result.eRemainingTime.transform.SetParent(result.eNoticeLimit.transform, false);
 		result.eNoticeLimit.SetActive(false);
+		foreach (Scout.ScoutResult.ResultButton buttons in new[] { result.eResultButtonPlayer, result.eResultButtonItem })
+		{
+			buttons.textButtonOK.transform.SetParent(buttons.buttonOK.transform, false);
+			buttons.textButtonRelease.transform.SetParent(buttons.buttonRelease.transform, false);
+			buttons.textButtonList.transform.SetParent(buttons.buttonList.transform, false);
+			buttons.textButtonQuit.transform.SetParent(buttons.buttonQuit.transform, false);
+			buttons.textNumScout.transform.SetParent(buttons.badgeNumScout.transform, false);
+		}
 		PostTrigger(result.transform);
 		ScoutScreen<Scout.ScoutCandidate>(scout, 3);
 		scout.eScoutObject[4].gameObject.SetActive(false);
@@ -977,7 +986,8 @@ public static class SceneTable
 
 	// The individual training scene: the player list's panel template with its parts (name, level, exp ...),
 	// hidden (the list shows its copies), its button choosing the row's footballer; the text of a filter
-	// that finds no one inside the object the list shows then.
+	// that finds no one inside the object the list shows then; the exp window's cost and rate texts inside
+	// their normal and special bases, of which the window shows one.
 	static void IndividualTrainingSceneFile(MonoBehaviour root)
 	{
 		TrainingPlayerPanelList.TextObject notFound = ((IndividualTrainingScene)root).e_PlayerList.e_TextSearchNotFind;
@@ -987,6 +997,13 @@ public static class SceneTable
 		TrainingPlayerPanelInfo row = template.AddComponent<TrainingPlayerPanelInfo>();
 		EngineHost.WireParts(row);
 		EngineHost.AddPersistentListener(template.AddComponent<Button>().onClick, row.OnClickButton);
+		IndividualExpWindow exp = ((IndividualTrainingScene)root).eExpWindow;
+		exp.e_CostTextNormal.transform.SetParent(exp.e_CostBaseNormal.transform, false);
+		exp.e_CostTextAnime.transform.SetParent(exp.e_CostBaseAnime.transform, false);
+		exp.e_RateLabelTextNormal.transform.SetParent(exp.e_RateBaseNormal.transform, false);
+		exp.e_RateTextNormal.transform.SetParent(exp.e_RateBaseNormal.transform, false);
+		exp.e_RateLabelTextAnime.transform.SetParent(exp.e_RateBaseAnime.transform, false);
+		exp.e_RateTextAnime.transform.SetParent(exp.e_RateBaseAnime.transform, false);
 	}
 
 	// The cup scene: the campaign telops of its top and the four phase panels of its phase screen
