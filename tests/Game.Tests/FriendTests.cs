@@ -130,17 +130,23 @@ public class FriendTests
 		}
 	}
 
+	// The header's chat button on the friend screen, as a player who has seen every guide taps it.
+	public static void OpenChat(GameHost host)
+	{
+		host.LogIn(GameHost.SeenEveryGuide);
+		host.Enter(SceneChanger.SceneName.FRIEND);
+		// The friend list's request is answered first (the network manager takes one request at a time).
+		host.Settle();
+		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickChat");
+	}
+
 	// Chat: sending with nothing typed, the chat warns and nothing reaches the friend's room.
 	[Fact]
 	public void AnEmptyChatLineIsNotSent()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			host.Enter(SceneChanger.SceneName.FRIEND);
-			// The friend list's request is answered first (the network manager takes one request at a time).
-			host.Settle();
-			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickChat");
+			OpenChat(host);
 			Assert.True(host.RunUntil(() => ChatWindow.IsChatOpen() && ChatWindow.Instance.e_FriendField.GetFriend(0) != null));
 			TitleSteps.Frames(host, 2);
 			TitleSteps.Send("/Chat", "OnSelectChatFriend", 0);
@@ -161,11 +167,7 @@ public class FriendTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			host.Enter(SceneChanger.SceneName.FRIEND);
-			// The friend list's request is answered first (the network manager takes one request at a time).
-			host.Settle();
-			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickChat");
+			OpenChat(host);
 			Assert.True(host.RunUntil(() => TitleSteps.TextOf("/Chat/e_FriendField/e_Slot[0]/e_NameText") == "Rival FC"));
 			Assert.Equal(TextDataManager.Change("MSG_CHAT_T_TITLE"), TitleSteps.TextOf("/Chat/e_TitleText/e_Obj/e_Text"));
 			TitleSteps.Frames(host, 2);

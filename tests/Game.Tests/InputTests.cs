@@ -59,11 +59,7 @@ public class InputTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			host.Enter(SceneChanger.SceneName.FRIEND);
-			// The friend list's request is answered first (the network manager takes one request at a time).
-			host.Settle();
-			Assert.True(Program.Command("send MenuCommon(Clone) OnButtonClickChat"));
+			FriendTests.OpenChat(host);
 			Assert.True(host.RunUntil(() => ChatWindow.IsChatOpen() && ChatWindow.Instance.e_FriendField.GetFriend(0) != null));
 			TitleSteps.Frames(host, 2);
 			Program.Command("send /Chat OnSelectChatFriend 0");
