@@ -416,10 +416,16 @@ namespace LocalServer
 
 		/// <summary>
 		/// The raid boss club of the open raid ("challenge_raid"), as its advent lists it. A raid
-		/// that is not open, another raid or one whose stay time has passed is over.
+		/// that is not open, another raid or one whose stay time has passed is over. The check after a
+		/// raid's give-up (a "user_id") names that id back as the next match's.
 		/// </summary>
 		private StatusCode CareerRaidMatchOpponent(IDictionary request, Dictionary<string, object> reply)
 		{
+			if (request.Contains("user_id"))
+			{
+				reply["next_match_away_user_id"] = request["user_id"];
+				return StatusCode.SUCCESS;
+			}
 			IDictionary advent = OpenRaid(PlayerState.Long(request, "career_raid_id"));
 			if (advent == null)
 			{

@@ -131,8 +131,9 @@ namespace LocalServer
 			On(ApiType.GetCareerMatchOpponent, "other_user,user_team,user_footballers,transaction_key", CareerMatchOpponent);
 			On(ApiType.GetCareerRaidMatchOpponent, "club_power,skill1_level,skill2_level,skill3_level,setplay_skill_level,user_team,transaction_key,next_match_away_user_id", CareerRaidMatchOpponent);
 			On(ApiType.SaveDummyCareerMatch, "rewards_list,matchup,career,careerstatus,raid,present,tips_rewards,card_detects,user_footballers", SaveDummyMatch);
-			On(ApiType.SaveDummyRaidMatch, "rewards_list,next_match_away_user_id,next_match_home_user_id,next_match_place,event_clear_rewards_id,card_detects,user_footballers", SaveDummyMatch);
-			On(ApiType.GetUserCareerRaidResults, "user_raid_league_result,raid_league_overall_ranking,target_users");
+			// A raid's give-up answers the career's status (GetCareerStats) under the names its message reads.
+			On(ApiType.SaveDummyRaidMatch, "rewards_list,next_match_away_user_id=current_normal_area_id,next_match_home_user_id=current_event_area_id,next_match_place=open_normal_areas,event_clear_rewards_id=open_event_areas,card_detects,user_footballers", SaveDummyMatch);
+			On(ApiType.GetUserCareerRaidResults, "user_raid_league_result=user_career_league_result,raid_league_overall_ranking=league_rankings,target_users=next_match_user");
 			// The three results of this reply are read under hidden key names.
 			On(ApiType.StartCareerRaidMatch, EncodedStrings.Get(12000) + "," + EncodedStrings.Get(12049) + "," + EncodedStrings.Get(12100), StartCareerRaidMatch);
 			On(ApiType.StartCareerMatch, "", StartCareerMatch);

@@ -138,6 +138,29 @@ public class CareerTests
 		}
 	}
 
+	// A raid match given up at half time in a session that never read the league's table (a new
+	// boot opens the raid screen directly): the give-up's chain reads the league's record, table and
+	// next match, and the league's table opens with the player's row.
+	[Fact]
+	public void ARaidMatchGivenUpAfterANewBootEndsOnTheLeaguesTable()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			OpenRaid(host);
+			Assert.True(Program.Command("send CAREER_RAID OnButtonClickGetReady"));
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging
+				&& !DialogManager.mInstance.IsNetworkAccess));
+			MatchTests.PlayTheFirstHalf(host);
+			Assert.Null(CareerDataManager.Instance.GetMyRankingData());
+
+			Assert.True(Program.Command("send Formation/FormationMenu BackToScene"));
+			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_FORMATION_D_EXIT_MATCH_02"), "Storm Giants")), BaseDialog.Result.Yes);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_RANKING), "no league table after the give-up: " + GameHost.DialogMessage());
+			Assert.Equal(new[] { 4, 4 }, new[] { CareerDataManager.Instance.GetMyPoint(), CareerDataManager.Instance.mLeagueRanking.Count });
+		}
+	}
+
 	// A raid that is no longer open on the server (its stay time ran out after the raid screen
 	// opened): the opponent is refused and the raid screen says the raid is over.
 	[Fact]
