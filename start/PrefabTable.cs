@@ -295,8 +295,9 @@ public static class PrefabTable
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4), the header's
 	// parts that a tutorial step highlights (one a HeaderTutorialParts), the scout shop's sale badge,
-	// which shows the text of the message id that the menu hands it; each sub-menu badge is the object that
-	// holds its image and text (the menu hides it while it has nothing to show).
+	// which shows the text of the message id that the menu hands it; each sub-menu panel's key icon starts
+	// hidden (the menu shows it on a locked panel), and each sub-menu badge is the object that holds its
+	// image and text, hidden until the menu shows it with something to show.
 	const int HEADER_BUTTONS = 5;
 	const int SHOP_SALE_BADGE = 1;
 
@@ -319,10 +320,12 @@ public static class PrefabTable
 		{
 			foreach (MenuCommon.SubMenuPanel panel in sub.panel)
 			{
+				panel.e_KeyIcon.SetActive(false);
 				foreach (MenuCommon.SubMenuBadge badge in panel.e_Badge)
 				{
 					UnityEngine.Object.DestroyImmediate(badge.e_Badge);
 					badge.e_Badge = badge.e_Text.transform.parent.gameObject;
+					badge.e_Badge.SetActive(false);
 				}
 			}
 		}
