@@ -35,6 +35,8 @@ public static class PrefabTable
 		new Entry(DIALOG_FOLDER + "DialogShopList", ShopListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItemTradeList", ItemTradeListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogExchangeItem", ExchangeItemDialogPrefab),
+		new Entry(DIALOG_FOLDER + "DialogSkillBall", SkillBallDialogPrefab),
+		new Entry(DIALOG_FOLDER + "DialogSkillBall2", SkillBallDialogPrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
@@ -175,6 +177,24 @@ public static class PrefabTable
 	static void ItemTradeListPrefab(GameObject prefab)
 	{
 		SceneTable.ItemButton(prefab.AddComponent<TradeWindowDialog>().eItemPrefab.AddComponent<ButtonItem>());
+	}
+
+	// The skill ball dialog (both prefabs: the footballer list and one footballer's skill page): the
+	// templates of the list's rows are assets, under an inactive holder (the list shows their copies); the
+	// skill page's skill panels and footballer card sit inside its page, which the list hides and the skill
+	// page shows.
+	static void SkillBallDialogPrefab(GameObject prefab)
+	{
+		SkillBallDialog dialog = prefab.AddComponent<SkillBallDialog>();
+		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
+		assets.SetActive(false);
+		dialog.eItemUseSkillBallPanelPrefab.transform.SetParent(assets.transform, false);
+		dialog.eItemUseMisaEraserPanelPrefab.transform.SetParent(assets.transform, false);
+		foreach (ItemUseSkillBallSkillPanel panel in dialog.eItemUseSkillBallSkillPanel)
+		{
+			panel.transform.SetParent(dialog.eUseSkillBall.transform, false);
+		}
+		dialog.ePlayerInfo.transform.SetParent(dialog.eUseSkillBall.transform, false);
 	}
 
 	// The formation panels' front window: its canvas and the member change window (found by the path
