@@ -432,7 +432,9 @@ public static class SceneTable
 	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel; the
 	// detail's remaining time inside its time limit's notice (the detail shows it for a retry's or step's limit); the
 	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one); each
-	// result button's label inside its button, the scout count inside its badge. No script of the history screen is in the code: its template stays blank.
+	// result button's label inside its button, the scout count inside its badge; each button group inside its get object (the
+	// footballer's in ePlayerGet, the item's in eItemGet: the result shows one of them). No script of the history screen is in
+	// the code: its template stays blank.
 	static void ScoutSceneFile(MonoBehaviour root)
 	{
 		ScoutScene scout = (ScoutScene)root;
@@ -466,6 +468,8 @@ public static class SceneTable
 			buttons.textButtonQuit.transform.SetParent(buttons.buttonQuit.transform, false);
 			buttons.textNumScout.transform.SetParent(buttons.badgeNumScout.transform, false);
 		}
+		result.eResultButtonPlayer.buttonOK.transform.parent.SetParent(result.ePlayerGet.transform, false);
+		result.eResultButtonItem.buttonOK.transform.parent.SetParent(result.eItemGet.transform, false);
 		PostTrigger(result.transform);
 		ScoutScreen<Scout.ScoutCandidate>(scout, 3);
 		scout.eScoutObject[4].gameObject.SetActive(false);

@@ -117,6 +117,25 @@ public class ScoutTests
 		}
 	}
 
+	// A footballer's scout result (the premium scout's, with its Keep) shows the footballer's buttons
+	// only: none of the item result's buttons.
+	[Fact]
+	public void AFootballersScoutResultShowsNoItemResultButton()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			ScoutScene scout = OpenScout(host);
+
+			Draw(host, scout, PREMIUM_SCOUT);
+			Scout.ScoutResult result = Result(host, scout);
+
+			Scout.ScoutResult.ResultButton item = result.eResultButtonItem;
+			Assert.DoesNotContain(new Component[] { item.buttonScout, item.buttonOK, item.buttonRelease, item.buttonRetry, item.buttonBox, item.buttonList, item.buttonQuit }, button => button.gameObject.activeInHierarchy);
+			Assert.True(result.eResultButtonPlayer.buttonOK.gameObject.activeInHierarchy);
+		}
+	}
+
 	static bool Play(GameHost host, Scout.Messanger scout, int scheduleId, int step)
 	{
 		Assert.True(scout.PlayGacha(scheduleId, step));
