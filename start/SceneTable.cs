@@ -431,10 +431,10 @@ public static class SceneTable
 	// history), each hidden until the scene shows its copy; the top's campaign telop and templates of
 	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel; the
 	// detail's remaining time inside its time limit's notice (the detail shows it for a retry's or step's limit); the
-	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one); each
-	// result button's label inside its button, the scout count inside its badge; each button group inside its get object (the
-	// footballer's in ePlayerGet, the item's in eItemGet: the result shows one of them). No script of the history screen is in
-	// the code: its template stays blank.
+	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one),
+	// its retries left inside the retry notice; each result button's label inside its button, the scout count inside its
+	// badge; each button group inside its get object (the footballer's in ePlayerGet, the item's in eItemGet: the result
+	// shows one of them). No script of the history screen is in the code: its template stays blank.
 	static void ScoutSceneFile(MonoBehaviour root)
 	{
 		ScoutScene scout = (ScoutScene)root;
@@ -459,6 +459,7 @@ public static class SceneTable
 		detail.eRemainingTime.transform.SetParent(detail.eNoticeLimit.transform, false);
 		Scout.ScoutResult result = ScoutScreen<Scout.ScoutResult>(scout, 2);
 		result.eRemainingTime.transform.SetParent(result.eNoticeLimit.transform, false);
+		result.eTextRetry.transform.SetParent(result.eNoticeRetry.transform, false);
 		result.eNoticeLimit.SetActive(false);
 		foreach (Scout.ScoutResult.ResultButton buttons in new[] { result.eResultButtonPlayer, result.eResultButtonItem })
 		{
