@@ -11,6 +11,7 @@ public class InviteTests
 	static InviteScene OpenInvite(GameHost host)
 	{
 		host.Enter(SceneChanger.SceneName.TOP);
+		host.Settle();
 		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.COMMUNITY);
 		TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.COMMUNITY + "]/animCtrl", "OnAnimationFinish");
 		// The first tap brings the panel to the middle, the next one opens it.

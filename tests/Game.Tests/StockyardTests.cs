@@ -28,6 +28,7 @@ public class StockyardTests
 	static Stockyard OpenStockyard(GameHost host, int stocks)
 	{
 		host.Enter(SceneChanger.SceneName.TOP);
+		host.Settle();
 		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.TEAM);
 		TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.TEAM + "]/animCtrl", "OnAnimationFinish");
 		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickTeam", (int)MenuCommon.SUBMENU_TEAM_PANELS.STOCKYARD);
