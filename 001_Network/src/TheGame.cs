@@ -2646,6 +2646,7 @@ public class TheGame : MonoBehaviour
                 if (result.IsSuccess)
                 {
                     CareerDataManager.Instance.mUserCareerLeagueResult = result.user_raid_league_result;
+                    CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo] = result.user_raid_league_result.career_league_id;
                     CareerDataManager.Instance.SetLeagueRanking(result.raid_league_overall_ranking);
                     CareerDataManager.Instance.mNextMatchUser = result.target_users;
 

@@ -140,13 +140,16 @@ public class CareerTests
 
 	// A raid match given up at half time in a session that never read the league's table (a new
 	// boot opens the raid screen directly): the give-up's chain reads the league's record, table and
-	// next match, and the league's table opens with the player's row.
+	// next match, and the league's table opens with the player's row, then the league.
 	[Fact]
 	public void ARaidMatchGivenUpAfterANewBootEndsOnTheLeaguesTable()
 	{
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
+			// The area select of an earlier session left the normal area chosen in the save data.
+			SaveDataManager.Data.career_select_type = (int)CareerDataManager.Type.NORMAL;
+			SaveDataManager.Data.career_select_normal_area = 1;
 			OpenRaid(host);
 			Assert.True(Program.Command("send CAREER_RAID OnButtonClickGetReady"));
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging
@@ -158,6 +161,10 @@ public class CareerTests
 			host.Press(host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_FORMATION_D_EXIT_MATCH_02"), "Storm Giants")), BaseDialog.Result.Yes);
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_RANKING), "no league table after the give-up: " + GameHost.DialogMessage());
 			Assert.Equal(new[] { 4, 4 }, new[] { CareerDataManager.Instance.GetMyPoint(), CareerDataManager.Instance.mLeagueRanking.Count });
+
+			Assert.True(Program.Command("send LEAGUE_RANKING OnButtonClickOk"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_SITUATION, 20), "no league after its table");
+			Assert.StartsWith("Home Area First League match ", TitleSteps.TextOf("eLeagueStep"));
 		}
 	}
 
