@@ -584,6 +584,7 @@ public class DragPanel : DragPanelBase
 				// views, so the exchanged panels show the new lineup.
 				TeamManager.mInstance.mNowShowing.UpdateTeamData();
 				TeamManager.mInstance.mNowShowing.UpdateTheTotal();
+				MenuCommon.Instance.eFrontFormation.SetParam(TeamManager.mInstance.mNowShowing, ItemIconUtil.TeamType.PLAYER);
  
 				mDragPanel.ExchangeViewPlayer( target );
 			}

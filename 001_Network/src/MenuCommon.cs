@@ -3195,13 +3195,6 @@ public partial class MenuCommon : MonoBehaviour
                 isActive = false;
             }
             isLock = true;
-
-            // The key icon is only turned on here and never turned off. A panel that unlocks later
-            // keeps its key until something else hides it.
-            if ( e_FooterSubMenu[menu].panel[panel].e_KeyIcon != null )
-            {
-                e_FooterSubMenu[menu].panel[panel].e_KeyIcon.SetActive(true);
-            }
         }
         else if ( isClose )
         {
@@ -3211,6 +3204,10 @@ public partial class MenuCommon : MonoBehaviour
         if ( e_FooterSubMenu[menu].panel[panel].e_LockIcon != null )
         {
             e_FooterSubMenu[menu].panel[panel].e_LockIcon.SetActive(isLock);
+        }
+        if ( e_FooterSubMenu[menu].panel[panel].e_KeyIcon != null )
+        {
+            e_FooterSubMenu[menu].panel[panel].e_KeyIcon.SetActive(isLock);
         }
         e_FooterSubMenu[menu].panel[panel].e_Button.enabled = isActive;
 

@@ -22,10 +22,10 @@ public class ParamSet : MonoBehaviour
 	/// <summary>
 	/// フィールドプレイヤー/キーパーの表示に切り替える
 	/// </summary>
-	public void SetView(bool is_field)
+	public void SetView(bool is_keeper)
 	{
-		if (eFieldView != null) eFieldView.SetActive(is_field);
-		if (eKeeperView != null) eKeeperView.SetActive(!is_field);
+		if (eFieldView != null) eFieldView.SetActive(!is_keeper);
+		if (eKeeperView != null) eKeeperView.SetActive(is_keeper);
 	}
 
 	public void SetText(int id, string text)

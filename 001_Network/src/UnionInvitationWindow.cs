@@ -73,11 +73,11 @@ public class UnionInvitationWindow : Dialog
 		}
 		else
 		{
-			e_MessageText.text	=	data.message;
+			e_MessageText.text	=	string.Format( TextDataManager.Change( TextDataManager.MSG_GUILD_T_OFFERMESSAGE), data.message);
 		}
 		if( e_TitleText != null)
 		{
-			e_TitleText.text	=	TextDataManager.Change( is_offer ? TextDataManager.MSG_GUILD_T_OFFERMESSAGE : TextDataManager.MSG_GUILD_T_OFFERMESSAGE2);
+			e_TitleText.text	=	TextDataManager.Change( TextDataManager.MSG_GUILD_T_OFFERMESSAGE2);
 		}
 	}
 

@@ -1376,6 +1376,7 @@ namespace FormationMenu
 				DragAndDrop.mClickable = true;
 				
 				team.UpdateTheTotal();
+				MenuCommon.Instance.eFrontFormation.SetParam(team, team == TeamManager.mInstance.mPlayerTeam ? ItemIconUtil.TeamType.PLAYER : (m_type == Type.Survey ? ItemIconUtil.TeamType.OTHER : ItemIconUtil.TeamType.OPPOSITE));
 				
 				//--再計算
 				m_field.UpdateParam();
