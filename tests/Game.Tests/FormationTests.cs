@@ -46,6 +46,28 @@ public class FormationTests
 		}
 	}
 
+	// The header's team board shows the shown team's sums (total; base, the total less the bonus; bonus)
+	// once the screen has laid the team out, and the new total after a starter swapped with a substitute.
+	[Fact]
+	public void TheHeadersTeamBoardShowsTheLineUpsTotals()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			OpenFormation(host);
+			TeamStatus board = MenuCommon.Instance.eFrontFormation;
+			Team team = TeamManager.mInstance.mPlayerTeam;
+			int total = team.mTotalParameter;
+			Assert.True(host.RunUntil(() => board.eTotalParam.text == total.ToString()));
+			Assert.Equal((total - team.mTotalBonus).ToString(), board.eBaseParam.text);
+			Assert.Equal("+" + team.mTotalBonus, board.eBonusParam.text);
+
+			Assert.True(Program.Command("drag eFieldList/ePlayer[3] eBenchList/ePlayer[1]"));
+			Assert.NotEqual(total, team.mTotalParameter);
+			Assert.True(host.RunUntil(() => board.eTotalParam.text == team.mTotalParameter.ToString()));
+		}
+	}
+
 	// Team edit: the deck switch's right arrow, on a deck that does not exist, offers to make it; yes
 	// saves it as a copy of the main deck (MessageSaveUserTeam): the server and the client both hold
 	// it, under its default name and with no deck role.
