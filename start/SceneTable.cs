@@ -115,11 +115,11 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.LOGIN_BONUS, typeof(LoginBonusScene), LoginBonusSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_CONTROLLER, typeof(ScoutDirectorController), ScoutDirectorControllerSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_A, typeof(ScoutDirectorPartAScene), ScoutDirectorPartASceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_02, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_03, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_04, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_02_01, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_01, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile(ScoutDirectorPartBScene.PartB.NORMAL, ScoutDirectorPartBScene.Target.FOOTBALLER)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_02, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile(ScoutDirectorPartBScene.PartB.NORMAL, ScoutDirectorPartBScene.Target.ITEM)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_03, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile(ScoutDirectorPartBScene.PartB.NORMAL, ScoutDirectorPartBScene.Target.COACH)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_01_04, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile(ScoutDirectorPartBScene.PartB.NORMAL, ScoutDirectorPartBScene.Target.TRAINER)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_02_01, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile(ScoutDirectorPartBScene.PartB.RARE, ScoutDirectorPartBScene.Target.FOOTBALLER)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_01_01, typeof(ScoutDirectorPartCScene), ScoutDirectorPartCSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_02_01, typeof(ScoutDirectorPartCScene), ScoutDirectorPartCSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene)),
@@ -429,7 +429,7 @@ public static class SceneTable
 
 	// The scout scene: its screens' templates (the code indexes them: top, detail, result, candidates,
 	// history), each hidden until the scene shows its copy; the top's campaign telop and templates of
-	// its scout panel and its history panel; the cost slots (ticket, currency) of the detail and the scout panel; the
+	// its scout panel (its scout count inside its badge) and its history panel; the cost slots (ticket, currency) of the detail and the scout panel; the
 	// detail's remaining time inside its time limit's notice (the detail shows it for a retry's or step's limit); the
 	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one),
 	// its retries left inside the retry notice; each result button's label inside its button, the scout count inside its
@@ -441,6 +441,7 @@ public static class SceneTable
 		Scout.ScoutTop top = ScoutScreen<Scout.ScoutTop>(scout, 0);
 		EngineHost.WireParts(top.eCampaign);
 		Scout.TopButton button = ScoutPanel<Scout.TopButton>(top.eScoutButton);
+		button.eTextNumber.transform.SetParent(button.eObjectNumber.transform, false);
 		top.eScoutButton = button;
 		top.eHistoryButton = ScoutPanel<Scout.HistoryButton>(top.eHistoryButton);
 		button.eObjectCost = new GameObject[SCOUT_COSTS];
@@ -510,11 +511,18 @@ public static class SceneTable
 		part.eMobPlayer = new[] { ScoutModel<Scout.MobPlayer>("eMobPlayer[0]", root) };
 	}
 
-	// The scout's second direction scenes: the footballer, mob player, coach and trainer they show, one
-	// of each.
-	static void ScoutDirectorPartBSceneFile(MonoBehaviour root)
+	// The scout's second direction scenes: the part and target each registers under (its PART_B_TABLE
+	// cell), the footballer, mob player, coach and trainer they show, one of each.
+	static Action<MonoBehaviour> ScoutDirectorPartBSceneFile(ScoutDirectorPartBScene.PartB partB, ScoutDirectorPartBScene.Target target)
+	{
+		return root => ScoutDirectorPartBSceneFile(root, partB, target);
+	}
+
+	static void ScoutDirectorPartBSceneFile(MonoBehaviour root, ScoutDirectorPartBScene.PartB partB, ScoutDirectorPartBScene.Target target)
 	{
 		ScoutDirectorPartBScene part = (ScoutDirectorPartBScene)root;
+		part.ePartB = partB;
+		part.eTarget = target;
 		part.eFootballer = new[] { ScoutModel<Scout.Footballer>("eFootballer[0]", root) };
 		part.eMobPlayer = new[] { ScoutModel<Scout.MobPlayer>("eMobPlayer[0]", root) };
 		part.eCoach = new[] { ScoutModel<Coach>("eCoach[0]", root) };
@@ -651,7 +659,7 @@ public static class SceneTable
 	}
 
 	// The formation menu's tactical list with its buttons, the opponent's panel with its texts, the start
-	// button's game start button at index 3, and the formation button's label. The match and the regulation window are not in the scene (the code
+	// button's game start button at index 3 (which unlocks the start button), and the formation button's label. The match and the regulation window are not in the scene (the code
 	// sets and loads them).
 	static void TacticalList(FormationMenu.TacticalManager tactical)
 	{
@@ -659,7 +667,7 @@ public static class SceneTable
 		EngineHost.WireParts(tactical.eStartBtn);
 		EngineHost.WireParts(tactical.eEnemyPanel);
 		tactical.e_FormationBtn.eFormationText = EngineHost.CreatePlaceholder("eFormationText", tactical.e_FormationBtn.transform).AddComponent<Text>();
-		tactical.eStartBtn.eButtons[3].gameObject.AddComponent<GameStartButton>();
+		tactical.eStartBtn.eButtons[3].gameObject.AddComponent<GameStartButton>().eStartBtn = tactical.eStartBtn;
 		UnityEngine.Object.DestroyImmediate(tactical.m_game.gameObject);
 		UnityEngine.Object.DestroyImmediate(tactical.eRegWindow.gameObject);
 	}

@@ -110,6 +110,34 @@ public class MatchTests
 		}
 	}
 
+	// A league match whose start the server refuses (its match points spent meanwhile): the start
+	// button offers the Match Drink, with no exception.
+	[Fact]
+	public void ARefusedMatchStartOffersTheDrinkWithNoException()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			MenuCommon.SetCareerDataFromApi(host.Send(callback => new MessageGetCareerStats(callback, null)));
+			CareerDataManager.Instance.GotoCareerScene();
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LEAGUE_SITUATION), "no league");
+			Assert.True(Program.Command("send LEAGUE_SITUATION OnButtonClickGetReady"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen");
+			KickOff(host);
+			TitleSteps.Frames(host, 30);
+			host.Server.State.User["match_point"] = 0L;
+			List<string> thrown = new List<string>();
+			Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) { thrown.Add(text); } };
+			Application.logMessageReceived += log;
+
+			Assert.True(Program.Command("send eStartBtn OnClickGameStartBtn"));
+			host.WaitDialog(StringUtility.Format(TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK1"), new object[] { "Match Drink" }));
+			host.Frames(10);
+			Application.logMessageReceived -= log;
+			Assert.Empty(thrown);
+		}
+	}
+
 	/// <summary>The match screen's kick-off, as the user taps it: the formation opens against the opponent's team.</summary>
 	internal static void KickOff(GameHost host)
 	{

@@ -136,6 +136,22 @@ public class ScoutTests
 		}
 	}
 
+	// An item's draw (the club scout's pool left with its Coach alone): its direction scenes play and
+	// end by themselves, with no tap of the skip, and the result shows.
+	[Fact]
+	public void AnItemsScoutDirectionEndsWithoutATap()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); Served.ListOf((IDictionary)((IDictionary)state["gacha_pool"])["1"], "units").RemoveRange(0, 20); });
+			ScoutScene scout = OpenScout(host);
+
+			Draw(host, scout, CLUB_SCOUT);
+			Assert.True(host.RunUntil(() => scout.IsScoutResult(), 60), "the direction did not end");
+			Assert.Equal(ScoutScene.TargetTypeItem, Assert.Single(scout.GetMessanger().mGachaResults).target_type);
+		}
+	}
+
 	static bool Play(GameHost host, Scout.Messanger scout, int scheduleId, int step)
 	{
 		Assert.True(scout.PlayGacha(scheduleId, step));
