@@ -33,6 +33,7 @@ public static class PrefabTable
 		new Entry(DIALOG_FOLDER + "DialogBase", BaseDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItem", ItemDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogShopList", ShopListPrefab),
+		new Entry(DIALOG_FOLDER + "DialogItemList", ItemListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItemTradeList", ItemTradeListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogExchangeItem", ExchangeItemDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSkillBall", SkillBallDialogPrefab),
@@ -171,6 +172,12 @@ public static class PrefabTable
 	static void ShopListPrefab(GameObject prefab)
 	{
 		SceneTable.ItemButton(prefab.AddComponent<ItemShopDialog>().eItemPrefab.AddComponent<ButtonItem>());
+	}
+
+	// The item list dialog: the template of its rows, an item button as a list's.
+	static void ItemListPrefab(GameObject prefab)
+	{
+		SceneTable.ItemButton(prefab.AddComponent<ItemBaseScene>().eItemPrefab.AddComponent<ButtonItem>());
 	}
 
 	// The trade's item picker: the template of its rows, an item button as a list's.
@@ -315,8 +322,8 @@ public static class PrefabTable
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4), the header's
 	// parts that a tutorial step highlights (one a HeaderTutorialParts), the scout shop's sale badge,
-	// which shows the text of the message id that the menu hands it; each sub-menu panel's key icon starts
-	// hidden (the menu shows it on a locked panel), and each sub-menu badge is the object that holds its
+	// which shows the text of the message id that the menu hands it; each sub-menu panel's key icon, lock
+	// icon and tap cursor start hidden (the menu shows them on a locked or guided panel), and each sub-menu badge is the object that holds its
 	// image and text, hidden until the menu shows it with something to show.
 	const int HEADER_BUTTONS = 5;
 	const int SHOP_SALE_BADGE = 1;
@@ -341,6 +348,8 @@ public static class PrefabTable
 			foreach (MenuCommon.SubMenuPanel panel in sub.panel)
 			{
 				panel.e_KeyIcon.SetActive(false);
+				panel.e_LockIcon.SetActive(false);
+				panel.e_TapCursor.SetActive(false);
 				foreach (MenuCommon.SubMenuBadge badge in panel.e_Badge)
 				{
 					UnityEngine.Object.DestroyImmediate(badge.e_Badge);
@@ -455,7 +464,8 @@ public static class PrefabTable
 	}
 
 	// The player profile window: its header's level viewer with its exp gauge (and the gauge's fill),
-	// and its status viewer's bonus point badge, labels (field and keeper views) and ability rows.
+	// and its status viewer's bonus point badge, labels (field and keeper views) and ability rows, their
+	// number rows (one for each row of the longer list, the field player's) with their parts.
 	static void ProfileWindowPrefab(GameObject prefab)
 	{
 		ProfileWindow window = prefab.AddComponent<ProfileWindow>();
@@ -466,6 +476,13 @@ public static class PrefabTable
 		EngineHost.WireParts(window.eStatus.eLabel);
 		EngineHost.WireParts(window.eStatus.eParamLabel);
 		EngineHost.WireParts(window.eStatus.eParamLabel.eParam);
+		ParamSet param = window.eStatus.eParamLabel.eParam;
+		param.eNumbers = new ParamNumber[PlayerParameterDefine.FIELD_PLAYER_COMPARE_VIEW_SETTING.Length];
+		for (int i = 0; i < param.eNumbers.Length; i++)
+		{
+			param.eNumbers[i] = EngineHost.CreatePlaceholder("eNumbers[" + i + "]", param.transform).AddComponent<ParamNumber>();
+			EngineHost.WireParts(param.eNumbers[i]);
+		}
 	}
 
 	static string[] Names(Type ids, int count)

@@ -356,13 +356,25 @@ public static class SceneTable
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
 	// member panel prefab with the panel's parts and the search, box and offer list screens' panel prefabs
 	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll; the member
-	// screen's resource button's label inside it.
+	// screen's resource button's label inside it. The member panel's action buttons, one for each ButtonType
+	// in its order, each tapped calls its action with its index, and the panel's own button taps the row;
+	// the join tab's and the lobby's badge texts sit inside their badges.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
 		UnionClient.UnionMember member = union.e_UnionMember;
-		EngineHost.WireParts(member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>());
+		UnionClient.UnionMemberPanel row = member.e_UnionMemberPanelPrefab.AddComponent<UnionClient.UnionMemberPanel>();
+		EngineHost.WireParts(row);
+		row.e_ActionButton = new GameObject[(int)UnionClient.UnionMemberPanel.ButtonType.NUM];
+		for (int i = 0; i < row.e_ActionButton.Length; i++)
+		{
+			row.e_ActionButton[i] = EngineHost.CreatePlaceholder("e_ActionButton[" + i + "]", row.transform);
+			EngineHost.AddIntPersistentListener(row.e_ActionButton[i].AddComponent<Button>().onClick, row.OnClickActionButton, i);
+		}
+		EngineHost.AddPersistentListener(member.e_UnionMemberPanelPrefab.AddComponent<Button>().onClick, row.OnClickPanel);
 		member.e_UnionMemberPanelPrefab.SetActive(false);
+		member.e_ToJoinTabBadgeText.transform.SetParent(member.e_ToJoinTabBadge.transform, false);
+		union.e_UnionLobby.e_MemberBadgeText.transform.SetParent(union.e_UnionLobby.e_MemberBadgeObj.transform, false);
 		member.e_ResourceButtonText.transform.SetParent(member.e_ResourceButton.transform, false);
 		EngineHost.WireParts(union.e_UnionSearch.e_SearchPanelPrefab.AddComponent<UnionClient.UnionSearchPanel>());
 		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
@@ -801,7 +813,8 @@ public static class SceneTable
 
 	// A sell list: its sell button (locked while nothing is chosen), its sell box (a drop target with
 	// the hand's events) and its check window (hidden until the sell button opens it), which lists the
-	// footballers to sell with copies of its panel prefab; the stockyard whose stocks it sells, if any.
+	// footballers to sell with copies of its panel prefab (a sell panel with its information part); the
+	// stockyard whose stocks it sells, if any.
 	static void SellList(SellListManager sell, Stockyard stockyard, Network.MessageSellItem.ItemType type, Transform assets)
 	{
 		EngineHost.WireParts(sell);
@@ -817,6 +830,7 @@ public static class SceneTable
 		EngineHost.WireParts(check.ePanelManager);
 		EngineHost.WireParts(check.ePanelManager.eScroll);
 		check.ePanelManager.ePlayerPanel.transform.SetParent(assets, false);
+		SellPanelParts(check.ePanelManager.ePlayerPanel.AddComponent<PlayerSellPanel>());
 	}
 
 	// A sell panel prefab (an asset): the panel with its information part and the hand's events.
@@ -881,9 +895,9 @@ public static class SceneTable
 
 	// The union cup menu: the prefab of its situation panel, with the three panels in it, the
 	// ranking's grid and its member panel prefab (a prefab's panels are wired in the prefab, deeper than the
-	// blank placeholders go). Prefabs stay inactive; the menu activates its copy. The ranking's prefab is
-	// an asset, active as the engine holds it, under an inactive holder: its copy shows as it is made;
-	// its row's texts are the rank, the union and its points.
+	// blank placeholders go). Prefabs stay inactive; the menu activates its copy. The ranking's and the
+	// member panel's prefabs are assets, active as the engine holds them, under an inactive holder: their
+	// copies show as they are made; the ranking row's texts are the rank, the union and its points.
 	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
 	{
 		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
@@ -892,12 +906,11 @@ public static class SceneTable
 		situation.eUnionCupSituationScore = PrefabPart<UnionCup.UnionCupSituationScore>("eUnionCupSituationScore", situation.transform);
 		situation.eUnionCupSituationRanking = PrefabPart<UnionCup.UnionCupSituationRanking>("eUnionCupSituationRanking", situation.transform);
 		EngineHost.WireParts(situation.eUnionCupSituationRanking.eGridView);
-		UnionCup.UnionCupMemberPanel member = PrefabPart<UnionCup.UnionCupMemberPanel>("eUnionCupMemberPanelPrefab", null);
-		member.gameObject.SetActive(false);
-		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
-		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
 		GameObject assets = EngineHost.CreatePlaceholder("assets", null);
 		assets.SetActive(false);
+		UnionCup.UnionCupMemberPanel member = PrefabPart<UnionCup.UnionCupMemberPanel>("eUnionCupMemberPanelPrefab", assets.transform);
+		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
+		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
 		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", assets.transform);
 		foreach (string text in new[] { "eRankText", "eUnionNameText", "ePointText" })
 		{
@@ -951,7 +964,8 @@ public static class SceneTable
 	}
 
 	// The entire training scene: its buttons (help, start, item) and the cost toggles with their
-	// labels (three costs and their locked faces); the code indexes them.
+	// labels (three costs and their locked faces); the code indexes them. The first, which the screen
+	// selects as it starts, is on.
 	static void EntireTrainingSceneFile(MonoBehaviour root)
 	{
 		EntireTrainingScene scene = (EntireTrainingScene)root;
@@ -965,6 +979,7 @@ public static class SceneTable
 			scene.eToggle[i] = toggle.AddComponent<Toggle>();
 			scene.eLabelToggle[i] = toggle.AddComponent<LabelToggle>();
 		}
+		scene.eToggle[0].isOn = true;
 	}
 
 	// The study abroad scene: its three canvases (player list, player detail, slots), found by name,
@@ -1024,7 +1039,8 @@ public static class SceneTable
 	// with its parts and its 21 texts (the code indexes them); the stats window is the stats screen's
 	// object (e_cupObjAll[16]), hidden until a match's stats show, as the current ranking (13) and the
 	// match list (8) are their screens' objects; the phase guide's tap cursor waits hidden until the
-	// guide shows it, the white flash over a cup's last rank until that rank shows.
+	// guide shows it, the white flash over a cup's last rank until that rank shows; the match list's row
+	// prefab holds the texts it fills (the opponent, the score).
 	static void CupSceneFile(MonoBehaviour root)
 	{
 		CupScene cup = (CupScene)root;
@@ -1034,6 +1050,10 @@ public static class SceneTable
 		cup.e_cupObjAll[16].baseObj = cup.e_statsWindowManager.gameObject;
 		cup.e_cupObjAll[13].baseObj = cup.e_nowRanking.gameObject;
 		cup.e_cupObjAll[8].baseObj = cup.e_matchList.gameObject;
+		foreach (string text in new[] { "Opponent", "Score" })
+		{
+			EngineHost.CreatePlaceholder(text, cup.e_matchList.ePanelPrefab.transform).AddComponent<Text>();
+		}
 		Transform top = cup.e_cupObjAll[0].baseObj.transform;
 		foreach (string telop in new[] { "Campaign", "CampaignStretch" })
 		{
