@@ -1040,7 +1040,8 @@ public static class SceneTable
 	// object (e_cupObjAll[16]), hidden until a match's stats show, as the current ranking (13) and the
 	// match list (8) are their screens' objects; the phase guide's tap cursor waits hidden until the
 	// guide shows it, the white flash over a cup's last rank until that rank shows; the match list's row
-	// prefab holds the texts it fills (the opponent, the score).
+	// prefab (inactive, as a template is; the list shows its copies) holds the texts it fills (the opponent,
+	// the score).
 	static void CupSceneFile(MonoBehaviour root)
 	{
 		CupScene cup = (CupScene)root;
@@ -1054,6 +1055,7 @@ public static class SceneTable
 		{
 			EngineHost.CreatePlaceholder(text, cup.e_matchList.ePanelPrefab.transform).AddComponent<Text>();
 		}
+		cup.e_matchList.ePanelPrefab.SetActive(false);
 		Transform top = cup.e_cupObjAll[0].baseObj.transform;
 		foreach (string telop in new[] { "Campaign", "CampaignStretch" })
 		{
