@@ -1445,8 +1445,9 @@ namespace LocalServer
 		/// An entire training pays the training points of its entire_trainings row and draws the
 		/// slot: a miss (0) or a position (1 FW, 2 MF, 3 DF, 4 GK). Every footballer who is not
 		/// abroad gains the row's all_footballer_exp_min, those of the drawn position twice that;
-		/// the club gains the row's club_exp in supporters. The reply returns the footballers after
-		/// it; the client picks the one it shows for a position (slot_user_footballer_id 0).
+		/// the club gains the row's club_exp in supporters, each times the boost the request names
+		/// (Boosted). The reply returns the footballers after it; the client picks the one it shows
+		/// for a position (slot_user_footballer_id 0).
 		/// </summary>
 		private StatusCode SaveEntireTraining(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -1460,7 +1461,7 @@ namespace LocalServer
 				return StatusCode.NOT_ENOUGH_TRAINING_POINT;
 			}
 			long slot = State.Random(5);
-			long exp = Number(training, "all_footballer_exp_min");
+			long exp = Boosted(request, "footballer_exp", Number(training, "all_footballer_exp_min"));
 			foreach (object entry in State.List("user_footballers"))
 			{
 				IDictionary footballer = (IDictionary)entry;
@@ -1470,12 +1471,30 @@ namespace LocalServer
 					AddExperience(footballer, position == slot ? exp * 2 : exp);
 				}
 			}
-			AddClubExp(Number(training, "club_exp"));
+			AddClubExp(Boosted(request, "club_exp", Number(training, "club_exp")));
 			reply["slot_result"] = slot;
 			reply["slot_user_footballer_id"] = 0L;
 			reply["get_items"] = new List<object>();
 			reply["result_drop_items"] = null;
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// A gain of kind ("footballer_exp", "club_exp", "guild_point") times the experience_value of
+		/// the exp ticket the request names (&lt;kind&gt;_item_id) while the user's boost of that
+		/// ticket (UseExpTicket) runs.
+		/// </summary>
+		private long Boosted(IDictionary request, string kind, long gain)
+		{
+			long itemId = PlayerState.Long(request, kind + "_item_id");
+			Dictionary<string, string> ticket = m_master.Row("experience_tickets", "item_id", itemId.ToString(CultureInfo.InvariantCulture));
+			string until = State.User[kind + "_up_time"] as string;
+			if (ticket == null || itemId != PlayerState.Long(State.User, kind + "_item_id") || until == null
+				|| DateTime.Parse(until, CultureInfo.InvariantCulture) <= DateTime.UtcNow)
+			{
+				return gain;
+			}
+			return (long)(gain * double.Parse(ticket["experience_value"], CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>

@@ -19,7 +19,8 @@ namespace LocalServer
 	/// versions it holds in its own "master_versions" (the master check of GetCheckData): the
 	/// tables whose version differs, null when none does. A path that is not in the table is
 	/// not found (Call answers null), as a server answers a path it does not know. A reply's
-	/// "badges" count the present box's entries (user_box_cnt).
+	/// "badges" count what they name in the state (RecountBadges). Before a request, the user's
+	/// match and training points come back with the time passed (RecoverPoints).
 	/// </summary>
 	internal sealed partial class Api
 	{
@@ -242,12 +243,18 @@ namespace LocalServer
 
 			lock (State)
 			{
+				long elapsed = PointsElapsed();
+				RecoverPoints("match_point", elapsed);
+				RecoverPoints("training_point", elapsed);
 				if (route.handler != null)
 				{
 					status = route.handler(request, reply);
 				}
 				// The user's friend count is that of the friend list kept here.
 				State.User["friend_count"] = (long)State.List("friends").Count;
+				State.User["friend_invited_count"] = (long)State.List("invited").Count;
+				RecoverPoints("match_point", 0);
+				RecoverPoints("training_point", 0);
 				if (status == StatusCode.SUCCESS)
 				{
 					foreach (string spec in route.keys)
@@ -261,7 +268,7 @@ namespace LocalServer
 					}
 					if (reply.ContainsKey("badges"))
 					{
-						((IDictionary)reply["badges"])["user_box_cnt"] = (long)State.List("user_boxes").Count;
+						RecountBadges((IDictionary)reply["badges"]);
 					}
 				}
 
@@ -287,6 +294,71 @@ namespace LocalServer
 				}
 			}
 			return reply;
+		}
+
+		/// <summary>
+		/// The badges from the state: the present box's entries, the notices not read, the
+		/// achievements whose award waits (status 2) and whether one is in progress (status 1),
+		/// and whether the trade waits for the player (a friend's offer, or his own offer answered).
+		/// </summary>
+		private void RecountBadges(IDictionary badges)
+		{
+			badges["user_box_cnt"] = (long)State.List("user_boxes").Count;
+			badges["user_notice_cnt"] = Count("user_notices", "read_flag", 0);
+			badges["achievement_cnt"] = Count("get_achievements", "achievement_status", 2);
+			badges["is_active_achievement"] = Count("get_achievements", "achievement_status", 1) > 0 ? 1L : 0L;
+			IDictionary trade = State["trade"] as IDictionary;
+			badges["is_trade"] = trade != null && (PlayerState.Long(trade, "from_user_id") == PlayerState.Long(State.User, "user_id"))
+				!= (PlayerState.Long(trade, "advance") == m_master.Constant("TRADE_ADVANCE_PROPOSE")) ? 1L : 0L;
+		}
+
+		/// <summary>The entries of a state list whose field key equals value.</summary>
+		private long Count(string list, string key, long value)
+		{
+			long count = 0;
+			foreach (object entry in State.List(list))
+			{
+				count += PlayerState.Long((IDictionary)entry, key) == value ? 1 : 0;
+			}
+			return count;
+		}
+
+		/// <summary>
+		/// The whole seconds since the points last came back ("points_recovered_at", UTC; none
+		/// before the first request), which moves on by them.
+		/// </summary>
+		private long PointsElapsed()
+		{
+			DateTime at = State["points_recovered_at"] is string ? DateTime.Parse((string)State["points_recovered_at"], CultureInfo.InvariantCulture) : DateTime.UtcNow;
+			long elapsed = Math.Max(0, (long)(DateTime.UtcNow - at).TotalSeconds);
+			State["points_recovered_at"] = at.AddSeconds(elapsed).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			return elapsed;
+		}
+
+		/// <summary>
+		/// The user's points of kind ("match_point", "training_point") come back one each
+		/// RECOVERY_TIME_* seconds of elapsed, up to the club level's maximum;
+		/// seconds_to_recover_* is the time until full (0 when full), the time to the next point
+		/// its remainder (a full time when the points were full).
+		/// </summary>
+		private void RecoverPoints(string kind, long elapsed)
+		{
+			long each = m_master.Constant("RECOVERY_TIME_" + kind.ToUpperInvariant());
+			long max = Cell("club_levels", PlayerState.Long(State.User, "level"), kind + "_max");
+			long points = PlayerState.Long(State.User, kind);
+			long left = PlayerState.Long(State.User, "seconds_to_recover_" + kind);
+			long next = left > 0 ? (left - 1) % each + 1 : each;
+			if (points < max && elapsed >= next)
+			{
+				points = Math.Min(max, points + 1 + (elapsed - next) / each);
+				next = each - (elapsed - next) % each;
+			}
+			else
+			{
+				next -= elapsed;
+			}
+			State.User[kind] = points;
+			State.User["seconds_to_recover_" + kind] = points < max ? (max - points - 1) * each + next : 0L;
 		}
 	}
 }

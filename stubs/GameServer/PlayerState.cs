@@ -14,7 +14,7 @@ namespace LocalServer
 	/// ("user", "user_footballers", "user_teams", "user_item_stacks", …), and their entries carry
 	/// the field names of the client's reply classes, so a reply hands them on as they are. Keys
 	/// that only the server reads: "registered", "gacha_pool", "next_id", "random_seed",
-	/// "abroad_ticket_item_id", "trade_ticket_item_id".
+	/// "abroad_ticket_item_id", "trade_ticket_item_id", "points_recovered_at".
 	/// </summary>
 	public sealed class PlayerState
 	{

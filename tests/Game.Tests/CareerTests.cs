@@ -9,6 +9,27 @@ using Xunit;
 /// <summary>Career league and raid (GAME › CAREER).</summary>
 public class CareerTests
 {
+	// Points come back with time: out of match points, the player waits the time of one
+	// (RECOVERY_TIME_MATCH_POINT, 300 s: the server's last recovery set back by it); the point back
+	// is the client's and the league match's start takes it.
+	[Fact]
+	public void AMatchPointBackWithTimeIsTakenByALeagueMatchStart()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Server.State.User["match_point"] = 0L;
+			host.Server.State["points_recovered_at"] = DateTime.UtcNow.AddSeconds(-300).ToString("yyyy-MM-dd HH:mm:ss");
+			OpenLeagueSituation(host);
+			Assert.Equal(1, GameStateManager.mUserData.mValue.match_point);
+			Assert.True(Program.Command("send LEAGUE_SITUATION OnButtonClickGetReady"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match screen");
+			MatchTests.KickOff(host);
+			MatchTests.PlayTheFirstHalf(host);
+			Assert.Equal(0L, host.Server.State.User["match_point"]);
+		}
+	}
+
 	// Career league: the career status (as the menu's GAME › CAREER reads it), CareerDataManager's
 	// way back to the league being played (area status, league status, the league situation
 	// screen: a normal area's league has no end, so no remaining time), and its "get ready" button,

@@ -42,6 +42,29 @@ public class NewsTests
 		}
 	}
 
+	// The news badge counts the notices not read (the seed's one): read, it leaves the badge that
+	// TOP shows when it is entered again.
+	[Fact]
+	public void AReadNoticeLeavesTheNewsBadge()
+	{
+		using (GameHost host = new GameHost())
+		{
+			HomeTests.ToTop(host);
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("News_Text") == "1", 10));
+			TitleSteps.Send("TOP", "OnButtonClickNews");
+			NewsDialog news = Object.FindObjectOfType<NewsDialog>();
+			Assert.True(host.RunUntil(() => news.e_Content.childCount == 2));
+			host.Frames(2);
+			Panel(news, 0).OnButtonClick();
+			Assert.True(host.RunUntil(() => Panel(news, 0).GetParam().read_flag == 1));
+
+			news.OnButtonClickClose();
+			host.Enter(SceneChanger.SceneName.FRIEND);
+			host.Enter(SceneChanger.SceneName.TOP);
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("News_Text") == null, 10));
+		}
+	}
+
 	// A notice the list already shows as read is not sent again when tapped.
 	[Fact]
 	public void TappingAReadNoticeSendsNothing()
