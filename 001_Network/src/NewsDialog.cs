@@ -57,7 +57,7 @@ public class NewsDialog : Dialog
 				BackButtonManager.Instance.BackButtonProc(this.gameObject, OnButtonClickClose);
 				break;
 			case STATUS.Out:
-				Finish( (int)BaseDialog.Result.Close);
+				Finish( (int)BaseDialog.Result.Ok);
 				break;
 		}
 	}

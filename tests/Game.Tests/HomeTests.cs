@@ -147,7 +147,8 @@ public class HomeTests
 		}
 	}
 
-	// The attract demo: TOP shows the assistant's hint (the daily training's, none played today);
+	// The attract demo: TOP shows the assistant's hint (the daily training's, none played today, with
+	// every notice read and no achievement);
 	// once the player has stepped past it, TOP left alone for its idle time (30 seconds in the
 	// scene) starts the demo: the menus go out (their clips end) and the demo's view shows, with the
 	// banner strip; its first frame throws nothing and lights the first page of the strip.
@@ -156,6 +157,8 @@ public class HomeTests
 	{
 		using (GameHost host = new GameHost())
 		{
+			((System.Collections.IDictionary)host.Server.State.List("user_notices")[0])["read_flag"] = 1L;
+			host.Server.State["get_achievements"] = new List<object>();
 			ToTop(host);
 			TopScene top = UnityEngine.Object.FindObjectOfType<TopScene>();
 			Assert.True(host.RunUntil(() => top.e_SecretaryManager.eText.text == GameStateManager.GetAssistantMessage("MSG_TOP_S_TRAINING"), 20));

@@ -42,8 +42,8 @@ public class NewsTests
 		}
 	}
 
-	// The news badge counts the notices not read (the seed's one): read, it leaves the badge that
-	// TOP shows when it is entered again.
+	// The news badge counts the notices not read (the seed's one): read, it leaves the badge as the
+	// news closes.
 	[Fact]
 	public void AReadNoticeLeavesTheNewsBadge()
 	{
@@ -59,8 +59,6 @@ public class NewsTests
 			Assert.True(host.RunUntil(() => Panel(news, 0).GetParam().read_flag == 1));
 
 			news.OnButtonClickClose();
-			host.Enter(SceneChanger.SceneName.FRIEND);
-			host.Enter(SceneChanger.SceneName.TOP);
 			Assert.True(host.RunUntil(() => TitleSteps.TextOf("News_Text") == null, 10));
 		}
 	}
