@@ -33,7 +33,7 @@ public partial class GameStateManager
 	public static bool maintenanceFreedialTransitionFlag = false;
 
 	/// <summary>
-	/// 現在時刻（指定タイムゾーン）が start_at から end_at の間にあれば true。start_at が null なら
+	/// 現在時刻（指定タイムゾーン）が start_at から end_at の間にあれば true。start_at が null か空なら
 	/// 開始の判定は行わない。remaining には end_at までの残り時間を返す（end_at が読めない時は 0）。
 	/// </summary>
 	public static bool IsWithinTheTime(int time_zone_type, string start_at, string end_at, out TimeSpan remaining)
@@ -42,7 +42,7 @@ public partial class GameStateManager
 		DateTime now = GetTimeZoneTypeTime(time_zone_type);
 
 		DateTime start_time;
-		if (start_at != null) {
+		if (!string.IsNullOrEmpty(start_at)) {
 			if (!DateTime.TryParse(start_at, out start_time) || now < start_time) {
 				return false;
 			}

@@ -72,6 +72,26 @@ public class TrainingTests
 		}
 	}
 
+	// An Exp Ticket running (the user's footballer boost: the seed's ticket item until an hour from
+	// now): the entire training's screen shows the boost item's line and the ticket's exp rate.
+	[Fact]
+	public void ARunningExpTicketShowsOnTheEntireTrainingsRate()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["footballer_exp_item_id"] = (long)EXP_TICKET;
+			host.Server.State.User["footballer_exp_up_time"] = System.DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			EntireTrainingScene scene = EntireTraining(host);
+
+			Assert.True(host.RunUntil(() => scene.eItemText.gameObject.activeInHierarchy, 10), "no boost line");
+			int rate = (int)ExperienceTicketsDataManager.GetItemId(EXP_TICKET).experience_value;
+			Assert.Equal(string.Format(TextDataManager.Change("MSG_TEAMTRAINING_T_RATENUM"), rate), scene.eTotalRateNum.text);
+		}
+	}
+
+	// The seed's Exp Ticket (an experience_tickets row).
+	const int EXP_TICKET = 401;
+
 	// A forward and the keeper of the seed's footballers.
 	const int FORWARD_ID = 15;
 	const int KEEPER_ID = 1;
