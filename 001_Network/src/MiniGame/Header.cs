@@ -51,7 +51,7 @@ namespace MiniGame
 		}
 
 		/// <summary>
-		/// スコア、時間、ライフを戻す (is_update ならその表示も)
+		/// スコア、時間、ライフを戻して表示する
 		/// </summary>
 		public void Reset(bool is_update)
 		{
@@ -59,10 +59,7 @@ namespace MiniGame
 			m_time = m_timeLimit;
 			m_life = e_LifeMax;
 			m_isTimerRun = false;
-			if (is_update)
-			{
-				UpdateView();
-			}
+			UpdateView();
 		}
 
 		public void AddScorePoint(int point, float rate)

@@ -1104,11 +1104,12 @@ namespace MiniGame
 			{
 				if (mes.Status == StatusCode.NOTHING)
 				{
+					is_change_record = mes.maxPoint > GameStateManager.mDailyTrainingMaxPoint;
 					GameStateManager.mDailyTrainingTotalPoint = mes.totalPoint;
 					GameStateManager.mDailyTrainingMaxPoint = mes.maxPoint;
 
 					// On success the result screen is filled from the server totals and the method
-					// returns. is_change_record is always false at this point.
+					// returns. is_change_record tells whether the day's best rose.
 					eResult.Init(this.eHeader.Score, mes.maxPoint, mes.totalPoint, is_change_record, mes.daily_training_status, mes.transaction_status);
 
 					return true;
