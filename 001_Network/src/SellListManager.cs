@@ -253,7 +253,7 @@ public class SellListManager : MonoBehaviour
 				// throws if the id is missing.
 				ownedFootballerData = GameStateManager.mOwnedFootballerData.mValue[id];
 			} else {
-				ownedFootballerData = eStockyard.GetOwnedFootballerData(id);
+				ownedFootballerData = StockyardDataManager.mInstance.Get(id);
 			}
 
 			if ( ownedFootballerData != null) { 

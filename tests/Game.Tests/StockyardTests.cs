@@ -281,6 +281,37 @@ public class StockyardTests
 		}
 	}
 
+	// The sell mode's choices from two pages (21 stocks, 20 a page): one of the first page and one of
+	// the next, sold together; the sale's check shows the money the sale pays.
+	[Fact]
+	public void TheSaleCheckShowsWhatTheSalePaysForChoicesFromTwoPages()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => StoreStocks(state, Enumerable.Range(0, 21).Select(i => new[] { 5000L + i, i < 20 ? 17L : 3L, 1L }).ToArray()));
+			long money = GameStateManager.mUserData.mValue.game_point;
+			Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
+			host.Enter(SceneChanger.SceneName.PLAYER_SELL_LIST);
+			UnityEngine.Object.FindObjectOfType<PlayerSellList>().gameObject.SendMessage("OnValueChangeClubHouse", true);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.STOCKYARD && Panels<PlayerSellPanel>().Count() == 20));
+			host.Settle();
+			Stockyard stockyard = UnityEngine.Object.FindObjectOfType<Stockyard>();
+
+			Drag(Panels<PlayerSellPanel>().First(), stockyard.eSellManager.eIconPanel);
+			stockyard.ePageManager.gameObject.SendMessage("OnClickNextPage");
+			Assert.True(host.RunUntil(() => Panels<PlayerSellPanel>().Count() == 1));
+			host.Settle();
+			Drag(Panels<PlayerSellPanel>().First(), stockyard.eSellManager.eIconPanel);
+			stockyard.gameObject.SendMessage("OnClickSellBtn");
+			long shown = stockyard.eSellManager.eCheckWindow.AfterMoney;
+			stockyard.eSellManager.eCheckWindow.gameObject.SendMessage("OnClickSellBtn");
+			Assert.True(host.RunUntil(() => GameStateManager.mUserData.mValue.game_point != money));
+
+			Assert.Equal(19, host.Server.State.List("user_footballer_stocks").Count);
+			Assert.Equal(money + shown, Served.Long(host.Server.State.User, "game_point"));
+		}
+	}
+
 	// The club house screen's player-list tab leaves it for the player sell screen.
 	[Fact]
 	public void ThePlayerListTabOpensThePlayerSellScreen()
