@@ -137,7 +137,7 @@ public partial class CupScene : SceneBaseInMenuCommon
 	IEnumerator showReviewPrompt()
 	{
 		// The dialog callback runs asynchronously. The coroutine polls this flag once per frame
-		// and then goes on to the campaign award.
+		// and then goes on to the fade-out.
 		bool closeDialog = false;
 		DialogReview dialog = Dialog.Create( DialogManager.DialogType.Review ) as DialogReview;
 		dialog.Initialize( new Dialog.ResultData( GameContentsDefine.COUNT_UP_CONTEXT.REVIEWPROMPTFINISH, ( Dialog d, int result ) => { closeDialog = true; } ) );
@@ -151,9 +151,8 @@ public partial class CupScene : SceneBaseInMenuCommon
 			yield return null;
 		}
 
-		// The campaign award display always follows the review dialog, whatever result the dialog
-		// returns.
-		LastResultSetCampaignAwardGet();
+		// The fade-out always follows the review dialog, whatever result the dialog returns.
+		StartCoroutine( ReviewSendCoroutine() );
 	}
 
 	// キャンペーン順位報酬取得表示
