@@ -179,9 +179,21 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>The player, a teacher, dismisses a disciple: it leaves "student_users".</summary>
+		/// <summary>
+		/// The player, a teacher, dismisses a disciple: it leaves "student_users". The player's own
+		/// teacher is left: "teacher_user" is none and the teacher has one disciple less.
+		/// </summary>
 		private StatusCode CancelDisciples(IDictionary request, Dictionary<string, object> reply)
 		{
+			IDictionary teacher = State["teacher_user"] as IDictionary;
+			if (teacher != null && PlayerState.Long(teacher, "user_id") == PlayerState.Long(request, "user_id"))
+			{
+				teacher = FindOtherUser(PlayerState.Long(teacher, "user_id")) ?? teacher;
+				teacher["student_count"] = PlayerState.Long(teacher, "student_count") - 1;
+				State["teacher_user"] = null;
+				State.User["teacher_user_id"] = null;
+				return StatusCode.SUCCESS;
+			}
 			return RemoveFriend("student_users", PlayerState.Long(request, "user_id"));
 		}
 
@@ -369,8 +381,9 @@ namespace LocalServer
 		//------------------------------------------------------------------------------
 
 		/// <summary>
-		/// A union ("guilds") by the request's guild_id, or the player's own. The player's own when
-		/// the player is in none is GUILD_NOT_BELONG; an unknown union is GUILD_NOT_FOUND.
+		/// A union ("guilds") by the request's guild_id, or the player's own, with its union cup
+		/// ("guild_cups" by guild id) and, for the player's own, the requests to join it ("guild_inviting").
+		/// The player's own when the player is in none is GUILD_NOT_BELONG; an unknown union is GUILD_NOT_FOUND.
 		/// </summary>
 		private StatusCode GetGuild(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -386,9 +399,11 @@ namespace LocalServer
 			}
 			guild["guild_member_count"] = (long)GuildMembers(guildId).Count;
 			reply["guild"] = guild;
-			reply["guild_inviting_count"] = 0L;
-			reply["current_guild_cup_schedule_id"] = null;
-			reply["current_guild_cup_result"] = null;
+			IDictionary cups = State["guild_cups"] as IDictionary;
+			IDictionary cup = cups == null ? null : cups[guildId.ToString(CultureInfo.InvariantCulture)] as IDictionary;
+			reply["guild_inviting_count"] = guildId == PlayerState.Long(State.User, "guild_id") ? (long)State.List("guild_inviting").Count : 0L;
+			reply["current_guild_cup_schedule_id"] = cup == null ? null : cup["current_guild_cup_schedule_id"];
+			reply["current_guild_cup_result"] = cup == null ? null : cup["current_guild_cup_result"];
 			reply["guild_notice"] = new List<object>();
 			reply["total_count"] = 0L;
 			return StatusCode.SUCCESS;

@@ -149,17 +149,43 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>The entry of "cup_results" for a cup, or null.</summary>
 		/// <summary>
 		/// The table of a cup the user is in ("cup_rankings", one page) with the user's result;
-		/// the page and the own-rank view as asked.
+		/// the page and the own-rank view as asked. The user's row is his record in the phase he
+		/// plays, and the table is ranked by points (OtherResult.WIN_POINT, DRAW_POINT), then goal
+		/// difference.
 		/// </summary>
 		private StatusCode CupRankUsers(IDictionary request, Dictionary<string, object> reply)
 		{
-			IDictionary result = CupResult(PlayerState.Long(request, "cup_type"), PlayerState.Long(request, "target_schedule_value"));
+			long cupType = PlayerState.Long(request, "cup_type");
+			IDictionary result = CupResult(cupType, PlayerState.Long(request, "target_schedule_value"));
 			if (result == null)
 			{
 				return StatusCode.CUP_USER_NOT_JOINED;
+			}
+			string number = "phase_" + Number(m_master.Row(PhaseTable(cupType), "id", PlayerState.Long(result, "target_phase_id").ToString(CultureInfo.InvariantCulture)), "phase_number") + "_";
+			List<object> rankings = State.List("cup_rankings");
+			List<object> before = new List<object>(rankings);
+			foreach (object entry in before)
+			{
+				IDictionary user = (IDictionary)((IDictionary)entry)["other_user"];
+				if (PlayerState.Long(user, "user_id") == PlayerState.Long(State.User, "user_id"))
+				{
+					user["club_name"] = State.User["club_name"];
+					((IDictionary)entry)["other_result"] = new Dictionary<string, object> { { "win_count", PlayerState.Long(result, number + "win") }, { "draw_count", PlayerState.Long(result, number + "draw") }, { "lose_count", PlayerState.Long(result, number + "lose") }, { "score_diff", PlayerState.Long(result, number + "goal_diff") } };
+				}
+			}
+			rankings.Sort((a, b) => {
+				IDictionary x = (IDictionary)((IDictionary)a)["other_result"];
+				IDictionary y = (IDictionary)((IDictionary)b)["other_result"];
+				long byPoint = (PlayerState.Long(y, "win_count") - PlayerState.Long(x, "win_count")) * OtherResult.WIN_POINT + (PlayerState.Long(y, "draw_count") - PlayerState.Long(x, "draw_count")) * OtherResult.DRAW_POINT;
+				long byDiff = PlayerState.Long(y, "score_diff") - PlayerState.Long(x, "score_diff");
+				return byPoint != 0 ? Math.Sign(byPoint) : byDiff != 0 ? Math.Sign(byDiff) : before.IndexOf(a).CompareTo(before.IndexOf(b));
+			});
+			for (int i = 0; i < rankings.Count; i++)
+			{
+				((IDictionary)rankings[i])["ranking"] = (long)(i + 1);
+				((IDictionary)((IDictionary)rankings[i])["other_result"])["ranking"] = (long)(i + 1);
 			}
 			reply["cup_result"] = result;
 			reply["ranking_total_page"] = 1L;
@@ -229,6 +255,7 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>The entry of "cup_results" for a cup, or null.</summary>
 		private IDictionary CupResult(long cupType, long schedule)
 		{
 			foreach (object entry in State.List("cup_results"))
@@ -333,7 +360,8 @@ namespace LocalServer
 		/// record and in the user's row of the table, the opposite in the opponent's row
 		/// (next_match_user's), and the table is then ranked again by points and
 		/// goal difference; the league's last official match (official_game_num) ends it: the user
-		/// is in no league (no record, as the client tells a league's end) and has no next opponent;
+		/// is in no league (no record, as the client tells a league's end) and has no next opponent
+		/// (else the next opponent is the table's next club, in turn: LeagueOpponent);
 		/// the end of its area's last league (in the table's order) brings the area's awards.
 		/// An official match in a league with a raid advent ("raid_advents")
 		/// brings that raid out when none is open and the user's tutorial has opened raids
@@ -407,6 +435,8 @@ namespace LocalServer
 					reply["appear_raid"] = State["challenge_raid"];
 				}
 			}
+			List<object> clubs = State.List("league_rankings");
+			LeagueOpponent(Math.Max(clubs.IndexOf(PlayerState.Find(clubs, "opponent_id", PlayerState.Long(State["next_match_user"] as IDictionary, "user_id"))), 0) % (clubs.Count - 1) + 1);
 			result["play_now_league"] = played + 1;
 			reply["result_drop_items"] = null;
 			reply["result_league_awards"] = null;
@@ -469,7 +499,8 @@ namespace LocalServer
 		/// <summary>
 		/// A league entered from the career's area select becomes the league the user plays: a
 		/// record with no match played yet, the league among the user's leagues, and its table
-		/// starting again from nothing (each club's row at no points, in its order).
+		/// starting again from nothing (each club's row at no points, in its order), its first club
+		/// the next opponent.
 		/// </summary>
 		private StatusCode SaveEntryLeague(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -496,11 +527,38 @@ namespace LocalServer
 				}
 			}
 			State["user_career_league_result"] = result;
+			LeagueOpponent(1);
 			if (PlayerState.Find(State.List("user_career_leagues"), "career_league_id", league) == null)
 			{
 				State.List("user_career_leagues").Add(new Dictionary<string, object> { { "career_league_id", league }, { "league_evaluations", "000" }, { "league_drops", "00" } });
 			}
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The league's next opponent ("next_match_user", its team "career_opponent_team"): the club
+		/// of the table's row at index (the user's row first), as its npc_clubs row names it.
+		/// </summary>
+		private void LeagueOpponent(int index)
+		{
+			long id = PlayerState.Long((IDictionary)State.List("league_rankings")[index], "opponent_id");
+			Dictionary<string, string> club = m_master.Row("npc_clubs", "id", id.ToString(CultureInfo.InvariantCulture));
+			Dictionary<string, object> user = new Dictionary<string, object>((IDictionary<string, object>)State["next_match_user"]);
+			Dictionary<string, object> team = new Dictionary<string, object>((IDictionary<string, object>)State["career_opponent_team"]);
+			user["user_id"] = id;
+			user["club_name"] = team["deck_name"] = club["club_name"];
+			user["short_club_name"] = club["short_club_name"];
+			foreach (string key in new[] { "emblem_item_id", "nationality_id", "hometown_id", "nickname_id" })
+			{
+				user[key] = Number(club, key);
+			}
+			team["formation_id"] = Number(club, "formation_id");
+			foreach (string key in new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "_keeper" })
+			{
+				team["user_footballer_id" + key] = Number(club, "pc_footballer_id" + key);
+			}
+			State["next_match_user"] = user;
+			State["career_opponent_team"] = team;
 		}
 
 		/// <summary>Gives up the league being played: the user is no longer in a league.</summary>
@@ -598,7 +656,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// The unions' ranking of the union cup ("guild_rankings"), more points first: the user's
-		/// union with the points its matches saved (its union cup's total_guild_get_point).
+		/// union with the points its matches saved (its union cup's total_guild_get_point), whose
+		/// place is its union cup's guild_ranking.
 		/// </summary>
 		private StatusCode GuildCupRanks(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -617,6 +676,10 @@ namespace LocalServer
 			for (int i = 0; i < rankings.Count; i++)
 			{
 				((IDictionary)rankings[i])["ranking"] = (long)(i + 1);
+				if (PlayerState.Long((IDictionary)((IDictionary)rankings[i])["guild"], "guild_id") == PlayerState.Long(guild, "guild_id"))
+				{
+					((IDictionary)cup["current_guild_cup_result"])["guild_ranking"] = (long)(i + 1);
+				}
 			}
 			return StatusCode.SUCCESS;
 		}

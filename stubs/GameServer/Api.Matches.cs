@@ -76,7 +76,9 @@ namespace LocalServer
 		/// A cup match worked out to its end ("campaign_id": the cup type, "cs_id": its schedule,
 		/// "deck_id": the phase, "goals" and "conti": the user's and the opponent's scores): the
 		/// phase's record counts the win, draw or loss with its points (OtherResult.WIN_POINT,
-		/// DRAW_POINT) and goal difference; the reply carries the cup's result.
+		/// DRAW_POINT) and goal difference, and the match against the cup's opponent joins the
+		/// user's match stats ("cup_stats", from the request's stats under the names the client
+		/// sends them); the reply carries the cup's result.
 		/// </summary>
 		private StatusCode SaveCupMatch(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -94,6 +96,14 @@ namespace LocalServer
 			result[number + outcome] = PlayerState.Long(result, number + outcome) + 1;
 			result[number + "point"] = PlayerState.Long(result, number + "point") + (scored > conceded ? OtherResult.WIN_POINT : scored == conceded ? OtherResult.DRAW_POINT : 0);
 			result[number + "goal_diff"] = PlayerState.Long(result, number + "goal_diff") + scored - conceded;
+			Dictionary<string, object> stats = new Dictionary<string, object> { { "cup_type", cupType }, { "target_schedule_value", result["target_schedule_value"] }, { "target_phase_id", phase }, { "other_user", ((IDictionary)State["cup_opponent"])["other_user"] }, { "user_score", scored }, { "opponent_score", conceded } };
+			string[] names = { "user_formation", "opponent_formation", "user_possession", "opponent_possession", "user_skill", "opponent_skill", "user_shoot", "opponent_shoot", "user_set_play", "opponent_set_play", "user_scorer_footballers", "opponent_scorer_footballers", "user_rating_footballers", "opponent_rating_footballers" };
+			string[] keys = { "bonus_point", "minute", "num_footballers", "formation", "coach_skill_id", "num_sports", "num_spectators", "num_commentary", "extra_value_1", "extra_value_2", "goal_details", "og_details", "ratings_me", "ratings_com" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				stats[names[i]] = request[keys[i]];
+			}
+			State.List("cup_stats").Add(stats);
 			reply["cup_result"] = result;
 			return StatusCode.SUCCESS;
 		}
@@ -200,8 +210,10 @@ namespace LocalServer
 		/// "right_side": the user's and the opponent's scores, as the client names them): the day's next
 		/// match earns UNION_WIN_POINT, with the bonus of a stronger opponent's level
 		/// (GUILD_CUP_MATCH_LEVEL_DIFF_*), for a win, UNION_DRAW_POINT for a draw and none for a loss;
-		/// the day's best, the week's total and best, and the union's total go up. The reply carries
-		/// the user's and the union's results.
+		/// the day's best, the week's total and best, and the union's total go up, as do the user's
+		/// entry among the union's members ("guild_cup_members"), ranked again by their week's best,
+		/// and the unions are ranked again (GuildCupRanks). The reply carries the user's and the
+		/// union's results.
 		/// </summary>
 		private StatusCode SaveGuildCupMatch(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -244,6 +256,25 @@ namespace LocalServer
 			if (union != null)
 			{
 				union["total_guild_get_point"] = PlayerState.Long(union, "total_guild_get_point") + point;
+				List<object> members = PlayerState.ListOf(union, "guild_cup_members") ?? new List<object>();
+				IDictionary member = members.Find(entry => PlayerState.Long((IDictionary)((IDictionary)entry)["user"], "user_id") == PlayerState.Long(State.User, "user_id")) as IDictionary;
+				if (member != null)
+				{
+					member["week_max_get_day"] = point > PlayerState.Long(member, "week_max_point") ? PlayerState.Long(request, "left_side") : member["week_max_get_day"];
+					member["week_max_point"] = result["week_max_point"];
+					member["total_max_get_point"] = result["week_total_point"];
+				}
+				List<object> order = new List<object>(members);
+				order.Sort((a, b) => {
+					int byPoint = PlayerState.Long((IDictionary)b, "week_max_point").CompareTo(PlayerState.Long((IDictionary)a, "week_max_point"));
+					return byPoint != 0 ? byPoint : members.IndexOf(a).CompareTo(members.IndexOf(b));
+				});
+				for (int i = 0; i < order.Count; i++)
+				{
+					((IDictionary)order[i])["in_guild_ranking"] = (long)(i + 1);
+				}
+				result["in_guild_ranking"] = member == null ? result["in_guild_ranking"] : member["in_guild_ranking"];
+				GuildCupRanks(request, new Dictionary<string, object>());
 			}
 			reply["user_guild_cup_result"] = result;
 			reply["guild_cup_result"] = union;

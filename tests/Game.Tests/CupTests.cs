@@ -164,7 +164,8 @@ public class CupTests
 	// next in the same visit lists the club's footballers. The next match's
 	// kick-off brings only that helper, the match's start takes the phase's match points, and the
 	// match is played to its result; the result window's next button goes back to the cup's menu,
-	// whose phase standing counts the match (the phase's third and last game: the next match is locked).
+	// whose phase standing counts the match (the phase's third and last game: the next match is locked),
+	// as do the player's row of the phase's table and the table's list of his matches.
 	[Fact]
 	public void ACupMatchWithAChosenHelperCountsInThePhaseStanding()
 	{
@@ -206,6 +207,14 @@ public class CupTests
 			CupMenuPanel menu = scene.e_cupObjAll[10].scrollObjChild.GetComponent<CupMenuPanel>();
 			Assert.True(host.RunUntil(() => menu.e_TextObjAll[3].GetComponent<Text>().text == (1 + win) + "W " + (2 - win - lose) + "D " + lose + "L", 10), menu.e_TextObjAll[3].GetComponent<Text>().text);
 			Assert.True(scene.e_LockBtnMenuNext.mLocked);
+
+			// The phase's table: the player's own row is that record; its match list adds the match.
+			scene.ClickMenuButton(3);
+			Func<string> own = () => string.Join(" ", scene.e_nowRanking.GetComponentsInChildren<Text>().Where(text => text.transform.parent.name == "NowRankingUserPanel(Clone)" && new[] { "Text_Win", "Text_Draw", "Text_Lose" }.Contains(text.name)).Select(text => text.text));
+			Assert.True(host.RunUntil(() => own() == menu.e_TextObjAll[3].GetComponent<Text>().text, 10), own());
+			scene.e_nowRanking.ClickMatchListButton();
+			Assert.True(host.RunUntil(() => scene.e_matchList.gameObject.activeSelf, 10));
+			Assert.Equal(3, scene.e_matchList.eContent.childCount);
 		}
 	}
 
