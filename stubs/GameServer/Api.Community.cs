@@ -382,8 +382,9 @@ namespace LocalServer
 
 		/// <summary>
 		/// A union ("guilds") by the request's guild_id, or the player's own, with its union cup
-		/// ("guild_cups" by guild id) and, for the player's own, the requests to join it ("guild_inviting").
-		/// The player's own when the player is in none is GUILD_NOT_BELONG; an unknown union is GUILD_NOT_FOUND.
+		/// ("guild_cups" by guild id) and, for the player's own, the requests to join it
+		/// ("guild_inviting"). The player's own when the player is in none is GUILD_NOT_BELONG; an
+		/// unknown union is GUILD_NOT_FOUND.
 		/// </summary>
 		private StatusCode GetGuild(IDictionary request, Dictionary<string, object> reply)
 		{
