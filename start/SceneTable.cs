@@ -122,7 +122,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_B_02_01, typeof(ScoutDirectorPartBScene), ScoutDirectorPartBSceneFile(ScoutDirectorPartBScene.PartB.RARE, ScoutDirectorPartBScene.Target.FOOTBALLER)),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_01_01, typeof(ScoutDirectorPartCScene), ScoutDirectorPartCSceneFile),
 		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_C_02_01, typeof(ScoutDirectorPartCScene), ScoutDirectorPartCSceneFile),
-		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene)),
+		new Entry(SceneChanger.SceneName.SCOUT_DIRECTOR_2D, typeof(ScoutDirector2DScene), ScoutDirector2DSceneFile),
 		new Entry(SceneChanger.SceneName.ADVERTISE_2D, typeof(Advertise2DScene)),
 		new Entry(SceneChanger.SceneName.RETURN_TO_TITLE, typeof(ReturnToTitleScene)),
 		new Entry(SceneChanger.SceneName.UNION, typeof(UnionClient.UnionScene), UnionSceneFile),
@@ -551,6 +551,13 @@ public static class SceneTable
 		{
 			model.eModelInfo[i] = new ScoutModel.ModelInfo();
 		}
+	}
+
+	// The scout's 2D overlay: the item's name inside the item's object.
+	static void ScoutDirector2DSceneFile(MonoBehaviour root)
+	{
+		ScoutDirector2DScene scene = (ScoutDirector2DScene)root;
+		scene.eItemName.transform.SetParent(scene.eItem.transform, false);
 	}
 
 	const int SCOUT_RESULT_KINDS = 4;
