@@ -240,13 +240,14 @@ namespace LocalServer
 			return false;
 		}
 
-		/// <summary>The stats of the user's matches ("cup_stats") in the cup of the request; none is CUP_NOT_STATS.</summary>
+		/// <summary>The stats of the user's matches ("cup_stats") in the cup (and phase, when named) of the request; none is CUP_NOT_STATS.</summary>
 		private StatusCode UserCupStats(IDictionary request, Dictionary<string, object> reply)
 		{
 			long cupType = PlayerState.Long(request, "cup_type");
 			long schedule = PlayerState.Long(request, "target_schedule_value");
 			List<object> stats = State.List("cup_stats").FindAll(entry => PlayerState.Long((IDictionary)entry, "cup_type") == cupType
-				&& PlayerState.Long((IDictionary)entry, "target_schedule_value") == schedule);
+				&& PlayerState.Long((IDictionary)entry, "target_schedule_value") == schedule
+				&& (!request.Contains("target_phase_id") || PlayerState.Long((IDictionary)entry, "target_phase_id") == PlayerState.Long(request, "target_phase_id")));
 			if (stats.Count == 0)
 			{
 				return StatusCode.CUP_NOT_STATS;
