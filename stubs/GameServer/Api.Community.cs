@@ -404,7 +404,7 @@ namespace LocalServer
 			IDictionary cup = cups == null ? null : cups[guildId.ToString(CultureInfo.InvariantCulture)] as IDictionary;
 			reply["guild_inviting_count"] = guildId == PlayerState.Long(State.User, "guild_id") ? (long)State.List("guild_inviting").Count : 0L;
 			reply["current_guild_cup_schedule_id"] = cup == null ? null : cup["current_guild_cup_schedule_id"];
-			reply["current_guild_cup_result"] = cup == null ? null : cup["current_guild_cup_result"];
+			reply["current_guild_cup_result"] = cup == null ? null : OwnClubNamed(cup["current_guild_cup_result"]);
 			reply["guild_notice"] = new List<object>();
 			reply["total_count"] = 0L;
 			return StatusCode.SUCCESS;

@@ -652,6 +652,7 @@ namespace LocalServer
 			{
 				reply[key] = cup == null ? null : cup[key];
 			}
+			OwnClubNamed(reply["current_guild_cup_result"]);
 			return StatusCode.SUCCESS;
 		}
 
@@ -787,6 +788,20 @@ namespace LocalServer
 			}
 			reply["helpers"] = State.List("guild_helpers").FindAll(helper => Chosen(PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id"), "guild_cup_helper_user_id_"));
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>A union cup's result whose member row of the player names his club.</summary>
+		private object OwnClubNamed(object union)
+		{
+			foreach (object entry in PlayerState.ListOf(union as IDictionary, "guild_cup_members") ?? new List<object>())
+			{
+				IDictionary user = (IDictionary)((IDictionary)entry)["user"];
+				if (PlayerState.Long(user, "user_id") == PlayerState.Long(State.User, "user_id"))
+				{
+					user["club_name"] = State.User["club_name"];
+				}
+			}
+			return union;
 		}
 
 		private IDictionary UserGuild(out IDictionary cup)
