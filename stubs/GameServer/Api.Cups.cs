@@ -240,13 +240,14 @@ namespace LocalServer
 			return false;
 		}
 
-		/// <summary>The stats of the user's matches ("cup_stats") in the cup of the request; none is CUP_NOT_STATS.</summary>
+		/// <summary>The stats of the user's matches ("cup_stats") in the cup (and phase, when named) of the request; none is CUP_NOT_STATS.</summary>
 		private StatusCode UserCupStats(IDictionary request, Dictionary<string, object> reply)
 		{
 			long cupType = PlayerState.Long(request, "cup_type");
 			long schedule = PlayerState.Long(request, "target_schedule_value");
 			List<object> stats = State.List("cup_stats").FindAll(entry => PlayerState.Long((IDictionary)entry, "cup_type") == cupType
-				&& PlayerState.Long((IDictionary)entry, "target_schedule_value") == schedule);
+				&& PlayerState.Long((IDictionary)entry, "target_schedule_value") == schedule
+				&& (!request.Contains("target_phase_id") || PlayerState.Long((IDictionary)entry, "target_phase_id") == PlayerState.Long(request, "target_phase_id")));
 			if (stats.Count == 0)
 			{
 				return StatusCode.CUP_NOT_STATS;
@@ -651,6 +652,7 @@ namespace LocalServer
 			{
 				reply[key] = cup == null ? null : cup[key];
 			}
+			OwnClubNamed(reply["current_guild_cup_result"]);
 			return StatusCode.SUCCESS;
 		}
 
@@ -786,6 +788,20 @@ namespace LocalServer
 			}
 			reply["helpers"] = State.List("guild_helpers").FindAll(helper => Chosen(PlayerState.Long((IDictionary)((IDictionary)helper)["other_user"], "user_id"), "guild_cup_helper_user_id_"));
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>A union cup's result whose member row of the player names his club.</summary>
+		private object OwnClubNamed(object union)
+		{
+			foreach (object entry in PlayerState.ListOf(union as IDictionary, "guild_cup_members") ?? new List<object>())
+			{
+				IDictionary user = (IDictionary)((IDictionary)entry)["user"];
+				if (PlayerState.Long(user, "user_id") == PlayerState.Long(State.User, "user_id"))
+				{
+					user["club_name"] = State.User["club_name"];
+				}
+			}
+			return union;
 		}
 
 		private IDictionary UserGuild(out IDictionary cup)
