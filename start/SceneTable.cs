@@ -358,7 +358,8 @@ public static class SceneTable
 	// (inactive), the parts of the screens' campaign telops and of the free top's panel scroll; the member
 	// screen's resource button's label inside it. The member panel's action buttons, one for each ButtonType
 	// in its order, each tapped calls its action with its index, and the panel's own button taps the row;
-	// the join tab's and the lobby's badge texts sit inside their badges.
+	// the join tab's and the lobby's badge texts sit inside their badges, the lobby's union cup texts inside
+	// their time and information bases.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
@@ -375,6 +376,15 @@ public static class SceneTable
 		member.e_UnionMemberPanelPrefab.SetActive(false);
 		member.e_ToJoinTabBadgeText.transform.SetParent(member.e_ToJoinTabBadge.transform, false);
 		union.e_UnionLobby.e_MemberBadgeText.transform.SetParent(union.e_UnionLobby.e_MemberBadgeObj.transform, false);
+		UnionClient.UnionLobby lobby = union.e_UnionLobby;
+		foreach (Component part in new Component[] { lobby.e_UnionCupLimitedText, lobby.e_UnionCupTimeText, lobby.e_UnionCupRemainingTime, lobby.e_UnionCupSpanText })
+		{
+			part.transform.SetParent(lobby.e_UnionCupTimeBase.transform, false);
+		}
+		foreach (Component part in new Component[] { lobby.e_UnionCupScoreTitleText, lobby.e_UnionCupScoreNumText, lobby.e_UnionCupRankingText })
+		{
+			part.transform.SetParent(lobby.e_UnionCupInfoBase.transform, false);
+		}
 		member.e_ResourceButtonText.transform.SetParent(member.e_ResourceButton.transform, false);
 		EngineHost.WireParts(union.e_UnionSearch.e_SearchPanelPrefab.AddComponent<UnionClient.UnionSearchPanel>());
 		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
