@@ -71,6 +71,31 @@ public class CupTests
 		}
 	}
 
+	// A row of the table's match list opens that match's stats window on its middle page (the stats).
+	[Fact]
+	public void AMatchListRowOpensItsStatsWindow()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			CupScene scene = OpenThePhaseMenu(host);
+			scene.ClickMenuButton(3);
+			Assert.True(host.RunUntil(() => scene.e_nowRanking.gameObject.activeSelf, 10));
+			scene.e_nowRanking.ClickMatchListButton();
+			Assert.True(host.RunUntil(() => scene.e_matchList.gameObject.activeSelf, 10));
+			List<string> thrown = new List<string>();
+			Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) { thrown.Add(text); } };
+			Application.logMessageReceived += log;
+
+			scene.e_matchList.eContent.GetChild(0).GetComponent<Button>().onClick.Invoke();
+			Assert.True(host.RunUntil(() => scene.e_statsWindowManager.gameObject.activeInHierarchy, 10));
+			host.Frames(10);
+			Application.logMessageReceived -= log;
+			Assert.Empty(thrown);
+			Assert.Equal(TextDataManager.Change("MSG_MATCH_T_STATS_07"), scene.e_statsWindowManager.eTitleOver.text);
+		}
+	}
+
 	// Past results: the cup list's last panel asks for the player's cup results; the records
 	// screen opens, and its cup panel lists the normal cups among them.
 	[Fact]
