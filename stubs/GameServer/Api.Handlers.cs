@@ -87,6 +87,8 @@ namespace LocalServer
 				return StatusCode.OWNER_NOT_FOUND;
 			}
 			State["session_id"] = Guid.NewGuid().ToString("N");
+			// The user plays now (his union's members see when he last played).
+			State.User["played_at"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 			// The day's login bonuses come with its first login, then they are received: the
 			// items of the bonus's day and of each special's day are given.
 			reply["login_bonuses"] = State["login_bonuses"];
