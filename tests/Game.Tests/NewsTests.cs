@@ -147,6 +147,7 @@ public class NewsTests
 	static ClubInfoDesignSelectWindow OpenEmblems(GameHost host)
 	{
 		host.Enter(SceneChanger.SceneName.FRIEND);
+		host.Settle();
 		MenuCommon.Instance.OnButtonClickEmblem();
 		Assert.True(host.RunUntil(() => ClubInformation.IsInstance && ClubInformation.Instance.gameObject.activeSelf));
 		EngineHost.Tap(ClubInformation.Instance.e_BasicInfoPanel.e_BtnEmblem.gameObject);
@@ -201,6 +202,7 @@ public class NewsTests
 		{
 			HomeTests.ToTop(host);
 			host.Enter(SceneChanger.SceneName.FRIEND);
+			host.Settle();
 			MenuCommon.Instance.OnButtonClickEmblem();
 			Assert.True(host.RunUntil(() => ClubInformation.IsInstance && ClubInformation.Instance.gameObject.activeSelf));
 			ClubBasicInfoPanel panel = ClubInformation.Instance.e_BasicInfoPanel;

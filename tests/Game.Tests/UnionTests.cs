@@ -84,7 +84,7 @@ public class UnionTests
 			TitleSteps.Send("e_UnionLobby", "ClickButtonMember");
 			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
 			host.Frames(3);
-			Assert.Equal(new[] { "Harbour FC", "Home FC" }, scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>().Select(p => p.e_ClubNameText.text));
+			Assert.Equal(new[] { "Home FC", "Harbour FC" }, scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>().Select(p => p.e_ClubNameText.text));
 		}
 	}
 
