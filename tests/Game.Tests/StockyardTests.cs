@@ -39,6 +39,18 @@ public class StockyardTests
 		return stockyard;
 	}
 
+	// The club house's sell mode, as the player sell screen's club house tab opens it, once its list
+	// has shown the page.
+	static Stockyard OpenSellMode(GameHost host, int panels)
+	{
+		Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
+		host.Enter(SceneChanger.SceneName.PLAYER_SELL_LIST);
+		UnityEngine.Object.FindObjectOfType<PlayerSellList>().gameObject.SendMessage("OnValueChangeClubHouse", true);
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.STOCKYARD && Panels<PlayerSellPanel>().Count() == panels));
+		host.Settle();
+		return UnityEngine.Object.FindObjectOfType<Stockyard>();
+	}
+
 	// The shown panels of a kind (not a drag proxy's).
 	static IEnumerable<T> Panels<T>() where T : PlayerPanelBase
 	{
@@ -263,12 +275,7 @@ public class StockyardTests
 		{
 			host.LogIn(state => StoreStocks(state, new[] { 5000L, 3L, 1L }, new[] { 5001L, 17L, 1L }));
 			long money = GameStateManager.mUserData.mValue.game_point;
-			Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
-			host.Enter(SceneChanger.SceneName.PLAYER_SELL_LIST);
-			UnityEngine.Object.FindObjectOfType<PlayerSellList>().gameObject.SendMessage("OnValueChangeClubHouse", true);
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.STOCKYARD && Panels<PlayerSellPanel>().Count() == 2));
-			host.Settle();
-			Stockyard stockyard = UnityEngine.Object.FindObjectOfType<Stockyard>();
+			Stockyard stockyard = OpenSellMode(host, 2);
 
 			Drag(Panel<PlayerSellPanel>(5001), stockyard.eSellManager.eIconPanel);
 			stockyard.gameObject.SendMessage("OnClickSellBtn");
@@ -290,12 +297,7 @@ public class StockyardTests
 		{
 			host.LogIn(state => StoreStocks(state, Enumerable.Range(0, 21).Select(i => new[] { 5000L + i, i < 20 ? 17L : 3L, 1L }).ToArray()));
 			long money = GameStateManager.mUserData.mValue.game_point;
-			Assert.True(host.RunUntil(() => TeamManager.mInstance.IsTeamManagerSettingFinish));
-			host.Enter(SceneChanger.SceneName.PLAYER_SELL_LIST);
-			UnityEngine.Object.FindObjectOfType<PlayerSellList>().gameObject.SendMessage("OnValueChangeClubHouse", true);
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.STOCKYARD && Panels<PlayerSellPanel>().Count() == 20));
-			host.Settle();
-			Stockyard stockyard = UnityEngine.Object.FindObjectOfType<Stockyard>();
+			Stockyard stockyard = OpenSellMode(host, 20);
 
 			Drag(Panels<PlayerSellPanel>().First(), stockyard.eSellManager.eIconPanel);
 			stockyard.ePageManager.gameObject.SendMessage("OnClickNextPage");
