@@ -1055,8 +1055,9 @@ public static class SceneTable
 	// (e_cupObjAll[9]) and the two panels of its records screen (e_cupObjAll[3]), found by name, with their parts; the menu screen's panel (e_cupObjAll[10])
 	// with its parts and its 21 texts (the code indexes them); the stats window is the stats screen's
 	// object (e_cupObjAll[16]), hidden until a match's stats show, its page scroll with its content and
-	// its three pages' icons (the two reviews and the stats between), as the current ranking (13) and the
-	// match list (8) are their screens' objects; the phase guide's tap cursor waits hidden until the
+	// its three pages' icons (the two reviews and the stats between), with no match (eMatch: the cup's
+	// stats come from the server), as the current ranking (13), the match list (8) and the last rank's
+	// panel (14) are their screens' objects; the phase guide's tap cursor waits hidden until the
 	// guide shows it, the white flash over a cup's last rank until that rank shows; the match list's row
 	// prefab (inactive, as a template is; the list shows its copies) holds the texts it fills (the opponent,
 	// the score).
@@ -1067,6 +1068,7 @@ public static class SceneTable
 		EngineHost.CreatePlaceholder("WhiteFlash", cup.transform).SetActive(false);
 		cup.e_statsWindowManager.gameObject.SetActive(false);
 		cup.e_cupObjAll[16].baseObj = cup.e_statsWindowManager.gameObject;
+		UnityEngine.Object.DestroyImmediate(cup.e_statsWindowManager.eMatch.gameObject);
 		PageScrollRect pages = cup.e_statsWindowManager.ePageScrollRect;
 		pages.ePageNum = 3;
 		pages.ePageIconOn = new GameObject[pages.ePageNum];
@@ -1074,6 +1076,7 @@ public static class SceneTable
 		pages.content = (RectTransform)EngineHost.CreatePlaceholder("Content", pages.transform).transform;
 		cup.e_cupObjAll[13].baseObj = cup.e_nowRanking.gameObject;
 		cup.e_cupObjAll[8].baseObj = cup.e_matchList.gameObject;
+		cup.e_cupObjAll[14].baseObj = cup.e_lastResultAnimObj.obj;
 		foreach (string text in new[] { "Opponent", "Score" })
 		{
 			EngineHost.CreatePlaceholder(text, cup.e_matchList.ePanelPrefab.transform).AddComponent<Text>();

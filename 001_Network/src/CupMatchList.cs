@@ -94,5 +94,10 @@ public class CupMatchList : MonoBehaviour
 	void OnEnable()
 	{
 		m_state = STATE.MAIN;
+		// 詳細から戻った時は一覧を作り直す（Disable で消えている）
+		if (m_panelList.Count == 0)
+		{
+			Setup(m_stats);
+		}
 	}
 }

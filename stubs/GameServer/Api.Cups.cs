@@ -16,6 +16,18 @@ namespace LocalServer
 		//------------------------------------------------------------------------------
 
 		/// <summary>
+		/// The cups on offer and the user's cups, from the state. A finished cup's result
+		/// ("finished_cup_results") is answered once and then dropped: the client shows it (the
+		/// ceremony, the last rank) at that visit only.
+		/// </summary>
+		private StatusCode PossibilityCup(IDictionary request, Dictionary<string, object> reply)
+		{
+			reply["finished_cup_results"] = new List<object>(State.List("finished_cup_results"));
+			State.List("finished_cup_results").Clear();
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
 		/// The user's result in the cup of the request's cup_type and target_schedule_value
 		/// ("cup_results"). A cup on offer ("cup_schedule_ids", "regulation_cup_schedule_ids")
 		/// that the user is not in yet is entered at its first phase; any other is not found.
