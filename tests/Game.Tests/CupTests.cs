@@ -96,6 +96,66 @@ public class CupTests
 		}
 	}
 
+	// A match's stats window shown, the cup goes on: back from it the match list lists its matches
+	// again, and back at the cup menu the next-match button loads the match screen.
+	[Fact]
+	public void TheNextMatchLoadsAfterAMatchsStatsWindowHasShown()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			CupScene scene = OpenTheStatsWindow(host, OpenThePhaseMenu(host), 0);
+			scene.ClickBackButton();
+			Assert.True(host.RunUntil(() => scene.e_matchList.gameObject.activeSelf, 10));
+			Assert.Equal(2, scene.e_matchList.eContent.childCount);
+			scene.ClickBackButton();
+			Assert.True(host.RunUntil(() => scene.e_nowRanking.gameObject.activeSelf, 10));
+			scene.ClickBackButton();
+			Assert.True(host.RunUntil(() => !scene.e_nowRanking.gameObject.activeSelf, 10));
+			host.Frames(5);
+
+			scene.ClickMenuButton(0);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH, 20), "no match scene");
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MATCH/m_CommonObject/m_Opponent/m_Name/e_Text") == "River Rovers", 10), "no opponent on the match screen");
+		}
+	}
+
+	// The stats window of the cup match just played grades the coach's rating (the last of the
+	// match's ratings) by the match constants' thresholds, with no error.
+	[Fact]
+	public void TheStatsWindowOfTheMatchJustPlayedShowsTheCoachsVerdict()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			CupScene scene = OpenThePhaseMenu(host);
+			scene.ClickMenuButton(0);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.MATCH), "no match scene");
+			MatchTests.KickOff(host);
+			MatchTests.PlayTheMatch(host);
+			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.CUP, 20), "not back at the cup");
+			host.Settle();
+
+			OpenTheStatsWindow(host, scene, 2);
+			Assert.Null(GameHost.DialogMessage());
+			Assert.Equal("Coach's verdict: Average", scene.e_statsWindowManager.e_PlayerSupervisorEvaluationText.text);
+		}
+	}
+
+	/// <summary>The cup menu's ranking button, the table's match list, its row's stats window.</summary>
+	static CupScene OpenTheStatsWindow(GameHost host, CupScene scene, int row)
+	{
+		scene.ClickMenuButton(3);
+		Assert.True(host.RunUntil(() => scene.e_nowRanking.gameObject.activeSelf, 10));
+		scene.e_nowRanking.ClickMatchListButton();
+		Assert.True(host.RunUntil(() => scene.e_matchList.gameObject.activeSelf && scene.e_matchList.eContent.childCount > row, 10));
+		scene.e_matchList.eContent.GetChild(row).GetComponent<Button>().onClick.Invoke();
+		Assert.True(host.RunUntil(() => scene.e_statsWindowManager.gameObject.activeInHierarchy, 10));
+		host.Frames(10);
+		return scene;
+	}
+
 	// Past results: the cup list's last panel asks for the player's cup results; the records
 	// screen opens, and its cup panel lists the normal cups among them.
 	[Fact]
