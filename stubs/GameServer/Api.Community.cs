@@ -404,7 +404,7 @@ namespace LocalServer
 			IDictionary cup = cups == null ? null : cups[guildId.ToString(CultureInfo.InvariantCulture)] as IDictionary;
 			reply["guild_inviting_count"] = guildId == PlayerState.Long(State.User, "guild_id") ? (long)State.List("guild_inviting").Count : 0L;
 			reply["current_guild_cup_schedule_id"] = cup == null ? null : cup["current_guild_cup_schedule_id"];
-			reply["current_guild_cup_result"] = cup == null ? null : OwnClubNamed(cup["current_guild_cup_result"]);
+			reply["current_guild_cup_result"] = cup == null ? null : MemberUsers(cup["current_guild_cup_result"]);
 			reply["guild_notice"] = new List<object>();
 			reply["total_count"] = 0L;
 			return StatusCode.SUCCESS;
@@ -437,6 +437,44 @@ namespace LocalServer
 			State.User["guild_name"] = request["guild_name"];
 			State.User["guild_chat_room_no"] = request["chat_room_id"];
 			State.User["guild_emblem_guild_item_id"] = request["guild_emblem_guild_item_id"];
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The settings of the player's union that the request names (each unnamed one is kept);
+		/// a leader or sub leader named takes that user's club names. The leader putting himself
+		/// into a sub leader's slot hands the lead to that slot's holder. A player in no union is
+		/// GUILD_NOT_BELONG.
+		/// </summary>
+		private StatusCode SaveGuild(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary guild = FindGuild(PlayerState.Long(State.User, "guild_id"));
+			if (guild == null)
+			{
+				return StatusCode.GUILD_NOT_BELONG;
+			}
+			foreach (string slot in new[] { "sub_master1", "sub_master2" })
+			{
+				if (request.Contains(slot + "_user_id") && PlayerState.Long(request, slot + "_user_id") == PlayerState.Long(guild, "master_user_id"))
+				{
+					GuildOfficer(guild, "master", PlayerState.Long(guild, slot + "_user_id"));
+				}
+			}
+			foreach (string key in new[] { "field_guild_uniform_items", "keeper_guild_uniform_items", "nationality_id", "language_id", "guild_emblem_guild_item_id", "guild_stance_id", "guild_comment" })
+			{
+				if (request.Contains(key))
+				{
+					object value = request[key];
+					guild[key] = value is string && key.EndsWith("_items", StringComparison.Ordinal) ? MiniJSON.Json.Deserialize((string)value) : value;
+				}
+			}
+			foreach (string slot in new[] { "master", "sub_master1", "sub_master2" })
+			{
+				if (request.Contains(slot + "_user_id"))
+				{
+					GuildOfficer(guild, slot, PlayerState.Long(request, slot + "_user_id"));
+				}
+			}
 			return StatusCode.SUCCESS;
 		}
 
@@ -695,6 +733,47 @@ namespace LocalServer
 				{ "message", request["message"] },
 				{ "set_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
 			};
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>The player takes back his wish to be scouted ("guild_scout_user"). A player in a union is GUILD_ALREADY_BELONGS.</summary>
+		private StatusCode WithdrawGuildScoutConditionSetting(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") != 0)
+			{
+				return StatusCode.GUILD_ALREADY_BELONGS;
+			}
+			State["guild_scout_user"] = null;
+			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The player, in no union, accepts a union's invitation ("guild_statuses") and joins it:
+		/// his wish to be scouted and the other invitations end. A player in a union is
+		/// GUILD_ALREADY_BELONGS, a full union GUILD_LIMIT_JOIN; an unknown union or one that did
+		/// not invite him answers as RemoveGuildStatus does.
+		/// </summary>
+		private StatusCode AcceptGuildScoutProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			if (PlayerState.Long(State.User, "guild_id") != 0)
+			{
+				return StatusCode.GUILD_ALREADY_BELONGS;
+			}
+			if (GuildMembers(PlayerState.Long(request, "guild_id")).Count >= m_master.Constant("MAX_GUILD_USER"))
+			{
+				return StatusCode.GUILD_LIMIT_JOIN;
+			}
+			StatusCode status = RemoveGuildStatus(request, reply);
+			if (status != StatusCode.SUCCESS)
+			{
+				return status;
+			}
+			IDictionary guild = FindGuild(PlayerState.Long(request, "guild_id"));
+			State.User["guild_id"] = guild["guild_id"];
+			State.User["guild_name"] = guild["guild_name"];
+			State.User["guild_emblem_guild_item_id"] = guild["guild_emblem_guild_item_id"];
+			State["guild_scout_user"] = null;
+			State.List("guild_statuses").Clear();
 			return StatusCode.SUCCESS;
 		}
 
@@ -970,6 +1049,15 @@ namespace LocalServer
 			IDictionary guild = FindGuild(PlayerState.Long(State.User, "guild_id"));
 			long userId = PlayerState.Long(State.User, "user_id");
 			return guild != null && (PlayerState.Long(guild, "master_user_id") == userId || PlayerState.Long(guild, "sub_master1_user_id") == userId || PlayerState.Long(guild, "sub_master2_user_id") == userId);
+		}
+
+		/// <summary>A union's leader or sub leader ("master", "sub_master1", "sub_master2") set to a user (0: none), with the user's club names.</summary>
+		private void GuildOfficer(IDictionary guild, string slot, long userId)
+		{
+			IDictionary user = userId == PlayerState.Long(State.User, "user_id") ? State.User : FindOtherUser(userId);
+			guild[slot + "_user_id"] = userId;
+			guild[slot + "_club_name"] = user == null ? null : user["club_name"];
+			guild[slot + "_short_club_name"] = user == null ? null : user["short_club_name"];
 		}
 
 		private IDictionary FindGuild(long guildId)

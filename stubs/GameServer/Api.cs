@@ -175,6 +175,7 @@ namespace LocalServer
 			// Union (guild) and union cup.
 			On(ApiType.GetGuild, "guild,guild_inviting_count,current_guild_cup_result,current_guild_cup_schedule_id,guild_notice,total_count", GetGuild);
 			On(ApiType.GuildSignUp, "", GuildSignUp);
+			On(ApiType.SaveGuild, "", SaveGuild);
 			On(ApiType.GetGuildUsers, "guild_members,guild_inviting,guild_invited", GetGuildUsers);
 			On(ApiType.GetGuildCandidates, "guild_join_candidates", GetGuildCandidates);
 			On(ApiType.GetGuildUserProposals, "guild_statuses,guild_scout_user");
@@ -183,9 +184,11 @@ namespace LocalServer
 			On(ApiType.AcceptGuildJoinProposals, "guild_inviting", AcceptGuildJoinProposals);
 			On(ApiType.DeclineGuildJoinProposals, "guild_inviting", DeclineGuildJoinProposals);
 			On(ApiType.GuildScoutConditionSetting, "guild_scout_user", GuildScoutConditionSetting);
+			On(ApiType.WithdrawGuildScoutConditionSetting, "", WithdrawGuildScoutConditionSetting);
 			On(ApiType.GetGuildScoutCandidates, "guild_scout_candidates", GetGuildScoutCandidates);
 			On(ApiType.ProposeGuildScouts, "guild_invited", ProposeGuildScouts);
 			On(ApiType.WithdrawGuildScoutProposals, "guild_invited", WithdrawGuildScoutProposals);
+			On(ApiType.AcceptGuildScoutProposals, "", AcceptGuildScoutProposals);
 			On(ApiType.DeclineGuildScoutProposals, "guild_statuses", RemoveGuildStatus);
 			On(ApiType.GetGuildItemStacks, "items=guild_item_stacks");
 			On(ApiType.SendGuildBoxes, "user_footballers,user_teams", SendGuildBoxes);

@@ -350,6 +350,39 @@ public class UnionTests
 		}
 	}
 
+	// A leader names a sub leader: the staff menu's sub leader change turns the rows into
+	// appointment rows; Harbour FC's, confirmed, makes that club a sub leader, and the union read
+	// again (the scene entered anew) holds it.
+	[Fact]
+	public void LeaderAppointsASubLeader()
+	{
+		using (GameHost host = new GameHost())
+		{
+			LogInAsMember(host);
+			((IDictionary)host.Server.State.List("guilds")[1])["master_user_id"] = host.Server.State.User["user_id"];
+			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
+			host.ReadSecretary();
+			scene.e_UnionLobby.ClickButtonMember();
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
+			host.Frames(3);
+			scene.e_UnionMember.ClickButtonResource();
+			UnionHumanResourceWindow menu = host.Dialog<UnionHumanResourceWindow>();
+			menu.OnButtonClickSubLeaderChange();
+			Assert.True(host.RunUntil(() => menu == null));
+			host.Frames(2);
+			UnionMemberPanel row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "Harbour FC");
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.APPOINT_SUB_LEADER);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER6"), "Harbour FC")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER7"), "Harbour FC")), BaseDialog.Result.Ok);
+
+			scene.OnButtonClickReturn();
+			scene.OnButtonClickReturn();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP && !SceneChanger.Instance.IsSceneChanging));
+			EnterUnion(host, UnionScene.State.LOBBY);
+			Assert.Equal(UnionUtility.UnionPosition.SUB_LEADER1, UnionUtility.CheckUnionPosition(3));
+		}
+	}
+
 	static GuildMember Member(int id, string played_at)
 	{
 		return new GuildMember { other_user = new OtherUser { user_id = id, played_at = played_at } };
