@@ -914,7 +914,8 @@ public static class SceneTable
 	// ranking's grid and its member panel prefab (a prefab's panels are wired in the prefab, deeper than the
 	// blank placeholders go). Prefabs stay inactive; the menu activates its copy. The ranking's and the
 	// member panel's prefabs are assets, active as the engine holds them, under an inactive holder: their
-	// copies show as they are made; the ranking row's texts are the rank, the union and its points.
+	// copies show as they are made; the ranking row's texts are the rank, the union and its points. The
+	// member panel's own button taps the row (its club's information).
 	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
 	{
 		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
@@ -926,6 +927,7 @@ public static class SceneTable
 		GameObject assets = EngineHost.CreatePlaceholder("assets", null);
 		assets.SetActive(false);
 		UnionCup.UnionCupMemberPanel member = PrefabPart<UnionCup.UnionCupMemberPanel>("eUnionCupMemberPanelPrefab", assets.transform);
+		EngineHost.AddPersistentListener(member.gameObject.AddComponent<Button>().onClick, member.OnClickClubInformation);
 		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
 		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
 		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", assets.transform);

@@ -652,7 +652,7 @@ namespace LocalServer
 			{
 				reply[key] = cup == null ? null : cup[key];
 			}
-			OwnClubNamed(reply["current_guild_cup_result"]);
+			MemberUsers(reply["current_guild_cup_result"]);
 			return StatusCode.SUCCESS;
 		}
 
@@ -790,16 +790,13 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
-		/// <summary>A union cup's result whose member row of the player names his club.</summary>
-		private object OwnClubNamed(object union)
+		/// <summary>A union cup's result whose member rows answer each member's user: the player's his user, another's his "other_users" entry.</summary>
+		private object MemberUsers(object union)
 		{
 			foreach (object entry in PlayerState.ListOf(union as IDictionary, "guild_cup_members") ?? new List<object>())
 			{
-				IDictionary user = (IDictionary)((IDictionary)entry)["user"];
-				if (PlayerState.Long(user, "user_id") == PlayerState.Long(State.User, "user_id"))
-				{
-					user["club_name"] = State.User["club_name"];
-				}
+				long userId = PlayerState.Long((IDictionary)((IDictionary)entry)["user"], "user_id");
+				((IDictionary)entry)["user"] = userId == PlayerState.Long(State.User, "user_id") ? State.User : FindOtherUser(userId) ?? ((IDictionary)entry)["user"];
 			}
 			return union;
 		}

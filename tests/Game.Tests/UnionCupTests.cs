@@ -259,6 +259,25 @@ public class UnionCupTests
 		return UnityEngine.Object.FindObjectOfType<MatchScene>();
 	}
 
+	// The union cup menu's member ranking: a member's row, tapped, opens that club's information.
+	[Fact]
+	public void AMemberRankingRowTappedOpensTheClubsInformation()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Server.State.User["guild_id"] = HARBOUR_UNION;
+			UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			host.Settle();
+			UnionCupMemberPanel[] rows = UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().eUnionMainObj.GetComponentsInChildren<UnionCupMemberPanel>();
+			EngineHost.Tap(rows[1].gameObject);
+			Assert.True(host.RunUntil(() => ClubInformation.IsInstance && ClubInformation.Instance.gameObject.activeSelf, 10));
+			Assert.Equal("Union Chief", ClubInformation.Instance.e_BasicInfoPanel.e_TextClubNameValue.text);
+			Assert.Equal("Lv 4 (exp 0/400)", ClubInformation.Instance.e_BasicInfoPanel.e_TextLevelValue.text);
+		}
+	}
+
 	// The union cup while the player is in no union: the union cup is refused and the player is
 	// told to join a union first.
 	[Fact]
