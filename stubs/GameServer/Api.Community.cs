@@ -126,14 +126,35 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>The chat room the client made for a friend is that friendship's; the friend lists name it from then on.</summary>
+		private StatusCode SaveFriendChat(IDictionary request, Dictionary<string, object> reply)
+		{
+			IDictionary friend = FindFriend("friends", PlayerState.Long(request, "user_id"));
+			if (friend == null)
+			{
+				return StatusCode.INCONSISTENT;
+			}
+			((IDictionary)friend["other_user"])["friend_chat_room_no"] = request["friend_chat_room_no"];
+			return StatusCode.SUCCESS;
+		}
+
 		//------------------------------------------------------------------------------
 		// Teacher and disciples
 		//------------------------------------------------------------------------------
 
-		/// <summary>The relation of the player: "student_count" is the number of disciples of the teacher it names.</summary>
+		/// <summary>
+		/// The relation of the player: "student_count" is the number of disciples of the teacher it
+		/// names; "student_total_count" the disciples the player has taken, those in "student_users"
+		/// and those who left ("student_graduate_count", CancelDisciples). The teacher awards that
+		/// total reaches go to the present box once ("teacher_award_count": the total they were given for).
+		/// </summary>
 		private StatusCode GetTeacherDisciples(IDictionary request, Dictionary<string, object> reply)
 		{
 			reply["student_count"] = PlayerState.Long(State["teacher_user"] as IDictionary, "student_count");
+			long total = State.List("student_users").Count + StateLong("student_graduate_count");
+			reply["student_total_count"] = total;
+			BoxTeacherAwards(TeacherAwardData.AWARD_TYPE.TEACHER, StateLong("teacher_award_count"), total);
+			State["teacher_award_count"] = total;
 			return StatusCode.SUCCESS;
 		}
 
@@ -180,8 +201,9 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// The player, a teacher, dismisses a disciple: it leaves "student_users". The player's own
-		/// teacher is left: "teacher_user" is none and the teacher has one disciple less.
+		/// The player, a teacher, dismisses a disciple: it leaves "student_users" and counts among
+		/// those who left ("student_graduate_count"). The player's own teacher is left: "teacher_user"
+		/// is none and the teacher has one disciple less.
 		/// </summary>
 		private StatusCode CancelDisciples(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -194,7 +216,12 @@ namespace LocalServer
 				State.User["teacher_user_id"] = null;
 				return StatusCode.SUCCESS;
 			}
-			return RemoveFriend("student_users", PlayerState.Long(request, "user_id"));
+			StatusCode status = RemoveFriend("student_users", PlayerState.Long(request, "user_id"));
+			if (status == StatusCode.SUCCESS)
+			{
+				State["student_graduate_count"] = StateLong("student_graduate_count") + 1;
+			}
+			return status;
 		}
 
 		/// <summary>
@@ -238,6 +265,34 @@ namespace LocalServer
 				}
 			}
 			return StatusCode.SUCCESS;
+		}
+
+		/// <summary>
+		/// The teacher_awards rows of a type (a teacher's by the disciples' total, a disciple's by its
+		/// level) whose award_value is above from and at most to: their items go to the present box.
+		/// </summary>
+		private void BoxTeacherAwards(TeacherAwardData.AWARD_TYPE type, long from, long to)
+		{
+			foreach (Dictionary<string, string> row in m_master.TableRows("teacher_awards"))
+			{
+				if (Number(row, "award_type") == (long)type && Number(row, "award_value") > from && Number(row, "award_value") <= to)
+				{
+					foreach (object entry in MiniJSON.Json.Deserialize(row["award_items"]) as List<object> ?? new List<object>())
+					{
+						IDictionary item = (IDictionary)entry;
+						State.List("user_boxes").Add(new Dictionary<string, object> {
+							{ "id", State.NextId() },
+							{ "present_reason_id", 0L },
+							{ "target_type", item["target_type"] },
+							{ "target_sub_type", null },
+							{ "target_value", item["target_value"] },
+							{ "cnt", item["cnt"] },
+							{ "clubhouse_level", 0L },
+							{ "stored_at", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+						});
+					}
+				}
+			}
 		}
 
 		//------------------------------------------------------------------------------

@@ -159,6 +159,7 @@ namespace LocalServer
 			On(ApiType.CancelFriendships, "friends,inviting,invited", CancelFriendships);
 			On(ApiType.GetFriendCandidates, "friend_candidates", GetFriendCandidates);
 			On(ApiType.GetChatMember, "guild_members,friends", GetChatMember);
+			On(ApiType.SaveFriendChat, "", SaveFriendChat);
 			On(ApiType.GetTeacherDisciples, "re_studied_time,teacher_user,student_count,cheering_history,student_users,student_graduate_count,student_total_count,spread_time", GetTeacherDisciples);
 			On(ApiType.ProposeDisciples, "award_items", ProposeDisciples);
 			On(ApiType.CancelDisciples, "re_studied_time", CancelDisciples);

@@ -131,9 +131,9 @@ public class FriendTests
 	}
 
 	// The header's chat button on the friend screen, as a player who has seen every guide taps it.
-	public static void OpenChat(GameHost host)
+	public static void OpenChat(GameHost host, System.Action<LocalServer.PlayerState> seed = null)
 	{
-		host.LogIn(GameHost.SeenEveryGuide);
+		host.LogIn(seed ?? GameHost.SeenEveryGuide);
 		host.Enter(SceneChanger.SceneName.FRIEND);
 		// The friend list's request is answered first (the network manager takes one request at a time).
 		host.Settle();
@@ -157,6 +157,24 @@ public class FriendTests
 
 			host.WaitDialog(TextDataManager.Change("MSG_CHAT_D_NGWORD_02"));
 			Assert.Equal(lines, ChatData.Instance.GetRoom("room-2").GetLog().Count);
+		}
+	}
+
+	// Chat: a friend without a chat room gets one as the chat opens; the server keeps it on the
+	// friendship, and the friend stays in the chat's list.
+	[Fact]
+	public void AFriendsNewChatRoomIsKeptOnTheFriendship()
+	{
+		using (GameHost host = new GameHost())
+		{
+			OpenChat(host, state =>
+			{
+				GameHost.SeenEveryGuide(state);
+				((IDictionary)((IDictionary)state.List("friends")[0])["other_user"])["friend_chat_room_no"] = null;
+			});
+			IDictionary rival = (IDictionary)((IDictionary)host.Server.State.List("friends")[0])["other_user"];
+
+			Assert.True(host.RunUntil(() => rival["friend_chat_room_no"] != null && TitleSteps.TextOf("/Chat/e_FriendField/e_Slot[0]/e_NameText") == "Rival FC"));
 		}
 	}
 
