@@ -1388,7 +1388,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// An individual training of the user's footballer: not one who is abroad; it pays one
-		/// training point (INDIVIDUAL_TRAINING_COST).
+		/// training point (INDIVIDUAL_TRAINING_COST). The footballers' boost item it names is kept for
+		/// its save ("individual_training_items").
 		/// </summary>
 		private StatusCode StartIndividualTraining(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -1405,6 +1406,7 @@ namespace LocalServer
 			{
 				return StatusCode.NOT_ENOUGH_TRAINING_POINT;
 			}
+			State["individual_training_items"] = new Dictionary<string, object> { { "footballer_exp_item_id", request["footballer_exp_item_id"] } };
 			return StartTraining(request, reply);
 		}
 
@@ -1412,8 +1414,9 @@ namespace LocalServer
 
 		/// <summary>
 		/// The save of an individual training: the footballer gains the game's points (the sum of
-		/// its results' earn_point) as experience, at rates of 1; the reply returns him after it
-		/// with the start's cost. It names its start's key (EndTraining).
+		/// its results' earn_point) as experience, at rates of 1, times the boost its start named
+		/// (Boosted); the reply returns him after it with the start's cost. It names its start's key
+		/// (EndTraining).
 		/// </summary>
 		private StatusCode SaveIndividualTraining(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -1431,6 +1434,7 @@ namespace LocalServer
 			{
 				points += PlayerState.Long((IDictionary)result, "earn_point");
 			}
+			points = Boosted((IDictionary)State["individual_training_items"], "footballer_exp", points);
 			AddExperience(footballer, points);
 			reply["user_footballer"] = footballer;
 			reply["cost"] = INDIVIDUAL_TRAINING_COST;
@@ -1501,7 +1505,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// The club's experience is its supporters: the level rises while the supporters of the
-		/// level reach the club_levels row's supporter_cnt (and a next level exists).
+		/// level reach the club_levels row's supporter_cnt (and a next level exists). A disciple's
+		/// awards of the levels reached go to the present box.
 		/// </summary>
 		private void AddClubExp(long exp)
 		{
@@ -1514,6 +1519,10 @@ namespace LocalServer
 			{
 				State.AddUser("level_supporter_cnt", -need);
 				level++;
+			}
+			if (State["teacher_user"] != null)
+			{
+				BoxTeacherAwards(TeacherAwardData.AWARD_TYPE.DISCIPLE, PlayerState.Long(State.User, "level"), level);
 			}
 			State.User["level"] = level;
 		}

@@ -125,6 +125,28 @@ public class InviteTests
 		}
 	}
 
+	// The teacher's side with one disciple taken: all his disciples count it, the teacher award of one
+	// disciple reaches the present box, and the screen offers the next award (3 disciples).
+	[Fact]
+	public void ATeacherAwardReachedGoesToThePresentBox()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state =>
+			{
+				GameHost.SeenEveryGuide(state);
+				state.User["level"] = 21L;
+				state.List("student_users").Add(new Dictionary<string, object> { { "other_user", new Dictionary<string, object> { { "user_id", 4L }, { "club_name", "North FC" }, { "level", 5L }, { "played_at", "2024-01-02 10:00:00" } } }, { "cheer_release_time", null } });
+			});
+			DiscipleWanted disciples = OpenInvite(host).e_DiscipleWanted;
+
+			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 1));
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_FOLLOWERLIST_T_TOTALEFOLLOWER2"), 1), disciples.e_TotalDiscipleNum.text);
+			Assert.Contains(host.Server.State.List("user_boxes"), box => LocalServer.PlayerState.Long((IDictionary)box, "target_value") == 601);
+			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_FOLLOWERSCOUT_T_AWARD_CONDITIONS"), 3), disciples.e_AwardConditionText.text);
+		}
+	}
+
 	// Who may take a player as disciple: only while the player is below LIMIT_DISCIPLE_LEVEL (20)
 	// and the other club has reached it.
 	[Fact]
