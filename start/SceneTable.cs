@@ -982,7 +982,7 @@ public static class SceneTable
 
 	// The entire training scene: its buttons (help, start, item) and the cost toggles with their
 	// labels (three costs and their locked faces); the code indexes them. The first, which the screen
-	// selects as it starts, is on.
+	// selects as it starts, is on. Each toggle's value change calls OnButtonClickCost with its index.
 	static void EntireTrainingSceneFile(MonoBehaviour root)
 	{
 		EntireTrainingScene scene = (EntireTrainingScene)root;
@@ -997,6 +997,11 @@ public static class SceneTable
 			scene.eLabelToggle[i] = toggle.AddComponent<LabelToggle>();
 		}
 		scene.eToggle[0].isOn = true;
+		for (int i = 0; i < scene.eToggle.Length; i++)
+		{
+			int no = i;
+			scene.eToggle[i].onValueChanged.AddListener(isOn => scene.OnButtonClickCost(no));
+		}
 	}
 
 	// The study abroad scene: its three canvases (player list, player detail, slots), found by name,

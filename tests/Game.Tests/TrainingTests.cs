@@ -121,6 +121,24 @@ public class TrainingTests
 		}
 	}
 
+	// A tap on the third cost toggle (15 points, for a club whose level holds 15) selects that cost:
+	// the start button sends its training, which takes the cost's training points.
+	[Fact]
+	public void ATapOnTheThirdCostToggleStartsAnEntireTrainingAtItsCost()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["level"] = 5L;
+			host.Server.State.User["training_point"] = 15L;
+			EntireTrainingScene scene = EntireTraining(host);
+
+			EngineHost.Tap(scene.eToggle[2].gameObject);
+			scene.OnButtonClick(1);
+
+			Assert.True(host.RunUntil(() => (long)host.Server.State.User["training_point"] == 15L - global::EntireTraining.GetInstance().GetCostNum(2)));
+		}
+	}
+
 	// The abroad pass (the seed's abroad_ticket_item_id) and a footballer of the user who is in
 	// no deck.
 	const int ABROAD_PASS = 41;
