@@ -41,6 +41,9 @@ public static class PrefabTable
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
+		new Entry("Common/MenuCommon/BaseText", TeamParamTextPrefab),
+		new Entry("Common/MenuCommon/BonusText", TeamParamTextPrefab),
+		new Entry("Common/MenuCommon/TotalText", TeamParamTextPrefab),
 		new Entry("Common/ClubInformation/ClubInformation", ClubInformationPrefab),
 		new Entry("Common/MenuCommon/Chat", ChatPrefab),
 		new Entry("Common/Sound/SoundManager", SoundManager),
@@ -324,7 +327,7 @@ public static class PrefabTable
 	// parts that a tutorial step highlights (one a HeaderTutorialParts), the scout shop's sale badge,
 	// which shows the text of the message id that the menu hands it; each sub-menu panel's key icon, lock
 	// icon and tap cursor start hidden (the menu shows them on a locked or guided panel), and each sub-menu badge is the object that holds its
-	// image and text, hidden until the menu shows it with something to show.
+	// image and text, hidden until the menu shows it with something to show; the back button's tap cursor starts hidden too.
 	const int HEADER_BUTTONS = 5;
 	const int SHOP_SALE_BADGE = 1;
 
@@ -358,6 +361,16 @@ public static class PrefabTable
 				}
 			}
 		}
+		menu.e_BackButtonTapCursor.SetActive(false);
+	}
+
+	// A popup of the header's team board (a change of its base, bonus or total, a copy beside the number):
+	// its text with the text's outline.
+	static void TeamParamTextPrefab(GameObject prefab)
+	{
+		prefab.AddComponent<RectTransform>();
+		prefab.AddComponent<Text>();
+		prefab.AddComponent<Outline>();
 	}
 
 	// Club information: each action button's label sits inside it; its buttons' taps (emblem, friend
@@ -464,8 +477,10 @@ public static class PrefabTable
 	}
 
 	// The player profile window: its header's level viewer with its exp gauge (and the gauge's fill),
-	// and its status viewer's bonus point badge, labels (field and keeper views) and ability rows, their
-	// number rows (one for each row of the longer list, the field player's) with their parts.
+	// and its status viewer's bonus point badge, labels (field and keeper views, each a text named Content00,
+	// Content01 ... for each row of its list in the viewer's StatusSet) and ability rows, their number rows
+	// (one for each row of the longer list, the field player's; those past the keeper's list inside the
+	// field view) with their parts.
 	static void ProfileWindowPrefab(GameObject prefab)
 	{
 		ProfileWindow window = prefab.AddComponent<ProfileWindow>();
@@ -474,13 +489,23 @@ public static class PrefabTable
 		EngineHost.WireParts(window.eHeader.eLv.eGauge.eGauge);
 		EngineHost.WireParts(window.eStatus.eBadge);
 		EngineHost.WireParts(window.eStatus.eLabel);
+		LabelSet label = window.eStatus.eLabel;
+		label.eParent = window.eStatus.GetComponent<StatusSet>();
+		for (int i = 0; i < label.eParent.mFiledList.Length; i++)
+		{
+			EngineHost.CreatePlaceholder(string.Format("Content{0:D2}", i), label.eField.transform).AddComponent<Text>();
+		}
+		for (int i = 0; i < label.eParent.mKeeperList.Length; i++)
+		{
+			EngineHost.CreatePlaceholder(string.Format("Content{0:D2}", i), label.eKeeper.transform).AddComponent<Text>();
+		}
 		EngineHost.WireParts(window.eStatus.eParamLabel);
 		EngineHost.WireParts(window.eStatus.eParamLabel.eParam);
 		ParamSet param = window.eStatus.eParamLabel.eParam;
 		param.eNumbers = new ParamNumber[PlayerParameterDefine.FIELD_PLAYER_COMPARE_VIEW_SETTING.Length];
 		for (int i = 0; i < param.eNumbers.Length; i++)
 		{
-			param.eNumbers[i] = EngineHost.CreatePlaceholder("eNumbers[" + i + "]", param.transform).AddComponent<ParamNumber>();
+			param.eNumbers[i] = EngineHost.CreatePlaceholder("eNumbers[" + i + "]", i < label.eParent.mKeeperList.Length ? param.transform : param.eFieldView.transform).AddComponent<ParamNumber>();
 			EngineHost.WireParts(param.eNumbers[i]);
 		}
 	}
