@@ -34,6 +34,7 @@ public static class PrefabTable
 		new Entry(DIALOG_FOLDER + "DialogItem", ItemDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogShopList", ShopListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItemList", ItemListPrefab),
+		new Entry(DIALOG_FOLDER + "DialogNews", NewsDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItemTradeList", ItemTradeListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogExchangeItem", ExchangeItemDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSkillBall", SkillBallDialogPrefab),
@@ -174,10 +175,21 @@ public static class PrefabTable
 		SceneTable.ItemButton(prefab.AddComponent<ItemShopDialog>().eItemPrefab.AddComponent<ButtonItem>());
 	}
 
-	// The item list dialog: the template of its rows, an item button as a list's.
+	// The item list dialog: the template of its rows, an item button as a list's (an asset, under an
+	// inactive holder: the list shows its copies).
 	static void ItemListPrefab(GameObject prefab)
 	{
-		SceneTable.ItemButton(prefab.AddComponent<ItemBaseScene>().eItemPrefab.AddComponent<ButtonItem>());
+		GameObject row = prefab.AddComponent<ItemBaseScene>().eItemPrefab;
+		SceneTable.ItemButton(row.AddComponent<ButtonItem>());
+		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
+		assets.SetActive(false);
+		row.transform.SetParent(assets.transform, false);
+	}
+
+	// The news dialog: the template of its rows (hidden; the code shows each copy).
+	static void NewsDialogPrefab(GameObject prefab)
+	{
+		prefab.AddComponent<NewsDialog>().e_NewsPanelPrefab.SetActive(false);
 	}
 
 	// The trade's item picker: the template of its rows, an item button as a list's.

@@ -100,7 +100,7 @@ public static class SceneTable
 		new Entry(SceneChanger.SceneName.PERFORMANCE_KNEE_SLIDING, typeof(Performance_KneeSlidingScene), CutSceneFile("CutScene")),
 		new Entry(SceneChanger.SceneName.PERFORMANCE_OVERLAP, typeof(Performance_OverlapScene), CutSceneFile("CutScene")),
 		new Entry(SceneChanger.SceneName.PERFORMANCE_VICTORY_POSE, typeof(Performance_VictoryPoseScene), CutSceneFile("CutScene")),
-		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene)),
+		new Entry(SceneChanger.SceneName.USER_BOX, typeof(UserBoxScene), UserBoxSceneFile),
 		new Entry(SceneChanger.SceneName.ITEM, typeof(ItemScene), ItemSceneFile),
 		new Entry(SceneChanger.SceneName.RENTAL_PLAYER, typeof(RentalPlayer), RentalPlayerSceneFile),
 		new Entry(SceneChanger.SceneName.OPENING_DEMO_00, typeof(OpeningDemo00Scene)),
@@ -311,12 +311,24 @@ public static class SceneTable
 	}
 
 	// The item scene: the parts of its item list's campaign telop, and the list's button prefab with its
-	// script and the script's parts.
+	// script and the script's parts (an asset, under an inactive holder: the list shows its copies).
 	static void ItemSceneFile(MonoBehaviour root)
 	{
 		ItemBaseScene list = ((ItemScene)root).eItemBaseScene;
 		EngineHost.WireParts(list.eCampaignTelopScroll);
 		ItemButton(list.eItemPrefab.AddComponent<ButtonItem>());
+		list.eItemPrefab.transform.SetParent(Assets(root), false);
+	}
+
+	// The present box scene: its gift panel prefab (an asset, under an inactive holder: the box shows its
+	// copies), and the labels of its receive all and keep notice buttons inside them (the received and sent
+	// tabs hide both).
+	static void UserBoxSceneFile(MonoBehaviour root)
+	{
+		UserBoxScene box = (UserBoxScene)root;
+		box.ePanelPrefab.transform.SetParent(Assets(root), false);
+		box.eTextItemAll.transform.SetParent(box.eItemAllBtn.transform, false);
+		box.eTextSave.transform.SetParent(box.eSaveBtn.transform, false);
 	}
 
 	// The shop scene: the parts of its shop's campaign telop, its list's button prefab with its script

@@ -163,6 +163,7 @@ public class ScrollPlayerGridViewControl : ScrollGridViewControl
 			if (panel.mPlayer != player)
 			{
 				panel.SetPlayer(player);
+				(panel as PlayerPanel)?.UpdateParam();
 			}
 		}
 		setPaddingTop(Mathf.RoundToInt(row * ItemScale));

@@ -25,7 +25,7 @@ public class PresentBoxTests
 
 	// Receive: the two coaches of gift 1 join the stacks and the gift leaves the box. The receipt
 	// history (MessageGetUserBoxHistories) then lists gift 1 alone and counts the two gifts left, as
-	// TOP's badge does, on its one page.
+	// TOP's badge does, on its one page, with no receive all (its button and label hidden).
 	[Fact]
 	public void ReceivingAGiftTakesItOutOfTheBox()
 	{
@@ -45,6 +45,7 @@ public class PresentBoxTests
 			Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<PresentPanel>().Single(p => p.gameObject.activeInHierarchy).GetId());
 			Assert.Equal(TextDataManager.Change("MSG_USERBOX_T_TOTALPRESENTNUM_01").Replace("{NUM}", "2"), scene.eTextAllNumber.text);
 			Assert.Equal(new[] { "1", "1" }, new[] { scene.ePageNumber.text, scene.ePageNumberMax.text });
+			Assert.False(scene.eTextItemAll.gameObject.activeInHierarchy);
 
 			// Back at TOP, the box's badge counts the two gifts left.
 			host.Enter(SceneChanger.SceneName.TOP);

@@ -102,6 +102,27 @@ public class StockyardTests
 		}
 	}
 
+	// Club house: the reserve list's first footballer sent there; the list's panel left in his place
+	// shows the reserve after him, and reads that footballer's name.
+	[Fact]
+	public void TheReserveListsPanelNamesTheFootballerNowInItsPlace()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			ClubHousePanel clubHouse = OpenClubHouseMode(host);
+			ReserveManager reserves = UnityEngine.Object.FindObjectOfType<ReserveManager>();
+			long next = reserves.eScroll.GetPlayer(1).mNumberInTheClub;
+			Drag(reserves.GetPlayerPanel(0), clubHouse);
+			Assert.True(host.RunUntil(() => reserves.eScroll.mLength == 1));
+			host.Settle();
+
+			PlayerPanel panel = (PlayerPanel)reserves.GetPlayerPanel(0);
+			Assert.Equal(next, panel.mPlayer.mNumberInTheClub);
+			Assert.Contains(panel.mPlayer.mName, panel.eFooter.GetComponent<FormationPanel.Footer>().eName.GetComponent<UnityEngine.UI.Text>().text);
+		}
+	}
+
 	// A full club house: with MAX_FOOTBALLER_STOCK footballers stored it takes no more, so a reserve
 	// dragged onto it stays in the club and nothing is sent.
 	[Fact]
