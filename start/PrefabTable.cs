@@ -490,7 +490,6 @@ public static class PrefabTable
 		EngineHost.WireParts(window.eStatus.eBadge);
 		EngineHost.WireParts(window.eStatus.eLabel);
 		LabelSet label = window.eStatus.eLabel;
-		label.eParent = window.eStatus.GetComponent<StatusSet>();
 		for (int i = 0; i < label.eParent.mFiledList.Length; i++)
 		{
 			EngineHost.CreatePlaceholder(string.Format("Content{0:D2}", i), label.eField.transform).AddComponent<Text>();

@@ -96,7 +96,7 @@ public class PlayerListTests
 
 	// Two footballers' profiles opened in turn from the list: each header shows its own footballer's
 	// level (of the rarity's highest) and experience (of the level's), Anchor at Lv 3 with 100 of
-	// 250, then Spark at Lv 2 with 50 of 150.
+	// 250, then Spark at Lv 2 with 50 of 150; the abilities' names label the field player's rows.
 	[Fact]
 	public void EachProfileShowsItsOwnFootballersLevelAndExperience()
 	{
@@ -116,6 +116,7 @@ public class PlayerListTests
 			ProfileWindow profile = OpenProfile(host, list, 8);
 			Assert.Equal("Lv.3/10", profile.eHeader.eLv.eLvText.text);
 			Assert.Equal("100/250", profile.eHeader.eLv.eNeedEXPText.text);
+			Assert.True(host.RunUntil(() => profile.eStatus.eLabel.eField.GetComponentInChildren<UnityEngine.UI.Text>().text == TextDataManager.Change("MSG_COMMON_T_PLAYER_PARAM_01"), 10), "no ability names");
 			profile.OnButtonClickClose();
 			Assert.True(host.RunUntil(() => profile == null, 10));
 
