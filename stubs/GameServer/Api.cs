@@ -112,7 +112,7 @@ namespace LocalServer
 			On(ApiType.GetAbroadFootballer, "user_abroads,user_item_stacks,user_footballer,footballer_exp_campaign_coefficient", GetAbroadFootballer);
 
 			// Cups, career, matches.
-			On(ApiType.GetPossibilityCup, "current_cups,cup_schedule_ids,regulation_cup_schedule_ids,challenge_cup_schedule_id,beginner_cup_schedule_id,finished_cup_results,get_campaign_items,cup_all_play_campaign_award_world_cup_groups");
+			On(ApiType.GetPossibilityCup, "current_cups,cup_schedule_ids,regulation_cup_schedule_ids,challenge_cup_schedule_id,beginner_cup_schedule_id,finished_cup_results,get_campaign_items,cup_all_play_campaign_award_world_cup_groups", PossibilityCup);
 			On(ApiType.CancelCupEntry, "user_teams", CancelCupEntry);
 			On(ApiType.GetCupInfo, "current_cup_result,master_recovery_result", CupInfo);
 			On(ApiType.GetCupMatchOpponent, "opponent,transaction_key,other_result", CupMatchOpponent);
