@@ -172,10 +172,13 @@ public static class PrefabTable
 		SceneTable.ItemButton(button);
 	}
 
-	// The shop list dialog: the template of its rows, an item button as a list's.
+	// The shop list dialog: the template of its rows, an item button as a list's (an asset, under an
+	// inactive holder: the list shows its copies).
 	static void ShopListPrefab(GameObject prefab)
 	{
-		SceneTable.ItemButton(prefab.AddComponent<ItemShopDialog>().eItemPrefab.AddComponent<ButtonItem>());
+		GameObject row = prefab.AddComponent<ItemShopDialog>().eItemPrefab;
+		SceneTable.ItemButton(row.AddComponent<ButtonItem>());
+		row.transform.SetParent(Assets(prefab), false);
 	}
 
 	// The item list dialog: the template of its rows, an item button as a list's (an asset, under an
@@ -184,9 +187,7 @@ public static class PrefabTable
 	{
 		GameObject row = prefab.AddComponent<ItemBaseScene>().eItemPrefab;
 		SceneTable.ItemButton(row.AddComponent<ButtonItem>());
-		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
-		assets.SetActive(false);
-		row.transform.SetParent(assets.transform, false);
+		row.transform.SetParent(Assets(prefab), false);
 	}
 
 	// The news dialog: the template of its rows (hidden; the code shows each copy).
@@ -195,10 +196,21 @@ public static class PrefabTable
 		prefab.AddComponent<NewsDialog>().e_NewsPanelPrefab.SetActive(false);
 	}
 
-	// The trade's item picker: the template of its rows, an item button as a list's.
+	// The trade's item picker: the template of its rows, an item button as a list's (an asset, under an
+	// inactive holder: the list shows its copies).
 	static void ItemTradeListPrefab(GameObject prefab)
 	{
-		SceneTable.ItemButton(prefab.AddComponent<TradeWindowDialog>().eItemPrefab.AddComponent<ButtonItem>());
+		GameObject row = prefab.AddComponent<TradeWindowDialog>().eItemPrefab;
+		SceneTable.ItemButton(row.AddComponent<ButtonItem>());
+		row.transform.SetParent(Assets(prefab), false);
+	}
+
+	// An inactive holder in a prefab for its row templates (assets: the list shows their copies).
+	static Transform Assets(GameObject prefab)
+	{
+		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
+		assets.SetActive(false);
+		return assets.transform;
 	}
 
 	// The skill ball dialog (both prefabs: the footballer list and one footballer's skill page): the
@@ -208,10 +220,9 @@ public static class PrefabTable
 	static void SkillBallDialogPrefab(GameObject prefab)
 	{
 		SkillBallDialog dialog = prefab.AddComponent<SkillBallDialog>();
-		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
-		assets.SetActive(false);
-		dialog.eItemUseSkillBallPanelPrefab.transform.SetParent(assets.transform, false);
-		dialog.eItemUseMisaEraserPanelPrefab.transform.SetParent(assets.transform, false);
+		Transform assets = Assets(prefab);
+		dialog.eItemUseSkillBallPanelPrefab.transform.SetParent(assets, false);
+		dialog.eItemUseMisaEraserPanelPrefab.transform.SetParent(assets, false);
 		foreach (ItemUseSkillBallSkillPanel panel in dialog.eItemUseSkillBallSkillPanel)
 		{
 			panel.transform.SetParent(dialog.eUseSkillBall.transform, false);

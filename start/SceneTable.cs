@@ -332,12 +332,13 @@ public static class SceneTable
 	}
 
 	// The shop scene: the parts of its shop's campaign telop, its list's button prefab with its script
-	// and the script's parts, and its tabs (each toggle with its labelled toggle and the label).
+	// and the script's parts (an asset, under an inactive holder: the list shows its copies), and its tabs (each toggle with its labelled toggle and the label).
 	static void ItemShopSceneFile(MonoBehaviour root)
 	{
 		ItemShopDialog shop = ((ItemShopScene)root).eItemShopDialog;
 		EngineHost.WireParts(shop.eCampaignTelopScroll);
 		ItemButton(shop.eItemPrefab.AddComponent<ButtonItem>());
+		shop.eItemPrefab.transform.SetParent(Assets(root), false);
 		for (int i = 0; i < shop.eToggle.Length; i++)
 		{
 			UnityEngine.Object.DestroyImmediate(shop.eLabelToggle[i].gameObject);
@@ -347,22 +348,26 @@ public static class SceneTable
 	}
 
 	// The medal trade scene: the parts of its list's campaign telop, and the list's button prefab with
-	// its script and the script's parts.
+	// its script and the script's parts (an asset, under an inactive holder: the list shows its copies).
 	static void MedalTradeSceneFile(MonoBehaviour root)
 	{
 		MedalTradeDialog trade = ((MedalTradeScene)root).eMedalTradeDialog;
 		EngineHost.WireParts(trade.eCampaignTelopScroll);
 		ItemButton(trade.eItemPrefab.AddComponent<ButtonItem>());
+		trade.eItemPrefab.transform.SetParent(Assets(root), false);
 	}
 
 	// The ticket exchange scene: the parts of its exchange list's campaign telop, and the prefabs of the
-	// list's button and of the held tickets' row, each with its script and the script's parts.
+	// list's button and of the held tickets' row, each with its script and the script's parts (assets,
+	// under an inactive holder: the lists show their copies).
 	static void ExchangeTicketsSceneFile(MonoBehaviour root)
 	{
 		ExchangeTicketsDialog list = ((ExchangeTicketsScene)root).eExchangeTicketsDialog;
 		EngineHost.WireParts(list.eCampaignTelopScroll);
 		ItemButton(list.eItemPrefab.AddComponent<ExchangeButtonItem>());
 		EngineHost.WireParts(list.e_TicketItemPrefab.AddComponent<PossessionExchangeTicketsItem>());
+		list.eItemPrefab.transform.SetParent(Assets(root), false);
+		list.e_TicketItemPrefab.transform.SetParent(list.eItemPrefab.transform.parent, false);
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
