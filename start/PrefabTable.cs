@@ -285,8 +285,8 @@ public static class PrefabTable
 	}
 
 	// The formation's reserve list: its list with its scroll view, whose panel prefab (an asset, under an
-	// inactive holder) is a player panel as the formation's, and its group's buttons (found by these
-	// names).
+	// inactive holder) is a player panel as the formation's (the scroll's own row template, which the list
+	// never copies, waits there too), and its group's buttons (found by these names).
 	static void ReserveListPrefab(GameObject prefab)
 	{
 		ReserveManager reserve = prefab.AddComponent<ReserveManager>();
@@ -301,6 +301,7 @@ public static class PrefabTable
 		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
 		assets.SetActive(false);
 		reserve.ePlayerPanel.transform.SetParent(assets.transform, false);
+		reserve.eScroll.eContentsPrefab.transform.SetParent(assets.transform, false);
 		SceneTable.PlayerPanels(new[] { reserve.ePlayerPanel });
 	}
 
