@@ -1803,13 +1803,15 @@ namespace LocalServer
 
 		/// <summary>
 		/// The present box history of the request's type (receipts, which ReceiveUserBoxItem
-		/// records, or dispatches), with the box's counts as GetUserBoxItems gives them.
+		/// records, or dispatches), with that history's counts: its rows and its footballers' rows.
 		/// </summary>
 		private StatusCode GetUserBoxHistories(IDictionary request, Dictionary<string, object> reply)
 		{
 			List<object> rows = State.List("user_box_histories").FindAll(row => PlayerState.Long((IDictionary)row, "type") == PlayerState.Long(request, "type"));
 			HistoryPage(rows, request, USER_BOX_HISTORY_PAGE, "user_box_histories", reply);
-			return GetUserBoxItems(request, reply);
+			reply["total_count"] = (long)rows.Count;
+			reply["footballer_count"] = (long)rows.FindAll(row => PlayerState.Long((IDictionary)row, "target_type") == m_master.Constant("TARGET_TYPE_PC_FOOTBALLER")).Count;
+			return StatusCode.SUCCESS;
 		}
 
 		/// <summary>

@@ -24,8 +24,8 @@ public class PresentBoxTests
 	}
 
 	// Receive: the two coaches of gift 1 join the stacks and the gift leaves the box. The receipt
-	// history (MessageGetUserBoxHistories) then lists gift 1 alone and counts the two gifts left, as
-	// TOP's badge does, on its one page, with no receive all (its button and label hidden).
+	// history (MessageGetUserBoxHistories) then lists gift 1 alone and counts it (not the gifts left),
+	// on its one page, with no receive all (its button and label hidden).
 	[Fact]
 	public void ReceivingAGiftTakesItOutOfTheBox()
 	{
@@ -43,7 +43,7 @@ public class PresentBoxTests
 			scene.OnButtonClickReceipt();
 			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PresentPanel>().Count(p => p.gameObject.activeInHierarchy) == 1, 10));
 			Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<PresentPanel>().Single(p => p.gameObject.activeInHierarchy).GetId());
-			Assert.Equal(TextDataManager.Change("MSG_USERBOX_T_TOTALPRESENTNUM_01").Replace("{NUM}", "2"), scene.eTextAllNumber.text);
+			Assert.Equal(TextDataManager.Change("MSG_USERBOX_T_TOTALPRESENTNUM_01").Replace("{NUM}", "1"), scene.eTextAllNumber.text);
 			Assert.Equal(new[] { "1", "1" }, new[] { scene.ePageNumber.text, scene.ePageNumberMax.text });
 			Assert.False(scene.eTextItemAll.gameObject.activeInHierarchy);
 
