@@ -79,17 +79,11 @@ public class CupTests
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
 			CupScene scene = OpenThePhaseMenu(host);
-			scene.ClickMenuButton(3);
-			Assert.True(host.RunUntil(() => scene.e_nowRanking.gameObject.activeSelf, 10));
-			scene.e_nowRanking.ClickMatchListButton();
-			Assert.True(host.RunUntil(() => scene.e_matchList.gameObject.activeSelf, 10));
 			List<string> thrown = new List<string>();
 			Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) { thrown.Add(text); } };
 			Application.logMessageReceived += log;
 
-			scene.e_matchList.eContent.GetChild(0).GetComponent<Button>().onClick.Invoke();
-			Assert.True(host.RunUntil(() => scene.e_statsWindowManager.gameObject.activeInHierarchy, 10));
-			host.Frames(10);
+			OpenTheStatsWindow(host, scene, 0);
 			Application.logMessageReceived -= log;
 			Assert.Empty(thrown);
 			Assert.Equal(TextDataManager.Change("MSG_MATCH_T_STATS_07"), scene.e_statsWindowManager.eTitleOver.text);

@@ -90,12 +90,7 @@ public class InviteTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(state =>
-			{
-				GameHost.SeenEveryGuide(state);
-				state.User["level"] = 21L;
-				state.List("student_users").Add(new Dictionary<string, object> { { "other_user", new Dictionary<string, object> { { "user_id", 4L }, { "club_name", "North FC" }, { "level", 5L }, { "played_at", "2024-01-02 10:00:00" } } }, { "cheer_release_time", null } });
-			});
+			host.LogIn(ATeacherOfNorthFC);
 			DiscipleWanted disciples = OpenInvite(host).e_DiscipleWanted;
 			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 1));
 			InvitePanel row = disciples.e_ScrollRect.content.GetChild(0).GetComponent<InvitePanel>();
@@ -132,12 +127,7 @@ public class InviteTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(state =>
-			{
-				GameHost.SeenEveryGuide(state);
-				state.User["level"] = 21L;
-				state.List("student_users").Add(new Dictionary<string, object> { { "other_user", new Dictionary<string, object> { { "user_id", 4L }, { "club_name", "North FC" }, { "level", 5L }, { "played_at", "2024-01-02 10:00:00" } } }, { "cheer_release_time", null } });
-			});
+			host.LogIn(ATeacherOfNorthFC);
 			DiscipleWanted disciples = OpenInvite(host).e_DiscipleWanted;
 
 			Assert.True(host.RunUntil(() => disciples.e_ScrollRect.content.childCount == 1));
@@ -145,6 +135,14 @@ public class InviteTests
 			Assert.Contains(host.Server.State.List("user_boxes"), box => LocalServer.PlayerState.Long((IDictionary)box, "target_value") == 601);
 			Assert.Equal(StringUtility.Format(TextDataManager.Change("MSG_FOLLOWERSCOUT_T_AWARD_CONDITIONS"), 3), disciples.e_AwardConditionText.text);
 		}
+	}
+
+	// The player at level 21, a teacher with North FC as his disciple.
+	static void ATeacherOfNorthFC(LocalServer.PlayerState state)
+	{
+		GameHost.SeenEveryGuide(state);
+		state.User["level"] = 21L;
+		state.List("student_users").Add(new Dictionary<string, object> { { "other_user", new Dictionary<string, object> { { "user_id", 4L }, { "club_name", "North FC" }, { "level", 5L }, { "played_at", "2024-01-02 10:00:00" } } }, { "cheer_release_time", null } });
 	}
 
 	// Who may take a player as disciple: only while the player is below LIMIT_DISCIPLE_LEVEL (20)

@@ -255,16 +255,8 @@ public class UnionTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			LogInAsMember(host);
-			((IDictionary)host.Server.State.List("guilds")[1])["master_user_id"] = host.Server.State.User["user_id"];
-			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
-			host.ReadSecretary();
-			scene.e_UnionLobby.ClickButtonMember();
-			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
-			host.Frames(3);
-
-			scene.e_UnionMember.ClickButtonResource();
-			UnionHumanResourceWindow menu = host.Dialog<UnionHumanResourceWindow>();
+			UnionScene scene;
+			UnionHumanResourceWindow menu = OpenStaffMenu(host, out scene);
 			menu.OnButtonClickMemberDischage();
 			Assert.True(host.RunUntil(() => menu == null));
 			host.Frames(2);
@@ -358,15 +350,8 @@ public class UnionTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			LogInAsMember(host);
-			((IDictionary)host.Server.State.List("guilds")[1])["master_user_id"] = host.Server.State.User["user_id"];
-			UnionScene scene = EnterUnion(host, UnionScene.State.LOBBY);
-			host.ReadSecretary();
-			scene.e_UnionLobby.ClickButtonMember();
-			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER));
-			host.Frames(3);
-			scene.e_UnionMember.ClickButtonResource();
-			UnionHumanResourceWindow menu = host.Dialog<UnionHumanResourceWindow>();
+			UnionScene scene;
+			UnionHumanResourceWindow menu = OpenStaffMenu(host, out scene);
 			menu.OnButtonClickSubLeaderChange();
 			Assert.True(host.RunUntil(() => menu == null));
 			host.Frames(2);
@@ -381,6 +366,20 @@ public class UnionTests
 			EnterUnion(host, UnionScene.State.LOBBY);
 			Assert.Equal(UnionUtility.UnionPosition.SUB_LEADER1, UnionUtility.CheckUnionPosition(3));
 		}
+	}
+
+	// The leader of Harbour Union (the player made its leader) on the member screen, its staff button's menu.
+	static UnionHumanResourceWindow OpenStaffMenu(GameHost host, out UnionScene scene)
+	{
+		LogInAsMember(host);
+		((IDictionary)host.Server.State.List("guilds")[1])["master_user_id"] = host.Server.State.User["user_id"];
+		UnionScene union = scene = EnterUnion(host, UnionScene.State.LOBBY);
+		host.ReadSecretary();
+		union.e_UnionLobby.ClickButtonMember();
+		Assert.True(host.RunUntil(() => union.GetNowState() == UnionScene.State.MEMBER));
+		host.Frames(3);
+		union.e_UnionMember.ClickButtonResource();
+		return host.Dialog<UnionHumanResourceWindow>();
 	}
 
 	static GuildMember Member(int id, string played_at)
