@@ -42,9 +42,6 @@ public static class PrefabTable
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
-		new Entry("Common/MenuCommon/BaseText", TeamParamTextPrefab),
-		new Entry("Common/MenuCommon/BonusText", TeamParamTextPrefab),
-		new Entry("Common/MenuCommon/TotalText", TeamParamTextPrefab),
 		new Entry("Common/ClubInformation/ClubInformation", ClubInformationPrefab),
 		new Entry("Common/MenuCommon/Chat", ChatPrefab),
 		new Entry("Common/Sound/SoundManager", SoundManager),
@@ -271,11 +268,9 @@ public static class PrefabTable
 		EngineHost.WireParts(scroll);
 		UnityEngine.Object.DestroyImmediate(list.eToggleGroup.gameObject);
 		list.eToggleGroup = scroll.eContentPanel.AddComponent<ToggleGroup>();
-		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
-		assets.SetActive(false);
 		GameObject item = scroll.eContentsPrefab;
 		item.name = "FormationItem";
-		item.transform.SetParent(assets.transform, false);
+		item.transform.SetParent(Assets(prefab), false);
 		item.AddComponent<Image>().sprite = BlankSprite();
 		EngineHost.CreatePlaceholder("Mark", item.transform).AddComponent<Image>().sprite = BlankSprite();
 		EngineHost.CreatePlaceholder("Formation_Text", item.transform).AddComponent<Text>();
@@ -298,10 +293,9 @@ public static class PrefabTable
 		{
 			button.gameObject.AddComponent<Button>();
 		}
-		GameObject assets = EngineHost.CreatePlaceholder("assets", prefab.transform);
-		assets.SetActive(false);
-		reserve.ePlayerPanel.transform.SetParent(assets.transform, false);
-		reserve.eScroll.eContentsPrefab.transform.SetParent(assets.transform, false);
+		Transform assets = Assets(prefab);
+		reserve.ePlayerPanel.transform.SetParent(assets, false);
+		reserve.eScroll.eContentsPrefab.transform.SetParent(assets, false);
 		SceneTable.PlayerPanels(new[] { reserve.ePlayerPanel });
 	}
 
@@ -386,15 +380,6 @@ public static class PrefabTable
 			}
 		}
 		menu.e_BackButtonTapCursor.SetActive(false);
-	}
-
-	// A popup of the header's team board (a change of its base, bonus or total, a copy beside the number):
-	// its text with the text's outline.
-	static void TeamParamTextPrefab(GameObject prefab)
-	{
-		prefab.AddComponent<RectTransform>();
-		prefab.AddComponent<Text>();
-		prefab.AddComponent<Outline>();
 	}
 
 	// Club information: each action button's label sits inside it; its buttons' taps (emblem, friend

@@ -366,8 +366,9 @@ public static class SceneTable
 		EngineHost.WireParts(list.eCampaignTelopScroll);
 		ItemButton(list.eItemPrefab.AddComponent<ExchangeButtonItem>());
 		EngineHost.WireParts(list.e_TicketItemPrefab.AddComponent<PossessionExchangeTicketsItem>());
-		list.eItemPrefab.transform.SetParent(Assets(root), false);
-		list.e_TicketItemPrefab.transform.SetParent(list.eItemPrefab.transform.parent, false);
+		Transform assets = Assets(root);
+		list.eItemPrefab.transform.SetParent(assets, false);
+		list.e_TicketItemPrefab.transform.SetParent(assets, false);
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its
