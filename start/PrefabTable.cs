@@ -39,6 +39,10 @@ public static class PrefabTable
 		new Entry(DIALOG_FOLDER + "DialogExchangeItem", ExchangeItemDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSkillBall", SkillBallDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSkillBall2", SkillBallDialogPrefab),
+		new Entry(HelpDefine.PREFAB_PATH + "AccordionL", HelpTogglePrefab),
+		new Entry(HelpDefine.PREFAB_PATH + "AccordionL_S", HelpTogglePrefab),
+		new Entry(HelpDefine.PREFAB_PATH + "AccordionM", HelpTogglePrefab),
+		new Entry(HelpDefine.PREFAB_PATH + "AccordionS", HelpTogglePrefab),
 		Script<LoadingCircle>("Common/GUI/LoadingCircle"),
 		Script<NowLoadingImage>("Common/NowLoadingImage/NowLoadingImageTips"),
 		new Entry("Common/MenuCommon/MenuCommon", MenuCommonPrefab),
@@ -225,6 +229,14 @@ public static class PrefabTable
 			panel.transform.SetParent(dialog.eUseSkillBall.transform, false);
 		}
 		dialog.ePlayerInfo.transform.SetParent(dialog.eUseSkillBall.transform, false);
+	}
+
+	// A row of the help menu (each accordion: large, large over small, middle, small): its toggle's value
+	// change goes to the row.
+	static void HelpTogglePrefab(GameObject prefab)
+	{
+		HelpToggleButton row = prefab.AddComponent<HelpToggleButton>();
+		EngineHost.AddPersistentListener(row.eToggle.onValueChanged, row.OnValueChanged);
 	}
 
 	// The formation panels' front window: its canvas and the member change window (found by the path

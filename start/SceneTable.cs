@@ -358,17 +358,33 @@ public static class SceneTable
 	}
 
 	// The ticket exchange scene: the parts of its exchange list's campaign telop, and the prefabs of the
-	// list's button and of the held tickets' row, each with its script and the script's parts (assets,
-	// under an inactive holder: the lists show their copies).
+	// list's button, of the held tickets' row and of the filter's choice window, each with its script and
+	// the script's parts (assets, under an inactive holder: the lists and the filter show their copies).
+	// The choice window's row template (TogglePanel, in its scroll area; the window hides it) is a choice:
+	// its toggle's value change goes to the row, whose labelled toggle colours its name; the window's OK
+	// and close buttons tapped go to the window.
 	static void ExchangeTicketsSceneFile(MonoBehaviour root)
 	{
 		ExchangeTicketsDialog list = ((ExchangeTicketsScene)root).eExchangeTicketsDialog;
 		EngineHost.WireParts(list.eCampaignTelopScroll);
 		ItemButton(list.eItemPrefab.AddComponent<ExchangeButtonItem>());
 		EngineHost.WireParts(list.e_TicketItemPrefab.AddComponent<PossessionExchangeTicketsItem>());
+		ChoiceOkWindow window = list.e_SelectWindowPrefab.AddComponent<ChoiceOkWindow>();
+		EngineHost.WireParts(window);
+		ChoiceOkPanel row = window.e_ObjChoiceOkPanel.AddComponent<ChoiceOkPanel>();
+		EngineHost.WireParts(row);
+		window.e_ObjChoiceOkPanel.name = "TogglePanel";
+		window.e_ObjChoiceOkPanel.transform.SetParent(window.e_ObjScrollArea.transform, false);
+		UnityEngine.Object.DestroyImmediate(row.e_LabelToggle.gameObject);
+		row.e_LabelToggle = row.e_Toggle.gameObject.AddComponent<LabelToggle>();
+		row.e_LabelToggle.view = row.e_TextName;
+		EngineHost.AddPersistentListener(row.e_Toggle.onValueChanged, row.OnToggleValueChanged);
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("ButtonOk", window.transform).AddComponent<Button>().onClick, window.OnClickOkBtn);
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("ButtonClose", window.transform).AddComponent<Button>().onClick, window.OnClickCloseBtn);
 		Transform assets = Assets(root);
 		list.eItemPrefab.transform.SetParent(assets, false);
 		list.e_TicketItemPrefab.transform.SetParent(assets, false);
+		list.e_SelectWindowPrefab.transform.SetParent(assets, false);
 	}
 
 	// The union scene: the member screen's tabs, one labelled toggle for each slot of its arrays, its

@@ -45,7 +45,11 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
-			foreach (UnityAction<T0> call in m_persistentCalls.ToArray()) { call(arg0); }
+			foreach (System.Delegate call in m_persistentCalls.ToArray())
+			{
+				if (call is UnityAction<T0> action) { action(arg0); }
+				else { ((UnityAction)call)(); }
+			}
 			foreach (UnityAction<T0> call in m_listeners.ToArray()) { call(arg0); }
 		}
 	}

@@ -109,6 +109,14 @@ namespace UnityEngine
 			unityEvent.m_persistentArguments.Add(null);
 		}
 
+		// A persistent call of a method of none on an event with an argument (a toggle's value change: the
+		// inspector's call that passes nothing).
+		public static void AddPersistentListener<T0>(Events.UnityEvent<T0> unityEvent, Events.UnityAction call)
+		{
+			unityEvent.m_persistentCalls.Add(call);
+			unityEvent.m_persistentArguments.Add(null);
+		}
+
 		// A persistent call of a method of one int with the int the inspector gives it (a list's slot: its index).
 		public static void AddIntPersistentListener(Events.UnityEvent unityEvent, Events.UnityAction<int> call, int argument)
 		{

@@ -95,6 +95,28 @@ public class ExchangeTests
 		}
 	}
 
+	// Exchange tickets: the filter button opens its list, all tickets and each ticket held; the ticket
+	// tapped and OK filter the list by it (its check shows).
+	[Fact]
+	public void TicketExchangeFilterOpensItsList()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			OpenTicketExchange(host);
+			host.ReadSecretary();
+			ExchangeTicketsDialog dialog = UnityEngine.Object.FindObjectOfType<ExchangeTicketsDialog>();
+			dialog.OnButtonClickRefine();
+			host.Frames(1);
+			ChoiceOkWindow window = UnityEngine.Object.FindObjectOfType<ChoiceOkWindow>();
+			ChoiceOkPanel[] rows = window.e_ObjScrollArea.GetComponentsInChildren<ChoiceOkPanel>();
+			Assert.Equal(new[] { "All", "Exchange Ticket" }, Array.ConvertAll(rows, r => r.e_TextName.text));
+			EngineHost.Tap(rows[1].e_Toggle.gameObject);
+			EngineHost.Tap(window.transform.Find("ButtonOk").gameObject);
+			Assert.True(host.RunUntil(() => dialog.e_refineImageCheck.gameObject.activeSelf && !window.gameObject.activeSelf));
+		}
+	}
+
 	// The exchange quantity typed into the exchange window: at most what the medals pay for, what
 	// fits in the item's stack (999, 3 coaches held), what is left of the exchange's limit (the
 	// list reads the stacks and the exchanges done), and at least 1; the total is the quantity

@@ -211,20 +211,42 @@ public class NewsTests
 		}
 	}
 
+	// The help of the others menu, once open.
+	static void OpenHelp(GameHost host)
+	{
+		host.LogIn();
+		host.Enter(SceneChanger.SceneName.FRIEND);
+
+		MenuCommon.Instance.OnButtonClickOthers((int)MenuCommon.SUBMENU_OTHERS_PANELS.HELP);
+
+		Assert.True(host.RunUntil(() => HelpWindowManager.mInstance.eHelp.m_isOpen));
+	}
+
 	// Help: the help of the others menu opens with its categories built from the help table.
 	[Fact]
 	public void HelpOpensWithTheCategoriesOfTheHelpTable()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			host.Enter(SceneChanger.SceneName.FRIEND);
-
-			MenuCommon.Instance.OnButtonClickOthers((int)MenuCommon.SUBMENU_OTHERS_PANELS.HELP);
-
-			Assert.True(host.RunUntil(() => HelpWindowManager.mInstance.eHelp.m_isOpen));
+			OpenHelp(host);
 			Assert.Equal(new[] { "Playing matches", "Your club" }, HelpWindowManager.mInstance.eHelp.mLargeCategorys.ConvertAll(c => c.mCategory.text));
 			Assert.Equal("Help", HelpWindowManager.mInstance.eTitle.text);
+		}
+	}
+
+	// Help: a tap on a category, then on its topic, shows the topic's title and text.
+	[Fact]
+	public void TappingAHelpTopicShowsItsText()
+	{
+		using (GameHost host = new GameHost())
+		{
+			OpenHelp(host);
+			HelpCategorys matches = HelpWindowManager.mInstance.eHelp.mLargeCategorys[0];
+			EngineHost.Tap(matches.mToggleObj.GetComponent<HelpToggleButton>().eToggle.gameObject);
+			EngineHost.Tap(matches.mChildren[0].mToggleObj.GetComponent<HelpToggleButton>().eToggle.gameObject);
+			host.Frames(2);
+			Assert.Equal("Cups", HelpWindowManager.mInstance.eHelp.eTitleText.text);
+			Assert.Equal("Enter a cup from the game menu.", HelpWindowManager.mInstance.eHelp.eTextWindowObj.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
 		}
 	}
 }
