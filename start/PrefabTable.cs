@@ -343,7 +343,7 @@ public static class PrefabTable
 
 	// The header and footer menu: its header buttons (the code reads indexes 0 to 4), the header's
 	// parts that a tutorial step highlights (one a HeaderTutorialParts), the scout shop's sale badge,
-	// which shows the text of the message id that the menu hands it; each sub-menu panel's key icon, lock
+	// which shows the text of the message id that the menu hands it; TOP's footer has no sub-menu (no root); each sub-menu panel's key icon, lock
 	// icon and tap cursor start hidden (the menu shows them on a locked or guided panel), and each sub-menu badge is the object that holds its
 	// image and text, hidden until the menu shows it with something to show; the back button's tap cursor starts hidden too.
 	const int HEADER_BUTTONS = 5;
@@ -364,6 +364,7 @@ public static class PrefabTable
 		}
 		MenuCommon.FooterSubMenu[] footer = (MenuCommon.FooterSubMenu[])typeof(MenuCommon).GetField("e_FooterSubMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
 		footer[(int)MenuCommon.FOOTER_MENUS.SCOUT].panel[(int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP].e_Badge[SHOP_SALE_BADGE].e_UseTextID = true;
+		UnityEngine.Object.DestroyImmediate(footer[(int)MenuCommon.FOOTER_MENUS.TOP].rootObject);
 		foreach (MenuCommon.FooterSubMenu sub in footer)
 		{
 			foreach (MenuCommon.SubMenuPanel panel in sub.panel)

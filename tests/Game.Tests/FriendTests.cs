@@ -130,6 +130,38 @@ public class FriendTests
 		}
 	}
 
+	// Back at TOP from the present box (opened from TOP), COMMUNITY's Friends panel opens the friend
+	// screen: TOP's footer has no sub-menu that the way back opens again and waits for.
+	[Fact]
+	public void FriendsOpenFromTheFooterAfterThePresentBox()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Enter(SceneChanger.SceneName.TOP);
+			host.Settle();
+			TitleSteps.Send("TOP", "OnButtonClickBox");
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.USER_BOX));
+			host.Settle();
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickReturn");
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			host.Settle();
+
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.COMMUNITY);
+			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.COMMUNITY + "]/animCtrl", "OnAnimationFinish");
+			// The first tap brings the panel to the middle, the next one opens it.
+			int frame = 0;
+			Assert.True(host.RunUntil(() =>
+			{
+				if (++frame % 30 == 0 && SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP && !SceneChanger.Instance.IsSceneChanging)
+				{
+					TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickCommunity", (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
+				}
+				return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FRIEND;
+			}, 20), "no friend screen");
+		}
+	}
+
 	// The header's chat button on the friend screen, as a player who has seen every guide taps it.
 	public static void OpenChat(GameHost host, System.Action<LocalServer.PlayerState> seed = null)
 	{
