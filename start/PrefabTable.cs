@@ -29,6 +29,9 @@ public static class PrefabTable
 		new Entry("Common/GUI/DialogManager", DialogManagerPrefab),
 		new Entry(ACHIEVEMENT_LIST, AchievementListPrefab),
 		new Entry(DIALOG_FOLDER + "DialogSelectWindow", SelectWindowPrefab),
+		new Entry(DIALOG_FOLDER + "DialogDivision", DivisionSelectPrefab),
+		new Entry(DIALOG_FOLDER + "DialogLevelUp", LevelUpDialogPrefab),
+		new Entry(DIALOG_FOLDER + "DialogLevelUpSingle", LevelUpDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogTrainingResultWindow", TrainingResultWindowPrefab),
 		new Entry(DIALOG_FOLDER + "DialogBase", BaseDialogPrefab),
 		new Entry(DIALOG_FOLDER + "DialogItem", ItemDialogPrefab),
@@ -106,16 +109,30 @@ public static class PrefabTable
 		}
 	}
 
-	// The select window: the template of its rows, a toggle with its name and its count (the code fills
-	// the first and second text of a row).
+	// The select window: the template of its rows (hidden; the code shows each copy), a toggle with its
+	// name and its count (the code fills the first and second text of a row).
 	static void SelectWindowPrefab(GameObject prefab)
 	{
 		GameObject row = prefab.AddComponent<SelectWindowDialog>().e_TogglePrefab;
+		row.SetActive(false);
 		row.AddComponent<Toggle>();
 		foreach (string text in new[] { "Name", "Text" })
 		{
 			EngineHost.CreatePlaceholder(text, row.transform).AddComponent<Text>();
 		}
+	}
+
+	// The division dialog: the template of its rows (hidden; the code shows each copy).
+	static void DivisionSelectPrefab(GameObject prefab)
+	{
+		prefab.AddComponent<DivisionSelectDialog>().e_TogglePrefab.SetActive(false);
+	}
+
+	// The level up dialog (both prefabs: several footballers, one): the template of its rows (an asset,
+	// under an inactive holder: the dialog shows its copies as they are made).
+	static void LevelUpDialogPrefab(GameObject prefab)
+	{
+		prefab.AddComponent<LevelUpDialog>().ePanelPrefab.transform.SetParent(Assets(prefab), false);
 	}
 
 	// The training result window: the template of its rows (hidden; the code shows each copy), a label
@@ -418,11 +435,11 @@ public static class PrefabTable
 	}
 
 	// The achievement list: its two list tabs (unclaimed, received) and their labels, which its code
-	// indexes; each list's row template (hidden; the list shows its copies): an achievement's row with
-	// its name and its progress gauge (the bar and the number inside it), its claim button (with its
-	// label; its tap claims the row's award), its badge, its check mark, its received mark (its label
-	// and the time received) and its item award (the item's icon and its line); the parts that the row
-	// shows by its status and award are hidden.
+	// indexes; each list's row templates (hidden; the list shows their copies): its title row, its bar row
+	// and an achievement's row with its name and its progress gauge (the bar and the number inside it),
+	// its claim button (with its label; its tap claims the row's award), its badge, its check mark, its
+	// received mark (its label and the time received) and its item award (the item's icon and its line);
+	// the parts that the row shows by its status and award are hidden.
 	const int ACHIEVEMENT_TABS = 2;
 
 	static void AchievementListPrefab(GameObject prefab)
@@ -438,6 +455,8 @@ public static class PrefabTable
 		foreach (AchievementPanelList list in new[] { dialog.e_UngetPanelList, dialog.e_AlreadyPanelList })
 		{
 			list.ePanelObjectPrefab.SetActive(false);
+			list.e_PanelTopObjectPrefab.SetActive(false);
+			list.e_PanelBarObjectPrefab.SetActive(false);
 			AchievementPanelInfo row = list.ePanelObjectPrefab.AddComponent<AchievementPanelInfo>();
 			row.e_AchievementName = EngineHost.CreatePlaceholder("e_AchievementName", row.transform).AddComponent<Text>();
 			row.e_ProgressGauge = EngineHost.CreatePlaceholder("e_ProgressGauge", row.transform);

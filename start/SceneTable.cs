@@ -626,7 +626,8 @@ public static class SceneTable
 	// The player list scene: its list's scroll (a grid of two columns), the player panel template
 	// with its parts (the scroll shows its copies; a copy's link to an original panel is not the
 	// template's; the reason a footballer can't be used inside the overlay that shows it) and the text
-	// of a filter that finds no one inside the object the list shows then.
+	// of a filter that finds no one inside the object the list shows then. The panel template and the
+	// scroll's own row template (which the list never copies) are assets, under an inactive holder.
 	static void PlayerListSceneFile(MonoBehaviour root)
 	{
 		PlayerList.TextObject notFound = ((PlayerListScene)root).ePlayerList.e_TextSearchNotFind;
@@ -643,6 +644,9 @@ public static class SceneTable
 		EngineHost.WireParts(panel.eInfo.eBadge);
 		panel.eInfo.eNgText.transform.SetParent(panel.eInfo.eFrontParts.transform, false);
 		InfoInFrame(panel, panel.eInfo);
+		Transform assets = Assets(root);
+		panels.ePlayerPanel.transform.SetParent(assets, false);
+		panels.eScroll.eContentsPrefab.transform.SetParent(assets, false);
 	}
 
 	// A footballer panel's parts inside its frame ("Panel"), which the panel hides while it holds no
@@ -757,7 +761,7 @@ public static class SceneTable
 
 	// The player sell scene: its sell list and its footballer list, whose scroll view lists copies of
 	// the sell panel prefab; the drag proxy carries a dragged footballer's panel onto the sell box. The
-	// prefabs are assets, under an inactive holder.
+	// prefabs (and the scroll's own row template, which the list never copies) are assets, under an inactive holder.
 	static void PlayerSellListSceneFile(MonoBehaviour root)
 	{
 		PlayerSellListScene scene = (PlayerSellListScene)root;
@@ -770,6 +774,7 @@ public static class SceneTable
 		EngineHost.WireParts(panels.eScroll);
 		ScrollView(panels.eScroll);
 		SellPanel(panels.ePlayerPanel, assets);
+		panels.eScroll.eContentsPrefab.transform.SetParent(assets, false);
 		UnityEngine.Object.DestroyImmediate(scene.eDragObj.gameObject);
 		scene.eDragObj = SellDrag(root, list.eSellManager);
 	}
@@ -778,7 +783,7 @@ public static class SceneTable
 	// of the stock panel prefab (or, when it sells, of the sell panel prefab); the reserve panel the
 	// stocks are dragged onto; its sell list, whose check window sells stocks (not club members); a
 	// drag proxy for each mode, the club house's a stock panel itself that carries a stock onto the
-	// reserve panel.
+	// reserve panel. The scroll's own row template (which the list never copies) waits with the prefabs.
 	static void StockyardSceneFile(MonoBehaviour root)
 	{
 		StockyardScene scene = (StockyardScene)root;
@@ -793,6 +798,7 @@ public static class SceneTable
 		ScrollView(panels.eScroll);
 		SellPanel(panels.eSellPlayerPanel, assets);
 		panels.ePlayerPanel.transform.SetParent(assets, false);
+		panels.eScroll.eContentsPrefab.transform.SetParent(assets, false);
 		StockPanelParts(panels.ePlayerPanel.AddComponent<StockPanel>());
 		panels.ePlayerPanel.AddComponent<DragAndDrop>();
 		ReservePanel reserve = stockyard.e_ReservePanel;
@@ -848,8 +854,8 @@ public static class SceneTable
 
 	// A sell list: its sell button (locked while nothing is chosen), its sell box (a drop target with
 	// the hand's events) and its check window (hidden until the sell button opens it), which lists the
-	// footballers to sell with copies of its panel prefab (a sell panel with its information part); the
-	// stockyard whose stocks it sells, if any.
+	// footballers to sell with copies of its panel prefab (a sell panel with its information part; the
+	// scroll's own row template, which it never copies, waits with it); the stockyard whose stocks it sells, if any.
 	static void SellList(SellListManager sell, Stockyard stockyard, Network.MessageSellItem.ItemType type, Transform assets)
 	{
 		EngineHost.WireParts(sell);
@@ -865,6 +871,7 @@ public static class SceneTable
 		EngineHost.WireParts(check.ePanelManager);
 		EngineHost.WireParts(check.ePanelManager.eScroll);
 		check.ePanelManager.ePlayerPanel.transform.SetParent(assets, false);
+		check.ePanelManager.eScroll.eContentsPrefab.transform.SetParent(assets, false);
 		SellPanelParts(check.ePanelManager.ePlayerPanel.AddComponent<PlayerSellPanel>());
 	}
 

@@ -126,6 +126,19 @@ public class PlayerListTests
 		}
 	}
 
+	// The list on the screen is its footballers' panels, each holding its footballer: no blank panel
+	// (the panel template) to tap into an empty profile.
+	[Fact]
+	public void EachPanelShownHoldsAFootballer()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			OpenList(host);
+			Assert.All(UnityEngine.Object.FindObjectsOfType<PlayerListPanel>(), panel => Assert.NotNull(panel.mPlayer));
+		}
+	}
+
 	// A club of 23 footballers: the list makes its 20 panels; a finger's swipe up the list moves it
 	// to its end, its last panels show the 21st to 23rd footballers and the one past them shows none.
 	[Fact]
