@@ -776,13 +776,15 @@ public static class SceneTable
 	}
 
 	// The player sell scene: its sell list and its footballer list, whose scroll view lists copies of
-	// the sell panel prefab; the drag proxy carries a dragged footballer's panel onto the sell box. The
-	// prefabs (and the scroll's own row template, which the list never copies) are assets, under an inactive holder.
+	// the sell panel prefab, and the text of a filter that finds no one inside the object the list shows
+	// then; the drag proxy carries a dragged footballer's panel onto the sell box. The prefabs (and the
+	// scroll's own row template, which the list never copies) are assets, under an inactive holder.
 	static void PlayerSellListSceneFile(MonoBehaviour root)
 	{
 		PlayerSellListScene scene = (PlayerSellListScene)root;
 		Transform assets = Assets(root);
 		PlayerSellList list = scene.ePlayerList;
+		list.e_TextSearchNotFind.e_Text.transform.SetParent(list.e_TextSearchNotFind.e_Object.transform, false);
 		SellList(list.eSellManager, null, Network.MessageSellItem.ItemType.DECK_MEMBER, assets);
 		PlayerSellListPanelManager panels = list.ePanelManager;
 		panels.eSellManager = list.eSellManager;
