@@ -474,7 +474,7 @@ public static class SceneTable
 	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one),
 	// its retries left inside the retry notice; each result button's label inside its button, the scout count inside its
 	// badge; each button group inside its get object (the footballer's in ePlayerGet, the item's in eItemGet: the result
-	// shows one of them). No script of the history screen is in the code: its template stays blank.
+	// shows one of them); the history's row template (an asset, under an inactive holder: the history lists its copies).
 	static void ScoutSceneFile(MonoBehaviour root)
 	{
 		ScoutScene scout = (ScoutScene)root;
@@ -514,7 +514,9 @@ public static class SceneTable
 		result.eResultButtonItem.buttonOK.transform.parent.SetParent(result.eItemGet.transform, false);
 		PostTrigger(result.transform);
 		ScoutScreen<Scout.ScoutCandidate>(scout, 3);
-		scout.eScoutObject[4].gameObject.SetActive(false);
+		Scout.ScoutHistory history = ScoutScreen<Scout.ScoutHistory>(scout, 4);
+		EngineHost.WireParts(history.ePanel);
+		history.ePanel.transform.SetParent(Assets(root), false);
 	}
 
 	const int SCOUT_COSTS = 2;

@@ -152,6 +152,38 @@ public class ScoutTests
 		}
 	}
 
+	// The scout history (the top's history panel, MessageGetGachaHistories): the draws made, newest
+	// first (the club scout's, then the premium scout's, kept), each with its scout, what it gave, its
+	// cost and date, on the first of one page.
+	[Fact]
+	public void TheScoutHistoryListsTheDrawsNewestFirst()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			ScoutScene scout = OpenScout(host);
+			Draw(host, scout, CLUB_SCOUT);
+			Scout.ScoutResult result = Result(host, scout);
+			string club = PcFootballerDataManager.Get(Assert.Single(scout.GetMessanger().mGachaResults).target_value).name;
+			result.ClickQuitButton();
+			Assert.True(host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<Scout.TopButton>().Any(panel => panel.gameObject.activeInHierarchy), 20), "no scout top");
+			Draw(host, scout, PREMIUM_SCOUT);
+			result = Result(host, scout);
+			string premium = PcFootballerDataManager.Get(Assert.Single(scout.GetMessanger().mGachaResults).target_value).name;
+			result.ClickOkButton();
+			Assert.True(host.RunUntil(() => scout.GetScoutTop() != null && scout.GetScoutTop().gameObject.activeInHierarchy, 20), "no scout top");
+
+			scout.GetScoutTop().ClickHistoriesButton();
+			Scout.ScoutHistory history = null;
+			Assert.True(host.RunUntil(() => (history = UnityEngine.Object.FindObjectOfType<Scout.ScoutHistory>()) != null && history.gameObject.activeInHierarchy, 20), "no history");
+			Scout.ScoutHistoryPanel[] rows = history.eLayout.GetComponentsInChildren<Scout.ScoutHistoryPanel>();
+			Assert.Equal(new[] { "Premium Scout " + premium, "Club Scout " + club }, rows.Select(row => row.eScoutNameText.text + " " + row.eNameText.text));
+			Assert.All(rows, row => Assert.Equal("100", row.eCostText.text));
+			Assert.Equal(host.Server.State.List("gacha_histories").Select(row => (string)((IDictionary)row)["created"]), rows.Select(row => row.eDateText.text));
+			Assert.Equal(new[] { "1", "1" }, new[] { history.ePageNumber.text, history.ePageNumberMax.text });
+		}
+	}
+
 	static bool Play(GameHost host, Scout.Messanger scout, int scheduleId, int step)
 	{
 		Assert.True(scout.PlayGacha(scheduleId, step));
