@@ -377,7 +377,11 @@ public static class SceneTable
 	// screen's resource button's label inside it. The member panel's action buttons, one for each ButtonType
 	// in its order, each tapped calls its action with its index, and the panel's own button taps the row;
 	// the join tab's and the lobby's badge texts sit inside their badges, the lobby's union cup texts inside
-	// their time and information bases.
+	// their time and information bases. The offer row's accept and decline buttons (each label inside its
+	// button) and the row itself are tapped; the offer form's register parts sit inside its register view,
+	// its withdraw parts inside its withdraw view. The free top's panels (one a PanelType, in its order)
+	// hold their parts, the badge text inside the badge, and a tap opens the panel's screen. The lobby's
+	// log row template is hidden.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
@@ -408,8 +412,34 @@ public static class SceneTable
 		union.e_UnionSearch.e_SearchPanelPrefab.SetActive(false);
 		EngineHost.WireParts(union.e_UnionBox.e_BoxPanelPrefab.AddComponent<UnionClient.UnionBoxPanel>());
 		union.e_UnionBox.e_BoxPanelPrefab.SetActive(false);
-		EngineHost.WireParts(union.e_UnionFreeOfferList.e_OfferPanelPrefab.AddComponent<UnionClient.UnionFreeOfferPanel>());
+		UnionClient.UnionFreeOfferPanel offer = union.e_UnionFreeOfferList.e_OfferPanelPrefab.AddComponent<UnionClient.UnionFreeOfferPanel>();
+		EngineHost.WireParts(offer);
+		offer.e_BtnOkText.transform.SetParent(offer.e_BtnOk.transform, false);
+		offer.e_BtnCancelText.transform.SetParent(offer.e_BtnCancel.transform, false);
+		EngineHost.AddPersistentListener(offer.e_BtnOk.onClick, offer.OnClickOk);
+		EngineHost.AddPersistentListener(offer.e_BtnCancel.onClick, offer.OnClickCancel);
+		EngineHost.AddPersistentListener(offer.gameObject.AddComponent<Button>().onClick, offer.OnClickPanel);
 		union.e_UnionFreeOfferList.e_OfferPanelPrefab.SetActive(false);
+		UnionClient.UnionFreeOfferSet form = union.e_UnionFreeOfferSet;
+		foreach (Component part in new Component[] { form.e_SetSubTextTitle, form.e_SetPlayNationalityTextTitle, form.e_SetPlayNationalityButtonText, form.e_SetLanguageTextTitle, form.e_SetLanguageButtonText,
+			form.e_SetPlayStanceTextTitle, form.e_SetPlayStanceButtonText, form.e_SetAppealCommentTitle, form.e_SetAppealComment, form.e_SetAppealCommentPlaceholderText, form.e_SetOfferButtonText })
+		{
+			part.transform.SetParent(form.e_SetOfferObj.transform, false);
+		}
+		foreach (Component part in new Component[] { form.e_CancelSubTextTitle, form.e_CancelPlayNationalityTextTitle, form.e_CancelPlayNationalityText, form.e_CancelLanguageTextTitle, form.e_CancelLanguageText,
+			form.e_CancelPlayStanceTextTitle, form.e_CancelPlayStanceText, form.e_CancelAppealCommentTextTitle, form.e_CancelAppealCommentText, form.e_CancelOfferButtonText })
+		{
+			part.transform.SetParent(form.e_CancelOfferObj.transform, false);
+		}
+		UnionClient.UnionFreeTop top = union.e_UnionFreeTop;
+		UnityEngine.Events.UnityAction[] panelTaps = { top.OnClickSearch, top.OnClickOffer, top.OnClickMake };
+		for (int i = 0; i < top.e_PanelList.Length; i++)
+		{
+			EngineHost.WireParts(top.e_PanelList[i]);
+			top.e_PanelList[i].e_TextBadge.transform.SetParent(top.e_PanelList[i].e_ObjBadge.transform, false);
+			EngineHost.AddPersistentListener(top.e_PanelList[i].gameObject.AddComponent<Button>().onClick, panelTaps[i]);
+		}
+		lobby.e_ObjActiveLogPanel.SetActive(false);
 		foreach (Component part in new Component[] { union.e_UnionLobby.e_CampaignTelopScroll, member.e_CampaignTelopScroll, union.e_UnionFreeTop.e_CampaignTelop, union.e_UnionFreeTop.e_UnionPanelManager, union.e_UnionFreeOfferSet.e_CampaignTelop, union.e_UnionFreeMake.e_CampaignTelop, union.e_UnionSearch.e_CampaignTelop })
 		{
 			EngineHost.WireParts(part);

@@ -497,8 +497,7 @@ namespace LocalServer
 
 		/// <summary>
 		/// The settings of the player's union that the request names (each unnamed one is kept);
-		/// a leader or sub leader named takes that user's club names. The leader putting himself
-		/// into a sub leader's slot hands the lead to that slot's holder. A player in no union is
+		/// a leader or sub leader named takes that user's club names. A player in no union is
 		/// GUILD_NOT_BELONG.
 		/// </summary>
 		private StatusCode SaveGuild(IDictionary request, Dictionary<string, object> reply)
@@ -507,13 +506,6 @@ namespace LocalServer
 			if (guild == null)
 			{
 				return StatusCode.GUILD_NOT_BELONG;
-			}
-			foreach (string slot in new[] { "sub_master1", "sub_master2" })
-			{
-				if (request.Contains(slot + "_user_id") && PlayerState.Long(request, slot + "_user_id") == PlayerState.Long(guild, "master_user_id"))
-				{
-					GuildOfficer(guild, "master", PlayerState.Long(guild, slot + "_user_id"));
-				}
 			}
 			foreach (string key in new[] { "field_guild_uniform_items", "keeper_guild_uniform_items", "nationality_id", "language_id", "guild_emblem_guild_item_id", "guild_stance_id", "guild_comment" })
 			{

@@ -100,7 +100,7 @@ public class UnionTests
 			host.LogIn();
 			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
 			host.ReadSecretary();
-			scene.e_UnionFreeTop.OnClickSearch();
+			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.SEARCH].gameObject);
 			Assert.Equal(UnionScene.State.FREE_SEARCH, scene.GetNowState());
 			UnionSearchPanel[] panels = null;
 			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
@@ -152,7 +152,7 @@ public class UnionTests
 			host.Server.State.List("guild_statuses").Add(new Dictionary<string, object> { { "guild", host.Server.State.List("guilds")[1] }, { "comment", "Join us" }, { "propose_time", "2024-01-05 10:00:00" } });
 			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
 			host.ReadSecretary();
-			scene.e_UnionFreeTop.OnClickOffer();
+			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.OFFER].gameObject);
 			Assert.Equal(UnionScene.State.FREE_OFFER, scene.GetNowState());
 			scene.e_UnionFreeOfferSet.OnClickSet();
 			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_GUILDSCOUT2)), BaseDialog.Result.Ok);
@@ -164,7 +164,7 @@ public class UnionTests
 			UnionFreeOfferPanel[] offers = null;
 			Assert.True(host.RunUntil(() => (offers = scene.e_UnionFreeOfferList.e_ListParent.GetComponentsInChildren<UnionFreeOfferPanel>()).Length == 1));
 			Assert.Equal("Harbour Union", offers[0].e_TextGuildName.text);
-			offers[0].OnClickCancel();
+			EngineHost.Tap(offers[0].e_BtnCancel.gameObject);
 			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_DFFERCANCEL)), BaseDialog.Result.Yes);
 			Assert.True(host.RunUntil(() => scene.e_UnionFreeOfferList.e_ListParent.childCount == 0));
 			Assert.Empty(host.Server.State.List("guild_statuses"));
@@ -224,7 +224,7 @@ public class UnionTests
 			host.LogIn();
 			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
 			host.ReadSecretary();
-			scene.e_UnionFreeTop.OnClickMake();
+			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.MAKE].gameObject);
 			Assert.Equal(UnionScene.State.FREE_MAKE, scene.GetNowState());
 			int unions = host.Server.State.List("guilds").Count;
 			UnionFreeMake form = scene.e_UnionFreeMake;
@@ -365,6 +365,32 @@ public class UnionTests
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP && !SceneChanger.Instance.IsSceneChanging));
 			EnterUnion(host, UnionScene.State.LOBBY);
 			Assert.Equal(UnionUtility.UnionPosition.SUB_LEADER1, UnionUtility.CheckUnionPosition(3));
+		}
+	}
+
+	// A leader hands the lead to a member who is no sub leader: the staff menu's leader change turns
+	// the rows into hand-over rows; Harbour FC's, confirmed, makes that club the leader, and the union
+	// read again (the scene entered anew) holds it.
+	[Fact]
+	public void LeaderHandsTheLeadToAMember()
+	{
+		using (GameHost host = new GameHost())
+		{
+			UnionScene scene;
+			UnionHumanResourceWindow menu = OpenStaffMenu(host, out scene);
+			menu.OnButtonClickLeaderChange();
+			Assert.True(host.RunUntil(() => menu == null));
+			host.Frames(2);
+			UnionMemberPanel row = System.Array.Find(scene.e_UnionMember.e_GridLayout.GetComponentsInChildren<UnionMemberPanel>(), p => p.e_ClubNameText.text == "Harbour FC");
+			row.OnClickActionButton((int)UnionMemberPanel.ButtonType.APPOINT_LEADER);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER1"), "Harbour FC")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER2"), "Harbour FC")), BaseDialog.Result.Ok);
+
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.LOBBY));
+			scene.OnButtonClickReturn();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP && !SceneChanger.Instance.IsSceneChanging));
+			EnterUnion(host, UnionScene.State.LOBBY);
+			Assert.Equal(3, UnionMessenger.Instance.mGuild.master_user_id);
 		}
 	}
 

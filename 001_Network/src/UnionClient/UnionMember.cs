@@ -1701,7 +1701,7 @@ namespace UnionClient
 									UnionUtility.UnionPosition position = UnionUtility.CheckUnionPosition(m_GuildScoutUserData.other_user.user_id);
 									if (position == UnionUtility.UnionPosition.SUB_LEADER1)
 									{
-										// Handing over leadership puts the current user into the
+										// The new leader is named; the current user takes the
 										// slot the new leader held. When the target holds no sub
 										// leader slot, both ids stay null and SaveGuild receives
 										// no sub leader change.
@@ -1711,7 +1711,7 @@ namespace UnionClient
 									{
 										sub_leader_id2 = GameStateManager.UserId;
 									}
-									UnionMessenger.Instance.SaveGuild(null, null, null, null, null, null, null, null, sub_leader_id1, sub_leader_id2);
+									UnionMessenger.Instance.SaveGuild(null, null, null, null, null, null, null, m_GuildScoutUserData.other_user.user_id, sub_leader_id1, sub_leader_id2);
 									m_subState = SubState.MAIN;
 								}
 								else
