@@ -58,6 +58,7 @@ public static class PrefabTable
 		new Entry("Common/SnsConnect/SnsDeviceSelect", SnsDeviceSelectPrefab),
 		new Entry("Common/SnsConnect/SelectNode", SelectNodePrefab),
 		new Entry(DISCIPLE_ROW, DiscipleRowPrefab),
+		new Entry(DIALOG_FOLDER + "DialogUnionInfoWindow", UnionInfoWindowPrefab),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -472,6 +473,13 @@ public static class PrefabTable
 		row.e_DiscipleButton.SetActive(false);
 		row.e_DiscipleText.gameObject.SetActive(false);
 		row.e_DiscipleNumText.gameObject.SetActive(false);
+	}
+
+	// The union window: its accept button (shown for a union's offer) tapped accepts the offer.
+	static void UnionInfoWindowPrefab(GameObject prefab)
+	{
+		UnionInfoWindow window = prefab.AddComponent<UnionInfoWindow>();
+		EngineHost.AddPersistentListener(window.e_ButtonAccept.AddComponent<Button>().onClick, window.OnButtonClickAccept);
 	}
 
 	// The sort screen: its window's scroll of sort types (one column) and the template of a type's
