@@ -393,11 +393,11 @@ public static class SceneTable
 	// screen's resource button's label inside it. The member panel's action buttons, one for each ButtonType
 	// in its order, each tapped calls its action with its index, and the panel's own button taps the row;
 	// the join tab's and the lobby's badge texts sit inside their badges, the lobby's union cup texts inside
-	// their time and information bases. The offer row's accept and decline buttons (each label inside its
-	// button) and the row itself are tapped; the offer form's register parts sit inside its register view,
-	// its withdraw parts inside its withdraw view. The free top's panels (one a PanelType, in its order)
-	// hold their parts, the badge text inside the badge, and a tap opens the panel's screen. The lobby's
-	// log row template is hidden.
+	// their time and information bases. The offer list's selected row is none until a row is tapped; the
+	// offer row's accept and decline buttons (each label inside its button) and the row itself are tapped;
+	// the offer form's register parts sit inside its register view, its withdraw parts inside its withdraw
+	// view. The free top's panels (one a PanelType, in its order) hold their parts, the badge text inside
+	// the badge, and a tap opens the panel's screen. The lobby's log row template is hidden.
 	static void UnionSceneFile(MonoBehaviour root)
 	{
 		UnionClient.UnionScene union = (UnionClient.UnionScene)root;
@@ -436,6 +436,7 @@ public static class SceneTable
 		EngineHost.AddPersistentListener(offer.e_BtnCancel.onClick, offer.OnClickCancel);
 		EngineHost.AddPersistentListener(offer.gameObject.AddComponent<Button>().onClick, offer.OnClickPanel);
 		union.e_UnionFreeOfferList.e_OfferPanelPrefab.SetActive(false);
+		UnityEngine.Object.DestroyImmediate(union.e_UnionFreeOfferList.m_selectOfferPanel.gameObject);
 		UnionClient.UnionFreeOfferSet form = union.e_UnionFreeOfferSet;
 		foreach (Component part in new Component[] { form.e_SetSubTextTitle, form.e_SetPlayNationalityTextTitle, form.e_SetPlayNationalityButtonText, form.e_SetLanguageTextTitle, form.e_SetLanguageButtonText,
 			form.e_SetPlayStanceTextTitle, form.e_SetPlayStanceButtonText, form.e_SetAppealCommentTitle, form.e_SetAppealComment, form.e_SetAppealCommentPlaceholderText, form.e_SetOfferButtonText })
@@ -520,7 +521,8 @@ public static class SceneTable
 	// result's post button and its remaining time inside its time limit's notice (hidden until a retry or step has one),
 	// its retries left inside the retry notice; each result button's label inside its button, the scout count inside its
 	// badge; each button group inside its get object (the footballer's in ePlayerGet, the item's in eItemGet: the result
-	// shows one of them); the history's row template (an asset, under an inactive holder: the history lists its copies).
+	// shows one of them); the history's row template (an asset, under an inactive holder: the history lists its copies)
+	// and its next and previous page buttons, tapped.
 	static void ScoutSceneFile(MonoBehaviour root)
 	{
 		ScoutScene scout = (ScoutScene)root;
@@ -563,6 +565,8 @@ public static class SceneTable
 		Scout.ScoutHistory history = ScoutScreen<Scout.ScoutHistory>(scout, 4);
 		EngineHost.WireParts(history.ePanel);
 		history.ePanel.transform.SetParent(Assets(root), false);
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("eNextButton", history.transform).AddComponent<Button>().onClick, history.ClickNextPageButton);
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("ePrevButton", history.transform).AddComponent<Button>().onClick, history.ClickPrevPageButton);
 	}
 
 	const int SCOUT_COSTS = 2;
