@@ -195,18 +195,14 @@ public static class PrefabTable
 	// inactive holder: the list shows its copies).
 	static void ShopListPrefab(GameObject prefab)
 	{
-		GameObject row = prefab.AddComponent<ItemShopDialog>().eItemPrefab;
-		SceneTable.ItemButton(row.AddComponent<ButtonItem>());
-		row.transform.SetParent(Assets(prefab), false);
+		SceneTable.ItemRow(prefab.AddComponent<ItemShopDialog>().eItemPrefab, Assets(prefab));
 	}
 
 	// The item list dialog: the template of its rows, an item button as a list's (an asset, under an
 	// inactive holder: the list shows its copies).
 	static void ItemListPrefab(GameObject prefab)
 	{
-		GameObject row = prefab.AddComponent<ItemBaseScene>().eItemPrefab;
-		SceneTable.ItemButton(row.AddComponent<ButtonItem>());
-		row.transform.SetParent(Assets(prefab), false);
+		SceneTable.ItemRow(prefab.AddComponent<ItemBaseScene>().eItemPrefab, Assets(prefab));
 	}
 
 	// The news dialog: the template of its rows (hidden; the code shows each copy).
@@ -219,9 +215,7 @@ public static class PrefabTable
 	// inactive holder: the list shows its copies).
 	static void ItemTradeListPrefab(GameObject prefab)
 	{
-		GameObject row = prefab.AddComponent<TradeWindowDialog>().eItemPrefab;
-		SceneTable.ItemButton(row.AddComponent<ButtonItem>());
-		row.transform.SetParent(Assets(prefab), false);
+		SceneTable.ItemRow(prefab.AddComponent<TradeWindowDialog>().eItemPrefab, Assets(prefab));
 	}
 
 	// An inactive holder in a prefab for its row templates (assets: the list shows their copies).

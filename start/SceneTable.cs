@@ -310,14 +310,21 @@ public static class SceneTable
 		button.e_TextPeriod.transform.SetParent(button.e_BasePeriod.transform, false);
 	}
 
+	// A list's row template: an item button as a list's, an asset under the inactive holder (the list
+	// shows its copies).
+	internal static void ItemRow(GameObject row, Transform assets)
+	{
+		ItemButton(row.AddComponent<ButtonItem>());
+		row.transform.SetParent(assets, false);
+	}
+
 	// The item scene: the parts of its item list's campaign telop, and the list's button prefab with its
 	// script and the script's parts (an asset, under an inactive holder: the list shows its copies).
 	static void ItemSceneFile(MonoBehaviour root)
 	{
 		ItemBaseScene list = ((ItemScene)root).eItemBaseScene;
 		EngineHost.WireParts(list.eCampaignTelopScroll);
-		ItemButton(list.eItemPrefab.AddComponent<ButtonItem>());
-		list.eItemPrefab.transform.SetParent(Assets(root), false);
+		ItemRow(list.eItemPrefab, Assets(root));
 	}
 
 	// The present box scene: its gift panel prefab (an asset, under an inactive holder: the box shows its
@@ -337,8 +344,7 @@ public static class SceneTable
 	{
 		ItemShopDialog shop = ((ItemShopScene)root).eItemShopDialog;
 		EngineHost.WireParts(shop.eCampaignTelopScroll);
-		ItemButton(shop.eItemPrefab.AddComponent<ButtonItem>());
-		shop.eItemPrefab.transform.SetParent(Assets(root), false);
+		ItemRow(shop.eItemPrefab, Assets(root));
 		for (int i = 0; i < shop.eToggle.Length; i++)
 		{
 			UnityEngine.Object.DestroyImmediate(shop.eLabelToggle[i].gameObject);
@@ -353,8 +359,7 @@ public static class SceneTable
 	{
 		MedalTradeDialog trade = ((MedalTradeScene)root).eMedalTradeDialog;
 		EngineHost.WireParts(trade.eCampaignTelopScroll);
-		ItemButton(trade.eItemPrefab.AddComponent<ButtonItem>());
-		trade.eItemPrefab.transform.SetParent(Assets(root), false);
+		ItemRow(trade.eItemPrefab, Assets(root));
 	}
 
 	// The ticket exchange scene: the parts of its exchange list's campaign telop, and the prefabs of the
@@ -687,7 +692,8 @@ public static class SceneTable
 		PlayerListPanelManager panels = ((PlayerListScene)root).ePlayerList.ePanelManager;
 		EngineHost.WireParts(panels);
 		EngineHost.WireParts(panels.eScroll);
-		ScrollView(panels.eScroll);
+		Transform assets = Assets(root);
+		ScrollView(panels.eScroll, assets);
 		panels.eScroll.eContentPanel.AddComponent<GridLayoutGroup>().constraintCount = PLAYER_LIST_COLUMNS;
 		PlayerListPanel panel = panels.ePlayerPanel.AddComponent<PlayerListPanel>();
 		EngineHost.WireParts(panel);
@@ -696,9 +702,7 @@ public static class SceneTable
 		EngineHost.WireParts(panel.eInfo.eBadge);
 		panel.eInfo.eNgText.transform.SetParent(panel.eInfo.eFrontParts.transform, false);
 		InfoInFrame(panel, panel.eInfo);
-		Transform assets = Assets(root);
 		panels.ePlayerPanel.transform.SetParent(assets, false);
-		panels.eScroll.eContentsPrefab.transform.SetParent(assets, false);
 	}
 
 	// A footballer panel's parts inside its frame ("Panel"), which the panel hides while it holds no
@@ -826,9 +830,8 @@ public static class SceneTable
 		panels.eSellManager = list.eSellManager;
 		EngineHost.WireParts(panels);
 		EngineHost.WireParts(panels.eScroll);
-		ScrollView(panels.eScroll);
+		ScrollView(panels.eScroll, assets);
 		SellPanel(panels.ePlayerPanel, assets);
-		panels.eScroll.eContentsPrefab.transform.SetParent(assets, false);
 		UnityEngine.Object.DestroyImmediate(scene.eDragObj.gameObject);
 		scene.eDragObj = SellDrag(root, list.eSellManager);
 	}
@@ -849,10 +852,9 @@ public static class SceneTable
 		panels.eSellManager = stockyard.eSellManager;
 		EngineHost.WireParts(panels);
 		EngineHost.WireParts(panels.eScroll);
-		ScrollView(panels.eScroll);
+		ScrollView(panels.eScroll, assets);
 		SellPanel(panels.eSellPlayerPanel, assets);
 		panels.ePlayerPanel.transform.SetParent(assets, false);
-		panels.eScroll.eContentsPrefab.transform.SetParent(assets, false);
 		StockPanelParts(panels.ePlayerPanel.AddComponent<StockPanel>());
 		panels.ePlayerPanel.AddComponent<DragAndDrop>();
 		ReservePanel reserve = stockyard.e_ReservePanel;
@@ -872,9 +874,11 @@ public static class SceneTable
 	}
 
 	// A footballer list's scroll holds the engine's scroll view, which moves the list's content up and
-	// down on a drag (the scroll refills its panels from where the content is).
-	static void ScrollView(ScrollPlayerGridViewControl scroll)
+	// down on a drag (the scroll refills its panels from where the content is); its own row template,
+	// which the list never copies, waits with the scene's assets.
+	static void ScrollView(ScrollPlayerGridViewControl scroll, Transform assets)
 	{
+		scroll.eContentsPrefab.transform.SetParent(assets, false);
 		ScrollRect view = scroll.gameObject.AddComponent<ScrollRect>();
 		view.content = (RectTransform)scroll.eContentPanel.transform;
 		view.horizontal = false;

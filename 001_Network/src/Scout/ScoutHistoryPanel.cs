@@ -7,7 +7,7 @@ namespace Scout
 	/// スカウト履歴の1行．One draw: the scout's name, what it gave and how many, its cost (the cost's
 	/// icon, as the scout panels show it) and its date.
 	/// </summary>
-	public class ScoutHistoryPanel : ScoutBase
+	public class ScoutHistoryPanel : MonoBehaviour
 	{
 		public Text			eScoutNameText;	// スカウト名
 		public Text			eNameText;		// 選手名・アイテム名
