@@ -353,8 +353,8 @@ namespace LocalServer
 		/// trade's to_* side, marked as on trade, each footballer takes a trade ticket as an offer's
 		/// do, and the trade waits for the friend's decision. The
 		/// player's own offer that the friend has answered is settled: the offered footballers and
-		/// items go to the friend, the friend's footballers (to_pc_footballer_id*) and items join the
-		/// player's club, and the trade ends. Any other trade is INCONSISTENT.
+		/// items go to the friend, the friend's footballers (to_pc_footballer_id*) go to the present
+		/// box and his items to the player's, and the trade ends. Any other trade is INCONSISTENT.
 		/// </summary>
 		private StatusCode AcceptTrade(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -399,7 +399,16 @@ namespace LocalServer
 			{
 				if (PlayerState.Long(trade, "to_pc_footballer_id" + i) != 0)
 				{
-					Give(m_master.Constant("TARGET_TYPE_PC_FOOTBALLER"), PlayerState.Long(trade, "to_pc_footballer_id" + i), 1);
+					State.List("user_boxes").Add(new Dictionary<string, object> {
+						{ "id", State.NextId() },
+						{ "present_reason_id", 0L },
+						{ "target_type", m_master.Constant("TARGET_TYPE_PC_FOOTBALLER") },
+						{ "target_sub_type", null },
+						{ "target_value", PlayerState.Long(trade, "to_pc_footballer_id" + i) },
+						{ "cnt", 1L },
+						{ "clubhouse_level", 0L },
+						{ "stored_at", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+					});
 				}
 			}
 			foreach (object item in PlayerState.ListOf(trade, "from_user_trade_items") ?? new List<object>())

@@ -111,30 +111,14 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// Gives each {target_type, target_value, cnt} of a list: the items that stand for the
-		/// user's money, coins and medals add to those, any other item or footballer is given.
+		/// Gives each {target_type, target_value, cnt} of a list.
 		/// </summary>
 		private void Award(List<object> items)
 		{
-			string[] funds = { "GAME_POINT_ITEM_ID", "game_point", "FREE_MONEY_ITEM_ID", "free_money", "TOLL_MONEY_ITEM_ID", "toll_money", "MEDAL_ITEM_ID", "medal", "GUILD_POINT_ITEM_ID", "guild_point" };
 			foreach (object entry in items ?? new List<object>())
 			{
 				IDictionary item = (IDictionary)entry;
-				long targetType = PlayerState.Long(item, "target_type");
-				long targetValue = PlayerState.Long(item, "target_value");
-				int fund = 0;
-				while (fund < funds.Length && !(targetType == m_master.Constant("TARGET_TYPE_ITEM") && targetValue == m_master.Constant(funds[fund])))
-				{
-					fund += 2;
-				}
-				if (fund < funds.Length)
-				{
-					State.AddUser(funds[fund + 1], PlayerState.Long(item, "cnt"));
-				}
-				else
-				{
-					Give(targetType, targetValue, PlayerState.Long(item, "cnt"));
-				}
+				Give(PlayerState.Long(item, "target_type"), PlayerState.Long(item, "target_value"), PlayerState.Long(item, "cnt"));
 			}
 		}
 
@@ -1721,12 +1705,22 @@ namespace LocalServer
 		/// <summary>
 		/// Gives an item (TARGET_TYPE_ITEM) or a new footballer (TARGET_TYPE_PC_FOOTBALLER, cnt
 		/// times) and returns the GetItem entry that reports it (sent to the item stacks or to the
-		/// club).
+		/// club). The items that stand for the user's money, coins and medals add to those.
 		/// </summary>
 		private IDictionary Give(long targetType, long targetValue, long cnt)
 		{
+			string[] funds = { "GAME_POINT_ITEM_ID", "game_point", "FREE_MONEY_ITEM_ID", "free_money", "TOLL_MONEY_ITEM_ID", "toll_money", "MEDAL_ITEM_ID", "medal", "GUILD_POINT_ITEM_ID", "guild_point" };
+			int fund = 0;
+			while (fund < funds.Length && !(targetType == m_master.Constant("TARGET_TYPE_ITEM") && targetValue == m_master.Constant(funds[fund])))
+			{
+				fund += 2;
+			}
 			long isNew = 0;
-			if (targetType == m_master.Constant("TARGET_TYPE_ITEM"))
+			if (fund < funds.Length)
+			{
+				State.AddUser(funds[fund + 1], cnt);
+			}
+			else if (targetType == m_master.Constant("TARGET_TYPE_ITEM"))
 			{
 				State.AddItem(targetValue, cnt, Cell("items", targetValue, "category"));
 			}

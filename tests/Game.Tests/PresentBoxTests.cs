@@ -85,6 +85,20 @@ public class PresentBoxTests
 		}
 	}
 
+	// Receive: the ten coins of gift 3 add to the user's coins, the client's and the server's.
+	[Fact]
+	public void ReceivingCoinsAddsThemToTheCoins()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			Open(host, 3).OnButtonClickReceive();
+			host.WaitDialog(TextDataManager.Change("MSG_USERBOX_D_WINDOW9").Replace("{ITEM}", "Coin").Replace("{NUM}", "10")).OnButtonClickOk();
+			Assert.Equal(110, GameStateManager.mUserData.mValue.free_money);
+			Assert.Equal(110L, host.Server.State.User["free_money"]);
+		}
+	}
+
 	// Mistake: coins that would pass the coin limit (MAX_MONEY). The box says so and keeps the gift.
 	[Fact]
 	public void ReceivingCoinsOverTheLimitIsRefused()

@@ -175,8 +175,9 @@ public class TradeTests
 	}
 
 	// The player's offer that the friend answered, with the seed's tickets held: the trade made, the offered
-	// footballer leaves the club and the friend's joins it, free to be traded; cancelled instead, the
-	// offered footballer is free again and his trade ticket comes back.
+	// footballer leaves the club and the friend's waits in the present box, where, received, he joins the
+	// club, free to be traded; cancelled instead, the offered footballer is free again and his trade
+	// ticket comes back.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -197,6 +198,17 @@ public class TradeTests
 			Assert.Null(host.Server.State["trade"]);
 			Assert.Equal(made ? 3 : 4, Tickets(host));
 			Assert.Equal(!made, GameStateManager.mOwnedFootballerData.mValue.ContainsKey(FREE_FOOTBALLER));
+			if (made)
+			{
+				Assert.Equal(1, GameStateManager.mOwnedFootballerData.mValue.Values.Count(footballer => footballer.footballer_id == RIVAL_FOOTBALLER));
+				IDictionary gift = (IDictionary)host.Server.State.List("user_boxes").Last();
+				host.Enter(SceneChanger.SceneName.USER_BOX);
+				Assert.True(host.RunUntil(() => Object.FindObjectsOfType<PresentPanel>().Any(panel => panel.GetId() == (long)gift["id"])));
+				host.Frames(3);
+				Object.FindObjectsOfType<PresentPanel>().First(panel => panel.GetId() == (long)gift["id"]).OnButtonClickReceive();
+				host.Press(host.WaitDialog(TextDataManager.Change("MSG_USERBOX_D_WINDOW5").Replace("{ITEM}", "Player Block")), BaseDialog.Result.Yes);
+				host.Press(host.Dialog<BaseDialog>(), BaseDialog.Result.Ok);
+			}
 			Assert.Equal(made ? 2 : 1, GameStateManager.mOwnedFootballerData.mValue.Values.Count(footballer => footballer.footballer_id == RIVAL_FOOTBALLER));
 			Assert.True(made || !GameStateManager.mOwnedFootballerData.mValue[FREE_FOOTBALLER].IsTrade());
 			// The friend's footballer who joined can be traded again.
