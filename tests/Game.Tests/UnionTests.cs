@@ -171,6 +171,34 @@ public class UnionTests
 		}
 	}
 
+	// Accepting a union's offer: in the list of offers, the offer's accept opens the union window,
+	// whose accept joins the union; back from the list, the lobby shows the union joined.
+	[Fact]
+	public void LobbyShowsTheUnionOfAnAcceptedOffer()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			host.Server.State.List("guild_statuses").Add(new Dictionary<string, object> { { "guild", host.Server.State.List("guilds")[1] }, { "comment", "Join us" }, { "propose_time", "2024-01-05 10:00:00" } });
+			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
+			host.ReadSecretary();
+			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.OFFER].gameObject);
+			scene.e_UnionFreeOfferSet.OnClickSet();
+			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_GUILDSCOUT2)), BaseDialog.Result.Ok);
+			UnionFreeOfferPanel[] offers = null;
+			Assert.True(host.RunUntil(() => (offers = scene.e_UnionFreeOfferList.e_ListParent.GetComponentsInChildren<UnionFreeOfferPanel>()).Length == 1));
+			EngineHost.Tap(offers[0].e_BtnOk.gameObject);
+			host.Dialog<UnionInfoWindow>().OnButtonClickAccept();
+			Assert.True(host.RunUntil(() => scene.e_UnionFreeOfferList.e_EmptyText.gameObject.activeSelf));
+
+			scene.OnButtonClickReturn();
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.LOBBY));
+			host.Frames(2);
+			Assert.Equal("Harbour Union", scene.e_UnionLobby.e_CampaignTitleUnionName.text);
+			Assert.Equal("2", scene.e_UnionLobby.e_MemberNowText.text);
+		}
+	}
+
 	// Union box: from the lobby a member opens the union box, which lists what was put in; the
 	// footballer in it, taken out (confirmed), joins the club. The send button offers the player's
 	// items that the box takes; the first, confirmed, goes in and the box lists it. Taking out an

@@ -108,6 +108,11 @@ namespace UnionClient
 
 		void Update()
 		{
+			// The player's union fetched for the lobby (GoToUnionTop) opens its screen as at the start.
+			if (m_isGetGuild)
+			{
+				waitInit();
+			}
 			if (m_isGetMembers && !UnionMessenger.Instance.IsConnect())
 			{
 				m_isGetMembers = false;
@@ -157,6 +162,14 @@ namespace UnionClient
 
 		public void GoToUnionTop()
 		{
+			// The lobby shows the union that the messenger holds: where it holds none (an offer
+			// accepted) or another than the player's, the player's is fetched first (Update).
+			if (UnionMessenger.Instance.mGuild == null || UnionMessenger.Instance.mGuild.guild_id != GameStateManager.mUserData.mValue.guild_id)
+			{
+				UnionMessenger.Instance.GetGuild();
+				m_isGetGuild = true;
+				return;
+			}
 			e_UnionLobby = reopen(e_UnionLobby);
 			changeState(State.LOBBY);
 			e_UnionLobby.Init(this);
