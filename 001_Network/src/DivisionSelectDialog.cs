@@ -6,8 +6,9 @@ using System.Collections.Generic;
 public class DivisionSelectDialog : Dialog
 {
 	/// <summary>
-	/// Lists the divisions with the saved one chosen; OK saves the choice (SaveData.division_id)
-	/// and ends with Ok, close ends with Close and changes nothing.
+	/// Lists the divisions with the saved one chosen; OK saves the choice (SaveData.division_id),
+	/// sends it to the server as the active division and ends with Ok once the server has answered,
+	/// close ends with Close and changes nothing.
 	/// </summary>
 	public enum RESULT
 	{
@@ -82,17 +83,25 @@ public class DivisionSelectDialog : Dialog
 			return;
 		}
 		Sound.PlayDecideSE();
+		m_result	=	RESULT.Ok;
+		state = STATUS.Out;
 		for( int i = 0; i < m_toggleList.Count; i++)
 		{
 			if( m_toggleList[i].isOn)
 			{
 				SaveDataManager.Data.division_id	=	m_idList[i];
 				SaveDataManager.Save();
+				state = STATUS.None;
+				new Network.MessageSaveUserActiveDivision( CallbackMessageSaveUserActiveDivision, NetworkManager.Instance.mOriginalDeviceID, m_idList[i]).Send();
 				break;
 			}
 		}
-		m_result	=	RESULT.Ok;
+	}
+
+	private bool CallbackMessageSaveUserActiveDivision( Core.NetworkMessage message )
+	{
 		state = STATUS.Out;
+		return message.IsSuccess;
 	}
 
 	public void OnButtonClickClose()

@@ -110,6 +110,13 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>The division chosen on the title is the club's (login reports it).</summary>
+		private StatusCode SaveUserActiveDivision(IDictionary request, Dictionary<string, object> reply)
+		{
+			State.User["division_id"] = PlayerState.Long(request, "division_id");
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>
 		/// Gives each {target_type, target_value, cnt} of a list: the items that stand for the
 		/// user's money, coins and medals add to those, any other item or footballer is given.

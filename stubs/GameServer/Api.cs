@@ -51,6 +51,7 @@ namespace LocalServer
 			On(ApiType.GetMasterVersions, "end_at,web_view_urls", GetMasterVersions);
 			On(ApiType.GetMasterPacks, "packs,web_view_urls", GetMasterPacks);
 			On(ApiType.Login, "session_id,use_agreement,limit_level,user_teams,user_footballers,user_formations,badges,login_bonuses,login_specials,entry_cups", Login);
+			On(ApiType.SaveUserActiveDivision, "", SaveUserActiveDivision);
 			On(ApiType.CreateDummyUser, "session_id", CreateDummyUser);
 			On(ApiType.SaveUseAgreement, "", SaveUseAgreement);
 			On(ApiType.SignUp, "user_teams,user_footballers,user_formations,formation_id,badges,login_bonuses,login_specials", SignUp);

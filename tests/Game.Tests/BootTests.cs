@@ -36,17 +36,28 @@ public class BootTests
 		}
 	}
 
-	// A request whose path the server does not know: the server answers that it has no such page,
-	// and the client takes the request as failed (a network error).
+	// The division chosen on the title is the club's: the dialog's OK tells the server, so the next
+	// login brings it back (the club was in division 2; the shipped table's Division 1 is chosen).
 	[Fact]
-	public void ARequestTheServerDoesNotKnowFails()
+	public void TheDivisionChosenOnTheTitleIsTheClubsAfterTheNextLogin()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			Network.MessageSaveUserActiveDivision sent = host.Send(callback => new Network.MessageSaveUserActiveDivision(callback, NetworkManager.Instance.mOriginalDeviceID, 1));
-			Assert.False(sent.IsSuccess);
-			Assert.Equal(Network.StatusCode.CLIENT_NETWORK_ERROR_RECEIVE_END_WE, sent.Status);
+			host.Server.State.User["division_id"] = 2L;
+			TitleSteps.ExistingPlayerLogsIn(host);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			Program.Restart(host.Server);
+			TitleSteps.WaitForTitle(host);
+			TitleSteps.Send("TITLE", "OnButtonClickDivisionChange");
+			host.Dialog<DivisionSelectDialog>();
+			TitleSteps.Click("e_TogglePrefab(Clone)");
+			TitleSteps.Send("DialogDivision(Clone)", "OnButtonClickOk");
+			Assert.True(host.RunUntil(() => GameObject.Find("DialogDivision(Clone)") == null));
+
+			TitleSteps.Start(false);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP));
+			Assert.Equal(1, GameStateManager.mUserData.mValue.division_id);
+			Assert.Equal(1, SaveDataManager.Data.division_id);
 		}
 	}
 }
