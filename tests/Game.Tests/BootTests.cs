@@ -36,6 +36,20 @@ public class BootTests
 		}
 	}
 
+	// A request whose path the server does not know: the server answers that it has no such page,
+	// and the client takes the request as failed (a network error).
+	[Fact]
+	public void ARequestTheServerDoesNotKnowFails()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			Network.MessageSetDispSocialFriends sent = host.Send(callback => new Network.MessageSetDispSocialFriends(callback, 1, "", 1, "", 0));
+			Assert.False(sent.IsSuccess);
+			Assert.Equal(Network.StatusCode.CLIENT_NETWORK_ERROR_RECEIVE_END_WE, sent.Status);
+		}
+	}
+
 	// The division chosen on the title is the club's: the dialog's OK tells the server, so the next
 	// login brings it back (the club was in division 2; the shipped table's Division 1 is chosen).
 	[Fact]
