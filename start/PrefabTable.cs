@@ -369,7 +369,8 @@ public static class PrefabTable
 	// parts that a tutorial step highlights (one a HeaderTutorialParts), the scout shop's sale badge,
 	// which shows the text of the message id that the menu hands it; TOP's footer has no sub-menu (no root); each sub-menu panel's key icon, lock
 	// icon and tap cursor start hidden (the menu shows them on a locked or guided panel), and each sub-menu badge is the object that holds its
-	// image and text, hidden until the menu shows it with something to show; the back button's tap cursor starts hidden too.
+	// image and text, hidden until the menu shows it with something to show; the back button's tap cursor starts hidden too. A sub-menu
+	// shows only its first panels (getFooterSubMenuPanelNum; its array holds SUB_MENU_MAX): the slots past them are hidden.
 	const int HEADER_BUTTONS = 5;
 	const int SHOP_SALE_BADGE = 1;
 
@@ -389,8 +390,13 @@ public static class PrefabTable
 		MenuCommon.FooterSubMenu[] footer = (MenuCommon.FooterSubMenu[])typeof(MenuCommon).GetField("e_FooterSubMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
 		footer[(int)MenuCommon.FOOTER_MENUS.SCOUT].panel[(int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP].e_Badge[SHOP_SALE_BADGE].e_UseTextID = true;
 		UnityEngine.Object.DestroyImmediate(footer[(int)MenuCommon.FOOTER_MENUS.TOP].rootObject);
+		MethodInfo panelNum = typeof(MenuCommon).GetMethod("getFooterSubMenuPanelNum", BindingFlags.NonPublic | BindingFlags.Instance);
 		foreach (MenuCommon.FooterSubMenu sub in footer)
 		{
+			for (int i = (int)panelNum.Invoke(menu, new object[] { (MenuCommon.FOOTER_MENUS)Array.IndexOf(footer, sub) }); i < sub.panel.Length; i++)
+			{
+				sub.panel[i].e_Panel.transform.parent.gameObject.SetActive(false);
+			}
 			foreach (MenuCommon.SubMenuPanel panel in sub.panel)
 			{
 				panel.e_KeyIcon.SetActive(false);
@@ -447,7 +453,8 @@ public static class PrefabTable
 	// and an achievement's row with its name and its progress gauge (the bar and the number inside it),
 	// its claim button (with its label; its tap claims the row's award), its badge, its check mark, its
 	// received mark (its label and the time received) and its item award (the item's icon and its line);
-	// the parts that the row shows by its status and award are hidden.
+	// the parts that the row shows by its status and award are hidden, as are the list's claim-all parts (a list of
+	// type All's; neither list is one).
 	const int ACHIEVEMENT_TABS = 2;
 
 	static void AchievementListPrefab(GameObject prefab)
@@ -465,6 +472,8 @@ public static class PrefabTable
 			list.ePanelObjectPrefab.SetActive(false);
 			list.e_PanelTopObjectPrefab.SetActive(false);
 			list.e_PanelBarObjectPrefab.SetActive(false);
+			list.eAchievementAll.gameObject.SetActive(false);
+			list.eAllReceiveButtonText.gameObject.SetActive(false);
 			AchievementPanelInfo row = list.ePanelObjectPrefab.AddComponent<AchievementPanelInfo>();
 			row.e_AchievementName = EngineHost.CreatePlaceholder("e_AchievementName", row.transform).AddComponent<Text>();
 			row.e_ProgressGauge = EngineHost.CreatePlaceholder("e_ProgressGauge", row.transform);

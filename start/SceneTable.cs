@@ -165,7 +165,8 @@ public static class SceneTable
 	// The login bonus scene: its bonus window's parts (the bonus panels and the assistant's window) with
 	// what they hold; the daily panel's day template (inactive, as a template is) with its day text, item
 	// layout and item template; the special's next and last day panels with their parts; each panel's
-	// bonus item template (inactive) with its icon, name, count and marks.
+	// bonus item template (inactive) with its icon, name, count and marks; the assistant's item frame template
+	// (inactive; the window shows its copies).
 	static void LoginBonusSceneFile(MonoBehaviour root)
 	{
 		Login.LoginBonusWindow window = ((LoginBonusScene)root).eLoginBonusWindow;
@@ -180,6 +181,7 @@ public static class SceneTable
 			item.gameObject.SetActive(false);
 		}
 		window.eNormalBonus.eDailyBonus.gameObject.SetActive(false);
+		window.eSecretaryWindow.eItemFramePrefab.SetActive(false);
 	}
 
 	// A part of a scene (a script on one of its objects) whose own parts are scripts: each of those is
@@ -998,7 +1000,8 @@ public static class SceneTable
 	// blank placeholders go). Prefabs stay inactive; the menu activates its copy. The ranking's and the
 	// member panel's prefabs are assets, active as the engine holds them, under an inactive holder: their
 	// copies show as they are made; the ranking row's texts are the rank, the union and its points. The
-	// member panel's own button taps the row (its club's information).
+	// member panel's own button taps the row (its club's information). The grid's own row template, which the
+	// ranking never copies, waits with the assets.
 	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
 	{
 		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
@@ -1011,7 +1014,9 @@ public static class SceneTable
 		assets.SetActive(false);
 		UnionCup.UnionCupMemberPanel member = PrefabPart<UnionCup.UnionCupMemberPanel>("eUnionCupMemberPanelPrefab", assets.transform);
 		EngineHost.AddPersistentListener(member.gameObject.AddComponent<Button>().onClick, member.OnClickClubInformation);
+		UnityEngine.Object.DestroyImmediate(situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab);
 		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
+		situation.eUnionCupSituationRanking.eGridView.eContentsPrefab.transform.SetParent(assets.transform, false);
 		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
 		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", assets.transform);
 		foreach (string text in new[] { "eRankText", "eUnionNameText", "ePointText" })
@@ -1067,16 +1072,20 @@ public static class SceneTable
 
 	// The entire training scene: its buttons (help, start, item) and the cost toggles with their
 	// labels (three costs and their locked faces); the code indexes them. The first, which the screen
-	// selects as it starts, is on. Each toggle's value change calls OnButtonClickCost with its index.
+	// selects as it starts, is on. Each toggle's value change calls OnButtonClickCost with its index. They replace
+	// the engine's blanks of the arrays' slots.
 	static void EntireTrainingSceneFile(MonoBehaviour root)
 	{
 		EntireTrainingScene scene = (EntireTrainingScene)root;
 		for (int i = 0; i < scene.eButton.Length; i++)
 		{
+			UnityEngine.Object.DestroyImmediate(scene.eButton[i].gameObject);
 			scene.eButton[i] = EngineHost.CreatePlaceholder("eButton[" + i + "]", root.transform).AddComponent<Button>();
 		}
 		for (int i = 0; i < scene.eToggle.Length; i++)
 		{
+			UnityEngine.Object.DestroyImmediate(scene.eToggle[i].gameObject);
+			UnityEngine.Object.DestroyImmediate(scene.eLabelToggle[i].gameObject);
 			GameObject toggle = EngineHost.CreatePlaceholder("eToggle[" + i + "]", root.transform);
 			scene.eToggle[i] = toggle.AddComponent<Toggle>();
 			scene.eLabelToggle[i] = toggle.AddComponent<LabelToggle>();

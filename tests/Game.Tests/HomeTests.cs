@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -83,6 +84,24 @@ public class HomeTests
 			}, 10));
 			Assert.Equal("Go further in your career to open this.", GameHost.DialogMessage());
 			Assert.Equal(SceneChanger.SceneName.TOP, SceneChanger.Instance.GetNowScene());
+		}
+	}
+
+	// A footer sub-menu: TEAM's, tapped, shows its own panels (Formation ... Footballers), no blank one beside them.
+	[Fact]
+	public void AFooterSubMenuShowsItsOwnPanels()
+	{
+		using (GameHost host = new GameHost())
+		{
+			ToTop(host);
+			TitleSteps.Frames(host);
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.TEAM);
+			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.TEAM + "]/animCtrl", "OnAnimationFinish");
+			string[] shown = GameObject.Find("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.TEAM + "]").transform.Cast<Transform>()
+				.Where(t => t.name.StartsWith("panel[") && t.gameObject.activeInHierarchy).Select(t => t.Find("e_Mode").GetComponent<UnityEngine.UI.Text>().text).ToArray();
+			Assert.Equal((int)MenuCommon.SUBMENU_TEAM_PANELS.NUM, shown.Length);
+			Assert.Equal("Formation", shown[0]);
+			Assert.Equal("Footballers", shown[shown.Length - 1]);
 		}
 	}
 
