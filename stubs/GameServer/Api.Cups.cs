@@ -373,7 +373,7 @@ namespace LocalServer
 		/// record and in the user's row of the table, the opposite in the opponent's row
 		/// (next_match_user's), and the table is then ranked again by points and
 		/// goal difference; the league's last official match (official_game_num) ends it: the user
-		/// is in no league (no record, as the client tells a league's end) and has no next opponent
+		/// is in no league (no record, as the client tells a league's end, and no current area) and has no next opponent
 		/// (else the next opponent is the table's next club, in turn: LeagueOpponent);
 		/// the end of its area's last league (in the table's order) brings the area's awards.
 		/// An official match in a league with a raid advent ("raid_advents")
@@ -425,6 +425,7 @@ namespace LocalServer
 				if (PlayerState.Long(result, "win") + PlayerState.Long(result, "lose") + PlayerState.Long(result, "draw") >= Cell("career_leagues", league, "official_game_num"))
 				{
 					State["current_league_id"] = null;
+					State["current_normal_area_id"] = State["current_event_area_id"] = null;
 					State["user_career_league_result"] = null;
 					reply["next_match_user"] = null;
 					string area = Cell("career_leagues", league, "career_area_id").ToString(CultureInfo.InvariantCulture);
@@ -510,7 +511,8 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// A league entered from the career's area select becomes the league the user plays: a
+		/// A league entered from the career's area select becomes the league the user plays, its
+		/// area the career status's current area (normal or event, as its area_type; the other none): a
 		/// record with no match played yet, the league among the user's leagues, and its table
 		/// starting again from nothing (each club's row at no points, in its order), its first club
 		/// the next opponent.
@@ -523,6 +525,9 @@ namespace LocalServer
 				return StatusCode.INVALID_REQUEST_PARAMETER;
 			}
 			State["current_league_id"] = league;
+			long area = Cell("career_leagues", league, "career_area_id");
+			State["current_normal_area_id"] = State["current_event_area_id"] = null;
+			State[Cell("career_areas", area, "area_type") == 2 ? "current_event_area_id" : "current_normal_area_id"] = area;
 			Dictionary<string, object> result = new Dictionary<string, object> { { "career_league_id", league }, { "play_now_league", 0L }, { "consecutive_victory", 0L } };
 			List<object> rankings = State.List("league_rankings");
 			for (int i = 0; i < rankings.Count; i++)
@@ -574,7 +579,7 @@ namespace LocalServer
 			State["career_opponent_team"] = team;
 		}
 
-		/// <summary>Gives up the league being played: the user is no longer in a league.</summary>
+		/// <summary>Gives up the league being played: the user is no longer in a league nor in an area.</summary>
 		private StatusCode RetireLeague(IDictionary request, Dictionary<string, object> reply)
 		{
 			if (PlayerState.Long(request, "league_id") != StateLong("current_league_id"))
@@ -582,6 +587,7 @@ namespace LocalServer
 				return StatusCode.INVALID_REQUEST_PARAMETER;
 			}
 			State["current_league_id"] = null;
+			State["current_normal_area_id"] = State["current_event_area_id"] = null;
 			State["user_career_league_result"] = null;
 			return StatusCode.SUCCESS;
 		}
