@@ -309,6 +309,43 @@ public class CareerTests
 		}
 	}
 
+	// A league's end leaves the player in no area: the area select's World tour panel then leads
+	// through the difficulty, the area and the league (each the only panel, its clips ended) to the
+	// league's entry, and the league entered opens at its first match.
+	[Fact]
+	public void AfterTheLeaguesEndTheWorldTourPanelLeadsToTheLeagueEnteredAgain()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => { GameHost.SeenEveryGuide(state); state["raid_advents"] = null; });
+			// The league's last official match (its third) won, as the result screen saves it.
+			Assert.True(host.Send(callback => new MessageFinishedCareerMatch(callback, "key", 1, 1, 5, 0)).IsSuccess);
+			host.Enter(SceneChanger.SceneName.TOP);
+			MenuCommon.Instance.OnButtonClickFooterMenu(0);
+			host.Frames(30);
+			MenuCommon.Instance.OnButtonClickGame(0);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER && !SceneChanger.Instance.IsSceneChanging, 20), "no career scene");
+			CareerAreaSelect select = UnityEngine.Object.FindObjectOfType<CareerScene>().eCareerAreaSelect;
+			Assert.True(host.RunUntil(() => select.eScrollRect.content.childCount == 2, 10));
+			ClipsEnd(host, select);
+			string panel = "eAreaObjectPrefab(Clone)@2";
+			foreach (string title in new[] { "Choose a difficulty.", "Choose an area.", "Choose a league." })
+			{
+				Assert.True(Program.Command("send " + panel + " OnClickButton"));
+				ClipsEnd(host, select);
+				Assert.Equal(title, select.eTitleNameText.text);
+				panel = "eAreaObjectPrefab(Clone)@1";
+			}
+			Assert.True(Program.Command("send " + panel + " OnClickButton"));
+			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10), "no entry question");
+			Assert.StartsWith("Enter First League?", GameHost.DialogMessage());
+			host.Press(host.WaitDialog(GameHost.DialogMessage()), BaseDialog.Result.Yes);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.LEAGUE_SITUATION && !SceneChanger.Instance.IsSceneChanging, 20), "no league situation");
+			Assert.Equal("Home Area First League match 1/3", TitleSteps.TextOf("eLeagueStep"));
+			Assert.Equal(1L, host.Server.State["current_normal_area_id"]);
+		}
+	}
+
 	// Official and friendly matches: each official match is followed by friendly_game_num
 	// friendly ones (here 2); the official match number counts the cycles; the previous match was
 	// official one match after each official one (the first match of a league has none before it).
@@ -414,6 +451,20 @@ public class CareerTests
 		MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
 		SceneChanger.Instance.SceneChange(MenuCommon.SetCareerDataFromApi(stats));
 		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER_RAID && !SceneChanger.Instance.IsSceneChanging, 10));
+	}
+
+	/// <summary>The area select's clips end (the scroll's and its panels'), as their last events do.</summary>
+	static void ClipsEnd(GameHost host, CareerAreaSelect select)
+	{
+		for (int i = 0; i < 10; i++)
+		{
+			select.e_ScrollAnimCtrl.OnAnimationFinish();
+			foreach (AnimationControler clip in select.eScrollRect.content.GetComponentsInChildren<AnimationControler>())
+			{
+				clip.OnAnimationFinish();
+			}
+			host.Frames(10);
+		}
 	}
 
 	/// <summary>A selected league of 2 friendly matches, 4 official ones, home and away.</summary>
