@@ -280,19 +280,25 @@ namespace LocalServer
 					foreach (object entry in MiniJSON.Json.Deserialize(row["award_items"]) as List<object> ?? new List<object>())
 					{
 						IDictionary item = (IDictionary)entry;
-						State.List("user_boxes").Add(new Dictionary<string, object> {
-							{ "id", State.NextId() },
-							{ "present_reason_id", 0L },
-							{ "target_type", item["target_type"] },
-							{ "target_sub_type", null },
-							{ "target_value", item["target_value"] },
-							{ "cnt", item["cnt"] },
-							{ "clubhouse_level", 0L },
-							{ "stored_at", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
-						});
+						Box(item["target_type"], item["target_value"], item["cnt"]);
 					}
 				}
 			}
+		}
+
+		/// <summary>A present stored in the user's box now (no reason of its own).</summary>
+		private void Box(object targetType, object targetValue, object cnt)
+		{
+			State.List("user_boxes").Add(new Dictionary<string, object> {
+				{ "id", State.NextId() },
+				{ "present_reason_id", 0L },
+				{ "target_type", targetType },
+				{ "target_sub_type", null },
+				{ "target_value", targetValue },
+				{ "cnt", cnt },
+				{ "clubhouse_level", 0L },
+				{ "stored_at", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+			});
 		}
 
 		//------------------------------------------------------------------------------
@@ -399,16 +405,7 @@ namespace LocalServer
 			{
 				if (PlayerState.Long(trade, "to_pc_footballer_id" + i) != 0)
 				{
-					State.List("user_boxes").Add(new Dictionary<string, object> {
-						{ "id", State.NextId() },
-						{ "present_reason_id", 0L },
-						{ "target_type", m_master.Constant("TARGET_TYPE_PC_FOOTBALLER") },
-						{ "target_sub_type", null },
-						{ "target_value", PlayerState.Long(trade, "to_pc_footballer_id" + i) },
-						{ "cnt", 1L },
-						{ "clubhouse_level", 0L },
-						{ "stored_at", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
-					});
+					Box(m_master.Constant("TARGET_TYPE_PC_FOOTBALLER"), PlayerState.Long(trade, "to_pc_footballer_id" + i), 1L);
 				}
 			}
 			foreach (object item in PlayerState.ListOf(trade, "from_user_trade_items") ?? new List<object>())

@@ -1100,16 +1100,7 @@ namespace LocalServer
 					foreach (object item in MiniJSON.Json.Deserialize(row["shop_addition_items"]) as List<object> ?? new List<object>())
 					{
 						IDictionary award = (IDictionary)item;
-						long targetType = PlayerState.Long(award, "target_type");
-						long targetValue = PlayerState.Long(award, "target_value");
-						if (targetType == m_master.Constant("TARGET_TYPE_ITEM") && targetValue == m_master.Constant("FREE_MONEY_ITEM_ID"))
-						{
-							State.AddUser("free_money", PlayerState.Long(award, "cnt"));
-						}
-						else
-						{
-							Give(targetType, targetValue, PlayerState.Long(award, "cnt"));
-						}
+						Give(PlayerState.Long(award, "target_type"), PlayerState.Long(award, "target_value"), PlayerState.Long(award, "cnt"));
 						additions.Add(award);
 					}
 				}
