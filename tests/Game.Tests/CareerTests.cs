@@ -299,13 +299,7 @@ public class CareerTests
 		using (GameHost host = new GameHost())
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
-			host.Enter(SceneChanger.SceneName.TOP);
-			MenuCommon.Instance.OnButtonClickFooterMenu(0);
-			host.Frames(30);
-			MenuCommon.Instance.OnButtonClickGame(0);
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER && !SceneChanger.Instance.IsSceneChanging, 20), "no career scene");
-			CareerAreaSelect select = UnityEngine.Object.FindObjectOfType<CareerScene>().eCareerAreaSelect;
-			Assert.True(host.RunUntil(() => select.eScrollRect.content.childCount == 2, 10));
+			OpenAreaSelect(host);
 		}
 	}
 
@@ -320,13 +314,7 @@ public class CareerTests
 			host.LogIn(state => { GameHost.SeenEveryGuide(state); state["raid_advents"] = null; });
 			// The league's last official match (its third) won, as the result screen saves it.
 			Assert.True(host.Send(callback => new MessageFinishedCareerMatch(callback, "key", 1, 1, 5, 0)).IsSuccess);
-			host.Enter(SceneChanger.SceneName.TOP);
-			MenuCommon.Instance.OnButtonClickFooterMenu(0);
-			host.Frames(30);
-			MenuCommon.Instance.OnButtonClickGame(0);
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER && !SceneChanger.Instance.IsSceneChanging, 20), "no career scene");
-			CareerAreaSelect select = UnityEngine.Object.FindObjectOfType<CareerScene>().eCareerAreaSelect;
-			Assert.True(host.RunUntil(() => select.eScrollRect.content.childCount == 2, 10));
+			CareerAreaSelect select = OpenAreaSelect(host);
 			ClipsEnd(host, select);
 			string panel = "eAreaObjectPrefab(Clone)@2";
 			foreach (string title in new[] { "Choose a difficulty.", "Choose an area.", "Choose a league." })
@@ -451,6 +439,19 @@ public class CareerTests
 		MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
 		SceneChanger.Instance.SceneChange(MenuCommon.SetCareerDataFromApi(stats));
 		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER_RAID && !SceneChanger.Instance.IsSceneChanging, 10));
+	}
+
+	/// <summary>GAME › CAREER from TOP: the career screen's area select, with its two category panels.</summary>
+	static CareerAreaSelect OpenAreaSelect(GameHost host)
+	{
+		host.Enter(SceneChanger.SceneName.TOP);
+		MenuCommon.Instance.OnButtonClickFooterMenu(0);
+		host.Frames(30);
+		MenuCommon.Instance.OnButtonClickGame(0);
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.CAREER && !SceneChanger.Instance.IsSceneChanging, 20), "no career scene");
+		CareerAreaSelect select = UnityEngine.Object.FindObjectOfType<CareerScene>().eCareerAreaSelect;
+		Assert.True(host.RunUntil(() => select.eScrollRect.content.childCount == 2, 10));
+		return select;
 	}
 
 	/// <summary>The area select's clips end (the scroll's and its panels'), as their last events do.</summary>

@@ -28,6 +28,17 @@ public class UnionTests
 		return scene;
 	}
 
+	/// <summary>A player in no union with Harbour Union's offer, at the free top's offer form (its guide read).</summary>
+	static UnionScene AtTheOfferForm(GameHost host)
+	{
+		host.LogIn();
+		host.Server.State.List("guild_statuses").Add(new Dictionary<string, object> { { "guild", host.Server.State.List("guilds")[1] }, { "comment", "Join us" }, { "propose_time", "2024-01-05 10:00:00" } });
+		UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
+		host.ReadSecretary();
+		EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.OFFER].gameObject);
+		return scene;
+	}
+
 	// Union lobby: a member enters the union scene; it fetches the player's union and the lobby
 	// shows its name and its number of members. Its trophy button opens the trophy room with the
 	// union's achievements.
@@ -148,11 +159,7 @@ public class UnionTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			host.Server.State.List("guild_statuses").Add(new Dictionary<string, object> { { "guild", host.Server.State.List("guilds")[1] }, { "comment", "Join us" }, { "propose_time", "2024-01-05 10:00:00" } });
-			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
-			host.ReadSecretary();
-			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.OFFER].gameObject);
+			UnionScene scene = AtTheOfferForm(host);
 			Assert.Equal(UnionScene.State.FREE_OFFER, scene.GetNowState());
 			scene.e_UnionFreeOfferSet.OnClickSet();
 			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_GUILDSCOUT2)), BaseDialog.Result.Ok);
@@ -178,11 +185,7 @@ public class UnionTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn();
-			host.Server.State.List("guild_statuses").Add(new Dictionary<string, object> { { "guild", host.Server.State.List("guilds")[1] }, { "comment", "Join us" }, { "propose_time", "2024-01-05 10:00:00" } });
-			UnionScene scene = EnterUnion(host, UnionScene.State.FREE_TOP);
-			host.ReadSecretary();
-			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.OFFER].gameObject);
+			UnionScene scene = AtTheOfferForm(host);
 			scene.e_UnionFreeOfferSet.OnClickSet();
 			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_GUILDSCOUT2)), BaseDialog.Result.Ok);
 			UnionFreeOfferPanel[] offers = null;
