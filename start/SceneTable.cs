@@ -997,18 +997,30 @@ public static class SceneTable
 
 	// The union cup menu: the prefab of its situation panel, with the three panels in it, the
 	// ranking's grid and its member panel prefab (a prefab's panels are wired in the prefab, deeper than the
-	// blank placeholders go). Prefabs stay inactive; the menu activates its copy. The ranking's and the
-	// member panel's prefabs are assets, active as the engine holds them, under an inactive holder: their
-	// copies show as they are made; the ranking row's texts are the rank, the union and its points. The
-	// member panel's own button taps the row (its club's information). The grid's own row template, which the
-	// ranking never copies, waits with the assets.
+	// blank placeholders go), each panel pointing at the situation panel that holds it; the score panel's
+	// buttons tap its union ranking and cup info. Prefabs stay inactive; the menu activates its copy. The
+	// ranking's and the member panel's prefabs are assets, active as the engine holds them, under an inactive
+	// holder: their copies show as they are made; the ranking row's texts are the rank, the union and its
+	// points. The member panel's own button taps the row (its club's information). The grid's own row
+	// template, which the ranking never copies, and the ranking's row template wait with the assets.
 	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
 	{
 		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
 		situation.gameObject.SetActive(false);
+		UnityEngine.Object.DestroyImmediate(situation.eUnionCupSituationInfo.gameObject);
+		UnityEngine.Object.DestroyImmediate(situation.eUnionCupSituationScore.gameObject);
+		UnityEngine.Object.DestroyImmediate(situation.eUnionCupSituationRanking.gameObject);
 		situation.eUnionCupSituationInfo = PrefabPart<UnionCup.UnionCupSituationInfo>("eUnionCupSituationInfo", situation.transform);
 		situation.eUnionCupSituationScore = PrefabPart<UnionCup.UnionCupSituationScore>("eUnionCupSituationScore", situation.transform);
 		situation.eUnionCupSituationRanking = PrefabPart<UnionCup.UnionCupSituationRanking>("eUnionCupSituationRanking", situation.transform);
+		UnityEngine.Object.DestroyImmediate(situation.eUnionCupSituationInfo.eUnionCupSituation.gameObject);
+		UnityEngine.Object.DestroyImmediate(situation.eUnionCupSituationScore.eUnionCupSituation.gameObject);
+		UnityEngine.Object.DestroyImmediate(situation.eUnionCupSituationRanking.eUnionCupSituation.gameObject);
+		situation.eUnionCupSituationInfo.eUnionCupSituation = situation;
+		situation.eUnionCupSituationScore.eUnionCupSituation = situation;
+		situation.eUnionCupSituationRanking.eUnionCupSituation = situation;
+		EngineHost.AddPersistentListener(situation.eUnionCupSituationScore.eUnionRankingButton.button.onClick, situation.eUnionCupSituationScore.OnClickUnionRanking);
+		EngineHost.AddPersistentListener(situation.eUnionCupSituationScore.eCupInfoButton.button.onClick, situation.eUnionCupSituationScore.OnClickCupInfo);
 		EngineHost.WireParts(situation.eUnionCupSituationRanking.eGridView);
 		GameObject assets = EngineHost.CreatePlaceholder("assets", null);
 		assets.SetActive(false);
@@ -1019,6 +1031,7 @@ public static class SceneTable
 		situation.eUnionCupSituationRanking.eGridView.eContentsPrefab.transform.SetParent(assets.transform, false);
 		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
 		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", assets.transform);
+		ranking.ePanelPrefab.transform.SetParent(assets.transform, false);
 		foreach (string text in new[] { "eRankText", "eUnionNameText", "ePointText" })
 		{
 			EngineHost.CreatePlaceholder(text, ranking.ePanelPrefab.transform).AddComponent<Text>();

@@ -278,6 +278,25 @@ public class UnionCupTests
 		}
 	}
 
+	// The union cup menu's score panel: its union ranking button, tapped, opens the unions' ranking
+	// in place of the menu.
+	[Fact]
+	public void TheScorePanelsRankingButtonTappedOpensTheUnionsRanking()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Server.State.User["guild_id"] = HARBOUR_UNION;
+			UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+			host.Settle();
+			TitleSteps.Click("eUnionCupSituationPrefab(Clone)/eUnionCupSituationScore/eUnionRankingButton/button");
+			Assert.True(host.RunUntil(() => !UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().eUnionMainObj.activeSelf, 10));
+			UnionCupRanking standings = UnityEngine.Object.FindObjectOfType<UnionCupRanking>();
+			Assert.Equal(new[] { "1", "Bay Union", "420", "2", "Hill Union", "380", "3", "Harbour Union", "350" }, standings.eContent.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray());
+		}
+	}
+
 	// The union cup while the player is in no union: the union cup is refused and the player is
 	// told to join a union first.
 	[Fact]
