@@ -18,11 +18,16 @@ namespace LocalServer
 		/// <summary>
 		/// The cups on offer and the user's cups, from the state. A finished cup's result
 		/// ("finished_cup_results") is answered once and then dropped: the client shows it (the
-		/// ceremony, the last rank) at that visit only.
+		/// ceremony, the last rank) at that visit only; its awards are given as it is answered.
 		/// </summary>
 		private StatusCode PossibilityCup(IDictionary request, Dictionary<string, object> reply)
 		{
 			reply["finished_cup_results"] = new List<object>(State.List("finished_cup_results"));
+			foreach (object result in State.List("finished_cup_results"))
+			{
+				Award(PlayerState.ListOf((IDictionary)result, "cup_award_items"));
+				Award(PlayerState.ListOf((IDictionary)result, "cup_phase_award_items"));
+			}
 			State.List("finished_cup_results").Clear();
 			return StatusCode.SUCCESS;
 		}

@@ -11,7 +11,8 @@ public class ChampionshipTests
 	// The cup's ceremony at its end: GAME › CUP with the Spring Cup finished in first place (the
 	// server's finished cup results) plays the ceremony (its controller and the ceremony scene, the
 	// players and the trophy of first place) for its time, then shows the cup's last rank (the
-	// trophy and the rank of first place), which slides in (its clip's last event).
+	// trophy and the rank of first place), which slides in (its clip's last event). The cup's awards
+	// (a Coach, five medals) are the club's.
 	[Fact]
 	public void AWonCupsCeremonyPlaysThenItsLastRankShows()
 	{
@@ -21,7 +22,9 @@ public class ChampionshipTests
 			{
 				GameHost.SeenEveryGuide(state);
 				state["finished_cup_results"] = new List<object> { new Dictionary<string, object> {
-					{ "cup_type", 1L }, { "target_schedule_value", 1L }, { "target_phase_id", 4L }, { "phase_ranking", 1L }, { "rank_group", 1L } } };
+					{ "cup_type", 1L }, { "target_schedule_value", 1L }, { "target_phase_id", 4L }, { "phase_ranking", 1L }, { "rank_group", 1L },
+					{ "cup_award_items", new List<object> { new Dictionary<string, object> { { "target_type", 2L }, { "target_value", 301L }, { "cnt", 1L } } } },
+					{ "cup_phase_award_items", new List<object> { new Dictionary<string, object> { { "target_type", 2L }, { "target_value", 9004L }, { "cnt", 5L } } } } } };
 			});
 			MenuCommon.SetCupDataFromApi(host.Send(callback => new MessageGetPossibilityCup(callback, null)));
 			host.Enter(SceneChanger.SceneName.CUP);
@@ -42,6 +45,8 @@ public class ChampionshipTests
 			// First place: the cup's trophy and the rank's image.
 			Transform rank = cup.e_lastResultAnimObj.obj.transform;
 			Assert.True(rank.Find("trophy").gameObject.activeSelf && rank.Find("Rank/ImageRank").gameObject.activeSelf);
+			Assert.Equal(4L, LocalServer.PlayerState.Long(LocalServer.PlayerState.Find(host.Server.State.List("user_item_stacks"), "item_id", 301), "cnt"));
+			Assert.Equal(15L, host.Server.State.User["medal"]);
 		}
 	}
 }
