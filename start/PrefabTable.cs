@@ -66,6 +66,7 @@ public static class PrefabTable
 		new Entry("Common/SnsConnect/SelectNode", SelectNodePrefab),
 		new Entry(DISCIPLE_ROW, DiscipleRowPrefab),
 		new Entry(DIALOG_FOLDER + "DialogUnionInfoWindow", UnionInfoWindowPrefab),
+		new Entry("Common/Zendesk/BelleVoZendeskBridge", SupportBridgePrefab),
 	};
 
 	static Entry Script<T>(string path) where T : Component
@@ -515,6 +516,34 @@ public static class PrefabTable
 	{
 		UnionInfoWindow window = prefab.AddComponent<UnionInfoWindow>();
 		EngineHost.AddPersistentListener(window.e_ButtonAccept.AddComponent<Button>().onClick, window.OnButtonClickAccept);
+	}
+
+	// The support menu's bridge: its choice window (an asset, under an inactive holder: the bridge shows its
+	// copy) with its title and subtitle, its scroll view (its scroll bar, its mask over the scroll area: the
+	// rows' one-column grid) and the template of its rows in the scroll area, InfoPanel (the window hides it
+	// and removes its copies on close): its name text, its tap goes to the row; its close button tapped
+	// closes it.
+	static void SupportBridgePrefab(GameObject prefab)
+	{
+		ChoiceWindow window = prefab.AddComponent<BelleVoZendeskBridge>().e_choiceWindowPrefab;
+		window.transform.SetParent(Assets(prefab), false);
+		GameObject area = window.e_ObjScrollArea;
+		UnityEngine.Object.DestroyImmediate(window.e_LayoutScrollArea.gameObject);
+		UnityEngine.Object.DestroyImmediate(window.e_RectTransScrollArea.gameObject);
+		window.e_LayoutScrollArea = area.AddComponent<GridLayoutGroup>();
+		window.e_LayoutScrollArea.constraintCount = 1;
+		window.e_RectTransScrollArea = area.GetComponent<RectTransform>();
+		window.e_RectTransScrollMask.SetParent(window.e_ScrollRect.transform, false);
+		area.transform.SetParent(window.e_RectTransScrollMask, false);
+		window.e_ScrollRect.content = window.e_RectTransScrollArea;
+		window.e_ObjScrollBar.transform.SetParent(window.e_ScrollRect.transform, false);
+		GameObject row = window.e_ObjChoicePanel;
+		row.name = "InfoPanel";
+		row.transform.SetParent(area.transform, false);
+		ChoicePanel panel = row.AddComponent<ChoicePanel>();
+		panel.e_TextName = EngineHost.CreatePlaceholder("e_TextName", row.transform).AddComponent<Text>();
+		EngineHost.AddPersistentListener(row.AddComponent<Button>().onClick, panel.OnClick);
+		EngineHost.AddPersistentListener(EngineHost.CreatePlaceholder("ButtonClose", window.transform).AddComponent<Button>().onClick, window.OnClickCloseBtn);
 	}
 
 	// The sort screen: its window's scroll of sort types (one column) and the template of a type's

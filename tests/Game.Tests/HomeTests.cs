@@ -105,6 +105,29 @@ public class HomeTests
 		}
 	}
 
+	// Support, OTHERS' panel: its menu lists its rows (the purchase status check's too; in English no
+	// parents' contact); its close button closes it, and opened again it lists them once.
+	[Fact]
+	public void TheSupportMenuListsItsRows()
+	{
+		using (GameHost host = new GameHost())
+		{
+			ToTop(host);
+			TitleSteps.Frames(host);
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.OTHERS);
+			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.OTHERS + "]/animCtrl", "OnAnimationFinish");
+			for (int open = 0; open < 2; open++)
+			{
+				TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickOthers", (int)MenuCommon.SUBMENU_OTHERS_PANELS.SUPPORT);
+				string[] rows = GameObject.Find("e_choiceWindowPrefab(Clone)/e_ScrollRect/e_RectTransScrollMask/e_ObjScrollArea").transform.Cast<Transform>()
+					.Where(t => t.gameObject.activeSelf).Select(t => t.Find("e_TextName").GetComponent<UnityEngine.UI.Text>().text).ToArray();
+				Assert.Equal(new[] { "Help center", "Ask about a purchase", "Ask about a device transfer", "Ask about something else", "Your questions", "Restore purchases" }, rows);
+				TitleSteps.Click("e_choiceWindowPrefab(Clone)/ButtonClose");
+				Assert.Null(GameObject.Find("e_choiceWindowPrefab(Clone)"));
+			}
+		}
+	}
+
 	// TOP's event button opens the schedule page from the web view addresses; its upper button
 	// switches to the events page.
 	[Fact]
