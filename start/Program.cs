@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | drag OBJECT OBJECT | swipe OBJECT DX DY | show [OBJECT] | restart | help | quit (OBJECT@N: the Nth of that name, as show lists them)";
+	const string HELP = "commands: run N | send OBJECT METHOD [ARG] | click OBJECT | type OBJECT TEXT | drag OBJECT OBJECT | swipe OBJECT DX DY | show [OBJECT] | back | restart | help | quit (OBJECT@N: the Nth of that name, as show lists them)";
 
 	// A swipe's move takes a few frames (a flick is quick).
 	const int SWIPE_FRAMES = 3;
@@ -201,6 +201,11 @@ public static class Program
 			{
 				EngineHost.Swipe(ball, new Vector2(float.Parse(swipe[2], CultureInfo.InvariantCulture), float.Parse(swipe[3], CultureInfo.InvariantCulture)), SWIPE_FRAMES);
 			}
+			EngineHost.RunFrame();
+			break;
+		case "back":
+			// The phone's back key.
+			EngineHost.PressKey(KeyCode.Escape);
 			EngineHost.RunFrame();
 			break;
 		case "show":

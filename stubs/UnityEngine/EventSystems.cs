@@ -39,6 +39,13 @@ namespace UnityEngine
 			Hover(ped, null);
 		}
 
+		// A key pressed (the phone's back key is Escape): down for the frame that runs next.
+		public static void PressKey(KeyCode key)
+		{
+			Input.s_key = key;
+			Input.s_keyFrame = Time.frameCount;
+		}
+
 		// One finger's tap on an object: the press and release on it (enter, down, up), then the click
 		// to the first object from it upwards that handles one (a Button among them), and exit.
 		public static void Tap(GameObject target)

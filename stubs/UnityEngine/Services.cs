@@ -119,8 +119,11 @@ namespace UnityEngine
 	}
 
 	// No touch screen: the host's finger (EngineHost.Swipe) is the mouse's first button, as in the editor.
+	// A key (the phone's back key) is down for the frame the host presses it in (EngineHost.PressKey).
 	public static class Input
 	{
+		internal static KeyCode s_key;
+		internal static int s_keyFrame = -1;
 		internal static bool s_held;
 		internal static Vector3 s_position;
 		internal static int s_downFrame = -1;
@@ -132,7 +135,7 @@ namespace UnityEngine
 
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
 
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return key == s_key && s_keyFrame == Time.frameCount; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_downFrame == Time.frameCount; }

@@ -106,7 +106,7 @@ public class HomeTests
 	}
 
 	// Support, OTHERS' panel: its menu lists its rows (the purchase status check's too; in English no
-	// parents' contact); its close button closes it, and opened again it lists them once.
+	// parents' contact); its close button closes it, and opened again it lists them once; the back key closes it too.
 	[Fact]
 	public void TheSupportMenuListsItsRows()
 	{
@@ -122,7 +122,9 @@ public class HomeTests
 				string[] rows = GameObject.Find("e_choiceWindowPrefab(Clone)/e_ScrollRect/e_RectTransScrollMask/e_ObjScrollArea").transform.Cast<Transform>()
 					.Where(t => t.gameObject.activeSelf).Select(t => t.Find("e_TextName").GetComponent<UnityEngine.UI.Text>().text).ToArray();
 				Assert.Equal(new[] { "Help center", "Ask about a purchase", "Ask about a device transfer", "Ask about something else", "Your questions", "Restore purchases" }, rows);
-				TitleSteps.Click("e_choiceWindowPrefab(Clone)/ButtonClose");
+				// First its close button, then the phone's back key.
+				Assert.True(open == 0 ? Program.Command("click e_choiceWindowPrefab(Clone)/ButtonClose") : Program.Command("back"));
+				TitleSteps.Frames(host, 2);
 				Assert.Null(GameObject.Find("e_choiceWindowPrefab(Clone)"));
 			}
 		}
