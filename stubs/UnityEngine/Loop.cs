@@ -210,6 +210,7 @@ namespace UnityEngine
 			Animator.Clear();
 			Resources.Clear();
 			Time.Reset();
+			Input.s_keyFrame = -1;
 			ActiveSceneIndex = 0;
 			QuitRequested = false;
 			AndroidCall = null;
