@@ -1002,7 +1002,8 @@ public static class SceneTable
 	// ranking's and the member panel's prefabs are assets, active as the engine holds them, under an inactive
 	// holder: their copies show as they are made; the ranking row's texts are the rank, the union and its
 	// points. The member panel's own button taps the row (its club's information). The grid's own row
-	// template, which the ranking never copies, and the ranking's row template wait with the assets.
+	// template, which the ranking never copies, the ranking's row template and the cup info's prefab wait with
+	// the assets; the blanks that these prefabs replace are dropped.
 	static void GuildCupTopMenuSceneFile(MonoBehaviour root)
 	{
 		UnionCup.UnionCupSituation situation = PrefabPart<UnionCup.UnionCupSituation>("eUnionCupSituationPrefab", null);
@@ -1029,13 +1030,16 @@ public static class SceneTable
 		UnityEngine.Object.DestroyImmediate(situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab);
 		situation.eUnionCupSituationRanking.eUnionCupMemberPanelPrefab = member.gameObject;
 		situation.eUnionCupSituationRanking.eGridView.eContentsPrefab.transform.SetParent(assets.transform, false);
+		UnityEngine.Object.DestroyImmediate(((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab);
 		((UnionCup.GuildCupTopMenuScene)root).eUnionCupSituationPrefab = situation.gameObject;
+		((UnionCup.GuildCupTopMenuScene)root).eUnionCupInfoPrefab.transform.SetParent(assets.transform, false);
 		UnionCup.UnionCupRanking ranking = PrefabPart<UnionCup.UnionCupRanking>("eRankingPrefab", assets.transform);
 		ranking.ePanelPrefab.transform.SetParent(assets.transform, false);
 		foreach (string text in new[] { "eRankText", "eUnionNameText", "ePointText" })
 		{
 			EngineHost.CreatePlaceholder(text, ranking.ePanelPrefab.transform).AddComponent<Text>();
 		}
+		UnityEngine.Object.DestroyImmediate(((UnionCup.GuildCupTopMenuScene)root).eRankingPrefab);
 		((UnionCup.GuildCupTopMenuScene)root).eRankingPrefab = ranking.gameObject;
 	}
 
