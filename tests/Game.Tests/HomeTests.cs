@@ -13,6 +13,14 @@ public class HomeTests
 		Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") != null));
 	}
 
+	/// <summary>TOP's footer button of a sub-menu, tapped once TOP has shown; the sub-menu's opening animation ends (its clip's event).</summary>
+	static void OpenSubMenu(GameHost host, MenuCommon.FOOTER_MENUS menu)
+	{
+		TitleSteps.Frames(host);
+		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)menu);
+		TitleSteps.Send("e_FooterSubMenu[" + (int)menu + "]/animCtrl", "OnAnimationFinish");
+	}
+
 	// The player taps the assistant's guide until it has closed (each tap shows the whole page,
 	// then turns it, then closes the guide).
 	public static void TapUntilClosed(GameHost host)
@@ -68,10 +76,7 @@ public class HomeTests
 		{
 			// The career's senior area is cleared, its excellence area not yet.
 			ToTop(host, "TUTORIAL_STATUS_SENIOR_AREA_END");
-			TitleSteps.Frames(host);
-			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.GAME);
-			// The game menu's opening animation ends (its clip's event).
-			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.GAME + "]/animCtrl", "OnAnimationFinish");
+			OpenSubMenu(host, MenuCommon.FOOTER_MENUS.GAME);
 			// The first tap brings the cup's panel to the middle, the next one opens it.
 			int frame = 0;
 			Assert.True(host.RunUntil(() =>
@@ -94,9 +99,7 @@ public class HomeTests
 		using (GameHost host = new GameHost())
 		{
 			ToTop(host);
-			TitleSteps.Frames(host);
-			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.TEAM);
-			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.TEAM + "]/animCtrl", "OnAnimationFinish");
+			OpenSubMenu(host, MenuCommon.FOOTER_MENUS.TEAM);
 			string[] shown = GameObject.Find("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.TEAM + "]").transform.Cast<Transform>()
 				.Where(t => t.name.StartsWith("panel[") && t.gameObject.activeInHierarchy).Select(t => t.Find("e_Mode").GetComponent<UnityEngine.UI.Text>().text).ToArray();
 			Assert.Equal((int)MenuCommon.SUBMENU_TEAM_PANELS.NUM, shown.Length);
@@ -113,9 +116,7 @@ public class HomeTests
 		using (GameHost host = new GameHost())
 		{
 			ToTop(host);
-			TitleSteps.Frames(host);
-			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.OTHERS);
-			TitleSteps.Send("e_FooterSubMenu[" + (int)MenuCommon.FOOTER_MENUS.OTHERS + "]/animCtrl", "OnAnimationFinish");
+			OpenSubMenu(host, MenuCommon.FOOTER_MENUS.OTHERS);
 			for (int open = 0; open < 2; open++)
 			{
 				TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickOthers", (int)MenuCommon.SUBMENU_OTHERS_PANELS.SUPPORT);

@@ -259,18 +259,24 @@ public class UnionCupTests
 		return UnityEngine.Object.FindObjectOfType<MatchScene>();
 	}
 
+	/// <summary>A member of Harbour Union who has seen every guide: the union cup menu, as GAME › UNION CUP opens it.</summary>
+	static GuildCupTopMenuScene OpenTheCupTop(GameHost host)
+	{
+		host.LogIn(GameHost.SeenEveryGuide);
+		host.Server.State.User["guild_id"] = HARBOUR_UNION;
+		UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
+		host.Settle();
+		return UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>();
+	}
+
 	// The union cup menu's member ranking: a member's row, tapped, opens that club's information.
 	[Fact]
 	public void AMemberRankingRowTappedOpensTheClubsInformation()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			host.Server.State.User["guild_id"] = HARBOUR_UNION;
-			UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
-			host.Settle();
-			UnionCupMemberPanel[] rows = UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().eUnionMainObj.GetComponentsInChildren<UnionCupMemberPanel>();
+			UnionCupMemberPanel[] rows = OpenTheCupTop(host).eUnionMainObj.GetComponentsInChildren<UnionCupMemberPanel>();
 			EngineHost.Tap(rows[1].gameObject);
 			Assert.True(host.RunUntil(() => ClubInformation.IsInstance && ClubInformation.Instance.gameObject.activeSelf, 10));
 			Assert.Equal("Union Chief", ClubInformation.Instance.e_BasicInfoPanel.e_TextClubNameValue.text);
@@ -285,13 +291,9 @@ public class UnionCupTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			host.Server.State.User["guild_id"] = HARBOUR_UNION;
-			UnionCupDataManager.GetInstance().GoToUnionCupSceneFromMenu();
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.UNION_CUP_TOP_MENU && !SceneChanger.Instance.IsSceneChanging, 10));
-			host.Settle();
+			GuildCupTopMenuScene top = OpenTheCupTop(host);
 			TitleSteps.Click("eUnionCupSituationPrefab(Clone)/eUnionCupSituationScore/eUnionRankingButton/button");
-			Assert.True(host.RunUntil(() => !UnityEngine.Object.FindObjectOfType<GuildCupTopMenuScene>().eUnionMainObj.activeSelf, 10));
+			Assert.True(host.RunUntil(() => !top.eUnionMainObj.activeSelf, 10));
 			UnionCupRanking standings = UnityEngine.Object.FindObjectOfType<UnionCupRanking>();
 			Assert.Equal(new[] { "1", "Bay Union", "420", "2", "Hill Union", "380", "3", "Harbour Union", "350" }, standings.eContent.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray());
 		}
