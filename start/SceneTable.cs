@@ -320,11 +320,23 @@ public static class SceneTable
 		row.transform.SetParent(assets, false);
 	}
 
-	// The item scene: the parts of its item list's campaign telop, and the list's button prefab with its
+	// A scene's list that its scene file holds on the scene's own object, the one the scene registers for
+	// the back key, which the list asks for that object: the blank part goes, and the list's script on the
+	// root gets its parts.
+	static T OnRootObject<T>(MonoBehaviour root, T blank) where T : MonoBehaviour
+	{
+		UnityEngine.Object.DestroyImmediate(blank.gameObject);
+		T list = root.gameObject.AddComponent<T>();
+		EngineHost.WireParts(list);
+		return list;
+	}
+
+	// The item scene (its item list on its own object): the parts of its item list's campaign telop, and the list's button prefab with its
 	// script and the script's parts (an asset, under an inactive holder: the list shows its copies).
 	static void ItemSceneFile(MonoBehaviour root)
 	{
-		ItemBaseScene list = ((ItemScene)root).eItemBaseScene;
+		ItemScene scene = (ItemScene)root;
+		ItemBaseScene list = scene.eItemBaseScene = OnRootObject(root, scene.eItemBaseScene);
 		EngineHost.WireParts(list.eCampaignTelopScroll);
 		ItemRow(list.eItemPrefab, Assets(root));
 	}
@@ -340,11 +352,12 @@ public static class SceneTable
 		box.eTextSave.transform.SetParent(box.eSaveBtn.transform, false);
 	}
 
-	// The shop scene: the parts of its shop's campaign telop, its list's button prefab with its script
+	// The shop scene (its shop on its own object): the parts of its shop's campaign telop, its list's button prefab with its script
 	// and the script's parts (an asset, under an inactive holder: the list shows its copies), and its tabs (each toggle with its labelled toggle and the label).
 	static void ItemShopSceneFile(MonoBehaviour root)
 	{
-		ItemShopDialog shop = ((ItemShopScene)root).eItemShopDialog;
+		ItemShopScene scene = (ItemShopScene)root;
+		ItemShopDialog shop = scene.eItemShopDialog = OnRootObject(root, scene.eItemShopDialog);
 		EngineHost.WireParts(shop.eCampaignTelopScroll);
 		ItemRow(shop.eItemPrefab, Assets(root));
 		for (int i = 0; i < shop.eToggle.Length; i++)
@@ -355,11 +368,12 @@ public static class SceneTable
 		}
 	}
 
-	// The medal trade scene: the parts of its list's campaign telop, and the list's button prefab with
+	// The medal trade scene (its list on its own object): the parts of its list's campaign telop, and the list's button prefab with
 	// its script and the script's parts (an asset, under an inactive holder: the list shows its copies).
 	static void MedalTradeSceneFile(MonoBehaviour root)
 	{
-		MedalTradeDialog trade = ((MedalTradeScene)root).eMedalTradeDialog;
+		MedalTradeScene scene = (MedalTradeScene)root;
+		MedalTradeDialog trade = scene.eMedalTradeDialog = OnRootObject(root, scene.eMedalTradeDialog);
 		EngineHost.WireParts(trade.eCampaignTelopScroll);
 		ItemRow(trade.eItemPrefab, Assets(root));
 	}

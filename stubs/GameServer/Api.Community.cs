@@ -532,7 +532,8 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// A request of the player to join a union; "guild_statuses" lists the player's requests.
+		/// A request of the player to join a union; "guild_join_proposals" lists the player's requests
+		/// (apart from the unions' offers to him, "guild_statuses").
 		/// A player in a union is GUILD_ALREADY_BELONGS; an unknown union is GUILD_NOT_FOUND.
 		/// </summary>
 		private StatusCode ProposeGuildJoins(IDictionary request, Dictionary<string, object> reply)
@@ -546,7 +547,7 @@ namespace LocalServer
 			{
 				return StatusCode.GUILD_NOT_FOUND;
 			}
-			List<object> statuses = State.List("guild_statuses");
+			List<object> statuses = State.List("guild_join_proposals");
 			foreach (object entry in statuses)
 			{
 				if (PlayerState.Long((IDictionary)((IDictionary)entry)["guild"], "guild_id") == PlayerState.Long(guild, "guild_id"))
@@ -562,18 +563,29 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>The player withdraws a request to join a union ("guild_join_proposals").</summary>
+		private StatusCode WithdrawGuildJoinProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			return RemoveGuildStatus(request, "guild_join_proposals");
+		}
+
+		/// <summary>The player declines a union's invitation ("guild_statuses").</summary>
+		private StatusCode DeclineGuildScoutProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			return RemoveGuildStatus(request, "guild_statuses");
+		}
+
 		/// <summary>
-		/// The player withdraws a request to join a union, or declines a union's invitation: its
-		/// entry leaves "guild_statuses". An unknown union is GUILD_NOT_FOUND; one with no entry is
-		/// GUILD_INCONSISTENT.
+		/// The union's entry leaves the list. An unknown union is GUILD_NOT_FOUND; one with no entry
+		/// is GUILD_INCONSISTENT.
 		/// </summary>
-		private StatusCode RemoveGuildStatus(IDictionary request, Dictionary<string, object> reply)
+		private StatusCode RemoveGuildStatus(IDictionary request, string list)
 		{
 			if (FindGuild(PlayerState.Long(request, "guild_id")) == null)
 			{
 				return StatusCode.GUILD_NOT_FOUND;
 			}
-			List<object> statuses = State.List("guild_statuses");
+			List<object> statuses = State.List(list);
 			foreach (object entry in statuses)
 			{
 				if (PlayerState.Long((IDictionary)((IDictionary)entry)["guild"], "guild_id") == PlayerState.Long(request, "guild_id"))
@@ -802,9 +814,9 @@ namespace LocalServer
 
 		/// <summary>
 		/// The player, in no union, accepts a union's invitation ("guild_statuses") and joins it:
-		/// his wish to be scouted and the other invitations end. A player in a union is
-		/// GUILD_ALREADY_BELONGS, a full union GUILD_LIMIT_JOIN; an unknown union or one that did
-		/// not invite him answers as RemoveGuildStatus does.
+		/// his wish to be scouted, the other invitations and his requests to join end. A player in a
+		/// union is GUILD_ALREADY_BELONGS, a full union GUILD_LIMIT_JOIN; an unknown union or one that
+		/// did not invite him answers as RemoveGuildStatus does.
 		/// </summary>
 		private StatusCode AcceptGuildScoutProposals(IDictionary request, Dictionary<string, object> reply)
 		{
@@ -816,7 +828,7 @@ namespace LocalServer
 			{
 				return StatusCode.GUILD_LIMIT_JOIN;
 			}
-			StatusCode status = RemoveGuildStatus(request, reply);
+			StatusCode status = RemoveGuildStatus(request, "guild_statuses");
 			if (status != StatusCode.SUCCESS)
 			{
 				return status;
@@ -827,6 +839,7 @@ namespace LocalServer
 			State.User["guild_emblem_guild_item_id"] = guild["guild_emblem_guild_item_id"];
 			State["guild_scout_user"] = null;
 			State.List("guild_statuses").Clear();
+			State.List("guild_join_proposals").Clear();
 			return StatusCode.SUCCESS;
 		}
 

@@ -181,8 +181,8 @@ namespace LocalServer
 			On(ApiType.GetGuildUsers, "guild_members,guild_inviting,guild_invited", GetGuildUsers);
 			On(ApiType.GetGuildCandidates, "guild_join_candidates", GetGuildCandidates);
 			On(ApiType.GetGuildUserProposals, "guild_statuses,guild_scout_user");
-			On(ApiType.ProposeGuildJoins, "guild_statuses", ProposeGuildJoins);
-			On(ApiType.WithdrawGuildJoinProposals, "guild_statuses", RemoveGuildStatus);
+			On(ApiType.ProposeGuildJoins, "guild_statuses=guild_join_proposals", ProposeGuildJoins);
+			On(ApiType.WithdrawGuildJoinProposals, "guild_statuses=guild_join_proposals", WithdrawGuildJoinProposals);
 			On(ApiType.AcceptGuildJoinProposals, "guild_inviting", AcceptGuildJoinProposals);
 			On(ApiType.DeclineGuildJoinProposals, "guild_inviting", DeclineGuildJoinProposals);
 			On(ApiType.GuildScoutConditionSetting, "guild_scout_user", GuildScoutConditionSetting);
@@ -191,7 +191,7 @@ namespace LocalServer
 			On(ApiType.ProposeGuildScouts, "guild_invited", ProposeGuildScouts);
 			On(ApiType.WithdrawGuildScoutProposals, "guild_invited", WithdrawGuildScoutProposals);
 			On(ApiType.AcceptGuildScoutProposals, "", AcceptGuildScoutProposals);
-			On(ApiType.DeclineGuildScoutProposals, "guild_statuses", RemoveGuildStatus);
+			On(ApiType.DeclineGuildScoutProposals, "guild_statuses", DeclineGuildScoutProposals);
 			On(ApiType.GetGuildItemStacks, "items=guild_item_stacks");
 			On(ApiType.SendGuildBoxes, "user_footballers,user_teams", SendGuildBoxes);
 			On(ApiType.GetGuildBoxItems, "items=guild_box_items,total_count", GetGuildBoxItems);

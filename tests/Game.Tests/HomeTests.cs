@@ -14,7 +14,7 @@ public class HomeTests
 	}
 
 	/// <summary>TOP's footer button of a sub-menu, tapped once TOP has shown; the sub-menu's opening animation ends (its clip's event).</summary>
-	static void OpenSubMenu(GameHost host, MenuCommon.FOOTER_MENUS menu)
+	internal static void OpenSubMenu(GameHost host, MenuCommon.FOOTER_MENUS menu)
 	{
 		TitleSteps.Frames(host);
 		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)menu);
@@ -127,6 +127,35 @@ public class HomeTests
 				Assert.True(open == 0 ? Program.Command("click e_choiceWindowPrefab(Clone)/ButtonClose") : Program.Command("back"));
 				TitleSteps.Frames(host, 2);
 				Assert.Null(GameObject.Find("e_choiceWindowPrefab(Clone)"));
+			}
+		}
+	}
+
+	// The phone's back key on TEAM › Items, SCOUT › Shop and SCOUT › Medal exchange: pressed once the
+	// screen (and the guide of its first opening) is up, it returns to TOP as the header's back does.
+	[Fact]
+	public void TheBackKeyReturnsFromTheItemListsToTop()
+	{
+		using (GameHost host = new GameHost())
+		{
+			ToTop(host);
+			foreach ((MenuCommon.FOOTER_MENUS menu, string tap, int panel, SceneChanger.SceneName scene, bool guide) in new[] {
+				(MenuCommon.FOOTER_MENUS.TEAM, "OnButtonClickTeam", (int)MenuCommon.SUBMENU_TEAM_PANELS.ITEM, SceneChanger.SceneName.ITEM, true),
+				(MenuCommon.FOOTER_MENUS.SCOUT, "OnButtonClickScout", (int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP, SceneChanger.SceneName.ITEM_SHOP, true),
+				(MenuCommon.FOOTER_MENUS.SCOUT, "OnButtonClickScout", (int)MenuCommon.SUBMENU_SCOUT_PANELS.MEDAL, SceneChanger.SceneName.MEDAL_TRADE, false) })
+			{
+				OpenSubMenu(host, menu);
+				TitleSteps.Send("MenuCommon(Clone)", tap, panel);
+				Assert.True(TitleSteps.WaitForScene(host, scene), scene + " not opened");
+				if (guide) { host.ReadSecretary(); }
+				TitleSteps.Frames(host, 10);
+				Assert.True(Program.Command("back"));
+				Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP, 10), scene + " stays up");
+				// Back at TOP its sub-menu opens again; the footer's TOP closes it (each clip ended).
+				TitleSteps.Frames(host);
+				TitleSteps.Send("e_FooterSubMenu[" + (int)menu + "]/animCtrl", "OnAnimationFinish");
+				TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickFooterMenu", (int)MenuCommon.FOOTER_MENUS.TOP);
+				TitleSteps.Send("e_FooterSubMenu[" + (int)menu + "]/animCtrl", "OnAnimationFinish");
 			}
 		}
 	}

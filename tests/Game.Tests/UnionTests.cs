@@ -28,6 +28,19 @@ public class UnionTests
 		return scene;
 	}
 
+	/// <summary>The union opened from TOP's COMMUNITY, at its first screen (its guide read).</summary>
+	static UnionScene OpenFromTop(GameHost host, UnionScene.State screen)
+	{
+		HomeTests.ToTop(host);
+		HomeTests.OpenSubMenu(host, MenuCommon.FOOTER_MENUS.COMMUNITY);
+		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickCommunity", (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
+		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.UNION));
+		UnionScene scene = Object.FindObjectOfType<UnionScene>();
+		Assert.True(host.RunUntil(() => scene.GetNowState() == screen));
+		host.ReadSecretary();
+		return scene;
+	}
+
 	/// <summary>A player in no union with Harbour Union's offer, at the free top's offer form (its guide read).</summary>
 	static UnionScene AtTheOfferForm(GameHost host)
 	{
@@ -122,7 +135,7 @@ public class UnionTests
 			panels[1].OnClickButton();
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN2"), "Harbour Union")), BaseDialog.Result.Ok);
-			IDictionary request = (IDictionary)Assert.Single(host.Server.State.List("guild_statuses"));
+			IDictionary request = (IDictionary)Assert.Single(host.Server.State.List("guild_join_proposals"));
 			Assert.Equal((long)UNION_ID, ((IDictionary)request["guild"])["guild_id"]);
 			panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>();
 			Assert.Equal(TextDataManager.Change("MSG_GUILD_B_REQUESTCANCEL"), panels[1].e_BtnText.text);
@@ -130,7 +143,7 @@ public class UnionTests
 			panels[1].OnClickButton();
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN3"), "Harbour Union")), BaseDialog.Result.Yes);
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN4"), "Harbour Union")), BaseDialog.Result.Ok);
-			Assert.Empty(host.Server.State.List("guild_statuses"));
+			Assert.Empty(host.Server.State.List("guild_join_proposals"));
 
 			panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>();
 			panels[1].OnClickButton();
@@ -147,7 +160,7 @@ public class UnionTests
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
 			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
 			Assert.Equal(StatusCode.GUILD_ALREADY_REQUEST, UnionMessenger.Instance.mStatusCode);
-			Assert.Single(host.Server.State.List("guild_statuses"));
+			Assert.Single(host.Server.State.List("guild_join_proposals"));
 		}
 	}
 
@@ -175,6 +188,62 @@ public class UnionTests
 			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_DFFERCANCEL)), BaseDialog.Result.Yes);
 			Assert.True(host.RunUntil(() => scene.e_UnionFreeOfferList.e_ListParent.childCount == 0));
 			Assert.Empty(host.Server.State.List("guild_statuses"));
+		}
+	}
+
+	// A request to join is no union's offer: a player in none, in the union from TOP, asks Harbour
+	// Union to join from the search; back at the free top, the wish to be scouted posted, the list of
+	// offers is empty. The back key (as the header's back) then goes to the free top, then TOP.
+	[Fact]
+	public void AJoinRequestIsNotListedAsAnOffer()
+	{
+		using (GameHost host = new GameHost())
+		{
+			UnionScene scene = OpenFromTop(host, UnionScene.State.FREE_TOP);
+			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.SEARCH].gameObject);
+			UnionSearchPanel[] panels = null;
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
+			panels[1].OnClickButton();
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
+			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN2"), "Harbour Union")), BaseDialog.Result.Ok);
+
+			scene.OnButtonClickReturn();
+			host.Frames(3);
+			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.OFFER].gameObject);
+			Assert.Equal(UnionScene.State.FREE_OFFER, scene.GetNowState());
+			scene.e_UnionFreeOfferSet.OnClickSet();
+			host.Press(host.WaitDialog(TextDataManager.Change(TextDataManager.MSG_GUILD_D_GUILDSCOUT2)), BaseDialog.Result.Ok);
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.FREE_OFFER_LIST && !UnionMessenger.Instance.IsConnect()));
+			host.Frames(3);
+			Assert.Empty(scene.e_UnionFreeOfferList.e_ListParent.GetComponentsInChildren<UnionFreeOfferPanel>());
+			Assert.True(scene.e_UnionFreeOfferList.e_EmptyText.gameObject.activeSelf);
+
+			Assert.True(Program.Command("back"));
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.FREE_TOP, 10));
+			host.Frames(3);
+			Assert.True(Program.Command("back"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP, 10));
+		}
+	}
+
+	// The phone's back key in the union, opened by a member from TOP's COMMUNITY: from the member
+	// screen it goes back to the lobby, from the lobby to TOP, as the header's back does.
+	[Fact]
+	public void TheBackKeyDoesWhatTheHeadersBackDoes()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["guild_id"] = (long)UNION_ID;
+			UnionScene scene = OpenFromTop(host, UnionScene.State.LOBBY);
+			TitleSteps.Send("e_UnionLobby", "ClickButtonMember");
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER && !UnionMessenger.Instance.IsConnect()));
+			host.Frames(3);
+
+			Assert.True(Program.Command("back"));
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.LOBBY, 10));
+			host.Frames(3);
+			Assert.True(Program.Command("back"));
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP, 10));
 		}
 	}
 

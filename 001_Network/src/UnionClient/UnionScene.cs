@@ -108,6 +108,8 @@ namespace UnionClient
 
 		void Update()
 		{
+			// The phone's back key does what the header's back does.
+			BackButtonManager.Instance.BackButtonProc(gameObject);
 			// The player's union fetched for the lobby (GoToUnionTop) opens its screen as at the start.
 			if (m_isGetGuild)
 			{
@@ -330,6 +332,8 @@ namespace UnionClient
 				m_prevState = m_state;
 			}
 			m_state = state;
+			// The header's back is the scene's again where a view (the offer form) had set its own.
+			MenuCommon.Instance.SetOnButtonClickReturnCallback(OnButtonClickReturn);
 
 			e_UnionLobby.gameObject.SetActive(state == State.LOBBY);
 			e_UnionFreeTop.gameObject.SetActive(state == State.FREE_TOP);
