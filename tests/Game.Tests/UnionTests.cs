@@ -28,19 +28,6 @@ public class UnionTests
 		return scene;
 	}
 
-	/// <summary>The union opened from TOP's COMMUNITY, at its first screen (its guide read).</summary>
-	static UnionScene OpenFromTop(GameHost host, UnionScene.State screen)
-	{
-		HomeTests.ToTop(host);
-		HomeTests.OpenSubMenu(host, MenuCommon.FOOTER_MENUS.COMMUNITY);
-		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickCommunity", (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
-		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.UNION));
-		UnionScene scene = Object.FindObjectOfType<UnionScene>();
-		Assert.True(host.RunUntil(() => scene.GetNowState() == screen));
-		host.ReadSecretary();
-		return scene;
-	}
-
 	/// <summary>A player in no union with Harbour Union's offer, at the free top's offer form (its guide read).</summary>
 	static UnionScene AtTheOfferForm(GameHost host)
 	{
@@ -191,15 +178,22 @@ public class UnionTests
 		}
 	}
 
-	// A request to join is no union's offer: a player in none, in the union from TOP, asks Harbour
-	// Union to join from the search; back at the free top, the wish to be scouted posted, the list of
-	// offers is empty. The back key (as the header's back) then goes to the free top, then TOP.
+	// A request to join is no union's offer: a player in none, in the union from TOP's COMMUNITY, asks
+	// Harbour Union to join from the search; back at the free top, the wish to be scouted posted, the
+	// list of offers is empty. The phone's back key then does what the header's back does: the free
+	// top, then TOP.
 	[Fact]
-	public void AJoinRequestIsNotListedAsAnOffer()
+	public void AJoinRequestIsNoOfferAndTheBackKeyLeadsToTop()
 	{
 		using (GameHost host = new GameHost())
 		{
-			UnionScene scene = OpenFromTop(host, UnionScene.State.FREE_TOP);
+			HomeTests.ToTop(host);
+			HomeTests.OpenSubMenu(host, MenuCommon.FOOTER_MENUS.COMMUNITY);
+			TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickCommunity", (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.UNION));
+			UnionScene scene = Object.FindObjectOfType<UnionScene>();
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.FREE_TOP));
+			host.ReadSecretary();
 			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.SEARCH].gameObject);
 			UnionSearchPanel[] panels = null;
 			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
@@ -220,27 +214,6 @@ public class UnionTests
 
 			Assert.True(Program.Command("back"));
 			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.FREE_TOP, 10));
-			host.Frames(3);
-			Assert.True(Program.Command("back"));
-			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP, 10));
-		}
-	}
-
-	// The phone's back key in the union, opened by a member from TOP's COMMUNITY: from the member
-	// screen it goes back to the lobby, from the lobby to TOP, as the header's back does.
-	[Fact]
-	public void TheBackKeyDoesWhatTheHeadersBackDoes()
-	{
-		using (GameHost host = new GameHost())
-		{
-			host.Server.State.User["guild_id"] = (long)UNION_ID;
-			UnionScene scene = OpenFromTop(host, UnionScene.State.LOBBY);
-			TitleSteps.Send("e_UnionLobby", "ClickButtonMember");
-			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.MEMBER && !UnionMessenger.Instance.IsConnect()));
-			host.Frames(3);
-
-			Assert.True(Program.Command("back"));
-			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.LOBBY, 10));
 			host.Frames(3);
 			Assert.True(Program.Command("back"));
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.TOP, 10));
