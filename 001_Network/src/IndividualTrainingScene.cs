@@ -116,6 +116,11 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
 		m_isStartSend = true;
 
 		GameStateManager.mIndividualTrainingSpecialCostFlag = IsSpecialCost();
+		// Each boost item's id while its time runs, else 0 (as the team training sends them).
+		UserData user = GameStateManager.mUserData.mValue;
+		GameStateManager.mIndividualTrainingClubExpItemId = GameStateManager.IsWithinTheTime(0, string.Empty, user.club_exp_up_time) ? user.club_exp_item_id : 0;
+		GameStateManager.mIndividualTrainingFootballerExpItemId = GameStateManager.IsWithinTheTime(0, string.Empty, user.footballer_exp_up_time) ? user.footballer_exp_item_id : 0;
+		GameStateManager.mIndividualTrainingGuildPointItemId = GameStateManager.IsWithinTheTime(0, string.Empty, user.guild_point_up_time) ? user.guild_point_item_id : 0;
 		new MessageStartIndividualTraining(
 			CallbackMessageStartIndividualTraining,
 			(int)MiniGame.MenuType.INDIVIDUAL_TRAINING,

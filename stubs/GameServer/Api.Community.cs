@@ -563,6 +563,16 @@ namespace LocalServer
 			return StatusCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// The unions' invitations to the player (type 1, "guild_statuses"), or else the player's
+		/// requests to join ("guild_join_proposals").
+		/// </summary>
+		private StatusCode GetGuildUserProposals(IDictionary request, Dictionary<string, object> reply)
+		{
+			reply["guild_statuses"] = State[PlayerState.Long(request, "type") == 1 ? "guild_statuses" : "guild_join_proposals"];
+			return StatusCode.SUCCESS;
+		}
+
 		/// <summary>The player withdraws a request to join a union ("guild_join_proposals").</summary>
 		private StatusCode WithdrawGuildJoinProposals(IDictionary request, Dictionary<string, object> reply)
 		{

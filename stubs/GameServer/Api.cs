@@ -180,7 +180,7 @@ namespace LocalServer
 			On(ApiType.SaveGuild, "", SaveGuild);
 			On(ApiType.GetGuildUsers, "guild_members,guild_inviting,guild_invited", GetGuildUsers);
 			On(ApiType.GetGuildCandidates, "guild_join_candidates", GetGuildCandidates);
-			On(ApiType.GetGuildUserProposals, "guild_statuses,guild_scout_user");
+			On(ApiType.GetGuildUserProposals, "guild_statuses,guild_scout_user", GetGuildUserProposals);
 			On(ApiType.ProposeGuildJoins, "guild_statuses=guild_join_proposals", ProposeGuildJoins);
 			On(ApiType.WithdrawGuildJoinProposals, "guild_statuses=guild_join_proposals", WithdrawGuildJoinProposals);
 			On(ApiType.AcceptGuildJoinProposals, "guild_inviting", AcceptGuildJoinProposals);

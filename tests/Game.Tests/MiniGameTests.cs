@@ -115,6 +115,26 @@ public class MiniGameTests
 		}
 	}
 
+	// An Exp Ticket running (the user's footballer boost, as TEAM › Items leaves it, until an hour from
+	// now): the start names the ticket, and the run's footballer experience is its score times the
+	// ticket's rate.
+	[Fact]
+	public void ALiftingRunWithAnExpTicketRunningGainsTheBoostedExperience()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Server.State.User["footballer_exp_item_id"] = (long)EXP_TICKET;
+			host.Server.State.User["footballer_exp_up_time"] = System.DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			MiniGameManager manager = PlayLifting(host, EnterLifting(host));
+			double rate = ExperienceTicketsDataManager.GetItemId(EXP_TICKET).experience_value;
+			Assert.True(rate > 1);
+			Assert.Equal((int)(manager.eHeader.Score * rate), manager.eIndividualResult.mParam.m_FootballerExp);
+		}
+	}
+
+	// The seed's Exp Ticket (an experience_tickets row).
+	const int EXP_TICKET = 401;
+
 	// The start of an individual training with no training points left: the server refuses, the
 	// shortage dialog is shown and the screen stays.
 	[Fact]

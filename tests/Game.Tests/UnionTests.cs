@@ -101,8 +101,7 @@ public class UnionTests
 
 	// Joining a union: a player in none opens the free top's search, which lists the unions; a
 	// union's panel, confirmed, asks to join it (the server holds the request) and then offers to
-	// withdraw it, which, confirmed, takes the request back. Asked twice (the union scene entered
-	// again knows no earlier request), the server refuses the second request: an error dialog.
+	// withdraw it, which, confirmed, takes the request back; the union can then be asked again.
 	[Fact]
 	public void PlayerWithoutAUnionAsksToJoinOne()
 	{
@@ -136,17 +135,6 @@ public class UnionTests
 			panels[1].OnClickButton();
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
 			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN2"), "Harbour Union")), BaseDialog.Result.Ok);
-			scene.OnButtonClickReturn();
-			scene.OnButtonClickReturn();
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP && !SceneChanger.Instance.IsSceneChanging));
-			scene = EnterUnion(host, UnionScene.State.FREE_TOP);
-			host.Frames(2);
-			scene.e_UnionFreeTop.OnClickSearch();
-			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
-			panels[1].OnClickButton();
-			host.Press(host.WaitDialog(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDJOIN1"), "Harbour Union")), BaseDialog.Result.Yes);
-			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10));
-			Assert.Equal(StatusCode.GUILD_ALREADY_REQUEST, UnionMessenger.Instance.mStatusCode);
 			Assert.Single(host.Server.State.List("guild_join_proposals"));
 		}
 	}
@@ -180,8 +168,8 @@ public class UnionTests
 
 	// A request to join is no union's offer: a player in none, in the union from TOP's COMMUNITY, asks
 	// Harbour Union to join from the search; back at the free top, the wish to be scouted posted, the
-	// list of offers is empty. The phone's back key then does what the header's back does: the free
-	// top, then TOP.
+	// list of offers is empty, and the search opened again still shows the request. The phone's back key
+	// does what the header's back does: the free top, then TOP.
 	[Fact]
 	public void AJoinRequestIsNoOfferAndTheBackKeyLeadsToTop()
 	{
@@ -212,6 +200,14 @@ public class UnionTests
 			Assert.Empty(scene.e_UnionFreeOfferList.e_ListParent.GetComponentsInChildren<UnionFreeOfferPanel>());
 			Assert.True(scene.e_UnionFreeOfferList.e_EmptyText.gameObject.activeSelf);
 
+			Assert.True(Program.Command("back"));
+			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.FREE_TOP, 10));
+			host.Frames(3);
+			EngineHost.Tap(scene.e_UnionFreeTop.e_PanelList[(int)UnionFreeTop.PanelType.SEARCH].gameObject);
+			host.Frames(1);
+			Assert.True(host.RunUntil(() => (panels = scene.e_UnionSearch.e_ListParent.GetComponentsInChildren<UnionSearchPanel>()).Length == 2));
+			Assert.Equal(TextDataManager.Change(TextDataManager.MSG_GUILD_B_REQUESTCANCEL), panels[1].e_BtnText.text);
+			host.Frames(3);
 			Assert.True(Program.Command("back"));
 			Assert.True(host.RunUntil(() => scene.GetNowState() == UnionScene.State.FREE_TOP, 10));
 			host.Frames(3);

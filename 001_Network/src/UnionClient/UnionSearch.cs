@@ -13,9 +13,15 @@ namespace UnionClient
 	/// </summary>
 	public class UnionSearch : MonoBehaviour
 	{
+		/// <summary>
+		/// GetGuildUserProposals の種類：ユニオンへの加入申請
+		/// </summary>
+		private const int PROPOSAL_TYPE_JOIN = 0;
+
 		private enum State
 		{
 			NONE,
+			REQUEST_WAIT,	// 加入申請一覧の受信待ち
 			SEARCH_WAIT,	// 検索の結果待ち
 			IDLE,
 			JOIN_WAIT,		// 加入申請の送信待ち
@@ -53,6 +59,21 @@ namespace UnionClient
 
 			makeList(null);
 			UnionMessenger.Instance.SearchInit();
+			// Without a union the player's requests are read first: each panel shows whether its union was asked.
+			if (m_mode == UnionMessenger.UnionSearchMode.FREE_SEARCH)
+			{
+				UnionMessenger.Instance.GetGuildUserProposals(PROPOSAL_TYPE_JOIN);
+				m_state = State.REQUEST_WAIT;
+			}
+			else
+			{
+				search();
+			}
+		}
+
+		// 検索する
+		private void search()
+		{
 			UnionMessenger.Instance.GetGuildCandidates(null, 0, null, m_mode, GameStateManager.mUserData.mValue.nationality_id);
 			m_state = State.SEARCH_WAIT;
 		}
@@ -62,6 +83,12 @@ namespace UnionClient
 			UnionMessenger messenger = UnionMessenger.Instance;
 			switch (m_state)
 			{
+				case State.REQUEST_WAIT:
+					if (!messenger.IsConnect())
+					{
+						search();
+					}
+					break;
 				case State.SEARCH_WAIT:
 					if (!messenger.IsConnect())
 					{
