@@ -69,7 +69,8 @@ public static class Program
 	/// <summary>
 	/// What a new process of the app starts without: the engine's objects, and the game's own static
 	/// state that outlives them here (the sound loaded and its switches, the user, tables read locally, a button lock,
-	/// an open chat, the store's purchase manager, a store a test opened, the cup and match chosen, the login bonuses not yet shown).
+	/// an open chat, the store's purchase manager, a store a test opened, the cup and match chosen, the login bonuses not yet shown,
+	/// the local notifications' manager).
 	/// </summary>
 	public static void NewProcess()
 	{
@@ -85,6 +86,7 @@ public static class Program
 		SetStatic(typeof(Miladex.Bfb.InAppPurchase.IapManager), "s_instance", null);
 		SetStatic(typeof(Prime31.GoogleIAB), "s_products", null);
 		GameStateManager.mCurrentCupData = new CupData();
+		GameStateManager.localNotificationManager = null;
 		SetStatic(typeof(MatchSceneData), "m_Instance", null);
 		LoginBonusScene.mLoginBonusAll = null;
 	}

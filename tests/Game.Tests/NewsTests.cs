@@ -85,6 +85,7 @@ public class NewsTests
 	static OthersScene OpenSettings(GameHost host)
 	{
 		host.Enter(SceneChanger.SceneName.FRIEND);
+		host.Settle();
 		MenuCommon.Instance.OnButtonClickOthers((int)MenuCommon.SUBMENU_OTHERS_PANELS.OPTION);
 		Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.OTHERS), "no settings screen");
 		return Object.FindObjectOfType<OthersScene>();
@@ -110,7 +111,7 @@ public class NewsTests
 			HomeTests.ToTop(host);
 			OthersScene others = OpenSettings(host);
 			Assert.True(others.eBgmToggle.isOn);
-			Assert.Equal("00:00", others.eNotificationStartText.text);
+			Assert.Equal("08:00", others.eNotificationStartText.text);
 
 			others.eBgmToggle.OnPointerClick(null);
 			others.gameObject.SendMessage("OnButtonClickNotificationStart", 1);
@@ -121,7 +122,7 @@ public class NewsTests
 			Assert.False(others.eBgmToggle.isOn);
 			Assert.True(others.eSeToggle.isOn);
 			Assert.True(others.eNotificationToggle.isOn);
-			Assert.Equal("01:00", others.eNotificationStartText.text);
+			Assert.Equal("09:00", others.eNotificationStartText.text);
 		}
 	}
 
