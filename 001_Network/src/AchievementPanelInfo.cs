@@ -520,7 +520,7 @@ public class AchievementPanelInfo : MonoBehaviour
 				//エンドが取得時間を過ぎている場合はエンドを使用する
 				DateTime changeEndTime = GameStateManager.GetTimeZoneTypeTime(time_zone, enDate);
 				if (changeEndTime < m_clockEndTime) {
-					m_clockEndTime = enDate;
+					m_clockEndTime = changeEndTime;
 				}
 
 			} else {
