@@ -186,6 +186,7 @@ public class Advertise {
 		switch( m_state )
 		{
 		case STATE.LOADING_SCENE_1ST:	//シーン読み込み中
+		case STATE.LOAD_END_SCENE_1ST:	//シーン読み込み終了
 		case STATE.PLAYING:				//広告再生中
 		case STATE.WAIT_FADE_OUT:		//フェードアウト中
 			// In LOADING_SCENE_1ST the entry may still hold no GameObject; Object.Destroy with a
