@@ -39,7 +39,7 @@ public class AfterimageLightChanger : MonoBehaviour
         // Restores lighting only when no other changer remains to keep it dim.
         AfterimageLightChanger[] afterimg_cs_list=GameObject.FindObjectsOfType<AfterimageLightChanger>();
 
-        if(afterimg_cs_list.Length==0)
+        if(afterimg_cs_list.Length==0 || (afterimg_cs_list.Length==1 && afterimg_cs_list[0]==this))
         {
             if(m_light!=null)
             {
