@@ -156,7 +156,7 @@ public class AllocateWindow : MonoBehaviour
 	}
 
 
-	void OnDestory()
+	void OnDestroy()
 	{
 		BackButtonManager.Instance.DeleteList( gameObject );
 	}
