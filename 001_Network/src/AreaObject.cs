@@ -634,11 +634,14 @@ public class AreaObject : MonoBehaviour
 			}
 		}
 
-		// Marking the last entry throws if the list is empty, for example when both JSON strings
-		// decode to empty lists or when mAwardItems decodes to null.
-		MissionAwardPanel.MISSION_PARAM param2 = missionParam[missionParam.Count - 1];
-		param2.is_last = true;
-		missionParam[missionParam.Count - 1] = param2;
+		// The last entry is marked only when the list is not empty; it can be empty, for example
+		// when both JSON strings decode to empty lists or when mAwardItems decodes to null.
+		if (missionParam.Count > 0)
+		{
+			MissionAwardPanel.MISSION_PARAM param2 = missionParam[missionParam.Count - 1];
+			param2.is_last = true;
+			missionParam[missionParam.Count - 1] = param2;
+		}
 
 		DialogManager.mInstance.CallMissionAwardDialog(missionParam.ToArray(), delegate(Dialog d, int result) { });
 	}
