@@ -221,8 +221,10 @@ public class AssetBundleLoader : MonoBehaviour
                         m_isDownload = false;
                         if (m_dcallback != null)
                         {
+                            DownloadCallback callback = m_dcallback;
+                            m_dcallback = null;
                             m_result = DownloadResult.FAIL_NETWORK;
-                            m_dcallback(m_result);
+                            callback(m_result);
                         }
                     }
                 }
@@ -669,7 +671,15 @@ public class AssetBundleLoader : MonoBehaviour
         int writeSize = m_bytes.Length;
 
         // ストリームオープン
-        FileStream wfile = File.Create(path);
+        FileStream wfile = null;
+        try
+        {
+            wfile = File.Create(path);
+        }
+        catch (Exception)
+        {
+            m_splitSaveError = true;
+        }
         yield return m_bytes;
 
         if (wfile != null)
