@@ -251,6 +251,7 @@ public class AwardImage : MonoBehaviour
 		// Create cannot set the parent, so SetParent follows. The false argument keeps the local
 		// transform.
 		m_avatar = PlayerAvatar.AvatarController.Create( avatarInfomation, true, false );
+		PlayerAvatar.AvatarController avatar = m_avatar;
 		m_avatar.transform.SetParent( this.transform, false ); //Createでは親設定は出来ない
 		m_avatar.PlayAnimation(PlayerAvatar.AnimationId.F_Halfspeed);
 		//デバグ用
@@ -280,7 +281,7 @@ public class AwardImage : MonoBehaviour
 
         // Queued at the lowest priority. SetFaceImage receives the texture and releases the
         // avatar.
-        RenderPlayer.mInstance.RenderRequest(m_avatar, rs, this.SetFaceImage, false, RenderPlayer.Priority.LAST);
+        RenderPlayer.mInstance.RenderRequest(avatar, rs, (tex) => { m_avatar = avatar; this.SetFaceImage(tex); }, false, RenderPlayer.Priority.LAST);
     }
 
 	// 顔画像をセットする
