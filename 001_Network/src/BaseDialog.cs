@@ -384,7 +384,7 @@ public class BaseDialog : Dialog
     // ボタンラベルを変更する
     public void SetButtonLabel( Result idnt, string label ){
         GameObject button = GetButton( idnt ) ;
-        GUIText text = button.transform.GetComponent<Button>().GetComponent<GUIText>() ;
+        Text text = button.GetComponentInChildren<Text>() ;
 		text.text = label;
     }
     
