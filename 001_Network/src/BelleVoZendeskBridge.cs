@@ -327,9 +327,8 @@ public class BelleVoZendeskBridge : MonoBehaviour
 
     private stDialogButton[] getListItems(bool isTitleScene)
     {
-        // The array is sized for every entry, but skipped entries leave default structs at the
-        // end; those trailing slots have null message and null action, and each one is still added
-        // as a button.
+        // The array is sized for every entry, then trimmed to the entries actually filled, so
+        // skipped entries leave no trailing default slots.
         stDialogButton[] tmp = new stDialogButton[(int)ButtonIndex.ENABLE_LENGTH];
 
         int index = 0;
@@ -355,6 +354,7 @@ public class BelleVoZendeskBridge : MonoBehaviour
             index++;
         }
 
+        System.Array.Resize(ref tmp, index);
         return tmp;
     }
 }
