@@ -149,8 +149,17 @@ public class BelleVoZendeskManager : ZendeskManager<BelleVoZendeskManager>
             return null;
         }
 
-        var region = DataBase.ManagerBase<RegionDataManager, RegionData>.Get(
-            NationalityDataManager.Get(GameStateManager.mUserData.mValue.nationality_id.GetValueOrDefault()).region_id);
+        var nationality = NationalityDataManager.Get(GameStateManager.mUserData.mValue.nationality_id.GetValueOrDefault());
+        if (nationality == null)
+        {
+            return null;
+        }
+
+        var region = DataBase.ManagerBase<RegionDataManager, RegionData>.Get(nationality.region_id);
+        if (region == null)
+        {
+            return null;
+        }
 
         return region.country_code;
     }
@@ -179,8 +188,19 @@ public class BelleVoZendeskManager : ZendeskManager<BelleVoZendeskManager>
             return null;
         }
 
-        return DataBase.ManagerBase<RegionDataManager, RegionData>.Get(
-            NationalityDataManager.Get(GameStateManager.mUserData.mValue.nationality_id.GetValueOrDefault()).region_id).id.ToString();
+        var nationality = NationalityDataManager.Get(GameStateManager.mUserData.mValue.nationality_id.GetValueOrDefault());
+        if (nationality == null)
+        {
+            return null;
+        }
+
+        var region = DataBase.ManagerBase<RegionDataManager, RegionData>.Get(nationality.region_id);
+        if (region == null)
+        {
+            return null;
+        }
+
+        return region.id.ToString();
     }
 
     private string getDivision()
