@@ -249,6 +249,11 @@ public class CampaignTelopScroll : MonoBehaviour
 		}
 		// The span is turned into a DateTime so a time format string can be applied to it.
 		string time = new DateTime(0).Add(elapsed).ToString(GameCommonManager.GetElapsedHMS());
+		if (elapsed.TotalDays >= 1)
+		{
+			// Spans of a day or more show the total hours, since the hour field would wrap at 24.
+			time = String.Format("{0}:{1:00}:{2:00}", (int)elapsed.TotalHours, elapsed.Minutes, elapsed.Seconds);
+		}
 		timertext = String.Format(TextDataManager.Change("MSG_GAME_B_EVENTTIME"), time);
 		return timertext;
 	}
