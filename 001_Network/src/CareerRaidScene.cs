@@ -920,9 +920,9 @@ public class CareerRaidScene : SceneBaseInMenuCommon
                 {
                     for (int j = 0; j < 10; j++)
                     {
-                        if (footballer_id[i] == cm.mOpponentData.user_footballers[i].footballer_id)
+                        if (footballer_id[j] == cm.mOpponentData.user_footballers[i].footballer_id)
                         {
-                            int[] c_param = param[i].Param;
+                            int[] c_param = param[j].Param;
                             cm.mOpponentData.user_footballers[i].dynamicData.finish += c_param[0];
                             cm.mOpponentData.user_footballers[i].dynamicData.heading += c_param[1];
                             cm.mOpponentData.user_footballers[i].dynamicData.control += c_param[2];
