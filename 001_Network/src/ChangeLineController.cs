@@ -28,6 +28,10 @@ public class ChangeLineController : MonoBehaviour
 		{
 			/// カメラを探して格納
 			GameObject formation_camera = GameObject.Find("Formation/Camera/Main Camera");
+			if (formation_camera == null)
+			{
+				return false;
+			}
 			eCamera = formation_camera.gameObject.GetComponent<Camera>( );
 			/// 見つからなかった場合
 			if(eCamera == null)
