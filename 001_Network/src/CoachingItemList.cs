@@ -369,6 +369,10 @@ public class CoachingItemList : MonoBehaviour
 	public void CoachRestoreBackupList()
 	{
 		m_SelectItemList.Clear();
+		if( m_BackupSelectItemList != null )
+		{
+			m_SelectItemList.AddRange( m_BackupSelectItemList );
+		}
 		CoachCalcExp();
 	}
 
@@ -432,7 +436,7 @@ public class CoachingItemList : MonoBehaviour
 			for( int i = 0; i < _item_list.Count; i++ )
 			{
 				ItemData item_data = DataBase.ManagerBase<ItemDataManager,ItemData>.Get( _item_list[i].item_id );
-				if( item_data != null )
+				if( item_data != null && !tmp_sort.Exists( s => s.itemid == item_data.id ) )
 				{
 					coachSort tmp_sort_info;
 					tmp_sort_info.itemid = item_data.id;
@@ -450,8 +454,6 @@ public class CoachingItemList : MonoBehaviour
 			for( int i = 0; i < tmp_sort.Count; i++ )
 			{
 				int now_item_id = tmp_sort[i].itemid;
-				// Adds every stack matching the item id, so duplicate ids in the sort list copy
-				// those stacks again.
 				for( int j = 0; j < _item_list.Count; j++ )
 				{
 					if( now_item_id == _item_list[j].item_id )
