@@ -341,9 +341,9 @@ public partial class CupScene : SceneBaseInMenuCommon
                 // rect's screen position. The native view is laid out by these margins, not by the
                 // UI canvas.
                 int left    = (int)(v.x - wHalf);
-                int top     = (int)(v.y - hHalf);
+                int top     = (int)(Screen.height - (v.y + hHalf));
                 int right   = (int)(Screen.width - (v.x + wHalf));
-                int bottom  = (int)(Screen.height - (v.y + hHalf));
+                int bottom  = (int)(v.y - hHalf);
 
                 target_obj.SetMargins(left, top, right, bottom);
                 m_isInfoWebObjInit[(int)m_currentBtnId] = true;
