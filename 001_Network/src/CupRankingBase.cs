@@ -343,6 +343,12 @@ public class CupRankingBase : MonoBehaviour
         m_isViewPager = true;
         m_isViewChangeButton = true;
 
+        // generate shows nothing for a missing result.
+        if (m_result == null)
+        {
+            return;
+        }
+
         // Paging is hidden for group phases that come before the final phase, and both paging and
         // the own-rank button are hidden for any cup type not listed here. Setup does not rebuild
         // the panels. generate has to run afterwards for the changes to show.

@@ -302,7 +302,9 @@ public partial class CupScene : SceneBaseInMenuCommon {
 							}
 							// The phase shown is the one the user picked in the old ranking list,
 							// not the one the server returned.
-							ret.mCupResult.target_phase_id = m_oldRankTargetPhaseId;
+							if (ret.mCupResult != null) {
+								ret.mCupResult.target_phase_id = m_oldRankTargetPhaseId;
+							}
 							e_oldRanking.Setup(ret.mCupResult, ret.mCupRankings, ret.mRankingTotalPage, ret.mPage, ret.mIsOwnRank, phase_panel_offset);
 
                         }
