@@ -202,6 +202,9 @@ namespace DataBase {
                 if(Dictionary == null ) {
                     
                     Load(-1);
+                    if(Dictionary == null) {
+                        return new Dictionary<string, TData>();
+                    }
                     
                 }
                 
@@ -449,6 +452,9 @@ namespace DataBase {
         public IEnumerator CallbackSaveAsync(Stream stream, Action<bool> set_return_callback) {
 
             MsgPack.ObjectPacker packer = new MsgPack.ObjectPacker();
+            packer.Pack(stream, ManagerBase<TManager, TData>.SAVE_MAGIC);
+            packer.Pack(stream, MasterVersion.ToString());
+            packer.Pack(stream, Dictionary.Count.ToString());
             
             Stopwatch w = new Stopwatch();
             w.Start();
@@ -808,6 +814,10 @@ namespace DataBase {
                 if(autoComment) {
                     string  comment = csv[line_i, 0];
                     //@が文字コードが若い
+                    if(string.IsNullOrEmpty(comment)) {
+                        set_return_callback(false);
+                        yield break;
+                    }
                     if(comment[0] == '@') {
                         continue;
                     }
@@ -825,9 +835,18 @@ namespace DataBase {
 
                 }
                 
-                string idnt;
-                TData  data;
-                MakeData(csv, line_i, col_dictionary, out idnt, out data); //派生先のメソッドでデータ生成
+                string idnt = null;
+                TData  data = null;
+                bool made = false;
+                try {
+                    MakeData(csv, line_i, col_dictionary, out idnt, out data); //派生先のメソッドでデータ生成
+                    made = true;
+                } catch(System.Exception) {
+                }
+                if(!made) {
+                    set_return_callback(false);
+                    yield break;
+                }
                 
                 if(autoIdnt == null) {
                     if(!string.IsNullOrEmpty(idnt)) {
