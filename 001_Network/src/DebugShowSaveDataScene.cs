@@ -124,7 +124,7 @@ public class DebugShowSaveDataScene: MonoBehaviour
 		}
 		else if (m_scrollPos.y > rect.height - scrollRect.height + this.m_style.fontSize)
 		{
-			m_scrollPos.y = rect.height - scrollRect.height + this.m_style.fontSize;
+			m_scrollPos.y = Mathf.Max(0.0f, rect.height - scrollRect.height + this.m_style.fontSize);
 		}
 
 		// i..j is the range of visible rows. Only those are drawn instead of the whole save.
