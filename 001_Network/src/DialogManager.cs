@@ -471,7 +471,8 @@ public class DialogManager : MonoBehaviour
 										(IsExistAwardDialog) ||
 										(IsExistYoungProtectDialog) ||
 										(IsExistSearchDialog) ||
-										(IsExistUnionInfoWindow) );
+										(IsExistUnionInfoWindow) ||
+										(IsExistAchievementListDialog) );
 		GameStateManager.DeactivateChildren(objectScreenMaskBack, ( activeAppliMask && existAppliDialogBack ) );
 		objectScreenMaskBack.SetActive( activeAppliMask && existAppliDialogBack );
 
