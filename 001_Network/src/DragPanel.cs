@@ -293,9 +293,14 @@ public class DragPanel : DragPanelBase
 	/// </summary>
 	public override void OnEndDrag( UnityEngine.EventSystems.PointerEventData ped, GameObject obj )
 	{
-		// A drop on a club-house icon finishes asynchronously, so cleanup is handed to EndDrag as
-		// the icon's after-action instead of running here.
+		// A drop that a club-house icon acts on finishes asynchronously, so cleanup is handed to
+		// EndDrag as the icon's after-action instead of running here.
 		ClubHousePanel clubDummy = m_targetPanel as ClubHousePanel;
+		if ( clubDummy != null && !( clubDummy.mActionEnable && IsSetValidDragPanel
+			&& clubDummy.GetBase().ePanelCategory == PlayerPanelBase.Category.Icon
+			&& mDragPanel.GetBase().ePanelCategory == PlayerPanelBase.Category.Reserve ) ){
+			clubDummy = null;
+		}
 		if ( clubDummy != null ){
 			clubDummy.SetAfterAction( new IconPanel.AfterAction( EndDrag ) );
 		}
