@@ -145,7 +145,7 @@ public class EditTeamData
 	{
 		List<long> reserves = new List<long>();
 
-		if (GameStateManager.mOwnedFootballerData.mValue != null)
+		if (GameStateManager.mOwnedFootballerData.mValue != null && m_editTeam != null)
 		{
 			//所持選手の中から
 			foreach (OwnedFootballerData footballer in GameStateManager.mOwnedFootballerData.mValue.Values)
