@@ -1400,6 +1400,7 @@ public class EntireTraining : MonoBehaviour
 			// アプリバージョンが変わっていたらタイトルからやり直し
 			if (GameTotalDataManager.mInstance.mIsDlAstMaster)
 			{
+				mState = State.Wait;
 				// メッセージ作成
 				string text = TextDataManager.Change("MSG_COMMON_D_VER_UP_02");
 
