@@ -476,11 +476,10 @@ public class EntireTrainingScene : SceneBaseInMenuCommon
         //　経験値倍率
 
 		int expMagnification = 1;
-		// itemId may belong to the club-exp or guild-point item. Its ticket value is still applied
-		// to the rate here, unlike in SetSelectCostId, which reads only the footballer item.
-		if((itemId > 0) && (GameStateManager.IsWithinTheTime(0, string.Empty, endDate)))
+		// Only the footballer item's ticket value is applied to the rate here, as in SetSelectCostId.
+		if((GameStateManager.mUserData.mValue.footballer_exp_item_id > 0) && (GameStateManager.IsWithinTheTime(0, string.Empty, GameStateManager.mUserData.mValue.footballer_exp_up_time)))
 		{
-			ExperienceTicketsData expTicketData = ExperienceTicketsDataManager.GetItemId(itemId);
+			ExperienceTicketsData expTicketData = ExperienceTicketsDataManager.GetItemId(GameStateManager.mUserData.mValue.footballer_exp_item_id);
 			if(expTicketData != null)
 			{
 				expMagnification = (int)(expMagnification * expTicketData.experience_value);
