@@ -314,7 +314,7 @@ public class FieldPlayer : Player
 
             mDefenseBonus = GetDefenseLineBonus(mDefense, Aptitude,
                 DataBase.ManagerBase<PositionBonusDataManager, PositionBonusData>.Get(_position_id).defense,
-                _edit_team, _data.dynamicData.coarching);
+                _edit_team, _data != null ? _data.dynamicData.coarching : 0);
         }
 
         // Agility is paired with the table's finish rate, matching SetParameter, which fills
