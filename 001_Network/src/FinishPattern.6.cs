@@ -67,9 +67,9 @@ public partial class FinishPattern : MonoBehaviour
         SkillSquadsTop.Instance.EmitStep_Deffense5 = true;
 
         reverseFlag = true;
-        // This wrapper does not wait on the nested coroutine, so its own final yield can happen
-        // before the mirrored decoy move has settled.
-        StartCoroutine (LtoC_Decoy ());
+        // This wrapper waits on the nested coroutine, so its own final yield happens only
+        // after the mirrored decoy move has settled.
+        yield return StartCoroutine (LtoC_Decoy ());
 
 		yield return true;
     }
