@@ -54,6 +54,7 @@ namespace FormationMenu
 		bool							m_isHalf;		// ハーフタイム中
 		Type							m_type;			// 開く種類
 		bool							m_isActiveClubHouse; // 部室が機能するか？
+		Coroutine						m_loadPlayerTeamCoroutine = null; // 自チーム読み込み
 
 		/// <summary>戻り先のシーン</summary>
 		public static SceneName mSuspendNextScene = SceneName.TOP;
@@ -757,13 +758,13 @@ namespace FormationMenu
 					edit_team.mEntryCupType = getter.mCupType;
 					edit_team.mEntryScheduleValue = getter.mTargetScheduleValue;
 					
-					if(man.mPlayerTeam != null && !man.mPlayerTeam.mTeamSetUp)
+					if(man.mPlayerTeam != null && !man.mPlayerTeam.mTeamSetUp && m_loadPlayerTeamCoroutine != null)
 					{
 						// Any player team load still in progress is stopped before a new one
 						// starts, so two loads do not run side by side.
-						StopCoroutine(TeamManager.mInstance.LoadPlayerTeam());
+						StopCoroutine(m_loadPlayerTeamCoroutine);
 					}
-					StartCoroutine(TeamManager.mInstance.LoadPlayerTeam());
+					m_loadPlayerTeamCoroutine = StartCoroutine(TeamManager.mInstance.LoadPlayerTeam());
 					StartCoroutine(InitTeamInfo(true));
 					// Returns true only when the fetch succeeded. Every error path returns false.
 					return true;
