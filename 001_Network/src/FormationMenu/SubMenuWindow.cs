@@ -87,7 +87,7 @@ namespace FormationMenu
 
 		/// <summary>
 		/// The back button is handled only while no dialog is open. OUT removes the window from the
-		/// back-button list but does not deactivate it.
+		/// back-button list and deactivates it.
 		/// </summary>
 		void Update() {
 			if(!DialogManager.mInstance.IsExistDialogAll){
@@ -102,7 +102,7 @@ namespace FormationMenu
 			case SubMenuWindow.State.OUT:
 				m_state = SubMenuWindow.State.WAIT;
 
-				BackButtonManager.Instance.DeleteList(gameObject);
+				Exit();
 				break;
 			}
 		}// func
