@@ -95,8 +95,8 @@ namespace FormationPanel
 				case Type.Name:	eStar.SetActive( false ); RareLabel.gameObject.SetActive( false ); NameLabel.gameObject.SetActive( true ); break;
 			}
 			
-			// eSpeciality is used here without the null check that SetParam has.
-			eSpeciality.SetActive( isVisibleSpeciality() );
+			// eSpeciality is used here with the same null check that SetParam has.
+			if( eSpeciality != null ) eSpeciality.SetActive( isVisibleSpeciality() );
 		}
 
 		/// <summary>
