@@ -577,6 +577,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 			if (m_minigame_manager != null)
 			{
 				m_minigame_manager.gameObject.transform.SetParent(gameObject.transform, false);
+				m_minigame_manager.gameObject.name = MINIGAME_MANAGER_NAME;
 			}
 		}
 		else
@@ -1581,6 +1582,10 @@ public class FreeKickScene : SceneBaseInMenuCommon
 							ADVERTISE_KICKER.Add(ADVERTISE_DATA.pc_footballers[index]);
 						}
 					}
+				}
+				if (keeperData != null && keeperData.Count > 0)
+				{
+					ADVERTISE_KEEPER = keeperData;
 				}
 			}
 		}
