@@ -251,7 +251,7 @@ public class GameStartButton : MonoBehaviour
 			{
 				CurrentCup entryCup = GameStateManager.mCurrentCupData.possibilityCupInfo.GetEntryCup((int)GameStateManager.mCurrentCupData.cup_type);
 				// A missing schedule value is stored as 0.
-				int? num = entryCup.target_schedule_value.Value;
+				int? num = entryCup.target_schedule_value;
 				SaveDataManager.Data.m_Regist_deck_num_cup_schedule_id = ((num != null) ? num.Value : 0);
 			}
 			SaveDataManager.Save();
