@@ -940,6 +940,8 @@ public class GameTotalDataManager : MonoBehaviour
 					return true;
 				}
 
+                if (i == -1)
+                    continue;
                 int newestVersion = versions[i].version;
                 int masterVersion = (useSavedata) ?
                     SaveDataManager.GetInstance().GetMasterVersion(databaseName) : data.MasterVersion;
@@ -967,6 +969,8 @@ public class GameTotalDataManager : MonoBehaviour
 					{
 						return true;
 					}
+					if( i == -1 )
+						continue;
 					int newestVersion = versions[i].version;
 					int masterVersion = (useSavedata) ?
 						 SaveDataManager.GetInstance().GetMasterVersion(databaseName) : data.MasterVersion;
@@ -1136,6 +1140,7 @@ public class GameTotalDataManager : MonoBehaviour
 		if( m_isSuccessSetup == true )
 		{
 			SetupNotBootOfMulti();
+			yield return 0;
 			while( PreparationSetupOther() )
 				yield return 0;
 		}
@@ -1514,7 +1519,20 @@ public class GameTotalDataManager : MonoBehaviour
 				}
 				
 				//ダウンロードデータを解凍シマス
-				unzipFile( path, m_storagePath );
+				try
+				{
+					unzipFile( path, m_storagePath );
+				}
+				catch( Exception )
+				{
+					sceneChangeAfterDlFail();
+					m_isSetuping = false;
+					m_is_download_progress_on = false;
+					progress.SetLoadingCircle( false, true );
+					progress.SetProgressActive(false);
+					UnityEngine.Screen.sleepTimeout = -2;
+					yield break;
+				}
 				
 				//cab削除で走り続けるスペースよくなぁい????
 				if( System.IO.File.Exists( path ) )
@@ -1655,6 +1673,8 @@ public class GameTotalDataManager : MonoBehaviour
 			progress.SetProgressActive(false);
 			UnityEngine.Screen.sleepTimeout = -2;
 		}
+		else
+			yield return StartCoroutine(SetupAllProcess(versions));
 		yield break;
 	}
 	#endregion
