@@ -118,7 +118,7 @@ public class HeatMapViewer : MonoBehaviour {
 			}
 		}
 
-		if (eColorScale != null) {
+		if (eColorScale != null && color_list != null) {
 
 			int color_no = 0; 
 
