@@ -14,7 +14,7 @@ public class HelpLargeVerticalController : HelpToggleButton {
 	}
 
 	/// <summary>
-	/// Open height is eToggleSize times the Toggle components on the child object, plus PADDING;
+	/// Open height is eToggleSize times the Toggle components under the child object, plus PADDING;
 	/// e.g. 2 toggles gives 138*2+20=296.
 	/// </summary>
 	public void OnClick() {
@@ -25,7 +25,7 @@ public class HelpLargeVerticalController : HelpToggleButton {
 
 			if (eToggle.isOn) {
 
-				var childToggles = eToggleChildObj.GetComponents<Toggle>();
+				var childToggles = eToggleChildObj.GetComponentsInChildren<Toggle>();
 				if (childToggles.Length > 0) {
 					eLayout.preferredHeight = eToggleSize * childToggles.Length + PADDING;
 				}
