@@ -131,18 +131,19 @@ public class ImageLocalize : MonoBehaviour {
 						{
 							asset_texture_path = texture_name;
 						}
-						else if(rawImage.mainTexture != null)
+						else if(rawImage.texture != null)
 						{
-							asset_texture_path = rawImage.mainTexture.name;
+							asset_texture_path = rawImage.texture.name;
 						}
 						else if(!string.IsNullOrEmpty(this.e_AssetTextureFileName))
 						{
 							asset_texture_path = this.e_AssetTextureFileName;
 						}
 						
-						// The aniso level is read before the load and put back afterwards. This
-						// reads rawImage.texture, so the RawImage must already have a texture.
-						int anisoLevel = rawImage.texture.anisoLevel;
+						// The aniso level is read before the load and put back afterwards. Without
+						// an existing texture, the loaded texture keeps its own aniso level.
+						bool hasTexture = rawImage.texture != null;
+						int anisoLevel = hasTexture ? rawImage.texture.anisoLevel : 0;
 						Texture2D xTexture = xAssetBundle.LoadAsset(asset_texture_path, typeof(Texture2D)) as Texture2D;
 						if ( xTexture != null )
 						{
@@ -150,7 +151,10 @@ public class ImageLocalize : MonoBehaviour {
 
 							is_load_success = true;
 						}
-						rawImage.texture.anisoLevel = anisoLevel;
+						if(hasTexture)
+						{
+							rawImage.texture.anisoLevel = anisoLevel;
+						}
 					}
 				}
 			}
