@@ -78,7 +78,7 @@ public class LanguageDataManager : DataBase.ManagerBase<LanguageDataManager, Lan
         foreach (LanguageData data in LanguageDataManager.AllData)
         {
             bool _Ins = false;
-            for (int i = 0; i < data.m_publisherList.Count; i++)
+            for (int i = 0; data.m_publisherList != null && i < data.m_publisherList.Count; i++)
             {
                 if (data.m_publisherList[i] == publisher)
                 {
