@@ -475,9 +475,9 @@ public class LeagueDropItem : MonoBehaviour
 				{
 					onButtonClickFeature();
 				} else {
-					// Only BUTTON_WAIT counts as the league flow here; every other state falls
-					// through to the area closing message.
-					if(m_state == State.BUTTON_WAIT) {
+					// Every state declared before AREA_WAIT counts as the league flow here; the
+					// area states fall through to the area closing message.
+					if((int)m_state < (int)State.AREA_WAIT) {
 						// l̃{^
 						onButtonClickLeagueSecretary();
 					} else {
