@@ -607,6 +607,7 @@ public class LeagueResultScene : SceneBaseInMenuCommon
 			{
 				if (SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_BEGINNERS_CUP_PHASE_2_END"))
 				{
+					this.m_textIndex = 0;
 					this.openSecretary6005();
 				}
 				else
