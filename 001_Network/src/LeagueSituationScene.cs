@@ -673,6 +673,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 
         // 残り時間
         System.TimeSpan timespan;
+        m_isTime = false;
         // The end time is fixed once from the current time plus the remaining span, so later
         // checks compare against this absolute time.
         if (CareerDataManager.Instance.GetLeagueLimitTime(out timespan))
