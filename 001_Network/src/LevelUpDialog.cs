@@ -269,7 +269,7 @@ public class LevelUpDialog : Dialog {
 	{
 		GameObject b = this.GetButton(idnt);
 		Button bt = b.transform.GetComponent<Button> ();
-		bt.GetComponent<GUIText> ().text = label;
+		bt.GetComponentInChildren<Text> ().text = label;
 	}
 	
 	public LevelUpPanel AddObjectPrefab(GameObject prefab)
