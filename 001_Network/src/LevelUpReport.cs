@@ -510,6 +510,10 @@ public class LevelUpReportList
 			this.Add(reportData);
 			
 			// 解放された機能アイコン
+			if (ClubLevelDataManager.Count <= 0)
+			{
+				ClubLevelDataManager.Instance.Load(-1);
+			}
 			reportData = LevelUpReportData.CreateClubLevelUpCost(oldUserData.level, newUserData.level);
 			if (reportData != null)
 			{
