@@ -112,10 +112,8 @@ public class LiftingDebugParameter : MonoBehaviour {
 					float offset = (float)setting.offset/100;
 					float hit = (float)setting.hit/100;
 
-					// Argument order is time, fade, offset, start, hit, while the constructor
-					// takes time, start, fade, offset, hit, so values land in fields other than
-					// their names suggest.
-					CrossFadeInfo _info = new CrossFadeInfo(time,fade,offset,start,hit);
+					// Argument order is time, start, fade, offset, hit, matching the constructor.
+					CrossFadeInfo _info = new CrossFadeInfo(time,start,fade,offset,hit);
 					LiftingDefineManager.FadeList[val] = _info;
 				}
 			}
