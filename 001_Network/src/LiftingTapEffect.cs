@@ -31,9 +31,12 @@ public class LiftingTapEffect : MonoBehaviour {
         Transform _parent = eTapEffect.transform;
         Transform _obj_transform = _obj.transform;
 
-        // The copy goes under the template's parent with worldPositionStays false, so it keeps the
-        // template's local position in the same space.
+        // The copy goes under the template's parent with worldPositionStays false, then takes the
+        // template's local position, rotation and scale in the same space.
         _obj_transform.SetParent( _parent.parent, false );
+        _obj_transform.localPosition = _parent.localPosition;
+        _obj_transform.localRotation = _parent.localRotation;
+        _obj_transform.localScale = _parent.localScale;
         
         StartCoroutine( UpdateEffect( _obj ) );
     }
