@@ -5,7 +5,7 @@ public class LocalTimeZone {
     //エポックローカルの時刻を取得
     public static DateTime ConvertToLocalTime (DateTime targetTime) {
         TimeZone localzone     = TimeZone.CurrentTimeZone;
-        TimeSpan localzoneDiff = localzone.GetUtcOffset(targetTime);
+        TimeSpan localzoneDiff = localzone.GetUtcOffset(DateTime.SpecifyKind(targetTime, DateTimeKind.Unspecified));
         return targetTime + localzoneDiff;
     }
 
