@@ -199,6 +199,11 @@ public class MasterSaveLoadAsync : MonoBehaviour
                 } );
                 // 内部データの開放
                 m_sourceDatas.Remove( filename );
+            }else{
+                decode_bin = bin;
+                ret = true;
+                // 内部データの開放
+                m_sourceDatas.Remove( filename );
             }
         }catch( Exception  e ){
             // 内部データの開放
