@@ -2277,8 +2277,8 @@ public class MatchScene : SceneBaseInMenuCommon
 						{
 							manager.mOpponentData.user_footballers[i].SetNpcSkillLevel(correctionParam);
 							// The keeper gets all six keeper corrections. Field players get the
-							// values from fieldParam[i], indexed by their place in
-							// user_footballers.
+							// values from fieldParam[j], indexed by their place in
+							// footballers.
 							if (manager.mOpponentData.user_footballers[i].commonData.position_id == Player.category.GK)
 							{
 								int[] param = keeperParam.Param;
@@ -2293,9 +2293,9 @@ public class MatchScene : SceneBaseInMenuCommon
 							{
 								for (int j = 0; j < footballers.Length; ++j)
 								{
-									if (footballers[i] == manager.mOpponentData.user_footballers[i].footballer_id)
+									if (footballers[j] == manager.mOpponentData.user_footballers[i].footballer_id)
 									{
-										int[] param = fieldParam[i].Param;
+										int[] param = fieldParam[j].Param;
 										manager.mOpponentData.user_footballers[i].dynamicData.finish += param[0];	// フィニッシュ
 										manager.mOpponentData.user_footballers[i].dynamicData.heading += param[1];	// 競り合い
 										manager.mOpponentData.user_footballers[i].dynamicData.control += param[2];	// コントロール
