@@ -125,7 +125,7 @@ namespace Miladex
 			AndroidJavaObject javaHashmap = new AndroidJavaObject ("java.util.HashMap");
 			// The put method ID is looked up once and reused for every entry to avoid one lookup
 			// per pair.
-			IntPtr putMethodId = AndroidJNIHelper.GetMethodID (javaHashmap.GetRawClass (), "put", "(Ljava/lang/String;Ljava/lang/String;)" + "Ljava/lang/String;");
+			IntPtr putMethodId = AndroidJNIHelper.GetMethodID (javaHashmap.GetRawClass (), "put", "(Ljava/lang/Object;Ljava/lang/Object;)" + "Ljava/lang/Object;");
 			// One argument array is reused for each pair; only its two slots are overwritten.
 			object[] args = new object[2];
 			foreach (DictionaryEntry entry in param) {
