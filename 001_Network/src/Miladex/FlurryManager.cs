@@ -433,7 +433,6 @@ namespace Miladex {
 		private void SetUpUncaughtErrorReceiver (bool enable)
 		{
 			if (enable) {
-				Application.logMessageReceived += HandleLog;
 				Application.logMessageReceivedThreaded += HandleLog;
 			} else {
 				Application.logMessageReceived -= HandleLog;
