@@ -812,15 +812,15 @@ namespace MiniGame
 			bool is_update = false;
 			// Both dates are moved back by LOGIN_HOUR before their calendar days are compared, so
 			// the day boundary falls at the login hour rather than at midnight. When the days
-			// differ, m_date is set to today and the header is told to refresh its daily values.
+			// differ, m_date is set to the current time and the header is told to refresh its daily values.
 			int time_zone = -GameStateManager.LOGIN_HOUR;
 			DateTime next = m_date.AddHours(time_zone);
 			DateTime now = GameStateManager.GetTimeZoneTypeTime(1).AddHours(time_zone);
 			if (next.Date != now.Date)
 			{
-				// This stores the local System date, while m_date was first taken from
-				// GetTimeZoneTypeTime(1).
-				m_date = System.DateTime.Today;
+				// This stores the current time from GetTimeZoneTypeTime(1), the same source
+				// m_date was first taken from.
+				m_date = GameStateManager.GetTimeZoneTypeTime(1);
 				is_update = true;
 			}
 
