@@ -67,9 +67,9 @@ namespace Network
 		public int GetMaintenanceStartAt()
 		{
 			System.DateTime dateTime=System.DateTime.Parse(this.m_maintenanceStartAt);
-			// Minutes is only the minutes component of the TimeSpan, so a gap of 1 h 5 min gives 5
-			// + 1 = 6, not 66.
-			return (dateTime-GameStateManager.GetTimeZoneTypeTime(0)).Minutes+1;
+			// TotalMinutes covers the whole TimeSpan, so a gap of 1 h 5 min gives 65
+			// + 1 = 66.
+			return (int)(dateTime-GameStateManager.GetTimeZoneTypeTime(0)).TotalMinutes+1;
 		}
 	}
 }
