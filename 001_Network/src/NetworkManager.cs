@@ -381,6 +381,7 @@ public class NetworkManager : MonoBehaviour
 		// the end of the routine.
 		dialog.AddNetworkAccess();
 		// URL Escape
+		try {
 		inst.url = inst.use_uriescape ? Uri.EscapeUriString(inst.url) : inst.url;
 		
 		if (inst.send_data != null)
@@ -427,6 +428,13 @@ public class NetworkManager : MonoBehaviour
 			if (HasUserID) {
 				inst.url += A.c.aaq(23134) + EscapeQueryValue(mUserID);
 			}
+		}
+		} catch (Exception) {
+			mNetworkAccessCnt--;
+			if (dialog.IsNetworkAccess) {
+				dialog.SubNetworkAccess();
+			}
+			throw;
 		}
 		
 		// Yielding once lets the caller's frame finish before any network work starts.
