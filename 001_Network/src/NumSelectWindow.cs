@@ -97,6 +97,10 @@ public class NumSelectWindow : MonoBehaviour {
 			return false;
 		}
 
+		for( int i=0; i<eCellTrans.Length; i++ )
+		{
+			eCellTrans[i].gameObject.SetActive(true);
+		}
 		// 表示可能なので、生成数より有効数値が小さい場合
 		if( endNum - startNum + 1 < eCellTrans.Length )
 		{
@@ -109,18 +113,19 @@ public class NumSelectWindow : MonoBehaviour {
 			}
 		}
 		//使用可能セル数が表示件数以下の場合
-		if( eShowCellNum > m_availCellNum ){
-			// eShowCellNum is itself reduced, so a later init on a longer range keeps the smaller
+		int showCellNum = eShowCellNum;
+		if( showCellNum > m_availCellNum ){
+			// Only a local copy is reduced, so a later init on a longer range uses the full
 			// count.
-			eShowCellNum = m_availCellNum;
+			showCellNum = m_availCellNum;
 		}
 
 		// 最初から描画したら、自身に画面端で止まる対応ができないので、目的のセルが真ん中に描画されるように位置調整
-		if( ( m_endNum - m_currNum + 1 ) < eShowCellNum )
+		if( ( m_endNum - m_currNum + 1 ) < showCellNum )
 		{
 			// Keeps a full window of values below the current one. For a range of 1 to 10 with 5
 			// shown and currNum 9, it starts at 6.
-			m_currNum = m_endNum - eShowCellNum + 1;
+			m_currNum = m_endNum - showCellNum + 1;
 		}
 		if( m_currNum < m_startNum )
 		{
@@ -251,7 +256,7 @@ public class NumSelectWindow : MonoBehaviour {
 				//生成済みセルを後ろから先に移動して再利用する
 				//-----
 				QueueCell removeCell	= m_cells.RemoveFront();
-				removeCell.m_trans.localPosition = new Vector2( 0, -( m_bottomY + ( ( i == 0 )? 0 : m_cellHeight * 1 ) ) );
+				removeCell.m_trans.localPosition = new Vector2( 0, -m_bottomY );
 				eCellTexts[removeCell.m_index].text	= (++num).ToString();
 
 				//-----
