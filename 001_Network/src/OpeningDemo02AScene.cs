@@ -11,8 +11,10 @@ public class OpeningDemo02AScene : OpeningDemoSceneBase
 
 	void Start ()
 	{
-        // Uses mInstance before checking that it exists, unlike the check just below.
-        AsyncAssetBundleDownload.mInstance.EndIntroductionGame();
+        if( AsyncAssetBundleDownload.mInstance != null )
+        {
+            AsyncAssetBundleDownload.mInstance.EndIntroductionGame();
+        }
 		SceneChanger.Instance.DeleteScene( SceneChanger.SceneName.OPENING_DEMO_01 );
 
         if( AsyncAssetBundleDownload.IsExistInstance() )
