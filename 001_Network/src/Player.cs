@@ -207,7 +207,7 @@ public class Player : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears match and identity state so a pooled instance can be reused; mOwnedSkill, name and
+	/// Clears match, identity and owned-skill state so a pooled instance can be reused; name and
 	/// rarity are not cleared here and are overwritten by the next SetParameter.
 	/// </summary>
 	public virtual void ReuseReset()
@@ -230,6 +230,7 @@ public class Player : MonoBehaviour
 		this.mScore = 0;
 		this.mHelperData = null;
 		Array.Clear(this.mSkillIdByName, 0, this.mSkillIdByName.Length);
+		this.mOwnedSkill = new int[4, 3];
 		this.mEXPinTheGame = 0;
 		this.mRatingOnThePlay = 0f;
 		this.m_backupEXPinTheGame = 0;
