@@ -197,7 +197,8 @@ namespace PlayerAvatar
 			{
 				uniform									= GetUniformAvatarInfomation(),
 				person									= GetPersonAvatarInfomation(),
-				number									= this.uniformNumber
+				number									= this.uniformNumber,
+				footballer_id							= this.footballer_id
 			};
 			return dst;
 		}
