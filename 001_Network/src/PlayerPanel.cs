@@ -473,6 +473,7 @@ public class PlayerPanel : PlayerFacePanel
 			int pos = m_player.mPositionCategory;
 			// Only positions 1 to 4 swap the frame, unlike the header's 1 to 5.
 			if (pos <= 0 || pos >= 5) return;
+			if (mEffectManage == null) return;
 
 			Transform parent = eFrameImage.gameObject.transform.parent;
 
