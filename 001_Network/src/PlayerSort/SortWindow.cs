@@ -41,7 +41,7 @@ namespace PlayerSort {
 			case State.INIT_SCROLL:
 			case State.INIT_SCROLL_WAIT:
 				{
-					if (eScroll != null && eScroll.mInitialized) {
+					if (eScroll != null && eScroll.mInitialized && m_data != null) {
 						m_state = State.INIT_BTN;
 					}
 				}
@@ -135,7 +135,7 @@ namespace PlayerSort {
 						m_buttons[i] = null;
 					}
 				}
-				m_buttons = null;
+				m_buttons = new ListButton[Define.SortTypeAll];
 			}
 		}
 
