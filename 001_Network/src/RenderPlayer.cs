@@ -615,7 +615,7 @@ public partial class RenderPlayer : MonoBehaviour
 		}
 
 		//Animationの設定.
-		if( !animator_set )
+		if( !animator_set && transform != null )
 		{
 			Animation animation = transform.GetComponent<Animation>();
 			if( animation != null )
@@ -689,7 +689,7 @@ public partial class RenderPlayer : MonoBehaviour
 		
 		Animation tAnimation = child.GetComponent<Animation>();
 		//modelが消えちゃうバグがあるのでStop()をかけておく
-		tAnimation.Stop();
+		if( tAnimation != null ) tAnimation.Stop();
 
 		AvatarController tAvatar = m_que.mAvatar;
 		if( tAvatar != null )
@@ -861,6 +861,7 @@ public partial class RenderPlayer : MonoBehaviour
 		Camera tCamera = GetCurrentCamera( m_que );
 		if( tCamera == null )
 		{
+			Restore();
 			m_que = null;
 			yield break;
 		}
