@@ -85,6 +85,7 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
 			{
 				parent.OnEndDrag(ped);
 			});
+			m_routeToParent = false;
 			return;
 		}
 

@@ -99,6 +99,7 @@ namespace RentalPlayerSetting
 				{
 					parent.OnEndDrag(ped);
 				});
+				m_routeToParent = false;
 				return;
 			}
 			
