@@ -101,15 +101,15 @@ namespace RentalPlayerSetting
 			// mExclusion is shared through eRentalPlayer, so only one profile window opens at a
 			// time; the close callback clears it.
 			if (eRentalPlayer.mExclusion == true) return;
-			eRentalPlayer.mExclusion		= true;
 
-			// mExclusion is set before this check, so when there is no panel or player it stays
-			// true and later taps are ignored until it is reset elsewhere.
+			// mExclusion is set only when a window is actually opened, so it is always
+			// cleared again by the close callback.
 			if (m_player_panel != null)
 			{
 				Player player = m_player_panel.GetPlayer();
 				if (player != null)
 				{
+					eRentalPlayer.mExclusion		= true;
 					ProfileWindow profileWindow = ProfileWindow.InstantiateProfileWindow();
 					profileWindow.Init(player, (_player) =>
 					{
@@ -173,9 +173,11 @@ namespace RentalPlayerSetting
 				m_panel = MonoBehaviour.Instantiate(eRentalPlayerPanel);
 				if (m_panel != null)
 				{
-					// Reads pcData without the null check used above, so Init requires pcData
-					// whenever a footballer is passed.
-					m_panel.name	= footballer.pcData.name;
+					// Names the clone after the player only when pcData is present, as above.
+					if (footballer.pcData != null)
+					{
+						m_panel.name	= footballer.pcData.name;
+					}
 
 					//プレイヤーパネル処理
 					var comp	= m_panel.GetComponent<PlayerPanel>();
