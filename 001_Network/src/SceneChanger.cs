@@ -822,7 +822,7 @@ public class SceneChanger : MonoBehaviour
 		SceneName prevSceneName = m_prevSceneList[m_prevSceneList.Count - 1];
 
 		//前のシーンへ遷移
-		bool is_success = SceneChange( prevSceneName, true );
+		bool is_success = SceneChange( prevSceneName, false );
 		if ( is_success == true ) {
 			m_prevSceneList.RemoveAt( m_prevSceneList.Count - 1 );
 		}
