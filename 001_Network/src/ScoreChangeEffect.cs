@@ -331,10 +331,9 @@ public class ScoreChangeEffect : MonoBehaviour
         // Fixed delay before the loss effect, separate from e_TextWaitTime.
         yield return new WaitForSeconds( 0.15f );
 
-        // Uses world position plus the offset, yet the move below runs with islocal true, so the
-        // same values are read in a different space.
+        // Uses local position plus the offset, matching the move below, which runs with islocal true.
         original_pos =
-                original_transform.position + m_curretnEffectSettings.e_TextPos;
+                original_transform.localPosition + m_curretnEffectSettings.e_TextPos;
 
         clone_text.text = num.ToString();
         clone_text.color = m_curretnEffectSettings.e_EffectFontColor;
