@@ -379,7 +379,7 @@ namespace Scout
 		/// </summary>
 		void setFieldPlayerParameter(ref FieldPlayer player, ref OwnedFootballerData data)
 		{
-			if (player == null || data == null)
+			if (player == null || data == null || data.commonData == null)
 			{
 				return;
 			}
