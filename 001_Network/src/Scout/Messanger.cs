@@ -1506,13 +1506,16 @@ namespace Scout
 							}
 						}
 						// Clears the references on the looked-up footballer data after each
-						// result. This runs even when no chat was sent, and assumes
-						// GetOwnedFootballerData did not return null for a footballer result.
-						ownedFootballerData.pcData = null;
-						ownedFootballerData.commonData = null;
-						ownedFootballerData.dynamicData = null;
-						ownedFootballerData.levelData = null;
-						ownedFootballerData = null;
+						// result. This runs even when no chat was sent, and is skipped when
+						// GetOwnedFootballerData returned null.
+						if (ownedFootballerData != null)
+						{
+							ownedFootballerData.pcData = null;
+							ownedFootballerData.commonData = null;
+							ownedFootballerData.dynamicData = null;
+							ownedFootballerData.levelData = null;
+							ownedFootballerData = null;
+						}
 					}
 				}
 			}
