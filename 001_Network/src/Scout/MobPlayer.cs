@@ -188,7 +188,11 @@ namespace Scout
 						if (body != null && body.materials.Length > 0 && body.materials[0] != null)
 						{
 							skinTexture	= body.materials[0].mainTexture;
-							body.materials[0].mainTexture = createAtlasBodyTexture(body_textures, skinTexture, numberTexture);
+							Texture2D atlas = createAtlasBodyTexture(body_textures, skinTexture, numberTexture);
+							if (atlas != null)
+							{
+								body.materials[0].mainTexture = atlas;
+							}
 						}
 						body = null;
 					}
