@@ -286,6 +286,14 @@ namespace Scout
 				eToggleGroup.gameObject.SetActive(true);
 				eObjectCandidate.SetActive(false);
 				eObjectExplain.SetActive(true);
+				if (eTextExplain != null && messanger != null && messanger.mUserGachas != null && messanger.mUserGachas.Count > m_gachaId && messanger.mUserGachas[m_gachaId] != null)
+				{
+					GachaSchedulesData explainSchedulesData = GachaSchedulesDataManager.GetGachaSchedulesDataWithGroupId(messanger.mUserGachas[m_gachaId].gacha_schedule_id);
+					if (explainSchedulesData != null)
+					{
+						eTextExplain.text = explainSchedulesData.GetDescription();
+					}
+				}
 			}
 			else if(	m_gachaUnitsList != null
 					&&	m_gachaUnitsList[(int)(Mode.PLAYER)] != null
