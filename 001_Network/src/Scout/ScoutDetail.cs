@@ -271,11 +271,11 @@ using UnityEngine.UI;
 					if (m_pickupUnits != null) {
 						// Wraps around in both directions: stepping back from index 0 lands on the
 						// last candidate, stepping past the end lands on 0. With an empty list the
-						// index becomes -1 after a back step, so later guards on Count >
+						// index stays 0 after a back step, so later guards on Count >
 						// m_gachaIndex skip drawing.
 						m_gachaIndex += m_gachaIndexAdd;
 						if (m_gachaIndex < 0) {
-							m_gachaIndex = m_pickupUnits.Count - 1;
+							m_gachaIndex = Math.Max( m_pickupUnits.Count - 1, 0 );
 						}
 						else if (m_gachaIndex >= m_pickupUnits.Count) {
 							m_gachaIndex = 0;
@@ -722,6 +722,7 @@ using UnityEngine.UI;
 			clear();
 
 			m_gachaId = id;
+			m_gachaIndex = 0;
 
 
 			// メッセンジャーを取得する.
@@ -1575,6 +1576,7 @@ using UnityEngine.UI;
 			if ( eImageRarity != null ) {
 				eImageRarity.texture = null;
 			}
+			m_pickupRarityID = -1;
 
 			// 選手が出る情報のテキストがnullでなかったら.
 			if ( eTextPlayerLineUp != null ) {
