@@ -594,10 +594,10 @@ namespace Scout
 					m_resultButton.textNumScout.text = string.Format(TextDataManager.Change("MSG_GACHA_T_MAIN_15"), scoutNum.ToString());
 				}
 
-				// m_step is dereferenced without a null check; when the messanger is missing or
+				// m_step is checked for null first; when the messanger is missing or
 				// the schedule lookup failed, m_resultButton can still hold a value from an
 				// earlier run, because clear() never resets it.
-				bool isEleven = m_step.IsElevenGacha() && !ScoutScene.IsGachaResultAllItem(messanger.mOriginalGachaResults);
+				bool isEleven = m_step != null && messanger != null && m_step.IsElevenGacha() && !ScoutScene.IsGachaResultAllItem(messanger.mOriginalGachaResults);
 
 				if (m_resultButton.buttonRelease != null)
 				{
