@@ -81,7 +81,7 @@ namespace Scout
 		public void ClickOkButton()
         {
 			// Panel.off.
-			gameObject.SetActive(false);
+			SetActive(false);
 
 			// SE.
 			Sound.PlayDecideSE();
