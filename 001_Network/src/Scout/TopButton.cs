@@ -203,6 +203,11 @@ namespace Scout
 		{
 			if (item_data != null && schedule != null && step != null)
 			{
+				if (eObjectCost != null && index < eObjectCost.Length && eObjectCost[index] != null)
+				{
+					eObjectCost[index].SetActive(true);
+				}
+
 				// 通貨アイコンを設定する
 				if (eImageCostIcon[index] != null)
 				{
