@@ -498,7 +498,7 @@ public class ScoutDirectorPartBScene : SceneBaseInMenuCommon
     {
         // eTotalTime is measured from enable, not from the change point; with the defaults the end
         // comes one second after the change at 3.5.
-        if ( m_time >= eTotalTime ) {
+        if ( m_time >= eTotalTime + mLoopExtendedTime ) {
             allPause();
             m_state = State.TERM;
         }
