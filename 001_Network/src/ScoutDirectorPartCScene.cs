@@ -99,6 +99,7 @@ public class ScoutDirectorPartCScene : SceneBaseInMenuCommon
 	public void Init()
 	{
 		clear();
+		m_loopCount = 0;
 		m_resultDatas = new List<ResultData>();
 	}
 
