@@ -991,9 +991,12 @@ public class ScoutScene : SceneBaseInMenuCommon
 		switch( m_internalState )
 		{
 			case InternalState.INIT:
-				if (isPlayerLoading() && !DialogManager.GetInstance().IsNetworkAccess)
+				if (isPlayerLoading())
 				{
-					DialogManager.GetInstance().AddNetworkAccess();
+					if (!DialogManager.GetInstance().IsNetworkAccess)
+					{
+						DialogManager.GetInstance().AddNetworkAccess();
+					}
 					break;
 				}
 				if (DialogManager.GetInstance().IsNetworkAccess)
@@ -1115,7 +1118,7 @@ public class ScoutScene : SceneBaseInMenuCommon
 					Scout.ScoutTop.SetJumpGachaId(mGachaId);
 
 					// ジャンプ.
-					if( m_jumpGacha )
+					if( m_jumpGacha && mGachaId >= 0 )
 					{
 						m_nextState = State.DETAIL;
 						// ダイアログ一時排斥.
