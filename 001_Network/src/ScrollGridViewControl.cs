@@ -231,10 +231,10 @@ public class ScrollGridViewControl : MonoBehaviour
 			{
 				RectTransform objTransform = obj.GetComponent<RectTransform>();
 				int constraint = mLayout.constraintCount;
-				// Floor division counts only full rows, so a partly filled last row is not counted
-				// here.
-				int num = mLength / constraint;
-				if( num * objTransform.rect.height > selfTransform.rect.height)
+				// Rounded-up row count, so a partly filled last row is counted too, plus the
+				// spacing between rows.
+				int num = mLength / constraint + (mLength % constraint > 0 ? 1 : 0);
+				if( num * objTransform.rect.height + (num - 1) * mLayout.spacing.y > selfTransform.rect.height)
 				{
 					return true;
 				}
@@ -250,8 +250,6 @@ public class ScrollGridViewControl : MonoBehaviour
 		if (m_objectList != null)
 		{
 			//! 親パネルのコンテンツサイズを変える
-			m_contentsNum = 0;
-
 			// Walks backwards because DeleteObject takes entries out of m_objectList.
 			for (int i = m_objectList.Count-1; i >= 0; i--)
 			{
@@ -259,6 +257,7 @@ public class ScrollGridViewControl : MonoBehaviour
 			}
 			
 			m_objectList.Clear();
+			m_contentsNum = 0;
 
 			//! 親パネルの高さをデフォルトにする
 			if (eContentPanel)
