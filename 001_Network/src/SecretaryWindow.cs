@@ -77,6 +77,11 @@ public class SecretaryWindow : Dialog
 		m_state = State.WAIT;
 		m_waitTime = ITEM_IN_WAIT;
 		
+		if(eButton != null)
+		{
+			eButton.SetActive(false);
+		}
+
 		//表示中のアイテムを破棄する.
 		for (int i = m_leagueAnimeDataList.Count, j = 0; j < i; j++)
 		{
@@ -319,7 +324,11 @@ public class SecretaryWindow : Dialog
 		}
 		else
 		{
-			if(m_callback == null)
+			if(m_itemOffset < m_awardDataList.Count)
+			{
+				setLoadData();
+			}
+			else if(m_callback == null)
 			{
 				Finish((int)Result.OK);
 			}
