@@ -50,6 +50,8 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 		}
 		// AddComponent runs Awake before s_instance is assigned, so the created object gets here
 		// and survives scene loads. Once s_instance is set, any later copy destroys itself.
+		s_instance = this as T;
+		s_instanceObject = gameObject;
 		DontDestroyOnLoad(gameObject);
 	}
 }
