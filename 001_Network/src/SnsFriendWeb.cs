@@ -93,6 +93,7 @@ public class SnsFriendWeb : MonoBehaviour {
 			}
 
 			yield return m_www;
+			break;
 		}
 
 		// ダウンロード完了もしくは、待ち時間オーバーまで
@@ -110,9 +111,9 @@ public class SnsFriendWeb : MonoBehaviour {
 		// ダウンロードのテストを行う
 		if (m_www != null)
 		{
-			// Running out of time counts as failure even if the last frame finished the download,
-			// and the request is disposed.
-			if (m_waitTime <= 0.0f)
+			// Running out of time before the download finished counts as failure, and the request
+			// is disposed.
+			if (m_waitTime <= 0.0f && !m_www.isDone)
 			{
 				// 待ち時間オーバー
 				m_www.Dispose();
