@@ -349,7 +349,7 @@ public class Sound : MonoBehaviour
         if (nId >= 0 )
         {
             // 引数で指定されたものと、再生されているものが同じかどうか
-            if (m_bgmId == nId && m_bgmLoop == bLoop)
+            if (m_bgmId == nId && m_bgmLoop == bLoop && eBgmAudio.isPlaying)
             {
                 return;
             }
