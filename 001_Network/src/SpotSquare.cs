@@ -110,9 +110,10 @@ public class SpotSquare : MonoBehaviour {
 
 		// サイズ設定フラグがONの場合
 		if( e_SetSizeFlag ) {
-			// While e_SetSizeFlag stays true the four panels are rebuilt every frame, so inspector
-			// edits to position and size show live.
+			// Setting e_SetSizeFlag rebuilds the four panels once on the next frame, then the flag
+			// is cleared.
 			setSpotPanel();
+			e_SetSizeFlag = false;
 		}
 	}
 
@@ -256,7 +257,7 @@ public class SpotSquare : MonoBehaviour {
 		e_Ypos = ypos;
 		e_Width = hsize;
 		e_Height = vsize;
-		// Marks the rectangle so Update reapplies it each frame.
+		// Marks the rectangle so Update applies it on the next frame.
 		e_SetSizeFlag = true;
 		e_SetClearFlag = is_clear;
 	}
