@@ -131,8 +131,9 @@ public class StatsWindowManager : TeamInfoWindowBase {
 			}
 
 			// ジュニアチュートリアル２,３バトル中は
-			if( this.eMatch.IsTutorialJunior1LeagueNumber( 2 ) == true ||
-			    this.eMatch.IsTutorialJunior1LeagueNumber( 3 ) == true )
+			if( this.eMatch != null &&
+			    ( this.eMatch.IsTutorialJunior1LeagueNumber( 2 ) == true ||
+			    this.eMatch.IsTutorialJunior1LeagueNumber( 3 ) == true ) )
 			{
 				// ヘッダーのチャットボタンを押させないようにする。
 				MenuCommon.Instance.SetHeaderCoinChatButtonEnable( false, true );
@@ -623,9 +624,9 @@ public class StatsWindowManager : TeamInfoWindowBase {
 		eMainPanelDataText[3].text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_15"), new object[]{ formation0 });
 		eMainPanelDataText[4].text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_21"), new object[]{ formation1 });
 		eMainPanelDataText[5].text = TextDataManager.Change("MSG_MATCH_T_STATS_02");
-		// The panel multiplies the raw possession value by 10 for display, so 6 is shown as 60.
-		eMainPanelDataText[6].text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_16"), new object[]{ ( m_cupStats.user_possession * 10 ) });
-		eMainPanelDataText[7].text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_22"), new object[]{ ( m_cupStats.opponent_possession * 10 ) });
+		// The panel shows the possession normalized in SetCupStats, so 6 is shown as 60 and 55 as 55.
+		eMainPanelDataText[6].text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_16"), new object[]{ StatsData.GetInstance().m_Result.m_Possession[0] });
+		eMainPanelDataText[7].text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_22"), new object[]{ StatsData.GetInstance().m_Result.m_Possession[1] });
 		eMainPanelDataText[8].text = TextDataManager.Change("MSG_MATCH_T_STATS_03");
 		eMainPanelDataText[9].text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_17"), new object[]{ m_cupStats.user_skill.ToString() });
 		eMainPanelDataText[10].text = StringUtility.Format(TextDataManager.Change("MSG_MATCH_T_STATS_23"), new object[]{ m_cupStats.opponent_skill.ToString() });
@@ -681,7 +682,8 @@ public class StatsWindowManager : TeamInfoWindowBase {
 				//監督コメント
 				if( m_cupStats.user_rating_footballers[i].footballer_id == 0)
 				{
-					this.SetCoachEvaluation(m_cupStats.user_rating_footballers[i].rate.Value);
+					if( m_cupStats.user_rating_footballers[i].rate != null )
+						this.SetCoachEvaluation(m_cupStats.user_rating_footballers[i].rate.Value);
 					continue;
 				}
 				
