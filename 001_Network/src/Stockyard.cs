@@ -472,7 +472,7 @@ public class Stockyard : MonoBehaviour
 
 		// GetPlayerOffset returns an item offset, but RequestPlayerList treats its argument as a
 		// page number.
-		int index = this.GetPlayerOffset();
+		int index = this.GetPlayerOffset() / this.m_countInPage;
 		StartCoroutine(this.RequestPlayerList(index));
 	}
 
@@ -626,7 +626,7 @@ public class Stockyard : MonoBehaviour
 				int last_page = this.ePageManager.CurrentPage;		// 売る前のページ位置を保存.
 				
 				// Change to total: total number after sale.
-				this.ePageManager.ChangeTotal(this.m_totalCount - count);
+				this.ePageManager.ChangeTotal(this.m_playerCount - count);
 				
 				// Check if the number of sheets has changed and the page position has changed.
 				bool ret = (last_page != this.ePageManager.CurrentPage);
