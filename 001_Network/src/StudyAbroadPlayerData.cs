@@ -286,6 +286,7 @@ public class StudyAbroadPlayerData : TrainingPlayerDetail
 	public void PlayerDataReset()
 	{
 		m_PlayerId = 0;
+		e_AbroadTimeSec = 0;
 		e_Status = Status.NoSelect;
 		ChangeDispType();
 	}
