@@ -38,9 +38,8 @@ namespace Sys
             }
             else
             {
-                // Instance is found by scene search rather than set to this, so it may be another
-                // object of type T.
-                Instance = (T)FindObjectOfType(typeof(T));
+                // Instance is set to this object, the one that survives.
+                Instance = this as T;
 
                 if (IsDontDestroy)
                 {
