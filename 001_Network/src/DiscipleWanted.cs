@@ -596,8 +596,6 @@ public class DiscipleWanted : MonoBehaviour
 				int target_value = teacherAward.m_TeacherAwardItemList[0].target_value;
 				if (target_type == GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue)
 				{
-					// The item is checked after substitution, but the image is drawn from the
-					// unsubstituted target_value.
 					int id = SubstituteItemDataManager.Substitute(target_value, true);
 					ItemData itemData = DataBase.ManagerBase<ItemDataManager, ItemData>.Get(id);
 					if (itemData != null)
@@ -609,7 +607,7 @@ public class DiscipleWanted : MonoBehaviour
 						}
 						if (e_ItemImage != null)
 						{
-							GameCommonManager.SetItemImage(e_ItemImage, teacherAward.m_TeacherAwardItemList[0].target_value);
+							GameCommonManager.SetItemImage(e_ItemImage, id);
 						}
 					}
 				}

@@ -545,7 +545,7 @@ public class TeacherAndStudent : MonoBehaviour {
 				if( GameConstantDataManager.Get("TARGET_TYPE_ITEM").intValue == targettype )
 				{
 					// The item id passes through the substitution table before lookup. The image
-					// below still uses the raw target_value.
+					// below uses the same substituted id.
 					int		itemid = SubstituteItemDataManager.Substitute(target, true);
 					ItemData	itemdata = DataBase.ManagerBase<ItemDataManager,
 													ItemData>.Get(itemid);
@@ -562,7 +562,7 @@ public class TeacherAndStudent : MonoBehaviour {
 					}
 
 					if ( null != e_ItemObj ) {
-						GameCommonManager.SetItemImage( e_ItemObj, award.m_TeacherAwardItemList[0].target_value );
+						GameCommonManager.SetItemImage( e_ItemObj, itemid );
 					}
 				}
 				else if( GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue == targettype ) 
