@@ -432,6 +432,9 @@ public class TeamManager : MonoBehaviour
                 {
                     for (var i = 0; i < team.mReserves.Length; ++i)
                     {
+                        if (team.mReserves[i] == null)
+                            continue;
+
                         var player = team.mReserves[i].GetComponent<Player>();
                         if (footballer.id == player.mNumberInTheClub)
                         {
@@ -524,8 +527,8 @@ public class TeamManager : MonoBehaviour
         {
             var nowBenchMaxCount = mPlayerTeam.GetBenchCount();
 
-            // Number of free bench slots, counting down from the bench limit of 5.
-            var setBenchMaxCount = 5 - nowBenchMaxCount;
+            // Number of free bench slots to fill, at most the number of new players.
+            var setBenchMaxCount = Math.Min(5 - nowBenchMaxCount, list_count);
 
             addPlayerBench(list.GetRange(0, setBenchMaxCount));
 
@@ -735,6 +738,7 @@ public class TeamManager : MonoBehaviour
         int MAX_BENCH_COUNT = (int)Formation.SpecialNum.BENCH_PLAYER;
 
         var helperBenchCount = 0;
+        var deckReservesListed = false;
 
         if (game != null && game.cup_helpers != null)  // cup試合ではヘルパーのデータが含まれる
         {
@@ -836,6 +840,7 @@ public class TeamManager : MonoBehaviour
                                 }
 
                                 helperBenchCount += reserveLength;
+                                deckReservesListed = true;
                             }
                             break;
                     }
@@ -861,7 +866,7 @@ public class TeamManager : MonoBehaviour
         }
 
         // 控え選手情報作成
-        if (tData.reserves.Length > 0)
+        if (!deckReservesListed && tData.reserves.Length > 0)
         {
             for (var i = 0; i < tData.reserves.Length; ++i)
             {
@@ -1667,6 +1672,8 @@ public class TeamManager : MonoBehaviour
         else
         {
             ownedFootBallerId = tData.subPlayers[_index - helperCount];     // 普通の選手
+            if (ownedFootBallerId == 0)
+                return;
             ofbData = GameStateManager.mOwnedFootballerData.mValue[ownedFootBallerId];
         }
 
