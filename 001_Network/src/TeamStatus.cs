@@ -298,9 +298,8 @@ public class TeamStatus : MonoBehaviour
             // the popup moves, the opposite order from an increase.
             yield return new WaitForSeconds(0.15f);
 
-            // World position minus an offset, yet the move at line 296 uses islocal, so the two
-            // are in different spaces.
-            endPos = rect.position - eDownTextPos;
+            // Local position minus an offset, in the same space as the local move at line 296.
+            endPos = rect.localPosition - eDownTextPos;
             cloneText.text = (newValue - preValue).ToString();
             cloneText.color = e_SubFontColor;
             outline.effectColor = e_SubFontOutlineColor;
