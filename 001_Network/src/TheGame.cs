@@ -1185,6 +1185,8 @@ public class TheGame : MonoBehaviour
             return m_startGame.Invoke(false, message);
         }
 
+        messageErrorFlag = false;
+
         MatchSceneData data = MatchSceneData.GetInstance();
         // A normal save clears the surrender flag. The forfeit callbacks set it.
         data.mSurrender = false;
