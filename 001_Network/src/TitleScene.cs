@@ -3017,6 +3017,11 @@ public class TitleScene : SceneBase
 									procSuccessLoginApi(msg);
 								}, true);
 						}
+						else
+						{
+							// ログインAPIへ戻る
+							procSuccessLoginApi(msg);
+						}
 					}
 					else
 					{
