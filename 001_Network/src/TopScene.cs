@@ -918,7 +918,7 @@ public class TopScene : SceneBaseInMenuCommon
 		{
 			ret = true;
 		}
-		else if (e_SecretaryManager.GetAnimationControlerIsFinish())
+		else if (e_SecretaryManager == null || e_SecretaryManager.GetAnimationControlerIsFinish())
 		{
 			ret = true;
 		}
