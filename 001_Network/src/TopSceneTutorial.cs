@@ -430,7 +430,7 @@ public class TopSceneTutorial
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_1_4_END");
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_PHASE_1_END");
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_2_1_END");
-				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_2_1_END");
+				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_2_2_END");
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_2_3_END");
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_MATCH_2_4_END");
 				SaveDataManager.Data.m_TutorialEventData.SetEventFlag("TUTORIAL_STATUS_TUTORIAL_CUP_PHASE_2_END");
