@@ -492,11 +492,11 @@ public class TradePlayerPanel : MonoBehaviour
 					}
 				}
 			}			
-			if( select_boxes != null && select_boxes.Count > 0) {
+			if( select_boxes != null && select_boxes.Count > 0 && m_box != null) {
 				foreach( UserBoxTradeFootballer box in select_boxes )
 				{
-					// Compares against m_box.id, so a panel built without a box must not reach
-					// this loop with a non-empty select_boxes.
+					// Compares against m_box.id, so a panel built without a box skips this
+					// loop.
 					if( box.user_box_id == m_box.id ) {
 						reason = REASON.SELECT;
 						return false;
