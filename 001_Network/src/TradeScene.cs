@@ -45,6 +45,7 @@ public class TradeScene : SceneBaseInMenuCommon {
 			
 		// BGM再生
 		Sound.Play(Sound.BGM.ID_000, true);
+		m_isGetTradeEnded = true;
 
 		// With club information showing, the scene skips the fetch and leaves the canvases alone;
 		// exit checks the same flag so that teardown mirrors this.
