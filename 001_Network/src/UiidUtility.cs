@@ -6,7 +6,7 @@ public class UiidUtility {
 	private static readonly string UIID_SAVE_FILE = "uiid.sav";
 
 	/// <summary>
-	/// Returns the string stored in uiid.sav. When it is missing or empty, the current local time
+	/// Returns the string stored in uiid.sav. When it is missing or empty, a newly generated GUID
 	/// as text is saved and returned, so later calls return the same value.
 	/// </summary>
 	public static string Get() {
@@ -17,8 +17,7 @@ public class UiidUtility {
 			return true;
 		});
 		if( string.IsNullOrEmpty(str) == true ){
-			System.DateTime time = System.DateTime.Now;
-			str = time.ToString();
+			str = System.Guid.NewGuid().ToString();
 			FileStorage.Save(UIID_SAVE_FILE, (stream) => {
 				ObjectPacker packer = new ObjectPacker();
 				packer.Pack(stream, str);
