@@ -722,7 +722,7 @@ namespace UnionClient {
 		}
 
 		public void ClickButtonPlayer() {
-			if (m_buttonInputFlag == true) {
+			if (m_buttonInputFlag == true || m_unionScene == null) {
 				return;
 			}
 			m_buttonInputFlag = true;
@@ -974,8 +974,7 @@ namespace UnionClient {
 		}
 
 		private void proc_waitCloseUnionRentalWindow() {
-			// This relies on Init having supplied the scene, because m_unionScene is dereferenced
-			// without a check.
+			// ClickButtonPlayer enters this state only when Init has supplied the scene.
 			if (m_unionScene.GetNowState() == UnionScene.State.FREE_END) {
 				m_buttonInputFlag = false;
 				m_state = State.NONE;
