@@ -368,7 +368,7 @@ namespace UnionClient
 					}
 
 					//お知らせ
-					if( GetGuildMes.mGuild.guild_id == GameStateManager.mUserData.mValue.guild_id ) {
+					if( GetGuildMes.mGuild == null || GetGuildMes.mGuild.guild_id == GameStateManager.mUserData.mValue.guild_id ) {
 						if( GetGuildMes.mGuildNotice != null ) {
 							mGuildNoticeMy = GetGuildMes.mGuildNotice;
 						}
@@ -756,9 +756,9 @@ namespace UnionClient
 						// The reply's inviting list replaces the cached one and its count.
 						mGuildInvitingCount = mGuildInviting.Count;
 
-						// Adds the size of the returned inviting list to the member count, which
+						// Adds the one accepted member to the member count, which
 						// requires mGuild to be loaded. The count is not re-read from the server.
-						mGuild.guild_member_count += mGuildInviting.Count;
+						mGuild.guild_member_count += 1;
 					}
 					
 					ret = true;
