@@ -701,8 +701,8 @@ namespace UnionCup
 				m_internal_state = INTERNAL_STATE.MAIN;
 				break;
 				
-			// Waits in MAIN until one of the three known status codes arrives. Any other code
-			// keeps the state at RESET.
+			// Waits in MAIN until the request has ended. Any code other than the three known ones
+			// moves the state to RESET_FAILURE.
 			case INTERNAL_STATE.MAIN:
 				if( UnionCupDataManager.GetInstance().mMessanger.mStatusCode == Network.StatusCode.RESULT_SUCCESS )
 				{
@@ -718,6 +718,10 @@ namespace UnionCup
 					// instead.
 					this.openItemShopDialog();
 					m_next_state = STATE.IDLE;
+                }
+                else
+                {
+                    m_next_state = STATE.RESET_FAILURE;
                 }
                 break;
 
