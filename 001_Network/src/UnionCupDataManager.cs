@@ -349,9 +349,9 @@ public class UnionCupDataManager : MonoBehaviour
                 yield return true;
                 yield break;
             }
-            // This check runs each frame while setup is not done, so the dialog can open again on
-            // later frames.
-            if (GameTotalDataManager.mInstance.mIsDlAstMaster)
+            // This check runs each frame while setup is not done; the flag keeps the dialog to a
+            // single opening.
+            if (!mDialog && GameTotalDataManager.mInstance.mIsDlAstMaster)
             {
                 mDialog = true;
                 DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_VER_UP_02"), BaseDialog.ButtonType.Ok, ((dialog, result) =>
