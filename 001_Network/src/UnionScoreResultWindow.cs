@@ -113,7 +113,7 @@ public class UnionScoreResultWindow : MonoBehaviour
         int toGetPoint = guildCupMesanger.GetCurrentGetPoint();
 
         // A missing week total counts as 0, so the counter runs up from or to zero.
-        int fromWeekTotalPoint = prev.week_total_point == null ? 0 : (int)prev.week_total_point;
+        int fromWeekTotalPoint = (prev == null || prev.week_total_point == null) ? 0 : (int)prev.week_total_point;
         int toWeekTotalPoint = current.week_total_point == null ? 0 : (int)current.week_total_point;
 
         int matchCount = UnionCupDataManager.mGuildCupDay;
