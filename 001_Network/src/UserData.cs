@@ -190,6 +190,7 @@ public class UserData : ICloneable, IDataAfterSetup
 			this.user_id = src.user_id;
 			this.division_id = src.division_id;
 			this.emblem_item_id = src.emblem_item_id;
+			this.assistant_item_id = src.assistant_item_id;
 			this.club_name = src.club_name;
 			this.short_club_name = src.short_club_name;
 			this.level = src.level;
