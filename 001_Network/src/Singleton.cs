@@ -1,20 +1,15 @@
 using UnityEngine;
 
-//使い方
-//	MonoBehaviourを継承したクラスを作成する。
-//	次のように宣言する。
-//	public sealed class クラス名 : BellevoSingletonMonoBehaviour<クラス名>
-
-
-
-
-public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
+/// <summary>
+/// The new() constraint requires T to have a public parameterless constructor.
+/// </summary>
+public class Singleton<T> where T : class, new()
 {
 	/// <summary>
 	/// The instance.
 	/// </summary>
-	protected static T s_instance = null;
-	protected static GameObject s_instanceObject = null;
+	private static volatile T s_instance;
+
 
 	/// <summary>
 	/// Gets the instance, creating it when it does not exist yet.
@@ -23,35 +18,29 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 	{
 		get
 		{
+			// The outer check skips the lock once the instance exists. The inner check stops two
+			// threads that both passed the outer check from each creating one.
 			if (s_instance == null)
 			{
-				CreateInstance();
+				lock (s_syncRoot)
+				{
+					if (s_instance == null)
+						s_instance = new T();
+
+				}
 			}
+
 			return s_instance;
 		}
 	}
 
-	public static void CreateInstance()
+	/// <summary>
+	/// Initializes a new instance of the <see cref="Singleton&lt;T&gt;"/> class.
+	/// </summary>
+	protected Singleton()
 	{
-		// The object is named after T.
-		s_instanceObject = new GameObject(typeof(T).Name);
-		s_instance = s_instanceObject.AddComponent<T>();
 	}
 
-	/// <summary>
-	/// Awake this instance.
-	/// </summary>
-	private void Awake()
-	{
-		if (s_instance != null)
-		{
-			Destroy(gameObject);
-			return;
-		}
-		// AddComponent runs Awake before s_instance is assigned, so the created object gets here
-		// and survives scene loads. Once s_instance is set, any later copy destroys itself.
-		s_instance = this as T;
-		s_instanceObject = gameObject;
-		DontDestroyOnLoad(gameObject);
-	}
+
+	private static object s_syncRoot = new object();
 }
