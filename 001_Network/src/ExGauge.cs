@@ -16,7 +16,7 @@ public class ExGauge : MonoBehaviour {
 		float parcent = Mathf.Clamp((float)_point/(float)_max,0.0f, 1.0f);
 
 		if (eParcent != null) {
-			eParcent.text = P.textData[33];
+			eParcent.text = P.textData[(int)P.StatusParameter.Exp];
 		}
 		if (eGauge != null) {
 			eGauge.SetVal(parcent);

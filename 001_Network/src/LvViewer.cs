@@ -21,7 +21,7 @@ public class LvViewer : MonoBehaviour {
 	}
 
 	private void SetLvText(ProfileWindow.DispType _type){
-		string lv_text = P.textData[32];
+		string lv_text = P.textData[(int)P.StatusParameter.Level];
 		// A masked profile hides the real level and shows the placeholder formatted with the
 		// maximum level.
 		if (_type == ProfileWindow.DispType.ParameterMask) {
@@ -34,7 +34,7 @@ public class LvViewer : MonoBehaviour {
 	}
 
 	private void SetNeedEXPText(ProfileWindow.DispType _type){
-		string exp_text = P.textData[33];
+		string exp_text = P.textData[(int)P.StatusParameter.Exp];
 		if (_type == ProfileWindow.DispType.ParameterMask) {
 			exp_text = TextDataManager.Change("MSG_PLAYERSTATUS_T_QUESTION_02");
 		}
