@@ -1531,8 +1531,8 @@ public class CoachingScene : SceneBaseInMenuCommon
 
 			long club_money = GameStateManager.mUserData.mValue.game_point;
             // When the total cost exceeds the club's game points, only a dialog is shown and the
-            // state stays COACHLIST. m_UseCoach_Money still holds the previous selection's total
-            // here, since CalcCoachExp runs only after the commit below.
+            // state stays COACHLIST. m_UseCoach_Money is the selection's total, recalculated on
+            // each change of the selection.
             if (m_UseCoach_Money > club_money){
                 string Massage = "MSG_COMMON_D_SHORTAGE_MONEY";
                 DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change(Massage), BaseDialog.ButtonType.Ok, (Dialog diag, int res) =>

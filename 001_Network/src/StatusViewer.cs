@@ -25,13 +25,13 @@ public class StatusViewer : MonoBehaviour {
 		FieldPlayer player = m_player.GetComponent<FieldPlayer>();
 		// True only when the player has no FieldPlayer component, and that case takes the
 		// goalkeeper layout and rows.
-		bool isFiled = ( player == null ) ? true : false;
-		eLabel.SetView( isFiled );						// フィールドのベース表示
+		bool isKeeper = ( player == null ) ? true : false;
+		eLabel.SetView( isKeeper );						// フィールドのベース表示
 		
 		// ラベル表示
-		eParamLabel.eParam.SetView( isFiled );			// フィールドのベース表示
+		eParamLabel.eParam.SetView( isKeeper );			// フィールドのベース表示
 
-		if( isFiled )	setupGoalKeeper();
+		if( isKeeper )	setupGoalKeeper();
 		else			setupFieldPlayer(player);
 
 	}

@@ -23,7 +23,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 	public Text e_RateBlinkText;
 	
 	private long m_PlayerId;
-	private bool m_IsEnoughCost;
+	private bool m_IsLackCost;
 	private int m_Cost;
 	private int m_TimeMin;
 	private int m_Rate;
@@ -66,12 +66,12 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 		SetDispParam();
 	}
 	
-	public void SetParam(long playerid, int expval, int cost, int time, int rate, bool isEnoughCost, bool isSpecialCost, bool isSpecialTime, bool isSpecialRate)
+	public void SetParam(long playerid, int expval, int cost, int time, int rate, bool isLackCost, bool isSpecialCost, bool isSpecialTime, bool isSpecialRate)
 	{
 		SetExpWindowValue(playerid, expval);
 		
 		m_PlayerId = playerid;
-		m_IsEnoughCost = isEnoughCost;
+		m_IsLackCost = isLackCost;
 		m_Cost = cost;
 		m_TimeMin = time;
 		m_Rate = rate;
@@ -108,9 +108,9 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 		if(e_CostText != null)
 		{
 			string str = StringUtility.Format(TextDataManager.Change("MSG_STUDYABROAD_T_USETICKET_NUM"), m_Cost);
-			// When isEnoughCost is true the cost blinks red, and that takes priority over the
+			// When isLackCost is true the cost blinks red, and that takes priority over the
 			// special yellow.
-			if(m_IsEnoughCost)
+			if(m_IsLackCost)
 			{
 				e_CostBlinkObject.SetActive(true);
 				e_CostText.gameObject.SetActive(false);

@@ -78,10 +78,10 @@ namespace UnionCup
             // ランキング
             if (eUnionCupSituationRanking != null)
             {
-                // The round counts as open unless a top menu scene is set and reports a closed
-                // round, so the history and no-target overloads always pass true.
-                bool isOpenRound = ((m_guildCupTopMenuScene != null) && (!m_guildCupTopMenuScene.mIsClosedRound)) ? false : true;
-                eUnionCupSituationRanking.Init(m_guildCupResult, m_scheduleId, isOpenRound);
+                // Only a live round of the top menu is no history; a closed round and the history
+                // and no-target overloads pass true.
+                bool isHistory = ((m_guildCupTopMenuScene != null) && (!m_guildCupTopMenuScene.mIsClosedRound)) ? false : true;
+                eUnionCupSituationRanking.Init(m_guildCupResult, m_scheduleId, isHistory);
             }
         }
 
