@@ -4,7 +4,7 @@ using System;
 public partial class GameStateManager
 {
 	// エントリー中（編成画面をエントリー編成として開く）
-	public static bool iar = false;
+	public static bool mIsEntryTeamEdit = false;
 	// TeamManager の生成時に下ろされるフラグ
 	public static bool ias = false;
 	// フェードロック中

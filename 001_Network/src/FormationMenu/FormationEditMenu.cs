@@ -778,13 +778,13 @@ namespace FormationMenu
 					{
 					case StatusCode.UNKNOWN_ERROR:
 						// メニューへ
-						GameStateManager.iar = false;
+						GameStateManager.mIsEntryTeamEdit = false;
 						DestroyGameInfo();
 						return false; // 戻らない
 						
 					case StatusCode.USER_NOT_FOUND:
 					case StatusCode.USER_CLUB_NOT_FOUND:
-						GameStateManager.iar = false;
+						GameStateManager.mIsEntryTeamEdit = false;
 						DestroyGameInfo();
 						return false; // 戻らない
 						
@@ -812,7 +812,7 @@ namespace FormationMenu
 			{
 				m_type = Type.Rematch;
 			}
-			else if( GameStateManager.iar )
+			else if( GameStateManager.mIsEntryTeamEdit )
 			{
 				m_type = Type.Entry;
 			}
@@ -1426,7 +1426,7 @@ namespace FormationMenu
 				
 				// メニューへ
 				DestroyGameInfo();
-				GameStateManager.iar = false;
+				GameStateManager.mIsEntryTeamEdit = false;
 				
 				// An explicit destination takes priority. Otherwise the destination follows the
 				// game mode, and a mode not listed keeps the current value.
@@ -1619,7 +1619,7 @@ namespace FormationMenu
 							mNext = STATE.END;
 						}
 					}
-					else if(GameStateManager.iar == false)
+					else if(GameStateManager.mIsEntryTeamEdit == false)
 					{
 						TeamManager.mInstance.DestroyOpposingTeam();
 						
@@ -1662,7 +1662,7 @@ namespace FormationMenu
 												if( true == _entry_result )
 												{
 													mNext = STATE.END;
-													GameStateManager.iar = false;
+													GameStateManager.mIsEntryTeamEdit = false;
 												}
 												// 完了していない
 												else 
@@ -1687,7 +1687,7 @@ namespace FormationMenu
 												if( _result2 == (int)BaseDialog.Result.Yes )
 												{
 													mNext = STATE.END;
-													GameStateManager.iar = false;
+													GameStateManager.mIsEntryTeamEdit = false;
 												}
 												else
 												{
@@ -1716,7 +1716,7 @@ namespace FormationMenu
 					else
 					{
 						// エントリー中解除
-						GameStateManager.iar = false;
+						GameStateManager.mIsEntryTeamEdit = false;
 						mNext = STATE.END;
 					}
 				}
@@ -1765,7 +1765,7 @@ namespace FormationMenu
 										if( _result ) 
 										{
 								// メニューへ戻る
-								GameStateManager.iar = false;	// エントリー中
+								GameStateManager.mIsEntryTeamEdit = false;	// エントリー中
 								
 								TeamManager.mInstance.DestroyOpposingTeam();
 								
