@@ -499,7 +499,7 @@ public partial class FinishPattern : MonoBehaviour
 	/// </summary>
 	private IEnumerator CounterAttackAfterIntercept()
 	{
-		qt iterator = new qt(0);
+		CounterAttackAfterInterceptIterator iterator = new CounterAttackAfterInterceptIterator(0);
 		iterator.grm = this;
 		return iterator;
 	}
@@ -507,7 +507,7 @@ public partial class FinishPattern : MonoBehaviour
 	/// <summary>
 	/// CounterAttackAfterIntercept のステートマシン (MoveNext は FinishPattern.7.cs)
 	/// </summary>
-	private sealed partial class qt
+	private sealed partial class CounterAttackAfterInterceptIterator
 	{
 		// 割り込まれたパターンのカットシーンID
 		public int grf;
@@ -527,7 +527,7 @@ public partial class FinishPattern : MonoBehaviour
 		public FinishPattern grm;
 
 		[DebuggerHidden]
-		public qt(int state)
+		public CounterAttackAfterInterceptIterator(int state)
 		{
 			this.grk = state;
 		}

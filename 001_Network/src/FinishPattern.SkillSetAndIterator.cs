@@ -165,7 +165,7 @@ public static class FinishPatternUtil
 
 public partial class FinishPattern : MonoBehaviour
 {
-    private sealed partial class qt : IEnumerator<object>, IEnumerator, IDisposable
+    private sealed partial class CounterAttackAfterInterceptIterator : IEnumerator<object>, IEnumerator, IDisposable
     {
         [DebuggerHidden]
         public void Dispose()
