@@ -500,7 +500,7 @@ public partial class FinishPattern : MonoBehaviour
 	private IEnumerator CounterAttackAfterIntercept()
 	{
 		CounterAttackAfterInterceptIterator iterator = new CounterAttackAfterInterceptIterator(0);
-		iterator.grm = this;
+		iterator.finishPattern = this;
 		return iterator;
 	}
 
@@ -510,26 +510,26 @@ public partial class FinishPattern : MonoBehaviour
 	private sealed partial class CounterAttackAfterInterceptIterator
 	{
 		// 割り込まれたパターンのカットシーンID
-		public int grf;
+		public int cutSceneId;
 		// そのカットシーンのデータ
-		public FinishPatternCutScenesData grg;
+		public FinishPatternCutScenesData cutSceneData;
 		// インターセプト後のカットシーンのパターン
-		public FinishPatternsData[] grh;
+		public FinishPatternsData[] afterInterceptPatterns;
 		// 次に再生するパターンID
-		public int gri;
+		public int nextPatternId;
 		// 次のパターンのステップ1の選出
-		public FinishPatternPlayerSelection[] grj;
+		public FinishPatternPlayerSelection[] playerSelections;
 		// 状態
-		public int grk;
+		public int state;
 		// 現在値
-		public object grl;
+		public object current;
 		// 実行中の FinishPattern
-		public FinishPattern grm;
+		public FinishPattern finishPattern;
 
 		[DebuggerHidden]
 		public CounterAttackAfterInterceptIterator(int state)
 		{
-			this.grk = state;
+			this.state = state;
 		}
 
 		object IEnumerator<object>.Current
@@ -537,7 +537,7 @@ public partial class FinishPattern : MonoBehaviour
 			[DebuggerHidden]
 			get
 			{
-				return this.grl;
+				return this.current;
 			}
 		}
 
@@ -546,7 +546,7 @@ public partial class FinishPattern : MonoBehaviour
 			[DebuggerHidden]
 			get
 			{
-				return this.grl;
+				return this.current;
 			}
 		}
 	}

@@ -171,17 +171,17 @@ public partial class FinishPattern : MonoBehaviour
         public void Dispose()
         {
             // Storing -1 makes any later MoveNext return false.
-            this.grk = -1;
+            this.state = -1;
         }
 
         public bool MoveNext()
         {
             // Casting to uint makes -1 (set by Dispose or by a previous call) read as 4294967295,
             // so it fails the check below and enumeration ends.
-            uint num = (uint)this.grk;
+            uint num = (uint)this.state;
             // The value is reset before any work, so every path that does not assign a new one
             // ends the sequence on the following call.
-            this.grk = -1;
+            this.state = -1;
             // Values of 42 and above, including the 42 written at the end, return false and finish
             // the enumeration.
             if (num >= 0x2a)
@@ -194,285 +194,285 @@ public partial class FinishPattern : MonoBehaviour
             {
                 // Roles from the interrupted attack are cleared so the new pattern starts without
                 // leftover players.
-                this.grm.SetPlayerRole(FinishPattern.PlayerRole.Initiator, null);
-                this.grm.SetPlayerRole(FinishPattern.PlayerRole.InitiatorOpponent, null);
-                this.grm.SetPlayerRole(FinishPattern.PlayerRole.LastPasser, null);
-                this.grm.SetPlayerRole(FinishPattern.PlayerRole.LastPasserOpponent, null);
-                this.grm.SetPlayerRole(FinishPattern.PlayerRole.Shooter, null);
-                this.grm.SetPlayerRole(FinishPattern.PlayerRole.ShooterOpponent, null);
-                this.grm.reverseFlag = false;
+                this.finishPattern.SetPlayerRole(FinishPattern.PlayerRole.Initiator, null);
+                this.finishPattern.SetPlayerRole(FinishPattern.PlayerRole.InitiatorOpponent, null);
+                this.finishPattern.SetPlayerRole(FinishPattern.PlayerRole.LastPasser, null);
+                this.finishPattern.SetPlayerRole(FinishPattern.PlayerRole.LastPasserOpponent, null);
+                this.finishPattern.SetPlayerRole(FinishPattern.PlayerRole.Shooter, null);
+                this.finishPattern.SetPlayerRole(FinishPattern.PlayerRole.ShooterOpponent, null);
+                this.finishPattern.reverseFlag = false;
                 // This swaps the attacking side. The keeper role goes to the goalkeeper of the
                 // side that was attacking, which now defends. If team matches neither side, it
                 // stays unchanged and no keeper is assigned.
-                if (this.grm.team == this.grm.playerTeam)
+                if (this.finishPattern.team == this.finishPattern.playerTeam)
                 {
-                    this.grm.team = this.grm.opposingTeam;
-                    this.grm.SetPlayerRole(FinishPattern.PlayerRole.Keeper, this.grm.playerTeam.mGoalKeeper);
+                    this.finishPattern.team = this.finishPattern.opposingTeam;
+                    this.finishPattern.SetPlayerRole(FinishPattern.PlayerRole.Keeper, this.finishPattern.playerTeam.mGoalKeeper);
                 }
-                else if (this.grm.team == this.grm.opposingTeam)
+                else if (this.finishPattern.team == this.finishPattern.opposingTeam)
                 {
-                    this.grm.team = this.grm.playerTeam;
-                    this.grm.SetPlayerRole(FinishPattern.PlayerRole.Keeper, this.grm.opposingTeam.mGoalKeeper);
+                    this.finishPattern.team = this.finishPattern.playerTeam;
+                    this.finishPattern.SetPlayerRole(FinishPattern.PlayerRole.Keeper, this.finishPattern.opposingTeam.mGoalKeeper);
                 }
                 // The cutscene id is read from the current FinishPatternID, so it must run before
                 // that ID is overwritten a few lines below.
-                this.grf = FinishPatternUtil.FinishPatternIDtoCutSceneID(this.grm.FinishPatternID);
-                this.grg = FinishPatternCutScenesDataManager.GetCutSceneData(this.grf);
+                this.cutSceneId = FinishPatternUtil.FinishPatternIDtoCutSceneID(this.finishPattern.FinishPatternID);
+                this.cutSceneData = FinishPatternCutScenesDataManager.GetCutSceneData(this.cutSceneId);
                 // The candidate patterns are those belonging to the cutscene that follows an
                 // intercept in the current cutscene.
-                this.grh = FinishPatternsDataManager.GetFinishPatternsDataFromCutSceneID(this.grg.cutscene_id_after_intercept);
+                this.afterInterceptPatterns = FinishPatternsDataManager.GetFinishPatternsDataFromCutSceneID(this.cutSceneData.cutscene_id_after_intercept);
                 // Random.Range with int bounds excludes the upper one, giving 0 to 99, and the
                 // modulo folds that into an index. For a length of 3, index 0 is hit 34 times in
                 // 100 and indexes 1 and 2 are hit 33 times each.
-                this.gri = this.grh[UnityEngine.Random.Range(0, 100) % this.grh.Length].id;
-                this.grm.FinishPatternID = this.gri;
+                this.nextPatternId = this.afterInterceptPatterns[UnityEngine.Random.Range(0, 100) % this.afterInterceptPatterns.Length].id;
+                this.finishPattern.FinishPatternID = this.nextPatternId;
                 // The chance log is reset for the new attack. Fresh lists are assigned instead of
                 // clearing the old ones, so anything still holding the previous lists keeps their
                 // contents.
-                this.grm.mChanceResultLog.mShooter = null;
-                this.grm.mChanceResultLog.mLastPasser = null;
-                this.grm.mChanceResultLog.mShooterOpponent = null;
-                this.grm.mChanceResultLog.mOffencePlayer = new List<GameObject>();
-                this.grm.mChanceResultLog.mDefencePlayer = new List<GameObject>();
-                this.grm.mChanceResultLog.mGroupOffencePlayer = new List<GameObject>();
-                this.grm.mChanceResultLog.mGroupDefencePlayer = new List<GameObject>();
+                this.finishPattern.mChanceResultLog.mShooter = null;
+                this.finishPattern.mChanceResultLog.mLastPasser = null;
+                this.finishPattern.mChanceResultLog.mShooterOpponent = null;
+                this.finishPattern.mChanceResultLog.mOffencePlayer = new List<GameObject>();
+                this.finishPattern.mChanceResultLog.mDefencePlayer = new List<GameObject>();
+                this.finishPattern.mChanceResultLog.mGroupOffencePlayer = new List<GameObject>();
+                this.finishPattern.mChanceResultLog.mGroupDefencePlayer = new List<GameObject>();
                 // Slot 2's emit data moves into slot 1 before slot 2 is cleared. Swapping these
                 // two lines would lose the data.
-                this.grm.mSkillEmitData[1] = this.grm.mSkillEmitData[2];
+                this.finishPattern.mSkillEmitData[1] = this.finishPattern.mSkillEmitData[2];
                 // Slot 1's position comes from the first entry for the after-intercept cutscene
                 // and step 1.
-                this.grm.mSkillEmitPosData[1] = SkillEmitPositionsDataManager.GetSkillEmitPositionsData(this.grg.cutscene_id_after_intercept, 1)[0];
-                this.grm.mSkillEmitData[2] = null;
-                this.grm.mSkillEmitPosData[2] = null;
-                this.grj = FinishPatternPlayerSelectionManager.GetFinishPatternPlayerSelection(this.gri, 1, 0);
+                this.finishPattern.mSkillEmitPosData[1] = SkillEmitPositionsDataManager.GetSkillEmitPositionsData(this.cutSceneData.cutscene_id_after_intercept, 1)[0];
+                this.finishPattern.mSkillEmitData[2] = null;
+                this.finishPattern.mSkillEmitPosData[2] = null;
+                this.playerSelections = FinishPatternPlayerSelectionManager.GetFinishPatternPlayerSelection(this.nextPatternId, 1, 0);
                 // The interceptor takes the role of the first offence selection among at most the
                 // first two entries. If neither is an offence selection, no role is assigned here.
-                if (this.grj.Length > 0)
+                if (this.playerSelections.Length > 0)
                 {
-                    if (this.grm.IsOffencePlayerSelection(this.grj[0]))
+                    if (this.finishPattern.IsOffencePlayerSelection(this.playerSelections[0]))
                     {
-                        this.grm.SetPlayerRole((FinishPattern.PlayerRole)this.grj[0].player_role, this.grm.interceptor);
-                        this.grm.UpdateSelectionResultLog(this.grm.interceptor, this.grj[0]);
+                        this.finishPattern.SetPlayerRole((FinishPattern.PlayerRole)this.playerSelections[0].player_role, this.finishPattern.interceptor);
+                        this.finishPattern.UpdateSelectionResultLog(this.finishPattern.interceptor, this.playerSelections[0]);
                     }
-                    else if ((this.grj.Length > 1) && this.grm.IsOffencePlayerSelection(this.grj[1]))
+                    else if ((this.playerSelections.Length > 1) && this.finishPattern.IsOffencePlayerSelection(this.playerSelections[1]))
                     {
-                        this.grm.SetPlayerRole((FinishPattern.PlayerRole)this.grj[1].player_role, this.grm.interceptor);
-                        this.grm.UpdateSelectionResultLog(this.grm.interceptor, this.grj[1]);
+                        this.finishPattern.SetPlayerRole((FinishPattern.PlayerRole)this.playerSelections[1].player_role, this.finishPattern.interceptor);
+                        this.finishPattern.UpdateSelectionResultLog(this.finishPattern.interceptor, this.playerSelections[1]);
                     }
                 }
                 // Pattern ids 0 to 40 each start their own coroutine and store id + 1, so the next
                 // call goes to the final block. Any other id goes straight there.
-                switch (this.gri)
+                switch (this.nextPatternId)
                 {
                     case 0:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoC_Counter());
-                        this.grk = 1;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoC_Counter());
+                        this.state = 1;
                         return true;
 
                     case 1:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoC_Through());
-                        this.grk = 2;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoC_Through());
+                        this.state = 2;
                         return true;
 
                     case 2:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoC_Dribble());
-                        this.grk = 3;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoC_Dribble());
+                        this.state = 3;
                         return true;
 
                     case 3:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoC_Middle());
-                        this.grk = 4;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoC_Middle());
+                        this.state = 4;
                         return true;
 
                     case 4:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoC_PostPlay());
-                        this.grk = 5;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoC_PostPlay());
+                        this.state = 5;
                         return true;
 
                     case 5:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_Cross());
-                        this.grk = 6;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_Cross());
+                        this.state = 6;
                         return true;
 
                     case 6:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_Cross());
-                        this.grk = 7;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_Cross());
+                        this.state = 7;
                         return true;
 
                     case 7:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_Cross_backpass());
-                        this.grk = 8;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_Cross_backpass());
+                        this.state = 8;
                         return true;
 
                     case 8:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_Cross_backpass());
-                        this.grk = 9;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_Cross_backpass());
+                        this.state = 9;
                         return true;
 
                     case 9:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_EarlyCross());
-                        this.grk = 10;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_EarlyCross());
+                        this.state = 10;
                         return true;
 
                     case 10:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_EarlyCross());
-                        this.grk = 11;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_EarlyCross());
+                        this.state = 11;
                         return true;
 
                     case 11:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoL_ShortPass());
-                        this.grk = 12;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoL_ShortPass());
+                        this.state = 12;
                         return true;
 
                     case 12:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoR_ShortPass());
-                        this.grk = 13;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoR_ShortPass());
+                        this.state = 13;
                         return true;
 
                     case 13:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoL_OneTwo());
-                        this.grk = 14;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoL_OneTwo());
+                        this.state = 14;
                         return true;
 
                     case 14:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoR_OneTwo());
-                        this.grk = 15;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoR_OneTwo());
+                        this.state = 15;
                         return true;
 
                     case 15:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoL_PostPlay());
-                        this.grk = 0x10;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoL_PostPlay());
+                        this.state = 0x10;
                         return true;
 
                     case 0x10:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoR_PostPlay());
-                        this.grk = 0x11;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoR_PostPlay());
+                        this.state = 0x11;
                         return true;
 
                     case 0x11:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_CutInDribble());
-                        this.grk = 0x12;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_CutInDribble());
+                        this.state = 0x12;
                         return true;
 
                     case 0x12:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_CutInDribble());
-                        this.grk = 0x13;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_CutInDribble());
+                        this.state = 0x13;
                         return true;
 
                     case 0x13:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_CutInShot());
-                        this.grk = 20;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_CutInShot());
+                        this.state = 20;
                         return true;
 
                     case 20:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_CutInShot());
-                        this.grk = 0x15;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_CutInShot());
+                        this.state = 0x15;
                         return true;
 
                     case 0x15:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoL_SideBackAttack());
-                        this.grk = 0x16;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoL_SideBackAttack());
+                        this.state = 0x16;
                         return true;
 
                     case 0x16:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoR_SideBackAttack());
-                        this.grk = 0x17;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoR_SideBackAttack());
+                        this.state = 0x17;
                         return true;
 
                     case 0x17:
-                        this.grl = this.grm.StartCoroutine(this.grm.L_CornerKick());
-                        this.grk = 0x18;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.L_CornerKick());
+                        this.state = 0x18;
                         return true;
 
                     case 0x18:
-                        this.grl = this.grm.StartCoroutine(this.grm.R_CornerKick());
-                        this.grk = 0x19;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.R_CornerKick());
+                        this.state = 0x19;
                         return true;
 
                     case 0x19:
-                        this.grl = this.grm.StartCoroutine(this.grm.L_ShortCorner());
-                        this.grk = 0x1a;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.L_ShortCorner());
+                        this.state = 0x1a;
                         return true;
 
                     case 0x1a:
-                        this.grl = this.grm.StartCoroutine(this.grm.R_ShortCorner());
-                        this.grk = 0x1b;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.R_ShortCorner());
+                        this.state = 0x1b;
                         return true;
 
                     case 0x1b:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoR_FarSideVolley());
-                        this.grk = 0x1c;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoR_FarSideVolley());
+                        this.state = 0x1c;
                         return true;
 
                     case 0x1c:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoL_FarSideVolley());
-                        this.grk = 0x1d;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoL_FarSideVolley());
+                        this.state = 0x1d;
                         return true;
 
                     case 0x1d:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_GrounderCross());
-                        this.grk = 30;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_GrounderCross());
+                        this.state = 30;
                         return true;
 
                     case 30:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_GrounderCross());
-                        this.grk = 0x1f;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_GrounderCross());
+                        this.state = 0x1f;
                         return true;
 
                     case 0x1f:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_Volley());
-                        this.grk = 0x20;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_Volley());
+                        this.state = 0x20;
                         return true;
 
                     case 0x20:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_Volley());
-                        this.grk = 0x21;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_Volley());
+                        this.state = 0x21;
                         return true;
 
                     case 0x21:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoL_OneTwoThree());
-                        this.grk = 0x22;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoL_OneTwoThree());
+                        this.state = 0x22;
                         return true;
 
                     case 0x22:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoR_OneTwoThree());
-                        this.grk = 0x23;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoR_OneTwoThree());
+                        this.state = 0x23;
                         return true;
 
                     case 0x23:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoL_TwoTopCounter());
-                        this.grk = 0x24;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoL_TwoTopCounter());
+                        this.state = 0x24;
                         return true;
 
                     case 0x24:
-                        this.grl = this.grm.StartCoroutine(this.grm.CtoR_TwoTopCounter());
-                        this.grk = 0x25;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.CtoR_TwoTopCounter());
+                        this.state = 0x25;
                         return true;
 
                     case 0x25:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_TikiTaka());
-                        this.grk = 0x26;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_TikiTaka());
+                        this.state = 0x26;
                         return true;
 
                     case 0x26:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_TikiTaka());
-                        this.grk = 0x27;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_TikiTaka());
+                        this.state = 0x27;
                         return true;
 
                     case 0x27:
-                        this.grl = this.grm.StartCoroutine(this.grm.LtoC_Decoy());
-                        this.grk = 40;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.LtoC_Decoy());
+                        this.state = 40;
                         return true;
 
                     case 40:
-                        this.grl = this.grm.StartCoroutine(this.grm.RtoC_Decoy());
-                        this.grk = 0x29;
+                        this.current = this.finishPattern.StartCoroutine(this.finishPattern.RtoC_Decoy());
+                        this.state = 0x29;
                         return true;
                 }
             }
             // This yields true once and stores 42, so the following call returns false.
-            this.grl = true;
-            this.grk = 0x2a;
+            this.current = true;
+            this.state = 0x2a;
             return true;
         }
 
