@@ -440,7 +440,7 @@ public partial class GameStateManager : MonoBehaviour
 	// サーバタイムを入手
 	public static DateTime GetCurrentTime() {
 		// サーバ時刻を使わない場合、DateTime.UtcNowを返す
-		if (!(NetworkManager.ibp.ibs && IsServerBasedTime)) {
+		if (!(NetworkManager.mDiffServerTime.IsReceived && IsServerBasedTime)) {
 			return DateTime.UtcNow;
 		}
 
@@ -1010,7 +1010,7 @@ public partial class GameStateManager : MonoBehaviour
 			TutorialManager.GetInstance().EndMask();
 		}
 
-		NetworkManager.ibp.bys();
+		NetworkManager.mDiffServerTime.Clear();
 		
 		UserId	= 0;
 		CompulsoryNotice	= null;

@@ -1018,30 +1018,30 @@ public class NetworkManager : MonoBehaviour
 	// サーバ時刻差
 	//------------------------------------------------------------------------------
 	/// <summary>
-	/// サーバ時刻との差. ibs はサーバ時刻を受け取り済みかどうか, bys() で破棄.
+	/// サーバ時刻との差. IsReceived はサーバ時刻を受け取り済みかどうか, Clear() で破棄.
 	/// </summary>
 	public class DiffServerTime
 	{
-		public bool ibs { get; private set; }
+		public bool IsReceived { get; private set; }
 		public System.TimeSpan mDiff { get; private set; }
 
 		public void Set(System.TimeSpan diff)
 		{
 			mDiff = diff;
-			ibs = true;
+			IsReceived = true;
 		}
 
-		public void bys()
+		public void Clear()
 		{
 			mDiff = System.TimeSpan.Zero;
-			ibs = false;
+			IsReceived = false;
 		}
 	}
-	public static readonly DiffServerTime ibp = new DiffServerTime();
+	public static readonly DiffServerTime mDiffServerTime = new DiffServerTime();
 
 	public void SetDiffServerTime(System.TimeSpan diff)
 	{
-		ibp.Set(diff);
+		mDiffServerTime.Set(diff);
 	}
 
 	//------------------------------------------------------------------------------
