@@ -505,7 +505,7 @@ public partial class FinishPattern : MonoBehaviour
 	}
 
 	/// <summary>
-	/// CounterAttackAfterIntercept のステートマシン (MoveNext は FinishPattern.7.cs)
+	/// CounterAttackAfterIntercept のステートマシン (MoveNext は FinishPattern.SkillSetAndIterator.cs)
 	/// </summary>
 	private sealed partial class CounterAttackAfterInterceptIterator
 	{

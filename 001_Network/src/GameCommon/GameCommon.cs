@@ -1,3 +1,3 @@
-// CupScene.2 imports this namespace; none of its types is left in this code, so it is declared
+// CupScene.ResultUpdateAndPhasePanel imports this namespace; none of its types is left in this code, so it is declared
 // empty for the import to resolve.
 namespace GameCommon { }
