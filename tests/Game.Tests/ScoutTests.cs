@@ -48,15 +48,24 @@ public class ScoutTests
 
 	// Scout: the club scout drawn from the scout screen (its panel, the detail's draw button, the
 	// confirmation; MessagePlayGacha), its direction scenes and result: the drawn footballer joins the
-	// club on the server and in the client; the result's scout button draws again. A third draw, with
-	// 50 game points left for a scout of 100, is refused by the screen: its shortage message, nothing
-	// sent.
+	// club on the server and in the client, and sits on the bench's first free slot, the fourth (the
+	// seed's deck with its fourth and fifth bench slots empty, user_footballer_id_bench4 and 5 0); the
+	// result's scout button draws again, and that footballer takes the fifth: the formation screen's
+	// bench panels show them. A third draw, with 50 game points left for a scout of 100, is refused by
+	// the screen: its shortage message, nothing sent.
 	[Fact]
 	public void AScoutDrawnTwiceFromTheScreenIsRefusedForWantOfPoints()
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(state => { GameHost.SeenEveryGuide(state); state.User["game_point"] = 250L; });
+			host.LogIn(state =>
+			{
+				GameHost.SeenEveryGuide(state);
+				state.User["game_point"] = 250L;
+				IDictionary deck = Served.Find(state.List("user_teams"), "deck_num", 1);
+				deck["user_footballer_id_bench4"] = 0L;
+				deck["user_footballer_id_bench5"] = 0L;
+			});
 			int owned = GameStateManager.mOwnedFootballerData.mValue.Count;
 			ScoutScene scout = OpenScout(host);
 
@@ -64,6 +73,7 @@ public class ScoutTests
 			Scout.ScoutResult result = Result(host, scout);
 			GachaResult drawn = Assert.Single(scout.GetMessanger().mGachaResults);
 			Assert.Equal(owned + 1, GameStateManager.mOwnedFootballerData.mValue.Count);
+			long first = GameStateManager.mOwnedFootballerData.mValue.Values.Last().id;
 			Assert.Equal(drawn.target_value, GameStateManager.mOwnedFootballerData.mValue.Values.Last().footballer_id);
 			Assert.Equal(150, Served.Long(host.Server.State.User, "game_point"));
 
@@ -73,6 +83,7 @@ public class ScoutTests
 			result = Result(host, scout);
 			Assert.Equal(owned + 2, host.Server.State.List("user_footballers").Count);
 			Assert.Equal(owned + 2, GameStateManager.mOwnedFootballerData.mValue.Count);
+			long second = GameStateManager.mOwnedFootballerData.mValue.Values.Last().id;
 			Assert.Equal(50, GameStateManager.mUserData.mValue.game_point);
 
 			result.ClickScoutButton();
@@ -80,6 +91,12 @@ public class ScoutTests
 			host.Settle();
 			Assert.Equal(owned + 2, host.Server.State.List("user_footballers").Count);
 			Assert.Equal(50, Served.Long(host.Server.State.User, "game_point"));
+
+			host.Enter(SceneChanger.SceneName.FORMATION);
+			GameObject[] bench = UnityEngine.Object.FindObjectOfType<FormationMenu.FormationEditMenu>().eBenchList.GetComponent<BenchManager>().ePlayer;
+			PlayerPanel fourth = bench[3].GetComponent<PlayerPanel>(), fifth = bench[4].GetComponent<PlayerPanel>();
+			Assert.True(host.RunUntil(() => bench.All(panel => panel.GetComponent<PlayerPanel>().mPlayer != null), 20), "a bench panel shows nobody");
+			Assert.Equal(new[] { first, second }, new[] { fourth.mPlayer.mNumberInTheClub, fifth.mPlayer.mNumberInTheClub });
 		}
 	}
 
