@@ -224,6 +224,12 @@ public class MiniGameTests
 		host.LogIn();
 		MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.DAILY);
 		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.DAILY_TRAINING && !Fader.Instance.IsFade()));
+		return StartTheDaysGame(host);
+	}
+
+	/// <summary>The daily training's start pressed on its screen: the day's game (the free kick) begins.</summary>
+	static MiniGameManager StartTheDaysGame(GameHost host)
+	{
 		Object.FindObjectOfType<DailyTrainingScene>().OnButtonClickStart();
 		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FREE_KICK && !Fader.Instance.IsFade()));
 
@@ -297,6 +303,53 @@ public class MiniGameTests
 			Assert.True(host.RunUntil(() => Object.FindObjectOfType<BaseDialog>() != null));
 			Assert.Equal(TextDataManager.Change("MSG_DAILY_D_SCHEDULEUPDATE"), Object.FindObjectOfType<BaseDialog>().GetMessage());
 			Assert.False(manager.IsCommonStart());
+		}
+	}
+
+	/// <summary>TOP's Training › Daily training tapped (the sub-menu opened over the current screen), its screen up.</summary>
+	static void OpenDailyTraining(GameHost host)
+	{
+		HomeTests.OpenSubMenu(host, MenuCommon.FOOTER_MENUS.TRAINING);
+		TitleSteps.Send("MenuCommon(Clone)", "OnButtonClickTraining", (int)MenuCommon.SUBMENU_TRAINING_PANELS.DAILY);
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.IsSceneChanging, 20), "the daily training was not asked for");
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.DAILY_TRAINING && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()), "the daily training did not open");
+		TitleSteps.Frames(host);
+	}
+
+	/// <summary>The phone's back key answers the open dialog of the changed schedule (its Ok).</summary>
+	static void BackKeyOnScheduleChanged(GameHost host)
+	{
+		host.WaitDialog(TextDataManager.Change("MSG_DAILY_D_SCHEDULEUPDATE"));
+		Assert.True(Program.Command("back"));
+		Assert.True(host.RunUntil(() => GameHost.DialogMessage() == null, 10), "the dialog stays open");
+	}
+
+	// The day's game changing while it is played, from TOP's menus: the refused retry goes back to the
+	// daily training (the dialog answered with the back key); opened again from the training menu, it
+	// shows the new day's game, and when the day's game has changed once more, the refused start goes
+	// back to TOP, where the daily training was opened, not to the free kick that was left.
+	[Fact]
+	public void ARefusedDailyTrainingGoesBackToTopPastTheGameItLeft()
+	{
+		using (GameHost host = new GameHost())
+		{
+			GameHost.SeenEveryGuide(host.Server.State);
+			HomeTests.ToTop(host);
+			OpenDailyTraining(host);
+			MiniGameManager manager = StartTheDaysGame(host);
+			PlayDailyGame(host, manager);
+			host.Server.State["daily_training_game_type"] = 2L;
+			manager.eResult.OnClickContinue();
+			BackKeyOnScheduleChanged(host);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.DAILY_TRAINING), "the refused game did not go back to the daily training");
+
+			OpenDailyTraining(host);
+			Assert.Equal(TextDataManager.Change("MSG_DAILY_T_GAME_SHOT"), Object.FindObjectOfType<DailyTrainingScene>().e_GameNameText.text);
+			host.Server.State["daily_training_game_type"] = 4L;
+			Object.FindObjectOfType<DailyTrainingScene>().OnButtonClickStart();
+			BackKeyOnScheduleChanged(host);
+			Assert.True(host.RunUntil(() => !SceneChanger.Instance.IsSceneChanging && SceneChanger.Instance.GetNowScene() != SceneChanger.SceneName.DAILY_TRAINING, 10), "the refused start stays on the daily training");
+			Assert.Equal(SceneChanger.SceneName.TOP, SceneChanger.Instance.GetNowScene());
 		}
 	}
 
