@@ -305,7 +305,8 @@ public class CareerTests
 
 	// A league's end leaves the player in no area: the area select's World tour panel then leads
 	// through the difficulty, the area and the league (each the only panel, its clips ended) to the
-	// league's entry, and the league entered opens at its first match.
+	// league's entry, and the league entered opens at its first match. On the way, the Home Area's
+	// award button (its area_awards list none) opens the award dialog with no rows; OK closes it.
 	[Fact]
 	public void AfterTheLeaguesEndTheWorldTourPanelLeadsToTheLeagueEnteredAgain()
 	{
@@ -323,6 +324,17 @@ public class CareerTests
 				ClipsEnd(host, select);
 				Assert.Equal(title, select.eTitleNameText.text);
 				panel = "eAreaObjectPrefab(Clone)@1";
+				if (title == "Choose an area.")
+				{
+					Assert.Equal("Home Area", TitleSteps.TextOf("eAreaObjectPrefab(Clone)/eAreaName"));
+					Assert.NotNull(GameObject.Find("eAreaObjectPrefab(Clone)/eAwardButton"));
+					Assert.True(Program.Command("send " + panel + " OnClickButtonMission"));
+					MissionAwardDialog awards = host.Dialog<MissionAwardDialog>();
+					Assert.Equal("Rewards", TitleSteps.TextOf("DialogMissionAward(Clone)/e_TitleText"));
+					Assert.Equal(0, awards.e_Content.childCount);
+					Assert.True(Program.Command("send DialogMissionAward(Clone) OnButtonClickOk"));
+					Assert.True(host.RunUntil(() => awards == null, 10), "the award dialog did not close");
+				}
 			}
 			Assert.True(Program.Command("send " + panel + " OnClickButton"));
 			Assert.True(host.RunUntil(() => GameHost.DialogMessage() != null, 10), "no entry question");

@@ -51,14 +51,16 @@ public class LoginTests
 	}
 
 	// Device transfer: the old device's id and password move the club here; its login reaches TOP.
+	// The login's limit level is 0, none of the warning levels (1 to 3): no warning, straight on.
 	[Fact]
 	public void ExistingPlayerMovesToThisDeviceAndReachesTop()
 	{
 		using (GameHost host = new GameHost())
 		{
+			host.Server.State["limit_level"] = 0L;
 			TitleSteps.ExistingPlayerLogsIn(host);
 			Assert.Equal(NetworkManager.Instance.mOriginalDeviceID, host.Server.State["uuid"]);
-			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") == "Harbour United"));
+			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") == "Harbour United"), "no TOP after the login");
 			Assert.True(SceneChanger.Instance.IsLoaded(SceneChanger.SceneName.TOP));
 		}
 	}
