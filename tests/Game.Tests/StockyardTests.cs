@@ -124,7 +124,8 @@ public class StockyardTests
 	}
 
 	// A full club house: with MAX_FOOTBALLER_STOCK footballers stored it takes no more, so a reserve
-	// dragged onto it stays in the club and nothing is sent.
+	// dragged onto it stays in the club and nothing is sent; his panel shows him again and the drag's
+	// proxy is put away.
 	[Fact]
 	public void AFullClubHouseTakesNoMoreFootballers()
 	{
@@ -146,6 +147,8 @@ public class StockyardTests
 			host.Settle();
 
 			Assert.NotNull(Panel<PlayerPanel>(8));
+			Assert.True(Panel<PlayerPanel>(8).transform.Find("Panel").gameObject.activeInHierarchy);
+			Assert.False(UnityEngine.Object.FindObjectOfType<FormationEditMenu>().eDragObj.gameObject.activeInHierarchy);
 			Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(8));
 			Assert.NotNull(Served.Find(host.Server.State.List("user_footballers"), "id", 8));
 		}
@@ -332,6 +335,53 @@ public class StockyardTests
 
 			Assert.Equal(19, host.Server.State.List("user_footballer_stocks").Count);
 			Assert.Equal(money + shown, Served.Long(host.Server.State.User, "game_point"));
+		}
+	}
+
+	// A stock panel swiped straight up scrolls the club house's list (the drag goes to the scroll
+	// view); a tap on that panel afterwards still opens his profile.
+	[Fact]
+	public void AStockPanelSwipedUpStillOpensHisProfileWhenTapped()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => StoreStocks(state, new[] { 5000L, 3L, 1L }));
+			OpenStockyard(host, 1);
+			StockPanel stock = Panel<StockPanel>(5000);
+
+			EngineHost.Swipe(stock.gameObject, new Vector2(0, 100), 3);
+			host.Settle();
+			Assert.Null(UnityEngine.Object.FindObjectOfType<ProfileWindow>());
+			EngineHost.Tap(stock.gameObject);
+
+			ProfileWindow profile = null;
+			Assert.True(host.RunUntil(() => (profile = UnityEngine.Object.FindObjectOfType<ProfileWindow>()) != null && profile.gameObject.activeInHierarchy, 10), "no profile");
+		}
+	}
+
+	// The sell mode with the sell list's saved filter on keepers: of 42 stocks 21 are keepers (pc
+	// footballer 1), 20 on the first page and one on the next; that one sold, the list goes back to
+	// the first page and shows its 20.
+	[Fact]
+	public void SellingTheLastPageOfAFilteredListShowsThePageBefore()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(state => StoreStocks(state, Enumerable.Range(0, 42).Select(i => new[] { 5000L + i, i < 21 ? 1L : 3L, 1L }).ToArray()));
+			SaveDataManager.Data.m_PlayerSortSettingSellList.mDefault = false;
+			SaveDataManager.Data.m_PlayerSortSettingSellList.mKeeper = true;
+			Stockyard stockyard = OpenSellMode(host, 20);
+			stockyard.ePageManager.gameObject.SendMessage("OnClickNextPage");
+			Assert.True(host.RunUntil(() => Panels<PlayerSellPanel>().Count() == 1));
+			host.Settle();
+
+			Drag(Panels<PlayerSellPanel>().First(), stockyard.eSellManager.eIconPanel);
+			stockyard.gameObject.SendMessage("OnClickSellBtn");
+			stockyard.eSellManager.eCheckWindow.gameObject.SendMessage("OnClickSellBtn");
+			Assert.True(host.RunUntil(() => host.Server.State.List("user_footballer_stocks").Count == 41));
+
+			Assert.True(host.RunUntil(() => Panels<PlayerSellPanel>().Count() == 20, 10), "the list shows " + Panels<PlayerSellPanel>().Count() + " on page " + stockyard.ePageManager.CurrentPage);
+			Assert.Equal(0, stockyard.ePageManager.CurrentPage);
 		}
 	}
 
