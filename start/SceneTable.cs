@@ -756,6 +756,9 @@ public static class SceneTable
 		EngineHost.WireParts(edit.eDeckSwitchBtn);
 		edit.eTacticalList.eDeckNameBtn.AddComponent<FormationMenu.DeckNameBtn>().e_DeckSwitch = edit.eDeckSwitchBtn;
 		EngineHost.WireParts(edit.m_frontboard);
+		edit.eSubMenu.e_StartButton = edit.eTacticalList.eStartBtn;
+		edit.eSubMenu.e_TacticalList = edit.eTacticalList;
+		EngineHost.WireParts(edit.eSubMenu);
 		EngineHost.WireParts(EngineHost.CreatePlaceholder("PanelEffectManage", menu.transform).AddComponent<PanelEffectManage>());
 		GameObject cameras = EngineHost.CreatePlaceholder("Camera", root.transform);
 		EngineHost.CreatePlaceholder("Front Camera", cameras.transform).AddComponent<Camera>();
