@@ -178,6 +178,27 @@ public class FormationTests
 		}
 	}
 
+	// The formation screen's sub-menu (its menu button) opens over the screen; once the screen has
+	// faded in, the back key closes it.
+	[Fact]
+	public void TheBackKeyClosesTheSubMenu()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			FormationEditMenu edit = OpenFormation(host);
+			Assert.True(host.RunUntil(() => !Fader.Instance.IsFade()));
+			Assert.True(Program.Command("send FormationMenu OnClickSubMenu"));
+			host.Frames(2);
+			Assert.True(edit.eSubMenu.gameObject.activeInHierarchy);
+
+			Assert.True(Program.Command("back"));
+			host.Frames(2);
+
+			Assert.False(edit.eSubMenu.gameObject.activeInHierarchy);
+		}
+	}
+
 	// The formation screen's regulation list: the regulation button reads the career status
 	// (MessageGetCareerStats) and the leagues of each open area (MessageGetCareerLeagues), and the list
 	// shows the rule of the career league (area 1) after the running cups' (the regulation cup's; the
