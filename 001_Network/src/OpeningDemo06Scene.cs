@@ -551,6 +551,9 @@ public class OpeningDemo06Scene : MonoBehaviour {
 		Network.MessageSignUp _message = (Network.MessageSignUp)message;
 		if (_message.IsSuccess) {
 
+			// The form is done: its buttons and fields answer no more, so no second sign-up is sent.
+			mIsEnd = true;
+
 			// Saved before moving on so a restart does not show sign-up again.
 			SaveDataManager.Data.first_boot_saved = true;
 			SaveDataManager.Data.division_id = _message.User.division_id;

@@ -26,7 +26,8 @@ public class OpeningTests
 	}
 
 	// Sign-up: the form's club name reaches the server, which moves the player to the sign-up step;
-	// leaving the opening, the title takes the player to TOP with that club.
+	// once signed up, the form's OK opens no confirm window again (no second sign-up); leaving the
+	// opening, the title takes the player to TOP with that club.
 	[Fact]
 	public void SignUpNamesTheClubAndTheNewPlayerReachesTop()
 	{
@@ -39,6 +40,9 @@ public class OpeningTests
 			Assert.Equal(TitleSteps.TutorialId("TUTORIAL_STATUS_SIGN_UP"), (long)host.Server.State.User["tutorial_status"]);
 			Assert.Equal(2L, (long)host.Server.State.User["hometown_id"]);
 
+			host.Settle();
+			TitleSteps.Send("OpeningDemo06", "OnButtonClickOk");
+			Assert.Null(GameObject.Find("eDialogObj"));
 			TitleSteps.Frames(host);
 			TitleSteps.Send("OPENING_DEMO_05", "OnClickSkip");
 			Assert.True(host.RunUntil(() => TitleSteps.TextOf("MenuCommon(Clone)/e_ClubNameText") == "Riverside FC"));
