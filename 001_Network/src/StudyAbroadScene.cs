@@ -508,8 +508,8 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 					if (_data != null)
 					{
 						m_PlayerList.Add(_data);
-						m_PlayerMakeCnt++;
 					}
+					m_PlayerMakeCnt++;
 				}));
 			}
 		}

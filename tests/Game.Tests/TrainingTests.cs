@@ -257,6 +257,23 @@ public class TrainingTests
 		}
 	}
 
+	// A footballer abroad whose master row the client does not have (his load gives no player):
+	// the screen still shows its slots instead of waiting for him.
+	[Fact]
+	public void AnAbroadFootballerWithoutHisMasterRowDoesNotHoldUpTheSlots()
+	{
+		using (GameHost host = new GameHost())
+		{
+			System.Collections.IDictionary footballer = LocalServer.PlayerState.Find(host.Server.State.List("user_footballers"), "id", FOOTBALLER_ID);
+			footballer["footballer_id"] = 9999L;
+			footballer["other_abroad"] = 1L;
+			host.Server.State.List("user_abroads").Add(new Dictionary<string, object> { { "abroad_slot", 1L }, { "user_footballer_id", (long)FOOTBALLER_ID }, { "abroad_training_id", 2L }, { "abroad_end_time", System.DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) } });
+			StudyAbroadScene scene = StudyAbroad(host);
+
+			Assert.True(host.RunUntil(() => scene.transform.Find("CanvasSelect_New").gameObject.activeSelf, 20), "the slots are not shown");
+		}
+	}
+
 	// A footballer who is already abroad cannot be sent again: the next slot's player list does
 	// not offer him.
 	[Fact]
