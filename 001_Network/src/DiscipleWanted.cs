@@ -326,10 +326,13 @@ public class DiscipleWanted : MonoBehaviour
 			m_status = Status.DONE;
 			break;
 		// snsPostMessage may set POST_SNS_MESSAGE_FAILED itself when the Facebook URL is missing;
-		// the assignment below then replaces it with the wait state.
+		// the flow then ends as failed instead of waiting for a post that was never made.
 		case Status.POST_SNS_MESSAGE:
 			snsPostMessage();
-			m_status = Status.POST_SNS_MESSAGE_WAIT;
+			if (m_status == Status.POST_SNS_MESSAGE)
+			{
+				m_status = Status.POST_SNS_MESSAGE_WAIT;
+			}
 			break;
 		case Status.POST_SNS_MESSAGE_WAIT:
 			if (snsIsPostMessageEnd())
