@@ -127,10 +127,11 @@ public class CoachEvaluationGrading {
 		if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].LevelOfSuccess == FinishPattern.Result.ShotFailed && MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam == player_team && totalScore == MINIMUM_SCORE_DEFFERENCE) {
 			MatchData.SummaryRate += m_resultLastClear;
 		}
-		// A saved normal shot is checked first; the PK save branch runs only when the normal shot
-		// was not saved, and it checks no team.
+		// A saved normal shot is checked first (the opponent's shot, stopped by the player's
+		// keeper); the PK save branch runs only when the normal shot was not saved, and it checks
+		// no team.
 		if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].LevelOfSuccess == FinishPattern.Result.ShotSaved) {
-			if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam == player_team && totalScore == MINIMUM_SCORE_DEFFERENCE) {
+			if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].shooter.GetComponent<Player>().mHisTeam != player_team && totalScore == MINIMUM_SCORE_DEFFERENCE) {
 				MatchData.SummaryRate += m_resultLastSave;
 			}
 		} else if (MatchData.CurrentHalfChances[HALF_LAST_CHANCE_OFFSET].result_PK == FinishPattern.Result.ShotSaved && totalScore == MINIMUM_SCORE_DEFFERENCE) {

@@ -345,6 +345,40 @@ public class MatchTests
 		}
 	}
 
+	// The coach's grading at the match's end: with the user one goal up, his keeper's save of the
+	// opponent's last shot earns the last-save points (RESULT_LASTSAVE_POINT_COACH) on top of the
+	// one-goal win's grade.
+	[Fact]
+	public void TheCoachEarnsTheLastSaveWhenHisKeeperStopsTheOpponentsLastShot()
+	{
+		using (GameHost host = new GameHost())
+		{
+			SetAbilities(host.Server.State, SEED_ABILITY, 30000);
+			TheGame game = UserClub(host, 300);
+			UnityEngine.Random.InitState(5);
+			MatchData.ResetScore();
+			MatchData.ResetStats();
+			// the first half: a goal of the user's against a weak club
+			Opponent(host, game, 10, 10);
+			DivideHalf(game, false);
+			PlayChance(host, game, System.Array.FindIndex(game.Chances, chance => chance.team == game.playerTeam));
+			Assert.Equal(1, MatchData.PlayerScore);
+
+			// the second half's last chance: a strong club's shot, at the user's keeper
+			Opponent(host, game, 3000, 10);
+			DivideHalf(game, true);
+			FinishPattern last = game.Chances[TheGame.ChanceTimes - 1];
+			Assert.Same(game.opposingTeam, last.team);
+			PlayChance(host, game, TheGame.ChanceTimes - 1);
+			Assert.Equal(FinishPattern.Result.ShotSaved, last.LevelOfSuccess);
+			Assert.Equal(0, MatchData.OpponentScore);
+
+			game.Chances.CopyTo(MatchData.SecondHalfChances, 0);
+			new CoachEvaluationGrading(0).Grading(game.playerTeam);
+			Assert.Equal(MatchConstantDataManager.GetFloatValue("RESULT_LASTSAVE_POINT_COACH") + MatchStatsCoachResultDataManager.GetGradeFromResult(1).add_value, MatchData.SummaryRate);
+		}
+	}
+
 	// A chance's steps are duels of the selected players' weighted abilities: the attacker who is
 	// beaten at the shot duel fails to shoot, the shot that the keeper outweighs is saved, and a
 	// shot that beats the duel and the keeper is a goal of the shooter.
