@@ -94,6 +94,31 @@ public class PlayerListTests
 		}
 	}
 
+	// The sort by toughness, highest first: the field players come in the order of their
+	// toughness (the seed's 55, 50 and 45).
+	[Fact]
+	public void TheSortByToughnessOrdersTheFieldPlayers()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			PlayerList list = OpenList(host);
+			list.OnClickSortBtn();
+			PlayerSort.SortManager sort = null;
+			Assert.True(host.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null
+				&& sort.eSortWindow.eScroll.eContentPanel.transform.childCount == PlayerSort.Define.SortTypeAll, 10), "no sort window");
+
+			sort.eSortWindow.eScroll.GetItemObject((int)PlayerSort.Define.SortType.Toughness).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+			sort.eSortWindow.eToggles[(int)PlayerSort.Define.SortRole.Down].isOn = true;
+			sort.OnClickDecide();
+			host.Frames(2);
+
+			int[] toughness = Panels(list).Select(panel => panel.mPlayer.GetComponent<FieldPlayer>()).Where(player => player != null).Select(player => player.mToughness).ToArray();
+			Assert.Equal(new[] { 55, 50, 45 }, toughness.Distinct());
+			Assert.Equal(toughness.OrderByDescending(t => t), toughness);
+		}
+	}
+
 	// Two footballers' profiles opened in turn from the list: each header shows its own footballer's
 	// level (of the rarity's highest) and experience (of the level's), Anchor at Lv 3 with 100 of
 	// 250, then Spark at Lv 2 with 50 of 150; the abilities' names label the field player's rows.

@@ -617,6 +617,7 @@ namespace PlayerSort
 				case Define.SortType.KickPower :	result = f_a.mShotPower.CompareTo(f_b.mShotPower);	break;
 				case Define.SortType.KickAccuracy :	result = f_a.mShotAccuracy.CompareTo(f_b.mShotAccuracy);	break;
 				case Define.SortType.Speed :		result = f_a.mSpeed.CompareTo(f_b.mSpeed);			break;
+				case Define.SortType.Toughness :	result = f_a.mToughness.CompareTo(f_b.mToughness);	break;
 				case Define.SortType.Stamina :		result = f_a.mStamina.CompareTo(f_b.mStamina);		break;
 
 				// Keeper-only criteria give 0 here, so field players never order by them.
@@ -688,8 +689,6 @@ namespace PlayerSort
 				case Define.SortType.KickPower :	return 0;
 				case Define.SortType.KickAccuracy :	return 0;
 				case Define.SortType.Speed :		return 0;
-				// Toughness is covered only in this switch; CompareField sends it to the default
-				// case.
 				case Define.SortType.Toughness :	return 0;
 				case Define.SortType.Stamina :		return 0;
 
