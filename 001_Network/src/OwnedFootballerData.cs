@@ -291,8 +291,8 @@ public class OwnedFootballerData : IDataAfterSetup
 	}
 
 	/// <summary>
-	/// Copies progress, abilities, skills and flags but not ability_jump, identity,
-	/// other_is_cup_helper, other_protect or other_abroad, then rebuilds derived data.
+	/// Copies progress, abilities, skills and flags but not identity, other_is_cup_helper,
+	/// other_protect or other_abroad, then rebuilds derived data.
 	/// </summary>
 	public void ParamCopyFrom(OwnedFootballerData src)
 	{
@@ -316,6 +316,7 @@ public class OwnedFootballerData : IDataAfterSetup
 			ability_toughness = src.ability_toughness;
 			ability_stamina = src.ability_stamina;
 			ability_saving = src.ability_saving;
+			ability_jump = src.ability_jump;
 			ability_positioning = src.ability_positioning;
 			ability_reaction = src.ability_reaction;
 			ability_coaching = src.ability_coaching;
