@@ -81,6 +81,44 @@ public class LoginBonusTests
 		}
 	}
 
+	// A special (day 2 of 7, beside the day's bonus) whose next day holds nine items: after the day's
+	// and today's special pages, the next day's panel lays them out in its two rows, five and four (the row threshold, three, is reached), none left out.
+	[Fact]
+	public void ASpecialsNineNextDayItemsShowInTwoRows()
+	{
+		using (GameHost host = new GameHost())
+		{
+			List<object> next = new List<object>();
+			for (long cnt = 1; cnt <= 9; cnt++)
+			{
+				next.Add(new Dictionary<string, object> { { "target_type", 2L }, { "target_value", 9002L }, { "cnt", cnt } });
+			}
+			host.Server.State["login_bonuses"] = DayOneBonus();
+			host.Server.State["login_specials"] = new List<object> {
+				new Dictionary<string, object> {
+					{ "name", "Winter Special" }, { "login_day", 2L }, { "last_day", 7L },
+					{ "start_at", "2026-12-01 00:00:00" }, { "end_at", "2026-12-31 00:00:00" },
+					{ "login_special_items", new List<object> { new Dictionary<string, object> { { "target_type", 2L }, { "target_value", 9002L }, { "cnt", 3L } } } },
+					{ "login_special_next_items", next },
+					{ "login_special_last_items", new List<object>() },
+				},
+			};
+			TitleSteps.ExistingPlayerLogsIn(host);
+			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LOGIN_BONUS));
+			Login.SpecialNextItem panel = UnityEngine.Object.FindObjectOfType<LoginBonusScene>().eLoginBonusWindow.eSpecialNextBonus.eSpecialNextItem;
+			int frame = 0;
+			Assert.True(host.RunUntil(() =>
+			{
+				if (++frame % 30 == 0)
+				{
+					TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
+				}
+				return panel.gameObject.activeInHierarchy;
+			}));
+			Assert.Equal(new[] { 5, 4 }, panel.eSubLayout.Select(row => row.transform.childCount));
+		}
+	}
+
 	// A later login the same day: the bonus was received, the login goes straight to TOP.
 	[Fact]
 	public void ALaterLoginTheSameDayHasNoBonus()

@@ -87,11 +87,10 @@ namespace Login
 				// eNextLineThreshold == 4・・・2行に分ける
 				if( eNextLineThreshold <= itemCount )
 				{
-					// Splits into two rows, rounded up, but never more than the threshold per row:
-					// with 9 items and threshold 3 this gives min(5, 3) = 3, so 3 rows, the third
-					// dropped when only two sub layouts exist.
+					// Splits into two rows, rounded up, but never fewer than the threshold per row:
+					// with 9 items and threshold 3 this gives max(5, 3) = 5, so rows of 5 and 4.
 					layoutIndex	= (itemCount + 1) / 2;
-					if(eNextLineThreshold < layoutIndex)
+					if(layoutIndex < eNextLineThreshold)
 					{
 						layoutIndex	= eNextLineThreshold;
 					}
