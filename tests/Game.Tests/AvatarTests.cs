@@ -2,6 +2,7 @@
 // avatar generator, which a match waits for before its first chance.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Network;
 using UnityEngine;
 using Xunit;
@@ -39,6 +40,27 @@ public class AvatarTests
 			{
 				Assert.NotNull(player.GetComponentInChildren<Animator>());
 			}
+		}
+	}
+
+	// A footballer's skin texture comes from the pack that holds his skin's design: with the skin
+	// textures 0-199 in one pack and 200-399 in another, of which the device holds the second, a skin
+	// of design 250 gets its texture, whatever the design of his shirt's number (3).
+	[Fact]
+	public void TheSkinTextureComesFromThePackOfItsDesign()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn();
+			Assert.True(AssetBundleDataManager.GetInstance().Setup(
+				"id,file_name,appli_version,language_type,model_type,model_id_min,model_id_max\n" +
+				"1,skin_low,0,0,4,0,199\n" +
+				"2,skin_high,0,0,4,200,399\n", 1));
+			File.WriteAllBytes(PathUtil.GetSaveDirectoryPath() + "skin_high" + AssetBundleLoader.EXTENSION_SAVE, new byte[0]);
+			PlayerAvatar.AvatarInfomation info = new PlayerAvatar.AvatarInfomation();
+			info.bodyPartTextureDesign[(int)PlayerAvatar.BodyPart.Skin] = 250;
+			info.bodyPartTextureDesign[(int)PlayerAvatar.BodyPart.Number] = 3;
+			Assert.NotNull(PlayerAvatar.AvatarGenerator.Instance.LoadSkinTexture(info));
 		}
 	}
 }

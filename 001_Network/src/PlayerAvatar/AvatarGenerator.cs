@@ -382,7 +382,7 @@ namespace PlayerAvatar
 			int									design		= avatarInfo.bodyPartTextureDesign[ ( int )BodyPart.Skin ];
 			int									color		= avatarInfo.bodyPartTextureColor[ ( int )BodyPart.Skin ];
 			string				skinName	= StringUtility.Format(baseName, design, color, avatarInfo.uniformNumber);
-			int									id			= avatarInfo.bodyPartTextureDesign[ ( int )BodyPart.Number ];
+			int									id			= avatarInfo.bodyPartTextureDesign[ ( int )BodyPart.Skin ];
 
 			string								ownedName	= AssetBundleDataManager.GetAssetModelName( AssetBundleData.MODEL_TYPE.SKIN_TEXTURE, id );
 			if ( ownedName != null )
