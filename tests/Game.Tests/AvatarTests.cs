@@ -63,4 +63,54 @@ public class AvatarTests
 			Assert.NotNull(PlayerAvatar.AvatarGenerator.Instance.LoadSkinTexture(info));
 		}
 	}
+
+	// The lifting shows a copy of the footballer chosen on the individual training's screen: once a
+	// match has built the starters' models, the copy of a starter's is a built model, and hidden as the
+	// game hides a player, it is no more drawn.
+	[Fact]
+	public void TheLiftingsCopyOfTheChosenFootballerCanBeHidden()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.LogIn(GameHost.SeenEveryGuide);
+			host.Server.State["challenge_raid"] = new Dictionary<string, object> {
+				{ "career_raid_id", 1L }, { "raid_level", 1L }, { "match_point_cost", 1L },
+				{ "raid_stay_time", DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") }, { "raid_drops", "000" }, { "win", 0L },
+			};
+			host.Enter(MenuCommon.SetCareerDataFromApi(host.Send(callback => new MessageGetCareerStats(callback, null))));
+			Assert.True(Program.Command("send CAREER_RAID OnButtonClickGetReady"));
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging && !DialogManager.mInstance.IsNetworkAccess));
+			MatchTests.PlayTheMatch(host);
+			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() != SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()));
+			host.Settle();
+
+			MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.INDIVIDUAL_TRAINING);
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.INDIVIDUAL_TRAINING && !Fader.Instance.IsFade()));
+			IndividualTrainingScene training = UnityEngine.Object.FindObjectOfType<IndividualTrainingScene>();
+			Assert.True(host.RunUntil(() => training.e_PlayerList.eScrollView.transform.childCount > 0));
+			// The first row that shows a starter, whose model the match built.
+			List<string> starters = new List<string>();
+			foreach (GameObject starter in TeamManager.mInstance.mPlayerTeam.mFieldPlayers)
+			{
+				starters.Add(starter.name);
+			}
+			int row = 1;
+			while (!Array.Exists(Program.Find("ePlayerObjectPrefab(Clone)@" + row).GetComponentsInChildren<UnityEngine.UI.Text>(), text => starters.Contains(text.text)))
+			{
+				row++;
+			}
+			Assert.True(Program.Command("click ePlayerObjectPrefab(Clone)@" + row));
+			Assert.True(IndividualTrainingScene.GetAvater().IsBuiltModel);
+			training.OnButtonClickStart();
+			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.LIFTING && !Fader.Instance.IsFade()));
+
+			PlayerAvatar.AvatarController copy = UnityEngine.Object.FindObjectOfType<LiftingScene>().eSetting.m_Player.GetComponent<PlayerAvatar.AvatarController>();
+			Assert.True(copy.IsBuiltModel);
+			SkinnedMeshRenderer model = copy.GetComponentInChildren<PlayerAvatar.AvatarObject>().GetComponentInChildren<SkinnedMeshRenderer>();
+			Assert.True(model.enabled);
+			copy.GetComponent<Player>().ShowOrHide(false);
+			Assert.False(model.enabled);
+		}
+	}
 }

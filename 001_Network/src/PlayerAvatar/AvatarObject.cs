@@ -110,8 +110,9 @@ namespace PlayerAvatar
         }
 
         /// <summary>
-        /// Takes visibility and build state from src but never copies its renderer or textures, so
-        /// the copy must already share the built mesh for BUILT to hold.
+        /// Takes visibility, build state and the skin and number textures from src; the renderer is
+        /// this copy's own, which holds the mesh copied with it, so a built copy can be shown, hidden
+        /// and given a new uniform. Its body atlas is made anew at its first uniform update.
         /// </summary>
         internal void CopyAvatarData(AvatarObject src, AvatarInfomation info)
         {
@@ -120,6 +121,9 @@ namespace PlayerAvatar
                 Setup(info);
                 m_visible = src.m_visible;
                 m_buildState = src.m_buildState;
+                m_packRenderer = gameObject.GetComponentInChildren<SkinnedMeshRenderer>();
+                m_skinTex = src.m_skinTex;
+                m_numberTex = src.m_numberTex;
             }
         }
 
