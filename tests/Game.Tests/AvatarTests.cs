@@ -9,6 +9,20 @@ using Xunit;
 
 public class AvatarTests
 {
+	// An open raid's formation screen, reached from the career's raid screen by its get-ready button.
+	static void RaidFormation(GameHost host)
+	{
+		host.LogIn(GameHost.SeenEveryGuide);
+		host.Server.State["challenge_raid"] = new Dictionary<string, object> {
+			{ "career_raid_id", 1L }, { "raid_level", 1L }, { "match_point_cost", 1L },
+			{ "raid_stay_time", DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") }, { "raid_drops", "000" }, { "win", 0L },
+		};
+		MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
+		host.Enter(MenuCommon.SetCareerDataFromApi(stats));
+		Assert.True(Program.Command("send CAREER_RAID OnButtonClickGetReady"));
+		Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging && !DialogManager.mInstance.IsNetworkAccess));
+	}
+
 	// A raid match from its formation screen's start button: the match waits for the players'
 	// models, then plays its first chance's cut scene, which first puts every player's model in
 	// its rest pose (the animator under each player).
@@ -17,15 +31,7 @@ public class AvatarTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			host.Server.State["challenge_raid"] = new Dictionary<string, object> {
-				{ "career_raid_id", 1L }, { "raid_level", 1L }, { "match_point_cost", 1L },
-				{ "raid_stay_time", DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") }, { "raid_drops", "000" }, { "win", 0L },
-			};
-			MessageGetCareerStats stats = host.Send(callback => new MessageGetCareerStats(callback, null));
-			host.Enter(MenuCommon.SetCareerDataFromApi(stats));
-			Assert.True(Program.Command("send CAREER_RAID OnButtonClickGetReady"));
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging && !DialogManager.mInstance.IsNetworkAccess));
+			RaidFormation(host);
 			TitleSteps.Frames(host, 60);
 
 			// (The chances' patterns are drawn at random: with this seed the first one's scene,
@@ -72,14 +78,7 @@ public class AvatarTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.LogIn(GameHost.SeenEveryGuide);
-			host.Server.State["challenge_raid"] = new Dictionary<string, object> {
-				{ "career_raid_id", 1L }, { "raid_level", 1L }, { "match_point_cost", 1L },
-				{ "raid_stay_time", DateTime.UtcNow.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") }, { "raid_drops", "000" }, { "win", 0L },
-			};
-			host.Enter(MenuCommon.SetCareerDataFromApi(host.Send(callback => new MessageGetCareerStats(callback, null))));
-			Assert.True(Program.Command("send CAREER_RAID OnButtonClickGetReady"));
-			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.FORMATION && !SceneChanger.Instance.IsSceneChanging && !DialogManager.mInstance.IsNetworkAccess));
+			RaidFormation(host);
 			MatchTests.PlayTheMatch(host);
 			Assert.True(Program.Command("send e_ResultWindowManager PushNextButton"));
 			Assert.True(host.RunUntil(() => SceneChanger.Instance.GetNowScene() != SceneChanger.SceneName.MATCH && !SceneChanger.Instance.IsSceneChanging && !Fader.Instance.IsFade()));
