@@ -26,6 +26,12 @@ public class LoginBonusTests
 	// The assistant's pages (the bonus, then its items): a tap on the window for each, until TOP.
 	static void TapOnToTop(GameHost host)
 	{
+		TapOnUntil(host, () => SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP);
+	}
+
+	// The assistant's window tapped on (every 30 frames while it shows) until the condition holds.
+	static void TapOnUntil(GameHost host, System.Func<bool> until)
+	{
 		int frame = 0;
 		Assert.True(host.RunUntil(() =>
 		{
@@ -33,7 +39,7 @@ public class LoginBonusTests
 			{
 				TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
 			}
-			return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TOP;
+			return until();
 		}));
 	}
 
@@ -106,15 +112,7 @@ public class LoginBonusTests
 			TitleSteps.ExistingPlayerLogsIn(host);
 			Assert.True(TitleSteps.WaitForScene(host, SceneChanger.SceneName.LOGIN_BONUS));
 			Login.SpecialNextItem panel = UnityEngine.Object.FindObjectOfType<LoginBonusScene>().eLoginBonusWindow.eSpecialNextBonus.eSpecialNextItem;
-			int frame = 0;
-			Assert.True(host.RunUntil(() =>
-			{
-				if (++frame % 30 == 0)
-				{
-					TitleSteps.Send("eSecretaryWindow", "OnButtonClick");
-				}
-				return panel.gameObject.activeInHierarchy;
-			}));
+			TapOnUntil(host, () => panel.gameObject.activeInHierarchy);
 			Assert.Equal(new[] { 5, 4 }, panel.eSubLayout.Select(row => row.transform.childCount));
 		}
 	}

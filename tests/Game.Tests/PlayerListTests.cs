@@ -76,15 +76,7 @@ public class PlayerListTests
 			host.LogIn(GameHost.SeenEveryGuide);
 			PlayerList list = OpenList(host);
 			Assert.False(list.e_TextSearchNotFind.e_Text.gameObject.activeInHierarchy);	// the club's list finds footballers
-			list.OnClickSortBtn();
-			PlayerSort.SortManager sort = null;
-			Assert.True(host.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null
-				&& sort.eSortWindow.eScroll.eContentPanel.transform.childCount == PlayerSort.Define.SortTypeAll, 10), "no sort window");
-
-			sort.eSortWindow.eScroll.GetItemObject((int)PlayerSort.Define.SortType.Rare).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-			sort.eSortWindow.eToggles[(int)role].isOn = true;
-			sort.OnClickDecide();
-			host.Frames(2);
+			SortBy(host, list, PlayerSort.Define.SortType.Rare, role);
 
 			Assert.Null(UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>());
 			int[] rarities = Panels(list).Select(panel => GameStateManager.mOwnedFootballerData.mValue[panel.mPlayer.mNumberInTheClub].commonData.rarity_id).ToArray();
@@ -92,6 +84,20 @@ public class PlayerListTests
 			Assert.Equal(topRarity, rarities[0]);
 			Assert.Equal(role == PlayerSort.Define.SortRole.Up ? rarities.OrderBy(r => r) : rarities.OrderByDescending(r => r), rarities);
 		}
+	}
+
+	// The list's sort window: a sort type and its direction chosen, then its decide button.
+	static void SortBy(GameHost host, PlayerList list, PlayerSort.Define.SortType type, PlayerSort.Define.SortRole role)
+	{
+		list.OnClickSortBtn();
+		PlayerSort.SortManager sort = null;
+		Assert.True(host.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null
+			&& sort.eSortWindow.eScroll.eContentPanel.transform.childCount == PlayerSort.Define.SortTypeAll, 10), "no sort window");
+
+		sort.eSortWindow.eScroll.GetItemObject((int)type).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		sort.eSortWindow.eToggles[(int)role].isOn = true;
+		sort.OnClickDecide();
+		host.Frames(2);
 	}
 
 	// The sort by toughness, highest first: the field players come in the order of their
@@ -103,15 +109,7 @@ public class PlayerListTests
 		{
 			host.LogIn(GameHost.SeenEveryGuide);
 			PlayerList list = OpenList(host);
-			list.OnClickSortBtn();
-			PlayerSort.SortManager sort = null;
-			Assert.True(host.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null
-				&& sort.eSortWindow.eScroll.eContentPanel.transform.childCount == PlayerSort.Define.SortTypeAll, 10), "no sort window");
-
-			sort.eSortWindow.eScroll.GetItemObject((int)PlayerSort.Define.SortType.Toughness).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-			sort.eSortWindow.eToggles[(int)PlayerSort.Define.SortRole.Down].isOn = true;
-			sort.OnClickDecide();
-			host.Frames(2);
+			SortBy(host, list, PlayerSort.Define.SortType.Toughness, PlayerSort.Define.SortRole.Down);
 
 			int[] toughness = Panels(list).Select(panel => panel.mPlayer.GetComponent<FieldPlayer>()).Where(player => player != null).Select(player => player.mToughness).ToArray();
 			Assert.Equal(new[] { 55, 50, 45 }, toughness.Distinct());
